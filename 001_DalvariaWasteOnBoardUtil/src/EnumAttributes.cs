@@ -1,0 +1,58 @@
+using System;
+using Dalvaria.WasteOnBoard.Util.Source;
+
+
+namespace Dalvaria.WasteOnBoard.Util
+{
+    /// <summary>
+    /// Attaches an image name to an enum member.
+    /// </summary>
+    public class EnumImageAttribute : Attribute
+    {
+        private readonly string _image;
+
+        public EnumImageAttribute(string image) 
+        {
+        }
+
+        public virtual string Image 
+        {
+            get { return _image; }
+        }
+    }
+
+    /// <summary>
+    /// Attaches display text to an enum member.
+    /// </summary>
+    public class EnumDescriptionAttribute : Attribute
+    {
+        readonly string _text;
+
+        public EnumDescriptionAttribute(string text)
+        {
+        }
+
+        public virtual string Text
+        {
+            get { return _text; }
+        }
+    }
+
+    /// <summary>
+    /// Text is treated as a resource key and looked up through R.SouceGet each time it is read.
+    /// </summary>
+    public class SREnumDescriptionAttribute : EnumDescriptionAttribute
+    {
+        public SREnumDescriptionAttribute(string text) : base(text)
+        {
+        }
+
+        public override string Text
+        {
+            get
+            {
+                return R.SouceGet(base.Text);
+            }
+        }
+    }
+}

@@ -1,0 +1,616 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Threading.Tasks;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using System.Linq;
+using Foundation;
+using Dalvaria.WasteOnBoard.Web.Data.CommonMessage;
+using Dalvaria.WasteOnBoard.Util;
+
+namespace Dalvaria.WasteOnBoard.Util
+{
+	/// <summary>
+	/// Writes every entry to NSLog and to a local SQLite table, and uploads stored entries by time
+	/// range.
+	/// </summary>
+	public class Logger
+	{
+		const string LogDir = "log";
+		/// <summary>
+		/// {1:0} prints the epoch value rounded to a whole number. Message and StackTrace text
+		/// follow their labels with no separator.
+		/// </summary>
+		public const string LogTextFormat = "Type:{0} -> |{1:0}|Source:{2}|Message{3}|StackTrace{4}";
+		/// <summary>
+		/// Directory prefix followed by the date as eight digits, year first.
+		/// </summary>
+		const string LogPath = "{0}{1:yyyyMMdd}.txt";
+		const string LogMessageExtra = @"{0}->{1}";
+
+
+		private static readonly string GetDatabasePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Library/Database/log.sqlite");
+		public static readonly string GetDatabasePathFull = GetDatabasePath;
+
+		private static readonly string LogInfoDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Library/Log/Info");
+		private static readonly string LogWarningDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Library/Log/Warning");
+		private static readonly string LogErrorDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Library/Log/Error");
+		private static readonly string LogFatalDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Library/Log/Fatal");
+		private static readonly string LogDataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Library/Log/Data");
+		private static readonly string LogConnectionDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Library/Log/Connection");
+
+		private static readonly string LogDataError = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Library/Log/DataError");
+		private static readonly string LogNullRefence = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Library/Log/NullRefence");
+
+
+
+		[DllImport("/System/Library/Frameworks/Foundation.framework/Foundation", EntryPoint = "NSLog")]
+		private static extern void NSLog(IntPtr format, IntPtr arg1);
+
+		#region properties
+		public static bool ShowErrorAndFatalOnly { get; set; }
+		#endregion //properties
+
+		/// <summary>
+		/// Throttles per key. A key is logged the first time, and after that only when more than
+		/// 800 ms of TickCount have passed since its last logged occurrence. Suppressed calls do
+		/// not move the stored time.
+		/// </summary>
+		static Dictionary<string, int> s_lastLoggingTimes = new Dictionary<string, int>();
+		static Func<string,bool> checkShouldLog = (key) =>
+		{
+			int nowTicks = Environment.TickCount;
+			int lastTicks;
+			bool is_Log = !s_lastLoggingTimes.TryGetValue(key, out lastTicks) || Math.Abs(nowTicks - lastTicks) > 800;
+			if (is_Log)
+			{
+				s_lastLoggingTimes[key] = nowTicks;
+			}
+			return is_Log;
+		};
+
+		#region static method
+
+		public static void Init()
+		{
+			// test if SQlite is already installed, if not the errormessages get supressed and log dbase instantiating doesn't work.
+			try
+			{
+				// Reading this member makes SQLite load. A failure is recorded as
+				// SQLiteIsInstalled = false and saved.
+				string tempSQlite = System.Data.SQLite.SQLiteConnection.SQLiteCompiled_3_7_15;
+			}
+			catch (Exception ex)
+			{
+				string fout = "";
+				// Collects the whole InnerException chain, outermost first, joined by " ...... ".
+				do
+				{
+					fout += ex.ToString() + " ...... ";
+					ex = ex.InnerException;
+				} while (ex != null);
+				Console.WriteLine("*** Exception:" + fout);
+				Dalvaria.WasteOnBoard.iPhone.Default.SQLiteIsInstalled = false;
+				Dalvaria.WasteOnBoard.iPhone.Default.Save();
+				Console.WriteLine("SQLiteIsInstalled:" + Dalvaria.WasteOnBoard.iPhone.Default.SQLiteIsInstalled);
+			}
+			// set initial settings
+			if (!Dalvaria.WasteOnBoard.iPhone.Default.AppStarted)
+			{
+				// On a first start the last log-to-device date is reset to DateTime.MinValue
+				// before the CSV log file is refreshed.
+				Dalvaria.WasteOnBoard.iPhone.Default.LastDateLogToDevice = DateTime.MinValue;
+				MyConsole.RefreshLogCSVFile();
+			}
+		}
+
+		public static void LogRecover(bool recover, string msg)
+		{
+			LogOutput("Recover", "Logger", msg, msg);
+		}
+
+		/// <summary>
+		/// Set once the log table exists. It is volatile so other threads see the flag, and it is
+		/// cleared after an SQLite error so the table gets recreated.
+		/// </summary>
+		private static volatile bool _logDbInited = false;
+
+		/// <summary>
+		/// async void, so exceptions never reach the caller. Info entries are required here; when
+		/// there are none, the error upload path runs instead.
+		/// </summary>
+		public static async void UploadLogs(string deviceId, DateTime startUtcTime, DateTime endUtcTime)
+		{
+			List<LogItem> logInfos = await AppendLogs(new List<LogItem.LogLevel>() { LogItem.LogLevel.Info }, startUtcTime, endUtcTime);
+			if (logInfos == null || logInfos.Count == 0)
+			{
+				UploadErrorLogs(startUtcTime, endUtcTime, deviceId);
+				return;
+			}
+			LogCollection warningLogs = new LogCollection();
+			// Warnings are fetched only when Warn ranks below the configured minimum level. When
+			// none are found, the error upload path runs instead.
+			if (LogItem.LogLevel.Warn < (LogItem.LogLevel)Dalvaria.WasteOnBoard.iPhone.Default.LogMinLevel)
+			{
+				warningLogs.Logs = await AppendLogs(new List<LogItem.LogLevel>() { LogItem.LogLevel.Warn }, startUtcTime, endUtcTime);
+
+				if (warningLogs.Logs == null || warningLogs.Logs.Count == 0)
+				{
+					UploadErrorLogs(startUtcTime, endUtcTime, deviceId);
+					return;
+				}
+			}
+			LogCollection logCol = new LogCollection();
+			logCol.Logs = logInfos;
+			foreach (LogItem warn in warningLogs.Logs)
+			{
+				// A warning whose Source matches an entry in Infos, ignoring case, is attached to
+				// that entry as an Info-level item. Any other warning is added as a separate log.
+				Info tmplogCol = Array.Find<Info>(logCol.Infos, (info) =>
+				{
+					return String.Compare(info != null ? info.Source : null, warn.Source, StringComparison.InvariantCultureIgnoreCase) == 0;
+				});
+
+				if (tmplogCol == null)
+				{
+					logCol.Logs.Add(warn);
+				}
+				else
+				{
+					tmplogCol.Warns.Logs.Add(new LogItem(warn.Message, LogItem.LogLevel.Info));
+				}
+			}
+
+			await logCol.UpLoad(deviceId, startUtcTime, endUtcTime);
+		}
+
+
+		public static async void UploadInfoLogs(DateTime startUtcTime, DateTime endUtcTime, string deviceId)
+		{
+			// for the first time of log upload, we should create table for sqlite db
+			try
+			{
+				// Creates the table on first use in this process, so the query below does not fail
+				// on a fresh database.
+				if (!_logDbInited)
+				{
+					new LogSQLiteDatabaseHelper().CreateTable<LogItem>();
+					_logDbInited = true;
+				}
+				List<LogItem> logitems = await AppendLogs(new List<LogItem.LogLevel>() { LogItem.LogLevel.Info }, startUtcTime, endUtcTime);
+				MyConsole.InUploadLogsList(logitems);
+				LogCollection logcol = null;
+				logcol = new LogCollection();
+				// Every uploaded item is stamped with the device id passed in, replacing the id
+				// stored with it.
+				logitems.ForEach((item) =>
+				{
+					item.DeviceId = deviceId;
+				});
+				logcol.Logs = logitems;
+				if (logcol != null)
+				{
+					await logcol.UpLoad(deviceId, startUtcTime, endUtcTime);
+				}
+			}
+			catch (Exception ee)
+			{
+				// Any failure while reading or uploading is logged and ends this upload. Nothing
+				// is rethrown.
+				LogOutput("AppendLogs", "Logger", "" + ee.Message, ee.StackTrace);
+				return;
+			}
+		}//end UploadInfoLogs
+
+		/// <summary>
+		/// uplaod logs
+		/// </summary>
+		/// <param name="startUtcTime"></param>
+		/// <param name="endUtcTime"></param>
+		/// <param name="deviceId"></param>
+		public static async void UploadErrorLogs(DateTime startUtcTime, DateTime endUtcTime, string deviceId)
+		{
+			// Warnings are always fetched, Info entries only when Warn ranks below LogMinLevel.
+			// Nothing is uploaded when both lists are empty, or, in the other case, when the
+			// warning list is empty.
+			List<LogItem> warningLogs = await AppendLogs(new List<LogItem.LogLevel>() { LogItem.LogLevel.Warn }, startUtcTime, endUtcTime);
+			List<LogItem> infoLogs = null;
+			if (LogItem.LogLevel.Warn < (LogItem.LogLevel)Dalvaria.WasteOnBoard.iPhone.Default.LogMinLevel)
+			{
+				infoLogs = await AppendLogs(new List<LogItem.LogLevel>() { LogItem.LogLevel.Info }, startUtcTime, endUtcTime);
+
+				if ((infoLogs == null || infoLogs.Count == 0) && (warningLogs == null || warningLogs.Count == 0))
+				{
+					return;
+				}
+			}
+			else if (warningLogs == null || warningLogs.Count == 0)
+			{
+				return;
+			}
+			else if (warningLogs != null && warningLogs.Count > 0)
+			{
+				MyConsole.InWarnningList(warningLogs);
+			}
+
+			LogCollection logCol = new LogCollection();
+			logCol.Logs.AddRange(warningLogs);
+			if (infoLogs != null && infoLogs.Count > 0)
+			{
+				MyConsole.InInfoList(infoLogs);
+				List<LogItem> tmpLogs = new List<LogItem>();
+				foreach (LogItem info in infoLogs)
+				{
+					// An Info entry whose Source matches an Error, ignoring case, is folded into
+					// that error. The rest are appended after the warnings.
+					Error tmplogCol = Array.Find<Error>(logCol.Errors, (error) =>
+					{
+						return String.Compare(error != null ? error.Source : null, info.Source, StringComparison.InvariantCultureIgnoreCase) == 0;
+					});
+
+					if (tmplogCol == null)
+					{
+						tmpLogs.Add(info);
+					}
+					else
+					{
+						tmplogCol.Warns.Logs.Add(new LogItem(info.Message, LogItem.LogLevel.Info));
+					}
+				}
+				logCol.Logs.AddRange(tmpLogs);
+			}
+
+			if (logCol.Logs.Count > 0)
+			{
+				await logCol.UpLoad(deviceId, startUtcTime, endUtcTime);
+				return;
+			}
+		}
+
+
+		public static async void AppendLogs(IEnumerable<LogItem> logs)
+		{
+			LogOutput("AppendLogs", "Logger", logs.Count().ToString(), logs.Count().ToString());
+		}
+
+		public static void ClearLogs()
+		{
+		}
+
+		public static void UpLoadAllLogs(DateTime startTimeUtc, DateTime endTimeUtc, string deviceId)
+		{
+			// Blocks the calling thread on Result and Wait() until every level in the range has
+			// been read and uploaded.
+			List<LogItem> logs = LogSQLiteDatabaseHelper.Default.GetData<LogItem>(item => true,
+				new List<LogItem.LogLevel>() { LogItem.LogLevel.Debug, LogItem.LogLevel.Fatal, LogItem.LogLevel.Info, LogItem.LogLevel.Warn, LogItem.LogLevel.Error, LogItem.LogLevel.Connection, LogItem.LogLevel.Data }, startTimeUtc, endTimeUtc).Result;
+			LogCollection logCol = new LogCollection();
+			foreach (LogItem item in logs)
+			{
+				if (item != null)
+				{
+					item.DeviceId = deviceId;
+					logCol.Push(item).Wait();
+				}
+			}
+			if (logCol != null)
+			{
+				try
+				{
+					logCol.UpLoad(deviceId, startTimeUtc, endTimeUtc).Wait();
+					// Local entries are removed only after UpLoad has finished without throwing.
+					RemoveLogs(logs, deviceId);
+				}
+				catch (Exception ee)
+				{
+					LogOutput("UpLoadAlLogs", "Logger", "FAILED!!!" + ee.Message, ee.StackTrace);
+					return;
+				}
+			}
+		}
+
+		/// <summary>
+		/// remove logs
+		/// </summary>
+		/// <param name="logs"></param>
+		/// <param name="deviceId"></param>
+		public static void RemoveLogs(List<LogItem> logs, string deviceId)
+		{
+			bool allerased = true;
+			// With nothing to delete, or when logs are kept locally, only the last-upload time is
+			// stamped.
+			if (logs == null || logs.Count < 1 || Dalvaria.WasteOnBoard.iPhone.Default.KeepLogsLocally)
+			{
+				//if no logs provided, we just set the log getting time and return
+				Dalvaria.WasteOnBoard.iPhone.Default.LastDateLoggedToComposite = DateTime.UtcNow;
+				MyConsole.RefreshLogCSVFile();
+				return;
+			}
+
+			// The callback clears allerased, so the upload time is stamped only when DeleteData
+			// never invokes it.
+			new LogSQLiteDatabaseHelper().DeleteData<LogItem>(item => allerased = false, logs);
+			if (allerased)
+			{
+				Dalvaria.WasteOnBoard.iPhone.Default.LastDateLoggedToComposite = DateTime.UtcNow;
+			}
+			MyConsole.RefreshLogCSVFile();
+		}
+
+		/// <summary>
+		/// Deletes the files on a pool thread. A file that fails is collected and reported in one
+		/// LAN alert, and the loop goes on.
+		/// </summary>
+		private async void RemoveLogs(IEnumerable<string> files)
+		{
+			StringBuilder faileedfiles = new StringBuilder();
+			IList<string> deleted = new List<string>();
+			await Task.Run(() =>
+			{
+				foreach (string file in files)
+				{
+					var fileinfo = new FileInfo(file);
+					try
+					{
+						fileinfo.Delete();
+						deleted.Add(file);
+
+					}
+					catch (Exception)
+					{
+						faileedfiles.Append(file);
+						faileedfiles.Append(";");
+					}
+				}
+			});
+			if (faileedfiles.Length > 0)
+			{
+				MyConsole.AlertOverLAN("failed to delet the files:" + faileedfiles.ToString());
+			}
+		}
+
+		public static void DeleteLogItems(IEnumerable<LogItem> logitems)
+		{
+
+		}
+
+		public static void Debug(string source, string format, params object[] p)
+		{
+			Debug(source, String.Format(format, p));
+		}
+
+		public static void Debug(string source, string msg, string stacktrace, params object[] p)
+		{
+			Debug(source, String.Format(msg, p), stacktrace);
+		}
+
+
+		public static void Debug(string source, string msg, string stacktrace = "")
+		{
+			LogOutput("Debug", source, msg, stacktrace);
+		}
+
+		public static void DataError(string source, string message)
+		{
+		}
+
+		public static void DataError(Int32 messageId, String messageType, Exception ex)
+		{
+		}
+
+		public static void Connection(string source, string msg, params object[] args)
+		{
+			LogOutput("Connection", source, String.Format(msg, args), null);
+		}
+
+		public static void Connection(string source, Exception ex, string messageAffix)
+		{
+			LogOutput("Connection", source, ex.Message + messageAffix, ex.StackTrace);
+		}
+
+		public static void Info(string source, string msg, params object[] args)
+		{
+			Info(source, String.Format(msg, args));
+		}
+
+		public static void Info(string source, Exception ex, string messageAffix)
+		{
+			Info(source, ex.Message + messageAffix, ex.StackTrace);
+		}
+
+		public static void Info(string source, string msg, string stacktrace = "")
+		{
+			LogOutput("Info", source, msg, stacktrace);
+		}
+
+		public static void Warn(string source, string msg, string stacktrace = "")
+		{
+			Console.WriteLine("-- Warning - " + source + " : " + msg);
+			LogOutput("Warn", source, msg, stacktrace);
+		}
+
+		public static void ErrorAndDebugThrow(string source, Exception ex)
+		{
+			// Logs before rethrowing, because throw ex replaces the stack trace that the log
+			// records.
+			LogOutput("Error", source, ex.Message, ex.StackTrace);
+			throw ex;
+		}
+
+		public static void NullRefence(string source, NullReferenceException exception, string messageAffix)
+		{
+			Error(source, exception, messageAffix);
+		}
+
+		public static void NullRefence(string source, NullReferenceException exception)
+		{
+			NullRefence(source, exception, "");
+		}
+		public static void Error(string source, Exception ex)
+		{
+			Error(source, ex, "");
+		}
+
+		public static void Error(string source, Exception ex, string messageAffix)
+		{
+			LogOutput("Error", source, ex.Message + messageAffix, ex.StackTrace);
+		}
+
+		public static void Fatal(string source, Exception ex)
+		{
+			Fatal(source, ex, "");
+		}
+
+		public static void Fatal(string source, Exception ex, string messageAffix)
+		{
+			LogOutput("Fatal", source, ex.Message + messageAffix, ex.StackTrace);
+		}
+
+		public static void Fatal(string source, string msg)
+		{
+			LogOutput("Fatal", source, msg, null);
+		}
+
+		public static void Fatal(string source, string msg, string stacktrace)
+		{
+			LogOutput("Fatal", source, msg, stacktrace);
+		}
+
+		public static void Data(string source, Exception ex)
+		{
+			Data(source, ex, "");
+		}
+
+		public static void Data(string source, Exception ex, string messageAffix)
+		{
+			LogOutput("Data", source, ex.Message + messageAffix, ex.StackTrace);
+		}
+
+		public static void Data(string source, string msg)
+		{
+			LogOutput("Data", source, msg, null);
+		}
+
+		public static void Data(string source, string msg, string stacktrace)
+		{
+			LogOutput("Data", source, msg, stacktrace);
+		}
+
+		private static async void LogOutput(string type, string source, string msg, string stackTrace)
+		{
+			var nsstring = "LoggerUI:" + (String.Format(LogTextFormat, type, DateTime.UtcNow.ToEpoch(), source, msg, stackTrace));
+			// Passing the text as the argument of a "%@" format keeps any % in a message from
+			// being read as an NSLog format specifier.
+			NSLog(NSString.CreateNative("%@"),
+					NSString.CreateNative(nsstring));
+			LogItem log = null;
+			if (!(type != "Info"
+			    || type != "Data"
+			    || type != "Connection"
+			    || type != "Warn"
+			    || type != "Error"
+			    ))
+			{
+				return;
+			}
+
+			try
+			{
+				// An identical Connection message from one source is stored at most once per 800
+				// ms.
+				if (type == "Connection")
+				{
+					string key = String.Concat(source, "_", msg);
+					bool checkresult = checkShouldLog(key);
+					if (!checkresult)
+					{
+						return;
+					}
+					else
+					{
+						Console.WriteLine("-- log connection. key:" + key);
+					}
+				}
+
+				if (!_logDbInited)
+				{
+					(new LogSQLiteDatabaseHelper()).CreateTable<LogItem>();
+					_logDbInited = true;
+				}
+
+				log = new LogItem(type, source, msg, stackTrace);
+				log.DeviceId = Dalvaria.WasteOnBoard.iPhone.Default.deviceId;
+				bool isWriteonIphoneSuccess = await LogSQLiteDatabaseHelper.Default.Insert<LogItem>(log);
+			}
+			catch (SQLite.SQLiteException ex)
+			{
+				_logDbInited = false; // for sqlexception, we may need to recreate the table
+				Console.WriteLine("****SQlite***EXCEPTION: " + ex.Message + ex.StackTrace);
+			}
+			catch (Exception ex)
+			{
+				Console.WriteLine("****EXCEPTION: " + ex.Message + ex.StackTrace);
+			}
+			finally
+			{
+				// The entry is cached even when the database insert failed. log stays null only if
+				// the entry was never built.
+				if (log != null)
+				{
+					try
+					{
+						await LogSQLiteDatabaseHelper.Default.CacheLog(log);
+					}
+					catch (Exception ex)
+					{
+						Console.WriteLine("*** Error caching:" + ex.Message + " " + ex.StackTrace);
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Entries without a timestamp are dropped. The range check includes both ends, and the
+		/// bounds are also passed to GetData.
+		/// </summary>
+		private static async Task<List<LogItem>> AppendLogs(IEnumerable<LogItem.LogLevel> loglevels, DateTime startTimeUtc, DateTime endTimeUtc)
+		{
+			List<LogItem> logitems = await LogSQLiteDatabaseHelper.Default.GetData<LogItem>(item =>
+					item.LogTimeStamp != null
+					&& item.LogTimeStamp.ToUtcTime() >= startTimeUtc
+					&& item.LogTimeStamp.ToUtcTime() <= endTimeUtc,
+				loglevels,
+				startTimeUtc,
+				endTimeUtc);
+
+			return logitems;
+		}
+
+		/// <summary>
+		/// Appends logs for particular log level
+		/// </summary>
+		/// <param name="loglevels"></param>
+		/// <returns></returns>
+		private static async Task<List<LogItem>> AppendLogs(IEnumerable<LogItem.LogLevel> loglevels)
+		{
+			// Stamps every entry with this device's id. Returns null, not an empty list, when the
+			// query fails.
+			try
+			{
+				List<LogItem> logitems = await LogSQLiteDatabaseHelper.Default.GetData<LogItem>(item => true, loglevels);
+				logitems.ForEach(item => item.DeviceId = Dalvaria.WasteOnBoard.iPhone.Default.deviceId);
+				MyConsole.InUploadLogsList(logitems);
+				return logitems;
+
+			}
+			catch (Exception ex)
+			{
+				Console.WriteLine("*** Error:" + ex.Message + "" + ex.StackTrace);
+				LogOutput("Error", "Appendlogs", "failed:" + ex.Message, ex.StackTrace);
+				return null;
+			}
+		}
+
+		#endregion //static method
+	}
+}

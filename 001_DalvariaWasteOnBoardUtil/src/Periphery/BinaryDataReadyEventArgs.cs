@@ -1,0 +1,18 @@
+using System;
+
+namespace Dalvaria.WasteOnBoard.Util.Periphery
+{
+	/// <summary>
+	/// Event data for raw bytes received from a device.
+	/// </summary>
+	public class BinaryDataReadyEventArgs : EventArgs
+	{
+		private int lengthParsed;
+
+		public BinaryDataReadyEventArgs (byte[] data)
+		{
+		}
+		
+		public int LengthParsed { set { lengthParsed = value; } }
+	}
+}

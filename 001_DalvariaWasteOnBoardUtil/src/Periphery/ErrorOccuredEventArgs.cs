@@ -1,0 +1,14 @@
+using System;
+
+namespace Dalvaria.WasteOnBoard.Util.Periphery
+{
+	/// <summary>
+	/// Event data for a device error, with a message and the exception.
+	/// </summary>
+	public class ErrorOccuredEventArgs : EventArgs
+	{
+		public ErrorOccuredEventArgs (string message, Exception ex)
+		{
+		}
+	}
+}

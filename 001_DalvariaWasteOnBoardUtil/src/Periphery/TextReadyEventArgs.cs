@@ -1,0 +1,14 @@
+using System;
+
+namespace Dalvaria.WasteOnBoard.Util.Periphery
+{
+	/// <summary>
+	/// Event data for text received from a device.
+	/// </summary>
+	public class TextReadyEventArgs : EventArgs
+	{
+		public TextReadyEventArgs (string text)
+		{
+		}
+	}
+}

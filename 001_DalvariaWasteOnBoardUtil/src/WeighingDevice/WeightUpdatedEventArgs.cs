@@ -1,0 +1,35 @@
+using System;
+using Dalvaria.WasteOnBoard.Util.Localization;
+
+namespace Dalvaria.WasteOnBoard.Util.WeighingDevice
+{
+    /// <summary>
+    /// Event data for a new weight reading.
+    /// </summary>
+    public class WeightUpdatedEventArgs : EventArgs
+    {
+        public WeightUpdatedEventArgs(WeightData weight)
+        {
+        }
+
+        public WeightUpdatedEventArgs(string operation, int sequence, WeightData weight)
+        {
+        }
+
+        public WeightData Weight
+        {
+            get;
+            // Only code in this assembly sets the value.
+            internal set;
+        }
+
+        /// <summary>
+        /// Scale channel the reading belongs to.
+        /// </summary>
+        public int Channel
+        {
+            get;
+            internal set;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using Foundation;
+
+namespace WasteOnBoard
+{
+    [Register ("AddJobIPhoneViewController")]
+    partial class AddJobIPhoneViewController
+    {
+    }
+}

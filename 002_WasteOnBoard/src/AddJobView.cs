@@ -1,0 +1,584 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BigTed;
+using MonoTouch.Dialog;
+using Foundation;
+using UIKit;
+using Util;
+using Dalvaria.WasteOnBoard.Model;
+
+namespace WasteOnBoard
+{
+	[Register("AddJobView")]
+	public partial class AddJobView : UIViewController
+	{
+        /// <summary>
+        /// Screen name passed to TrackViewStart and TrackViewEnd, so both calls report the same
+        /// view.
+        /// </summary>
+        private const string ViewName = "AddJob";
+
+		/// <summary>
+		/// These statics are shared by every AddJobView instance and outlive any single screen.
+		/// </summary>
+		static ServiceType _lastSelectedServiceTypeId;
+		static string _lastSelectedWasteTypeId;
+        static string _lastSelectedBinTypeId;
+		static int _lastSelectedBinCount;
+
+		JobDetailPickerModel m_jobDetailPickerModel;
+
+		/// <summary>
+		/// Tag values are the UIView.Tag numbers on the views and buttons, so renumbering a member
+		/// breaks ViewWithTag lookups and the sender.Tag checks in showPopOver.
+		/// </summary>
+		enum InputViewTag
+		{
+			CustName = 1,
+			CustAddress,
+			CustSuberb,
+			CustZipCode,
+			CustState,
+			ContactName,
+			ContactPhone,
+			BinType = 100,
+			WasteType,
+			ServiceType,
+			BinCount,
+			DateAndTime = 150,
+			Instructions = 200,
+		}
+			
+		public AddJobView(IntPtr handle) : base(handle)
+		{
+			Initialize();
+		}
+		
+		[Export ("initWithCoder:")]
+		public AddJobView(NSCoder coder) : base(coder)
+		{
+			Initialize();
+		}
+				
+		/// <summary>
+		/// Loads a different nib for phone and tablet, so both nibs must define the same outlets.
+		/// </summary>
+		public AddJobView() : base(UserInterfaceIdiomIsPhone ? "AddJobView_iPhone" : "AddJobView_iPad", null)
+		{
+			Initialize();
+		}
+		
+		void Initialize()
+		{
+		}
+
+		
+		UIPopoverController m_popOver;
+
+		public override void ViewDidLoad()
+		{
+			base.ViewDidLoad();
+
+            // The date button title and DateAndTime both start from the same "now", so they match
+            // when the view opens.
+            DateTime now = DateTime.Now;
+            btnDateAndTime.SetTitle(ToFriendlyDateTimeString(now), UIControlState.Normal);
+            DateAndTime = now;
+            
+            UseCurvedBorder(instructions);
+
+            // The Google lookup button is shown only on iPad, because findAddrOnGoogleMap presents
+            // the geocoder in a popover.
+            btnFindAddrOnGoogle.Hidden = UserInterfaceIdiomIsPhone;
+		}
+
+        void UseCurvedBorder(UIView view)
+        {
+            view.Layer.BorderWidth = 1;
+            view.Layer.CornerRadius = 7;
+            view.Layer.BorderColor = UIColor.LightGray.CGColor;
+            view.ClipsToBounds = true; //Optional depending on your layout of the text etc.
+        }
+		
+		/// <summary>
+		/// Picker and table setup run on every appearance rather than once in ViewDidLoad, so they
+		/// pick up a job or session set after loading.
+		/// </summary>
+		public override void ViewDidAppear(bool animated)
+		{
+            TrackViewStart(ViewName);
+
+			if (UserInterfaceIdiomIsPhone) {
+                InitializeForTable();
+			} else {
+				UpdateViewIPad();
+			}
+			
+		}
+
+		public override void ViewDidDisappear(bool animated)
+		{
+            TrackViewEnd(ViewName);
+		}
+		
+		Session m_session;
+		public Session Session { set { m_session = value; } }
+
+		DateTime m_dateTime;
+		/// <summary>
+		/// The setter also updates the button title, so assign through this property to keep the
+		/// label in step.
+		/// </summary>
+		DateTime DateAndTime
+		{
+			get { return m_dateTime; }
+			set
+			{
+				m_dateTime = value;
+                btnDateAndTime.SetTitle( ToFriendlyDateTimeString(m_dateTime), UIControlState.Normal );
+			}
+		}
+
+        // Storage of job info.
+		Job m_job;
+		/// <summary>
+		/// Builds a fresh Job with the source's Id, location, contact, bin, waste, service and
+		/// instructions. The customer name and address fields are reset, with the state set to
+		/// "AU". With null the job stays empty. Session must be set first, because the map calls
+		/// dereference m_session.
+		/// </summary>
+		public Job CopyFromJob
+		{
+			set {
+				var job = value;
+                m_job = new Job();
+                if (job != null) {
+                    m_job.Id = job.Id;
+                    m_job.ActiveModel = true;
+
+                    m_job.CustomerName = "";
+                    m_job.CustomerAddress = "";
+                    m_job.CustomerSuburb = "";
+                    m_job.CustomerZipCode = "";
+                    m_job.CustomerState = "AU";
+                    m_job.LocationLatitude = job.LocationLatitude;
+                    m_job.LocationLongitude = job.LocationLongitude;
+                    m_job.ContactName = job.ContactName;
+                    m_job.ContactPhone = job.ContactPhone;
+                    m_job.BinType = job.BinType;
+                    m_job.Waste = job.Waste;
+                    m_job.Service = job.Service;
+                    m_job.BinNumber = job.BinNumber;
+                    m_job.Instructions = job.Instructions;
+				}
+				// A NaN latitude means no location, so the map is only re-centred when the job has
+				// coordinates; the pin is updated either way.
+				if (!Double.IsNaN(m_job.LocationLatitude))
+					centerMap(m_session.Map, m_job.Location);
+				updateJobPin(m_session.Map, m_job);
+			}
+		}
+
+
+		/// <summary>
+		/// The picker model is built from the code lists before the null checks below. At most one
+		/// missing list is fetched per call, in service, waste, bin order.
+		/// </summary>
+		void UpdateViewIPad()
+		{
+			m_jobDetailPickerModel = new JobDetailPickerModel(m_job,
+			               m_session.Codes[Code.TypeCodes.ServiceCode].ConvertAll(x => x.Text),
+			               m_session.Codes[Code.TypeCodes.WasteCode].ConvertAll(x => x.Text),
+			               m_session.Codes[Code.TypeCodes.BinCode].ConvertAll(x => x.Text));
+			picker.Model = m_jobDetailPickerModel;
+			if (m_session.Codes[Code.TypeCodes.ServiceCode] == null)
+			{
+				m_session.RetrieveCodes(GotServiceCodes);
+			}
+			else if (m_session.Codes[Code.TypeCodes.WasteCode] == null)
+			{
+				m_session.RetrieveCodes(GotWasteCodes);
+			}
+			else if (m_session.Codes[Code.TypeCodes.BinCode] == null)
+			{
+				m_session.RetrieveCodes(GotBinCodes);
+			}
+		}
+
+        // Select the given code id from the given list of codes, for the corresponding column of the
+        // picker view.
+        void SelectPickerItem(JobDetailPickerModel.Columns col, string selectedId, List<ServiceType> codeList)
+        {
+            // With a null id nothing is selected. Otherwise row 0 is selected first, so an id not
+            // found in the list leaves the placeholder row chosen. The model's Selected must run
+            // before the picker is reloaded and moved, or the model and the wheel disagree.
+            if (selectedId != null) {
+                var pickerItem = (JobDetailPickerModel)picker.Model;
+                pickerItem.Selected(picker, 0, (int)col);
+                picker.ReloadAllComponents();
+                picker.Select(0, (int)col, false);
+                for (int index = 0; index < codeList.Count; index++)
+                {
+                    if (selectedId == codeList[index].Id)
+                    {
+                        pickerItem.Selected(picker, index, (int)col);
+                        picker.ReloadAllComponents();
+                        picker.Select(index, (int)col, false);
+                        break;
+                    }
+                }
+            }
+        }
+		
+		void SelectPickerItem(JobDetailPickerModel.Columns col, string selectedId, List<Code> codeList)
+		{
+            if (selectedId != null) {
+                var pickerItem = (JobDetailPickerModel)picker.Model;
+                pickerItem.Selected(picker, 0, (int)col);
+                picker.ReloadAllComponents();
+                picker.Select(0, (int)col, false);                
+                for (int index = 0; index < codeList.Count; index++)
+                {
+                    if (selectedId == codeList[index].Id)
+                    {
+                        pickerItem.Selected(picker, index, (int)col);
+                        picker.ReloadAllComponents();
+                        picker.Select(index, (int)col, false);
+                        break;
+                    }
+                }
+            }
+		}
+		
+		public event EventHandler JobSaved;
+		
+		[Action ("saveJob:")]
+		void saveJob(UIBarButtonItem sender)
+		{
+            // Checks service, then bin type, then waste, and reports only the first one missing. A
+            // missing address is added to that message. Example: no service and no address gives
+            // "No Service Type selected, and no Job Address specified."
+            String message = "";
+            if (m_job.Service == null)
+            {
+                message = "No Service Type selected";
+            }
+            else if (m_job.BinType == null)
+            {
+                message = "No Bin Type selected";
+            }
+            else if (m_job.Waste == null)
+            {
+                message = "No Waste Type selected";
+            }
+            if (m_job.CustomerAddress == null || m_job.CustomerAddress.Length == 0)
+            {
+                if (message.Length == 0) {
+                    message = "No Job Address specified";
+                }
+                else
+                {
+                    message = message + ", and no Job Address specified.";
+                }
+            }
+            else if (message.Length != 0)
+            {
+                message = message + ".";
+            }
+            if (message.Length != 0)
+            {
+                BTProgressHUD.ShowToast(message, UserInterfaceIdiomIsPhone ? ProgressHUD.MaskType.Clear : ProgressHUD.MaskType.None, false, 2000);
+            }
+            else
+            {
+                // JobSaved is raised, and the navigation stack dismissed, only after the session
+                // reports success. On failure the form stays open so the user can retry.
+                m_session.AddJob(m_job, 
+                    (success) => {
+                        if (success)
+                        {
+                            if (JobSaved != null) JobSaved(this, EventArgs.Empty);
+                            NavigationController.DismissViewController(true, null);
+                        }
+                        else
+                        {
+                            new UIAlertView("Unable to Add Job", "Please try again later", null, "OK").Show();
+                        }
+                    });
+            }
+		}
+		
+		[Action ("cancel:")]
+		void cancel(UIBarButtonItem button)
+		{
+			new UIAlertView("", "Do you want to delete this job? Or just dismiss the new job creation dialog?", null, "Cancel", "Dimiss", "Delete").Show();
+		}
+		
+		[Action ("findAddrOnGoogleMap:")]
+		void findAddrOnGoogleMap(UIButton sender)
+		{
+			var geoView = UiStoryboard.Storyboard.InstantiateViewController("GeocoderView") as GeocoderView;
+			
+			// On Done, the popover is closed before reading the result. A null SelectedResult only
+			// closes it. Otherwise the address fields, coordinates, map centre and pin are all
+			// updated from that result.
+			EventHandler doneHandler = (a, c) => {
+				m_popOver.Dismiss(true);
+				var geoRes = geoView.SelectedResult;
+				if (geoRes != null)
+				{
+					string strNumber, suburb, state, zip;
+					GeocoderView.GetAddressComponents(geoRes, 
+						out strNumber, out suburb, out state, out zip);
+					SetTextForView(InputViewTag.CustAddress, strNumber);
+					SetTextForView(InputViewTag.CustSuberb, suburb);
+					SetTextForView(InputViewTag.CustState, state);
+					SetTextForView(InputViewTag.CustZipCode, zip);
+					m_job.LocationLatitude = geoRes.Geometry.Location.Lat;
+					m_job.LocationLongitude = geoRes.Geometry.Location.Lng;
+					centerMap(m_session.Map, m_job.Location);
+					updateJobPin(m_session.Map, m_job);
+				}
+			};
+			EventHandler cancelHandler = (a, c) => m_popOver.Dismiss(true);
+			
+			geoView.Done += doneHandler;
+			geoView.Cancelled += cancelHandler;
+			// The geocoder query is "address, suburb, state". Empty fields still leave their comma
+			// separators in the string.
+			geoView.Address = m_job.CustomerAddress + ", " + m_job.CustomerSuburb + ", " + m_job.CustomerState;
+			
+			ShowPopOver(sender, geoView);
+		}
+		
+		void SetTextForView(InputViewTag viewTag, string textValue)
+		{
+			// The tagged view is focused and then editing is ended, so its end-of-editing handler
+			// runs.
+			View.ViewWithTag((int)viewTag).BecomeFirstResponder();  
+			// Since the text view is unknown, trigger EdittingEnded to make sure the server-side is updated.
+			View.ViewWithTag((int)viewTag).EndEditing(true);
+		}
+
+		[Action ("showPopOver:")]
+		void showPopOver(UIButton sender)
+		{
+	        // The wheel used depends on sender.Tag. State and bin count use a string list; the
+	        // date uses a date-only range from now to six months ahead.
+	        var picker = new SimplePickerView();
+			if (sender.Tag == (int)InputViewTag.CustState)
+			{
+				picker.SetStringItems(m_session.Codes[Code.TypeCodes.StateCode].ConvertAll(x => x.Text), sender.Title(UIControlState.Normal));
+			}
+			else if (sender.Tag == (int)InputViewTag.DateAndTime)
+			{
+				picker.SetDateTime(DateTime.Now, DateTime.Now.AddMonths(6), DateAndTime, true, false);
+			}
+			else if (sender.Tag == (int)InputViewTag.BinCount)
+			{
+				var stringItems = new List<string>() {"1", "2", "3", "4"};
+				picker.SetStringItems(stringItems, sender.Title(UIControlState.Normal));
+			}
+			
+			EventHandler doneHandler = (a, c) => {
+				m_popOver.Dismiss(true);
+                if (sender.Tag == (int)InputViewTag.CustState)
+                {
+                    // The state title is looked up by index in a fresh copy of the state code
+                    // texts, so that list must keep the same order as the one given to the picker.
+                    var stateCode = m_session.Codes[Code.TypeCodes.StateCode].ConvertAll(x => x.Text);
+                    sender.SetTitle(stateCode[picker.SelectedStringIndex], UIControlState.Normal);
+                }
+				else if (sender.Tag == (int)InputViewTag.BinCount)
+				{
+					sender.SetTitle(picker.SelectedString, UIControlState.Normal);
+				}
+			};
+			EventHandler cancelHandler = (a, c) => m_popOver.Dismiss(true);
+			
+			picker.Done += doneHandler;
+			picker.Cancelled += cancelHandler;
+			
+			ShowPopOver(sender, picker);			
+		}
+		
+		/// <summary>
+		/// On phone the content is shown as a form sheet inside a navigation controller, and
+		/// m_popOver is not set. The Dismiss calls in the handlers use m_popOver, which is only
+		/// assigned on iPad.
+		/// </summary>
+		void ShowPopOver(UIView button, UIViewController contentViewController)
+		{
+			if (UserInterfaceIdiomIsPhone)
+			{
+				UINavigationController navContr = new UINavigationController(contentViewController);
+				navContr.ModalPresentationStyle = UIModalPresentationStyle.FormSheet;
+				PresentViewController(navContr, true, null);
+			}
+			else
+			{
+				m_popOver = new UIPopoverController(contentViewController);
+				// Fixed size of 320 by 320 points, anchored at the sender's frame in this view's
+				// coordinates.
+				m_popOver.SetPopoverContentSize(new System.Drawing.SizeF(320, 320), true);
+				m_popOver.PresentFromRect(button.Frame, View, UIPopoverArrowDirection.Any, true);
+			}
+		}
+
+		[Outlet]
+		UIBarButtonItem btnCancel { get; set; }
+
+		[Outlet]
+		UIButton btnDateAndTime { get; set; }
+
+		[Outlet]
+		UIButton btnFindAddrOnGoogle { get; set; }
+
+		[Outlet]
+		UIBarButtonItem btnSave { get; set; }
+
+		[Outlet]
+		UITextView instructions { get; set; }
+
+		[Outlet]
+		UILabel labBinTypeTitle { get; set; }
+
+		[Outlet]
+		UIPickerView picker { get; set; }
+
+		[Outlet]
+		UIToolbar toolBar { get; set; }
+
+		void ReleaseDesignerOutlets()
+		{
+			if (btnCancel != null) {
+				btnCancel.Dispose();
+				btnCancel = null;
+			}
+			if (btnDateAndTime != null) {
+				btnDateAndTime.Dispose();
+				btnDateAndTime = null;
+			}
+			if (btnFindAddrOnGoogle != null) {
+				btnFindAddrOnGoogle.Dispose();
+				btnFindAddrOnGoogle = null;
+			}
+			if (btnSave != null) {
+				btnSave.Dispose();
+				btnSave = null;
+			}
+			if (instructions != null) {
+				instructions.Dispose();
+				instructions = null;
+			}
+			if (labBinTypeTitle != null) {
+				labBinTypeTitle.Dispose();
+				labBinTypeTitle = null;
+			}
+			if (picker != null) {
+				picker.Dispose();
+				picker = null;
+			}
+			if (toolBar != null) {
+				toolBar.Dispose();
+				toolBar = null;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Model for the picker columns on the iPad add-job screen. Each column's row 0 is a
+	/// placeholder prompt.
+	/// </summary>
+	internal class JobDetailPickerModel : UIPickerViewModel
+	{
+		public enum Columns
+		{
+			ServiceType,
+			WasteType,
+			BinType,
+			BinCount,
+			ColumnCount
+		}
+
+		// For each column (e.g. service type, waste type etc), a list of items available.
+		private List<string>[] m_items;
+
+		// Currently selected row for each column.
+		private int[] m_selectedRow;
+
+		// Component width for each column.
+		private int[] m_compWidth;
+
+		/**
+		 * Initialise the lists of items in the picker's columns.
+		 */
+		public JobDetailPickerModel(Job job, List<string> serviceTypes, List<string> wasteTypes,
+			List<string> binTypes)
+		{
+			// All three arrays are sized by ColumnCount, so a new column must go before
+			// ColumnCount in the enum.
+			m_items = new List<string>[(int)Columns.ColumnCount];
+			m_selectedRow = new int[(int)Columns.ColumnCount];
+			m_compWidth = new int[(int)Columns.ColumnCount];
+			m_items[(int)Columns.ServiceType] = serviceTypes;
+			// This overwrites element 0 of the list passed in, so the caller's list is changed.
+			// Each list must have at least one item, or this indexing throws.
+			m_items[(int)Columns.ServiceType][0] =  "-- Please choose Service Type --";
+			m_selectedRow[(int)Columns.ServiceType] = 0;
+			m_items[(int)Columns.WasteType] = wasteTypes;
+			m_items[(int)Columns.WasteType][0] =  "-- Please choose Waste Type --";
+			m_selectedRow[(int)Columns.WasteType] = 0;
+			m_items[(int)Columns.BinType] = binTypes;
+			m_items[(int)Columns.BinType][0] =  "-- Please choose Bin Type --";
+			m_selectedRow[(int)Columns.BinType] = 0;
+			// The BinCount column has no items, so SelectedBinCount throws if a row other than 0
+			// is recorded for it.
+			m_items[(int)Columns.BinCount] = null;
+
+			m_compWidth[(int)Columns.ServiceType] = 150;
+			m_compWidth[(int)Columns.WasteType] = 250;
+			m_compWidth[(int)Columns.BinType] = 150;
+			m_compWidth[(int)Columns.BinCount] = 100;
+		}
+		
+		/**
+		 * Event handler for when a row in the picker is selected/clicked.
+		 */
+		public override void Selected(UIPickerView picker, nint row, nint component)
+		{
+			// Only records the row number; the row's text is not looked at here.
+			m_selectedRow[(int)component] = (int)row;
+		}
+
+		/**
+		 * Get the selected service type index. Maps directly to the index in the picker.
+		 */
+		public int SelectedServiceType { get { return m_selectedRow[(int)Columns.ServiceType]; } }
+
+		/**
+		 * Get the selected waste type index. Maps directly to the index in the picker.
+		 */
+		public int SelectedWasteType { get { return m_selectedRow[(int)Columns.WasteType]; } }
+
+		/**
+		 * Get the selected bin type index. Maps directly to the index in the picker.
+		 */
+		public int SelectedBinType { get { return m_selectedRow[(int)Columns.BinType]; } }
+		
+		/**
+		 * Get the selected bin count.
+		 */
+		public int SelectedBinCount
+		{
+			get
+			{
+				int selected = m_selectedRow[(int)Columns.BinCount];
+				// Row 0 gives -1 for "not chosen". Any other row is parsed as an integer from its
+				// text.
+				return selected == 0 ? -1 : Int32.Parse(m_items[(int)Columns.BinCount][selected]);
+			}
+		}
+	}
+}

@@ -1,0 +1,343 @@
+using Dalvaria.WasteOnBoard.Common;
+using Dalvaria.WasteOnBoard.Util;
+using WasteOnBoard.DORBENO.CKControllers;
+using WasteOnBoard.DORBENO.Login;
+using WasteOnBoard.Customer;
+using MonoTouch.GoogleAnalytics;
+using System;
+using System.ComponentModel;
+using UIKit;
+using Foundation;
+using WasteOnBoard.Experimental;
+using WasteOnBoard.BinSerialTracking;
+using WasteOnBoard.BintTracking2;
+using WasteOnBoard.DORBENO.Activity;
+using Dalvaria.WasteOnBoard.UILib;
+using WasteOnBoard.Notifications;
+using WasteOnBoard.GpsTrack;
+using WasteOnBoard.Helper;
+using WasteOnBoard.Home;
+using WasteOnBoard.Job;
+using WasteOnBoard.JobList;
+using WasteOnBoard.CustomPropertyButtons;
+using WasteOnBoard.ClientBadGrounds;
+using WasteOnBoard.Session;
+using WasteOnBoard.Enhanced;
+using WasteOnBoard.Util;
+using WasteOnBoard.JobDetail;
+using WasteOnBoard.DORBENO.Home;
+using WasteOnBoard.JobFeedback;
+using WasteOnBoard.UIViewControllers;
+using WasteOnBoard.Map;
+using WasteOnBoard.TipFuel;
+using WasteOnBoard.Vehicle;
+using WasteOnBoard.WasteDisposal;
+using WasteOnBoard.ViewControllers;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.UILib.SideTab;
+using WasteOnBoard.Common.MySnapScanEngine;
+using WasteOnBoard.DORBENO.Views;
+using Dalvaria.WasteOnBoard.UILib.CKSidebar;
+using WasteOnBoard.MapItem;
+using WasteOnBoard.Location;
+using WasteOnBoard.Locations;
+using WasteOnBoard.Progress;
+using CoreGraphics;
+
+namespace WasteOnBoard
+{
+	/// <summary>
+	/// iPad app delegate using a split view with a tab bar master and a detail panel.
+	/// </summary>
+	[Register("AppDelegateIPad")]
+	public class AppDelegateIPad : AppDelegateCommon
+	{
+        private UIWindow __mt_window;
+        private UISplitViewController __mt_mySplit;
+        private UINavigationController __mt_navigationController;
+        private LoginView __mt_loginView;
+
+        #region proper view controller stuff
+        /// <summary>
+        /// Tab indexes for home and jobs.
+        /// </summary>
+        const int IndexHomeViewController = 1;
+		const int IndexJobViewController = 2;
+	    private static string LogSource = null;
+
+        UISplitViewController m_splitViewController = null;
+		LoginView m_loginViewController = null;
+	    private WasteOnBoard.DORBENO.Login.LoginViewController m_gmtloginViewController;
+
+
+        UITabBarController m_masterController = null;
+		MapViewController m_mapViewController = null;
+		JobListViewController m_jobListViewController = null;
+		TipFuelRecordListViewController m_tipFuelViewController = null;
+		HomeViewController m_homeViewController = null;
+		BinListViewController m_binListViewController = null;
+		BinInventoryController m_binInventoryController = null;
+		MapSettingsViewController m_mapSettingViewController = null;
+		ActivityRecorderListViewController m_listActivity = null;
+
+		DetailPanelView m_detailPanel = null;
+		DORBENOHomeViewController m_dorbenoHomeViewController = null;
+
+
+		UINavigationController m_homeNavigationController = null;
+		UINavigationController m_jobNavigationController = null;
+		UINavigationController m_tipFuelNavigationController = null;
+		UINavigationController m_binsNavigationController = null;
+		UINavigationController m_mapSettingNavigationController = null;
+		UINavigationController m_activyListNavigationController = null;
+        UINavigationController m_wasteDisposalNavigationController = null;
+		UINavigationController m_feedbackNavController = null;
+
+		TrackListViewController2 m_trackListViewController2 = null;
+		SideTabViewController m_sideTabViewController = null;
+		ActivityRecorderDetailViewController m_activityDetail = null;
+        WasteOnBoard.WasteDisposalDetail.WasteDisposalDetailViewController m_wasteDisposalDetailViewController = null;
+
+		OverLayView _overLayView;
+        #endregion
+
+
+        public AppDelegateIPad ()
+            : base()
+        {
+        }
+
+        #region outlet mapping
+        /// <summary>
+        /// Outlets from the interface file only store into backing fields; these properties have no
+        /// getters.
+        /// </summary>
+        [Connect ("window")]
+		UIWindow window
+        {
+			set
+            {
+                __mt_window = value;
+            }
+        }
+
+        [Connect ("mySplit")]
+		UISplitViewController mySplit
+        {
+			set
+            {
+                __mt_mySplit = value;
+            }
+        }
+
+        [Connect ("navigationController")]
+		UINavigationController navigationController
+        {
+			set
+            {
+                __mt_navigationController = value;
+            }
+        }
+
+        [Connect ("loginView")]
+		LoginView loginView
+        {
+			set
+            {
+                __mt_loginView = value;
+            }
+        }
+
+        #endregion
+
+        void HandleDoneRestoreSession(object sender, EventArgs e)
+		{
+		}
+
+		protected override void OnCurrentGpsTrackChanged()
+		{
+			if (m_trackListViewController2 != null)
+				m_trackListViewController2.CurrentGpsTrack = CurrentGpsTrack;
+		}
+
+		#region session events
+		protected override void OnSessionChanged()
+		{
+		}
+
+		/// <summary>
+		/// Sets the same unread count on the job list, home and bin list tabs. A tab is recognised
+		/// only by the first controller in its navigation stack; session.Jobs is not null-checked
+		/// here.
+		/// </summary>
+		void SessionInformJobList(object sender, EventArgs e)
+		{
+			if (session == null)
+				return;
+
+			var jobChecked = session.Jobs.FindAll(i => i.Checked == false && i.Reordering == false);
+
+			foreach (var rootViewController in m_masterController.ViewControllers)
+			{
+				var nav = rootViewController as UINavigationController;
+
+				if (nav != null)
+				{
+				    var jobVc = nav.ViewControllers[0] as JobListViewController;
+
+				    if (jobVc != null)
+						jobVc.TabBarItem.BadgeValue = jobChecked.Count > 0 ? jobChecked.Count.ToString() : null;
+
+					var homevc = nav.ViewControllers[0] as HomeViewController;
+					
+					if (homevc != null)
+						homevc.TabBarItem.BadgeValue = jobChecked.Count > 0 ? jobChecked.Count.ToString() : null;
+
+					var binvc = nav.ViewControllers[0] as BinListViewController;
+
+					if (binvc != null)
+						binvc.TabBarItem.BadgeValue = jobChecked.Count > 0 ? jobChecked.Count.ToString() : null;
+				}
+			}
+		}
+
+		void HandleUpdateUnreadChat(object sender, EventArgs e)
+		{
+		}
+
+		void HandleRemoteUpdateUnreadCountChanged(object sender, EventArgs e)
+		{
+		}
+		#endregion
+		#region viewControllers
+
+		public override void ShowCustomDetailPanel(UICardsDetailViewController controller)
+		{
+			InvokeOnMainThread(delegate
+			{
+				// Uses the first controller of the split view's first navigation stack as the
+				// card's second callback target.
+				var splitChild = (__mt_mySplit.ViewControllers[0] as UINavigationController)?.ViewControllers[0];
+				var splitp = __mt_mySplit?.ModalPresentationStyle ?? UIModalPresentationStyle.Custom;
+
+				// The split view is held modal while the card is open and released when the card
+				// closes or slides out.
+				__mt_mySplit.ModalInPopover = true;
+				controller.AddCompletionCallback(controller, new EventHandler<CancelEventArgs>((s, e) =>
+				{
+					__mt_mySplit.ModalInPopover = false;
+					__mt_mySplit.View.RemoveFromSuperview();
+				}));
+				controller.AddCompletionCallback(splitChild, new EventHandler<CancelEventArgs>((s, e) =>
+				{
+					controller.MoveOut(new CoreGraphics.CGRect(0, controller.View.Frame.Height,
+						controller.View.Frame.Width, controller.View.Frame.Height), 0.3,
+						() => {; __mt_mySplit.ModalInPopover = false; });
+				}));
+				controller.Show(__mt_mySplit);
+			});
+		}
+
+		/// <summary>
+		/// Detail screens go through the helper into the shared detail panel on the main thread.
+		/// </summary>
+		public override void ShowJobDetail(Dalvaria.WasteOnBoard.Model.Job job)
+		{
+		    InvokeOnMainThread(() => Job.JobDetail.JobDetailHelper.ShowJobDetail(job, m_detailPanel, session));
+		}
+
+		public void ShowActivityDetailController(Dalvaria.WasteOnBoard.Model.Activity.BaseActivity ba, Action<Dalvaria.WasteOnBoard.Model.Activity.BaseActivity, bool> enableClick)
+		{
+            InvokeOnMainThread(() => Job.JobDetail.JobDetailHelper.ShowActivityDetail(ba, enableClick, m_detailPanel, session));
+		}
+
+		public override void ShowWasteDisposalDetailController(Dalvaria.WasteOnBoard.Model.WasteDisposal.WasteDisposalInformation information)
+		{
+            InvokeOnMainThread(() => Job.JobDetail.JobDetailHelper.ShowWasteDisposalDetail(information, m_detailPanel, session));
+		}
+
+        public override void ShowWasteDisposalDetailController(Dalvaria.WasteOnBoard.Model.WasteDisposal.WasteDisposalInformation information, Action back)
+        {
+            InvokeOnMainThread(() => Job.JobDetail.JobDetailHelper.ShowWasteDisposalDetail(information, m_detailPanel, session, back));
+        }
+
+        public void EnableOrDisableRightScreen(bool enable)
+		{
+		}
+
+		protected override void UpdateViews()
+		{
+		}
+        #endregion
+
+        #region login
+
+        public override void ShowBlockingPopup(UIViewController controller)
+		{
+			PresentViewController(controller, true, null);
+		}
+
+		/// <summary>
+		/// Presents login over the split view full screen; it is dismissed on success. As on
+		/// iPhone, each call adds another Success handler.
+		/// </summary>
+		public override void ShowLoginScreen(string msg)
+		{
+		    InvokeOnMainThread(delegate
+			{
+				if (m_gmtloginViewController == null)
+				{
+					m_gmtloginViewController = new LoginViewController();
+				}
+
+				m_splitViewController.ModalPresentationStyle = UIModalPresentationStyle.FullScreen;
+				m_gmtloginViewController.Success +=
+                    (sender, args) => InvokeOnMainThread(() => m_splitViewController.DismissViewController(true, null));
+
+				m_splitViewController.PresentViewController(m_gmtloginViewController, true, null);
+				m_gmtloginViewController.SetMessage(msg);
+
+                DismissInformationView();
+                DismissDownloadingMsgView();
+                DismissPickJobPopup(true);
+               
+                OverlayMsg = null;
+                HideBtProgressHud();
+            });
+
+		}
+
+		public override void PushMessageToLoginScreen(string msg)
+		{
+			InvokeOnMainThread(delegate
+			{
+				if (m_gmtloginViewController == null)
+				{
+                    ShowLoginScreen(msg);
+				}
+				else
+				{
+					m_gmtloginViewController.SetMessage(msg);
+				}
+			});
+		}
+
+		/// <summary>
+		/// Calls the older login controller without a null check; the newer one is checked first.
+		/// </summary>
+		public override void DisableRecover()
+		{
+			InvokeOnMainThread(delegate
+			{
+				DismissPickJobPopup(false);
+                m_loginViewController.DisableRecover();
+                if (m_gmtloginViewController != null)
+                {
+					m_gmtloginViewController.DisableRecover();
+                }
+			});
+		}
+
+		#endregion
+	}
+}

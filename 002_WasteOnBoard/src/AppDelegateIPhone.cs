@@ -1,0 +1,360 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.IO;
+using MonoTouch.GoogleAnalytics;
+using UIKit;
+using Foundation;
+using CoreGraphics;
+using WasteOnBoard.Notifications;
+using Dalvaria.WasteOnBoard.Common;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Util;
+using WasteOnBoard.BinSerialTracking;
+using WasteOnBoard.BintTracking2;
+using WasteOnBoard.ClientBadGrounds;
+using WasteOnBoard.Enhanced;
+using WasteOnBoard.DORBENO.Activity;
+using WasteOnBoard.DORBENO.Home;
+using WasteOnBoard.DORBENO.Login;
+using WasteOnBoard.GpsTrack;
+using WasteOnBoard.JobFeedback;
+using WasteOnBoard.Helper;
+using WasteOnBoard.Home;
+using WasteOnBoard.JobList;
+using WasteOnBoard.Map;
+using WasteOnBoard.MapItem;
+using WasteOnBoard.Progress;
+using WasteOnBoard.Resources;
+using WasteOnBoard.Session;
+using WasteOnBoard.TipFuel;
+using WasteOnBoard.UIViewControllers;
+using WasteOnBoard.Util;
+using WasteOnBoard.Vehicle;
+using WasteOnBoard.ViewControllers;
+using WasteOnBoard.WasteDisposalDetail;
+using WasteOnBoard.JobDetail;
+using WasteOnBoard.Feedback;
+using Dalvaria.WasteOnBoard.DataAccess;
+using Dalvaria.WasteOnBoard.Logging;
+
+
+namespace WasteOnBoard
+{
+	/// <summary>
+	/// iPhone app delegate built around a tab bar controller, with a login screen shown as the
+	/// window root.
+	/// </summary>
+	[Register ("AppDelegateIPhone")]
+	public class AppDelegateIPhone : AppDelegateCommon
+	{
+        private const string LogSource = "AppDelegateIPhone";
+
+        #region custom view controllers
+        LoginView m_loginViewController = null;
+	    private WasteOnBoard.DORBENO.Login.LoginViewController m_dorbenoLoginViewController;
+
+
+        UITabBarController m_mainController = null;
+		MapViewController m_mapViewController = null;
+		JobListViewController m_jobListViewController = null;
+		ActivityRecorderListViewController m_activityListController = null;
+		JobDetailController m_jobDetailViewController = null;
+        WasteDisposalDetail.WasteDisposalDetailViewController m_wasteDisposalDetailViewController = null;
+		TipFuelRecordListViewController m_tipFuelViewController = null;
+		TrackListViewController m_trackViewController = null;
+		HomeViewController m_homeViewController = null;
+		UIViewController m_testController = null;
+		BinListViewController m_binListViewController = null;
+		BinInventoryController m_binInventoryController = null;
+		DORBENOHomeViewController m_dorbenoHomeViewController = null;
+		UINavigationController m_homeNavigationController = null;
+		UINavigationController m_mapNavigationController = null;
+		UINavigationController m_jobNavigationController = null;
+		UINavigationController m_tipFuelNavigationController = null;
+		UINavigationController m_binsNavigationController = null;
+		UINavigationController m_activityListNavigationController = null;
+        UINavigationController m_wasteDisposalNavigationController = null;
+        #endregion
+
+        public AppDelegateIPhone ()
+            : base()
+        {
+        }
+
+        [Outlet]
+		UIWindow window { set; get; }
+
+        [Outlet]
+		UIViewController tabController { set; get; }
+		void ReleaseDesignerOutlets ()
+		{
+		}
+
+		protected void SetWindow (UIWindow win)
+		{
+            window = win;
+		}
+
+        /// <summary>
+        /// Builds the login controller once, drops the tab controller if logged in and tears down
+        /// the waste disposal navigation stack so it is rebuilt on next use.
+        /// </summary>
+        public override void ShowLoginScreen(string msg)
+        {
+            InvokeOnMainThread(delegate
+            {
+				if (m_dorbenoLoginViewController == null)
+				{
+					m_dorbenoLoginViewController = new DORBENO.Login.LoginViewController();
+				}
+				if (loggedIn)
+				{
+					tabController.RemoveFromParentViewController();
+					loggedIn = false;
+				}
+
+                if (m_wasteDisposalNavigationController != null)
+                {
+                    foreach (UIViewController c in m_wasteDisposalNavigationController.ChildViewControllers)
+                    {
+                        c.RemoveFromParentViewController();
+                    }
+                    m_wasteDisposalNavigationController.RemoveFromParentViewController();
+                    m_wasteDisposalDetailViewController.RemoveFromParentViewController();
+                    m_wasteDisposalNavigationController = null;
+                    m_wasteDisposalDetailViewController = null;
+                }
+
+				// A new Success handler is added on every call, so after several logouts one
+				// success sets the root that many times.
+				m_dorbenoLoginViewController.Success +=
+                    (sender, args) => InvokeOnMainThread(() => window.RootViewController = tabController);
+
+                window.RootViewController = m_dorbenoLoginViewController;
+				m_dorbenoLoginViewController.SetMessage(msg);
+                DismissInformationView();
+                DismissDownloadingMsgView();
+                DismissPickJobPopup(true);
+                OverlayMsg = null;
+                HideBtProgressHud();
+            });
+        }
+
+        public override void PushMessageToLoginScreen(string msg)
+        {
+            InvokeOnMainThread(delegate
+           {
+               if (m_dorbenoLoginViewController == null)
+               {
+                   this.ShowLoginScreen(msg);
+               }
+               else
+               {
+                   m_dorbenoLoginViewController.SetMessage(msg);
+               }
+           });
+        }
+
+		protected override void OnCurrentGpsTrackChanged()
+		{
+			if (m_trackViewController != null)
+				m_trackViewController.CurrentGpsTrack = CurrentGpsTrack;
+		}
+
+		private void CreateTabActivityViewController()
+		{
+			UIStoryboard storyBoard = UIStoryboard.FromName ("WasteOnBoard", null);
+			m_activityListController = storyBoard.InstantiateViewController ("ActivityRecorderListViewController") as ActivityRecorderListViewController;
+			m_activityListController.Title = LocalizableString.tabBarActivity;
+			m_activityListNavigationController = new UINavigationController (m_activityListController);
+		}
+
+        void CreateEnhancedWasteController()
+        {
+            m_wasteDisposalDetailViewController = new WasteDisposalDetailViewController();
+            m_wasteDisposalNavigationController = new UINavigationController(m_wasteDisposalDetailViewController);
+        }
+
+        #region session events
+        protected override void OnSessionChanged()
+		{
+		}
+
+		/// <summary>
+		/// The badge counts jobs that are neither checked nor being reordered; no jobs gives 0.
+		/// </summary>
+		void InformJobList(object sender, EventArgs e)
+		{
+            if (session == null)
+                return;
+
+            if (session.Jobs != null && session.Jobs.Count > 0)
+            {
+                UpdateJobBadge(session.Jobs.FindAll(i => i.Checked == false && i.Reordering == false).Count);
+            }
+            else
+            {
+                UpdateJobBadge(0);
+            }
+		}
+
+        protected override void UpdateViews()
+        {
+        }
+
+        void HandleRemoteUpdateUnreadCountChanged()
+        {
+        }
+        #endregion
+        #region showviewcontroller
+
+        // This handles the case of an external starting point for a Job Detail, so we might have to wait for stuff to get 
+        // booted up. 
+        public override void ShowJobDetail(Dalvaria.WasteOnBoard.Model.Job job)
+        {
+            base.ShowJobDetail(job);
+        }
+
+        /// <summary>
+        /// Creates the waste disposal navigation on first use as a full-screen stack; the back
+        /// handlers are replaced on every call.
+        /// </summary>
+        public override void ShowWasteDisposalDetailController(Dalvaria.WasteOnBoard.Model.WasteDisposal.WasteDisposalInformation information, Action back)
+        {
+            if (m_wasteDisposalDetailViewController == null)
+            {
+                CreateEnhancedWasteController();
+				m_wasteDisposalNavigationController.ModalPresentationStyle = UIModalPresentationStyle.FullScreen;
+            }
+            m_wasteDisposalDetailViewController.Back = () =>
+            {
+                m_wasteDisposalDetailViewController.PopViewControllerAnimated(true);
+                ShowReorderBinsForContainerExchange(
+                     Repository.GetJobById(information.BinLists.Job.Id).LastExcPosition, information);
+
+                // The disposal goes one place after the job's last exchange position, e.g. last 4
+                // gives 5.
+                information.WasteDisposal.JobPosition = information.BinLists.Job.LastExcPosition + 1;
+                ReportService.LogContainerExchangeCode(information.WasteDisposal);
+                if (back != null)
+                {
+                    back();
+                }
+            };
+
+			var backButton = new UIButton(new CGRect(0, 0, 80, 50));
+            backButton.SetTitle(" Back", UIControlState.Normal);
+            backButton.SetTitleColor(UIColor.Black,UIControlState.Normal);
+
+			// The custom back button pops first, then asks whether to reorder; "No" only
+			// dismisses, so back is never called then.
+			backButton.TouchDown += (sender, e) =>
+            {
+                
+                // Reads m_jobDetailViewController, which this class does not set here; if it is
+                // still null this throws before the pop.
+                Console.Write(m_jobDetailViewController.Controllers.ToString());
+                m_wasteDisposalDetailViewController.NavigationController.PopViewControllerAnimated(true);
+                var alert = UIAlertController.Create("Reorder positions?",
+                                                     "Do you want to reorder the bins and probe exchange positions?",
+                                                     UIAlertControllerStyle.Alert);
+
+                alert.AddAction(UIAlertAction.Create("No", UIAlertActionStyle.Cancel, null));
+                alert.AddAction(UIAlertAction.Create("Yes", UIAlertActionStyle.Destructive, _ =>
+                {
+					// The information dialog is given 45 and false as shown.
+					InformationDialog.PopupInformationDialog(" ...reordering steps", "Just a quick rearrange of the bins and probe exchange positions... \n Press OK when finished", 45, false);
+                    ShowReorderBinsForContainerExchange(
+                        Repository.GetJobById(information.BinLists.Job.Id).LastExcPosition, information);
+
+                    information.WasteDisposal.JobPosition = information.BinLists.Job.LastExcPosition + 1;
+                    ReportService.LogContainerExchangeCode(information.WasteDisposal);
+					if (back != null)
+					{
+						back();
+					}
+                }));
+
+                PresentViewController(alert, true, null);
+            };
+			m_wasteDisposalDetailViewController.NavigationItem.LeftBarButtonItem = new UIBarButtonItem(backButton);
+            m_wasteDisposalDetailViewController.Load(information.WasteDisposal);
+        }
+
+
+		private void ShowContainerExchangeInWastedisposal(UIViewController controller)
+		{
+            UIButton cancelButton = new UIButton(new CGRect(0, 0, 80, 50));
+            cancelButton.SetTitle(" Cancel", UIControlState.Normal);
+			cancelButton.SetTitleColor(UIColor.White, UIControlState.Normal);
+			cancelButton.TouchDown += (sender, e) =>
+			{
+				m_wasteDisposalDetailViewController.NavigationController.PopViewControllerAnimated(true);
+			};
+
+			controller.NavigationItem.RightBarButtonItem = new UIBarButtonItem(cancelButton);
+			controller.NavigationItem.LargeTitleDisplayMode = UINavigationItemLargeTitleDisplayMode.Never;
+			controller.Title = "Acknowledge Probe Exchange Completion";
+		}
+
+        public override void ShowWasteDisposalDetailController(Dalvaria.WasteOnBoard.Model.WasteDisposal.WasteDisposalInformation information)
+        {
+            ShowWasteDisposalDetailController(information, null);
+        }
+
+        private void HandleUpdateUnreadChat(object sender, EventArgs e)
+		{
+            UpdateViews();
+		}
+        #endregion
+
+        #region login
+
+        /// <summary>
+        /// Calls the older login controller without a null check; the DORBENO one is checked.
+        /// </summary>
+        public override void DisableRecover()
+		{
+			InvokeOnMainThread(delegate
+			{
+				DismissPickJobPopup(false);
+                m_loginViewController.DisableRecover();
+                if (m_dorbenoLoginViewController != null)
+                {
+					m_dorbenoLoginViewController.DisableRecover();
+                }
+			});
+		}
+
+		#endregion
+        public override void ShowBlockingPopup(UIViewController controller)
+		{
+			PresentViewController(controller, true, null);
+		}
+
+	    /// <summary>
+	    /// Holds the home navigation modal while the card is shown; one completion removes its
+	    /// view, the other slides the card down over 0.3 seconds before releasing it.
+	    /// </summary>
+	    public override void ShowCustomDetailPanel(UICardsDetailViewController controller)
+	    {
+			InvokeOnMainThread(delegate
+			{
+				m_homeViewController.NavigationController.ModalInPopover = true;
+				controller.AddCompletionCallback(controller, new EventHandler<CancelEventArgs>((s, e) =>
+				{
+					m_homeViewController.NavigationController.ModalInPopover = false;
+					m_homeViewController.NavigationController.View.RemoveFromSuperview();
+				}));
+				controller.AddCompletionCallback(m_homeViewController, new EventHandler<CancelEventArgs>((s, e) =>
+				{
+					controller.MoveOut(new CoreGraphics.CGRect(0, controller.View.Frame.Height,
+						controller.View.Frame.Width, controller.View.Frame.Height), 0.3,
+						() => {; m_homeViewController.NavigationController.ModalInPopover = false; });
+				}));
+				controller.Show(m_homeNavigationController);
+			});
+	    }
+    }
+}

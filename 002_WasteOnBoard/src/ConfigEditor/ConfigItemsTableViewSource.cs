@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using Foundation;
+using UIKit;
+using Dalvaria.WasteOnBoard.Model;
+
+namespace WasteOnBoard.ConfigEditor
+{
+	public class ConfigItemsTableViewSource : UITableViewSource
+	{
+		static readonly string ReusableCellID = "ReusableCellID";
+		/// <summary>
+		/// Only the Basic section is used for selection; rows in any other section clear the
+		/// selection.
+		/// </summary>
+		enum Sections
+		{
+			Basic = 0,
+			Misc = 1,
+			
+			SectionCount
+		} 
+		
+		List<ConfigItem> m_configItems;
+		ConfigItem m_selectedItem;
+		
+		public ConfigItemsTableViewSource (Session session)
+		{
+			m_configItems = new List<ConfigItem>();
+
+			ConfigItem item;
+            // Items are added in a fixed order that the Session setter relies on: 0 waste, 1
+            // container, 2 material codes.
+            item = new ConfigItem ()
+            {
+                Title = "Waste Types",
+                Detail = Util.MyHelper.GetCodeListDescription (session.WasteCodes2),
+                Data = session.WasteCodes2
+			};
+			m_configItems.Add (item);
+            item = new ConfigItem ()
+            {
+                Title = "Waste Container Types",
+                Detail = Util.MyHelper.GetCodeListDescription (session.ContainerCodes),
+                Data = session.ContainerCodes
+			};
+			m_configItems.Add (item);
+            item = new ConfigItem ()
+            {
+                Title = "Weighing Protocols",
+                Detail = Util.MyHelper.GetCodeListDescription (session.MaterialCodes),
+                Data = session.MaterialCodes
+			};
+			m_configItems.Add (item);
+
+			// The first item starts out selected, so SelectedItem is non-null until a row outside
+			// the list is tapped.
+			if (m_configItems.Count > 0)
+			{
+				m_selectedItem = m_configItems[0];
+			}
+		}
+		
+		public Session Session
+		{
+			set {
+				// Indexes 0 to 2 match the order of the constructor; adding or moving an item
+				// there must be done here as well.
+				ConfigItem item = m_configItems[0];
+				item.Detail = Util.MyHelper.GetCodeListDescription (value.WasteCodes);
+				item = m_configItems[1];
+				item.Detail = Util.MyHelper.GetCodeListDescription (value.ContainerCodes);
+				item = m_configItems[2];
+				item.Detail = Util.MyHelper.GetCodeListDescription (value.MaterialCodes);
+			}
+		}
+		
+		#region Row selection
+		
+		public override void RowSelected (UITableView tableView, NSIndexPath indexPath)
+		{
+			// Any row outside the item list clears the selection instead of throwing.
+			if (indexPath.Section == (int)Sections.Basic &&
+					indexPath.Row >= 0 && indexPath.Row < m_configItems.Count)
+			{
+				m_selectedItem = m_configItems[(int)indexPath.Row];
+			} else {
+				m_selectedItem = null;
+			}
+		}
+				
+
+		public ConfigItem SelectedItem
+		{
+			get {
+				return m_selectedItem;
+			}
+			private set{
+				m_selectedItem = value;
+			}
+		}
+		
+		public event EventHandler SelectedItemChanged;
+		
+		#endregion
+	}
+	
+	public class ConfigItem
+	{
+		public string Title;
+		public string Detail;
+		public object Data;
+	}
+}

@@ -1,0 +1,76 @@
+using Dalvaria.WasteOnBoard.UILib.CKSidebar;
+using UIKit;
+
+namespace WasteOnBoard.DORBENO.CKControllers
+{
+	public class CkSidebarWrapper : Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge.ICKBadgeSidebarItem
+	{
+		private CKSideBarItem _barItem;
+		public CKSideBarItem BarItem
+		{
+			set { _barItem = value; }
+		}
+
+		private bool _isSelected;
+		private string _badgeText;
+		private string _name;
+		private string _title;
+
+		/// <summary>
+		/// Only the controller is kept; the icon arguments are ignored.
+		/// </summary>
+		public CkSidebarWrapper(string icon, UIViewController controller)
+		{
+			_controller = controller;
+		}
+
+		public CkSidebarWrapper(string iconSelected, string iconUnSelected, UIViewController controller)
+		{
+			_controller = controller;
+		}
+
+		/// <summary>
+		/// The controller passed in is returned unchanged as the sidebar item's content.
+		/// </summary>
+		private readonly UIViewController _controller;
+		public UIViewController Controller
+		{
+			get
+			{
+				return _controller;
+			}
+		}
+
+		public bool IsSelected
+		{
+			set
+			{
+				_isSelected = value;
+			}
+		}
+
+		public string Name
+		{
+			set
+			{
+				_name = value;
+			}
+		}
+
+		public string BadgeText
+		{
+			set
+			{
+				_badgeText = value;
+			}
+		}
+
+		public string Title
+		{
+			set
+			{
+				_title = value;
+			}
+		}
+	}
+}

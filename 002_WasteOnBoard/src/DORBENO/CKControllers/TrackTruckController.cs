@@ -1,0 +1,345 @@
+using Foundation;
+using UIKit;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.Activity;
+using Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge;
+using WasteOnBoard.DORBENO.Activity;
+using Dalvaria.WasteOnBoard.UILib.CKSidebar;
+using WasteOnBoard.DORBENO.JobDetail.Biodry;
+using System.Linq.Expressions;
+using System.Diagnostics.CodeAnalysis;
+
+namespace WasteOnBoard.DORBENO.CKControllers
+{
+    /// <summary>
+    /// Split view for truck activity. Slot 0 is always the activity list and slot 1 is the current
+    /// detail. It starts with an empty placeholder as detail, because a split view needs both slots
+    /// filled.
+    /// </summary>
+    public sealed class CKTruckActivityController : UISplitViewController, ICKBadgeSidebarItem
+    {
+        public CKSideBarItem BarItem { private get; set; }
+
+        readonly ActivityRecorderListViewController Master;
+        UIViewController Detail;
+        public UIViewController Controller { get { return this; } }
+
+        public bool IsSelected { private get; set; }
+
+        public string BadgeText { private get; set; }
+
+        public string Name { private get; set; }
+
+        /// <summary>
+        /// Navigation key string for the break detail.
+        /// </summary>
+        public const string ShowBreak = "break";
+
+        public CKTruckActivityController(Session session)
+        {
+            Master = new ActivityRecorderListViewController(session);
+            ViewControllers = new[] { Master, new UIViewController() };
+        }
+
+        /// <summary>
+        /// Passes the session only to the master list. A detail that has already been created keeps
+        /// its old session.
+        /// </summary>
+        public Session Session
+        {
+            set
+            {
+                Master.Session = value;
+            }
+        }
+
+        /// <summary>
+        /// The End activity leaves the current detail unchanged.
+        /// </summary>
+        void GetDetailByActivity(ActivityType type)
+        {
+            if (type == ActivityType.End) return;
+
+            switch (type)
+            {
+                case ActivityType.Driving:
+                    Detail = new BiodryRouteViewController(false);
+                    break;
+                default:
+                    Detail = new UIViewController();
+                    break;
+            }
+
+            SetDetail();
+        }
+
+        void SetDetail()
+        {
+            SwitchDetailView(Detail);
+        }
+
+        /// <summary>
+        /// If the detail is a navigation stack with a route view on top, that view is reused and
+        /// popped back to root, and is not replaced. Any other detail, including one that is not a
+        /// navigation controller, is swapped out. Note that only the top controller is checked, so
+        /// a route view lower in the stack does not count.
+        /// </summary>
+        void SwitchDetailView(UIViewController controller)
+        {
+            UINavigationController nav = null;
+
+            if (ViewControllers[1] is UINavigationController)
+                nav = (UINavigationController)ViewControllers[1];
+
+            if (nav == null || !(nav.TopViewController is BiodryRouteViewController))
+            {
+                // switch detail view
+                ViewControllers =
+                    ViewControllers[0]
+                    .Arr(controller);
+            }
+            else
+            {
+                // update route view, if hierarchy already contains one
+                var top = (BiodryRouteViewController)nav.TopViewController;
+
+                top.IsRoute = true;
+                nav.PopToRootViewController(false);
+            }
+        }
+
+        /// <summary>
+        /// Overridden so that child controllers calling ShowViewController land in the detail slot
+        /// and the master stays in place.
+        /// </summary>
+        public override void ShowViewController(UIViewController vc, Foundation.NSObject sender)
+        {
+            SwitchDetailView(vc);
+        }
+    }
+
+    /// <summary>
+    /// Feedback split view with a fixed master and detail, both built from the same session.
+    /// </summary>
+    public sealed class CKFeedbackController : UISplitViewController, ICKBadgeSidebarItem
+    {
+        public CKSideBarItem BarItem { private get; set; }
+
+        readonly UIViewController Master;
+        readonly UIViewController Detail;
+        public UIViewController Controller { get { return this; } }
+
+        public bool IsSelected { private get; set; }
+
+        public string BadgeText { private get; set; }
+
+        public string Name { private get; set; }
+
+        public CKFeedbackController(Session session)
+        {
+            Master = new TrackEntryMasterViewController(session);
+            Detail = new TrackEntryDetailViewController(session);
+
+            ViewControllers = Master.Arr(Detail);
+        }
+
+        /// <summary>
+        /// These casts depend on Master and Detail keeping the concrete types set in the
+        /// constructor.
+        /// </summary>
+        public Session Session
+        {
+            set
+            {
+                ((TrackEntryDetailViewController)Detail).Session = value;
+                ((TrackEntryMasterViewController)Master).Session = value;
+            }
+        }
+
+        public override void ShowViewController(UIViewController vc, Foundation.NSObject sender)
+        {
+           SwitchDetailView(vc);
+        }
+
+        /// <summary>
+        /// Only the detail slot changes. The master at index 0 is kept.
+        /// </summary>
+        void SwitchDetailView(UIViewController controller)
+        {
+            ViewControllers =
+                    ViewControllers[0]
+                    .Arr(controller);
+        }
+    }
+
+    /// <summary>
+    /// Waste disposal split view. Without a waybill route there is nothing to reweigh, so the
+    /// detail is an empty placeholder. With a route, it is the change-weight screen.
+    /// </summary>
+    public sealed class CKWasteDisposal : UISplitViewController, ICKBadgeSidebarItem
+    {
+        public CKSideBarItem BarItem { private get; set; }
+
+        UIViewController Master;
+        UIViewController Detail;
+        public UIViewController Controller { get { return this; } }
+
+        public bool IsSelected { private get; set; }
+
+        public string BadgeText { private get; set; }
+
+        public string Name { private get; set; }
+
+        public const string CurrentDisposal = "currentdisposal";
+
+        public CKWasteDisposal(Session session)
+        {                                                     
+            if (session.WayBillRoute == null)
+            {
+                this.Master = new CurrentDisposalViewController(session);   
+                Detail = new UIViewController();
+            }
+            else
+            {
+                Detail = new ChangeWeightDetailViewController(session);
+               
+                Master = new CurrentDisposalViewController(session);      
+            }
+
+            ViewControllers = Master.Arr(Detail);
+        }
+
+        /// <summary>
+        /// The session is forwarded only when slot 1 is the change-weight controller. This also
+        /// covers the master, so in the placeholder layout neither controller gets the new session.
+        /// The first branch casts the Detail field, which assumes that Detail is still the
+        /// controller at index 1.
+        /// </summary>
+        public Session Session
+        {
+            set
+            {
+                if (ViewControllers[1] is ChangeWeightDetailViewController)
+                {
+                    ((ChangeWeightDetailViewController)Detail).Session = value;
+                }                                
+
+                if ((ViewControllers[0] is CurrentDisposalViewController) && (ViewControllers[1] is ChangeWeightDetailViewController))
+                {
+                    var masterController = (CurrentDisposalViewController)(ViewControllers[0]);
+                    masterController.Session = value;
+                }
+            }
+        }
+
+        public override void ViewDidAppear(bool animated)
+        {
+            base.ViewDidAppear(animated);
+        }
+
+        /// <summary>
+        /// Unlike the other controllers, this one replaces the master slot and keeps the detail.
+        /// </summary>
+        void ChangeWeightDetail(UIViewController controller)
+        {
+            // switch detail view
+            ViewControllers =
+                controller
+                .Arr(ViewControllers[1]);
+        }
+
+        /// <summary>
+        /// Only disposal masters are accepted. Any other controller passed in is silently ignored.
+        /// </summary>
+        public override void ShowViewController(UIViewController vc, Foundation.NSObject sender)
+        {
+            if (vc is CurrentDisposalViewController)
+                ChangeWeightDetail(vc);
+        }
+    }
+
+    /// <summary>
+    /// Home split view. The detail starts as an empty placeholder, and the home list receives a
+    /// callback for showing detail.
+    /// </summary>
+    public sealed class CKHomeController : UISplitViewController, ICKBadgeSidebarItem
+    {
+        public CKSideBarItem BarItem { private get; set; }
+
+        public readonly UIViewController Detail;
+        public UIViewController Controller { get { return this; } }
+        public const string DetailTab = "homedetail";
+        public const string RouteDetail = "route";
+        public const string ChatDetail = "chat";
+
+        public bool IsSelected { private get; set; }
+
+        public string BadgeText { private get; set; }
+
+        public string Name { private get; set; }
+
+        public CKHomeController(Session session)
+        {
+            var h = new TrackHomeViewController(session, ShowHomeDetail);
+
+            var DetailController = new UIViewController();
+            Detail = DetailController;
+
+            ViewControllers = h.Arr(DetailController);
+        }
+
+        public Session Session
+        {
+            set
+            {
+                if (ViewControllers[0] is TrackHomeViewController)
+                {
+                    ((TrackHomeViewController)ViewControllers[0]).Session = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Saves the home controller's type name followed by "|" as the navigation state. With
+        /// nothing after the separator, the state carries no argument.
+        /// </summary>
+        static void ShowHomeDetail()
+        {
+            NavigationManager.Save(typeof(TrackHomeViewController).FullName + "|");            
+        }
+
+        void ChangeDetail(UIViewController controller)
+        {
+            UINavigationController nav = null;
+
+            if (ViewControllers[1] is UINavigationController)
+                nav = (UINavigationController)ViewControllers[1];
+
+            if (nav == null || !(nav.TopViewController is BiodryRouteViewController))
+            {
+                // switch detail view
+                ViewControllers =
+                    ViewControllers[0]
+                    .Arr(controller);
+            }
+            else
+            {
+                // update route view, if hierarchy already contains one
+                var top = (BiodryRouteViewController)nav.TopViewController;
+
+                top.IsRoute = true;
+                nav.PopToRootViewController(false);
+            }     
+        }
+
+        /// <summary>
+        /// A home request passes null as the new detail. Unless a route view is currently on top,
+        /// this replaces slot 1 with null.
+        /// </summary>
+        public override void ShowViewController(UIViewController vc, Foundation.NSObject sender)
+        {
+            if (vc is TrackHomeViewController)
+                ChangeDetail(null);
+        }
+    }
+}

@@ -1,0 +1,262 @@
+using System;
+using System.Threading.Tasks;
+using Foundation;
+using UIKit;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.UILib.MyCardView;
+using Dalvaria.WasteOnBoard.Logic.Clients;
+using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
+using Dalvaria.WasteOnBoard.UILib;
+using WasteOnBoard.Map;
+using WasteOnBoard.Helper;
+using WasteOnBoard.DORBENO.GPS;
+using Dalvaria.WasteOnBoard.Logic.Utils;
+using WasteOnBoard.Messages;
+using System.Diagnostics;
+using System.CodeDom.Compiler;
+using Dalvaria.WasteOnBoard.GUI.iOS;
+
+
+namespace WasteOnBoard.DORBENO.Container
+{
+	[Register ("ReportContainerCell")]
+	public class ReportContainerCell : UITableViewCell, ICardItem
+	{
+		public static readonly NSString Key = new NSString ("ReportContainerCell");
+		public static readonly UINib Nib;
+
+		[Outlet]
+		UIButton btnOpenMap { get; set; }
+
+		[Outlet]
+		UIButton btnReport { get; set; }
+
+		[Outlet]
+		UIButton btnState { get; set; }
+
+		[Outlet]
+		UILabel lblState { get; set; }
+
+		static ReportContainerCell ()
+		{
+			Nib = UINib.FromName ("ReportContainerCell", NSBundle.MainBundle);
+		}
+
+		protected ReportContainerCell (IntPtr handle) : base (handle)
+		{
+		}
+
+		public event EventHandler CardItemUpdated
+		{
+			add { }
+			remove { }
+		}
+
+		private static bool IsPhone
+		{
+			get { return UIDevice.CurrentDevice.UserInterfaceIdiom == UIUserInterfaceIdiom.Phone; }
+		}
+
+		Session _session;
+		public Session Session
+		{
+			set { _session = value;}
+		}
+
+		private Job _job;
+		public Job Job
+		{
+			set { _job = value; }
+		}
+
+        public UIView CardView
+        {
+            get { return this; }
+        }
+
+        public void UpdateView()
+        {
+            switch(_job.LocationStage)
+            {
+                case Job.LocationReportingState.NotReported:
+                   OpenMap();
+                    break;
+                case Job.LocationReportingState.ReportedOutside:
+
+                    UpdateButton(btnReport, false);
+                    btnState.SetImage(ApplicationController.ImageManager.GetImage("greenSpot"), UIControlState.Normal);
+                    break;
+                case Job.LocationReportingState.ReportedInside:
+                    
+                    UpdateButton(btnReport, false);
+                    UpdateButton(btnState, true);
+                    btnState.SetImage(ApplicationController.ImageManager.GetImage("greenSpot"), UIControlState.Normal);
+                    break;
+                default:
+                    throw new ArgumentOutOfRangeException();
+            }
+        }
+
+        private void UpdateButton(UIButton button, bool enabled)
+        {
+            button.Layer.CornerRadius = 1f;
+            button.Layer.BorderWidth = 0.5f;
+            button.Layer.BorderColor = UIColor.Gray.CGColor;
+            button.Enabled = enabled;
+            if (enabled)
+            {
+                button.SetTitleColor(MainStyles.DarkBlue, UIControlState.Normal);
+            }
+            else
+            {
+                button.SetTitleColor(UIColor.Gray, UIControlState.Normal);
+            }
+        }
+
+        private void OpenMap()
+        {
+            btnOpenMap.Enabled = true;
+            btnOpenMap.TouchUpInside += (s1, e1) =>
+            {
+                var map = new LocateOnMapController(ClientSettings.GoogleApiKey);
+                WasteOnBoard.Helper.NavHelper.PresentingJobVC.NavigationController.PushViewController(map, true);
+                map.OnProcessFinished += (sender, e) =>
+                {
+                    WasteOnBoard.Helper.NavHelper.PresentingJobVC.NavigationController.PopViewController(true);
+
+
+                    if (map.Result.HasValue)
+                    {
+                        GetAddresByLatLng(map.Result.Value.Latitude, map.Result.Value.Longitude);
+                        var parentController = NavHelper.PresentingJobVC as UIjobDetailViewController;
+                        parentController.AdjustContainerLocation(map.Result.Value.Latitude, map.Result.Value.Longitude);
+                    }
+                };
+            };
+        }
+
+        private void ResetLocation()
+        {
+            btnReport.TouchUpInside += (s, e) =>
+                                            {
+                                                var controller = new ResetContainerlocationController(_job.Container);
+                                                controller.Show(NavHelper.PresentingJobVC);
+                                            };
+        }
+
+        private void ReportCurrentLocation()
+        {
+            btnReport.TouchUpInside += async (s, e) =>
+                {
+                    btnReport.UserInteractionEnabled = false;
+                    var locator = LocationLocatorHelper.Locator;
+                    var position = locator.GetPosition();
+					
+                    var appleButton = s as UIButton;
+                    if (position == null)
+                    {
+                        LocationLocatorHelper.OnSystemPositionRequired(this, "GPS sign cannot be found, please insert manually");
+                        appleButton.UserInteractionEnabled = true;
+                    }
+                    else
+                    {
+                        var last = Settings.Instance.LastDORBENOConfiguration;
+                        
+                        if (Settings.Instance.RequirementFlags.Contains(ReportingRequirement.AddressLookup) && last.GoogleApiKey != null)
+                        {
+                                var controller = new PerformReportingMobilelController();
+                                var start = controller.Start(RouteReportType.ContainerLocation);
+                                await start.ContinueWith( async (t) =>{
+                                    if (t.Result == ReportingResult.Completed)
+                                    {
+                                        controller.ReportContainerLocation();
+                                        _job.LocationStage = Job.LocationReportingState.ReportedInside;
+                                        _job.Container.Latitude = _job.ClientAddress.Latitude;
+                                        _job.Container.Longitude = _job.ClientAddress.Longitude;
+                                        _job.Container.LocationSource = GpsData.LocationSource.Driver;
+                                        await KocAgentSender.Instance.Send(_job.Container);
+                                        UpdateButton(btnReport, false);
+                                        UpdateButton(btnState, true);
+                                        btnState.SetImage(ApplicationController.ImageManager.GetImage("greenSpot"), UIControlState.Normal);
+                                    }
+                                    else if(t.Result == ReportingResult.Failed)
+                                    {
+                                        CurrentCheckSheet.GetReportableForm(favorReponse: 
+                                            LocationReporting.GetReportableObjects(RouteReportType.ContainerLocation))?.ResetLocation();
+                                        UpdateButton(btnReport, false);
+                                    }
+                                    appleButton.UserInteractionEnabled = true;
+                                },
+                                TaskScheduler.FromCurrentSynchronizationContext());
+                         
+                        }
+                        else if (Settings.Instance.RequirementFlags.Contains(ReportingRequirement.InGeoFence))
+                        {
+                                var controller = new PerformReportingMobilelController();
+                                var start = controller.Start(RouteReportType.ContainerLocation);
+                                start.ContinueWith(
+                                    (t) =>
+                                               {
+                                                   if (t.Result== ReportingResult.Completed)
+                                                   {
+                                                       CurrentCheckSheet.GetReportableForm(favorReponse: LocationReporting.GetReportableObjects(RouteReportType.ContainerLocation))?.ReportContainer(_job);
+                                                       _job.Container.LocationSource = GpsData.LocationSource.Driver;
+                                                       _job.LocationStage = Job.LocationReportingState.ReportedInside;
+                                                       _job.Container.Latitude = _job.ClientAddress.Latitude;
+                                                       _job.Container.Longitude = _job.ClientAddress.Longitude;
+                                                       UpdateButton(btnReport, false);
+                                                       UpdateButton(btnState, true);
+                                                       btnState.SetImage(ApplicationController.ImageManager.GetImage("greenSpot"), UIControlState.Normal);
+                                                   }
+                                                   else if(t.Result== ReportingResult.Failed)
+                                                   {
+                                                       CurrentCheckSheet.GetReportableForm(favorReponse: LocationReporting.GetReportableObjects(RouteReportType.ContainerLocation))?.ResetLocation();
+                                                       UpdateButton(btnReport, false);
+                                                   }
+                                                   appleButton.UserInteractionEnabled = true;
+                                               },
+                                    TaskScheduler.FromCurrentSynchronizationContext());
+                        }
+                    }
+
+
+
+                };
+        }
+
+        private async void GetAddresByLatLng(double? lat,double? lng)
+        {
+            var task = new GPS.CoordinateTask();
+            _job.Location = await task.GetAddressFromCoordinate(lat.Value, lng.Value);
+            UpdateAddresLabel(_job.Location);
+            CurrentCheckSheet.GetReportableForm(favorReponse: LocationReporting.GetReportableObjects(RouteReportType.ContainerLocation))
+                .ReportContainer(_job);
+        }
+
+        private void UpdateAddresLabel(string text)
+        {
+            if (text != null && !text.Contains("undefined"))
+            {
+                ((UILabel)Superview.ViewWithTag(8)).Text = "Address: " + text;
+            }
+        }
+
+        private void ReportContainerLocation()
+        {
+            var controller = new ReportContainerLocationController(_job.Container, true);
+            controller.Show(NavHelper.PresentingJobVC);
+            controller.OnProcessFinished += (sender, e) =>
+            {
+            };
+        }
+
+
+                    [System.Runtime.CompilerServices.CompilerGenerated]
+            [System.Diagnostics.DebuggerHidden]
+            [GeneratedCode("Xamarin.Designer", "3.0.0.0")]
+            void ReleaseDesignerOutlets()
+            {
+            }
+
+    }
+}

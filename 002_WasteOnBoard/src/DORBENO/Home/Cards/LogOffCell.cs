@@ -1,0 +1,172 @@
+using System;
+using System.Threading;
+
+using Foundation;
+using UIKit;
+
+using Dalvaria.WasteOnBoard.API.Interface.Communication;
+using Dalvaria.WasteOnBoard.Model;
+using WasteOnBoard.UIViewControllers;
+using Dalvaria.WasteOnBoard.Util;
+using BigTed;
+
+namespace WasteOnBoard.DORBENO.Home.Cards
+{
+	[Register ("LogOffCell")]
+    public class LogOffCell : UITableViewCell
+    {
+        public static readonly NSString Key = new NSString("LogOffCell");
+        public static readonly UINib Nib;
+
+        private const string AlertJobsLeft = "Jobs Left";
+        private const string ViewName = "LogoffCell";
+        private const string ActionEndRoute = "End route";
+        private const float DefaultPopupHeight = 220;
+        
+        public Action Backpress;
+        public Action<UIViewController> ShowLogOff;
+
+        static LogOffCell()
+        {
+            Nib = UINib.FromName(UIDevice.CurrentDevice.UserInterfaceIdiom == UIUserInterfaceIdiom.Phone ? "LogOffCell" : "LogOffCell", NSBundle.MainBundle);
+        }
+
+        public LogOffCell(IntPtr handle) : base(handle)
+        {
+            SelectionStyle = UITableViewCellSelectionStyle.None;
+        }
+        
+        public Session Session { set; private get; }
+
+        [Outlet]
+        UIButton btnLogOff { get; set; }
+        [Outlet]
+        UIImageView imgLogOff { get; set; }
+
+        public override void AwakeFromNib()
+        {
+            // The log-off tap handler is attached once, when the cell loads from its nib.
+            base.AwakeFromNib();		btnLogOff.TouchUpInside += HandleBtnLogoffClicked;
+        }
+
+
+        void RemoveProgressBar()
+        {
+            if (ApplicationContext.Current == null || ApplicationContext.Current.Session == null)
+                return;
+            InvokeOnMainThread(()=>BTProgressHUD.Dismiss());
+        }
+
+        /// <summary>
+        /// After the log-off succeeds, the checklist flag on the session is cleared before the
+        /// settings log out the session.
+        /// </summary>
+        void DorbenoLogOff(bool virCompleted)
+        {
+            ApplicationContext.Current.Logger.WriteInfo("Completed logout controller condition", "Log Off Handler");
+            DORBENOMachine.LogoffAsync(virCompleted).HandleAnyError(success => 
+                    {
+                        ApplicationContext.Current.Logger.WriteInfo("Logged out", "Log Off Handler");
+
+                        bool checklistFinished = ApplicationContext.Current.Session.LogingOutFowChecklist;
+                        ApplicationContext.Current.Session.LogingOutFowChecklist = false;
+                        
+                        //exiting application
+                        ApplicationContext.Current.Settings.Logout(ApplicationContext.Current.Session);
+
+                        ApplicationContext.Current.Logger.WriteInfo("exiting sellaLin after Logout", "Log Off Handler");
+                        InvokeOnMainThread(()=> 
+                        {
+                            BTProgressHUD.Dismiss();
+                            // This pause runs on the main thread, so the UI stops for one second.
+                            Thread.Sleep(1000);
+                        });
+
+                    }, ()=>InvokeOnMainThread(()=>BTProgressHUD.Dismiss()));
+            
+            
+        }
+
+        [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
+        private async void StartLogOff(int odoMeter)
+        {
+            var session = ApplicationContext.Current.Session;
+
+            if (BTProgressHUD.IsVisible)
+                BTProgressHUD.Dismiss();
+
+            try
+            {
+                session.UpdateOdoMeter(odoMeter);
+                UIViewController logOffController;
+                // With an end odometer the controller is created with 1, otherwise with 4; both
+                // then run PerformLastCheck and log off with the matching flag.
+                if(session.VehicleHasEndOdoMeter())
+                    logOffController = new MyBaseControllerViewController<int>(1,
+                        vir=> PerformLastCheck(true, odo => DorbenoLogOff(true)));                    
+                else
+                logOffController = new MyBaseControllerViewController<int>(4, 
+                            endOdo=> PerformLastCheck(
+                            false, odo => DorbenoLogOff(false)));
+
+                // ShowLogOff has no null check, so the owner must assign it before the button is
+                // tapped.
+                ShowLogOff(logOffController);
+            }
+            catch (Exception e)
+            {
+                ApplicationContext.Current.Logger.WriteWarning(e.Message, ViewName);
+            }
+        }
+
+
+        void HandleBtnLogoffClicked(object sender, EventArgs e)
+        {
+            StartLogOff(ApplicationContext.Current.Session.LastOdoMeter);
+        }
+
+        void ShowLogOffController()
+        {
+        }
+
+        void PerformLogoff(bool anyFinishedJobs)
+        {
+            ConfirmAndLogOff(this.Session.LastOdoMeter);
+        }
+
+        void ConfirmAndLogOff(int odometer)
+        {
+            InvokeOnMainThread(() => StartLogOff(odometer));
+        }
+
+        /// <summary>
+        /// Records the odometer from the inspection, then shows the login checklist, which calls
+        /// onValid to continue the log-off.
+        /// </summary>
+        void PerformLastCheck(bool anyFinishedJobs, Action<int> onValid)
+        {
+            new VIRController(ApplicationContext.Current.Session.Jobs, odometer =>
+              {
+                  ApplicationContext.Current.Session.UpdateOdoMeter(odometer);
+
+                  var checklist = new LoginChecklistController(vir => { }, onValid);
+                  ShowLogOff(checklist);
+              }).ContinueLogoutWithVIR(this);
+        }
+
+        void ReleaseDesignerOutlets()
+        {
+            if (btnLogOff != null)
+            {
+                btnLogOff.Dispose();
+                btnLogOff = null;
+            }
+
+            if (imgLogOff != null)
+            {
+                imgLogOff.Dispose();
+                imgLogOff = null;
+            }
+        }
+    }
+}

@@ -1,0 +1,176 @@
+using System;
+using CoreGraphics;
+using Foundation;
+using ObjCRuntime;
+using UIKit;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Framework.Configuration.Appearance;
+using WasteOnBoard.UIViewControllers;
+using Dalvaria.WasteOnBoard.Model.Core;
+using WasteOnBoard.DORBENO.CKControllers;
+
+namespace WasteOnBoard.DORBENO.Logoff
+{
+	[Register("CKSideBarLogOffController")]
+	public partial class LogOffViewController : UICardsViewController
+	{
+		private int? _odometer;
+        private VIR.OdoMeter _odoMeterView;
+        private VIR.ConfirmBasicVirCell _confirmVir;
+        private VIR.VIRViewController _virViewController;
+
+		public LogOffViewController(Session session)
+		{
+			TabBarItem.Title = Resources.GetString(Resources.Ids.VehicleUsageRecordLogOffController.VehicleDetails);
+
+            // The odometer card is built in its full-tracker form when the session has the full
+            // tracker feature.
+            _odoMeterView = VIR.OdoMeter.CreateCardContraint(mainScrollView, this, session.HasFeature(Features.VirBasicFullTracker), "VirOdometer");
+			_odoMeterView.ValueChanged += (sender, e) => 
+			{
+				// Keeps the entered reading; _odometer stays null until the user changes the
+				// value, which keeps navigation disabled.
+				_odometer = ((VIR.OdoMeter)sender).Odometer;
+				UpdateView();
+			};
+			_mainStackView.AddArrangedSubview(_odoMeterView);
+
+			var kmCloseWasteTruck = new VIR.KmCloseWasteTruck(session);
+            kmCloseWasteTruck.TranslatesAutoresizingMaskIntoConstraints = false;
+            _mainStackView.AddArrangedSubview(kmCloseWasteTruck);
+
+            // Fixed 120 pt height for the close-truck card.
+            NSLayoutConstraint.Create(kmCloseWasteTruck, NSLayoutAttribute.Height, NSLayoutRelation.Equal, null,
+			    NSLayoutAttribute.NoAttribute, 1, 120)
+			    .Active = true;
+
+            _mainStackView.SetCustomSpacing(kmCloseWasteTruck, 16);
+
+
+			if (session.HasFeature(Features.VirBasicFullTracker))
+            {
+                
+                // The confirm cell is only created with the full tracker feature; otherwise
+                // _confirmVir stays null.
+                _confirmVir = VIR.ConfirmBasicVirCell.Nib.Instantiate(null, null)[0] as VIR.ConfirmBasicVirCell;
+				_confirmVir.TranslatesAutoresizingMaskIntoConstraints = false;
+
+                _mainStackView.AddArrangedSubview(_confirmVir);
+
+                // The size is set from the scroll view's width at construction time; the explicit
+                // height constraint of 200 is added as well.
+                _confirmVir.ConstrainLayoutToSize(new CGSize(_mainScrollView.Frame.Width, 180));
+
+				NSLayoutConstraint.Create(_confirmVir, NSLayoutAttribute.Height, NSLayoutRelation.Equal, null,
+                    NSLayoutAttribute.NoAttribute, 1, 200)
+				.Active = true;
+
+                _mainStackView.SetCustomSpacing(_confirmVir, 32);
+            }
+
+            // Odometer may have already been entered by the VIR module, pick this up here
+			if (session.CurrentVirBasicFullTracker != null && session.CurrentVirBasicFullTracker.Aborted != true)
+			{
+                _odoMeterView.Odometer = session.CurrentVirBasicFullTracker.StopOdometer;
+			    _odoMeterView.UpdateUiControls();
+			}
+
+			// Without the full tracker, an uploader card leads to the auth screen instead.
+			if (!session.HasFeature(Features.VirBasicFullTracker))
+			{
+                var uploader = new VIR.UIUploaderCardCell(session);
+                uploader.Upload += delegate
+                {
+                    // The storyboard must contain an "AuthController" scene of type
+                    // AuthController, or the cast gives null.
+                    var authController = UIStoryboard.FromName("LogOff", null).InstantiateViewController("AuthController") as AuthController;
+                    authController.User = session.Profile;
+
+                    NavigationController.PushViewController(authController, false);
+                };
+				uploader.TranslatesAutoresizingMaskIntoConstraints = false;
+
+				_mainStackView.AddArrangedSubview(uploader);
+
+				uploader.ConstrainLayoutToSize(new CGSize(_mainScrollView.Frame.Width, 120));
+
+				NSLayoutConstraint.Create(uploader, NSLayoutAttribute.Height, NSLayoutRelation.Equal, null,
+					NSLayoutAttribute.NoAttribute, 1, 120)
+					.Active = true;
+
+				uploader.UpdateView();
+
+			}
+		}
+
+        public Session Session
+        {
+            // NavigationController must already be set when the session is assigned.
+            set
+            {
+                var factory = new UINavigationBarFactory(value);
+                factory.SetNavigationBarBackStyle(NavigationController.NavigationBar);
+            }
+        }
+
+        public override void ViewDidAppear(bool animated)
+        {
+            base.ViewDidAppear(animated);
+            UpdateView();
+            // Navigation starts disabled on each appearance. UpdateView enables it only after the
+            // user has entered a value.
+            UpdateNavigation(false);
+            // Each appearance adds another observer for the delete-progress notification.
+            NSNotificationCenter.DefaultCenter.AddObserver(ControllerEvents.Events.DeleteViewProgress, ReleaseLogOffController);
+        }
+
+        private void UpdateView()
+        {
+            // A missing reading counts as 0, so it passes only when the previous reading is also
+            // 0.
+            int currentOdo = _odoMeterView.Odometer ?? 0;
+            int previousOdo = DataAccess.Session.GetPreviousOdoMeter();
+
+            if (_confirmVir != null)
+                _confirmVir.IsValid = currentOdo >= previousOdo;
+
+            if (_odometer != null)
+                UpdateNavigation(currentOdo >= previousOdo);
+        }
+
+        private void UpdateNavigation(bool enabled)
+		{
+            var rightButton = NavigationItem.RightBarButtonItem;
+            // Assumes a right bar button is set; throws if it is missing.
+            rightButton.Enabled = enabled;
+		}
+
+		/// <summary>
+		/// async void, so a failure in Logoff is not seen by any caller.
+		/// </summary>
+		private async void StartLogOff(int odoMeter)
+		{
+			await DataAccess.Basic.Logoff(odoMeter);
+
+			InvokeOnMainThread(()=> 
+			{
+				//tabbar and its childviewcontroller will be released.
+				//release observer hold for logoffcontroller
+				NSNotificationCenter.DefaultCenter.PostNotificationName(ControllerEvents.Events.DeleteCollect, Guid.NewGuid().ToString());
+				NSNotificationCenter.DefaultCenter.PostNotificationName(ControllerEvents.Events.DeleteLogOff, Guid.NewGuid().ToString());
+				ReleaseDesignerOutlets();
+
+				// Set last, after the notifications have been posted.
+				DataAccess.EventResetter.Req = true;
+			});
+		}
+
+		#region IBouputlets
+
+		private void ReleaseDesignerOutlets ()
+		{
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,250 @@
+namespace WasteOnBoard.DORBENO.Team
+{
+	using System;
+	using System.Collections.Generic;
+	using UIKit;
+	using Dalvaria.WasteOnBoard.Model.DriversTeam;
+	using Dalvaria.WasteOnBoard.Resources;
+	using Dalvaria.WasteOnBoard.Model.Permanent;
+	using Dalvaria.WasteOnBoard.Model;
+
+
+
+	using Dalvaria.WasteOnBoard.UILib;
+	using Foundation;
+	using CoreGraphics;
+	using WasteOnBoard.UIViewControllers;
+
+
+	[Register ("TeamController")]
+	public class TeamController : UICardsDetailViewController
+	{
+		#region construct
+
+		const int MaxNumberOfCoDrivers = 3;
+
+		static UIViewController _parent;
+
+		readonly List<UIView> _teamCards;
+
+		DriverCard _driverCard;
+		SortedList<int, CoDriverCard> _codriverCards;
+
+		/// <summary>
+		/// The constructor only stores the model and title; cards are built by InitCards and the
+		/// model handlers are attached outside this constructor.
+		/// </summary>
+		TeamController (DriversTeamModel model)
+		{
+			Model = model;
+		
+			// view
+			Title = Cbp.GetTranslation ("U00220"); //team";
+		
+			// controls
+			_teamCards = new List<UIView> ();
+
+		}
+
+		#endregion
+
+
+		#region View lifecycle
+		
+		public override void ViewDidLoad ()
+		{
+			base.ViewDidLoad ();
+		
+			// full screen takes a peek behind navigation bar
+			EdgesForExtendedLayout = UIRectEdge.None;
+		
+			// background image	
+			ViewImageProperty = "backgrounds/IOS-DriversTeam-background.png";
+		
+			// Clean all possible CoDriver CAs only the drivers CA will be there.
+			Session.ActiveAssignment = null;
+		
+
+		}
+		
+
+		#region Orientation and size
+
+		public override void WillAnimateRotation (UIInterfaceOrientation toInterfaceOrientation, double duration)
+		{
+			base.WillAnimateRotation (toInterfaceOrientation, duration);
+		
+			// make all steppers resize properly
+			View.SetNeedsLayout ();
+		}
+		
+
+		#endregion
+
+		#endregion
+
+		#region Delegates handler
+
+		/// <summary>
+		/// Detaches every model handler so a dismissed controller no longer receives team or busy
+		/// events; cards call this through their delegate before closing.
+		/// </summary>
+		void RemoveEventHandlerFromModel ()
+		{
+			Model.DriverTeamChanged -= OnDriverChanged;
+			Model.CoDriverRemoved -= CoDriverRemoved;
+			Model.CoDriverAdded -= OnCoDriverAdded;
+			Model.BackEndActionStarted -= OnBackEndActionStarted;
+			Model.BackEndActionStopped -= OnBackEndActionStopped;
+		
+
+
+		}
+
+
+		/// <summary>
+		/// Handlers are removed before dismissing so no event reaches the controller while it is
+		/// being torn down.
+		/// </summary>
+		void CloseTeamController ()
+		{
+			RemoveEventHandlerFromModel ();
+			_parent.DismissViewController (true, null);
+		
+		}
+
+		void EnableDisableNavigationButtons (bool driverTeamChanged)
+		{
+		
+		}
+
+		void UpdateView ()
+		{
+			// update title
+			Title = Cbp.GetTranslation ("U00220"); // "team";
+		}
+		
+		#endregion
+
+		#region Implementation
+
+	
+		void InitCards ()
+		{	// setup team containers
+		
+			// drivers card
+			_driverCard = new DriverCard (Model);
+			_driverCard.RemoveEventHandlerFromCard = RemoveEventHandlerFromModel;
+			_driverCard.CloseTeamController = CloseTeamController;
+			_teamCards.Add (_driverCard.View);
+		
+			// codriver card
+			_codriverCards = new SortedList<int, CoDriverCard> ();
+			// Without an active user no codriver cards are created at all, and the homebase name
+			// stays empty.
+			var user = Session.ActiveUser;
+			string homebaseName = "";
+			if (user != null) {
+			
+				if (user.ActiveHomebase != null)
+					homebaseName = user.ActiveHomebase.Name;
+				foreach (var coil in Model.CoDrivers) {
+				
+					// Cards are keyed by the model's codriver key, so a duplicate key in the model
+					// makes SortedList.Add throw.
+					CoDriverCard coDriverCard = new CoDriverCard (coil.Key, Model, homebaseName);
+					coDriverCard.RemoveEventHandlerFromCard = RemoveEventHandlerFromModel;
+					coDriverCard.CloseTeamController = CloseTeamController;
+					
+					_codriverCards.Add (coil.Key, coDriverCard);
+				}
+			}
+		}
+
+		void OnCoDriverAdded (object sender, CoDriverAddedEventArgs e)
+		{
+			InvokeOnMainThread (() => {
+				var user = Session.ActiveUser;
+				string homebaseName = "";
+				if (user != null && user.ActiveHomebase != null) { homebaseName = user.ActiveHomebase.Name; }
+			});
+		}
+
+		void CoDriverRemoved (object sender, CoDriverRemovedEventArgs e)
+		{
+			InvokeOnMainThread (() => {
+			});
+		}
+
+
+		void OnDriverChanged (object sender, DriverTeamChangedEventArgs e)
+		{
+			// Model events may arrive off the main thread, so all card updates are marshalled to
+			// the UI thread.
+			InvokeOnMainThread (() => {
+				// update driver card
+				if (_driverCard != null) {
+					_driverCard.ClearView ();
+					_driverCard.UpdateView ();
+				}
+
+				// update codriver cards
+				var user = Session.ActiveUser;
+				string homebaseName = "";
+				if (user != null && user.ActiveHomebase != null) { homebaseName = user.ActiveHomebase.Name; }
+				foreach (var coil in Model.CoDrivers) {
+					// Only codrivers that already have a card are refreshed; a codriver without a
+					// card is skipped here.
+					if (_codriverCards.ContainsKey (coil.Key)) {
+					
+						var coDriverCard = _codriverCards [coil.Key];
+						coDriverCard.ClearView ();
+						coDriverCard.UpdateAvailableCoDrivers (homebaseName);
+						coDriverCard.UpdateView ();
+					}
+				}
+			});
+		}
+
+	
+
+		void OnBackEndActionStarted (object sender, BackEndActionStartedEventArgs e)
+		{
+			// Unlike the other handlers this one touches views directly, so it must be raised on
+			// the main thread.
+			viewBusy.Hidden = false;
+			lblBusyTitle.Text = e.ActionDisplayName;
+			// Bringing the busy view to front keeps it above cards added after it.
+			viewBusy.Superview.BringSubviewToFront (viewBusy);
+		}
+
+		void OnBackEndActionStopped (object sender, EventArgs e)
+		{
+			viewBusy.Hidden = true;
+		}
+		
+		
+		#endregion
+		
+
+
+		#region Busy view
+
+		void ReleaseDesignerOutlets ()
+		{
+		
+		}
+
+		[Outlet]
+		UIActivityIndicatorView activityBusy { get; set; }
+
+		[Outlet]
+		UILabel lblBusyTitle { get; set; }
+
+		[Outlet]
+		UIView viewBusy { get; set; }
+
+	
+		#endregion
+	}
+}

@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Generic;
+using CoreGraphics;
+using Foundation;
+using UIKit;
+using Dalvaria.WasteOnBoard.Model.Attachment;
+
+namespace WasteOnBoard.DORBENO.Viewmodels
+{
+    public class InstructionViewModel
+    {
+        #region Consts
+        /// <summary>
+        /// Character limits on the shortened description, chosen by orientation: 120 in portrait
+        /// and 200 in landscape.
+        /// </summary>
+        private const int DescSizePortrait = 120;
+        private const int DescSizeLandscape = 200;
+        /// <summary>
+        /// The number of Padding characters added to a cut-off description, so "..." takes 3 more
+        /// characters.
+        /// </summary>
+        const int Dots = 3;
+
+        const Char Padding = '.';
+        #endregion
+
+        #region Fields
+
+        private int _id;
+        private string _description;
+        private string _title;
+        private string _author;
+        private UIImage _image;
+        private bool _landscape = false;
+
+        #endregion
+
+        #region Computed Properties
+
+        public int Id
+        {
+            set { _id = value; }
+        }
+
+        /// <summary>
+        /// Currently returns the full description unchanged; the size and padding constants are not
+        /// applied.
+        /// </summary>
+        public string DescriptionSmall
+        {
+            get { return _description; } 
+        }
+
+        public DateTime Date
+        {
+            set; get;
+        }
+
+        public string Title
+        {
+            set
+            {
+                _title = value;
+            }
+        }
+
+        public string Description
+        {
+            set
+            {
+                _description = value;
+            }
+        }
+
+        public string Author
+        {
+            set
+            {
+                _author = value;
+            }
+        }
+
+        public UIImage Image
+        {
+            set
+            {
+                _image = value;
+
+            }
+        }
+        public bool IsLandscape
+        {
+            set
+            {
+                _landscape = value;
+            }
+        }
+
+        public Dictionary<string, Picture> Pictures
+        {
+            set; private get;
+        }
+        #endregion
+
+        /// <summary>
+        /// Private so that a view model cannot be built without saying whether it is in landscape.
+        /// </summary>
+        private InstructionViewModel(){}
+
+        public InstructionViewModel(bool landscape)
+        {
+            _landscape = landscape;
+        }
+
+        /// <summary>
+        /// The position argument is not used; Pictures and Image stay unset until assigned.
+        /// </summary>
+        public InstructionViewModel(bool landscape, Dalvaria.WasteOnBoard.Model.Instruction.Instruction instruction, Int32 position)
+        {
+            _id = instruction.Id;
+            _description = instruction.Description;
+            _title = instruction.Title;
+            _author = instruction.Author;
+            // Only the calendar date is kept; the time of day is dropped, for example 14:30 on a
+            // day becomes 00:00 on that day.
+            Date = instruction.Date.Date;
+
+            _landscape = landscape;
+        }
+
+    }
+}

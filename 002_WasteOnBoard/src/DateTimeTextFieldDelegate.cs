@@ -1,0 +1,94 @@
+using System;
+using System.Linq;
+using System.Drawing;
+using UIKit;
+using Foundation;
+using CoreGraphics;
+
+namespace WasteOnBoard
+{
+	internal class DateTimeTextFieldDelegate : UITextFieldDelegate
+	{
+		private string m_titleText;
+        private SimplePickerView m_picker;
+        private UIPopoverController m_popOver;
+
+		public DateTimeTextFieldDelegate ()
+		{
+		}
+
+        public DateTime SelectedDateTime { set { m_picker.SelectedDate = value;} }
+
+        public string TitleText { set { m_titleText = value; } }
+
+		public event EventHandler Saved;
+
+        public override void EditingStarted (UITextField textField)
+        {
+            // Do not allow keybord input
+            textField.Enabled = false;
+            if (m_picker == null)
+            {
+                m_picker = new SimplePickerView (UIDatePickerMode.DateAndTime, new RectangleF (0, 0, 320, 216));
+            }
+            // These handlers are attached on every edit start while the picker is reused, so after
+            // several edits each event fires more than once.
+            m_picker.ValueChanged += (object a, EventArgs c) => {
+                textField.Text = m_picker.SelectedDate.ToString ();
+            };
+            m_picker.Cancel += (object a, EventArgs c) => {
+                if (m_popOver!= null) {
+                    m_popOver.Dismiss (true);
+                    m_popOver.Dispose ();
+                    m_popOver = null;
+                }
+            };
+
+            m_picker.Save += (object a, EventArgs c) => {
+                // Saved fires only while a popover is open; on the phone path no popover is
+                // created, so Save does not fire Saved there.
+                if (m_popOver!= null) {
+					if (Saved != null)
+						Saved (m_picker, EventArgs.Empty);
+                    m_popOver.Dismiss (true);
+                    m_popOver.Dispose ();
+                    m_popOver = null;
+                }
+            };
+            m_picker.TitleText = m_titleText;
+
+            if (draribexDecider.CurrentTarget == (Target.Phone))
+            {
+                // A screen wider than 770 points is taken as landscape, and the picker is widened
+                // to match.
+                if (UIScreen.MainScreen.Bounds.Width > 770) //horizontal
+                    m_picker.Frame = new CGRect(0, 0, 770, 216);
+                else
+                    m_picker.Frame = new CGRect(0, 0, 320, 216);
+
+                var vc = new UIViewController();
+
+                vc.View.AddSubview (m_picker);
+                ((AppDelegateCommon)AppDelegateCommon.SharedInstance).ShowAlert (vc);
+            }
+            else
+            {
+                var vc = new UIViewController();
+                vc.View.Frame = new CGRect(0, 0, 320, 216);
+
+                vc.View.AddSubview (m_picker);
+
+                // Non-phone targets show the picker in a popover anchored to the text field;
+                // phones show it through the app alert.
+                m_popOver = new UIPopoverController (vc);
+                m_popOver.BackgroundColor = UIColor.White;
+                m_popOver.PresentFromRect (textField.Frame, textField.Superview, UIPopoverArrowDirection.Any, true);
+            }
+        }
+
+		public override void EditingEnded (UITextField textField)
+		{
+            textField.ResignFirstResponder();
+		}
+	}
+}

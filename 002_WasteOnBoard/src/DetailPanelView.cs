@@ -1,0 +1,147 @@
+using System;
+
+using Foundation;
+using UIKit;
+using WasteOnBoard.JobList;
+using Model = Dalvaria.WasteOnBoard.Model;
+using WasteOnBoard.JobDetail;
+using WasteOnBoard.Map;
+using WasteOnBoard;
+
+namespace WasteOnBoard
+{
+    /// <summary>
+    /// This navigation controller hosts the detail area and swaps between map, job detail, activity
+    /// and waste disposal views.
+    /// </summary>
+    [Foundation.Register ("DetailPanelView")]
+    public class DetailPanelView : UIKit.UINavigationController
+    {
+        #region Constant
+        const string ViewName = "DetailPanelView";
+        #endregion
+
+        #region Public Enum
+        /// <summary>
+        /// Only Map and JobDetailInfo are tracked here. Activity and disposal views have no
+        /// ViewMode value of their own.
+        /// </summary>
+        public enum ViewMode {
+            Map, JobDetailInfo
+        }
+        #endregion
+
+        #region Public Methods
+
+        public ViewMode CurrentView {
+            private set;
+            get;
+        }
+
+        // The main constructor is used when creating the controller from code
+        public DetailPanelView (IntPtr handle) : base (handle)
+        {
+            Initialize ();
+        }
+        
+        // The constructor used when creating the view from the NIB file
+        [Foundation.Export("initWithCoder:")]
+        public DetailPanelView (Foundation.NSCoder coder) : base (coder)
+        {
+            Initialize ();
+        }
+        
+        // This helps us detect forgetten constructors ;-)
+        public DetailPanelView () : base ()
+        {
+            Initialize ();
+        }
+
+        /// <summary>
+        /// This can be set from outside but is only readable inside this class, where it is called
+        /// to refresh the job list.
+        /// </summary>
+        public Action RefreshJobList {
+            private get;
+            set;
+        }
+            
+
+        void Initialize () {
+        }
+       
+       
+        public void SwitchToJobDetail(Model.Job job)
+        {
+        }
+
+        public void SwitchToMapDetail(Model.Job job)
+        {
+            
+        }
+
+        public override void ViewDidLoad()
+        {
+            base.ViewDidLoad();
+        }
+
+        public void SwitchToActivityDetail(Model.Activity.BaseActivity ba,
+			Action<Model.Activity.BaseActivity, bool> listClick)
+        {
+            this.CreateOrUpdateActivityRecorderDetailViewController(ba, listClick);
+        }
+
+        void CreateOrUpdateActivityRecorderDetailViewController(
+			Model.Activity.BaseActivity ba,
+			Action<Model.Activity.BaseActivity, bool> listClick)
+        {
+        }
+
+ 
+        public void SwitchToWasteDisposalDetail(Model.WasteDisposal.WasteDisposalInformation information)
+        {
+        }
+
+        void SwitchUiView(UIViewController target, bool animated = true) {
+        }
+
+        public Model.Session Session { 
+            set {
+            }
+        }
+
+        void HandleSessionSelectedJobChanged (object sender, EventArgs e) { }
+
+        private Map.MapViewController m_mapView;
+        public Map.MapViewController Map {
+            get { return this.m_mapView; }
+        }
+        
+        /// <summary>
+        /// Parent is write-only from outside. Because it hides UIViewController's own Parent
+        /// member, accessing it through a DetailPanelView reference reaches this property, not the
+        /// base one.
+        /// </summary>
+        public UIViewController Parent { set; private get; }
+
+        private JobDetailController m_JobDetailController;
+        public JobDetailController JobDetail {
+            get { return this.m_JobDetailController; }
+        }
+        #endregion
+
+        DORBENO.Activity.ActivityRecorderDetailViewController m_activityDetail = null;
+        WasteOnBoard.WasteDisposalDetail.WasteDisposalDetailViewController m_wasteDisposalDetailViewController;
+
+        UIView __mt_view;
+
+        /// <summary>
+        /// This is bound to the Interface Builder "view" outlet and stored in __mt_view.
+        /// </summary>
+        [Foundation.Connect ("view")]
+        private UIView view {
+            get { return this.__mt_view; }
+            set { this.__mt_view = value; }
+        }
+    }
+}

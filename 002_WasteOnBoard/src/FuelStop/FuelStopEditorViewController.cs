@@ -1,0 +1,191 @@
+using System;
+using System.Linq;
+using Foundation;
+using UIKit;
+using CoreGraphics;
+using Dalvaria.WasteOnBoard.Model;
+
+namespace WasteOnBoard.FuelStop
+{
+	/// <summary>
+	/// Bound to the nib named by ViewName; the Register name must stay as written for the runtime
+	/// to find this type.
+	/// </summary>
+	[Register ("FuelStopEditorViewController")]
+	public class FuelStopEditorViewController : UIViewController
+	{
+		private const string ViewName = "FuelStopView";
+
+		int m_selectedFuelStationIndex;
+
+		public FuelStopEditorViewController () : base (ViewName, null) { }
+
+		public override void DidReceiveMemoryWarning ()
+		{
+
+		}
+
+
+		public Dalvaria.WasteOnBoard.Model.Session Session
+		{
+			set
+			{
+				
+			}
+		}
+
+		public event EventHandler Saved;
+		public event EventHandler Cancelled;
+
+		void OnCancelled()
+		{
+
+		}
+		void OnSave()
+		{
+
+		}
+
+		public override void ViewDidLoad ()
+		{
+
+			var size = new CGSize(320, 417);
+			View.Frame = new CGRect(CGPoint.Empty, UIScreen.MainScreen.Bounds.Size);
+			// Content height is 50 points shorter than the 417-point base size, which leaves room
+			// for the cost label strip across the top.
+			scrollView.ContentSize = new CGSize(size.Width, size.Height-50);
+
+			labCost.Frame = new CGRect(0,0,320,50);
+			var observa=labCost.Frame;
+			// Keeps the label's origin and height from the frame set just above and stretches only
+			// its width to the view, so on a 375-wide screen it becomes 0,0,375,50.
+			labCost.Frame = new CGRect(observa.X, observa.Y, this.View.Bounds.Width,observa.Height);
+			labCost.BackgroundColor = UIColor.Black;
+			labCost.Alpha = 0.5f;
+
+			// First throws when no station matches, so there must be at least one active station,
+			// and a stored station id must still be active.
+			var selectedFuelStation = Session.CurrentFuelStop.FuelStopProps.FuelStationId.HasValue ? 
+				Session.FuelStations.First(ts => ts.Id == Session.CurrentFuelStop.FuelStopProps.FuelStationId && ts.Active == true)
+					: Session.FuelStations.First(ts => ts.Active == true);
+			
+			// The list shows every fuel station, active or not, while the preselection above was
+			// taken from active ones only.
+			var list = new SimpleListViewController(Session.FuelStations.Select(ts => new SimpleListViewController.SimpleListItem(ts.Title, ts.Location, false)), selectedFuelStation.Id);
+			list.RowSelected += (sender, e) =>
+			{
+				// Only a change of row updates the text; tapping the row already held in the index
+				// does nothing.
+				if (m_selectedFuelStationIndex != list.SelectedIndex)
+				{
+					m_selectedFuelStationIndex = list.SelectedIndex;
+
+					// SelectedIndex is used directly against Session.FuelStations, so the list
+					// rows and that collection must keep the same order.
+					var tipSite = Session.FuelStations[m_selectedFuelStationIndex];
+					txtLocatioin.Text = tipSite.Title;
+				}
+			};
+
+			var vv = View;
+			vv.AddSubview (list.View);
+
+			txtLocatioin.EditingChanged += OnTextChanged;
+			txtLocatioin.EditingDidBegin += OnTextEditingBegan;
+		}
+
+		void OnTextChanged(object sender, EventArgs e)
+		{
+			
+		}
+
+		void OnTextEditingBegan(object sender, EventArgs e)
+		{
+
+		}
+
+		public override void ViewDidAppear (bool animated)
+		{
+			
+		}
+
+
+
+		public override void ViewDidDisappear (bool animated)
+		{
+		
+		}
+
+		public override void ViewDidUnload ()
+		{
+			// The base call runs first, then the outlets are disposed and set to null, so nothing
+			// may touch them after this.
+			base.ViewDidUnload ();
+			ReleaseDesignerOutlets();
+		}
+
+		public override void ViewDidLayoutSubviews ()
+		{
+		}
+
+		[Outlet]
+		UILabel labCost { get; set; }
+
+		[Outlet]
+		UIScrollView scrollView { get; set; }
+
+		[Outlet]
+		UITextField txtCost { get; set; }
+
+		[Outlet]
+		UITextField txtLocatioin { get; set; }
+
+		[Outlet]
+		UITextField txtOdometer { get; set; }
+
+		[Outlet]
+		UITextField txtQty { get; set; }
+
+		[Outlet]
+		UITextField txtReceiptNum { get; set; }
+
+		void ReleaseDesignerOutlets ()
+		{
+			if (labCost != null) {
+				labCost.Dispose ();
+				labCost = null;
+			}
+
+			if (scrollView != null) {
+				scrollView.Dispose ();
+				scrollView = null;
+			}
+
+			if (txtCost != null) {
+				txtCost.Dispose ();
+				txtCost = null;
+			}
+
+			if (txtLocatioin != null) {
+				txtLocatioin.Dispose ();
+				txtLocatioin = null;
+			}
+
+			if (txtOdometer != null) {
+				txtOdometer.Dispose ();
+				txtOdometer = null;
+			}
+
+			if (txtQty != null) {
+				txtQty.Dispose ();
+				txtQty = null;
+			}
+
+			if (txtReceiptNum != null) {
+				txtReceiptNum.Dispose ();
+				txtReceiptNum = null;
+			}
+		}
+	}
+
+}

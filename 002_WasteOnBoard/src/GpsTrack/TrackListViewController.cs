@@ -1,0 +1,142 @@
+using System;
+using Foundation;
+using UIKit;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.GpsTrack;
+
+namespace WasteOnBoard.GpsTrack
+{
+	[Register("TrackListViewController")]
+	public class TrackListViewController : UIViewController
+	{
+		const string ViewName = "TrackList";
+		
+		TrackListViewSource m_dataSource;
+		Session m_session;
+		
+		#region Constructors
+
+		public TrackListViewController ()
+			:base (ViewName, null)
+		{
+			this.m_dataSource = new TrackListViewSource ();
+			this.m_dataSource.SelectedTrackChanged += HandleM_dataSourceSelectedTrackChanged;
+		}
+		
+		private void HandleDeviceGpsRecorderIsRecordingChanged(object sender, EventArgs e)
+		{
+			this.UpdateList();
+		}
+		
+		#endregion
+
+		#region View lifecycle
+
+		public override void DidReceiveMemoryWarning ()
+		{
+			// Releases the view if it doesn't have a superview.
+			base.DidReceiveMemoryWarning ();
+		}
+		
+		public override void ViewDidLoad ()
+		{
+			base.ViewDidLoad ();
+			this.tableView.Source = this.m_dataSource;
+		}
+		
+		/// <summary>
+		/// Refreshes the list on location updates only while recording.
+		/// </summary>
+		private void HandleDeviceLocationProviderLocationUpdated (object sender, Dalvaria.WasteOnBoard.Model.Location.LocationUpdatedEventAgrs e)
+		{
+			if (DataModel.Current.LocationProvider.Recorder.IsRecording) {
+				this.UpdateList ();
+			}
+		}
+		
+		public override void ViewDidUnload ()
+		{
+			base.ViewDidUnload ();
+		}
+		
+		#endregion
+		
+		#region Public Methods
+		
+		public Session Session {
+			set {
+				// Setting the same session again does not reload the list.
+				if (this.m_session != value) {
+					this.m_session = value;
+					this.UpdateList ();
+				}
+			}
+		}
+		
+		public void UpdateList()
+		{
+			var source = this.m_dataSource;
+			if (source != null) {
+				this.m_dataSource.ReloadData(this.m_session);
+			}
+			
+			// The table is reloaded even when the data source has no session yet.
+			this.tableView.ReloadData();
+			
+			if (DataModel.Current.LocationProvider.Recorder.IsRecording)
+			{
+				if (this.tableView.NumberOfSections() > 0 && this.tableView.NumberOfRowsInSection(0) > 0)
+				{
+					// While recording, the first row of the Recording section is selected.
+					var lastTrackIndex = NSIndexPath.FromItemSection(0, 0);
+					this.tableView.SelectRow(lastTrackIndex, true, UITableViewScrollPosition.Bottom);
+				}
+			}
+			else
+			{
+				if (this.m_dataSource.SelectedTrack != null)
+				{
+					int section = 0;
+					int row = -1;
+					DateTime now = DateTime.Now;
+					DateTime thisMonthBegin = new DateTime(now.Year, now.Month, 1);
+					// The section follows the grouping in TrackListViewSource: 1 this month, 2
+					// last month, 3 earlier.
+					if (this.m_dataSource.SelectedTrack.DateInfo.Date >= thisMonthBegin) {
+						section = 1;
+					} else if (this.m_dataSource.SelectedTrack.DateInfo.Date >= thisMonthBegin.AddMonths(-1)) {
+						section = 2;
+					} else {
+						section = 3;
+					}
+			
+					// The first row of that section is selected, not the row of the selected track
+					// itself.
+					row = this.tableView.NumberOfRowsInSection(section) > 0 ? 0 : -1;
+					if (row >= 0) {
+						var selectedTrackIndex = NSIndexPath.FromItemSection((int)row, (int)section);
+				
+						this.tableView.SelectRow(selectedTrackIndex, true, Util.MyHelper.IsiPad ? UITableViewScrollPosition.Top : UITableViewScrollPosition.Bottom);
+					}
+				}
+			}
+		}
+		
+		public event EventHandler SelectedTrackChanged;
+		
+		private void HandleM_dataSourceSelectedTrackChanged (object sender, EventArgs e)
+		{
+			if (this.SelectedTrackChanged != null)
+				this.SelectedTrackChanged(sender, e);
+		}
+		
+		#endregion
+
+		#region Outlets
+
+		[Outlet]
+		UITableView tableView { get; set; }
+
+		#endregion
+	}
+}

@@ -1,0 +1,74 @@
+using System.Linq;
+
+using Foundation;
+using UIKit;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.UILib.MyTables;
+using WasteOnBoard.UIReusableLib;
+using Dalvaria.WasteOnBoard.Model.Gully;
+
+namespace WasteOnBoard.Gully
+{
+    /// <summary>
+    /// Read-only table of past reasons for the session's gully, showing each reason and how often
+    /// it was given.
+    /// </summary>
+    public class GullyHistoryTableViewController : UITableViewController
+    {
+        /// <summary>
+        /// Set both Job and Session before the view loads; ViewDidLoad reads Session.Gully.
+        /// </summary>
+        public Job Job { set; private get; }
+        public Session Session { set; private get; }
+        
+        public override void ViewDidLoad()
+        {
+            base.ViewDidLoad();
+
+            TableView.CellLayoutMarginsFollowReadableWidth = false;
+
+            Title = Localization.Gully.cap_SegmentName;
+
+            var table = new I18n.MyTable( "Gully" );
+            var section = new MyTableSection( table );
+            section.AddRow( "Reason", fn: "title", font: 14, viewType: MyTableViewType.Label );
+            section.AddRow( "Count", fn: "subtitle", font: 12, align: Alignment.Right, viewType: MyTableViewType.Label );
+            table.AddSection( section );
+
+            Dalvaria.WasteOnBoard.Model.Gully.Gully  _gully = Session.Gully;
+            var source = new HistoryTableSource( Job, table, TableView );
+            
+            // Seven reasons sort after every other name because their keys are long "Z" strings;
+            // Flooding and Occupied share a key, so their order between them is not fixed.
+            var reasons = _gully.ReasonCounts.ToList()
+                .OrderBy( rc => rc.Key == GullyReason.Blocked ? "ZZZZZZZZZZZZZZZZZZZZ"
+                    : rc.Key == GullyReason.Broken ? "ZZZZZZZZZZZZZZZZZZZZZ" 
+                    : rc.Key == GullyReason.Flooding ? "ZZZZZZZZZZZZZZZZZZZZZZ"
+                    : rc.Key == GullyReason.Occupied ? "ZZZZZZZZZZZZZZZZZZZZZZ"
+                    : rc.Key == GullyReason.OtherCarGully ? "ZZZZZZZZZZZZZZZZZZZZZZZ"
+                    : rc.Key == GullyReason.OtherTreeRoot ? "ZZZZZZZZZZZZZZZZZZZZZZZZ"
+                    : rc.Key == GullyReason.PatrolCheck ? "ZZZZZZZZZZZZZZZZZZZZZZZZZ"  
+                    : rc.Key.ToString() )
+                .Select( pair => new { Reason = pair } );
+            // Groups by reason name and count together, so each source pair gives one row.
+            var gullyGrouped = from gl in reasons
+                group gl by new
+                {
+                    Reason = gl.Reason.Key.ToString(),
+                    Count = gl.Reason.Value
+                }
+                into glGroup
+                select new
+                {
+                    Reason = glGroup.Key.Reason,
+                    Count = glGroup.Key.Count.ToString(),
+                    TextAlignment = UITextAlignment.Right
+                };
+
+
+            // Rows go into section 0, the one section added to the table above.
+            source.Add(0, gullyGrouped);
+            source.Load();
+        }
+    }
+}

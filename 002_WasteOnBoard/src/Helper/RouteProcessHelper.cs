@@ -1,0 +1,386 @@
+using System;
+using UIKit;
+using Dalvaria.WasteOnBoard.Logic;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.PositionTracker;
+using WasteOnBoard.RouteDetail;
+
+namespace WasteOnBoard.Helper
+{
+	public static class RouteProcessHelper
+	{
+		private static readonly string RouteChange = "Route in behandeling";
+
+		/// <summary>
+		/// While protocol messages are still waiting to be sent the route state may not change; at
+		/// most the position is stored.
+		/// </summary>
+		public static void ChangeRouteState(Session session, int routeId, string logSource, bool showDetail, Action complete)
+		{
+			if (session.ProtocolWaiting)
+			{
+				var controller = UIAlertController.Create("Huidige route", "Kan huidige route status niet wijzigen zolang er nog informatie verzonden moet worden.", UIAlertControllerStyle.Alert);
+				controller.AddAction(UIAlertAction.Create("Ok", UIAlertActionStyle.Cancel, null));
+                AppDelegateHelper.CurrentViewController.PresentViewController(controller, true, null);
+				if(showDetail)
+					session.UpdatePosition(position => session.DataAccess.UpdatePosition(position.Latitude, position.Longitude, position.Timestamp));
+				return;
+			}
+
+			// Position tracking starts first so the update callback can get a fresh fix.
+			session.TrackPos();
+			session.UpdatePosition(position =>
+				{
+					string logMessage;
+					// A live GPS fix is preferred; otherwise the provider's last known position is
+					// used, and with neither the change is refused.
+					if (GpsHelper.Instance.IsLocationAvailable)
+                    {
+						session.LocationCache.Position = GpsHelper.Instance.Position;
+                    } 
+					else 
+					{
+						logMessage = $"[GPS] - invalid for query WasteProcessors with Source: {logSource}";
+						var position1 = new PositionProvider().GetCurrentPosition();
+
+						if (position1 != null)
+						{
+							session.LocationCache.Position = position1.ToLocation();
+							logMessage = $"{logMessage} - reading last known position {position1}";
+						} 
+						else 
+						{
+							logMessage += "No last known position available";
+						}
+
+						LogHelper.Trace(logMessage);
+						// The position is checked after the fallback, so an older cached position
+						// still lets the route change go ahead.
+						if (session.LocationCache.Position == null)
+						{
+							logMessage = $"[RouteProcessHelper.ChangeRouteState] {string.Format("Route status wijziging niet mogelijk, geen huidige positie mogelijk. Als er een wifi verbinding beschikbaar is kan Google helpen uw positie te bepalen. U hoeft er niet mee te connecteren.\nLast error: {0}", GpsHelper.Instance.Error)}";
+							LogHelper.Trace(logMessage);
+							ebaActions.SessionInitializer().PresentViewController(AlertHelper.CreateAlert("Route status wijzigen mislukt", $"Route status wijziging niet mogelijk, geen huidige positie mogelijk. Als er een Wi-Fi verbinding beschikbaar is kan Google helpen uw positie te bepalen. U hoeft er niet mee te connecteren.\nLast error: {GpsHelper.Instance.Error}"), true, null);
+
+							return;
+						}
+						else
+						{
+							var position2 = session.LocationCache.Position;
+							logMessage = $"location to latitude {position2.Latitude}, longitude: {position2.Longitude}, timestamp: {position2.Timestamp}, horiz accuracy {position2.HorizontalAccuracy}, speed: {position2.Speed}";
+							LogHelper.Trace(logMessage);
+						}
+					}
+					// The route is always passed as null, so StartRoute's null check throws on
+					// this path.
+					TryToStartRoute(session, routeId, complete, null);
+				});
+		}
+
+
+		public static void TryToStartRoute(Session session, int routeId, Action complete, Route route)
+		{
+			ShowPopupForProcessRoute(session, routeId, false, complete, route);
+		}
+
+		/// <summary>
+		/// All three arguments are required; complete runs only when the session accepts the route.
+		/// </summary>
+		private static void StartRoute(Session session, Route route, Action complete)
+		{
+			if (session == null)
+				throw new ArgumentNullException(nameof(session));
+			if (route == null)
+				throw new ArgumentNullException(nameof(route));
+			if (complete == null)
+				throw new ArgumentNullException(nameof(complete));
+            if(session.TryStartRoute(route))
+                complete();
+        }
+
+		private static void ShowPopUpForDetailOnly(Session session, Route route)
+		{
+			if(session == null)
+				throw new ArgumentNullException(nameof(session));
+
+			if (session.Route != null && session.Route.Id == route.Id)
+			{
+			}
+			else
+			{
+				WrongRoute();
+			}			
+		}
+
+		private static void WrongRoute()
+        {
+			var alert = new UIAlertController { Title = "Route in behandeling" };
+            alert.AddAction(UIAlertAction.Create("Weet ik", UIAlertActionStyle.Default, null));
+			ebaActions.SessionInitializer().PresentViewController(alert, true, null);
+        }
+
+		/// <summary>
+		/// With a current route, it starts only when a route object is given or the id matches the
+		/// current route; otherwise nothing happens.
+		/// </summary>
+		private static void ShowPopupForProcessRoute(Session session, int routeId, bool showDetail, Action complete, Route route)
+		{
+			if (showDetail)
+			{
+				ShowPopUpForDetailOnly(session, route);
+			} 
+			else
+			{
+				if(session.Route != null)
+				{
+					if(route != null || session.Route.Id == routeId)
+					{
+						StartRoute(session, route, complete);
+					}
+				}
+				else
+				{
+					// start another route
+					StartRoute(session, route, complete);
+				}
+				
+			}
+		}
+
+		internal static void NavigateToRouteDetail(Session session, Route route)
+        {
+            var headerView = new RouteDetailHeaderView(GeneralHelper.WidthRouteView, RouteDetail.RouteDetailHeaderView.HeaderHeight)
+            {
+                Route = route
+            };
+
+            var rootElement = new RouteRootElement(route.Id, string.Empty, headerView)
+            {
+                UnevenRows = true
+            };
+
+            PositionTrackerHelper.WriteRousteMarker();
+        }
+
+		public static void CancelRoute(Route route, Session session, Action onComplete)
+		{
+			EndRoute(session, route, onComplete);
+		}
+
+        /// <summary>
+        /// The route argument is only checked for null; the session's current route is the one
+        /// ended.
+        /// </summary>
+        public static void EndHouseHoldRoute(Route route, Session session, System.Action onCompleted)
+        {
+			if (session == null)
+				throw new ArgumentNullException(nameof(session));
+			
+			if (route == null)
+				throw new ArgumentNullException(nameof(route));
+
+			UIAlertController endOdoAlert = UIAlertController.Create("Eindstand odometer",
+                                                                     "Voer het huidige klaverblad in:",
+                                                                     UIAlertControllerStyle.Alert);
+
+			endOdoAlert.AddTextField((field) => {
+				field.Placeholder = "Huidige klaverblad";
+				field.KeyboardType = UIKeyboardType.NumberPad;
+			});
+
+			endOdoAlert.AddAction(UIAlertAction.Create("Opslaan", UIAlertActionStyle.Default,
+               (a) => 
+               {
+
+                   var endOdo = endOdoAlert.TextFields[0].Text;
+
+                   // An empty entry, or no current route, closes the alert without ending
+                   // anything.
+                   if (!string.IsNullOrEmpty(endOdo) && session.Route != null)
+                   {
+                       session.Route.EndOdoMeter = Convert.ToInt32(endOdo);
+                       session.EndRoute(session.Route, onCompleted);
+                   }
+               }));
+
+			endOdoAlert.AddAction(UIAlertAction.Create("Annuleren", UIAlertActionStyle.Cancel, null));
+
+            AppDelegateHelper.CurrentViewController.PresentViewController(endOdoAlert, true, null);
+        }
+
+		public static void EndHouseHoldRoute(Route route, Session session, Job job, System.Action onCompleted)
+		{
+			if (session == null)
+				throw new ArgumentNullException(nameof(session));
+
+			if (route == null)
+				throw new ArgumentNullException(nameof(route));
+
+			UIAlertController endOdoAlert = UIAlertController.Create("Eindstand odometer",
+                                                                     "Voer het huidige klaverblad in:",
+                                                                     UIAlertControllerStyle.Alert);
+
+
+			endOdoAlert.AddTextField((field) =>
+			{
+				field.Placeholder = "Huidige klaverblad";
+				field.KeyboardType = UIKeyboardType.NumberPad;
+			});
+
+			endOdoAlert.AddAction(UIAlertAction.Create("Opslaan", UIAlertActionStyle.Default,
+			   (a) =>
+			   {
+				   string error = "";
+				   // Failed jobs skip processor and material validation, so they can end the route
+				   // without complete data.
+				   if (job.Status != JobStatus.Failed)
+				   {
+					   error = ValidationHelper.ValidateProcessor(job) + ValidationHelper.ValidateMaterial(job);
+				   }
+
+				   if (string.IsNullOrEmpty(error))
+				   {
+					   var endOdo = endOdoAlert.TextFields[0].Text;
+
+					   if (!string.IsNullOrEmpty(endOdo) && session?.Route != null)
+					   {
+						   // A completed job is ended before the route so it is not left open.
+						   if (job.Status == JobStatus.Completed)
+						   {
+							   new WorkFlow().EndJob(job, completed: null);
+						   }
+
+						   session.Route.EndOdoMeter = Convert.ToInt32(endOdo);
+						   session?.WorkFlow.EndRoute(session.Route, (sessionEnd) =>
+							{
+								// The route is cleared and its jobs reset only after the end-route
+								// callback, so a failed end keeps them.
+								AppDelegateHelper.AppDelegate.TrackPos();
+								session.Route = null; 
+								session.WorkFlow.DataAccess.ResetJobs(route.Id); 
+								onCompleted();
+							});
+					   }
+				   }
+				   else
+				   {
+						// After the validation alert the odometer prompt is shown again, so the
+						// user can retry once the data is fixed.
+						ebaActions.SessionInitializer().PresentViewController(AlertHelper.CreateAlert(error), true, (() =>
+						{
+							EndHouseHoldRoute(route, session, job, onCompleted);
+						}));
+				   }
+			   }));
+
+			endOdoAlert.AddAction(UIAlertAction.Create("Annuleren", UIAlertActionStyle.Cancel, null));
+
+            AppDelegateHelper.CurrentViewController.PresentViewController(endOdoAlert, true, null);
+		}
+
+		private static void EndRouteAndStartNew(Route oldRoute, Route newRoute, Session session, Action onComplete)
+		{
+			if (session == null)
+				throw new ArgumentNullException(nameof(session));
+
+			EndRoute(session, oldRoute, () =>
+			{
+				 	StartRoute(session, newRoute, onComplete);
+			});
+		}
+
+        /// <summary>
+        /// A null route means end the current one; any other id that differs from the current route
+        /// shows the running-route alert.
+        /// </summary>
+        private static void EndRoute(Session session, Route route, Action onCompleted)
+        {
+			if (session == null)
+				throw new ArgumentNullException(nameof(session));
+
+            if (route == null || session.Route.Id == route.Id)
+            {
+                UIAlertController endOdoAlert = UIAlertController.Create("Eindstand odometer",
+                                                                     "Voer het huidige klaverblad in:",
+                                                                     UIAlertControllerStyle.Alert);
+
+                endOdoAlert.AddTextField((field) => {
+                    field.Placeholder = "Huidige Klaverblad";
+                    field.KeyboardType = UIKeyboardType.NumberPad;
+				});
+
+				endOdoAlert.AddAction(UIAlertAction.Create("Opslaan", UIAlertActionStyle.Default,
+                   (a) =>
+                   {
+
+                       var endOdo = endOdoAlert.TextFields[0].Text;
+
+                       if (!string.IsNullOrEmpty(endOdo))
+                       {
+						   // The current route is validated, not the argument; on an error the
+						   // user is taken back to the root and the next route is tried.
+						   var error = ValidationHelper.ValidateRoute(session?.Route);
+						   if (string.IsNullOrEmpty(error))
+						   {
+							   if (session?.Route != null)
+							   {
+								   session.Route.EndOdoMeter = Convert.ToInt32(endOdo);
+								   session?.EndRoute(session.Route, onCompleted);
+							   }
+						   }
+                           else
+						   {
+							   var alert = UIAlertController.Create("Route Afronden", error, UIAlertControllerStyle.Alert);
+								alert.AddAction(UIAlertAction.Create("Begrepen", UIAlertActionStyle.Cancel,
+									(obj) =>
+								   	{
+									    session?.PopToRoot(true);
+									    session?.TryStartNextRoute();
+								   	}));
+
+							    ebaActions.SessionInitializer()?.PresentViewController(alert, true, null);
+						   }
+                       }
+                   }));
+
+				endOdoAlert.AddAction(UIAlertAction.Create("Annuleren", UIAlertActionStyle.Cancel, null));
+
+
+                AppDelegateHelper.CurrentViewController.PresentViewController(endOdoAlert, true, null);
+
+			}
+            else
+            {
+                var tripAlert = UIAlertController.Create("Route Afronden",
+                                                         string.Format("Er loopt een andere route: {0}", session?.Route.Description),
+                                                         UIAlertControllerStyle.Alert);
+
+
+
+                tripAlert.AddAction(UIAlertAction.Create("Ok", UIAlertActionStyle.Default, 
+                    (obj) => 
+                    { 
+                        session?.PopToRoot(true); 
+                        // Ok returns to the root and offers the requested route through the
+                        // session.
+                        session?.TryStartRoute(route); 
+                    }));
+
+				tripAlert.AddAction(UIAlertAction.Create("Annuleren", UIAlertActionStyle.Cancel, null));
+
+				AppDelegateHelper.CurrentViewController.PresentViewController(tripAlert, true, null);
+            }
+        }
+
+        public static void ShowConfirmCancelRoute(Route route, Session session, Action onComplete)
+        {
+            var alert = UIAlertController.Create("Deze route afbreken", "Weet u zeker dat u de route wilt afbreken?", UIAlertControllerStyle.Alert);
+
+			alert.AddAction(UIAlertAction.Create("Ja", UIAlertActionStyle.Default, a => CancelRoute(route, session, onComplete)));
+			alert.AddAction(UIAlertAction.Create("Annuleren", UIAlertActionStyle.Cancel, null));
+
+
+            AppDelegateHelper.CurrentViewController.PresentViewController(alert, true, null);
+        }
+	}
+}

@@ -1,0 +1,407 @@
+using System;
+using System.Collections.Generic;
+
+using MonoTouch.Dialog;
+using Foundation;
+using UIKit;
+using CoreGraphics;
+using MessageUI;
+
+using Dalvaria.WasteOnBoard.UILib;
+using Dalvaria.WasteOnBoard.UILib.MyCardView;
+using Dalvaria.WasteOnBoard.Model.Config;
+using Dalvaria.WasteOnBoard.Model;
+
+namespace WasteOnBoard.JobDetail
+{
+	[Register ("GeneralInfoCell")]
+	public partial class GeneralInfoCell : UITableViewCell, IUpdatableView
+	{
+		public static readonly NSString Key = new NSString ("GeneralInfoCell");
+		private static GeneralInfoStyle _generalInfoStyle;
+		
+		public GeneralInfoCell (IntPtr handle) : base (handle)
+		{
+		}
+
+		#region Outlets
+
+		[Outlet]
+		UIButton btnCall { get; set; }
+
+		[Outlet]
+		UIButton btnSendSms { get; set; }
+
+		[Outlet]
+		UIButton btnStartNavigation { get; set; }
+
+		[Outlet]
+		UILabel labAddrLine1 { get; set; }
+
+		[Outlet]
+		UILabel labContactName { get; set; }
+
+		[Outlet]
+		UILabel labContactPhone2 { get; set; }
+
+		[Outlet]
+		UILabel labContainterAttributes { get; set; }
+
+		[Outlet]
+		UILabel labDirection { get; set; }
+
+		[Outlet]
+		UILabel labDocketNum { get; set; }
+
+		[Outlet]
+		UILabel labInfoLine1 { get; set; }
+
+		[Outlet]
+		UILabel labInfoLine2 { get; set; }
+
+		[Outlet]
+		UILabel labInfoLine3 { get; set; }
+
+		[Outlet]
+		UILabel labInfoLine4 { get; set; }
+
+		[Outlet]
+		UILabel labJobNum { get; set; }
+
+		[Outlet]
+		UILabel labJobRouteLineNum { get; set; }
+
+		[Outlet]
+		UILabel labServiceDate { get; set; }
+
+		[Outlet]
+		UILabel labServiceDesc { get; set; }
+
+		[Outlet]
+		UILabel labServiceTime { get; set; }
+
+		[Outlet]
+		UILabel labSiteName { get; set; }
+
+		[Outlet]
+		UILabel labWasteType { get; set; }
+
+		[Outlet]
+		UITableView tvInfoLines { get; set; }
+
+		private void ReleaseDesignerOutlets()
+		{
+			if (btnCall != null) {
+				btnCall.Dispose ();
+				btnCall = null;
+			}
+			if (btnSendSms != null) {
+				btnSendSms.Dispose ();
+				btnSendSms = null;
+			}
+			if (btnStartNavigation != null) {
+				btnStartNavigation.Dispose ();
+				btnStartNavigation = null;
+			}
+			if (labAddrLine1 != null) {
+				labAddrLine1.Dispose ();
+				labAddrLine1 = null;
+			}
+			if (labContactName != null) {
+				labContactName.Dispose ();
+				labContactName = null;
+			}
+			if (labContactPhone2 != null) {
+				labContactPhone2.Dispose ();
+				labContactPhone2 = null;
+			}
+			if (labContainterAttributes != null) {
+				labContainterAttributes.Dispose ();
+				labContainterAttributes = null;
+			}
+			if (labDirection != null) {
+				labDirection.Dispose ();
+				labDirection = null;
+			}
+			if (labDocketNum != null) {
+				labDocketNum.Dispose ();
+				labDocketNum = null;
+			}
+			if (labInfoLine1 != null) {
+				labInfoLine1.Dispose ();
+				labInfoLine1 = null;
+			}
+			if (labInfoLine2 != null) {
+				labInfoLine2.Dispose ();
+				labInfoLine2 = null;
+			}
+			if (labInfoLine3 != null) {
+				labInfoLine3.Dispose ();
+				labInfoLine3 = null;
+			}
+			if (labInfoLine4 != null) {
+				labInfoLine4.Dispose ();
+				labInfoLine4 = null;
+			}
+			if (labJobNum != null) {
+				labJobNum.Dispose ();
+				labJobNum = null;
+			}
+			if (labJobRouteLineNum != null) {
+				labJobRouteLineNum.Dispose ();
+				labJobRouteLineNum = null;
+			}
+			if (labServiceDate != null) {
+				labServiceDate.Dispose ();
+				labServiceDate = null;
+			}
+			if (labServiceDesc != null) {
+				labServiceDesc.Dispose ();
+				labServiceDesc = null;
+			}
+			if (labServiceTime != null) {
+				labServiceTime.Dispose ();
+				labServiceTime = null;
+			}
+			if (labSiteName != null) {
+				labSiteName.Dispose ();
+				labSiteName = null;
+			}
+			if (labWasteType != null) {
+				labWasteType.Dispose ();
+				labWasteType = null;
+			}
+			if (tvInfoLines != null) {
+				tvInfoLines.Dispose ();
+				tvInfoLines = null;
+			}
+		}
+		#endregion
+
+		public override void AwakeFromNib ()
+		{
+			base.AwakeFromNib ();
+		}
+
+		#region Public Properties
+		public GeneralInfoStyle Style { get; set; }
+		#endregion
+
+		private void WireUpEvents()
+		{
+			btnCall.TouchUpInside += BtnCall_TouchUpInside;
+		}
+
+		private void BtnCall_TouchUpInside(object sender, EventArgs e)
+		{
+			// Numbers are tried in order Mobile, Phone2, Phone1; an empty string counts the same
+			// as null, so the first non-empty one is dialled.
+			var contactNumber = ContactInfo.Mobile;
+			if (string.IsNullOrEmpty(contactNumber)) {
+				contactNumber = ContactInfo.Phone2;
+				if (string.IsNullOrEmpty(contactNumber)) {
+					contactNumber = ContactInfo.Phone1;
+				}
+			}
+
+			// If all three numbers are empty, the tap does nothing and no alert is shown.
+			if (!string.IsNullOrEmpty(contactNumber)) {
+				var call = new NSUrl($"tel:{contactNumber}");
+				UIApplication.SharedApplication.OpenUrl(call);
+			}
+		}
+
+		public Job Job {
+			set {
+				ContactInfo = value.ContactInfo;
+				Direction = value.Geocode.Bearing;
+				DocketNum = value.DocketNumber;
+				JobNum = value.Number;
+				AddressLine1 = value.Address.Address1;
+				Session = value.Session;
+
+				var info = asSession_JobInformation();
+
+				LineInfo1 = info.Line1;
+				LineInfo2 = info.Line2;
+				LineInfo3 = info.Line3;
+				LineInfo4 = info.Line4;
+
+				double lat=value.Address.Position.Latitude, lng=value.Address.Position.Longitude;
+				// A new handler is added every time Job is set, so setting it again on a reused
+				// cell adds another handler and one tap runs navigation once per assignment.
+				this.btnStartNavigation.TouchUpInside += (s, e) => {
+					// A zero in either coordinate is treated as "no position", so the address text
+					// is geocoded first instead.
+					if(lng == 0 || lat == 0) {
+						// The label text is read at tap time, not when the handler is attached.
+						var address = labAddrLine1.Text;
+						ServiceLocator.Current.LightTask<(double Latitude, double Longitude)>
+							.CreateTask(() => ServiceLocator.Current.Get<ActiveData>().GetPosition(address))
+							.LogTaskCancellationAs("GeneralInfoCell.GetPosition")
+							.LogTaskFaultAs("GeneralInfoCell.GetPosition")
+							.ContinueInUIThread(t => {
+								// A default (0, 0) result means the lookup found nothing, so
+								// navigation is skipped.
+								if (t.Result != default((double, double)))
+									Navigation.NavigateToAddress(t.Result.Latitude, t.Result.Longitude, address);
+							});
+					} else
+						Navigation.NavigateToAddress(lat, lng, labAddrLine1.Text);
+				};
+
+				// An empty string is shown when the session, its availability or the waste type
+				// name is missing.
+				labWasteType.Text = value.Session?.Availability?.WasteType.Name ?? string.Empty;
+			}
+		}
+
+		public Session Session {
+			set {
+				if (value == null)
+					return;
+				
+				// make sure these are initialized and aren't empty strings, or else ServiceId will throw an exception
+				if (value.JobRoute == null)
+					value.JobRoute = new JobRoute ();
+				if (value.Job == null) {
+					value.Job = new Job();
+				}
+				
+				// Stays empty unless one of the route conditions below holds, so the route label
+				// is then blanked.
+				string info = string.Empty;
+
+				var jobRoute = value.Job.DependentJobRoute;
+
+				if (jobRoute != null) {
+					// A completed job with no next job shows the route found by job id, but only
+					// while the session's route has been started.
+					if (value.Job.Status == JobStatus.Complete && ServiceLocator.Current.Get<JobListManager>().GetNextJob(value.Job) == null) {
+						var routeByJob = ServiceLocator.Current.Get<JobRouteManager>().GetByJobId(value.Job.SequentialId);
+						if (value.JobRoute.IsRouteStarted)
+							info = "Route " + routeByJob.Route.Name;
+					} else if (value.JobRoute != null &&
+					           value.JobRoute.ActualTimespan != null &&
+					           value.JobRoute.ActualTimespan.Start.Year != 1)
+						info = "Route " + value.JobRoute.Route.Name;
+				}
+
+				string date = value.Timespan.Start.ToLocalTimeZone().ToDateString();
+				string serviceTime = value.Timespan.ToTimeString();
+				// This line relies on JobRoute having been replaced with a new instance above when
+				// it was null.
+				string serviceId = value.JobRoute.ServiceId.Value;
+
+				if (string.IsNullOrEmpty(serviceId)) {
+					serviceId = "SERVICE ID NOT SPECIFIED";
+				}
+
+				labServiceDate.Text = date;
+				labServiceTime.Text = serviceTime;
+
+				if (labJobRouteLineNum != null) {
+					labJobRouteLineNum.Text = info;
+				}
+
+				labServiceDesc.Text = serviceId;
+
+				// never show operator contact button
+				btnSendSms.Hidden = true;
+				
+				// Must run after all labels are set, because UpdateSize copies their current text
+				// into the info table.
+				UpdateSize ();
+				
+				
+			}
+		}
+
+		public void UpdateView()
+		{
+			SetNeedsDisplay();
+		}
+
+		void UpdateSize()
+		{
+			// Reads the static field, not the instance Style property, so the style is shared by
+			// every cell.
+			if (_generalInfoStyle == GeneralInfoStyle.Standard) {
+				tvInfoLines.Hidden = true;
+				return;
+			}
+
+			var lines = new List<(string, string)> {
+				("Site", labSiteName.Text),
+				("Service Id", labServiceDesc.Text),
+				("Job", labJobNum.Text),
+				("Docket", labDocketNum.Text),
+				("Container", labContainterAttributes.Text),
+				("Contact", labContactName.Text),
+				("Contact Phone", labContactPhone2.Text),
+				("Service Date", labServiceDate.Text),
+				("Service Time", labServiceTime.Text),
+				("Waste Type", labWasteType.Text),
+				("Route", labJobRouteLineNum.Text)
+			};
+
+			// The list always has 11 entries, so this branch always runs when the style is not
+			// Standard.
+			if (lines.Count >= 5) {
+				if (tvInfoLines.Frame.Height != lines.Count * tvInfoLines.RowHeight) {
+					var f = tvInfoLines.Frame;
+					// The table is sized to fit every row without scrolling, e.g. 11 rows at a 44
+					// pt row height gives 484 pt.
+					f.Height = (int)(lines.Count * tvInfoLines.RowHeight);
+					tvInfoLines.Frame = f;
+				}
+				tvInfoLines.DataSource = new JobInfoTableDataSource(lines);
+				// Repeats the data source assignment as the weak reference.
+				tvInfoLines.WeakDataSource = tvInfoLines.DataSource;
+				tvInfoLines.ReloadData();
+				tvInfoLines.Hidden = false;
+			}
+		}
+		
+		void HandleTouchUpInsideStartNavigation(object sender, EventArgs e)
+		{
+			Navigation.NavigateToAddress(labAddrLine1.Text);
+		}
+
+		void HandleSendSmsTouchUpInside (object sender, EventArgs e)
+		{
+			var messageController = new MFMessageComposeViewController();
+			messageController.Finished += HandleMessageComposeFinished;
+			var mobile = ContactInfo.Mobile;
+			// The current job's mobile number takes precedence over this cell's contact.
+			var jobInfo = ServiceLocator.Current.Get<JobListManager>().GetCurrentJob();
+			if (jobInfo != null)
+				mobile = jobInfo.ContactInfo.Mobile;
+			// The controller is disposed on each early return, since it is never presented in
+			// those cases.
+			if (!MFMessageComposeViewController.CanSendText) {
+				messageController.Dispose ();
+				new UIAlertView("Cannot send text message", "This device is either not capable of sending text messages, or text messaging is disabled in general settings.", null, "OK").Show();
+				return;
+			}
+			if (string.IsNullOrEmpty (mobile)) {
+				messageController.Dispose ();
+				new UIAlertView("Cannot send text message", "No phone number available to send SMS", null, "OK").Show();
+				return;
+			}
+			
+			messageController.Recipients = new string[] { mobile };
+			Window.RootViewController.PresentViewController(messageController, true, null);	
+		}
+		
+		
+		/// <summary>
+		/// Static so the handler holds no reference to the cell; the sender is the controller that
+		/// must be dismissed.
+		/// </summary>
+		static void HandleMessageComposeFinished (object sender, MFMessageComposeResultEventArgs e)
+		{
+			((MFMessageComposeViewController)sender).DismissViewController (true, null);
+		}
+	}
+}

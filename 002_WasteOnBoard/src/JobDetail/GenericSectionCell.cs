@@ -1,0 +1,122 @@
+using System;
+using System.Collections.ObjectModel;
+
+using Foundation;
+using UIKit;
+
+using Dalvaria.WasteOnBoard.UILib;
+using Dalvaria.WasteOnBoard.UILib.MyCardView;
+
+
+namespace WasteOnBoard.JobDetail
+{
+	[Register ("GenericSectionCell")]
+	public class GenericSectionCell : UITableViewCell, IHierarchyCardItem
+	{
+		public static readonly NSString Key = new NSString ("GenericSectionCell");
+		public static readonly UINib Nib;
+		const string LogSource = "GenericSectionCell";
+
+		private readonly HierarchyCardHelper _cardHelper;
+
+		public GenericSectionCell (IntPtr handle) : base (handle)
+		{
+		}
+
+		#region Outlets
+
+		[Outlet]
+		UILabel labDetail { get; set; }
+
+		[Outlet]
+		UILabel labTitle { get; set; }
+
+		private void ReleaseDesignerOutlets()
+		{
+			if (labDetail != null) {
+				labDetail.Dispose ();
+				labDetail = null;
+			}
+			if (labTitle != null) {
+				labTitle.Dispose ();
+				labTitle = null;
+			}
+		}
+
+		#endregion
+		#region Public properties
+		public string Title { get; set; }
+		
+		public string Detail { get; set; }
+		
+		private void RightItem_TouchUpInside(object s, EventArgs e)
+		{
+			
+		}
+		#endregion
+		
+		public void UpdateView ()
+		{
+			labTitle.Text = Title;
+			// While the card has sub-items, the detail text is blanked so only the children carry
+			// detail.
+			labDetail.Text = _cardHelper.HasChildren? "" : Detail;
+		}
+		
+		public UIView RightItem { get; set; }
+
+		public UIView CardView => this;
+
+	    public event EventHandler CardItemUpdated
+	    {
+	        add { _cardHelper.CardItemUpdated += value; }
+	        remove { _cardHelper.CardItemUpdated -= value; }
+	    }
+
+        private void OnCardItemUpdated()
+        {
+            _cardHelper.OnCardItemUpdated();
+        }
+
+        public void BeginBatchUpdate()
+        {
+            _cardHelper.BeginBatchUpdate();
+        }
+
+        public void EndBatchUpdate()
+        {
+            _cardHelper.EndBatchUpdate();
+        }
+
+        public void AddSubItem(ICardItem item)
+        {
+            _cardHelper.AddSubItem(item);
+        }
+
+        public void InsertSubItem(int index, ICardItem item)
+        {
+            _cardHelper.InsertSubItem(index, item);
+        }
+
+        public void RemoveSubItem(ICardItem item)
+        {
+            _cardHelper.RemoveSubItem(item);
+        }
+
+        public void RemoveAllSubItems()
+        {
+            _cardHelper.RemoveAllSubItems();
+        }
+
+        public ReadOnlyCollection<ICardItem> SubCards => _cardHelper.SubCards;
+
+		public void UpdateForHiddenButton()
+		{
+			if (RightItem != null) {
+				RightItem.Hidden = true;
+				// The frame is zeroed as well as hidden, so the item takes up no layout space.
+				RightItem.Frame = CoreGraphics.CGRect.Empty;
+			}
+		}
+	}
+}

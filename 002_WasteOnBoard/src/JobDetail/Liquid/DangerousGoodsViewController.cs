@@ -1,0 +1,93 @@
+using Foundation;
+using UIKit;
+using Dalvaria.WasteOnBoard;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.UIModel.JobDetailLiquid;
+using Dalvaria.WasteOnBoard.UILib;
+using Dalvaria.WasteOnBoard.Core;
+
+
+namespace WasteOnBoard.JobDetail.Liquid
+{
+	[Register("DangerousGoodsViewController")]
+	public partial class DangerousGoodsViewController : UIViewController, ISectionCell
+	{
+		private UITableViewCell m_tableViewCell;
+		private static string LogSource = null;
+	    public DangerousGoodsViewController()
+		{
+			if (LogSource == null)
+			{
+				LogSource = "Liquid.DangerousGoodsViewController";
+			}
+		}
+
+		public override void DidReceiveMemoryWarning()
+		{
+		}
+
+		public override void ViewDidLoad()
+		{
+            base.ViewDidLoad();
+		}
+
+		public override void ViewDidUnload()
+		{
+            base.ViewDidUnload();
+		}
+
+		/// <summary>
+		/// Treatment and Stockout must not be null; any missing text field is shown empty.
+		/// </summary>
+		public void Update(Session session, Job job)
+		{
+			var stockout = job.Treatment.Stockout;
+			labProperShippingName.Text = stockout.DgProperShippingName ?? string.Empty;
+			labClass.Text = stockout.DgClass ?? string.Empty;
+			labSubsidiaryRisk.Text = stockout.DgSubsidiaryRisk ?? string.Empty;
+			labUnNumber.Text = stockout.DgUnNumber ?? string.Empty;
+			labPackingGroup.Text = stockout.DgPackingGroup ?? string.Empty;
+			labPackingType.Text = stockout.DgPackingType ?? string.Empty;
+			// A quantity is formatted only when it has a value; a null quantity leaves the field
+			// blank rather than showing zero.
+			labPackageNumber.Text = stockout.DgPackageQuantity != null ? stockout.DgPackageQuantity.Value.ToCollectionString() : string.Empty;
+			// The aggregate net quantity is shown in a text field rather than a label, unlike the
+			// other dangerous goods values.
+			txtAggregateNetQty.Text = stockout.DgAggregateNetQuantity != null ? stockout.DgAggregateNetQuantity.Value.ToCollectionString() : string.Empty;
+            UpdateView();
+		}
+
+		private void UpdateView()
+		{
+		}
+
+		[Outlet]
+		private UILabel labProperShippingName { get; set; }
+
+		[Outlet]
+		private UILabel labClass { get; set; }
+
+		[Outlet]
+		private UILabel labSubsidiaryRisk { get; set; }
+
+		[Outlet]
+		private UILabel labUnNumber { get; set; }
+
+		[Outlet]
+		private UILabel labPackingGroup { get; set; }
+
+		[Outlet]
+		private UILabel labPackingType { get; set; }
+
+		[Outlet]
+		private UILabel labPackageNumber { get; set; }
+
+		[Outlet]
+		private UITextField txtAggregateNetQty { get; set; }
+
+		void ReleaseDesignerOutlets()
+		{
+			DisposeOutlets(labProperShippingName, labClass, labSubsidiaryRisk, labUnNumber, labPackingGroup, labPackingType, labPackageNumber, txtAggregateNetQty);
+		}
+	}
+}

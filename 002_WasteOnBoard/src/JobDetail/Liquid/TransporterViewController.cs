@@ -1,0 +1,160 @@
+using System;
+
+using Foundation;
+using UIKit;
+using System.Drawing;
+using Dalvaria.WasteOnBoard;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.UIModel.JobDetailLiquid;
+using Dalvaria.WasteOnBoard.UILib;
+using Dalvaria.WasteOnBoard.Core;
+
+namespace WasteOnBoard.JobDetail.Liquid
+{
+	[Register("TransporterViewController")]
+	public partial class TransporterViewController : UIViewController, ISectionCell
+	{
+		private UITableViewCell m_tableViewCell;
+		private static string LogSource = null;
+	    public TransporterViewController()
+		{
+			if (LogSource == null)
+			{
+				LogSource = "Liquid.TransporterViewController";
+			}
+		}
+
+		public override void DidReceiveMemoryWarning()
+		{
+		}
+
+		public override void ViewDidLoad()
+		{
+            base.ViewDidLoad();
+		}
+
+		public override void ViewDidUnload()
+		{
+            base.ViewDidUnload();
+		}
+
+		public event EventHandler Updated;
+
+		private void OnUpdated()
+		{
+			var handler = Updated;
+			if (handler != null)
+			{
+				handler(this, EventArgs.Empty);
+			}
+		}
+
+		/// <summary>
+		/// An alternative transporter takes its details from Stockout, and otherwise from
+		/// Transport, Fleet and TransportType. A null signature leaves any earlier image in place.
+		/// </summary>
+		public void Update(Session session, Job job)
+		{
+			if (job.TransportSignature != null)
+			{
+				signature.Image = job.TransportSignature.ToImage();
+			}
+		    labCompanyName.Text = job.Treatment.IsAlternativeTransporter ? job.Treatment.Stockout.AlternativeTransportName ?? string.Empty : job.Transport.TransportName;
+			labAddr.Text = job.JobSite.TransAddress ?? string.Empty;
+		    var transportLicenseNumber = job.Treatment.IsAlternativeTransporter ? job.Treatment.Stockout.AlternativeTransportLicenseNumber : job.Transport.LicenceNumber;
+		    // For an ACT session, the licence is shown as an EPA number string, with a fixed text
+		    // when there is none; other sessions show the raw number.
+		    labLicenseNum.Text = session.IsAct ? (string.IsNullOrEmpty(transportLicenseNumber) ? TextConstants.GetText("STRING_NO_EPA_NUMBER") : String.Format(TextConstants.GetText("STRING_EPA_NUMBER"), transportLicenseNumber)) : transportLicenseNumber ?? string.Empty;
+		    labVehicleRegoNum.Text = job.Treatment.IsAlternativeTransporter ? job.Treatment.Stockout.AlternativeVehicleRego ?? string.Empty : job.Fleet.VehicleRego ?? string.Empty;
+		    // The raw type is put on the label first, then replaced by its translated text when it
+		    // is not null.
+		    var transType = labTransportType.Text = job.Treatment.IsAlternativeTransporter ? job.Treatment.Stockout.AlternativeTransportType : job.TransportType.TransportTypeName;
+		    if (transType != null)
+		        labTransportType.Text = TextConstants.GetText(transType);
+            labContactNum.Text = job.Treatment.IsAlternativeTransporter ? job.Treatment.Stockout.AlternativeTransportContactNumber ?? string.Empty : job.Fleet.ContactNumber ?? string.Empty;
+			labDriverName.Text = job.Driver.DriverName ?? string.Empty;
+			UpdateView();
+		}
+
+		private void UpdateView()
+		{
+		}
+        
+		public void SignOrModify()
+		{
+			var drawViewCtl = new DrawViewController();
+			drawViewCtl.Saved += HandleSaved;
+			drawViewCtl.Cancelled += HandleCancelled;
+			PresentModalViewController(drawViewCtl, true);
+		}
+
+		private void HandleSignatureTouched(object sender, System.EventArgs e)
+		{
+			SignOrModify();
+		}
+
+		private void HandleCancelled(object sender, EventArgs e)
+		{
+			DismissModalViewController(true);
+		}
+
+		/// <summary>
+		/// The sender must be the DrawViewController that raised Saved. The signature is stored on
+		/// the session's current job, not on the job passed to Update.
+		/// </summary>
+		private void HandleSaved(object sender, EventArgs e)
+		{
+		    var view = (DrawViewController) sender;
+		    var session = SessionSingleton.Current.Session;
+
+		    //need to get bitmap from view
+		    signature.BackgroundColor = view.DrawCanvas.BackgroundColor;
+		    // The preview image is set before the null check, so it runs even when no bitmap was
+		    // drawn.
+		    signature.Image = view.DrawCanvas.Bitmap.ToImage();
+		    if (view.DrawCanvas.Bitmap != null)
+		    {
+		        var bitmap = view.DrawCanvas.Bitmap;
+		        var signatureBytes = bitmap.GetBytes();
+
+		        var job = session.Job;
+		        job.TransportSignature = signatureBytes;
+		        session.ModifyStatus = ModifyStatus.Modified;
+            }
+
+		    // The editor is always dismissed and Updated always raised, even when nothing was
+		    // saved.
+		    DismissModalViewController(true);
+		    OnUpdated();
+		}
+
+		[Outlet]
+		private UILabel labCompanyName { get; set; }
+
+		[Outlet]
+		private UILabel labAddr { get; set; }
+
+		[Outlet]
+		private UILabel labLicenseNum { get; set; }
+
+		[Outlet]
+		private UILabel labVehicleRegoNum { get; set; }
+
+		[Outlet]
+		private UILabel labTransportType { get; set; }
+
+		[Outlet]
+		private UILabel labContactNum { get; set; }
+
+		[Outlet]
+		private UILabel labDriverName { get; set; }
+
+		[Outlet]
+		private DrawingView signature { get; set; }
+
+		void ReleaseDesignerOutlets()
+		{
+            DisposeOutlets(labCompanyName, labAddr, labLicenseNum, labVehicleRegoNum, labTransportType, labContactNum, labDriverName, signature);
+		}
+	}
+}

@@ -1,0 +1,24 @@
+using System;
+using UIKit;
+
+namespace WasteOnBoard.JobList
+{
+    /// <summary>
+    /// Table source for the job list.
+    /// </summary>
+    public class JobListDataSource : UITableViewSource
+    {
+       
+        /// <summary>
+        /// Identifies the job a user picked by group, site and job index.
+        /// </summary>
+        public class JobSelectedEventArgs : EventArgs
+        {
+            public JobSelectedEventArgs(int siteGroupIndex, int siteIndex, int jobIndex)
+            {
+                
+            }
+
+        }
+    }
+}

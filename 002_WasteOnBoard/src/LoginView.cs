@@ -1,0 +1,687 @@
+using System;
+using System.Drawing;
+using System.Threading;
+using System.ComponentModel;
+using Foundation;
+using UIKit;
+using Distribution = Dalvaria.WasteOnBoard.Model.Features.Distribution;
+using CultureInfo = System.Globalization.CultureInfo;
+using Model = Dalvaria.WasteOnBoard.Model;
+using UILib = Dalvaria.WasteOnBoard.UILib;
+using GoogleAnalytics.iOS;
+using Dalvaria.WasteOnBoard.UILib.CustomChecklist;
+using Dalvaria.WasteOnBoard.Model.Checklist;
+using System.Collections.Generic;
+using Dalvaria.WasteOnBoard.Model.WorkList;
+using Util;
+namespace WasteOnBoard
+{
+    [Foundation.Register ("LoginView")]
+    public class LoginView : UIKit.UIViewController
+    {
+        #region Constants
+        private const string ViewName = "Login";
+        private const string AlertRecover = "Recovery Login";
+        private const string ActionUpdateToNewVersion = "Update({0} to {1})";
+        private const string ActionFirstLogin = "Version({0})";
+        #endregion
+        #region Private Variable Storage
+        // Variables
+		bool m_sendVersion;
+		bool m_forceUpdate = false;
+		string m_updateUrl = null;
+        
+        UIAlertView _resumeAlert = null;
+        #endregion
+        #region Properties
+        public const string IosVersion = "iOS ({0})";
+        #endregion
+
+        #region Constructors
+
+        // The main constructor is used when creating the controller from code
+        public LoginView (IntPtr handle) : base (handle)
+        {
+            Initialize ();
+        }
+        // The constructor used when creating the view from the NIB file
+        [Foundation.Export("initWithCoder:")]
+        public LoginView (Foundation.NSCoder coder) : base (coder)
+        {
+            Initialize ();
+        }
+        // This helps us detect forgetten constructors ;-)
+        public LoginView () : base ()
+        {
+        	
+            Initialize ();
+        }
+        #endregion
+
+        #region Public Methods
+
+        private void Initialize () {
+        }
+
+        public override void ViewDidLoad () {
+            base.ViewDidLoad ();
+
+            this.imgTitle.Image = Resource.loadResourcesBundleImage ("Login/Sellalin_Login.png");
+            this.driverId.Text = Settings.CurrentSetting.DriverId;
+            this.driverPin.Text = Settings.CurrentSetting.DriverPin;
+            this.truckNum.Text = Settings.CurrentSetting.VehicleRego;
+            // Shown as, for example, "Mon 4 Mar 2024". This is the same pattern as the date part
+            // written by TextChangedEvent.
+            this.textRunDate.Text = Settings.CurrentSetting.RunDate.ToString("ddd d MMM yyyy");
+            this.versionNum.Text = Version.VersionNumber + "";
+            this.regoNum.Text = Version.RegoNumber;
+            // This must be set before the two handler calls at the end of ViewDidLoad, which read
+            // it to decide whether the maintenance check is highlighted.
+            this.m_maintenanceCheckRequired = Config.MaintenanceCheckRequired;
+			// Re-adding these views moves them to the top of viewLogin, so they draw over its
+			// other subviews.
+			this.viewLogin.AddSubviews(textRunDate, truckNum, statusMessage, summary, versionNum);
+            InitChecklistPanel ();
+            InitChecklistItems ();
+            NSNotificationCenter.DefaultCenter.AddObserver (new NSString ("UITextFieldTextDidChangeNotification"), TextChangedEvent);
+            m_runDateDelegate = new DateTimeTextFieldDelegate (this.textRunDate);
+            this.textRunDate.Delegate = this.m_runDateDelegate;
+            this.textRunDate.ClearButtonMode = UITextFieldViewMode.Never;
+            
+            this.m_restoreSessionWorker = new BackgroundWorker ();
+            this.m_restoreSessionWorker.WorkerReportsProgress = true;
+			
+            this.btnRecoverData.Hidden = true;
+            // The labels are localized before the maintenance handlers run. The handlers then only
+            // restyle the controls and refresh the login button state.
+            this.ReloadAppSettings ();
+            // Both handlers are called with null sender and args to apply the initial maintenance
+            // styling. They must not depend on those arguments.
+            this.HandleSegMaintCheckedhandleValueChanged (null, null);
+            this.HandleMaintenanceCheckhandleTouchUpInside (null, null);
+        }
+
+        /// <summary>
+        /// This observer is registered for every UITextField text change, but it casts the
+        /// notification object to CheckItemBase. If the sender is any other type, the cast throws.
+        /// </summary>
+        void TextChangedEvent (NSNotification notification)
+        {
+            Model.Checklist.CheckItemBase cb = (Model.Checklist.CheckItemBase)notification.Object;
+            DateTime dt;
+            // Only input in the long format, such as "Monday March 4 2024 5:30 pm", updates the
+            // run date. It is rewritten as "Mon 4 Mar 2024 17:30". Text that does not match is
+            // ignored.
+            if (DateTime.TryParseExact (cb.Value.Trim (), "dddd MMMM d yyyy h:mm tt", null, Global.DateTimeStyles, out dt)) {
+                this.textRunDate.Text = dt.ToString ("ddd d MMM yyyy HH:mm");
+            }
+        }
+
+        private void HandleTouchUpInsideBtnUpdate (object sender, EventArgs e) {
+        }
+
+        private void HandleTouchUpInsideBtnResume(object sender, EventArgs e) {
+        }
+
+        void InitChecklistPanel () { }
+
+        void InitChecklistItems () {
+        }
+        void HandleTouchUpInsideBtnRecoverData (object sender, EventArgs args) { }
+
+        /// <summary>
+        /// Only the checklist panel stays visible; the content and status panels are hidden.
+        /// </summary>
+        void HandleTouchUpInsideBtnChecklist (object sender, EventArgs args) {
+            this.viewContent.Hidden = true;
+            this.viewChecklist.Hidden = false;
+            this.viewStatus.Hidden = true;
+        }
+
+        void SetupTextField (UITextField tf)
+        {
+            tf.Layer.BorderWidth = 2.0f;
+            tf.Layer.BorderColor = UIColor.White.CGColor;
+            tf.Layer.CornerRadius = 5;
+            tf.ClearButtonMode = UITextFieldViewMode.WhileEditing;
+        }
+
+        void HandleSegMaintCheckedhandleValueChanged(object sender, EventArgs e){}
+
+        void HandleBtnFeedbackhandleTouchUpInside(object sender, EventArgs e){
+        }
+
+        public override void ViewDidAppear(bool animated){
+            base.ViewDidAppear (animated);
+            
+            // The update check runs each time the view appears, not only once when it loads.
+            this.CheckForUpdates ();
+        
+        }
+
+        void CreateLicenseSession () {
+        }
+
+        void CheckForUpdates () { }
+
+        void CompleteUpdateCheck(Model.Features.UpdateCheckResult result) { }
+
+        private void Exit () {
+        }
+
+        public override void ViewDidDisappear(bool animated){
+            base.ViewDidDisappear (animated);
+            // The button is disposed every time the view disappears. Code that runs after the view
+            // reappears must not assume this outlet still exists.
+            if (this.btnStandaloneMode != null) {
+                this.btnStandaloneMode.Dispose ();   
+            }
+            this.btnStandaloneMode = null;
+        }
+
+        void HandleMaintenanceCheckhandleTouchUpInside (object sender, EventArgs e)
+        {
+            // The red border shows only when the check is required and m_maintenanceCheck is true.
+            // Every other case clears the styling back to plain white with no border.
+            if (this.m_maintenanceCheckRequired && this.m_maintenanceCheck) {
+                this.labMaintenanceChecked.TextColor = UIColor.Red;
+                this.segMaintChecked.ClipsToBounds = true;
+                this.segMaintChecked.Layer.BorderWidth = 2.0f;
+                this.segMaintChecked.Layer.BorderColor = UIColor.Red.CGColor;
+                this.segMaintChecked.Layer.CornerRadius = 10;
+            } else {
+                this.labMaintenanceChecked.TextColor = UIColor.White;
+                this.segMaintChecked.ClipsToBounds = false;
+                this.segMaintChecked.Layer.BorderWidth = 0;
+                this.segMaintChecked.Layer.BorderColor = UIColor.Clear.CGColor;
+                this.segMaintChecked.Layer.CornerRadius = 0;
+            }
+            // This runs on every path so the login button state always follows the current
+            // maintenance flags.
+            this.UpdateLoginButtonStatus ();
+        }
+
+        void UpdateLoginButtonStatus ()
+        {
+        }
+
+        UIPopoverController m_popOver;
+
+        void ShowPopOver (UIView button, UIViewController contentViewController) {
+
+        }
+
+        void HandleBtnStandaloneModeTouchUpInside (object senderObj, EventArgs e) {}
+
+        ConfigEditor.ConfigEditorViewController m_configEditorController;
+        UIKit.UINavigationController m_configEditorNavController;
+        void HandleBtnStandaloneSettingsTouchUpInside (object sender, EventArgs e) {}
+        #endregion
+
+        #region Public Fields
+        public Model.Session Session { private set; get; }
+
+        public event EventHandler LicenseSessionChanged;
+        public Model.Features.ILicenseSession LicenseSession {
+            set {
+            }
+        }
+
+        Model.Features.ILicenseSession m_licenseSession;
+        #endregion
+
+        #region Private Methods
+
+        void HandleAppUpgradeRequired (object sender, Model.Session.AppUpgradeEventArgs e) {
+        }
+
+        AutoResetEvent m_routeSelectedEvent;
+        void HandleMSessionMultipleRouteFounded (object sender, Model.Session.MultipleRouteFoundedEventArgs e) { }
+
+        void ShowMultipleRoutePicker (List<Model.Route> routes) {        
+        }
+
+        void HandleM_sessionStatusUpdated (object sender, Model.StatusChangedEventArgs e) {
+        }
+
+		/// <summary>
+		/// As an async void method, any exception thrown after an await is not seen by the caller.
+		/// SessionChanged is raised without a null check, so it throws if nobody has subscribed.
+		/// </summary>
+		private async void RestoreCrashedSession() {
+			var lastSession = await SessionUtils.CheckAndLoadPreviousSession();
+			Session = await SessionUtils.LoadSessionCore(lastSession);
+			SessionChanged(this, EventArgs.Empty);
+		}
+
+		public event EventHandler SessionChanged;
+
+        void CheckCrashedSession () {
+        }
+
+        void UpdateSessionStatus (string msg) {
+            this.ShowStatusMessage (true, msg, false);
+        }
+
+        void ShowStatusMessage (bool inProgress, string msg, bool isError) {
+        }
+
+        void HideStatusMessage () {
+        }
+
+        void ReloadAppSettings () {
+            this.labDriverID.Text = Resource.ResMan.GetString ("DriverId");
+            this.labPIN.Text = Resource.ResMan.GetString ("DriverPIN");
+            this.labTruckNum.Text = Resource.ResMan.GetString ("TruckId");
+            this.labRunDate.Text = Resource.ResMan.GetString ("RunningDate");
+
+            // The displayed iOS version is the fixed text "104", not a value read from the device.
+            this.labiOSVersion.Text = string.Format (IosVersion, "104");
+            this.labMaintenanceChecked.Text = Resource.ResMan.GetString ("MaintananceChecked");
+            this.labMaintenanceCheckPerformed.Text = Resource.ResMan.GetString ("MaintananceCheckAllDone");
+            this.segMaintChecked.SetTitle (Resource.ResMan.GetString ("MaintenanceCheckedYes"), 0);
+            this.segMaintChecked.SetTitle (Resource.ResMan.GetString ("MaintenanceCheckedNo"), 1);
+        }
+
+        void LoadPreviousLoginInfo () { }
+
+        [Foundation.Action ("startLogin:")]
+        private void startLogin (UIKit.UIButton sender) {
+            // Driver ID and PIN must be non-blank before anything else runs. The first blank one
+            // sets the red status text and stops, so only one message shows at a time.
+            if (string.IsNullOrWhiteSpace (this.driverId.Text)) {
+                this.statusMessage.TextColor = UIColor.Red;
+                this.statusMessage.Text = "Please enter your driver ID!";
+                return;
+            }
+
+            if (string.IsNullOrWhiteSpace (this.driverPin.Text)) {
+                this.statusMessage.TextColor = UIColor.Red;
+                this.statusMessage.Text = "Please enter your PIN!";
+                return;
+            }
+
+            // When an update is forced, login never happens. The alert's only button opens
+            // m_updateUrl, waits one second so the URL open can start, then calls Exit.
+            if (!this.m_forceUpdate) {
+                this.DoLogin ();
+            } else {
+                // The alert is disposed when the using block ends, right after Show. The Clicked
+                // handler still needs the native alert to be alive to fire.
+                using (UIAlertView alert = new UIAlertView ()) {
+                    alert.Title = Resource.ResMan.GetString ("MandatoryUpdateTitle");
+                    alert.AddButton (Resource.ResMan.GetString ("MandatoryUpdateOK"));
+                    alert.Message = Resource.ResMan.GetString ("MandatoryUpdateBody");
+                    alert.Clicked += (object s, UIButtonEventArgs args) => {
+                        if (args.ButtonIndex == 0) {
+                            UIApplication.SharedApplication.OpenUrl (new NSUrl (this.m_updateUrl));
+                            System.Threading.Thread.Sleep (1000);
+                            this.Exit ();
+                        }
+                    };
+                    alert.Show ();
+                }
+            }
+        }
+
+        /// <summary>
+        /// This locks the form against a second login. It shows the spinner and status, hides the
+        /// maintenance controls and disables the login button before the session is created.
+        /// </summary>
+        private void DoLogin () {
+            // login the user
+            this.statusMessage.Text = Resource.ResMan.GetString ("RestoreCrashedSessionPleaseWait");
+            this.statusIcon.Hidden = false;
+            this.statusIcon.StartAnimating ();
+            this.statusMessage.Hidden = false;
+            this.labMaintenanceCheckPerformed.Hidden = true;
+            this.segMaintChecked.Hidden = true;
+            this.labMaintenanceChecked.Hidden = true;
+
+            this.loginButton.Enabled = false;
+            
+            //verify all the datum of login
+            CreateSessionAndLogin ();
+        }
+
+        /// <summary>
+        /// Handlers are attached before Login so that status, multiple-route and upgrade events
+        /// raised during login are not missed. Login reads driver, PIN and rego from the saved
+        /// settings, not from the text fields.
+        /// </summary>
+        void CreateSessionAndLogin () {
+			Session = new Model.Session(true);
+			Session.StatusUpdated += HandleM_sessionStatusUpdated;
+			Session.MultipleRouteFounded += HandleMSessionMultipleRouteFounded;
+			Session.AppUpgradeRequired += HandleAppUpgradeRequired;
+			
+			Session.Login(Settings.CurrentSetting.DriverId, Settings.CurrentSetting.DriverPin,
+			              Settings.CurrentSetting.VehicleRego, this.m_maintenanceCheck);
+        }
+
+        [Foundation.Action ("startLogOff:")]
+        private void startLogOff (UIKit.UIButton sender) {
+            exitApp (sender);
+        }
+
+        [Foundation.Action ("cancelLogOff:")]
+        private void cancelLogOff (UIKit.UIButton sender) {
+            if (CancelLogOff != null) {
+                CancelLogOff (this, new EventArgs (){});                
+            }
+        }
+        public event EventHandler CancelLogOff;
+
+
+        [Foundation.Action ("backToDashboard:")]
+        private void backToDashboard (UIKit.UIButton sender) {
+            // Missing driver, PIN and rego values become empty strings, so LoginInfo never gets
+            // null for these. The run date and maintenance flag are passed through as they are.
+            Model.LoginInfo loginInfo = new Model.LoginInfo (Settings.CurrentSetting.DriverId ?? "",
+                                    Settings.CurrentSetting.DriverPin ?? "",
+                                    Settings.CurrentSetting.VehicleRego ?? "",
+                                    Settings.CurrentSetting.RunDate,
+                                    m_maintenanceCheck);
+
+            // This builds the session from the stored credentials and marks it as restoring.
+            // CheckCrashedSession then decides whether a previous session is brought back.
+            Session = new Model.Session (new Model.AuthenticationInfo (loginInfo), true);
+            Session.Restoring = true;
+            Session.StatusUpdated += HandleM_sessionStatusUpdated;
+            CheckCrashedSession ();
+        }
+
+
+        [Foundation.Action ("exitApp:")]
+        private void exitApp (UIKit.UIButton sender) {
+            #pragma warning disable 612, 618
+            UIApplication.SharedApplication.SetStatusBarHidden (false, true);
+            #pragma warning restore 612, 618
+            // The shrink to 90% and fade to 0.4 alpha over one second are only queued here. The
+            // blocking settings save below runs on this same thread, so the animation may not be
+            // drawn until the save returns.
+            UIView.BeginAnimations ("ExitApp");   
+            UIView.SetAnimationCurve (UIViewAnimationCurve.EaseIn);   
+            UIView.SetAnimationDuration (1.0);
+            this.View.Transform = CoreGraphics.CGAffineTransform.MakeScale (0.9f, 0.9f);
+            this.View.Alpha = 0.4f;
+            UIView.CommitAnimations(); 
+
+            // Settings.Save runs on a pool thread while this thread blocks on WaitOne until Set,
+            // so the save always finishes before the terminate hook runs. Disposing the event
+            // before Set would throw, which is why the wait stays inside the using block.
+            using (System.Threading.AutoResetEvent are = new System.Threading.AutoResetEvent(false)) {
+                System.Threading.ThreadPool.QueueUserWorkItem(delegate(Object p) {
+                    Settings.CurrentSetting.Save();
+                    are.Set();
+                });
+                are.WaitOne();
+            }
+
+            // start exit event
+			try {
+				((UILib.CustomTabBarController) TabBarController).OnApplicationWillTerminate();
+			} catch (Exception ex) {
+				Console.WriteLine (ex);
+			}
+        }
+        #endregion
+
+        #region Private Fields
+        BackgroundWorker m_restoreSessionWorker;
+		
+		private Model.LoginInfo m_loginInfo;
+		
+		private static readonly string LastLoginInfoFileName = "lastLoginInfo.xml";
+
+        private static string LogSource = null;
+
+        #endregion
+
+        bool m_maintenanceCheckRequired = false;
+        List<CheckItemGroup> m_testingChecklist;
+        CustomerTableViewSource m_tableViewSource = null;
+        bool m_maintenanceCheck = false;
+        DateTimeTextFieldDelegate m_runDateDelegate;
+
+        #region Outlets
+        [Foundation.Outlet]
+        UIButton btnChecklist { get; set; }
+
+        [Foundation.Outlet]
+        UIButton btnCloseStatus { get; set; }
+
+        [Foundation.Outlet]
+        UIButton btnRecoverData { get; set; }
+
+        [Foundation.Outlet]
+        UIButton btnResume { get; set; }
+
+        [Foundation.Outlet]
+        UIButton btnStandaloneMode { get; set; }
+
+        [Foundation.Outlet]
+        UIButton btnStandaloneSettings { get; set; }
+
+        [Foundation.Outlet]
+        UIButton btnUpdate { get; set; }
+
+        [Foundation.Outlet]
+        UITextField driverId { get; set; }
+
+        [Foundation.Outlet]
+        UILabel driverName { get; set; }
+
+        [Foundation.Outlet]
+        UITextField driverPin { get; set; }
+
+        [Foundation.Outlet]
+        UIImageView imgTitle { get; set; }
+
+        [Foundation.Outlet]
+        UILabel labDriverID { get; set; }
+
+        [Foundation.Outlet]
+        UILabel labiOSVersion { get; set; }
+
+        [Foundation.Outlet]
+        UILabel labMaintenanceChecked { get; set; }
+
+        [Foundation.Outlet]
+        UILabel labMaintenanceCheckPerformed { get; set; }
+
+        [Foundation.Outlet]
+        UILabel labPIN { get; set; }
+
+        [Foundation.Outlet]
+        UILabel labRunDate { get; set; }
+
+        [Foundation.Outlet]
+        UILabel labTruckNum { get; set; }
+
+        [Foundation.Outlet]
+        UIView lblIOsVersion { get; set; }
+
+        [Foundation.Outlet]
+        UIButton loginButton { get; set; }
+
+        [Foundation.Outlet]
+        UILabel regoNum { get; set; }
+
+        [Foundation.Outlet]
+        UISegmentedControl segMaintChecked { get; set; }
+
+        [Foundation.Outlet]
+        UIActivityIndicatorView statusIcon { get; set; }
+
+        [Foundation.Outlet]
+        UILabel statusMessage { get; set; }
+
+        [Foundation.Outlet]
+        UITextView summary { get; set; }
+
+        [Foundation.Outlet]
+        UITableView tableChecklist { get; set; }
+
+        [Foundation.Outlet]
+        UITextField textRunDate { get; set; }
+
+        [Foundation.Outlet]
+        UITextField truckNum { get; set; }
+
+        [Foundation.Outlet]
+        UILabel versionNum { get; set; }
+
+        [Foundation.Outlet]
+        UIView viewChecklist { get; set; }
+
+        [Foundation.Outlet]
+        UIView viewContent { get; set; }
+
+        [Foundation.Outlet]
+        UIView viewLogin { get; set; }
+
+        [Foundation.Outlet]
+        UIView viewStatus { get; set; }
+
+        /// <summary>
+        /// Each outlet is disposed and set to null, so calling this again is harmless.
+        /// </summary>
+        void ReleaseDesignerOutlets ()
+        {
+            if (btnChecklist != null) {
+                btnChecklist.Dispose ();
+                btnChecklist = null;
+            }
+            if (btnCloseStatus != null) {
+                btnCloseStatus.Dispose ();
+                btnCloseStatus = null;
+            }
+            if (btnRecoverData != null) {
+                btnRecoverData.Dispose ();
+                btnRecoverData = null;
+            }
+            if (btnResume != null) {
+                btnResume.Dispose ();
+                btnResume = null;
+            }
+            if (btnStandaloneMode != null) {
+                btnStandaloneMode.Dispose ();
+                btnStandaloneMode = null;
+            }
+            if (btnStandaloneSettings != null) {
+                btnStandaloneSettings.Dispose ();
+                btnStandaloneSettings = null;
+            }
+            if (btnUpdate != null) {
+                btnUpdate.Dispose ();
+                btnUpdate = null;
+            }
+            if (driverId != null) {
+                driverId.Dispose ();
+                driverId = null;
+            }
+            if (driverName != null) {
+                driverName.Dispose ();
+                driverName = null;
+            }
+            if (driverPin != null) {
+                driverPin.Dispose ();
+                driverPin = null;
+            }
+            if (imgTitle != null) {
+                imgTitle.Dispose ();
+                imgTitle = null;
+            }
+            if (labDriverID != null) {
+                labDriverID.Dispose ();
+                labDriverID = null;
+            }
+            if (labiOSVersion != null) {
+                labiOSVersion.Dispose ();
+                labiOSVersion = null;
+            }
+            if (labMaintenanceChecked != null) {
+                labMaintenanceChecked.Dispose ();
+                labMaintenanceChecked = null;
+            }
+            if (labMaintenanceCheckPerformed != null) {
+                labMaintenanceCheckPerformed.Dispose ();
+                labMaintenanceCheckPerformed = null;
+            }
+            if (labPIN != null) {
+                labPIN.Dispose ();
+                labPIN = null;
+            }
+            if (labRunDate != null) {
+                labRunDate.Dispose ();
+                labRunDate = null;
+            }
+            if (labTruckNum != null) {
+                labTruckNum.Dispose ();
+                labTruckNum = null;
+            }
+            if (lblIOsVersion != null) {
+                lblIOsVersion.Dispose ();
+                lblIOsVersion = null;
+            }
+            if (loginButton != null) {
+                loginButton.Dispose ();
+                loginButton = null;
+            }
+            if (regoNum != null) {
+                regoNum.Dispose ();
+                regoNum = null;
+            }
+            if (segMaintChecked != null) {
+                segMaintChecked.Dispose ();
+                segMaintChecked = null;
+            }
+            if (statusIcon != null) {
+                statusIcon.Dispose ();
+                statusIcon = null;
+            }
+            if (statusMessage != null) {
+                statusMessage.Dispose ();
+                statusMessage = null;
+            }
+            if (summary != null) {
+                summary.Dispose ();
+                summary = null;
+            }
+            if (tableChecklist != null) {
+                tableChecklist.Dispose ();
+                tableChecklist = null;
+            }
+            if (textRunDate != null) {
+                textRunDate.Dispose ();
+                textRunDate = null;
+            }
+            if (truckNum != null) {
+                truckNum.Dispose ();
+                truckNum = null;
+            }
+            if (versionNum != null) {
+                versionNum.Dispose ();
+                versionNum = null;
+            }
+            if (viewChecklist != null) {
+                viewChecklist.Dispose ();
+                viewChecklist = null;
+            }
+            if (viewContent != null) {
+                viewContent.Dispose ();
+                viewContent = null;
+            }
+            if (viewLogin != null) {
+                viewLogin.Dispose ();
+                viewLogin = null;
+            }
+            if (viewStatus != null) {
+                viewStatus.Dispose ();
+                viewStatus = null;
+            }
+        }
+        #endregion
+    }
+}

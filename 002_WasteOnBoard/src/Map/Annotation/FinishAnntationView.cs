@@ -1,0 +1,19 @@
+using CoreLocation;
+using Foundation;
+using MapKit;
+using UIKit;
+using Dalvaria.WasteOnBoard.Model;
+using WasteOnBoard.UIReusableLib;
+
+namespace WasteOnBoard.Map.Annotation
+{
+    /// <summary>
+    /// Map pin for the finish point.
+    /// </summary>
+    public class FinishAnntationView : MKAnnotationView
+    {
+        static FinishAnntationView()
+        {
+        }
+    }
+}

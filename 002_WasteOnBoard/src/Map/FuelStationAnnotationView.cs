@@ -1,0 +1,14 @@
+using MapKit;
+
+namespace WasteOnBoard.Map
+{
+    /// <summary>
+    /// Map pin for a fuel station.
+    /// </summary>
+    public class FuelStationAnnotationView : MKAnnotationView
+    {
+        static FuelStationAnnotationView()
+        {
+        }
+    }
+}

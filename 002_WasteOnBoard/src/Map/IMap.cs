@@ -1,0 +1,13 @@
+using Dalvaria.WasteOnBoard.Model.GpsTrack;
+
+namespace WasteOnBoard.Map
+{
+    /// <summary>
+    /// Map state with a settable GPS track and read-only settings.
+    /// </summary>
+    public interface IMap
+    {
+        Track GpsTrack { get; set; }
+        MapSettings MapSettings { get; }
+    }
+}

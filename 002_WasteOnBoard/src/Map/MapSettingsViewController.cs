@@ -1,0 +1,308 @@
+using System;
+
+using Foundation;
+using UIKit;
+
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Logic.Settings;
+
+using WasteOnBoard.GpsTrack;
+using Util;
+
+using BigTed;
+
+namespace WasteOnBoard.Map
+{
+	[Foundation.Register("MapSettingsViewController")]
+	public partial class MapSettingsViewController : UIKit.UIViewController
+	{
+		/// <summary>
+		/// Name of the nib loaded by the base constructor.
+		/// </summary>
+		private const string ViewName = "MapSetting";
+
+		MapSettings _settingsData;
+		TableViewDataSource _dataSource;
+
+		public MapSettingsViewController ()
+		: base(ViewName, null)
+		{
+		}
+
+		/// <summary>
+		/// Must be set before ViewDidLoad, because the table source copies this reference when it
+		/// is built.
+		/// </summary>
+		public MapSettings Settings
+		{
+			set
+			{
+				_settingsData = value;
+			}
+		}
+
+		public Dalvaria.WasteOnBoard.Model.Session Session
+		{
+			set
+			{
+			}
+		}
+
+		public bool ShowCancelButton { get; set; }
+
+		public bool ShowDoneButton { get; set; }
+
+		public event EventHandler Done;
+		public event EventHandler Cancelled;
+		
+		#region Public methods
+
+		public override void ViewDidAppear (bool animated)
+		{
+			base.ViewDidAppear (animated);
+		}
+
+		#endregion
+		
+		#region View lifecycle
+		
+
+		public override void ViewDidLoad ()
+		{
+			// Needs a navigation controller; this line throws if the screen is shown without one.
+			NavigationController.Title = "Map Settings";
+
+			if (ShowCancelButton)
+			{
+				var selectSitesButton = new UIBarButtonItem(
+					UIBarButtonSystemItem.Cancel, (sender, args) =>
+					{
+						if (Cancelled != null)
+						{
+							Cancelled(this, EventArgs.Empty);
+						}
+					} );
+
+				NavigationItem.SetLeftBarButtonItem(selectSitesButton, true);
+			}
+
+			if (ShowDoneButton)
+			{
+				var selectSitesButton = new UIBarButtonItem("Done", UIBarButtonItemStyle.Plain, (sender, args) =>
+					{
+						if (Done != null)
+						{
+							Done(this, EventArgs.Empty);
+						}
+					} );
+
+				NavigationItem.SetRightBarButtonItem(selectSitesButton, true);
+			}
+
+			_dataSource = new TableViewDataSource(this);
+
+			tableView.DataSource = _dataSource;
+			tableView.Delegate = _dataSource;
+			 
+			tableView.ReloadData();
+		}
+
+		public override void ViewDidUnload ()
+		{
+			// Release any retained subviews of the main view.
+			base.ViewDidUnload ();
+			ReleaseDesignerOutlets();
+		}
+		#endregion
+
+		[Outlet]
+		UIKit.UITableView tableView { get; set; }
+
+		void ReleaseDesignerOutlets ()
+		{
+			if (tableView != null) {
+				tableView.Dispose ();
+				tableView = null;
+			}
+		}
+
+		private partial class TableViewDataSource : UITableViewSource
+		{
+			static readonly Dalvaria.WasteOnBoard.UILib.SectionManager<Sections> SectionManager = new Dalvaria.WasteOnBoard.UILib.SectionManager<Sections>();
+			readonly MapSettingsViewController _controller;
+			readonly MapSettings _data;
+			static readonly int SectionHeaderHeight = 32;
+			/// <summary>
+			/// Holds three switches, indexed through GetSwitchButtonIndex by the tip-site rows.
+			/// </summary>
+			readonly UISwitch[] _switchButtons;
+
+			/// <summary>
+			/// Raw values are section positions, which SectionManager maps from table section
+			/// numbers.
+			/// </summary>
+			enum Sections
+			{
+				MapMode,
+				MyGpsTrails = 1,
+				TipSites = 2,
+				Depots = 3,
+				FuelStops = 4,
+			}
+
+			internal TableViewDataSource (MapSettingsViewController controller)
+			{
+				_controller = controller;
+				_data = controller._settingsData;
+				_switchButtons = new UISwitch[3];
+			}
+
+			#region Override Methods
+
+			public override void CommitEditingStyle (UITableView tableView, UITableViewCellEditingStyle editingStyle, NSIndexPath indexPath)
+			{
+
+			}
+
+			public override void AccessoryButtonTapped (UITableView tableView, NSIndexPath indexPath)
+			{
+				var tipSite = Session.TipSites[(int) indexPath.Row];
+
+				StartNavigateApp(tipSite);
+			}
+
+			private void StartNavigateApp(TipSite tipSite)
+			{
+
+			}
+
+			public override void RowSelected (UITableView tableView, NSIndexPath indexPath)
+			{
+				// Any section number SectionManager cannot map to a known value falls to the
+				// default case and throws.
+				var sectionIndex = (Sections) SectionManager.GetSectionIndex(indexPath.Section);
+				switch (sectionIndex)
+				{
+
+				case Sections.MapMode:
+					{
+						// The row number is cast to MapMode, so the rows must keep the enum's
+						// order.
+						var mode = ((MapSettings.MapMode) (indexPath.Row));
+						_data.Mode = mode;
+
+						UaTrackingCommmunity.TrackScreen("Map Settings - map - select map mode : " + Enum.GetName(typeof(MapSettings.MapMode), mode), tableView); 
+					}
+					break;
+
+				case Sections.TipSites:
+					{
+						var switchIndex = GetSwitchButtonIndex(indexPath.Row);
+						_switchButtons[switchIndex].SetState(!_switchButtons[switchIndex].On, true);
+
+					}
+					break;
+				case Sections.FuelStops:
+					{
+
+					}
+					break;
+
+				case Sections.Depots:
+					{
+
+					}
+					break;
+				case Sections.MyGpsTrails:
+					{
+
+						switch ((MyGpsTrackRows) (indexPath.Row))
+						{
+						case MyGpsTrackRows.Recording:
+							_data.ShowMyGpsTrack = true;
+							_data.MyGpsTrackRecordingSelected = true;
+							// An empty id means the live recording is shown and no saved track is
+							// selected.
+							_data.MyGpsTrackSelectedId = string.Empty;
+							break;
+						case MyGpsTrackRows.History:
+							{
+								var gpsTrack = GpsTrackStorage.Instance.LoadDetails();
+								var list = new TrackListViewController(gpsTrack);
+
+								// Marks the saved track already in use so the list opens with it
+								// selected.
+								list.SetTrackAsSelected(_data.MyGpsTrackSelectedId);
+
+								list.TrackSelected += (a, c) =>
+									{
+										_data.ShowMyGpsTrack = true;
+										_data.MyGpsTrackRecordingSelected = false;
+										_data.MyGpsTrackSelectedId = list.SelectedTrack.TrackDetails.TrackId;
+
+										UaTrackingCommmunity.TrackScreen("Map Settings - New GPS Tracks - Show Tracks : " + list.SelectedTrack.TrackDetails.TrackId, tableView);
+									};
+
+								// An empty history pushes nothing, so tapping the row gives no
+								// visible response.
+								if (gpsTrack.Count != 0)
+								{
+									_controller.NavigationController.PushViewController(list, true);
+								}
+							}
+							break;
+						case MyGpsTrackRows.MoreHistory:
+							{
+								var gpsTrack = GpsTrackStorage.Instance.LoadDetailsMore();
+								var list = new TrackListViewController(gpsTrack);
+
+								list.SetTrackAsSelected(_data.MyGpsTrackSelectedId);
+
+								list.TrackSelected += (a, c) =>
+									{
+										_data.ShowMyGpsTrack = true;
+										_data.MyGpsTrackRecordingSelected = false;
+										_data.MyGpsTrackSelectedId = list.SelectedTrack.TrackDetails.TrackId;
+
+										UaTrackingCommmunity.TrackScreen("Map Settings - New GPS Tracks - Show Tracks (More) : " + list.SelectedTrack.TrackDetails.TrackId, tableView);
+									};
+								
+								if (gpsTrack.Count != 0)
+								{
+									_controller.NavigationController.PushViewController(list, true);
+								}
+							}
+							break;
+						default:
+							// Rows past MoreHistory, including the RowCount value, are not valid
+							// here.
+							throw new ArgumentOutOfRangeException();
+						}
+						
+					}
+					break;
+
+				default:
+					throw new ArgumentOutOfRangeException();
+				}
+
+				// Reloads every section so that check marks and switches match the updated
+				// settings.
+				tableView.ReloadData();
+			}
+
+			#endregion
+
+			enum MyGpsTrackRows
+			{
+				Recording,
+				History,
+				MoreHistory,
+				/// <summary>
+				/// Not a real row; it is the count of the rows above it.
+				/// </summary>
+				RowCount
+			}
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using System;
+using CoreGraphics;
+using MapKit;
+using UIKit;
+using Dalvaria.WasteOnBoard.Model;
+using WasteOnBoard.UIReusableLib;
+
+namespace WasteOnBoard.Map.Residential
+{
+    /// <summary>
+    /// Renderer counterpart of JobListOverlayView for drawing the job list overlay.
+    /// </summary>
+    public class JobListOverlayRenderer : MKOverlayRenderer, IMapPointConverter
+    {
+		public override void DrawMapRect( MKMapRect mapRect, nfloat zoomScale, 
+		                                  CGContext context )
+		{
+        }
+    }
+}

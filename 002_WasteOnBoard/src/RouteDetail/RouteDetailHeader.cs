@@ -1,0 +1,395 @@
+using System;
+using System.Linq;
+using System.Globalization;
+using Foundation;
+using UIKit;
+using Util;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.Jobs.TipSite;
+using Dalvaria.WasteOnBoard.UILib;
+using Dalvaria.WasteOnBoard.UILib.MyCardView;
+using WasteOnBoard.DORBENO.Break;
+using WasteOnBoard.DORBENO.RouteDetail;
+using WOB.Resources.AppResource;
+using WOB.Resources.MyJobs;
+
+namespace WasteOnBoard.RouteDetail
+{
+	[Register("RouteDetailHeader")]
+	public partial class RouteDetailHeader : UITableViewCell , IUpdatableView
+	{
+		#region Fields
+
+		private const string LogSource = "Routedetail header";
+		public static readonly NSString Key = new NSString("RouteDetailHeader");
+		public static readonly UINib Nib;
+		private static readonly string UnknowStr;
+		private static readonly string StatusStr;
+		private Session _session;
+		
+		#endregion
+
+		#region Constructors
+
+		static RouteDetailHeader()
+		{
+			Nib = UINib.FromName("RouteDetailHeader", NSBundle.MainBundle);
+
+			UnknowStr = "<UNKNOWN>";
+			StatusStr = "Route is {0}";
+			
+		}
+
+		public RouteDetailHeader(IntPtr handle)
+			: base(handle)
+		{
+		}
+        #endregion
+        #region Events
+
+		public event EventHandler OnRouteFinished;
+		#endregion
+
+		#region Properties
+
+		/// <summary>
+		/// Setting the session subscribes to its Updated event; removing first avoids double
+		/// subscription. Setting another session does not unsubscribe from the previous one.
+		/// </summary>
+		public Session Session
+		{
+			private get { return _session; }
+			set
+			{
+				_session = value;
+				if (value != null)
+				{
+					value.Updated -= Session_Updated;
+					value.Updated += Session_Updated;
+				}
+			}
+		}
+
+		public Route Route { set; private get; }
+
+		#endregion
+
+		#region Private methods
+
+		private void Session_Updated(object sender, EventArgs e)
+		{
+			UpdateView();
+		}
+
+		private void UpdateTotalScreen()
+		{
+			if(IsPhone)
+			{
+				lblRouteNumber.TextAlignment = UITextAlignment.Left;
+				lblRouteDescription.TextAlignment = UITextAlignment.Left;
+
+				//adjust the route label
+				var routeMargins = MarginHelper.GetMarginsForPhone(lblRouteNumber.Frame.GetMargins());
+				routeMargins.Right = 3;
+				lblRouteNumber.ChangeMarginContraints(lblRouteNumber.Constraints, routeMargins);
+
+				//adjust the route description
+				var routeDescMargins = MarginHelper.GetMarginsForPhone(lblRouteDescription.Frame.GetMargins());
+				// The description starts 3 points to the right of the route number label.
+				routeDescMargins.Left = (float)lblRouteNumber.Frame.Right + 3;
+				lblRouteDescription.ChangeMarginContraints(lblRouteDescription.Constraints, routeDescMargins);
+			}
+			// Same split rule as the home card: "12 - North" gives "12" and "North". Throws if
+			// Description is null.
+			if (Route.Description.Length > 0)
+			{
+				var parts = Route.Description.Split(new[] { '-' }, 2);
+
+				if (parts.Length == 1 || parts[0].Trim().Length == 0)
+				{
+					lblRouteNumber.Text = string.Empty;
+					lblRouteDescription.Text = Route.Description;
+				}
+				else
+				{
+					lblRouteNumber.Text = parts[0].Trim();
+					lblRouteDescription.Text = parts[1].Trim();
+				}
+			}
+			else
+			{
+				lblRouteNumber.Text = string.Empty;
+				lblRouteDescription.Text = Route.TipSite != null ? Route.TipSite.Name : string.Empty;
+			}
+
+			
+		}
+
+		private void ProcessRegularRoute()
+		{
+			if (Route.EndTime != null || Route.Jobs == null) return;
+
+			if (Route.StartTime == null)
+			{
+				lblRouteState.Text = StatusStr.FormatInvariant(Texts.WoB_Regular_NotStarted);
+			}
+			else
+			{
+				// The route can be finished only when every job has left and every job with break
+				// waste has a weight.
+				var allLeftDumped = Route.Jobs.All(j => j.EndTime != null && (j.BreakWaste == null || (j.BreakWaste != null && j.BreakWaste.Weight.HasValue)));
+
+				if (allLeftDumped)
+				{
+					btnStartStop.SetTitle(Texts.WoB_Route_FinishRoute, UIControlState.Normal);
+					btnStartStop.TouchUpInside -= HandleBtnStartStopRoute;
+					// An anonymous handler is added and cannot be removed by the -= above, so each
+					// update can add one more finish handler.
+					btnStartStop.TouchUpInside += (sender, e) =>
+					{
+						Route.EndTime = DateTime.Now;
+						Session.SaveDownload();
+						HandleBtnStartStopRoute(sender, e);
+					};
+					btnCancel.Enabled = false;
+				}
+				else
+				{
+					btnStartStop.SetTitle(Texts.WoB_Route_CurrentJobError, UIControlState.Normal);
+					btnStartStop.Enabled = false;
+					btnCancel.Enabled = false;
+				}
+
+				lblRouteState.Text = StatusStr.FormatInvariant(Texts.WoB_Route_StatusTextStarted + " - " + Route.StartTime.DateTimeToTimeStr(CultureInfo.InvariantCulture, "hh:mm tt"));
+			}
+		}
+
+		private void ProcessHouseHoldRoute()
+		{
+			if (Route.EndTime != null) return;
+
+			if (Route.StartTime == null)
+			{
+				lblRouteState.Text = StatusStr.FormatInvariant(Texts.WoB_Regular_NotStarted);
+			}
+			else
+			{
+				// The household route is taken to have one house job, at index 0.
+				var house = Route.Jobs[0];
+				var hasContact = house.ContactName.IsNotEmptyOrNull();
+				var hasConstraints = house.GeneralNumber.IsNotEmptyOrNull();
+				var hasAddressDetails = house.Customer.Address.IsNotEmptyOrNull();
+				var hasWste = false;
+
+				if (house.CustomerMaterials != null && house.CustomerMaterials.Count > 0)
+				{
+					hasWste = house.CustomerWaste != null && house.CustomerWaste.Quantity.HasValue;
+				}
+
+				// To finish, a contact is required, plus at least one of constraints, address
+				// details or waste quantity.
+				if (hasContact && (hasConstraints || hasAddressDetails || hasWste))
+				{
+					btnStartStop.SetTitle(Texts.WoB_Route_FinishRoute, UIControlState.Normal);
+					btnStartStop.TouchUpInside -= HandleBtnStartStopRoute;
+					btnStartStop.TouchUpInside += (sender, e) =>
+					{
+						Route.EndTime = DateTime.Now;
+						Session.SaveDownload();
+						HandleBtnStartStopRoute(sender, e);
+					};
+					btnCancel.Enabled = false;
+				}
+				else
+				{
+					btnStartStop.SetTitle(Texts.WoB_Route_CurrentJobError, UIControlState.Normal);
+					btnStartStop.Enabled = false;
+					btnCancel.Enabled = false;
+				}
+
+				lblRouteState.Text = StatusStr.FormatInvariant(Texts.WoB_Route_StatusTextStarted + " - " + Route.StartTime.DateTimeToTimeStr(CultureInfo.InvariantCulture, "hh:mm tt"));
+			}
+		}
+
+		private void HandleBtnStartStopRoute(object sender, EventArgs e)
+		{
+			if (Session.Trip.RouteType == "S")
+				Session.SaveDownload();
+
+			var currentDate = DateTime.Now;
+
+			//start route
+			if (Route.StartTime == null)
+			{
+				//always save progress prior to start route
+				Session.SaveDownload();
+
+				//set start
+				Route.StartTime = currentDate;
+				Route.EndTime = null;
+
+				if(Route.Jobs != null)
+				{
+					//remove the progress data for jobs
+					for (var i = 0; i < Route.Jobs.Count; i++)
+					{
+						var job = Route.Jobs[i];
+
+						//reset
+						job.ClearSetupDetail();			
+					}
+				}
+
+
+				//save always
+				Session.Save();
+			}
+			else
+			{
+				//stop route
+				Route.EndTime = currentDate;
+
+				// Stopping a household route clears the house job's left time and makes it
+				// editable again.
+				if (Session.Trip.RouteType.Equals("H"))
+				{	
+					var house = Route.Jobs[0];
+					house.LeftTime = null;
+					house.IsViewOnly = false;
+				}
+
+				Session.Save();
+
+
+				//notify the progress bar way its supposed to be
+				if (OnRouteFinished != null)
+				{
+					OnRouteFinished(this, EventArgs.Empty);
+				}
+			}
+
+			UpdateView();
+		}
+
+		private void HandleCancelRoute(object sender, EventArgs e)
+		{
+			if (Session.Trip.RouteType == "H")
+			{
+				var houseJob = Route.Jobs[0];
+				ShowJobDetail(Session, Route, houseJob);
+			}
+			else 
+			{
+
+				if (AppData.Current != null
+					&& AppData.Current.GPS != null && AppData.Current.GPS.IsMoving == true)
+				{
+					this.Confirm(Mrl.Warning, Mrl.GpsAlreadyMove, title =>
+					{
+						if (title == Mrl.Yes)
+						{
+							GotoPreview();
+						}
+						else
+						{
+							return;
+						}
+					});
+				}
+				else
+				{
+					GotoPreview();
+				}
+			}
+
+		}
+
+		#endregion
+
+		#region Public methods
+
+		public void UpdateView()
+		{
+		
+			if (Route != null
+				&& Session != null
+				&& Session.TipSites != null)
+			{
+				TipSite tipsite;
+
+				// Only the first tip site reference is used to look up the tip site; throws if
+				// there are no references.
+				if (Session.TipSites.TryGetValue(Route.TipSiteRefs.Keys[0], out tipsite))
+				{
+					Route.TipSite = tipsite;
+				}
+
+				UpdateTotalScreen();
+
+				if (Session.Trip.RouteType == "S")
+				{
+					lblRouteState.Text = Route.EndTime == null ? Texts.WoB_Route_SelfService_DoNotStop : Texts.WoB_Route_SelfService_Complete;
+					lblUpdate.Text = UnknowStr;
+				}
+				else if (Session.Trip.RouteType == "H")
+				{
+					ProcessHouseHoldRoute();
+					lblUpdate.Text = UnknowStr;
+				}
+				else
+				{
+					ProcessRegularRoute();
+					// Shows the latest service-stop end time from today, or UnknowStr when there
+					// is none.
+					lblUpdate.Text = (Route.Jobs.Count(j => j.ServiceStops.Any(s => s.EndTime != null
+					     && s.EndTime.Value.Date == DateTime.Now.Date)) == 0) ?
+					 UnknowStr : Route.Jobs
+					.SelectMany(j => j.ServiceStops)
+					.Where(s => s.EndTime != null && s.EndTime.Value.Date == DateTime.Now.Date)
+					.Select(s => s.EndTime)
+					.Max()
+					.DateTimeToTimeStr(CultureInfo.InvariantCulture, "hh:mm tt").FormatInvariant(Texts.WoB_Route_Updated);
+				}
+
+			}
+		}
+		#endregion
+
+		#region Outlets
+
+		[Outlet]
+		private UIButton btnCancel { get; set; }
+
+		[Outlet]
+		private UIButton btnStartStop { get; set; }
+
+		[Outlet]
+		private UIImageView imgRouteState { get; set; }
+
+		[Outlet]
+		private UILabel lblRouteDescription { get; set; }
+
+		[Outlet]
+		private UILabel lblRouteNumber { get; set; }
+
+		[Outlet]
+		private UILabel lblRouteState { get; set; }
+
+		[Outlet]
+		private UILabel lblUpdate { get; set; }
+		#endregion Outlets
+		#region Manual code
+
+		private void ReleaseDesignerOutlets()
+		{
+
+		}
+
+		private static bool IsPhone
+		{
+			get { return UIDevice.CurrentDevice.UserInterfaceIdiom == UIUserInterfaceIdiom.Phone; }
+		}
+
+		#endregion Manual code
+	}
+}

@@ -1,0 +1,79 @@
+using System;
+using System.CodeDom.Compiler;
+using Foundation;
+using UIKit;
+using Dalvaria.WasteOnBoard.Logic.Utils;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.UILib.MyCardView;
+using WasteOnBoard.Helper;
+using WasteOnBoard.Messages;
+
+namespace WasteOnBoard.RouteDetail
+{
+    [Register("RouteInfoCard")]
+    public class RouteInfoCard : UITableViewCell, ICardItem
+    {
+
+        public static readonly NSString Key = new NSString("RouteInfoCard");
+        public static readonly UINib Nib;
+
+        static RouteInfoCard()
+        {
+            Nib = UINib.FromName("RouteInfoCard", NSBundle.MainBundle);
+        }
+
+        private Route _route;
+        public Route Route
+        {
+            set { _route = value; }
+        }
+        private Session _session;
+        public Session Session
+        {
+            set
+            {
+                _session = value;
+            }
+        }
+
+        public void UpdateView()
+        {
+            if (_route.Code == "")
+            {
+                lblRouteNr.Text = _route.VehicleRegistration;
+            }
+            else
+            {
+                lblRouteNr.Text = _route.Code;
+            }
+            lblDescription.Text = _route.Description;
+        }
+        protected RouteInfoCard(IntPtr handle)
+            : base(handle)
+        {
+        }
+
+        public event EventHandler CardItemUpdated
+        {
+            add { }
+            remove { }
+        }
+
+        public UIView CardView { get { return this; } }
+
+        [Outlet]
+        UILabel lblDescription { get; set; }
+
+        [Outlet]
+        UILabel lblRouteNr { get; set; }
+
+                    [System.Runtime.CompilerServices.CompilerGenerated]
+            [System.Diagnostics.DebuggerHidden]
+            [GeneratedCode("Xamarin.Designer", "3.0.0.0")]
+            void ReleaseDesignerOutlets()
+            {
+            }
+    }
+
+
+}

@@ -1,0 +1,492 @@
+using System;
+using System.Linq;
+using CoreAnimation;
+using CoreGraphics;
+using Foundation;
+using UIKit;
+
+using Dalvaria.WasteOnBoard.Logic.Impl;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.UILib;
+using WasteOnBoard.Conversion;
+using Logic.Tracking;
+using UaTrackerCommon;
+using UaTrackingCommmunity;
+using System.Globalization;
+
+
+namespace WasteOnBoard.Tip
+{
+	[Register ("TipRecordEditorViewController2")]
+	public partial class TipRecordEditorViewController2 : UIViewController
+	{
+		private const string ViewName = "AddWeightReceipt";
+		/// <summary>
+		/// Formats a value followed by a suffix. Here the suffix is always empty, so only the
+		/// preferred weight unit is shown.
+		/// </summary>
+		private const string UomLbl = "{0}{1}";
+		private const string UomLblExt = " / {0}";
+		private const string LogSource = "TipRecordEditor2";
+		private UIView _coverView;
+		SimpleListViewController m_simpleList;
+		int m_selectedUomIndex;
+		int m_selectedSiteIndex;
+
+		public TipRecordEditorViewController2 () : base (ViewName, null)
+		{
+		}
+
+
+		public override void DidReceiveMemoryWarning ()
+		{
+
+		}
+
+		public override void ViewDidLoad ()
+		{
+			btnSelectTipSite.TouchUpInside += (sender, e) => ShowTipSiteList();
+			btnSelectUom.TouchUpInside += (sender, e) => ShowUomList(0);
+
+			// Only active sites appear, and the list index and FetchData both rely on this
+			// filtered order.
+			var tipSites = _session.TipSites.Where(ts => ts.Active == true).ToArray();
+			txtDocketNum.Text = _session.CurrentTipRecord.DocketNo;
+
+			var selectedUom = _session.CurrentUom;
+			labUOM.Text = selectedUom;
+			labWeightInUom.Text = 
+				string.Format (System.Globalization.CultureInfo.CurrentCulture, UomLbl, WeightConvert.GetPreferedWeightUnits (), string.Empty);
+			labWeightOutUom.Text = 
+				string.Format (System.Globalization.CultureInfo.CurrentCulture, UomLbl, WeightConvert.GetPreferedWeightUnits (), string.Empty);
+			labNetWeightUom.Text = 
+				string.Format (System.Globalization.CultureInfo.CurrentCulture, UomLbl, WeightConvert.GetPreferedWeightUnits (), string.Empty);
+
+			txtWeightIn.Text = WeightConvert.GetWeightValue (_session.CurrentTipRecord.WeightIn);
+			txtWeightOut.Text = WeightConvert.GetWeightValue (_session.CurrentTipRecord.WeightOut);
+			txtFollowUp.Text = _session.CurrentTipRecord.FollowUpNo;
+			UpdateWeightNet ();
+
+			// A stored site id that is no longer active gives null and clears the label. Otherwise
+			// the first active site is used, which is null when there are none.
+			var selectedSite = _session.CurrentTipRecord.TipSiteId.HasValue ? 
+				_session.TipSites.FirstOrDefault (ts => ts.Id == _session.CurrentTipRecord.TipSiteId && ts.Active == true)
+					: tipSites.FirstOrDefault ();
+			
+			if (selectedSite == null) {
+				labTipSite.Text = string.Empty;
+			} else {
+				labTipSite.Text = selectedSite.Title;
+				labTipSiteAddress.Text = selectedSite.Location;
+			}
+
+			m_simpleList = new SimpleListViewController (
+				tipSites
+				.Select (ts => new SimpleListViewController.SimpleListItem (ts.Title, ts.Location, false)), selectedSite == null ? (int?)null : selectedSite.Id);
+			m_simpleList.RowSelected += (sender, e) => {
+					m_selectedSiteIndex = m_simpleList.SelectedIndex;
+					UpdateTipListSelectedLabel(tipSites[m_selectedSiteIndex].Title,tipSites[m_selectedSiteIndex].Location);
+					ValidFollowUpNumber();
+				HidePanel (_coverView, m_simpleList);
+			};
+			// Opens the site list straight away when the view loads.
+			ShowPanel (scrollView.Frame, scrollView, m_simpleList);
+		}
+
+		public override void ViewWillAppear (bool animated)
+		{
+			base.ViewWillAppear (animated);
+			// Adds a new observer every time the view appears, and none are removed here.
+			NSNotificationCenter.DefaultCenter.AddObserver (UIKeyboard.WillShowNotification, (notification) =>
+			{
+				var r = UIKeyboard.FrameEndFromNotification (notification);
+				((UIScrollView)((UIView)scrollView).Subviews [0]).ContentInset = new UIEdgeInsets (0, 0, r.Height, 0);
+				((UIScrollView)((UIView)scrollView).Subviews [0]).ScrollIndicatorInsets = new UIEdgeInsets (0, 0, r.Height / 2, 0);
+			});
+
+		}
+		void ShowTipSiteList()
+		{
+			ShowPanel (scrollView.Frame, scrollView, m_simpleList);
+		}
+		void UpdateTipListSelectedLabel(string name, string address)
+		{
+			labTipSite.Text=name;
+			labTipSiteAddress.Text=address;
+		}
+		void ShowUomList(int selectedIndex)
+		{
+			// Keeps the units that are shared by all jobs or tied to the current job.
+			var uoms = Session.Uoms.Where (u => u.ForJob == null || u.ForJob == this._session.CurrentJob.Id).ToArray();
+			var list = new SimpleListViewController (uoms
+				.Select (unit => new SimpleListViewController.SimpleListItem (unit.UnitOfMeasurement, null, false)), selectedIndex);
+			list.RowSelected += (sender, e) => 
+			{
+					m_selectedUomIndex = list.SelectedIndex;
+					labUOM.Text = ((Dalvaria.WasteOnBoard.Model.Uom)(uoms [list.SelectedIndex])).UnitOfMeasurement;
+					_session.CurrentUom = uoms [list.SelectedIndex].UnitOfMeasurement;
+				HidePanel(_coverView,list);
+			};
+			ShowPanel (scrollView.Frame, scrollView, list);
+		}
+		void ShowPanel(CGRect rect, UIView container, UIViewController panel)
+		{
+			// The panel starts 250 wide with zero height, 32 points below the container's top,
+			// then grows to 113 high over 0.3 seconds.
+			var new_rect = new CGRect (rect.X, rect.Y + 32, 250, 0);
+			panel.View.Frame = new_rect;
+
+
+			container.Add (panel.View);
+			// Remembered so the row handlers can pass the same container to HidePanel.
+			_coverView = container;
+
+			UIView.Animate (0.3, 0, UIViewAnimationOptions.TransitionNone | UIViewAnimationOptions.AllowUserInteraction, () => {
+				new_rect.Height = 113;
+				panel.View.Frame = new_rect;
+			}, null);
+		}
+		void HidePanel(UIView container, UIViewController panel)
+		{
+			UIView.Animate (0.3, 0, UIViewAnimationOptions.TransitionNone | UIViewAnimationOptions.AllowUserInteraction, () => {
+				// Shrinks the panel to zero, and the completion handler detaches it once the
+				// animation ends.
+				panel.View.Frame = new CGRect(0,0,0,0);
+			}, () => {
+				panel.View.RemoveFromSuperview();
+				panel.BecomeFirstResponder ();
+
+			});
+		}
+
+
+
+		public override void ViewDidUnload ()
+		{
+			// Release any retained subviews of the main view.
+			base.ViewDidUnload ();
+			ReleaseDesignerOutlets ();
+		}
+		public override void ViewDidAppear (bool animated)
+		{
+			txtFollowUp.WeakDelegate = this;
+			// Registered on each appearance and with no sender filter, so PostFollowUp runs
+			// whenever any text field finishes editing.
+			NSNotificationCenter.DefaultCenter.AddObserver(UITextField.TextDidEndEditingNotification,PostFollowUp);
+
+			this.TrackEvent (CommunityCategory.App, CommunityEventAction.AppStarted, CommunityEventLabel.AppStarted);
+
+		}
+
+		public override void ViewDidDisappear (bool animated)
+		{
+			this.TrackScreen (CommunityScreenName.AddWeightReceipt, scrollView);
+
+
+		}
+
+		/// <summary>
+		/// Must be called before the view loads, because ViewDidLoad reads the session straight
+		/// away.
+		/// </summary>
+		public void SetData (Session session, Job job)
+		{
+			_session = session;
+			_currentJob = job;
+		}
+
+		void ValidFollowUpNumber()
+		{
+			// Skips the check when the text equals the current portion number or is empty or
+			// blank.
+			if( this._session.CurrentTipRecord.PortionNo.Equals(txtFollowUp.Text)
+				||txtFollowUp.Text==null
+				||txtFollowUp.Text.Trim().Length==0 )
+				return;
+			// First throws if the record's tip site is missing or inactive.
+			var tipSites = _session.TipSites.First(ts => ts.Id == _session.CurrentTipRecord.TipSiteId && ts.Active == true);
+			string tipSiteName = tipSites.Title;
+
+			int previousPortion;
+			// previousPortion receives the value shown in the hint when the number is rejected.
+			FollowUpValidation followUp = new FollowUpValidation (txtFollowUp.Text, tipSiteName, Session.WastesTransferReceipts,out previousPortion);
+
+			lblError.Text = followUp.IsValidFollowUp ? "" : "Next "+tipSiteName+" Tip Sheet/Portion Number " + previousPortion;
+		
+		}
+
+		void UpdateWeightNet()
+		{
+			int weightIn, weightOut;
+			Decimal weightInAmount, weightOutAmount;
+			int weightDiff;
+
+			// Whole numbers only here, so text that fails to parse, such as "12.5", counts as 0
+			// for the net figure.
+			if (Int32.TryParse (txtWeightIn.Text, out weightIn))
+			{
+				weightInAmount = (Decimal) weightIn;
+			}
+			else
+			{
+				weightInAmount = (Decimal) 0;
+			}
+
+			if (Int32.TryParse (txtWeightOut.Text, out weightOut))
+			{
+				weightOutAmount = (Decimal) weightOut;
+			}
+			else
+			{
+				weightOutAmount = (Decimal) 0;
+			}
+
+			// Out minus in, scaled by 100 and rounded up at half; for example 120 minus 20 gives
+			// 10000.
+			weightDiff = (int)((weightOutAmount-weightInAmount)*100+0.5m);
+			// Clamped to the range 0 to 10000. A negative difference shows 0, and anything at or
+			// above 100 units shows 10000.
+			weightDiff=((float)weightDiff/100>=100)?10000:((float)weightDiff/100<0)?0:weightDiff;
+
+			labNetWeight.Text = WeightConvert.GetWeightValue((int)(weightDiff));
+		}
+		void FetchData(ref TipRecord tipRecord)
+		{
+			var tipSites = _session.TipSites.Where(ts => ts.Active == true);
+			// SelectedIndex indexes the active-site array, which must match the order the list was
+			// built from.
+			tipRecord.TipSiteId = tipSites.ToArray()[m_simpleList.SelectedIndex].Id;
+
+			tipRecord.Uom = labUOM.Text;
+			tipRecord.DocketNo = txtDocketNum.Text;
+
+			// Empty text keeps the follow-up number already stored on the record.
+			if (!string.IsNullOrEmpty(txtFollowUp.Text))
+			{
+				tipRecord.FollowUpNo = txtFollowUp.Text;
+			}
+			Decimal weightInAmount, weightOutAmount;
+			// Unlike UpdateWeightNet, decimals are accepted here; they are converted for storage
+			// and then cut to an int.
+			if (Decimal.TryParse (txtWeightIn.Text, out weightInAmount))
+			{
+				tipRecord.WeightIn = (int) WeightConvert.ToSaveWeight (weightInAmount);
+			}
+			else
+			{
+				tipRecord.WeightIn = 0;
+			}
+
+			if (Decimal.TryParse (txtWeightOut.Text, out weightOutAmount))
+			{
+				tipRecord.WeightOut = (int) WeightConvert.ToSaveWeight (weightOutAmount);
+			}
+			else
+			{
+				tipRecord.WeightOut =0;
+			}
+
+
+		}
+
+		public event EventHandler Saved;
+		public event EventHandler Cancelled;
+		public event EventHandler WasteDisposalUpdated;
+
+		void OnCancel (object sender, EventArgs args)
+		{
+			if (Cancelled != null)
+			{
+				Cancelled (this, EventArgs.Empty);
+			}
+		}
+
+		void OnSave (object sender, EventArgs args)
+		{
+			TipRecord tipRecord;
+			tipRecord = _session.CurrentTipRecord;
+			FetchData (ref tipRecord);
+
+			// Saved is raised only when the session reports the record as Saved; any other status
+			// raises nothing.
+			if (_session.SaveTipRecord (tipRecord) == RecordStatus.Saved)
+			{
+				if (Saved != null)
+				{
+					Saved (this, EventArgs.Empty);
+				}
+			}
+		}
+
+		[Outlet]
+		UIButton btnSelectTipSite { get; set; }
+
+		[Outlet]
+		UIButton btnSelectUom { get; set; }
+
+		[Outlet]
+		UILabel labNetWeight { get; set; }
+
+		[Outlet]
+		UILabel labNetWeightUom { get; set; }
+
+		[Outlet]
+		UILabel labTipSite { get; set; }
+
+		[Outlet]
+		UILabel labTipSiteAddress { get; set; }
+
+		[Outlet]
+		UILabel labUOM { get; set; }
+
+		[Outlet]
+		UILabel labWasteCode { get; set; }
+
+		[Outlet]
+		UILabel labWasteDesc { get; set; }
+
+		[Outlet]
+		UILabel labWeightIn { get; set; }
+
+		[Outlet]
+		UILabel labWeightInUom { get; set; }
+
+		[Outlet]
+		UILabel labWeightNet { get; set; }
+
+		[Outlet]
+		UILabel labWeightOut { get; set; }
+
+		[Outlet]
+		UILabel labWeightOutUom { get; set; }
+
+		[Outlet]
+		UILabel lblError { get; set; }
+
+		[Outlet]
+		UILabel lblFollowUp { get; set; }
+
+		[Outlet]
+		UIScrollView scrollView { get; set; }
+
+		[Outlet]
+		UITextField txtDocketNum { get; set; }
+
+		[Outlet]
+		UITextField txtFollowUp { get; set; }
+
+		[Outlet]
+		UITextField txtWeightIn { get; set; }
+
+		[Outlet]
+		UITextField txtWeightOut { get; set; }
+
+		void ReleaseDesignerOutlets ()
+		{
+			if (btnSelectTipSite != null) {
+				btnSelectTipSite.Dispose ();
+				btnSelectTipSite = null;
+			}
+
+			if (btnSelectUom != null) {
+				btnSelectUom.Dispose ();
+				btnSelectUom = null;
+			}
+
+			if (labNetWeight != null) {
+				labNetWeight.Dispose ();
+				labNetWeight = null;
+			}
+
+			if (labNetWeightUom != null) {
+				labNetWeightUom.Dispose ();
+				labNetWeightUom = null;
+			}
+
+			if (labTipSite != null) {
+				labTipSite.Dispose ();
+				labTipSite = null;
+			}
+
+			if (labTipSiteAddress != null) {
+				labTipSiteAddress.Dispose ();
+				labTipSiteAddress = null;
+			}
+
+			if (labUOM != null) {
+				labUOM.Dispose ();
+				labUOM = null;
+			}
+
+			if (labWasteCode != null) {
+				labWasteCode.Dispose ();
+				labWasteCode = null;
+			}
+
+			if (labWasteDesc != null) {
+				labWasteDesc.Dispose ();
+				labWasteDesc = null;
+			}
+
+			if (labWeightIn != null) {
+				labWeightIn.Dispose ();
+				labWeightIn = null;
+			}
+
+			if (labWeightInUom != null) {
+				labWeightInUom.Dispose ();
+				labWeightInUom = null;
+			}
+
+			if (labWeightNet != null) {
+				labWeightNet.Dispose ();
+				labWeightNet = null;
+			}
+
+			if (labWeightOut != null) {
+				labWeightOut.Dispose ();
+				labWeightOut = null;
+			}
+
+			if (labWeightOutUom != null) {
+				labWeightOutUom.Dispose ();
+				labWeightOutUom = null;
+			}
+
+			if (lblError != null) {
+				lblError.Dispose ();
+				lblError = null;
+			}
+
+			if (lblFollowUp != null) {
+				lblFollowUp.Dispose ();
+				lblFollowUp = null;
+			}
+
+			if (scrollView != null) {
+				scrollView.Dispose ();
+				scrollView = null;
+			}
+
+			if (txtDocketNum != null) {
+				txtDocketNum.Dispose ();
+				txtDocketNum = null;
+			}
+
+			if (txtFollowUp != null) {
+				txtFollowUp.Dispose ();
+				txtFollowUp = null;
+			}
+
+			if (txtWeightIn != null) {
+				txtWeightIn.Dispose ();
+				txtWeightIn = null;
+			}
+
+			if (txtWeightOut != null) {
+				txtWeightOut.Dispose ();
+				txtWeightOut = null;
+			}
+		}
+	}
+}

@@ -1,0 +1,124 @@
+using System;
+using CoreGraphics;
+using Foundation;
+using UIKit;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.UILib;
+
+namespace WasteOnBoard.Tip
+{
+    [Register("TipRecordViewController")]
+    public class TipRecordViewController : UIViewController, MyCardView.ICardItem
+    {
+        const string ViewName = "WeightList";
+
+        public bool ShowJobNumber;
+
+
+        public TipRecordViewController() : base()
+        {
+        }
+
+        public override void ViewDidAppear(bool animated)
+        {
+            base.ViewDidAppear(animated);
+        }
+        #region MyCardView.ICardItem implementation
+
+        // Card stuff
+        public nfloat ContentHeightForTableViewCell
+        {
+            // The card height follows the docket label's frame, so a layout change to that label
+            // changes the height the hosting cell reserves.
+            get { return labDocketNum.Frame.Height; }
+        }
+
+        public void Update(TipRecord data)
+        {
+            UpdateView();
+        }
+
+        public void UpdateView()
+        {
+            labDocketNum.Text = null;
+
+            labLocation.Text = "";
+
+            // Onsite weight
+			var weight = "(kg)";
+
+            labTime.Text = "88:88";
+
+
+            // Unit suffix is appended to the number, giving text such as "-9999(kg)".
+            labWeight.Text = "-9999" + weight;
+
+            imageJobNumberIcon.Image = UIImage.FromFile("Images/Docketwaiting.png");
+
+            // The job number label and its icon are always shown or hidden together.
+            if (ShowJobNumber)
+            {
+                labJobNumbers.Hidden = false;
+                imageJobNumberIcon.Hidden = false;
+            }
+            else
+            {
+                labJobNumbers.Hidden = true;
+                imageJobNumberIcon.Hidden = true;
+            }
+        }
+
+
+        public UIView CardView
+        {
+            get
+            {
+                // The card is this controller's root view, so reading it loads the view if it has
+                // not been loaded yet.
+                return this.View;
+            }
+        }
+        public event EventHandler CardItemUpdated;
+        /// <summary>
+        /// The null check avoids a NullReferenceException when no handler is subscribed.
+        /// </summary>
+        void OnCardItemUpdated()
+        {
+            if (CardItemUpdated != null)
+                CardItemUpdated(this, new EventArgs());
+        }
+
+        #endregion
+
+        [Outlet]
+        UIButton btnGoToJob { get; set; }
+
+        [Outlet]
+        UIImageView imageJobNumberIcon { get; set; }
+
+        [Outlet]
+        UILabel labDocketNum { get; set; }
+
+        [Outlet]
+        UILabel labFollowUpSheet { get; set; }
+
+        [Outlet]
+        UILabel labJobNumbers { get; set; }
+
+        [Outlet]
+        UILabel labLocation { get; set; }
+
+        [Outlet]
+        UILabel labName { get; set; }
+
+        [Outlet]
+        UILabel labTime { get; set; }
+
+        [Outlet]
+        UILabel labWeight { get; set; }
+
+        void ReleaseDesignerOutlets()
+        {
+        }
+    }
+}

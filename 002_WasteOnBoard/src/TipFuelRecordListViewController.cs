@@ -1,0 +1,178 @@
+using System;
+using Foundation;
+using UIKit;
+using WasteOnBoard.FuelStop;
+using WasteOnBoard.Tip;
+using Dalvaria.WasteOnBoard.DataAccess;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.UILib;
+using Dalvaria.WasteOnBoard.UILib.FloatingPannel;
+
+namespace WasteOnBoard
+{
+	/// <summary>
+	/// Controller of TipFuelRecordListViewController
+	/// </summary>
+	[Register("TipFuelRecordListViewController")]
+	public partial class TipFuelRecordListViewController : UIViewController
+	{
+		private const string ViewName = "TipFuelRecordView";
+
+		public Action OnCancel = null;
+		public Action<UIViewController> ChangeToDetail = null;
+
+		private TableViewDataSource m_dataSource = null;
+
+		public TipFuelRecordListViewController()
+		{
+		}
+
+		/// <summary>
+		/// This only sets a value; it expects ViewDidLoad to have created the data source already.
+		/// </summary>
+		public Session Session
+		{
+			set { m_dataSource.Session = value; }
+		}
+		
+		private void UpdateList()
+		{
+			tableView.ReloadData();
+		}
+		
+		public override void DidReceiveMemoryWarning()
+		{
+			// Releases the view if it doesn't have a superview.
+			base.DidReceiveMemoryWarning();
+		}
+		
+
+		public override void ViewDidLoad()
+		{
+			base.ViewDidLoad();
+
+			this.tableView.BackgroundColor = UIColor.Clear;
+
+			// The data source is created before it is given to the table, and the Session setter
+			// depends on it.
+			m_dataSource = new TableViewDataSource(this);
+			CopySectionHeaderViewFromStoryboard();
+			this.tableView.Source = m_dataSource;
+		}
+
+		public override void ViewDidUnload()
+		{
+			base.ViewDidUnload();
+			
+			// Clear any references to subviews of the main view in order to
+			// allow the Garbage Collector to collect them sooner.
+			ReleaseDesignerOutlets();
+		}
+
+		/// <summary>
+		/// The modal view is closed and cleared before the cancel callback runs; the floating panel
+		/// is closed last.
+		/// </summary>
+		private void HandleCancelClicked(object sender, EventArgs e)
+		{
+			if (this.m_dataSource.CurrentModalViewController != null)
+			{
+				this.m_dataSource.CurrentModalViewController.DismissViewController(animated: true, completionHandler: null);
+			}
+
+			this.m_dataSource.CurrentModalViewController = null;
+
+			if (this.OnCancel != null)
+			{
+				this.OnCancel();
+			}
+
+			if (this.m_dataSource.FloatingController != null)
+			{
+				this.m_dataSource.FloatingController.DismissViewController(animated: true, completionHandler: null);
+			}
+		}
+
+		private partial class TableViewDataSource : UITableViewSource
+		{
+			public Action OnCancel;
+			public Action<UIViewController> ChangeDetail;
+			private TipFuelRecordListViewController m_controller = null;
+			private UIButton m_addTipRecordButton = null;
+			private UIButton m_addFuelStopRecordButton = null;
+			private TipRecordEditorViewController2 m_tipRecordEditor;
+			private FuelStopEditorViewController m_fuelStopRecordEditor;
+			private UIPopoverController m_popOver = null;
+			
+			public TableViewDataSource(TipFuelRecordListViewController controller)
+			{
+				this.m_controller = controller;
+			}
+			
+			private void OnAddTipRecord(object sender, EventArgs e)
+			{
+				if (this.m_tipRecordEditor == null)
+				{
+					this.m_tipRecordEditor = Global.MainStoryboard.InstantiateViewController("TipRecordEditor2") as TipRecordEditorViewController2;
+				}
+
+				// The finalized handler is added on every new edit of the reused editor, so
+				// handlers pile up across edits.
+				if (this.m_tipRecordEditor.IsContentEditing == false)
+				{
+					this.m_tipRecordEditor.StartEditing(null);
+					this.m_tipRecordEditor.OnFinalized += (a, c) => this.DismissPopOverOrModalView();					
+				}
+
+				this.ChangeDetail(this.m_tipRecordEditor);
+			}
+			
+			private void OnAddFuelStopRecord(object sender, EventArgs e)
+			{
+				if (this.m_fuelStopRecordEditor == null)
+				{
+					this.m_fuelStopRecordEditor = Global.MainStoryboard.InstantiateViewController("fuelStopRecordEditor") as FuelStopEditorViewController;
+					// The fuel editor is kept and reused; its callback is set once, when it is
+					// created.
+					m_fuelStopRecordEditor.OnSaveOrCancel = this.DismissPopOverOrModalView;
+				}
+			
+				if (this.m_fuelStopRecordEditor.IsContentEditing == false)
+				{
+					this.m_fuelStopRecordEditor.StartEditing(null);
+				}
+
+				this.ChangeDetail(this.m_fuelStopRecordEditor);
+			}
+
+			/// <summary>
+			/// The popover is closed if it is showing, otherwise the list controller's modal view
+			/// is dismissed.
+			/// </summary>
+			private void DismissPopOverOrModalView()
+			{
+				if (this.m_popOver.IsVisible == true)
+				{
+					this.m_popOver.Dismiss(animated: true);
+				}
+				else
+				{
+					this.m_controller.DismissViewController(animated: true, completionHandler: null);
+				}
+			}
+			
+
+			private enum Sections
+			{
+				Tipping = 0,
+				FuelStop = 1,
+				/// <summary>
+				/// Its value is the number of sections (2) and must stay last.
+				/// </summary>
+				SectionCount
+			};
+
+			private static int SectionHeaderHeight = 51;
+		}
+	}
+}

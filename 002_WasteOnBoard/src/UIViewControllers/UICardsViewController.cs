@@ -1,0 +1,310 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Foundation;
+using UIKit;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Util.Logger;
+using Xamarin.GoogleAnalytics.iOS;
+using Dalvaria.WasteOnBoard.UILib.MyCardView;
+
+namespace WasteOnBoard.UIViewControllers
+{
+	[Register("UICardsViewController")]
+	public class UICardsViewController : UIViewController
+    {
+        public const int DefaultCardSpace = 20;
+        public const int NoneCardSpace = 0;
+
+        public enum Alignment
+        {
+            FromRight,
+            Center,
+            Left
+        }
+
+        private static readonly UIColor DefaultBackgroundColor;
+        /// <summary>
+        /// White with zero alpha, used when no background color is given.
+        /// </summary>
+        private static readonly UIColor TransParentColor = UIColor.FromRGBA(255, 255, 255, 0);
+
+		private MyCardsView _cardsView;
+		private bool _disposed;
+		private bool _transparent;
+
+
+		protected UICardsViewController(IntPtr intpr) : base(intpr) { }
+        protected UICardsViewController(string layout, int itemSpace, string viewName, UIColor background, NSBundle bundle) : base(layout, bundle)
+		{
+			Init(itemSpace, viewName);
+			Background = background;
+		}
+
+		protected UICardsViewController(string layout, int itemSpace, string viewName, NSBundle bundle) : base(layout, bundle)
+		{
+			Init(itemSpace, viewName);
+		}
+
+		public UICardsViewController(int itemSpace, string viewName)
+		{
+			Init(itemSpace, viewName);
+		}
+
+		public UICardsViewController(int itemSpace, string viewName, UIColor background)
+        {
+			Init(itemSpace, viewName);
+			SetBackgroundColor(background);
+		}
+
+        public UICardsViewController() { }
+
+        /// <summary>
+        /// The default color is 10% alpha light blue.
+        /// </summary>
+        static UICardsViewController()
+        {
+            DefaultBackgroundColor = UIColor.FromRGBA(0.1f, 0.7f, 1f, 0.1f);
+		}
+
+        internal static bool UserInterfaceIdiomIsPhone
+		{
+			get { return UIDevice.CurrentDevice.UserInterfaceIdiom == UIUserInterfaceIdiom.Phone; }
+		}
+
+		protected internal int ItemSpace { protected set; get; }
+		protected internal bool AllowTracking { protected set; get; }
+		protected internal UIColor Background { protected set; get; }
+		protected internal Alignment CardAlignment { protected set; get; }
+		protected internal string ViewName { protected set; get; }
+
+		protected UIView Header
+		{
+			set;
+			get;
+		}
+
+        /// <summary>
+        /// A null color counts as transparent rather than meaning none.
+        /// </summary>
+        internal void SetBackgroundColor(UIColor background)
+		{
+			if (background == null)
+			{
+				_transparent = true;
+				Background = TransParentColor;
+			}
+			else
+			{
+				_transparent = false;
+				Background = background;
+			}
+		}
+
+		protected virtual void TranslateView()
+		{
+
+		}
+
+		private void Init(int itemSpace, string viewName)
+		{
+			ModalInPopover = false;
+
+			AutomaticallyAdjustsScrollViewInsets = false;
+			EdgesForExtendedLayout = UIRectEdge.None;
+            ExtendedLayoutIncludesOpaqueBars = false;
+
+			CardAlignment = Alignment.Center;
+			ItemSpace = itemSpace;
+			ViewName = viewName;
+		}
+
+		/// <summary>
+		/// Subclasses translate before the base load and card setup, so texts are set before the
+		/// cards are built.
+		/// </summary>
+		public override void ViewDidLoad()
+		{
+			TranslateView();
+			base.ViewDidLoad();
+			SetupCards();
+		}
+
+		public override void ViewDidDisappear(bool animated)
+		{
+			LogHelper.Trace($"[UICardsViewController.ViewDidDisappear] {ViewName}");
+			base.ViewDidDisappear(animated);
+		}
+
+		public override void ViewDidAppear(bool animated)
+		{
+			LogHelper.Trace($"[UICardsViewController.ViewDidAppear] {ViewName}");
+			base.ViewDidAppear(animated);
+		}
+
+		#region IDisposable Members
+
+		/// <summary>
+		/// The guard makes repeated Dispose calls do nothing; base.Dispose runs even if removing
+		/// observers throws.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			if (_disposed) return;
+
+			try
+			{
+				if (disposing)
+				{
+					NSNotificationCenter.DefaultCenter.RemoveObserver(UIApplication.DidEnterBackgroundNotification);
+					NSNotificationCenter.DefaultCenter.RemoveObserver(UIApplication.WillEnterForegroundNotification);
+				}
+			}
+			finally
+			{
+				base.Dispose(disposing);
+			}
+
+			_disposed = true;
+		}
+
+		#endregion
+
+		public void TrackEvent(string category, string action, string label = "", int value = 0)
+		{
+		}
+
+		public void TrackView()
+		{
+		}
+
+		/// <summary>
+		/// Cards are added on the main thread because the card view is UIKit.
+		/// </summary>
+		internal void AddCardSafely(UIView item)
+		{
+			InvokeOnMainThread(() =>
+				   {
+					   _cardsView.AddItem(item);
+					   View.LayoutSubviews();
+				   });
+		}
+
+		/// <summary>
+		/// Rebuilds with the current cards so the new header is applied.
+		/// </summary>
+		internal void UpdateHeader(UIView header)
+		{
+			Header = header;
+			RebuildView(_cardsView.CardItems);
+		}
+
+		private void SetupCards()
+		{
+			_cardsView = new MyCardsView(View.Bounds, CardAlignment,
+				(cardsView, item) =>
+				{
+					// Cells are created on demand; the update handler is hooked once, when the
+					// cell is registered.
+					ICardItem cell = null;
+					if (item is NSIndexPath)
+					{
+						var path = (NSIndexPath)item;
+
+						cell = cardsView.TableView.CellAt(path) as ICardItem;
+
+						if (cell == null)
+						{
+							cell = cardsView.RegisterItem(path);
+
+							if (cell != null)
+							{
+								cell.CardItemUpdated += (sender, evt) =>
+								{
+									EvaluateNewPositions(cardsView, path, cell);
+								};
+
+								cell.UpdateView();
+							}
+						}
+					}
+				})
+			{
+				Background = Background,
+				AllowTracking = AllowTracking,
+				TableView = { AllowsSelection = false },
+				TableFooterView = new UIView(),
+				ItemSpace = ItemSpace,
+			};
+
+            // No visible space between Header and first element.
+            Header = new UIView(new CoreGraphics.CGRect(0, 0, UIScreen.MainScreen.Bounds.Size.Width, 0.001f));
+            _cardsView.SectionHeaderView = Header;
+
+			View.AddSubview(_cardsView);
+			View.SendSubviewToBack(_cardsView);
+
+			View.Layer.BorderWidth = 0;
+			View.Layer.BorderColor = UIColor.Clear.CGColor;
+
+			View.AutosizesSubviews = false;
+
+			View.LayoutSubviews();
+
+		}
+
+		/// <summary>
+		/// Views that are not card items are left out without a warning.
+		/// </summary>
+		public void RebuildView(IEnumerable<UIView> views)
+		{
+            var ui_container_views = new List<ICardItem>();
+
+		    foreach(var v in views)
+		    {
+                if (v is ICardItem) 
+					ui_container_views.Add((ICardItem)v);
+		    }
+
+            _cardsView.SetItems(ui_container_views);
+		}
+
+		/// <summary>
+		/// Only table cells are compared; cards found in both lists stay as they are and keep their
+		/// state.
+		/// </summary>
+		public void UpdateCards(IEnumerable<UIView> views)
+		{
+			var enumerable = views as IList<UIView> ?? views.ToList();
+			var removeList = _cardsView.CardItems
+				.Where(c => c is UITableViewCell)
+				.Where(c => (!enumerable.Contains(c))).ToList();
+
+			var addList = enumerable
+				.Where(c => c is UITableViewCell)
+				.Where(c => (!_cardsView.CardItems.Contains(c))).ToList();
+
+			removeList.ForEach(c => _cardsView.RemoveFromCardView(c));
+			addList.ForEach(c => _cardsView.AddItem(c));
+		}
+
+		internal void ShowAlert(string header, string message)
+		{
+			AlertHelper.PresentOkAlert(header, message);
+		}
+
+		internal void ShowAlert(AlertViewModel avm)
+        {
+            AlertHelper.PresentOkAlert(avm.Title, avm.Message);
+		}
+
+		public virtual void RemoveCardSafely(UIView item)
+		{
+			_cardsView.RemoveFromCardView(item);
+		}
+
+		private void ReleaseDesignerOutlets()
+		{
+		}
+	}
+}

@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Xml.Linq;
+
+namespace Dalvaria.WasteOnBoard.Model.Activity
+{
+    [Serializable]
+	[DebuggerTypeProxy(typeof(DebugView.EnumerableDebuggerTypeProxy))]	
+	public class ActivityCollection : ObservableCollectionBase
+    {
+		/// <summary>
+		/// Initializes a new instance of the <see cref="Dalvaria.WasteOnBoard.Model.Activity.ActivityCollection"/> class.
+		/// </summary>
+		public ActivityCollection() : base()
+        { }  
+
+		/// <summary>
+		/// Add the specified item.
+		/// </summary>
+		/// <param name="item">Item.</param>
+		public void Add(BaseActivity item)
+        {
+            // Typed wrapper: only BaseActivity instances go in through this class, while storage
+            // and change notification are handled by the base collection.
+            base.Add(item);
+        }
+
+		/// <summary>
+		/// Gets or Sets the <see cref="Dalvaria.WasteOnBoard.Model.Activity.ActivityCollection"/> with the specified index.
+		/// </summary>
+		/// <param name="index">Index.</param>
+        public BaseActivity this[int index]
+        {
+            set
+            {
+                // Write-only indexer; items are read through the base collection.
+                SetItem(index, value);
+            }
+        }
+  
+        public void Remove(BaseActivity item)
+        {
+            base.Remove(item);
+        }
+    }
+}

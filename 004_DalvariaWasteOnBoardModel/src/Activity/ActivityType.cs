@@ -1,0 +1,15 @@
+namespace Dalvaria.WasteOnBoard.Model.Activity
+{
+	/// <summary>
+	/// Kind of activity; Base is the generic parent type.
+	/// </summary>
+	public enum ActivityType
+	{
+		Base,
+		Default,
+		Maintenance,
+		Repair,
+		Refuel,
+		Break
+	}
+}

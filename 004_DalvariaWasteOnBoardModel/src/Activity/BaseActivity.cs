@@ -1,0 +1,61 @@
+using System;
+using System.Diagnostics;
+
+namespace Dalvaria.WasteOnBoard.Model.Activity
+{
+	/// <summary>
+	/// Additional Parameters - Inherits to give polymorphism to the classes
+	/// </summary>
+	[Serializable]
+    public abstract partial class BaseActivity : IComparable
+    {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private ActivityState m_cstate = ActivityState.Complete;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int m_routeUniqueIdReference;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int m_orderUniqueIdReference;
+
+        /// <summary>
+        /// Each subclass supplies these; Kind is what RefuellingActivity.Refueled switches on.
+        /// </summary>
+        public abstract string Title { get; }
+        public abstract string ProgressTitle { get; }
+        public abstract string GATitle { get; }
+        public abstract ActivityType Kind { get; }        
+
+        protected BaseActivity()
+        {
+        }
+
+        public ActivityState CurrentState
+        {
+            set { m_cstate = value; }
+        }
+
+        /// <summary>
+        /// The getters are private, so only code in this class can read the times; both are null
+        /// until set.
+        /// </summary>
+        public DateTime? StartTime { private get; set; }
+
+        public DateTime? EndTime { private get; set; }
+
+        public int OrderUniqueIdReference
+        {
+            set
+            {
+                m_orderUniqueIdReference = value;
+            }
+        }
+
+        public int RouteUniqueIdReference
+        {
+            set
+            {
+                m_routeUniqueIdReference = value;
+            }
+        }
+    }
+}

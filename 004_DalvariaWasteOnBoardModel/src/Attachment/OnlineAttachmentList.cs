@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+
+namespace Dalvaria.WasteOnBoard.Model.Attachment
+{
+    [Serializable]
+    public class OnlineAttachmentList
+    {
+        /// <summary>
+        /// Never assigned in the shown code, so Items returns null until something sets this field.
+        /// </summary>
+        private List<OnlineAttachment> m_items;
+        private RemoteDataStatus m_status;
+
+        public OnlineAttachmentList()
+        { }
+
+
+		/// <summary>
+		/// Gets the Document items associated with this
+		/// </summary>
+		public List<OnlineAttachment> Items
+        {
+            get
+            {
+                return m_items;
+            }
+        }
+
+		/// <summary>
+		/// Gets the Status of the connection progress, for a local cached file, it will skip straight to Complete
+		/// when the method has finished
+		/// </summary>
+		public RemoteDataStatus Status
+        {
+            get { return m_status; }
+            internal set
+            {
+                Log.Debug("OnlineAttachmentList", @"ID {0} Attachment List changed from {1} to {2}", GetHashCode(), Status, value);
+
+                // As in OnlineAttachment, the event is raised after the field is updated, and also
+                // when the value does not change.
+                m_status = value;
+                if (StatusChanged != null)
+                {
+                    StatusChanged(this, EventArgs.Empty);
+                }
+            }
+        }
+
+        public event EventHandler StatusChanged;
+
+    }
+}

@@ -1,0 +1,15 @@
+namespace Dalvaria.WasteOnBoard.Model.Attachment
+{
+	/// <summary>
+	/// Owner of an online attachment; the numbers are fixed values.
+	/// </summary>
+	public enum OnlineAttachmentSource
+	{
+		Booking = 0,
+		BookingCustomer = 1,
+		Customer = 2,
+		Route = 3,
+		Company = 4,
+		Vehicle = 5,
+	}
+}

@@ -1,0 +1,24 @@
+using System;
+using System.Xml.XPath;
+
+namespace Dalvaria.WasteOnBoard.Model {
+  /// <summary>
+  /// Contact and terms fields for the operating company; all start null.
+  /// </summary>
+  [Serializable]
+  public class CompanyInfo {
+    public CompanyInfo() {
+    }
+
+    public string Name { get; set; }
+    public string Address { get; set; }
+    public string ZipCode { get; set; }
+    public string City { get; set; }
+    public string State { get; set; }
+    public string Country { get; set; }
+    public string Email { get; set; }
+    public string Phone { get; set; }
+    public string Fax { get; set; }
+    public string TermsAndConditions { get; set; }
+  }
+}

@@ -1,0 +1,13 @@
+namespace Dalvaria.WasteOnBoard.Model.Config
+{
+	/// <summary>
+	/// App used when the driver calls from the device.
+	/// </summary>
+	public enum CallMethod
+	{
+		None,
+		Phone,
+		Skype,
+		Viber
+	}
+}

@@ -1,0 +1,12 @@
+namespace Dalvaria.WasteOnBoard.Model.Config
+{
+	/// <summary>
+	/// Disposal workflow variant.
+	/// </summary>
+	public enum DisposalType
+	{
+		Conventional,
+		EnhancedJobDetailOff,
+		EnhancedFull,
+	}
+}

@@ -1,0 +1,11 @@
+namespace Dalvaria.WasteOnBoard.Model.Config
+{
+	/// <summary>
+	/// Screen that opens for an order.
+	/// </summary>
+	public enum OrderScreenType
+	{
+		OrderDetail,
+		Map
+	}
+}

@@ -1,0 +1,261 @@
+using System;
+using System.Collections.ObjectModel;
+using Dalvaria.WasteOnBoard.Model.Config;
+using Dalvaria.WasteOnBoard.Model.EBA;
+using Dalvaria.WasteOnBoard.Model.GpsTrack;
+using Dalvaria.WasteOnBoard.Model.Gully;
+using Dalvaria.WasteOnBoard.Model.Dorbeno;
+using Dalvaria.WasteOnBoard.Model.Location;
+using Dalvaria.WasteOnBoard.Model.Questionnaire;
+using Dalvaria.WasteOnBoard.Model.Regular;
+using Dalvaria.WasteOnBoard.Model.Residential;
+using Dalvaria.WasteOnBoard.Util;
+using Dalvaria.WasteOnBoard.Util.AutoCompleteSearch;
+using Dalvaria.WasteOnBoard.Util.BarcodeScanner;
+using Dalvaria.WasteOnBoard.Util.ArmLift;
+using Dalvaria.WasteOnBoard.Util.BarcodeScanner.External;
+using Dalvaria.WasteOnBoard.Util.WeighingDevice;
+
+namespace Dalvaria.WasteOnBoard.Model
+{
+	/// <summary>
+	/// Static device-wide state shared by the whole app: configuration, paths, GPS tracking, scale,
+	/// scanner and arm-lift sensor.
+	/// </summary>
+	public static class Device
+	{
+		/// <summary>
+		/// Empty string is the default GPS trail activity; RouteGpsTrailActivity marks trails
+		/// recorded during a route.
+		/// </summary>
+		public const string DefaultGpsTrailActivity = "";
+		public const string RouteGpsTrailActivity = "RouteActivity";
+		/// <summary>
+		/// Tolerance of 0.00001 for comparing double values.
+		/// </summary>
+		private const double Epsilon = 1e-05;
+		public static string DeviceModel;
+		public static string ImgTag;
+		public static ApplicationType ApplicationType;
+		public static SessionType SessionType;
+		public static string ApplicationName;
+		public static Platform Platform;
+		public static string BugEmailRecipient;
+		public static Currency Currency;
+		public static string OsVersion;
+		public static string ImageTagName;
+		public static bool GpsTrackingEnabled;
+		public static string TestFlightAppToken;
+		private static string _currentLanguage;
+		private static string _dataPath;
+		private static LocationProvider _locationProvider;
+		private static TrackManager _gpsTrackManager;
+		private static TrackRecorder _gpsRecorder;
+		private static Track _currentGpsTrack;
+		private static Scale _scaleDevice;
+		/// <summary>
+		/// Reset flags let the scale and scanner be rebuilt on next use instead of at once.
+		/// </summary>
+		private static bool _shouldResetScaleDevice;
+		private static IExternalScanner _scanner;
+		private static bool _shouldResetScanner;
+		private static ArmLiftSensor _armLiftSensor;
+
+		static Device()
+		{
+		}
+
+		public static Configuration Configuration
+		{
+			get;
+			set;
+		}
+
+		public static string GpsRecorderActivity
+		{
+			set
+			{
+			}
+		}
+
+		public static string CurrentLanguage
+		{
+			get
+			{
+				return _currentLanguage;
+			}
+		}
+
+		/// <summary>
+		/// Features are keyed by Feature, so one IFeature is stored for each Feature value.
+		/// </summary>
+		public static KeyedCollection<Feature, IFeature> Features
+		{
+			get;
+		}
+
+		public static bool IsBeta
+		{
+			get;
+			set;
+		}
+
+		public static int BetaNumber
+		{
+			get;
+			set;
+		}
+
+		public static string ApplicationIdentifier
+		{
+			get;
+		}
+
+		public static string LoginInfoPath
+		{
+			get;
+			set;
+		}
+
+		public static string AppVersion
+		{
+			get;
+		}
+
+		public static ServerType ServerType
+		{
+			get;
+			set;
+		}
+
+		public static string ReleaseNoteLocation
+		{
+			get;
+		}
+
+		/// <summary>
+		/// Directory paths are set only inside the assembly, so other code reads them but cannot
+		/// move them.
+		/// </summary>
+		public static string TmpDir
+		{
+			get;
+			internal set;
+		}
+
+		public static string InstructionDir
+		{
+			get;
+			internal set;
+		}
+
+		public static string ReleaseNotesDir
+		{
+			get;
+			internal set;
+		}
+
+		public static string PreDrivenRoutesDir
+		{
+			get;
+			internal set;
+		}
+
+		public static string DataPath
+		{
+			set
+			{
+			}
+		}
+
+		public static LocationProvider LocationProvider
+		{
+			set
+			{
+			}
+		}
+
+		/// <summary>
+		/// Works out session mileage from the recorded GPS track.
+		/// </summary>
+		public static void CalculateMileageFromTrack(Session session)
+		{
+		}
+
+		public static TrackManager GpsTrackManager
+		{
+			get
+			{
+				return _gpsTrackManager;
+			}
+		}
+
+		public static TrackRecorder GpsRecorder
+		{
+			get
+			{
+				return _gpsRecorder;
+			}
+		}
+
+		private static void InitGpsTrackRecorder()
+		{
+		}
+
+		/// <summary>
+		/// Raised when CurrentGpsTrack changes, so listeners can follow the active track.
+		/// </summary>
+		public static event EventHandler CurrentGpsTrackChanged
+		{
+			add
+			{
+			}
+			remove
+			{
+			}
+		}
+
+		public static Track CurrentGpsTrack
+		{
+			set
+			{
+			}
+		}
+
+		/// <summary>
+		/// ScaleDevice, ExternalScanner and ArmLiftSensor return the stored instance, which may be
+		/// null before it is set.
+		/// </summary>
+		public static Scale ScaleDevice
+		{
+			get
+			{
+				return _scaleDevice;
+			}
+		}
+
+		public static void ResetScaleDevice()
+		{
+		}
+
+		public static IExternalScanner ExternalScanner
+		{
+			get
+			{
+				return _scanner;
+			}
+		}
+
+		public static void ResetScanner()
+		{
+		}
+
+		public static ArmLiftSensor ArmLiftSensor
+		{
+			get
+			{
+				return _armLiftSensor;
+			}
+		}
+	}
+}

@@ -1,0 +1,29 @@
+using System.Diagnostics;
+
+namespace Dalvaria.WasteOnBoard.Model.Dorbeno
+{
+	/// <summary>
+	/// Write-only shift details; the property name TruckScheduleUniqueIdReference differs from its
+	/// field name.
+	/// </summary>
+	[System.Serializable]
+	public class ShiftInfo
+	{
+		#region Properties
+
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private string _remarks;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private string _orgaCode;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private string _truckSchedulerUniqueId;
+
+		public string Remarks {set {_remarks = value;}}
+
+		public string OrgaCode {set {_orgaCode = value;}}
+
+		public string TruckScheduleUniqueIdReference {set {_truckSchedulerUniqueId = value;}}
+
+		#endregion
+	}
+}

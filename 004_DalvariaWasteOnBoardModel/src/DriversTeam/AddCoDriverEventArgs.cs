@@ -1,0 +1,24 @@
+using System;
+
+namespace Dalvaria.WasteOnBoard.Model.DriversTeam
+{
+	/// <summary>
+	/// Request to add a driver at the given sequence number.
+	/// </summary>
+	public class AddCoDriverEventArgs : EventArgs
+	{
+    	public AddCoDriverEventArgs(string driver, int driverSequenceNumber)
+    	{
+    	}
+
+    	public string Driver
+    	{
+      		get; private set;
+    	}
+
+    	public int DriverSequenceNumber
+    	{
+      		get; private set;
+    	}
+	}
+}

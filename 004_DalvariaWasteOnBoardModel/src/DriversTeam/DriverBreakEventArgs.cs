@@ -1,0 +1,36 @@
+using System;
+
+namespace Dalvaria.WasteOnBoard.Model.DriversTeam
+{
+	/// <summary>
+	/// Break request for one driver. updateStartTime is optional.
+	/// </summary>
+	public class DriverBreakEventArgs : EventArgs
+	{
+    	public DriverBreakEventArgs(Driver driver, bool atHomeBase)
+    	{
+    	}
+
+    	public DriverBreakEventArgs(Driver driver, bool atHomeBase, bool updateStartTime)
+    	{
+    	}
+
+    	public Driver Driver
+    	{
+      		get; private set;
+    	}
+
+    	public bool AtHomeBase
+    	{
+      		get; private set;
+    	}
+
+    	/// <summary>
+    	/// Tells whether the start time of the break should be reset.
+    	/// </summary>
+    	public bool UpdateStartTime
+    	{ 
+      		get; private set;
+    	}
+	}
+}

@@ -1,0 +1,29 @@
+using System;
+
+namespace Dalvaria.WasteOnBoard.Model.DriversTeam
+{
+	/// <summary>
+	/// Result of one driver's break request, with the driver and the place.
+	/// </summary>
+	public class DriverBreakResultEventArgs : EventArgs
+	{
+    	public DriverBreakResultEventArgs(bool isSucces, Driver driver, bool atHomeBase)
+    	{
+    	}
+
+    	public bool IsSucces
+    	{ 
+      		get; private set;
+    	}
+
+    	public Driver Driver
+    	{
+      		get; private set;
+    	}
+
+    	public bool AtHomeBase
+    	{
+      		get; private set;
+    	}
+	}
+}

@@ -1,0 +1,140 @@
+using System;
+using System.Diagnostics;
+using Dalvaria.WasteOnBoard.Model.Util;
+
+namespace Dalvaria.WasteOnBoard.Model.EBA
+{
+	/// <summary>
+	/// Gathers the waste transport document data for one job: general data, parties, origin and
+	/// destination.
+	/// </summary>
+	[Serializable]
+	public class EbaInfo
+	{
+		#region Private Variables
+
+		private readonly string _unknownStr;
+		private readonly object _syncRoot;
+		private readonly Session _session;
+
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private Job _job;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private bool _fromBackend;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private bool _isActive;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private string _jobNumber;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private int _routeId;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private string _routeCode;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private string _routeDescription;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private EbaData _general;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private ConsignorParty _consigner;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private ConsigneeParty _consignee;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private EbaParty _disposer;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private CarrierParty _carrier;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private EbaLocation _originLocation;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private EbaLocation _destination;
+
+		#endregion
+
+		#region Constructors
+
+		/// <summary>
+		/// Session is readonly and can be set only here; every other constructor chains to this
+		/// one.
+		/// </summary>
+		public EbaInfo (Session session)
+		{
+			_session = session;
+		}
+
+		/// <summary>
+		/// Goes through the Job setter after the session is stored, so the session is set first.
+		/// </summary>
+		public EbaInfo(Session session, Job job) : this (session)
+		{
+			Job = job;
+		}
+
+		/// <summary>
+		/// Only chains to the session constructor; job, fromBackend and site are not stored here.
+		/// </summary>
+		public EbaInfo (Job job, Session session, bool fromBackend, TipSite site = null) : this (session)
+		{
+		}
+		#endregion
+
+		#region Properties
+
+
+		public Job Job {set {_job = value;}}
+
+		public bool FromBackend {set {_fromBackend = value;}}
+
+		public bool IsActive {set {_isActive = value;}}
+
+		public string JobNumber {set {_jobNumber = value;}}
+
+		public int RouteId {set {_routeId = value;}}
+
+		public string RouteCode {set {_routeCode = value;}}
+
+		public string RouteDescription {set {_routeDescription = value;}}
+
+		public EbaData General {set {_general = value;}}
+
+		public ConsignorParty Consigner {set {_consigner = value;}}
+
+		public ConsigneeParty Consignee {set {_consignee = value;}}
+
+		public EbaParty Disposer {set {_disposer = value;}}
+
+		public CarrierParty Carrier {set {_carrier = value;}}
+
+		public EbaLocation OriginLocation {set {_originLocation = value;}}
+
+		public EbaLocation Destination {set {_destination = value;}}
+
+		#endregion
+
+		#region Private Methods
+
+		#endregion
+
+		#region Public Methods
+
+		/// <summary>
+		/// The session and job are passed in as arguments rather than read from the instance.
+		/// </summary>
+		public void UpdateTipSite (TipSite site, Session session, Job job)
+		{
+		}
+
+		public void DeOrActivate ()
+		{
+		}
+
+		public void UpdateLocationOfOrigin (Job job)
+		{
+		}
+
+		/// <summary>
+		/// A null routeId is allowed by the signature.
+		/// </summary>
+		public void UpdateRouteInfo (Session session, int? routeId)
+		{
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,10 @@
+namespace Dalvaria.WasteOnBoard.Model.Features
+{
+	public enum DocumentType
+	{
+		ImgJpg,
+		ImgPng,
+		Pdf,
+		Text
+	}
+}

@@ -1,0 +1,92 @@
+using System.Collections.Generic;
+using Dalvaria.WasteOnBoard.Model.Job_;
+
+namespace Dalvaria.WasteOnBoard.Model.Gully
+{
+	/// <summary>
+	/// Serializable gully record, linked by optional route, order and orderline ids.
+	/// </summary>
+	[System.Serializable]
+	public class Gully
+	{
+		public Gully()
+		{
+		}
+
+		public Gully(Job job)
+		{
+		}
+
+		public bool IsFromBackend
+		{
+			get;
+			set;
+		}
+
+		/// <summary>
+		/// Nullable, so a gully not yet judged stays apart from one judged not cleaned.
+		/// </summary>
+		public bool? IsCleaned
+		{
+			get;
+			set;
+		}
+
+		public System.DateTime? ProcessTime
+		{
+			set
+			{
+			}
+		}
+
+		public int Id
+		{
+			get;
+			set;
+		}
+
+		/// <summary>
+		/// Latitude and longitude are nullable, so a gully may have no position.
+		/// </summary>
+		public double? Latitude
+		{
+			get;
+			set;
+		}
+
+		public double? Longitude
+		{
+			get;
+			set;
+		}
+
+		public int? RouteId
+		{
+			get;
+			set;
+		}
+
+		public int? OrderId
+		{
+			get;
+			set;
+		}
+
+		public int? OrderlineId
+		{
+			get;
+			set;
+		}
+
+		public System.Collections.Generic.List<GullyReason> Reasons
+		{
+			get;
+			set;
+		}
+
+		public CustomGullyReason CustomReason
+		{
+			get;
+		}
+	}
+}

@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using Dalvaria.WasteOnBoard.Model.Attachment;
+
+namespace Dalvaria.WasteOnBoard.Model.Instruction
+{
+	/// <summary>
+	/// Write-only properties; the values are kept in private fields hidden from the debugger.
+	/// </summary>
+	[Serializable]
+	public class Instruction
+	{
+		#region Fields
+
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private string _section;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private string _description;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private string _detail;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private Dictionary <string, Picture> _pictures;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private int _orderLineUniqueIdReference;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private int _orderUniqueIdReference;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private int _routeUniqueReference;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private DateTime _time;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private string _author;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private bool _fromUser;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private bool _saved;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private int _instructionId;
+
+		#endregion
+
+		#region Properties
+
+		public string Section {set {_section = value;}}
+
+		public string Description {set {_description = value;}}
+
+		public string Detail {set {_detail = value;}}
+
+		/// <summary>
+		/// Stores the caller's dictionary reference, so later changes made by the caller are seen
+		/// here.
+		/// </summary>
+		public Dictionary <string, Picture> Pictures {set {_pictures = value;}}
+
+		public int OrderLineUniqueIdReference {set {_orderLineUniqueIdReference = value;}}
+
+		public int OrderUniqueIdReference {set {_orderUniqueIdReference = value;}}
+
+		public int RouteUniqueReference {set {_routeUniqueReference = value;}}
+
+		public DateTime Time {set {_time = value;}}
+
+		public string Author {set {_author = value;}}
+
+		public bool FromUser {set {_fromUser = value;}}
+
+		public bool Saved {set {_saved = value;}}
+
+		public int InstructionId {set {_instructionId = value;}}
+
+		#endregion
+
+		#region Static Fields
+
+		/// <summary>
+		/// Static readonly, so it can be assigned only in a static initializer.
+		/// </summary>
+		public static readonly string DefaultInstructionTitle;
+
+		#endregion
+	}
+}

@@ -1,0 +1,37 @@
+using System;
+using System.Diagnostics;
+
+namespace Dalvaria.WasteOnBoard.Model
+{
+    /// <summary>
+    /// Serializable alert attached to a job. Both fields can only be written.
+    /// </summary>
+    [Serializable]
+    public class JobAlert
+    {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private JobAlertTypes _alertType;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string _message;
+
+        public JobAlert()
+        {
+        }
+        
+        public JobAlertTypes AlertType
+        {
+            set
+            {
+                _alertType = value;
+            }
+        }
+
+        public string Message
+        {
+            set
+            {
+                _message = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Dalvaria.WasteOnBoard.Model
+{
+	/// <summary>
+	/// Key used to group jobs in the job list.
+	/// </summary>
+	public enum JobGroupByMethod
+	{
+		ServiceDate,
+		Suburb,
+		RouteNr,
+		ScheduledTime,
+		WindowTime
+	}
+}

@@ -1,0 +1,19 @@
+namespace Dalvaria.WasteOnBoard.Model
+{
+	/// <summary>
+	/// Lifecycle state of a single job, including states set by the dispatcher.
+	/// </summary>
+	public enum JobStatus
+	{
+		Uncompleted,
+		Failed,
+		Completed,
+		RemovedByDispatcher,
+		ReassignedToOtherTruck,
+		PendingToAdd,
+		Rejected,
+		NotStarted,
+		Paused,
+		NotChanged
+	}
+}

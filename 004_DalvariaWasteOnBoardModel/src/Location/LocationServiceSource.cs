@@ -1,0 +1,17 @@
+using System;
+
+namespace Dalvaria.WasteOnBoard.Model.Location
+{
+	/// <summary>
+	/// Marked with Flags, so values may be combined with bitwise operators.
+	/// </summary>
+	[Flags]
+	public enum LocationServiceSource
+	{
+		None = 0, 
+		Gps = 1, 
+		WiFi = 2,
+		GSM = 3,
+		Other = 4
+	}
+}

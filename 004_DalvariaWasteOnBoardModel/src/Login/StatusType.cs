@@ -1,0 +1,14 @@
+namespace Dalvaria.WasteOnBoard.Model.Login
+{
+	/// <summary>
+	/// Kind of status message shown at login.
+	/// </summary>
+	public enum StatusType
+	{
+		Warning,
+		Information,
+		License,
+		Error,
+		Update
+	}
+}

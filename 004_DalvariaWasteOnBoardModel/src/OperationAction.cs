@@ -1,0 +1,12 @@
+namespace Dalvaria.WasteOnBoard.Model
+{
+	/// <summary>
+	/// Change a dispatcher operation asks for on a job.
+	/// </summary>
+	public enum OperationAction
+	{
+		Modify,
+		Add,
+		Remove
+	}
+}

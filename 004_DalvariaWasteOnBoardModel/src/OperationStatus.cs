@@ -1,0 +1,13 @@
+namespace Dalvaria.WasteOnBoard.Model
+{
+	/// <summary>
+	/// Processing state of an operation sent to or from the backend.
+	/// </summary>
+	public enum OperationStatus
+	{
+		Pending,
+		Accepted,
+		Rejected,
+		Error
+	}
+}

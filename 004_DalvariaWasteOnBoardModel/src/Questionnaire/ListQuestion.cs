@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+
+namespace Dalvaria.WasteOnBoard.Model.Questionnaire
+{
+	/// <summary>
+	/// Question answered by picking one entry from Answers, held in CurrentAnswer.
+	/// </summary>
+	[System.Serializable]
+	public class ListQuestion : IQuestion
+	{
+		public ListQuestion()
+		{
+		}
+
+		public int Index
+		{
+			get;
+			set;
+		}
+
+		public string Question
+		{
+			get;
+			set;
+		}
+
+		/// <summary>
+		/// Holds the answer picked from Answers; null means no answer yet.
+		/// </summary>
+		public Answer CurrentAnswer
+		{
+			get;
+			set;
+		}
+
+		public System.Collections.Generic.List<Answer> Answers
+		{
+			get;
+			set;
+		}
+
+		public QuestionType QuestionType
+		{
+			get;
+		}
+	}
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using Dalvaria.WasteOnBoard.Model.Config;
+using Dalvaria.WasteOnBoard.Model.Dorbeno;
+
+namespace Dalvaria.WasteOnBoard.Model.Questionnaire
+{
+	/// <summary>
+	/// Serializable set of questions shown within a board computer dialog.
+	/// </summary>
+	[System.Serializable]
+	public class Questionnaire
+	{
+		public Questionnaire()
+		{
+		}
+
+		public Dalvaria.WasteOnBoard.Model.Dorbeno.BoardComputerDialog.Type Dialog
+		{
+			get;
+			set;
+		}
+
+		/// <summary>
+		/// Typed as IQuestion, so one questionnaire can mix question kinds.
+		/// </summary>
+		public System.Collections.Generic.List<IQuestion> Questions
+		{
+			get;
+			set;
+		}
+	}
+}

@@ -1,0 +1,1849 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Dalvaria.WasteOnBoard.Model.BinTracking;
+using Dalvaria.WasteOnBoard.Model.Config;
+using Dalvaria.WasteOnBoard.Model.DriversTeam;
+using Dalvaria.WasteOnBoard.Model.Fleet;
+using Dalvaria.WasteOnBoard.Model.Dorbeno;
+using Dalvaria.WasteOnBoard.Model.Location;
+using Dalvaria.WasteOnBoard.Util;
+using System.ComponentModel;
+using PolylineEncoderNet;
+using System.Text;
+using Dalvaria.WasteOnBoard.Model.Activity;
+using Dalvaria.WasteOnBoard.Model.Gully;
+using Dalvaria.WasteOnBoard.Model.Questionnaire;
+using Dalvaria.WasteOnBoard.Model.VIRForm;
+using Dalvaria.WasteOnBoard.Model.Checklist;
+using Dalvaria.WasteOnBoard.Model.WasteDisposal;
+using Dalvaria.WasteOnBoard.Model.Attachment;
+using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
+using System.Runtime.Serialization;
+using System.Xml.Serialization;
+
+namespace Dalvaria.WasteOnBoard.Model
+{
+    [Serializable]
+    public partial class Session : IDisposable
+    {
+        #region Nonserialized Members
+
+        [NonSerialized]
+        private bool m_eventInited;
+
+        [NonSerialized]
+        private bool m_resumeCalled;
+
+        [NonSerialized]
+        private Session m_unfinishedPrevSession;
+
+        public bool IsStandalone;
+
+        private ISessionDal m_sessionDal;
+
+        [NonSerialized]
+        private AutoRetryOperation m_loginAutoRetry;
+
+        #endregion Nonserialized Members
+
+        #region Private Members
+
+        // Truck's general information
+        private CompanyInfo m_companyInfo;
+
+        // Key attributes of a session
+        private bool m_isRunStarted;
+
+        private DriversTeamModel m_driversTeam;
+
+        // Some basic info from the Login form...
+        public string TruckPlateNumber;
+
+        private int m_endOdometer;
+
+        private bool m_truckNotEmpty;
+
+        private string m_key;
+
+        // Code lists
+        private List<Depot> m_depots;
+
+        private List<FuelStation> m_fuelStations;
+
+        private FuelStopRecordCollection m_fuelStopRecords;
+
+        private List<Route> m_routes;
+
+        private BinManager m_binManager;
+
+        // Jobs of current route
+        private int m_nextJobNumber;
+
+        private JobCollection m_jobs;
+
+        [NonSerialized]
+        private Job m_selectedJob;
+
+        private int m_remoteUpdateUnreadCount;
+
+        // List of the current jobs groupby Customer(Site)
+        [NonSerialized]
+        private List<JobSiteGroup> m_jobSiteGroups;
+
+        [NonSerialized]
+        private bool m_jobSitesInited;
+
+        private JobOperationCollection m_invalidJobOperations;
+
+        private JobListFilter m_jobListFilter;
+
+        private VehicleDefects m_vehicleDefects;
+
+        private List<Code> m_driverMessageCodes;
+
+        private List<Code> m_errorCodes;
+
+        private List<Code> m_failureCodes;
+
+        private List<List<Code>> m_actionCodes;
+
+        private List<Code> m_jobNoteCodes;
+
+        private List<Code> m_driverCommentCodes;
+
+        private List<Code> m_binTypes;
+
+        private List<Code> m_wasteTypes;
+
+        private List<ServiceType> m_serviceTypes;
+
+        private List<Code> m_states;
+
+        private List<Code> m_checkListCode;
+
+        private List<Code> m_binProportionCode;
+
+        private List<Code> m_binMoreReasonCode;
+
+        private List<Code> m_binLessReasonCode;
+
+        private TipRecordCollection m_tipRecords;
+
+        // Extra information for the Dashboard
+        private FleetInfo m_fleetInfo;
+
+        // Upgrade Info
+        [NonSerialized]
+        private UpgradeInfo m_upgradeInfo;
+
+        private string m_attachmentDataPath;
+
+        private int m_logOffFailedCount;
+
+        private int m_logOffFailedMaxCount;
+
+        private SessionStatus m_status;
+
+        // Logging info
+        private LocationData m_lastLocation;
+
+        [NonSerialized]
+        private JobFinder m_jobFinder;
+
+        [NonSerialized]
+        private SessionStatistics m_statistics;
+
+        private int m_externalFileCount;
+
+        private IFleetManagerSessionDal m_fleetManagerSessionDal;
+
+        private bool? m_canReassignJob;
+
+        [NonSerialized]
+        private BackgroundWorker m_getTrucksWorker;
+
+        private DriverMessageCollection m_driverMessages;
+
+        //Checklist
+        private List<CheckItemGroup> m_startRunChecklist;
+        private List<CheckItemGroup> m_endRunChecklist;
+        private List<CheckItemGroup> m_checklistGroups;
+        private float m_totalWeightInKg;
+
+        // Container Registration
+        private ContainerRegistrationModel m_containerRegistration;
+
+        private bool _virCompleted;
+
+        private bool _teamChecked;
+
+	    private readonly object _syncroot = new object();
+
+        #endregion Private Members
+
+        #region Constructors
+
+        private Session()
+        {
+        }
+
+        public Session(ISessionDal dal)
+        {
+        }
+
+        #endregion Constructors
+
+        #region Public Properties
+
+        public Configuration Configuration { get; set; }
+
+        private void AddDebugChecklistGroup1()
+        {
+        }
+
+        private void AddDebugChecklistGroup2()
+        {
+        }
+
+        private string LogSource { get { return m_attachmentDataPath + "#" + m_key; } }
+
+        #endregion Public Properties
+
+        #region Event Handlers
+
+        /// <summary>
+        /// Runs after binary deserialization. Transient fields come back at their defaults, so they
+        /// are reset explicitly before Resume and HookUpEvents rely on them.
+        /// </summary>
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            m_unfinishedPrevSession = null;
+            m_selectedJob = null;
+            m_jobSiteGroups = null;
+            m_jobSitesInited = false;
+            m_eventInited = false;
+            m_resumeCalled = false;
+
+            // Upgrade from earlier version that didn't have a remoteupdatcount.
+            if (m_remoteUpdateUnreadCount == default(int))
+                m_remoteUpdateUnreadCount = NumRemoteUpdateUnread;
+
+            // Mileage is not carried over from the stored session. It restarts at 0 and is rebuilt
+            // by calibration.
+            MileAge = 0.0;
+        }
+
+        /// <summary>
+        /// Call once per instance. Every += here adds another handler, so calling it twice would
+        /// double every notification. m_eventInited records that the hooks are in place.
+        /// </summary>
+        private void HookUpEvents()
+        {
+            this.InitStatusProperties();
+
+            // The retry name is built from LogSource, so m_attachmentDataPath and m_key should be
+            // set before this runs.
+            m_loginAutoRetry = new AutoRetryOperation(this.LogSource + ": Try Login");
+            m_loginAutoRetry.DoWork += DoLogin;
+            m_loginAutoRetry.BeforeNextRetry += m_loginAutoRetry_BeforeNextRetry;
+            m_loginAutoRetry.Finished += m_loginAutoRetry_Finished;
+
+            // m_jobs and m_sessionDal must be non-null here. Unlike the team, tip, fuel and bin
+            // members, they are not null-checked.
+            m_jobs.CollectionUpdated += m_jobs_CollectionUpdated;
+            m_jobs.ItemPropertyUpdated += m_jobs_ItemPropertyUpdated;
+            this.m_sessionDal.StatusReport += m_sessionDal_StatusReport;
+            this.InitCommonVirStartRun();
+
+            if (m_driversTeam != null)
+            {
+                HookDriversTeamEvents();
+            }
+
+            if (m_tipRecords != null)
+            {
+                m_tipRecords.CollectionUpdated += HandleTipRecordsCollectionUpdated;
+            }
+
+            if (m_fuelStopRecords != null)
+                m_fuelStopRecords.CollectionUpdated += HandleFuelStopsCollectionUpdated;
+
+            if (m_binManager != null)
+            {
+                m_binManager.binTracking.HandleTrackingRecordAdded += HandleBinManagerhandleTrackingRecordAdded;
+                m_binManager.binTracking.HandleTrackingRecordRemoved += HandleBinManagerhandleTrackingRecordRemoved;
+            }
+
+            this.m_eventInited = true;
+        }
+
+        /// <summary>
+        /// Not idempotent. The DriversTeam setter and HookUpEvents both call this, so assigning a
+        /// team and then hooking events subscribes twice. Handlers are never removed from a team
+        /// that is replaced.
+        /// </summary>
+        private void HookDriversTeamEvents()
+        {
+            m_driversTeam.DriverBreakEnding += DriversTeam_DriverBreakEnding;
+            m_driversTeam.DriverBreakStarting += DriversTeam_DriverBreakStarting;
+            m_driversTeam.TeamBreakEnding += DriversTeam_TeamBreakEnding;
+            m_driversTeam.TeamBreakStarting += DriversTeam_TeamBreakStarting;
+            m_driversTeam.CoDriverAdding += DriversTeam_CoDriverAdding;
+            m_driversTeam.CoDriverRemoving += DriversTeam_CoDriverRemoving;
+            m_driversTeam.DriverChanging += DriversTeam_OnDriverChanging;
+        }
+
+        void HandleBinManagerhandleTrackingRecordAdded(object sender, BinMovementEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// async void: exceptions from USCheckSentences are not observable by the caller, and the
+        /// method returns before the sentences are read.
+        /// </summary>
+        public async void StartRoute(Route route)
+        {
+            var strRemarks = new StringBuilder();
+
+            foreach (var s in await this.WasteDisposalModel.USCheckSentences())
+            {
+                strRemarks.AppendLine(s);
+            }
+        }
+
+        public void UpdateRouteInfo()
+        {
+        }
+
+        public void CancelRoute(Route route)
+        {
+        }
+
+        /// <summary>
+        /// baseViRs is enumerated three times: the loop, Any and ToArray. A lazily built sequence
+        /// would be re-evaluated each time, so the VIRs that get committed could differ from the
+        /// ones stamped.
+        /// </summary>
+        public void ReportVIR(IEnumerable<BaseVir> baseViRs, System.DateTime start, System.DateTime end, int odometer)
+        {
+            foreach (var vir in baseViRs)
+            {
+                vir.OdometerReadingAtEndTime = odometer;
+                // Every VIR gets the same session-wide total weight, converted from kilograms as a
+                // float to an int.
+                vir.ActualWeight = Use.ConvertToInt(this.TotalWeightInKg);
+            }
+            var isTip = baseViRs.Any(c => c is TipForm);
+            // A tip form in the batch closes the current waste-disposal flow as Completed before
+            // the VIRs are committed.
+            if (isTip)
+            {
+                this.WasteDisposalModel.End(WasteFlowAction.Completed, null);
+            }
+            this.CommitVir(baseViRs.ToArray());
+        }
+
+        private void HandleBinManagerhandleTrackingRecordRemoved(object sender, BinMovementEventArgs e)
+        {
+        }
+
+        #endregion Event Handlers
+             
+        #region Internal Methods
+
+        public ServerType ServerType { get; set; }
+
+        /// <summary>
+        /// Order matters. The team and the jobs resume first, then statistics are recalculated from
+        /// their state before statistics events are hooked, then mileage is recalibrated without
+        /// the dummy flag.
+        /// </summary>
+        public void Resume(bool startDataSyncNow)
+        {
+            if (m_driversTeam != null)
+            {
+                m_driversTeam.Resume();
+            }
+
+            foreach (var job in m_jobs)
+            {
+                job.Resume();
+            }
+
+            if (m_statistics != null)
+            {
+                m_statistics.CalculateSessionStatistics();
+                m_statistics.HookupEvent();
+            }
+
+            CalibrateMilage(false);
+        }
+
+        #endregion Internal Methods
+
+        #region Properties
+
+        public CompanyInfo CompanyInfo
+        {
+            get { return m_companyInfo; }
+        }
+
+        public bool IsRunStarted { get { return m_isRunStarted; } }
+        
+        /// <summary>
+        /// Trip registration needs at least one job with a compulsory VIR, a positive login
+        /// odometer and an active-waste company. ShiftInfo must be non-null here.
+        /// </summary>
+        private bool AllowTripRegistration
+        {
+            get
+            {
+                return
+                    m_jobs.Any(c => new VirJobExempted(c).IsVirCompulsory)
+                    && this.ShiftInfo.OnLoginOdoMeter > 0 && this.CompanyInfo != null && this.CompanyInfo.IsActiveWaste;
+            }
+        }
+
+        public DateTime ShowNoticeJobReOrder { set; get; }
+
+        public int StartOdometer { get; set; }
+
+        public int StartOdoMeterOriginal { get; set; }
+
+        [XmlIgnore]
+        public Session UnfinishedPrevSession
+        {
+            set
+            {
+                if (value == null)
+                    throw new ArgumentNullException();
+
+                m_unfinishedPrevSession = value;
+            }
+        }
+
+        public ISessionDal SessionDal
+        {
+            set
+            {
+                if (value == null)
+                    throw new ArgumentNullException();
+
+                m_sessionDal = value;
+            }
+        }
+
+        #endregion Properties
+
+        #region Private Events
+
+        private void m_jobs_CollectionUpdated(object sender, CollectionUpdatedArgs e)
+        {
+        }
+
+        private void m_jobs_ItemPropertyUpdated(object sender, ItemPropertyUpdatedEventArgs e)
+        {
+        }
+
+        private void m_sessionDal_StatusReport(object sender, StatusReportArgs e)
+        {
+        }
+
+        #endregion Private Events
+
+        #region Job Operation Methods
+
+        /// <summary>
+        /// Precondition for job operations: the job must be non-null and belong to this session's
+        /// collection.
+        /// </summary>
+        private void CheckJobParameter(Job job)
+        {
+            if (job == null)
+                throw new ArgumentNullException();
+
+            if (!m_jobs.Contains(job))
+                throw new ArgumentException("Specified job cannot be found in session.");
+        }
+
+        public void PauseJob(Job job)
+        {
+        }
+
+        public void CompleteJob(Job job)
+        {
+        }
+
+        public void StartJob(Job job)
+        {
+        }
+
+        public void UnstartJob(Job job)
+        {
+        }
+
+        public BulkBinTrackingMode BulkBinTrackingMode { get; set; }
+
+        private void GenerateBulkBinMovements(Bulk.BulkJob bulkJob)
+        {
+        }
+
+        internal void SetJobToNotChangeState(Job job)
+        {
+        }
+
+        public void FailJob(Job job, string failureCode, string failureText)
+        {
+        }
+
+        public void ResetJobToUncomplete(Job job)
+        {
+        }
+
+        public void ResetJobOperationToPending(Job job)
+        {
+        }
+
+        public void RemoveJob(Job job)
+        {
+        }
+
+        public void ReportActivity(BaseActivity ba)
+        {
+            if (ba == null) throw new ArgumentNullException("ba");
+        }
+
+        private void SaveJob(Job job)
+        {
+            m_jobs.SaveJob(job);
+            // Selected-job listeners are told again because the saved instance is the one on
+            // screen.
+            if (m_selectedJob == job)
+                OnSelectedJobChanged();
+        }
+
+        public void AppendJob(Job job)
+        {
+        }
+
+        public void CheckNewJobs()
+        {
+        }
+
+        #endregion Job Operation Methods
+
+        #region Login
+
+        public DeviceLoginInfo LoginInfo { get; private set; }
+
+        public string DriverId
+        {
+            set
+            {
+                if (LoginInfo == null) return;
+
+                LoginInfo.DriverId = value;
+            }
+        }
+
+        public string TruckNr { get { return LoginInfo.TruckNr; } }
+
+        public string DriverName { get { return LoginInfo.DriverName; } }
+
+        /// <summary>
+        /// Assigning null throws, because HookDriversTeamEvents dereferences the new value.
+        /// </summary>
+        public DriversTeamModel DriversTeam
+        {
+            set
+            {
+                m_driversTeam = value;
+
+                HookDriversTeamEvents();
+            }
+        }
+
+        #endregion Login
+
+        #region Configuration Properties
+
+        public ApplicationType AppType
+        {
+            get
+            {
+                if (Configuration == null)
+                    return ApplicationType.Default;
+
+                return Configuration.ApplicationType;
+            }
+        }
+
+        public int EndOdometer
+        {
+            set { m_endOdometer = value; }
+        }
+
+        public bool TruckNotEmpty
+        {
+            set { m_truckNotEmpty = value; }
+        }
+
+        /// <summary>
+        /// The DAL key is updated at the same time, so m_sessionDal must be set before Key is
+        /// assigned.
+        /// </summary>
+        public string Key
+        {
+            set
+            {
+                m_key = value;
+                m_sessionDal.SessionKey = value;
+            }
+        }
+
+        #endregion
+
+        #region Code Lists
+
+        public List<Depot> Depots
+        {
+            get { return m_depots; }
+        }
+
+        public List<FuelStation> FuelStations
+        {
+            get { return m_fuelStations; }
+        }
+
+        public FuelStopRecordCollection FuelStopRecords
+        {
+            get { return m_fuelStopRecords; }
+        }
+
+        private void HandleFuelStopsCollectionUpdated(object sender, CollectionUpdatedArgs e)
+        {
+       }
+
+        public List<Route> Routes
+        {
+            get { return m_routes; }
+        }
+
+
+        public BinManager BinManager
+        {
+            get
+            {
+                return m_binManager;
+            }
+        }
+
+        #endregion
+
+        #region Jobs
+
+        public JobCollection Jobs
+        {
+            get { return m_jobs; }
+        }
+
+        /// <summary>
+        /// A job outside the collection is silently ignored, and null clears the selection. The
+        /// previous job is marked as seen before listeners hear about the change.
+        /// </summary>
+        public Job SelectedJob
+        {
+            set
+            {
+                if (value == null || m_jobs.Contains(value))
+                {
+
+                    // Reference comparison, so re-selecting the same job raises nothing.
+                    if (m_selectedJob != value)
+                    {
+                        Job old = m_selectedJob;
+                        m_selectedJob = value;
+                        MarkLastOperationAsRead(old);
+                        OnSelectedJobChanged();
+                    }
+                }
+            }
+        }
+
+        private void MarkLastOperationAsRead(Job job)
+        {
+            if (job == null)
+                return;
+
+            job.SeenLatestUpdate = true;
+            SaveJob(job);
+        }
+
+        public event EventHandler SelectedJobChanged;
+
+        private void OnSelectedJobChanged()
+        {
+            if (SelectedJobChanged != null)
+                SelectedJobChanged(this, new EventArgs());
+        }
+
+        public event EventHandler UpdateRouteInfoHandler;
+
+        public void ShowActivityDetail()
+        {
+        }
+
+        #region Jumping between next and previous job
+
+        public bool HasNextJob
+        {
+            get
+            {
+                return m_jobs.NextJobOf(m_selectedJob) != null;
+            }
+        }
+
+        /// <summary>
+        /// A previous job exists if there is one before the current job, or if more than one job is
+        /// started but not completed. With only the current job started, the count is 1 and
+        /// navigation is disabled.
+        /// </summary>
+        public bool HasPreviousJob
+        {
+            get
+            {
+                int startedNotCompletedCount;
+
+                Job previous = m_jobs.PreviousJobOf(m_selectedJob, out startedNotCompletedCount);
+
+                return previous != null || startedNotCompletedCount > 1;
+            }
+        }
+
+        #endregion
+
+        #region Remote Update
+
+        public int RemoteUpdateUnreadCount
+        {
+            get { return m_remoteUpdateUnreadCount; }
+            private set
+            {
+                if (m_remoteUpdateUnreadCount == value) return;
+
+                m_remoteUpdateUnreadCount = value;
+            }
+        }
+
+        public event EventHandler UpdateUnreadChat;
+
+        public event EventHandler RemoteUpdateUnreadCountChanged;
+
+        /// <summary>
+        /// The unread total is team chat messages plus remote job updates. With no team, only
+        /// remote updates count.
+        /// </summary>
+        private void UpdateRemoteUpdateUnreadCount()
+        {
+            int unread = 0;
+            if (m_driversTeam != null)
+                unread += m_driversTeam.UnreadMessageCount;
+
+            unread += NumRemoteUpdateUnread;
+
+            RemoteUpdateUnreadCount = unread;
+        }
+
+        /// <summary>
+        /// Unsubscribes the old filter first so it stops triggering UpdateJobSites. Assigning null
+        /// throws on the += line.
+        /// </summary>
+        public JobListFilter JobListFilter
+        {
+            set
+            {
+                if (m_jobListFilter != null)
+                {
+                    m_jobListFilter.FilterChanged -= JobFilterChanged;
+                }
+
+                m_jobListFilter = value;
+                m_jobListFilter.FilterChanged += JobFilterChanged;
+            }
+        }
+
+        public void UpdateHeadersForRoutes()
+        {
+        }
+
+        public void UpdateHeadersForScheduledTime() { }
+        public void UpdateHeadersForWindowTime() { }
+
+        private void JobFilterChanged(object sender, EventArgs e)
+        {
+            UpdateJobSites();
+        }
+
+        /// <summary>
+        /// Debounces refreshes. A pending main-thread run is cancelled, so rapid calls end in a
+        /// single filter update.
+        /// </summary>
+        public void UpdateJobList()
+        {
+            if (m_jobsQueryHandler != 0)
+                AppHelper.CancelRunOnMainThread(m_jobsQueryHandler);
+
+            m_jobsQueryHandler = AppHelper.RunOnMainThread(() =>
+            {
+                foreach (var jobSiteGroup in JobSiteGroups)
+                    jobSiteGroup.Collapse();
+
+                // When m_nextJobNumber is past the last job, for example 5 with 5 jobs, no current
+                // route is set and an empty string is used.
+                m_jobListFilter.CurrentRoute = m_nextJobNumber < m_jobs.Count ? m_jobs[m_nextJobNumber].RouteId : string.Empty;
+                m_jobListFilter.UpdateJobListByFilter();
+            });
+            
+        }
+
+        /// <summary>
+        /// Built lazily, because the groups are not serialized and are null after deserialization.
+        /// </summary>
+        public List<JobSiteGroup> JobSiteGroups
+        {
+            get
+            {
+                if (m_jobSiteGroups == null)
+                    ResetJobSites();
+
+                return m_jobSiteGroups;
+            }
+        }
+
+        private void ResetJobSites()
+        {
+        }
+
+        private void UpdateJobSites()
+        {
+        }
+
+        private void RemoveJobFromJobSite(Job job)
+        {
+        }
+
+        private void GroupJobBySite(Job job)
+        {
+        }
+
+        private void RemoveEmptySiteGroups()
+        {
+        }
+
+        private void RemoveEmptySites()
+        {
+        }
+
+        private void RemoveEmptyJobSites()
+        {
+        }
+
+        public event EventHandler JobRemoteUpdateRequested;
+
+        private void PrintAllJobOperations(string title)
+        {
+        }
+
+        private void HandleJobRemoteUpdateRequested(object sender, JobRemoteUpdateRequestedEventArgs e)
+        {
+        }
+
+        public void CommitJobOperations()
+        {
+        }
+
+        private void RaiseJobRemoteUpdateRequestedEvent()
+        {
+        }
+
+        public void ProcessJobOperations()
+        {
+        }
+
+        private void UpdateJobSiteUnreadCount(Job job)
+        {
+        }
+
+        #endregion
+
+        #region Misc
+
+        public DateTime ServerTime
+        {
+            set
+            {
+            }
+        }
+
+        public VehicleDefects VehicleDefects
+        {
+            get { return m_vehicleDefects; }
+        }
+
+        public List<Code> DriverMessageCodes
+        {
+            get { return m_driverMessageCodes; }
+        }
+
+        public List<Code> ErrorCodes
+        {
+            get { return m_errorCodes; }
+        }
+
+        public List<Code> FailureCodes
+        {
+            get { return m_failureCodes; }
+        }
+
+        public List<List<Code>> ActionCodes
+        {
+            get { return m_actionCodes; }
+        }
+
+        public List<Code> JobNoteCodes
+        {
+            get { return m_jobNoteCodes; }
+        }
+
+        public List<Code> DriverCommentCodes
+        {
+            get { return m_driverCommentCodes; }
+        }
+
+        public List<Code> BinTypes
+        {
+            get { return m_binTypes; }
+        }
+
+        public List<Code> WasteTypes
+        {
+            get { return m_wasteTypes; }
+        }
+
+        public List<ServiceType> ServiceTypes
+        {
+            get { return m_serviceTypes; }
+        }
+
+        public List<Code> States
+        {
+            get { return m_states; }
+        }
+
+        public List<Code> CheckListCode
+        {
+            get { return m_checkListCode; }
+        }
+
+        public List<Code> BinProportionCode
+        {
+            get { return m_binProportionCode; }
+        }
+
+        public List<Code> BinMoreReasonCode
+        {
+            get { return m_binMoreReasonCode; }
+        }
+
+        public List<Code> BinLessReasonCode
+        {
+            get { return m_binLessReasonCode; }
+        }
+
+        public TipRecordCollection TipRecords
+        {
+            get { return m_tipRecords; }
+        }
+
+        private void HandleTipRecordsCollectionUpdated(object sender, CollectionUpdatedArgs e)
+        {
+        }
+
+        public FleetInfo FleetInfo
+        {
+            get { return m_fleetInfo; }
+        }
+
+        public UpgradeInfo UpgradeInfo
+        {
+            set { m_upgradeInfo = value; }
+        }
+
+        public event EventHandler<AppUpgradeEventArgs> AppUpgradeRequired;
+
+        /// <summary>
+        /// Listeners may set ShouldIgnore to skip the upgrade. With no listener, the upgrade is
+        /// never ignored.
+        /// </summary>
+        private void OnAppUpgradeRequired(UpgradeInfo info, out bool shouldIgnore)
+        {
+            shouldIgnore = false;
+            if (AppUpgradeRequired != null)
+            {
+                var e = new AppUpgradeEventArgs(info);
+                AppUpgradeRequired(this, e);
+
+                shouldIgnore = e.ShouldIgnore;
+            }
+        }
+
+        #endregion
+
+        #endregion
+
+        #region Login
+
+        public void StartLogIn(DeviceLoginInfo user)
+        {
+        }
+
+        public void CancelLogIn()
+        {
+        }
+
+        void m_loginAutoRetry_BeforeNextRetry(object sender, AutoRetryOperation.StatusArgs args)
+        {
+           
+        }
+
+        void m_loginAutoRetry_Finished(object sender, AutoRetryOperation.StatusArgs args)
+        {
+            switch (args.State)
+            {
+                case AutoRetryOperation.OperationState.Cancelled:
+                    SetStatusMessageOnly(AppStrings.LogInCancelledMessage);
+                    break;
+                case AutoRetryOperation.OperationState.Finished:
+                    // Cancelling after success stops any further scheduled retries from running
+                    // DoLogin again.
+                    m_loginAutoRetry.Cancel();
+                    
+                    SetStatus(SessionStatus.LoginSuccessful);
+
+                    var progress = args.Arg as SessionDataLoader.Progress;
+
+                    List<Route> routes = null;
+
+                    if (progress != null)
+                        routes = progress.Routes;
+
+
+                    // A missing route list, or routes spread over more than one distinct Event,
+                    // asks the UI to choose. A single event, including an empty route list,
+                    // proceeds without asking.
+                    if (routes == null || routes.Select(route => route.Event).Distinct().Count() > 1)
+                    {
+                        Route selectedRoute;
+
+                        OnMultipleRouteFounded(routes, out selectedRoute);
+                    }
+                    
+                    break;
+                case AutoRetryOperation.OperationState.RetryFinished:
+                    break;
+            }
+        }
+
+        private void DoLogin(object param, AutoRetryOperation.OperationArgs args)
+        {
+        }
+
+        public event EventHandler<MultipleRouteFoundedEventArgs> MultipleRouteFounded;
+
+        /// <summary>
+        /// The selected route stays null unless a listener sets one on the arguments.
+        /// </summary>
+        private void OnMultipleRouteFounded(List<Route> routes, out Route selectedRoute)
+        {
+            selectedRoute = null;
+            if (MultipleRouteFounded != null)
+            {
+                var arg = new MultipleRouteFoundedEventArgs(routes);
+                MultipleRouteFounded(this, arg);
+                selectedRoute = arg.SelectedRoute;
+            }
+        }        
+
+        private void LoadData()
+        {
+        }
+        #endregion
+
+        #region Log off
+
+        public string AttachmentDataPath
+        {
+            set
+            {
+                m_attachmentDataPath = CacheManager.BuildAttachmentCacheDir(value);
+            }
+        }
+
+        public void LogOff(bool isAutoLogoff, bool waitUntilReady)
+        {
+        }
+
+        public void LogOffAsync(bool isAutoLogoff, bool waitUntilReady, EventHandler onCompleted,
+            EventHandler onFailedAndRetry)
+        {
+           
+        }
+
+        void WorkerRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e, EventHandler onFailedAndRetry,
+            EventHandler onCompleted)
+        {
+        
+        }
+
+        public int LogOffFailedCount
+        {
+            get { return m_logOffFailedCount; }
+        }
+
+        /// <summary>
+        /// Any positive maximum moves the session into LogOffRetrying through the guarded
+        /// SetStatus.
+        /// </summary>
+        public int LogOffFailedMaxCount
+        {
+            set
+            {
+                m_logOffFailedMaxCount = value;
+
+                if (m_logOffFailedMaxCount > 0)
+                {
+                    SetStatus(SessionStatus.LogOffRetrying);
+                }
+            }
+        }
+
+        #endregion Log off
+
+        #region Status Changed
+
+        public event EventHandler Updated;
+
+        private void OnUpdated()
+        {
+            if (Updated != null)
+                Updated(this, new EventArgs());
+        }
+
+        public void Update()
+        {
+        }
+
+        public SessionStatus Status
+        {
+            get
+            {
+                return m_status;
+            }
+        }
+
+        public event EventHandler<StatusChangedEventArgs> StatusUpdated;
+
+        #endregion Status Changed
+
+        #region Change Status
+
+        /// <summary>
+        /// Re-raises the current status with a new message and leaves m_status as it is.
+        /// </summary>
+        private void SetStatusMessageOnly(string msg)
+        {
+            OnStatusChanged(m_status, msg);
+        }
+
+        public void SetStatus(SessionStatus status)
+        {
+            SetStatus(status, null);
+        }
+
+        /// <summary>
+        /// Skips every guard in SetStatus(status, message), including the VIR, team and
+        /// first-tipping rules. It notifies even when the status is unchanged.
+        /// </summary>
+        public void SetStatusUnchecked(SessionStatus status)
+        {
+            var old = m_status;
+            m_status = status;
+
+            OnStatusChanged(old, null);
+        }
+        /// <summary>
+        /// Guards apply in order. A no-op when the status is unchanged. LoginSuccessful is replaced
+        /// by NotYetKnown while VirReport is null. Running is downgraded while the team is
+        /// unchecked or first tipping is enabled.
+        /// </summary>
+        public void SetStatus(SessionStatus status, string message)
+        {
+            if (m_status == status)
+                return;
+            if (status == SessionStatus.LoginSuccessful)
+            {
+                if (this.VirReport == null)
+                {
+                    // Recursive call with a different status, then return, so LoginSuccessful is
+                    // never stored without a VIR report. The recursion ends because NotYetKnown is
+                    // not guarded.
+                    this.SetStatus(SessionStatus.NotYetKnown, "VIR is not done. STATUS IS UNKNOWN");
+                    return;
+                }
+            }
+            if (status == SessionStatus.Running)
+            {
+                if (!this._teamChecked)
+                {
+                    // This inner call records LoggedOn and raises its own change. The outer call
+                    // then stores LoggedOn again with the current status name as its message, so
+                    // listeners see two notifications.
+                    this.SetStatus(SessionStatus.LoggedOn, "WAIT FOR DISPATCHER TO VALIDATE IF DRIVER TEAM HAS CHANGED");
+                    status = SessionStatus.LoggedOn;
+                    message = this.Status.ToString();
+
+                    // Assumes m_driversTeam is set whenever Running is requested without a team
+                    // check. A null team throws here.
+                    this.m_driversTeam.DriverChangePending = true;
+                }
+
+                // This is checked after the team check, so when both apply the final status is
+                // Paused, not LoggedOn.
+                if (this.FirstTippingEnabled)
+                {
+                    this.SetStatus(SessionStatus.Paused, "WAIT FOR DISPATCHER TO VALIDATE FIRST TIPPING");
+                    // Overriding the local status makes the final assignment below store Paused
+                    // rather than Running.
+                    status = SessionStatus.Paused;
+                    message = this.Status.ToString();
+                }
+            }
+            var old = m_status;
+            m_status = status;
+            OnStatusChanged(old, message);
+        }
+
+        private void OnStatusChanged(SessionStatus old, string message)
+        {
+           
+        }
+
+        /// <summary>
+        /// Update the GPS recorder based on the the session status and settings in CompanyInfo
+        /// </summary>
+        private void UpdateGpsRecorder()
+        {
+        }
+
+        public TimeSpan LocationReportInterval
+        {
+            set
+            {
+            }
+        }
+
+        private void HandleDeviceLocationUpdated(object sender, EventArgs e)
+        {
+        }
+
+        #endregion Change Status
+
+        #region Statistics and Attachment
+
+        public JobFinder JobFinder
+        {
+            get { return m_jobFinder; }
+        }
+
+        public SessionStatistics Statistics
+        {
+            get { return m_statistics; }
+        }
+
+        public void AddPictureAttachmentTo(Job job, string filename, out Exception error, bool fromDevice = true)
+        {
+            error = null;
+        }
+
+        #endregion
+
+        #region Job reassignment
+
+        public IFleetManagerSessionDal FleetManagerSessionDal
+        {
+            set
+            {
+                if (value == null) throw new ArgumentNullException();
+
+                m_fleetManagerSessionDal = value;
+            }
+        }
+
+        /// <summary>
+        /// Computed once and cached, including through serialization, because the nullable field is
+        /// serialized. Later changes to StartOdometer do not re-evaluate it.
+        /// </summary>
+        public bool AllowReassignJob
+        {
+            get
+            {
+                if (m_canReassignJob == null)
+                {
+                    m_canReassignJob = StartOdometer == 2; 
+                }
+
+                return m_canReassignJob.GetValueOrDefault();
+            }
+        }
+
+        public void GetTrucksInGroupsAsync(bool excludeSelf, GetTrucksInGroupsCallback onCompletedCallback)
+        {
+        }
+
+        public delegate void GetTrucksInGroupsCallback(List<TruckGroup> trucks, string error);
+
+        private class GetTrucksInGroupsArgument
+        {
+            public bool ExcludeSelf;
+
+            public GetTrucksInGroupsCallback OnCompletedCallback;
+        }
+
+        private class GetTrucksInGroupsResult
+        {
+            public GetTrucksInGroupsCallback OnCompletedCallback;
+
+            public string Error { get; set; }
+
+            public List<TruckGroup> TruckGroups { get; set; }
+        }
+
+        private void HandleDoGetTrucksInGroups(object sender, DoWorkEventArgs e)
+        {
+        }
+
+        private void HandleGetTrucksInGroupsCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+        }
+
+        public void ReassignJobToTruck(Job job, Truck toTruck, bool cancelOnFailure)
+        {
+        }
+
+        #endregion
+
+        #region Driver messages
+
+        public DriverMessageCollection DriverMessages
+        {
+            get { return m_driverMessages; }
+        }
+
+        /// <summary>
+        /// A custom message needs text. Coded messages may have empty text. The add is locked on
+        /// the collection's SyncRoot because other threads use the same collection.
+        /// </summary>
+        public void SendDriverMessageToDispatcher(bool isCustom, string code, string text)
+        {
+            if (isCustom && string.IsNullOrEmpty(text))
+                return;
+
+            var collection = m_driverMessages;
+
+            lock (collection.SyncRoot)
+            {
+                collection.Add(new DriverMessage(MileAge, isCustom, false, code, text));
+            }
+
+            UpdateUnreadMessage();
+        }
+
+        #endregion
+
+        #region Checklist
+
+        public List<CheckItemGroup> StartRunChecklist
+        {
+            get { return m_startRunChecklist; }
+        }
+
+        public List<CheckItemGroup> EndRunChecklist
+        {
+            get { return m_endRunChecklist; }
+        }
+
+        public List<CheckItemGroup> ChecklistGroups
+        {
+            get { return m_checklistGroups; }
+        }
+
+        private void CloneChecklistGroupToJob(Job job)
+        {
+        }
+
+        /// <summary>
+        /// Change notification fires only when the value actually differs. The float comparison is
+        /// exact.
+        /// </summary>
+        public float TotalWeightInKg
+        {
+            get { return m_totalWeightInKg; }
+            internal set
+            {
+                if (m_totalWeightInKg != value)
+                {
+                    m_totalWeightInKg = value;
+                    OnTotalWeightInKgChanged();
+                }
+            }
+        }
+
+        public event EventHandler TotalWeightInKgChanged;
+
+        private void OnTotalWeightInKgChanged()
+        {
+            var handler = TotalWeightInKgChanged;
+            if (handler != null) handler(this, EventArgs.Empty);
+        }
+
+        #endregion
+
+        #region Online Job Info and Attachment From Fleet Manager
+
+        public void GetRelatedJobsAsync(Job job, EventHandler onCompleted)
+        {
+            GetRelatedJobsAsync(job, false, onCompleted);
+        }
+
+        public void GetRelatedJobsAsync(Job job, bool forceUpdate, EventHandler onCompleted)
+        {
+        }
+
+        public void GetOnlineAttachmentListAsync(Job job, EventHandler onCompleted)
+        {
+            GetOnlineAttachmentListAsync(job, false, onCompleted);
+        }
+
+        public void GetOnlineAttachmentListAsync(Job job, bool forceUpdate, EventHandler onCompleted)
+        {
+        }
+
+        public void DownloadOnlineAttachmentAsync(OnlineAttachment attachment, bool forceUpdate, EventHandler onCompleted)
+        {
+        }
+
+        public void ReOrderJobs(List<MoveRowOperation> moves)
+        {
+        }
+
+        private void OnJobSequenceChanged()
+        {
+            if (JobSequenceChanged != null)
+                JobSequenceChanged(this, EventArgs.Empty);
+        }
+
+        public void SendError(string deviceId)
+        {
+        }
+
+        public void SendLog(DateTime startTime, DateTime endTime, string deviceId)
+        {
+        }
+
+        public void SendLogAndError(DateTime startTime, DateTime endTime, string deviceId)
+        {
+        }
+
+        public void SendFeedbackApp(string deviceId, string comment, Feedback.FeedbackRating rating)
+        {
+        }
+
+        public event EventHandler JobSequenceChanged;
+
+        #endregion Online Job Info and Attachment From Fleet Manager
+
+        #region IDisposable Members
+
+        public void Dispose()
+        {
+            DetachEventHandlers();
+        }
+
+        #endregion IDisposable Members
+
+        #region Container Registration
+
+        public ContainerRegistrationModel ContainerRegistration
+        {
+            set
+            {
+            }
+        }
+
+        /// <summary>
+        /// End time for container exchange.
+        /// Call login service to save DTP
+        /// </summary>
+        /// <param name="exchange">ContainerExchange object</param>
+        public void RegisterEndTimeForExhange(ContainerExchange exchange)
+        {
+        }
+
+        public void RegisterStartTimeForExchange(ContainerExchange exchange)
+        {
+        }
+
+        public void ForceContainerExchange(ContainerExchange exchange)
+        {
+        }
+
+        public void TryValidContainerExchange(ContainerExchange exchange)
+        {
+        }
+
+        private void ContainerRegistration_ContainerDelivering(object sender, ContainerRegisteringEventArgs e)
+        {
+        }
+
+        private void ContainerRegistration_ContainerPickingUp(object sender, ContainerRegisteringEventArgs e)
+        {
+        }
+
+        #endregion Container Registration
+
+        public ShiftInfo ShiftInfo { get; set; }
+
+        public BaseActivity CurrentActivity { get; set; }
+
+        public event EventHandler InformJobList;
+
+        public event EventHandler LoginProcess;
+
+        private double MileAge { get; set; }
+
+        public int? EndRouteOdoMeter { get; set; }
+
+        public double Mileage
+        {
+            set
+            {
+                this.MileAge = value;
+
+            }
+        }
+
+        public int CurrentRouteId { get { return 0; } }
+
+        public Route CurrentRoute { get { return null; } }
+
+        #region Serious
+
+        /// <summary>
+        /// Needs CompanyInfo, ShiftInfo, LoginInfo and m_driversTeam to be non-null. Any missing
+        /// one throws when the summary is read.
+        /// </summary>
+        public string SessionSummary
+        {
+            get
+            {
+                return (
+               "SERVER: " + CompanyInfo.DateLastMileage + "\n" +
+               "CLIENT: " + ShiftInfo.OnLoginOdoMeter + "\n" +
+               "SERVER: " + ShiftInfo.OnLoginOdoMeter + "\n" +
+               "EVENT DATE: " + LoginInfo.EventDate + "\n" +
+               "EVENT ID: " + LoginInfo.EventId + "\n" +
+               "ROUTE BATCH: " + LoginInfo.RouteBatchId + "\n" +
+               "TRUCK: " + LoginInfo.TruckNr + "\n" +
+               "COMPANY: " + CompanyInfo.CompanyName + "\n" +
+               "DRIVER: " + LoginInfo.DriverId + "\n" +
+               "TIME: " + ShiftInfo.StartTime + "\n" +
+               "START ODO: " + ShiftInfo.OnLoginOdoMeter + "\n" +
+               "END ODO: " + ShiftInfo.EndWeightOdometer + "\n" +
+               "VIR COMPLETED: " + (!_virCompleted ? "NO" : "YES") + "\n" +
+               "TEAM COMPLETED: " + (!m_driversTeam.TeamTeamMembers.All(c => c.IsChecked) ? "NO" : "YES") + "\n" +
+               "ODO DATE: " + LoginInfo.OdoMeterDateTime + "\n" +
+               "TRUCK KEY: " + Use.GetDesKey(LoginInfo.TruckNr) + "\n"
+               );
+            }
+        }
+
+        public WasteDisposalModel WasteDisposalModel { get; } = new WasteDisposalModel();
+
+        #endregion
+
+        /// <summary>
+        /// Stored in the DAL, not the session, so it follows whatever DAL is currently attached.
+        /// </summary>
+        public DateTime? MileageCalibratedTime
+        {
+            get
+            {
+                return m_sessionDal.MileageCalibratedTime;
+            }
+            private set
+            {
+                this.m_sessionDal.MileageCalibratedTime = value;
+            }
+        }
+
+        public VirCollection VirReport { get; set; }
+
+        public DateTime? VirtualEndDateTime { set; private get; }
+
+        public DateTime? LoginDate { set; private get; }
+
+        public DateTime? TripTimeRegistration { set; private get; }
+
+        /// <summary>
+        /// Tip sites attached to routes, with duplicates removed by the type's equality. Routes
+        /// without a location are skipped.
+        /// </summary>
+        public List<TipSite> GetRouteOnlyTipSites
+        {
+            get
+            {
+                return this.m_routes.Where(c => c.Location != null).Select(c => c.Location).Distinct().ToList();
+            }
+        }
+
+        /// <summary>
+        /// Job and route tip-site UoMs are merged, and one entry is kept per
+        /// DuplicatedByWasteTypeUom key, so the first occurrence, from jobs before routes, wins.
+        /// </summary>
+        public IEnumerable<TipSiteWasteTypeUom> GetUniqueWasteTypeUomOfTipSite
+        {
+            get
+            {
+                var foo = this.m_jobs.SelectMany(
+                    c => c.GetWasteTypeUom.SelectMany(events => events.TipSites))
+                    .SelectMany(c => c.GetWasteTypeUoms);
+
+                var bar = this.m_routes.SelectMany(c => c.TipSiteList).SelectMany(c => c.GetWasteTypeUoms);
+
+                return foo.Concat(bar).GroupBy(c => new DuplicatedByWasteTypeUom(c))
+                    .Select(c => c.First()).ToList();
+            }
+        }
+
+        private void WasteDisposalStarting(object sender, WasteDisposalEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Waste Disposal finished
+        /// </summary>
+        public void WasteDisposalEnding(object sender, WasteDisposalEventArgs e)
+        {
+          
+        }
+
+        public void CompleteJob(Job job, WasteDisposalInformation info)
+        {
+           
+        }
+
+
+        #region Vir
+
+        public bool VirCompleted { set { this._virCompleted = value; } }
+
+        public bool TeamChecked { set { this._teamChecked = value; } }
+
+        public bool FirstTippingEnabled { get; set; }
+
+        public double LastKnownLatitude { get; set; }
+
+        public double LastKnownLongitude { get; set; }
+
+        #endregion
+
+        internal void CalibrateMilage(bool isDummy)
+        {
+        }
+
+        public int CurrentOdoMeter { get; set; }
+
+        void DriversTeam_CoDriverRemoving(object sender, RemoveCoDriverEventArgs e)
+        {
+
+        }
+
+        void DriversTeam_CoDriverAdding(object sender, AddCoDriverEventArgs e)
+        {
+          
+        }
+
+        void DriversTeam_OnDriverChanging(object sender, ChangeDriverEventArgs e)
+        {
+        }
+
+        void DriversTeam_DriverBreakStarting(object sender, DriverBreakEventArgs e)
+        {
+            if (e.Team == null)
+                return;
+        }
+
+
+        void DriversTeam_DriverBreakEnding(object sender, DriverBreakEventArgs e)
+        {
+        }
+
+        void DriversTeam_TeamBreakStarting(object sender, TeamBreakEventArgs e)
+        {
+        }
+
+        void DriversTeam_TeamBreakEnding(object sender, TeamBreakEventArgs e)
+        {
+        }
+
+        public void UpdateUnreadMessage()
+        {
+        }
+
+        public event EventHandler NavigateToChat;
+
+        public void ShowChat()
+        {
+        }
+
+        #region Offline/run in background maintaining
+
+        internal OnlineState IsOnline
+        {
+            get
+            {
+                return OnlineState.Online;
+            }
+        }
+
+        public event EventHandler ConnectionStatusChanged;
+
+        protected virtual void OnConnectionStatusChanged(EventArgs e)
+        {
+            EventHandler handler = ConnectionStatusChanged;
+            if (handler != null) handler(this, e);
+        }
+
+        #endregion Offline/run in background maintaining
+
+        public void ReOrderAllJobs()
+        {
+        }
+
+        public void ReOrderAllJobs(Dictionary<Job, int> jobs)
+        {
+        }
+
+        private void ReOrderJobs()
+        {
+        }
+
+        private void ReOrderJobs(Dictionary<Job, int> jobs)
+        {
+        }
+
+        private void ReOrderJobsForRoutes(IReadOnlyDictionary<Job, int> jobs)
+        {
+        }
+
+        private void ReOrderJobsForRoutes()
+        {
+        }
+
+        public void ReloadJobList()
+        {
+        }
+
+        public void ActivatedEba(bool activated, string documentId, int routeId, string wasteFlowNumber, int order = 0, int orderline = 0)
+        {
+        }
+
+        public void ReportContainerLocation(JobAddress address)
+        {
+        }
+
+        public void ReportSignature(Job j)
+        {
+        }
+
+        public System.Collections.Generic.List<Dalvaria.WasteOnBoard.Model.Questionnaire.Questionnaire> Questionnaires { get; set; }
+        
+        #region Tip
+
+        public void RetreiveDrivenRoute(Route route)
+        {
+        }
+
+        #endregion
+
+        #region First and last evacuation
+
+        /// <summary>
+        /// A route must be non-null and have at least one job. Otherwise it throws before anything
+        /// is reported.
+        /// </summary>
+        public void ReportFirstEvacuation(Route route)
+        {
+            if (route == null)
+                throw new ArgumentNullException("route");
+
+            if (route.Jobs.Count == 0)
+                throw new InvalidOperationException("This route doesn't have any job.");
+        }
+
+        public void ReportLastEvacuation(Route route)
+        {
+            if (route == null)
+                throw new ArgumentNullException("route");
+
+            if (route.Jobs.Count == 0)
+                throw new InvalidOperationException("This route doesn't have any job.");
+        }
+
+        public void ReportFirstEvacuation(Job job)
+        {
+            if (job == null)
+                throw new ArgumentNullException("job");
+        }
+
+        public void ReportLastEvacuation(Job job)
+        {
+            if (job == null)
+                throw new ArgumentNullException("job");
+        }
+
+        #endregion
+
+        public DateTime? LogOffTime { set { m_sessionDal.LogoffTime = value; } }
+
+        #region Update Route Trail
+
+        public event EventHandler OnRouteTrailUpdate;
+
+        public void UpdateRouteTrail()
+        {
+        }
+
+        #endregion Update Route Trail
+
+        public void ReportGully(Gully.Gully gully)
+        {
+            if (gully == null)
+                throw new ArgumentNullException("gully");
+
+          
+        }
+    }
+}

@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using Dalvaria.WasteOnBoard.Model.Printing;
+using Dalvaria.WasteOnBoard.Model.WasteDisposal;
+using Dalvaria.WasteOnBoard.Model.Location;
+using Dalvaria.WasteOnBoard.Model.Attachment;
+
+namespace Dalvaria.WasteOnBoard.Model
+{
+	///<summary>
+	///Describes a disposal log
+	///</summary>
+	[Serializable]
+	public class TipRecord
+	{
+		/// <summary>
+		/// Values are written through setters only; WeightNet is read from a backing field that
+		/// this class never assigns.
+		/// </summary>
+		private TipSiteWasteTypeUom _wasteTypeUom;
+		public string WeightIn;
+		public string WeightOut;
+		public float WeightInFloat;
+		public float WeightOutFloat;
+
+		private float _weightNet;
+
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
+		private WasteDisposalType wasteDisposalType;
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
+		private string docketNum;
+
+		public List<string> JobNumbers;
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
+		private int routeNr;
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
+		private int odometer;
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
+		private bool isInternalDisposal;
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
+		private string m_folluwUpNumber;
+
+        /// <summary>
+        /// The waste type passed in may be null; it is stored as given.
+        /// </summary>
+        public TipRecord(TipSiteWasteTypeUom wasteType)
+		{
+			WasteTypeUom = wasteType;
+		}
+
+		public TipSiteWasteTypeUom WasteTypeUom
+		{
+			set
+			{
+				_wasteTypeUom = value;
+			}
+		}
+        
+		public float WeightNet
+		{
+			get
+			{
+				return _weightNet;
+			}
+		}
+        
+		public WasteDisposalType WasteDisposalType
+		{
+			set
+			{
+				wasteDisposalType = value;
+			}
+		}
+
+		public string DocketNum
+		{
+			set
+			{
+				docketNum = value;
+			}
+		}
+        
+		public int RouteNr
+		{
+			set
+			{
+                routeNr = value;
+			}
+		}
+        
+		public int Odometer
+		{
+			set
+			{
+				odometer = value;
+			}
+		}
+        
+		public bool InternalDisposal
+		{
+			set
+			{
+				isInternalDisposal = value;
+			}
+		}
+
+		/// <summary>
+		/// The property name is kept as it stands; it sets the follow-up number.
+		/// </summary>
+		public string FolluwUpNumber
+		{
+			set
+			{
+				this.m_folluwUpNumber = value;
+			}
+		}
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Diagnostics;
+using Dalvaria.WasteOnBoard.Model.Attachment;
+
+namespace Dalvaria.WasteOnBoard.Model.VIRForm
+{
+	/// <summary>
+	/// Questionnaire entry whose answer is a signature together with the driver's name.
+	/// </summary>
+	[Serializable]
+	public class SignatureVir : BaseVir
+	{
+		#region Properties
+
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private Signature _signature;
+		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
+		private string _driverName;
+
+		/// <summary>
+		/// Write-only; the stored signature is not readable through this class.
+		/// </summary>
+		public Signature Signature { set { _signature = value;} }
+
+		public override string Answer { get; }
+
+		public override BaseKind Kind { get; }
+
+		public string DriverName { set { _driverName = value; } }
+
+		public override string Question { get; }
+
+		#endregion
+	}
+}

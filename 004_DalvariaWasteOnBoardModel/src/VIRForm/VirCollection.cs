@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+
+namespace Dalvaria.WasteOnBoard.Model.VIRForm
+{
+    #region Vehicle Information Report
+
+    [Serializable]
+    [DebuggerTypeProxy(typeof(EnumerableDebuggerTypeProxy))]
+    public class VirCollection : ObservableCollectionBase
+    {
+        #region Constructor
+
+        public VirCollection(List<BaseVir> items)
+        {
+     
+		}
+
+		#endregion
+
+		#region Public Properties
+
+        /// <summary>
+        /// Marks whether this report has already been sent to the backend.
+        /// </summary>
+        public bool SendendToBackend { get; set; }
+
+        /// <summary>
+        /// Nullable, so "no reading entered" is kept apart from a reading of zero.
+        /// </summary>
+        public int? OdoMeter { get; set; }
+
+        #endregion
+
+        #region ICollection Implementation
+
+        public void AddRange(List<BaseVir> items)
+        {
+			return;
+        }
+
+		public void Add(BaseVir item)
+		{
+			return;
+		}
+
+		#endregion
+
+		#region Indexer
+		public BaseVir this[int index]
+        {
+            set
+            {
+				return;
+            }
+        }
+
+		#endregion
+
+		#region property
+
+		public void Remove(BaseVir item)
+		{
+			return;
+		}
+		#endregion
+
+		/// <summary>
+		/// True as soon as one entry is valid and false for an empty collection; OfType skips nulls
+		/// and anything that is not a BaseVir.
+		/// </summary>
+		public bool HasValidItems { get { return Collection.OfType<BaseVir>().Any(i => i.IsValid()); } }
+	}
+
+	#endregion
+}

@@ -1,0 +1,263 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using Dalvaria.WasteOnBoard.Model.BarcodeScanning;
+using Dalvaria.WasteOnBoard.Model.Login;
+using Dalvaria.WasteOnBoard.Model.Validation;
+
+namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
+{
+    /// <summary>
+    /// Record of one trip to a tip site: the site, the weigh ticket, the weights, the times, and
+    /// the jobs or routes whose waste was dumped.
+    /// </summary>
+    [Serializable]
+    public class WasteDisposalInformation
+    {
+
+        #region Fields
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private WasteDisposalType _wasteDisposalType;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private TipSite _wasteDisposalLocation;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private string _weighTicketNumber;
+        /// <summary>
+        /// Weights are nullable so that a weight that has not been recorded yet can be told apart
+        /// from zero.
+        /// </summary>
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private int? _weightIn;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private int? _weightOut;
+        /// <summary>
+        /// Nullable because a vendor number is not always given.
+        /// </summary>
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private int? _vendorNumber;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private bool _internalDisposal;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private Session _session;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private string _wasteFlowNumber;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private string _followUpNumber;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private string _wasteTypeDescription;
+
+        /// <summary>
+        /// Jobs whose waste was dumped when tipping at job level.
+        /// </summary>
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private List<WasteDisposalJob> _wasteDisposalJobList;
+
+        /// <summary>
+        /// Routes whose waste was dumped during a route disposal.
+        /// </summary>
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private List<WasteDisposalRoute> _wasteDisposalRouteList;
+        #endregion
+
+        #region Constructors
+
+        public WasteDisposalInformation()
+        {
+        }
+
+        /// <summary>
+        /// Creates a record for the given site type.
+        /// </summary>
+        public WasteDisposalInformation(WasteDisposalType siteType)
+        {
+        }
+
+        /// <summary>
+        /// Creates a record tied to the given session.
+        /// </summary>
+        public WasteDisposalInformation(Session session)
+        {
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// type of this waste disposal
+        /// </summary>
+        public WasteDisposalType WasteDisposalType
+        {
+            set
+            {
+            }
+        }
+
+        /// <summary>
+        /// WasteTip Site information of this waste disposal
+        /// </summary>
+        public TipSite WasteDisposalLocation
+        {
+            set
+            {
+            }
+        }
+
+        public String WeighTicketNumber
+        {
+            set
+            {
+            }
+        }
+
+        public Int32? WeightIn
+        {
+            set
+            {
+            }
+        }
+
+        public Int32? WeightOut
+        {
+            set
+            {
+            }
+        }
+
+        public Int32? VendorNumber
+        {
+            set
+            {
+            }
+        }
+
+        public bool InternalDisposal
+        {
+            set
+            {
+            }
+        }
+
+        /// <summary>
+        /// indicate the disposal is selected or not when send
+        /// </summary>
+        public bool Selected
+        {
+            get
+            {
+                return default(bool);
+            }
+        }
+
+        public Session Session
+        {
+            set
+            {
+            }
+        }
+
+        /// <summary>
+        /// Read-only and nullable, so the weight may be absent; it should be treated as unknown
+        /// when no weight has been recorded.
+        /// </summary>
+        public Int32? Weight
+        {
+            get
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// optional Waste Flow Number information
+        /// </summary>
+        public String WasteFlowNumber
+        {
+            set
+            {
+            }
+        }
+
+        /// <summary>
+        /// optional Follow Up Number information
+        /// </summary>
+        public String FollowUpNumber
+        {
+            set
+            {
+            }
+        }
+
+        public String WasteTypeDescription
+        {
+            set
+            {
+            }
+        }
+
+        /// <summary>
+        /// list of jobs accompanied with this disposal during a tip at job operation
+        /// </summary>
+        public List<WasteDisposalJob> WasteDisposalJobList
+        {
+            set
+            {
+            }
+        }
+
+        /// <summary>
+        /// list of routes accompanied with this disposal during a Route Disposal operation
+        /// </summary>
+        public List<WasteDisposalRoute> WasteDisposalRouteList
+        {
+            set
+            {
+            }
+        }
+
+        /// <summary>
+        /// start date time of this disposal
+        /// </summary>
+        public DateTime? StartDateTime
+        {
+            set
+            {
+            }
+        }
+
+        /// <summary>
+        /// end date time of this disposal
+        /// </summary>
+        public DateTime? EndDateTime
+        {
+            set
+            {
+            }
+        }
+
+        #endregion
+
+        #region Public Methods
+
+        /// <summary>
+        /// change selection status of a job
+        /// </summary>
+        public void ChangeJobSelection(Job job, bool isSelected)
+        {
+        }
+
+        /// <summary>
+        /// change selection status of a route
+        /// </summary>
+        public void ChangeRouteSelection(Route route, bool isSelected)
+        {
+        }
+
+        /// <summary>
+        /// Static, so it works only on the routes, result and tip site passed in and reads no
+        /// instance state; any validation problems go into the result that is passed in.
+        /// </summary>
+        private static void UpdateValidationForRouteDisposal(ICollection<Route> selectedRoutes, ValidationResult result,
+            TipSite wasteDisposalLocation)
+        {
+        }
+
+        /// <summary>
+        /// Resets the record so the same instance can be used for a new disposal.
+        /// </summary>
+        public void Clear()
+        {
+        }
+
+        #endregion
+    }
+}

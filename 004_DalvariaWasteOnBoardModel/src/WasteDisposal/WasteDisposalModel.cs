@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics.CodeAnalysis;
+using Dalvaria.Util;
+
+namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
+{
+    /// <summary>
+    /// Tracks the tip-site trips of a session and raises events around the start and end of each
+    /// disposal.
+    /// </summary>
+    [Serializable]
+    public class WasteDisposalModel
+    {
+        #region Fields
+
+        /// <summary>
+        /// Readonly reference, so the list object is never replaced, but its contents can still be
+        /// changed.
+        /// </summary>
+        private readonly List<WasteDisposalInformation> _wasteDisposals;
+        [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)] private bool _wasteDisposalInProgress;
+
+        /// <summary>
+        /// Event delegates are NonSerialized so that subscribers are not saved or restored along
+        /// with the model; handlers must subscribe again after deserialization.
+        /// </summary>
+        [NonSerialized]
+        [System.Diagnostics.DebuggerBrowsableAttribute(
+            System.Diagnostics.DebuggerBrowsableState.Never)]
+        private System.EventHandler<Dalvaria.WasteOnBoard.Model.WasteDisposal.WasteDisposalEventArgs> _wasteDisposalStarting;
+
+        [NonSerialized]
+        [System.Diagnostics.DebuggerBrowsableAttribute(
+            System.Diagnostics.DebuggerBrowsableState.Never)]
+        private System.EventHandler<Dalvaria.WasteOnBoard.Model.WasteDisposal.WasteDisposalEventArgs>
+            _wasteDisposalStarted;
+        [NonSerialized]
+        [System.Diagnostics.DebuggerBrowsableAttribute(
+            System.Diagnostics.DebuggerBrowsableState.Never)]
+        private System.EventHandler<Dalvaria.WasteOnBoard.Model.WasteDisposal.WasteDisposalEventArgs>
+            _wasteDisposalEnding;
+
+        [NonSerialized]
+        [System.Diagnostics.DebuggerBrowsableAttribute(
+            System.Diagnostics.DebuggerBrowsableState.Never)]
+        private System.EventHandler<Dalvaria.WasteOnBoard.Model.WasteDisposal.WasteDisposalEventArgs>
+            _wasteDisposalEnded;
+        #endregion
+
+        #region Constructors
+
+        public WasteDisposalModel()
+        {
+        }
+
+        #endregion
+        #region Public events
+        /// <summary>
+        /// Custom add/remove accessors route every subscription through this class instead of a
+        /// compiler-generated field.
+        /// </summary>
+        public event EventHandler<BackEndActionStartedEventArgs> BackEndActionStarted
+        {
+            add { }
+            remove { }
+        }
+        public event EventHandler BackEndActionStopped
+        {
+            add { }
+            remove { }
+        }
+        public event EventHandler<WasteDisposalEventArgs> WasteDisposalStarting
+        {
+            add { }
+            remove { }
+        }
+        public event EventHandler<WasteDisposalEventArgs> WasteDisposalStarted
+        {
+            add { }
+            remove { }
+        }
+        public event EventHandler<WasteDisposalEventArgs> WasteDisposalEnding
+        {
+            add { }
+            remove { }
+        }
+        public event EventHandler<WasteDisposalEventArgs> WasteDisposalEnded
+        {
+            add { }
+            remove { }
+        }
+        public event EventHandler WasteDisposalListChanged
+        {
+            add { }
+            remove { }
+        }
+        #endregion
+        #region Properties
+
+        /// <summary>
+        /// Most recent disposal record, or null when there is none.
+        /// </summary>
+        public WasteDisposalInformation Last
+        {
+            get { return null; }
+        }
+
+        public bool WasteDisposalInProgress
+        {
+            set { }
+        }
+        #endregion
+        #region Public Methods
+
+        /// <summary>
+        /// Starts a disposal. The Starting and Started events exist so listeners can run before and
+        /// after the start.
+        /// </summary>
+        public void StartWasteDisposal(WasteDisposalInformation information)
+        {
+        }
+
+        public void AddInformation(WasteDisposalInformation info)
+        {
+        }
+
+        public void OnWasteDisposalStarted(WasteDisposalInformation information)
+        {
+        }
+
+        /// <summary>
+        /// Ends a disposal; the counterpart of StartWasteDisposal, with its own Ending and Ended
+        /// events.
+        /// </summary>
+        public void EndWasteDisposal(WasteDisposalInformation information)
+        {
+        }
+
+        public void OnWasteDisposalEnded(WasteDisposalInformation information)
+        {
+        }
+
+        /// <summary>
+        /// Tells listeners that the list of disposals has changed.
+        /// </summary>
+        public void OnWasteDisposalChanged()
+        {
+        }
+        #endregion
+    }
+}

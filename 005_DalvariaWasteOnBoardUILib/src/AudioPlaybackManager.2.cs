@@ -1,0 +1,20 @@
+namespace Dalvaria.WasteOnBoard.UILib
+{
+    using System;
+    using AVFoundation;
+    using Foundation;
+    using Dalvaria.WasteOnBoard.Util;
+
+    public class AudioPlaybackManager
+    {
+        public class PlaybackProgressEventArgs : EventArgs
+        {
+            /// <summary>
+            /// Progress event data for the audio at url, reported at position currentTime.
+            /// </summary>
+            public PlaybackProgressEventArgs(NSUrl url, double currentTime)
+            {
+            }
+        }
+    }
+}

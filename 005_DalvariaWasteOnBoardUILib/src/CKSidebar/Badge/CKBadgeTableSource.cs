@@ -1,0 +1,58 @@
+using System;
+using UIKit;
+using CoreGraphics;
+using System.Collections.Generic;
+using Foundation;
+
+namespace Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge
+{
+  /// <summary>
+  /// Rows map by index to _controllers; the section is ignored.
+  /// </summary>
+  public class CKBadgeTableSource : UITableViewSource
+  {
+    private const string CellIdentifier = "badgecell";
+    private List<ICKBadgeSidebarItem> _controllers;
+    public ICKBadgeSidebarItem SelectedBarItem;
+
+    /// <summary>
+    /// Leaves _controllers null, so Count and RowSelected throw until Controllers is set.
+    /// </summary>
+    public CKBadgeTableSource ()
+    {
+    }
+    
+    public CKBadgeTableSource (List<ICKBadgeSidebarItem> items)
+    {
+      _controllers = items ?? new List<ICKBadgeSidebarItem>();
+    }
+    
+    public List<ICKBadgeSidebarItem> Controllers {
+      get { return _controllers; }
+      set { _controllers = value; }
+    }
+
+    public int Count {
+      get { return _controllers.Count; }
+    }
+
+    public event EventHandler<ICKBadgeSidebarItem> OnSelectedBarItem;
+
+    public override void RowSelected (UITableView tableView, NSIndexPath indexPath)
+    {
+      var badgeBarItem = _controllers [(int)indexPath.Row];
+      // SelectedBarItem is updated before the event so handlers see the new selection.
+      SelectedBarItem = _controllers [(int)indexPath.Row];
+      if (OnSelectedBarItem != null)
+        OnSelectedBarItem.Invoke(tableView, badgeBarItem);
+    }
+
+    public void UpdateBagde (int index, string text)
+    {
+      // An index past the end is ignored; a negative index throws.
+      if (_controllers.Count > index) {
+        _controllers[index].BadgeText = text;
+      }
+    }
+  }
+}

@@ -1,0 +1,61 @@
+using System;
+using CoreLocation;
+using MapKit;
+using Dalvaria.WasteOnBoard.Model.GpsTrack;
+using Util.Math;
+using System.Linq;
+
+namespace Dalvaria.WasteOnBoard.UILib.GpsTrail
+{
+	public class TurnInstructionOverlay : MKOverlay
+	{
+		Track m_gpsTrail;
+		TrackReplayer m_trackReplayer;
+
+		public TurnInstructionOverlay(Track gpsTrail, TrackReplayer replayer)
+		{
+			m_gpsTrail = gpsTrail;
+			m_trackReplayer = replayer;
+		}
+
+		public Track GpsTrail
+		{
+			get{ return m_gpsTrail;}
+		}
+
+		public TrackReplayer TrackReplayer
+		{
+			get{ return m_trackReplayer;}
+		}
+
+		/// <summary>
+		/// Empty trails give an empty rect.
+		/// </summary>
+		public override MKMapRect BoundingMapRect
+		{
+			get 
+			{
+				if (m_gpsTrail.GpsPoints.Count == 0)
+					return new MKMapRect();
+
+				double minLng = Double.MaxValue;
+				double maxLng = Double.MinValue;
+				double minLat = Double.MaxValue;
+				double maxLat = Double.MinValue;
+
+				foreach (var point in m_gpsTrail.GpsPoints)
+				{
+					minLat = Math.Min(minLat, point.Location.Latitude);
+					maxLat = Math.Max(maxLat, point.Location.Latitude);
+					minLng = Math.Min(minLng, point.Location.Longitude);
+					maxLng = Math.Max(maxLng, point.Location.Longitude);
+				}
+
+				// Returns a zero-size rect at the middle point of the box around the trail points,
+				// with latitude and longitude passed straight in as map point values.
+				var center = new CLLocationCoordinate2D((minLat + maxLat) / 2.0, (minLng + maxLng) / 2.0);
+				return new MKMapRect(center.Latitude, center.Longitude, 0, 0);
+			}
+		}
+	}
+}

@@ -1,0 +1,190 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using CoreGraphics;
+using Foundation;
+using MapKit;
+using UIKit;
+
+namespace Dalvaria.WasteOnBoard.UILib.MyTableView
+{
+	/// <summary>
+	/// A view wrapping a UITableView whose rows hold caller-supplied views, with optional single or
+	/// multiple selection.
+	/// </summary>
+	public class MyTableView : UIView
+	{
+		public enum SelectionModes
+		{
+			None,
+			Single,
+			Multiple
+		}
+
+		private readonly UITableView m_tableView;
+		private readonly List < Section > m_sections;
+		private List < Row > m_selectedRows;
+		private int m_defaultRowHeight;
+
+		private sealed class DataSource : UITableViewSource
+		{
+			private readonly MyTableView m_tableView;
+
+			public DataSource(MyTableView tableView)
+			{
+				m_tableView = tableView;
+			}
+
+			public override void RowSelected(UITableView tableView, Foundation.NSIndexPath indexPath)
+			{
+				// The highlight is removed at once; the Selected flags track selection instead.
+				tableView.DeselectRow(indexPath, true);
+
+				// The section and row indexes must match the Sections and Rows lists.
+				var row = m_tableView.Sections[(int)indexPath.Section].Rows[(int)indexPath.Row];
+				if (row != null && row.Selectable)
+				{
+					m_tableView.TriggerRowSelection(row);
+				}
+			}
+		}
+
+		public MyTableView()
+		{
+            m_tableView = new UITableView();
+			m_sections = new List < Section>();
+			m_selectedRows = new List < Row >();
+
+			m_tableView.Source = new DataSource(this);
+			m_tableView.BackgroundColor = UIColor.Clear;
+
+			Add(m_tableView);
+		}
+
+		public MyTableView(CGRect frame) : base(frame)
+		{
+			m_tableView = new UITableView();
+			m_sections = new List < Section>();
+			m_selectedRows = new List < Row >();
+
+			m_tableView.Source = new DataSource(this);
+			m_tableView.BackgroundColor = UIColor.Clear;
+
+			Add(m_tableView);
+		}
+
+		public void Clear()
+		{
+			m_sections.Clear();
+			Reload();
+		} 
+
+		public List < Section > Sections
+		{
+			get
+			{
+				return m_sections;
+			}
+		}
+
+		public SelectionModes SelectionMode { get; set; }
+
+		public List < Row > SelectedRows
+		{
+			get
+			{
+				return m_selectedRows;
+			}
+		}
+
+		public event EventHandler SelectedRowsChanged;
+
+		void OnSelectedRowsChanged()
+		{
+			if (SelectedRowsChanged != null)
+				SelectedRowsChanged(this, new EventArgs());
+		}
+
+		public void SelectRow(Row row)
+		{
+			SelectSingleRow(row);
+		}
+
+		public void EnsureVisible(Row row)
+		{
+			// Row.Section must be set and belong to this table, or IndexOf returns -1.
+			m_tableView.ScrollToRow(NSIndexPath.FromRowSection(row.Section.Rows.IndexOf(row), m_sections.IndexOf(row.Section)), UITableViewScrollPosition.Bottom, false);
+		}
+
+		public int DefaultRowHeight
+		{
+			set
+			{
+				m_defaultRowHeight = value;
+			}
+		}
+
+		public void Reload()
+		{
+			var index = 0;
+
+			foreach(Section section in m_sections)
+			{
+				if (section != null){
+					// Without a default height, each section sets the height from the first row's
+					// view, which needs at least one row. The last section's value wins.
+					m_tableView.RowHeight = m_defaultRowHeight > 0? m_defaultRowHeight : section.Rows[0].View.Frame.Size.Height;
+					m_tableView.ReloadSections(NSIndexSet.FromIndex(index++), UITableViewRowAnimation.Automatic);
+				}
+			}
+
+			if (m_sections.Count == 0)			
+				m_tableView.ReloadData();			
+		}	
+
+		public void ReloadSection(Section section)
+		{
+			var index = m_sections.IndexOf(section);
+            if(index >=0){
+                m_tableView.ReloadSections(NSIndexSet.FromIndex(index), UITableViewRowAnimation.Automatic);
+            }
+		}
+
+		private void TriggerRowSelection(Row row)
+		{
+			switch(SelectionMode)
+			{
+				case SelectionModes.Single:
+					SelectSingleRow(row);
+					break;
+
+				case SelectionModes.Multiple:
+					if (row.Selected)
+					{
+						row.Selected = false;
+						m_selectedRows.Remove(row);
+					}
+					else
+					{
+						row.Selected = true;
+						m_selectedRows.Add(row);
+					}
+					OnSelectedRowsChanged();
+					break;
+
+				case SelectionModes.None:
+				default:
+					break;
+			}
+		}
+
+		private void SelectSingleRow(Row rowToSelect)
+		{
+			// The row is added even if it is already selected, and rows picked before stay in the
+			// list.
+			rowToSelect.Selected = true;
+			m_selectedRows.Add(rowToSelect);
+			OnSelectedRowsChanged();
+		}
+	}
+}

@@ -1,0 +1,21 @@
+namespace Dalvaria.WasteOnBoard.UILib.SideTab
+{
+    using System;
+    using Foundation;
+    using UIKit;
+
+    [Register ("SideTabViewController")]
+    public class SideTabViewController : UIViewController
+    {
+        public class SelectedItemChangedEventArgs : EventArgs
+        {
+            /// <summary>
+            /// Internal so that only this library can raise it; carries the previously selected
+            /// item and the newly selected item.
+            /// </summary>
+            internal SelectedItemChangedEventArgs(SideTabItem oldItem, SideTabItem newItem)
+            {
+            }
+        }
+    }
+}

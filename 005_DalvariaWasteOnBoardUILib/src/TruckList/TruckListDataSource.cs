@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UIKit;
+using Foundation;
+using Dalvaria.WasteOnBoard.Model.Fleet;
+
+namespace Dalvaria.WasteOnBoard.UILib.TruckList
+{
+	public partial class TruckListDataSource : UITableViewSource
+	{
+		private List<TruckGroup> m_trucksInGroups;
+		private bool m_enableFilter;
+		public Predicate<Truck> Filter = null;
+		private bool m_showLoadGpsButton;
+		private bool m_showDetailButton;
+
+		public TruckListDataSource(List<TruckGroup> trucksInGroups)
+		{
+			m_trucksInGroups = trucksInGroups;
+			m_showLoadGpsButton = true;
+			m_showDetailButton = true;
+		}
+
+		
+		public List<TruckGroup> TrucksInGroups
+		{
+			set
+			{
+				m_trucksInGroups = value;
+			}
+		}
+
+		
+		public bool EnableFilter
+		{
+			set
+			{
+				m_enableFilter = value;
+			}
+		}
+
+		public bool ShowLoadGpsButton
+		{
+			set
+			{
+				m_showLoadGpsButton = value;
+			}
+		}
+
+		public bool ShowDetailButton
+		{
+			set
+			{
+				m_showDetailButton = value;
+			}
+		}
+
+		public event EventHandler<RowEventArgs> HighlightRow;
+		public event EventHandler<RowEventArgs> ShowRowDetail;
+
+		private void OnHighlightRow(Truck data)
+		{
+			if(HighlightRow!=null)
+				HighlightRow(this, new RowEventArgs {Data = data});
+		}
+		
+		private void OnShowDetail(Truck data)
+		{
+			if(ShowRowDetail!=null)
+				ShowRowDetail(this, new RowEventArgs {Data = data});
+		}
+
+		void HandleLoadGpsTrailClicked (object sender, EventArgs e)
+		{
+			// The sender is expected to be a Truck. Any other sender is ignored.
+			var truck = sender as Truck;
+			
+			if(truck!=null)
+			{
+				truck.LoadGpsTrail();
+			}
+		}
+
+		void HandleShowDetailClicked (object sender, EventArgs e)
+		{
+			var truck = sender as Truck;
+			
+			if(truck!=null)
+			{
+				OnShowDetail(truck);
+			}
+		}
+		
+		#region UITableViewSource
+
+		public override void WillDisplay(UITableView tableView, UITableViewCell cell, NSIndexPath indexPath)
+		{
+			// Guards against index paths that refer to a list that has since been replaced or
+			// shrunk.
+			if(indexPath.Section >= m_trucksInGroups.Count || indexPath.Row >= m_trucksInGroups[indexPath.Section].Trucks.Count)
+			{
+				Console.Error.WriteLine("Index out of range!");
+				return;
+			}
+
+			var data = m_trucksInGroups[indexPath.Section].Trucks[indexPath.Row];
+			var cellDataview = (TruckItemTableViewCell)cell;
+			cellDataview.UpdateCell(data);
+			if(cellDataview.DataView!=null){
+				// Remove before adding, so that displaying a reused cell again does not attach the
+				// handlers twice.
+				cellDataview.DataView.ShowDetailClicked -= HandleShowDetailClicked;
+				cellDataview.DataView.LoadGpsTrailClicked -= HandleLoadGpsTrailClicked;
+				cellDataview.DataView.ShowDetailClicked += HandleShowDetailClicked;
+				cellDataview.DataView.LoadGpsTrailClicked += HandleLoadGpsTrailClicked;
+			}
+			OnHighlightRow(data);
+		}
+		
+		
+		public override void RowSelected(UITableView tableView, NSIndexPath indexPath)
+		{
+			if(indexPath.Section >= m_trucksInGroups.Count || indexPath.Row >= m_trucksInGroups[indexPath.Section].Trucks.Count)
+			{
+				Console.Error.WriteLine("Index out of range!");
+				return;
+			}
+			
+			OnHighlightRow(m_trucksInGroups[indexPath.Section].Trucks[indexPath.Row]);
+		}
+
+		public override void AccessoryButtonTapped(UITableView tableView, NSIndexPath indexPath)
+		{
+			if(indexPath.Section >= m_trucksInGroups.Count || indexPath.Row >= m_trucksInGroups[indexPath.Section].Trucks.Count)
+			{
+				Console.Error.WriteLine("Index out of range!");
+				return;
+			}
+			
+			var data = m_trucksInGroups[indexPath.Section].Trucks[indexPath.Row];			
+			OnShowDetail(data);
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UIKit;
+using Dalvaria.WasteOnBoard.Model;
+
+namespace Dalvaria.WasteOnBoard.UILib
+{
+	/// <summary>
+	/// Shows alerts, or action sheets when button actions are given.
+	/// </summary>
+	public static class UIAlertHelper
+	{
+		/// <summary>
+		/// More actions than this fall back to a plain alert.
+		/// </summary>
+		const int MaxActionButtons = 9;
+		public static void ShowAlertView(string title, string message) {
+			new UIAlertView (title, message, null, "OK", null).Show ();
+		}
+
+		public static void ShowAlertView(AlertViewModel avm) {
+			if (avm == null) {
+				return;
+			}
+
+			if (avm.ButtonActions != null && avm.ButtonActions.Count > 0 && avm.ButtonActions.Count <= MaxActionButtons) {
+				UIActionSheet actionSheet = new UIActionSheet ();
+				actionSheet.Title = String.IsNullOrWhiteSpace(avm.Title) ? "" : avm.Title;
+				// The message is added as the first button at index 0, so action indexes are
+				// shifted by one.
+				actionSheet.Add (avm.Messsage);
+				var actions = avm.ButtonActions.OrderBy (aa => aa.ButtonIndex).ToList();
+				var btnActions = new List <Action>();
+				foreach (var act in actions) {
+					actionSheet.Add (act.ActionText);
+					btnActions.Add(act.ActionItself);
+				}
+
+				// If one action is marked as cancel, that action's button, shifted by one, becomes
+				// the cancel button. Otherwise a Cancel button is added last, and it runs no
+				// action.
+				if (avm.ButtonActions.Any (a => a.ButtonIndex == AlertViewModel.ButtonIndexCancel))
+					actionSheet.CancelButtonIndex = actions.FindIndex (a => a.ButtonIndex == AlertViewModel.ButtonIndexCancel) + 1;
+							
+				else 
+				{
+					actionSheet.Add ("Cancel");
+					actionSheet.CancelButtonIndex = actions.Count + 1;
+				}		
+				actionSheet.Clicked += (sender, e) => 
+				{ 
+					if (e != null)
+					{
+						// Index 0 is the message button, and it runs no action.
+						var buttonIndex = (int)e.ButtonIndex - 1;
+						if (buttonIndex >= 0 && buttonIndex < btnActions.Count)
+							btnActions[buttonIndex]();
+					}
+				};
+				actionSheet.ShowInView(UIApplication.SharedApplication.KeyWindow);
+			} else {
+				// In the alert fallback, every action runs right away, one after another, without
+				// waiting for a tap.
+				var alert = new UIAlertView (avm.Title, avm.Messsage, null, "OK", null);
+				alert.Show ();
+				if(avm.ButtonActions != null && avm.ButtonActions.Any())
+				{
+					foreach(var a in avm.ButtonActions)
+					{
+						ButtonHandler (a.ActionItself);
+					}
+				}
+			}
+		}
+
+		public static void ButtonHandler(Action ac)
+		{ 
+			if (ac != null)
+				ac();
+		}
+	}
+}

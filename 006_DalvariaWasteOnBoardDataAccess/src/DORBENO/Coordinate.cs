@@ -1,0 +1,42 @@
+using System;
+using PolylineEncoder.Pcl.Net.Models;
+
+namespace Dalvaria.WasteOnBoard.DataAccess.DORBENO
+{
+	/// <summary>
+	/// Implements IGeoCoordinate so it can be handed to the polyline encoder; [Serializable] lets
+	/// it travel with serialized objects.
+	/// </summary>
+	[Serializable]
+    public class Coordinate : IGeoCoordinate
+    {
+		double _latitude;
+		double _longitude;
+
+		public Coordinate()
+		{
+		}
+
+		public Coordinate(double latitude, double longitude)
+		{
+		}
+
+		public Coordinate(decimal latitude, decimal longitude)
+		{
+		}
+
+		public double Latitude
+		{
+			set
+			{
+			}
+		}
+
+		public double Longitude
+		{
+			set
+			{
+			}
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using System;
+using Dalvaria.WasteOnBoard.Core;
+
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
+{
+    /// <summary>
+    /// Request with the "STARTRUN" process name. session must not be null, because its Id is read
+    /// in the base call.
+    /// </summary>
+    [Serializable]
+    internal class StartRunMessage : Message
+    {
+        public StartRunMessage(Model.Session session)
+            : base(session.Id, "STARTRUN")
+        {
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
+{
+	/// <summary>
+	/// Allows easy access to available DCS Message Types
+	/// </summary>
+	public static class DcsMessageTypeManager
+	{
+		/// <summary>
+		/// Maps the message ID numbers to the classes that implement them.
+		/// </summary>
+		private static readonly Dictionary<int, Type> s_messageTypes;
+
+		/// <summary>
+		/// Filled once in the static constructor and read-only afterwards.
+		/// </summary>
+		static DcsMessageTypeManager()
+		{
+		}
+	}
+}

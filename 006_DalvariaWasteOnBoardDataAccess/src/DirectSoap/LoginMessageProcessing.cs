@@ -1,0 +1,25 @@
+using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
+using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages.Configuration;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.Configuration;
+
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
+{
+	/// <summary>
+	/// Copies the server's answer to a start-shift request into the login result.
+	/// </summary>
+	internal static class LoginMessageProcessing
+	{
+		public static void AcceptStartShiftMessage(LoginResult result, AcceptStartShiftMessage message)
+		{
+		}
+
+		/// <summary>
+		/// Sets up the result for a rejected shift start, which the caller must check before
+		/// continuing.
+		/// </summary>
+		public static void RejectStartShift(LoginResult result, RejectStartShiftMessage rejectStartShiftMessage)
+		{
+		}
+	}
+}

@@ -1,0 +1,629 @@
+using System;
+
+using System.Xml;
+using System.Xml.Serialization;
+using Newtonsoft.Json;
+using Dalvaria.WasteOnBoard.DataAccess.Api;
+using Dalvaria.WasteOnBoard.DataAccess.DataRepositories;
+
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
+{
+    [Serializable]
+    [System.Xml.Serialization.XmlRoot("DCS_MESSAGE")]
+    [DcsMessage(26, DcsMessageType.Query)]
+    public partial class WeighingDetailsForRouteMessage : DcsMessage, IStartMessage, IHasRouteUniqueIdReference, IHasWasteFlowNumber, IXmlSerializable, IJsonSerializable
+    {
+        public int?  XCoord
+        {
+            set
+            {
+
+            }
+        }
+        public int? YCoord
+        {
+            set
+            {
+                
+            }
+        }
+        public int? OdoMeter
+        {
+            set
+            {
+                
+            }
+        }
+        /// <summary>
+        /// RouteUniqueIdReference fulfils IHasRouteUniqueIdReference, so its name and type must
+        /// stay as they are.
+        /// </summary>
+        public int? RouteUniqueIdReference
+        {
+            set
+            {
+                
+            }
+        }
+        public int? OrderUniqueIdReference
+        {
+            set
+            {
+                
+            }
+        }
+        public DateTime? StartTime
+        {
+            set
+            {
+                
+            }
+        }
+        public int? Pto1
+        {
+            set
+            {
+                
+            }
+        }
+        public int? Pto2
+        {
+            set
+            {
+                
+            }
+        }
+        public string WeighTicketNumber
+        {
+            set
+            {
+                
+            }
+        }
+
+        public int? Weight
+        {
+            set
+            {
+                
+            }
+        }
+
+        /// <summary>
+        /// WasteFlowNumber fulfils IHasWasteFlowNumber and is held as a string, not a number.
+        /// </summary>
+        public string WasteFlowNumber
+        {
+            set
+            {
+                
+            }
+        }
+        public int? UniqueId
+        {
+            set
+            {
+                
+            }
+        }
+        public string FollowUpSheet
+        {
+            set
+            {
+                
+            }
+        }
+        void IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+        }
+        void IJsonSerializable.WriteJson(JsonWriter writer)
+        {
+        }
+
+    }
+    [Serializable]
+    [DcsMessage(4, DcsMessageType.Query)]
+    [System.Xml.Serialization.XmlRoot("DCS_MESSAGE")]
+    public partial class WeighingDetailsWithoutOrderMessage : DcsMessage, IEndMessageWithStart, IHasRouteUniqueIdReference, IHasWasteFlowNumber, IXmlSerializable, IJsonSerializable
+    {
+        public int?  XCoord
+        {
+            set
+            {
+                
+            }
+        }
+        public int? YCoord
+        {
+            set
+            {
+                
+            }
+        }
+        public int? OdoMeter
+        {
+            set
+            {
+                
+            }
+        }
+        public int? RouteUniqueIdReference
+        {
+            set
+            {
+                
+            }
+        }
+        public int? OrderUniqueIdReference
+        {
+            set
+            {
+                
+            }
+        }
+        /// <summary>
+        /// This message implements IEndMessageWithStart, so it carries StartTime next to EndTime.
+        /// WeighingDetailsForRouteMessage is IStartMessage and carries only StartTime.
+        /// </summary>
+        public DateTime? StartTime
+        {
+            set
+            {
+                
+            }
+        }
+        public DateTime? EndTime
+        {
+            set
+            {
+                
+            }
+        }
+        public string WeighTicketNumber
+        {
+            set
+            {
+                
+            }
+        }
+
+        public int? Weight
+        {
+            set
+            {
+                
+            }
+        }
+
+        public string WasteFlowNumber
+        {
+            set
+            {
+                
+            }
+        }
+        void IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+        }
+        void IJsonSerializable.WriteJson(JsonWriter writer)
+        {
+        }
+    }
+    [Serializable]
+    [DcsMessage(126, DcsMessageType.Query)]
+    [System.Xml.Serialization.XmlRoot("DCS_MESSAGE")]
+    public partial class StartGarageMessage : DcsMessage, IStartMessage, IXmlSerializable, IJsonSerializable
+    {
+        public int? XCoord
+        {
+            set
+            {
+                
+            }
+        }
+        public int? YCoord
+        {
+            set
+            {
+                
+            }
+        }
+        public int? OdoMeter
+        {
+            set
+            {
+                
+            }
+        }
+        public string Shift
+        {
+            set
+            {
+                
+            }
+        }
+        public string RouteCode
+        {
+            set
+            {
+                
+            }
+        }
+        public string OrderNumber
+        {
+            set
+            {
+                
+            }
+        }
+        public int? ShiftSequence
+        {
+            set
+            {
+                
+            }
+        }
+        public string CostDept
+        {
+            set
+            {
+                
+            }
+        }
+        public DateTime? StartTime
+        {
+            set
+            {
+                
+            }
+        }
+        public string Remarks
+        {
+            set
+            {
+                
+            }
+        }
+        void IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+        }
+        void IJsonSerializable.WriteJson(JsonWriter writer)
+        {
+        }
+       
+    }
+    [Serializable]
+    [DcsMessage(411, DcsMessageType.Command)]
+    [System.Xml.Serialization.XmlRoot("DCS_MESSAGE")]
+    public partial class
+
+    SendInstructionMessage : DcsMessage, IHasRouteUniqueIdReference, IXmlSerializable, IJsonSerializable
+    {
+        /// <summary>
+        /// Instruction messages (411) and their lines (412) are Commands, unlike the garage and
+        /// weighing messages, which are Queries.
+        /// </summary>
+        public string Title
+        {
+            set
+            {
+                
+            }
+        }
+        public int? OrderLineUniqueIdReference
+        {
+            set
+            {
+                
+            }
+        }
+        public int? InstructionUniqueIdReference
+        {
+            set
+            {
+                
+            }
+        }
+        public int? OrderUniqueIdReference
+        {
+            set
+            {
+                
+            }
+        }
+        public string InstructionDetail
+        {
+            set
+            {
+                
+            }
+        }
+        public int? RouteUniqueIdReference
+        {
+            set
+            {
+                
+            }
+        }
+        public DateTime? Time
+        {
+            set
+            {
+                
+            }
+        }
+        void IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+        }
+        void IJsonSerializable.WriteJson(JsonWriter writer)
+        {
+        }
+
+    }
+    [Serializable]
+    [DcsMessage(412, DcsMessageType.Command)]
+    [System.Xml.Serialization.XmlRoot("DCS_MESSAGE")]
+    public partial class SendInstructionLineMessage : DcsMessage, IHasFileUniqueIdReference, IHasRouteUniqueIdReference, IXmlSerializable, IJsonSerializable
+    {
+        /// <summary>
+        /// Sequence orders the lines that belong to one instruction.
+        /// </summary>
+        public int? Sequence
+        {
+            set
+            {
+                
+            }
+        }
+        /// <summary>
+        /// FileUniqueIdReference fulfils IHasFileUniqueIdReference and ties this line to a document
+        /// sent by DocumentHeaderMessage and DocumentContentMessage.
+        /// </summary>
+        public int? FileUniqueIdReference
+        {
+            set
+            {
+                
+            }
+        }
+        public int? InstructionUniqueIdReference
+        {
+            set
+            {
+                
+            }
+        }
+        public int? OrderLineUniqueIdReference
+        {
+            set
+            {
+                
+            }
+        }
+        public int? OrderUniqueIdReference
+        {
+            set
+            {
+                
+            }
+        }
+        public int? RouteUniqueIdReference
+        {
+            set
+            {
+                
+            }
+        }
+        void IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+        }
+        void IJsonSerializable.WriteJson(JsonWriter writer)
+        {
+        }
+
+    }
+    [Serializable]
+    [DcsMessage(127, DcsMessageType.Query)]
+    [System.Xml.Serialization.XmlRoot("DCS_MESSAGE")]
+    public partial class EndGarageMessage : DcsMessage, IStartEndMessage, IXmlSerializable, IJsonSerializable
+    {
+        public int? XCoord
+        {
+            set
+            {
+                
+            }
+        }
+        public int? YCoord
+        {
+            set
+            {
+                
+            }
+        }
+        public int? OdoMeter
+        {
+            set
+            {
+                
+            }
+        }
+        public string Shift
+        {
+            set
+            {
+                
+            }
+        }
+        public string RouteCode
+        {
+            set
+            {
+                
+            }
+        }
+        public string OrderNumber
+        {
+            set
+            {
+                
+            }
+        }
+        public int? ShiftSequence
+        {
+            set
+            {
+                
+            }
+        }
+        public string CostDept
+        {
+            set
+            {
+                
+            }
+        }
+        /// <summary>
+        /// This message carries both StartTime and EndTime because it implements IStartEndMessage,
+        /// while StartGarageMessage (126) carries only StartTime. Keep the start fields in step
+        /// between the two so a start can be matched to its end.
+        /// </summary>
+        public DateTime? StartTime
+        {
+            set
+            {
+                
+            }
+        }
+        public DateTime? EndTime
+        {
+            set
+            {
+                
+            }
+        }
+        public string Remarks
+        {
+            set
+            {
+                
+            }
+        }
+        void IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+        }
+        void IJsonSerializable.WriteJson(JsonWriter writer)
+        {
+        }
+
+    }
+    [Serializable]
+    [DcsMessage(302, DcsMessageType.Command)]
+    [System.Xml.Serialization.XmlRoot("DCS_MESSAGE")]
+    public partial class DocumentContentMessage : DcsMessage, IHasFileUniqueIdReference, IXmlSerializable, IJsonSerializable
+    {
+        /// <summary>
+        /// This message shares id 302 with RequestDocumentContentMessage. Only the Command/Query
+        /// type on the attribute tells them apart, so both parts must be kept when changing either
+        /// one.
+        /// </summary>
+        public int? FileUniqueIdReference
+        {
+            set
+            {
+                
+            }
+        }
+        public byte[] Data
+        {
+            set
+            {
+                
+            }
+        }
+        public DateTime? Time
+        {
+            set
+            {
+                
+            }
+        }
+        void IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+        }
+        void IJsonSerializable.WriteJson(JsonWriter writer)
+        {
+        }
+
+    }
+    [Serializable]
+    [System.Xml.Serialization.XmlRoot("DCS_MESSAGE")]
+    [DcsMessage(302, DcsMessageType.Query)]
+    public partial class RequestDocumentContentMessage : DcsMessage, IHasFileUniqueIdReference, IXmlSerializable, IJsonSerializable
+    {
+        /// <summary>
+        /// This is the Query half of id 302. It carries only the file reference, and the answer
+        /// comes back as the Command DocumentContentMessage under the same id.
+        /// </summary>
+        public int? FileUniqueIdReference
+        {
+            set
+            {
+                
+            }
+        }
+        void IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+        }
+        void IJsonSerializable.WriteJson(JsonWriter writer)
+        {
+        }
+
+    }
+    [Serializable]
+    [System.Xml.Serialization.XmlRoot("DCS_MESSAGE")]
+    [DcsMessage(301, DcsMessageType.Command)]
+    public partial class DocumentHeaderMessage : DcsMessage, IHasFileUniqueIdReference, IXmlSerializable, IJsonSerializable
+    {
+        /// <summary>
+        /// The header uses id 301, one below the content id 302. FileUniqueIdReference is the key
+        /// that links a header to its content messages and instruction lines.
+        /// </summary>
+        public int? FileUniqueIdReference
+        {
+            set
+            {
+                
+            }
+        }
+        public string FileName
+        {
+            set
+            {
+                
+            }
+        }
+        public FileType? FileType
+        {
+            set
+            {
+                
+            }
+        }
+
+        public DateTime? TimeStamp
+        {
+            set
+            {
+                
+            }
+        }
+        void IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+        }
+        void IJsonSerializable.WriteJson(JsonWriter writer)
+        {
+        }
+
+    }
+}

@@ -1,0 +1,900 @@
+using System;
+using System.Xml.Serialization;
+using System.Diagnostics;
+using System.Collections.Generic;
+using System.Xml;
+using Newtonsoft.Json;
+using Util;
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
+{
+    #region RawFileMessage
+    /// <summary>
+    /// Every message class here uses the same XML root name "DCS_MESSAGE", so the root element
+    /// alone does not tell the message types apart. The number in the DcsMessage attribute is
+    /// different for each class.
+    /// </summary>
+    [Serializable]
+    [XmlRootAttribute("DCS_MESSAGE")]
+    [DcsMessage(300, DcsMessageType.Query)]
+    public class RawFileMessage : DcsMessage, IHasRouteUniqueIdReference, ICoordinateMessage, IXmlSerializable, IJsonSerializable
+    {
+        /// <summary>
+        /// The debugger hides the backing field, so each value shows up only once, under its
+        /// property.
+        /// </summary>
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _routeUniqueIdReference;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? RouteUniqueIdReference
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _orderUniqueIdReference;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? OrderUniqueIdReference
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private DateTime? _time;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public DateTime? Time
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _xCoord;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? XCoord
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _yCoord;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? YCoord
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private byte[] _data;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public byte[] Data
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string _fileName;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public string FileName
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _orderLineUniqueIdReference;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? OrderLineUniqueIdReference
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private RawFileType? _type;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public RawFileType? Type
+        {
+            set {}
+        }
+        
+        /// <summary>
+        /// This is static, so it holds one table per message class that every instance shares, not
+        /// a copy per instance.
+        /// </summary>
+        private static Dictionary<string,int> _xmlPropertyNames;
+        /// <summary>
+        /// This is an explicit interface implementation, so it can only be called through an
+        /// IXmlSerializable reference, not on a RawFileMessage variable.
+        /// </summary>
+        void IXmlSerializable.ReadXml(XmlReader reader) {}
+        void IXmlSerializable.WriteXml(XmlWriter writer) {}
+        private static Dictionary<string,int> _jsonPropertyNames;
+        /// <summary>
+        /// This is an explicit implementation as well, so it can only be reached through an
+        /// IJsonSerializable reference.
+        /// </summary>
+        void IJsonSerializable.ReadJson(JsonReader reader) {}
+        void IJsonSerializable.WriteJson(JsonWriter writer) {}
+    }
+    #endregion
+    #region ReasonNotHouseHoldWasteMessage
+    /// <summary>
+    /// Message code 30 is a Query. Besides the position and route reference that RawFileMessage
+    /// also carries, it has ReasonNot and Remark text.
+    /// </summary>
+    [Serializable]
+    [XmlRootAttribute("DCS_MESSAGE")]
+    [DcsMessage(30, DcsMessageType.Query)]
+    public class ReasonNotHouseHoldWasteMessage : DcsMessage, IHasRouteUniqueIdReference, ICoordinateMessage, IXmlSerializable, IJsonSerializable
+    {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _xCoord;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? XCoord
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _yCoord;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? YCoord
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _odoMeter;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? OdoMeter
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _routeUniqueIdReference;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? RouteUniqueIdReference
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _orderUniqueIdReference;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? OrderUniqueIdReference
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private DateTime? _time;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public DateTime? Time
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string _reasonNot;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public string ReasonNot
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string _remark;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public string Remark
+        {
+            set {}
+        }
+        
+        /// <summary>
+        /// This is one static table per class, shared by all ReasonNotHouseHoldWasteMessage
+        /// instances.
+        /// </summary>
+        private static Dictionary<string,int> _xmlPropertyNames;
+        void IXmlSerializable.ReadXml(XmlReader reader) {}
+        void IXmlSerializable.WriteXml(XmlWriter writer) {}
+        private static Dictionary<string,int> _jsonPropertyNames;
+        void IJsonSerializable.ReadJson(JsonReader reader) {}
+        void IJsonSerializable.WriteJson(JsonWriter writer) {}
+    }
+    #endregion
+    #region RejectStartShiftMessage
+    /// <summary>
+    /// This is the only message in this file tagged as a Command rather than a Query. It is also
+    /// the only one with no coordinates, so it does not implement ICoordinateMessage.
+    /// </summary>
+    [Serializable]
+    [DcsMessage(102, DcsMessageType.Command)]
+    [XmlRootAttribute("DCS_MESSAGE")]
+    public class RejectStartShiftMessage : DcsMessage, IHasRemarks, IXmlSerializable, IJsonSerializable
+    {
+        /// <summary>
+        /// The debugger hides the backing field, so the value shows up only under RejectReason.
+        /// </summary>
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string _rejectReason;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public string RejectReason
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string _remarks;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public string Remarks
+        {
+            set {}
+        }
+        
+        /// <summary>
+        /// This is one static table per class, shared by all instances.
+        /// </summary>
+        private static Dictionary<string,int> _xmlPropertyNames;
+        void IXmlSerializable.ReadXml(XmlReader reader) {}
+        void IXmlSerializable.WriteXml(XmlWriter writer) {}
+        private static Dictionary<string,int> _jsonPropertyNames;
+        void IJsonSerializable.ReadJson(JsonReader reader) {}
+        void IJsonSerializable.WriteJson(JsonWriter writer) {}
+    }
+    #endregion
+    #region RemarkMessage
+    /// <summary>
+    /// Message code 21 is a Query. It is the only message here that implements
+    /// IHasRouteUniqueIdReference, IHasShift and ICoordinateMessage together.
+    /// </summary>
+    [Serializable]
+    [XmlRootAttribute("DCS_MESSAGE")]
+    [DcsMessage(21, DcsMessageType.Query)]
+    public class RemarkMessage : DcsMessage, IHasRouteUniqueIdReference, IHasShift, ICoordinateMessage, IXmlSerializable, IJsonSerializable
+    {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _odoMeter;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? OdoMeter
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _orderUniqueIdReference;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? OrderUniqueIdReference
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string _remark;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public string Remark
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _routeUniqueIdReference;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? RouteUniqueIdReference
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private DateTime? _time;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public DateTime? Time
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _xCoord;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? XCoord
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _yCoord;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? YCoord
+        {
+            set {}
+        }
+        
+        /// <summary>
+        /// Shift is kept as a string, and ShiftSequence is a separate nullable number next to it.
+        /// </summary>
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string _shift;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public string Shift
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _shiftSequence;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? ShiftSequence
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string _remarkType;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public string RemarkType
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string _reasonNot;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public string ReasonNot
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _remarkAmount;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? RemarkAmount
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _orderLineUniqueIdReference;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? OrderLineUniqueIdReference
+        {
+            set {}
+        }
+        
+        /// <summary>
+        /// This is one static table per class, shared by all RemarkMessage instances.
+        /// </summary>
+        private static Dictionary<string,int> _xmlPropertyNames;
+        void IXmlSerializable.ReadXml(XmlReader reader) {}
+        void IXmlSerializable.WriteXml(XmlWriter writer) {}
+        private static Dictionary<string,int> _jsonPropertyNames;
+        void IJsonSerializable.ReadJson(JsonReader reader) {}
+        void IJsonSerializable.WriteJson(JsonWriter writer) {}
+    }
+    #endregion
+    #region RequestCancelOrderMessage
+    /// <summary>
+    /// Message code 37 is a Query. It refers to the order by its OrderNumber string and
+    /// SequenceNumber, not by a unique id, and it does not implement IHasRouteUniqueIdReference.
+    /// </summary>
+    [Serializable]
+    [XmlRootAttribute("DCS_MESSAGE")]
+    [DcsMessage(37, DcsMessageType.Query)]
+    public class RequestCancelOrderMessage : DcsMessage, IHasShift, ICoordinateMessage, IXmlSerializable, IJsonSerializable
+    {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _xCoord;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? XCoord
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _yCoord;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? YCoord
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _odoMeter;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? OdoMeter
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string _shift;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public string Shift
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string _orderNumber;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public string OrderNumber
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _sequenceNumber;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? SequenceNumber
+        {
+            set {}
+        }
+        
+        /// <summary>
+        /// CancelTime takes the place of the Time value that the other position messages carry.
+        /// </summary>
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private DateTime? _cancelTime;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public DateTime? CancelTime
+        {
+            set {}
+        }
+        
+        /// <summary>
+        /// This is one static table per class, shared by all instances.
+        /// </summary>
+        private static Dictionary<string,int> _xmlPropertyNames;
+        void IXmlSerializable.ReadXml(XmlReader reader) {}
+        void IXmlSerializable.WriteXml(XmlWriter writer) {}
+        private static Dictionary<string,int> _jsonPropertyNames;
+        void IJsonSerializable.ReadJson(JsonReader reader) {}
+        void IJsonSerializable.WriteJson(JsonWriter writer) {}
+    }
+    #endregion
+    #region RequestNewOrderMessage
+    /// <summary>
+    /// Message code 106 is a Query. It names the route by its RouteCode string, so it does not
+    /// implement IHasRouteUniqueIdReference.
+    /// </summary>
+    [Serializable]
+    [XmlRootAttribute("DCS_MESSAGE")]
+    [DcsMessage(106, DcsMessageType.Query)]
+    public class RequestNewOrderMessage : DcsMessage, ICoordinateMessage, IXmlSerializable, IJsonSerializable
+    {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _xCoord;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? XCoord
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _yCoord;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? YCoord
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _odoMeter;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? OdoMeter
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string _routeCode;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public string RouteCode
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private DateTime? _requestTime;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public DateTime? RequestTime
+        {
+            set {}
+        }
+        
+        /// <summary>
+        /// The property is named DRIVER1 in upper case, unlike the Driver1Number property of
+        /// RequestStartShiftMessage. Code that looks it up by name must use this exact casing.
+        /// </summary>
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string _driver1;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public string DRIVER1
+        {
+            set {}
+        }
+        
+        /// <summary>
+        /// This is one static table per class, shared by all instances.
+        /// </summary>
+        private static Dictionary<string,int> _xmlPropertyNames;
+        void IXmlSerializable.ReadXml(XmlReader reader) {}
+        void IXmlSerializable.WriteXml(XmlWriter writer) {}
+        private static Dictionary<string,int> _jsonPropertyNames;
+        void IJsonSerializable.ReadJson(JsonReader reader) {}
+        void IJsonSerializable.WriteJson(JsonWriter writer) {}
+    }
+    #endregion
+    #region RequestOrdersDoneMessage
+    /// <summary>
+    /// Message code 29 is a Query. It carries only position, odometer and route and order
+    /// references, with no time value.
+    /// </summary>
+    [Serializable]
+    [XmlRootAttribute("DCS_MESSAGE")]
+    [DcsMessage(29, DcsMessageType.Query)]
+    public class RequestOrdersDoneMessage : DcsMessage, IHasRouteUniqueIdReference, ICoordinateMessage, IXmlSerializable, IJsonSerializable
+    {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _xCoord;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? XCoord
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _yCoord;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? YCoord
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _odoMeter;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? OdoMeter
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _routeUniqueIdReference;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? RouteUniqueIdReference
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _orderUniqueIdReference;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? OrderUniqueIdReference
+        {
+            set {}
+        }
+        
+        /// <summary>
+        /// This is one static table per class, shared by all instances.
+        /// </summary>
+        private static Dictionary<string,int> _xmlPropertyNames;
+        void IXmlSerializable.ReadXml(XmlReader reader) {}
+        void IXmlSerializable.WriteXml(XmlWriter writer) {}
+        private static Dictionary<string,int> _jsonPropertyNames;
+        void IJsonSerializable.ReadJson(JsonReader reader) {}
+        void IJsonSerializable.WriteJson(JsonWriter writer) {}
+    }
+    #endregion
+    #region RequestStartShiftMessage
+    /// <summary>
+    /// Message code 101 is a Query. The matching rejection, RejectStartShiftMessage, is code 102.
+    /// This message implements IStartMessage, and it is the only position-carrying message here
+    /// that does not implement ICoordinateMessage.
+    /// </summary>
+    [Serializable]
+    [XmlRootAttribute("DCS_MESSAGE")]
+    [DcsMessage(101, DcsMessageType.Query)]
+    public class RequestStartShiftMessage : DcsMessage, IStartMessage, IHasRemarks, IXmlSerializable, IJsonSerializable
+    {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _xCoord;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? XCoord
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _yCoord;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? YCoord
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _odoMeter;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? OdoMeter
+        {
+            set {}
+        }
+        
+        /// <summary>
+        /// OdoInput is kept separately from OdoMeter, so both values can be sent in the same
+        /// message.
+        /// </summary>
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? _odoInput;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public int? OdoInput
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private DateTime? _startTime;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public DateTime? StartTime
+        {
+            set {}
+        }
+        
+        /// <summary>
+        /// Up to four driver numbers are sent as separate string values, not as a list.
+        /// </summary>
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string _driver1Number;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public string Driver1Number
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string _driver2Number;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public string Driver2Number
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string _driver3Number;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public string Driver3Number
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string _driver4Number;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public string Driver4Number
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string _trailer;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public string Trailer
+        {
+            set {}
+        }
+        
+        /// <summary>
+        /// Vehicle is a value type, because it is wrapped in a Nullable&lt;T&gt;. Here null is
+        /// distinct from any Vehicle value.
+        /// </summary>
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private Vehicle? _replacementTruck;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public Vehicle? ReplacementTruck
+        {
+            set {}
+        }
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string _remarks;
+        
+        /// <summary>
+        /// Gets or sets the value of the element.
+        /// </summary>
+        public string Remarks
+        {
+            set {}
+        }
+        
+        /// <summary>
+        /// This is one static table per class, shared by all RequestStartShiftMessage instances.
+        /// </summary>
+        private static Dictionary<string,int> _xmlPropertyNames;
+        void IXmlSerializable.ReadXml(XmlReader reader) {}
+        void IXmlSerializable.WriteXml(XmlWriter writer) {}
+        private static Dictionary<string,int> _jsonPropertyNames;
+        void IJsonSerializable.ReadJson(JsonReader reader) {}
+        void IJsonSerializable.WriteJson(JsonWriter writer) {}
+    }
+    #endregion
+}

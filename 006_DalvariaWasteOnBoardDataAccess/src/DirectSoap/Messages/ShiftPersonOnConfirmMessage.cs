@@ -1,0 +1,70 @@
+using System;
+using System.Xml.Serialization;
+using System.Diagnostics;
+
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
+{
+	/// <summary>
+	/// Number 109 is also used by ShiftPersonOnMessage as a Query. The number only becomes unique
+	/// when paired with the Command type.
+	/// </summary>
+	[DcsMessage(109, DcsMessageType.Command)]
+	[XmlRoot("DCS_MESSAGE")]
+	[Serializable]
+	public class ShiftPersonOnConfirmMessage : DcsMessage, IHasDriverSequence, IXmlSerializable, IJsonSerializable, IDcsMessage
+	{
+#region Properties
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private int? _driverSequence;
+		// DriverSequence
+		public int? DriverSequence
+		{
+			set { }
+		}
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private string _driverName;
+		// DriverName
+		public string DriverName
+		{
+			set { }
+		}
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private int? _driver;
+		// Driver
+		public int? Driver
+		{
+			set { }
+		}
+
+		#endregion
+
+
+		#region IXmlSerializable implementation
+
+		void System.Xml.Serialization.IXmlSerializable.ReadXml(System.Xml.XmlReader reader)
+		{
+		}
+
+		void System.Xml.Serialization.IXmlSerializable.WriteXml(System.Xml.XmlWriter writer)
+		{
+		}
+
+		#endregion
+
+
+		#region IJsonSerializable implementation
+
+		void IJsonSerializable.ReadJson(Newtonsoft.Json.JsonReader reader)
+		{
+		}
+
+		void IJsonSerializable.WriteJson(Newtonsoft.Json.JsonWriter writer)
+		{
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,62 @@
+using System;
+using System.Xml.Serialization;
+using System.Diagnostics;
+
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
+{
+	/// <summary>
+	/// Number 111 as a Command. The attribute order differs from the sibling classes, which has no
+	/// effect on attributes.
+	/// </summary>
+	[XmlRoot("DCS_MESSAGE")]
+	[DcsMessage(111, DcsMessageType.Command)]
+	[Serializable]
+	public class ShiftPersonOnRejectMessage : DcsMessage, IHasDriverSequence, IXmlSerializable, IJsonSerializable, IDcsMessage
+	{
+#region Properties
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private int? _driverSequence;
+		// DriverSequence
+		public int? DriverSequence
+		{
+			set { }
+		}
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private string _rejectReason;
+		// RejectReason
+		public string RejectReason
+		{
+			set { }
+		}
+
+		#endregion
+
+
+		#region IXmlSerializable implementation
+
+		void System.Xml.Serialization.IXmlSerializable.ReadXml(System.Xml.XmlReader reader)
+		{
+		}
+
+		void System.Xml.Serialization.IXmlSerializable.WriteXml(System.Xml.XmlWriter writer)
+		{
+		}
+
+		#endregion
+
+
+		#region IJsonSerializable implementation
+
+		void IJsonSerializable.ReadJson(Newtonsoft.Json.JsonReader reader)
+		{
+		}
+
+		void IJsonSerializable.WriteJson(Newtonsoft.Json.JsonWriter writer)
+		{
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,110 @@
+using System;
+using System.Xml.Serialization;
+using System.Diagnostics;
+
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
+{
+	/// <summary>
+	/// Number 116 as a Query. Through IHasRemarks it exposes Remarks, alongside the route reference
+	/// and coordinates.
+	/// </summary>
+	[DcsMessage(116, DcsMessageType.Query)]
+	[XmlRoot("DCS_MESSAGE")]
+	[Serializable]
+	public class SignatureMessage : DcsMessage, IHasRouteUniqueIdReference, IHasRemarks, ICoordinateMessage, IXmlSerializable, IJsonSerializable, IDcsMessage
+	{
+#region Properties
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private int? _xCoord;
+		// XCoord
+		public int? XCoord
+		{
+			set { }
+		}
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private int? _yCoord;
+		// YCoord
+		public int? YCoord
+		{
+			set { }
+		}
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private int? _odoMeter;
+		// OdoMeter
+		public int? OdoMeter
+		{
+			set { }
+		}
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private int? _routeUniqueId;
+		// RouteUniqueId
+		public int? RouteUniqueIdReference
+		{
+			set { }
+		}
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private int? _orderUniqueId;
+		// OrderUniqueId
+		public int? OrderUniqueIdReference
+		{
+			set { }
+		}
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private DateTime? _signatureTime;
+		// SignatureTime
+		public DateTime? SignatureTime
+		{
+			set { }
+		}
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private string _signatureName;
+		// SignatureName
+		public string SignatureName
+		{
+			set { }
+		}
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private string _remarks;
+		// Remarks
+		public string Remarks
+		{
+			set { }
+		}
+
+		#endregion
+
+
+		#region IXmlSerializable implementation
+
+		void System.Xml.Serialization.IXmlSerializable.ReadXml(System.Xml.XmlReader reader)
+		{
+		}
+
+		void System.Xml.Serialization.IXmlSerializable.WriteXml(System.Xml.XmlWriter writer)
+		{
+		}
+
+		#endregion
+
+
+		#region IJsonSerializable implementation
+
+		void IJsonSerializable.ReadJson(Newtonsoft.Json.JsonReader reader)
+		{
+		}
+
+		void IJsonSerializable.WriteJson(Newtonsoft.Json.JsonWriter writer)
+		{
+		}
+
+		#endregion
+	}
+}

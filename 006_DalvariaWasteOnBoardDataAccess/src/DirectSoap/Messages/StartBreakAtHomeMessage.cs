@@ -1,0 +1,94 @@
+using System;
+using System.Xml.Serialization;
+using System.Diagnostics;
+
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
+{
+	/// <summary>
+	/// Number 132 as a Query. IStartMessage and IStartEndMessage let it be handled together with
+	/// the other start and end events.
+	/// </summary>
+	[XmlRoot("DCS_MESSAGE")]
+	[DcsMessage(132, DcsMessageType.Query)]
+	[Serializable]
+	public class StartBreakAtHomeMessage : DcsMessage, IStartMessage, IHasRouteUniqueIdReference, IXmlSerializable, IJsonSerializable, IStartEndMessage, ICoordinateMessage, IDcsMessage
+	{
+		#region Properties
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private int? _xCoord;
+		// XCoord
+		public int? XCoord
+		{
+			set { }
+		}
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private int? _yCoord;
+		// YCoord
+		public int? YCoord
+		{
+			set { }
+		}
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private int? _odoMeter;
+		// OdoMeter
+		public int? OdoMeter
+		{
+			set { }
+		}
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private int? _routeUniqueId;
+		// RouteUniqueId
+		public int? RouteUniqueIdReference
+		{
+			set { }
+		}
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private int? _orderUniqueId;
+		// OrderUniqueId
+		public int? OrderUniqueIdReference
+		{
+			set { }
+		}
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private DateTime? _startTime;
+		// StartTime
+		public DateTime? StartTime
+		{
+			set { }
+		}
+
+		#endregion
+
+
+		#region IXmlSerializable implementation
+
+		void System.Xml.Serialization.IXmlSerializable.ReadXml(System.Xml.XmlReader reader)
+		{
+		}
+
+		void System.Xml.Serialization.IXmlSerializable.WriteXml(System.Xml.XmlWriter writer)
+		{
+		}
+
+		#endregion
+
+
+		#region IJsonSerializable implementation
+
+		void IJsonSerializable.ReadJson(Newtonsoft.Json.JsonReader reader)
+		{
+		}
+
+		void IJsonSerializable.WriteJson(Newtonsoft.Json.JsonWriter writer)
+		{
+		}
+
+		#endregion
+	}
+}

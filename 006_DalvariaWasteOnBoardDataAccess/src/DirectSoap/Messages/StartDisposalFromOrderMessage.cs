@@ -1,0 +1,65 @@
+using System;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
+{
+    /// <summary>
+    /// Message number 24, sent as a query. Every start message here shares the root element
+    /// DCS_MESSAGE, so the number in DcsMessage is what tells them apart.
+    /// </summary>
+    [Serializable]
+    [XmlRoot("DCS_MESSAGE")]
+    [DcsMessage(24, DcsMessageType.Query)]
+    public class StartDisposalFromOrderMessage : DcsMessage, IStartMessage, IHasRouteUniqueIdReference, IXmlSerializable, IJsonSerializable, IStartEndMessage, ICoordinateMessage
+    {
+    	/// <summary>
+    	/// The fields are nullable, so null can mean "not supplied", which is distinct from zero.
+    	/// </summary>
+    	private int? xCoord;
+    	private int? yCoord;
+    	private int? odoMeter;
+    	private int? routeUniqueIdReference;
+    	private int? orderUniqueIdReference;
+    	private DateTime? startTime;
+    	private int? pto1;
+    	private int? pto2;
+    	/// <summary>
+    	/// Static fields, so one mapping table is shared by every instance of this message type.
+    	/// </summary>
+    	private static Dictionary<string, int> xmlElementMappings;
+    	private static Dictionary<string, int> jsonElementMappings;
+
+    	public int? XCoord { set {  } }
+    	public int? YCoord { set {  } }
+    	public int? OdoMeter { set {  } }
+    	public int? RouteUniqueIdReference { set {  } }
+    	public int? OrderUniqueIdReference { set {  } }
+    	public DateTime? StartTime { set {  } }
+    	public int? Pto1 { set {  } }
+    	public int? Pto2 { set {  } }
+
+    	/// <summary>
+    	/// Implemented explicitly, so these methods are reachable only through the interface and
+    	/// not from a plain class reference.
+    	/// </summary>
+    	void IXmlSerializable.ReadXml(XmlReader reader)
+    	{
+    	}
+
+    	void IXmlSerializable.WriteXml(XmlWriter writer)
+    	{
+    	}
+
+    	void IJsonSerializable.ReadJson(JsonReader reader)
+    	{
+    	}
+
+    	void IJsonSerializable.WriteJson(JsonWriter writer)
+    	{
+    	}
+    }
+}

@@ -1,0 +1,65 @@
+using System;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
+{
+    /// <summary>
+    /// Message number 27, sent as a query. It differs from message 24 by carrying a customer
+    /// reference instead of an order reference.
+    /// </summary>
+    [Serializable]
+    [DcsMessage(27, DcsMessageType.Query)]
+    [XmlRoot("DCS_MESSAGE")]
+    public class StartDisposalFromRouteMessage : DcsMessage, IStartMessage, IHasRouteUniqueIdReference, IXmlSerializable, IJsonSerializable, IStartEndMessage, ICoordinateMessage
+    {
+    	private int? xCoord;
+    	private int? yCoord;
+    	private int? odoMeter;
+    	private int? routeUniqueIdReference;
+    	private DateTime? startTime;
+    	private int? pto1;
+    	private int? pto2;
+    	/// <summary>
+    	/// Nullable, so a start from a route can omit the customer.
+    	/// </summary>
+    	private int? customerUniqueIdReference;
+    	/// <summary>
+    	/// Static tables, one per format, shared by all instances of this type.
+    	/// </summary>
+    	private static Dictionary<string, int> xmlElementMappings;
+    	private static Dictionary<string, int> jsonElementMappings;
+
+    	public int? XCoord { set {  } }
+    	public int? YCoord { set {  } }
+    	public int? OdoMeter { set {  } }
+    	public int? RouteUniqueIdReference { set {  } }
+    	public DateTime? StartTime { set {  } }
+    	public int? Pto1 { set {  } }
+    	public int? Pto2 { set {  } }
+    	public int? CustomerUniqueIdReference { set {  } }
+
+    	/// <summary>
+    	/// Explicit interface implementation, so a caller needs an IXmlSerializable or
+    	/// IJsonSerializable reference to read or write this message.
+    	/// </summary>
+    	void IXmlSerializable.ReadXml(XmlReader reader)
+    	{
+    	}
+
+    	void IXmlSerializable.WriteXml(XmlWriter writer)
+    	{
+    	}
+
+    	void IJsonSerializable.ReadJson(JsonReader reader)
+    	{
+    	}
+
+    	void IJsonSerializable.WriteJson(JsonWriter writer)
+    	{
+    	}
+    }
+}

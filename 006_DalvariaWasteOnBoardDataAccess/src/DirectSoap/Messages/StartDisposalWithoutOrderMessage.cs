@@ -1,0 +1,60 @@
+using System;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
+{
+    /// <summary>
+    /// Message number 2, sent as a query. Unlike messages 24 and 27, it has no PTO fields.
+    /// </summary>
+    [Serializable]
+    [XmlRoot("DCS_MESSAGE")]
+    [DcsMessage(2, DcsMessageType.Query)]
+    public class StartDisposalWithoutOrderMessage : DcsMessage, IStartMessage, IHasRouteUniqueIdReference, IXmlSerializable, IJsonSerializable, IStartEndMessage, ICoordinateMessage
+    {
+    	private int? xCoord;
+    	private int? yCoord;
+    	private int? odoMeter;
+    	private int? routeUniqueIdReference;
+    	/// <summary>
+    	/// Nullable even though the message is "without order", so the order reference may be left
+    	/// empty.
+    	/// </summary>
+    	private int? orderUniqueIdReference;
+    	private DateTime? startTime;
+    	/// <summary>
+    	/// Static, so XML and JSON keep separate tables that every instance shares.
+    	/// </summary>
+    	private static Dictionary<string, int> xmlElementMappings;
+    	private static Dictionary<string, int> jsonElementMappings;
+
+    	public int? XCoord { set {  } }
+    	public int? YCoord { set {  } }
+    	public int? OdoMeter { set {  } }
+    	public int? RouteUniqueIdReference { set {  } }
+    	public int? OrderUniqueIdReference { set {  } }
+    	public DateTime? StartTime { set {  } }
+
+    	/// <summary>
+    	/// Explicit implementations, reached only by casting to the serialization interface.
+    	/// </summary>
+    	void IXmlSerializable.ReadXml(XmlReader reader)
+    	{
+    	}
+
+    	void IXmlSerializable.WriteXml(XmlWriter writer)
+    	{
+    	}
+
+    	void IJsonSerializable.ReadJson(JsonReader reader)
+    	{
+    	}
+
+    	void IJsonSerializable.WriteJson(JsonWriter writer)
+    	{
+    	}
+    }
+}

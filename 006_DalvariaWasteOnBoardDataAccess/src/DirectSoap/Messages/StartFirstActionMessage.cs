@@ -1,0 +1,60 @@
+using System;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
+{
+    /// <summary>
+    /// Message number 108, sent as a query. It has the same fields as message 12, and only the
+    /// number separates the two on the wire.
+    /// </summary>
+    [Serializable]
+    [DcsMessage(108, DcsMessageType.Query)]
+    [XmlRoot("DCS_MESSAGE")]
+    public class StartFirstActionMessage : DcsMessage, IStartMessage, IHasRouteUniqueIdReference, IXmlSerializable, IJsonSerializable, IStartEndMessage, ICoordinateMessage
+    {
+    	/// <summary>
+    	/// The nullable fields let position, odometer and references be left unset independently.
+    	/// </summary>
+    	private int? xCoord;
+    	private int? yCoord;
+    	private int? odoMeter;
+    	private int? routeUniqueIdReference;
+    	private int? orderUniqueIdReference;
+    	private DateTime? startTime;
+    	/// <summary>
+    	/// Static mappings, one per serialization format, shared across instances.
+    	/// </summary>
+    	private static Dictionary<string, int> xmlElementMappings;
+    	private static Dictionary<string, int> jsonElementMappings;
+
+    	public int? XCoord { set {  } }
+    	public int? YCoord { set {  } }
+    	public int? OdoMeter { set {  } }
+    	public int? RouteUniqueIdReference { set {  } }
+    	public int? OrderUniqueIdReference { set {  } }
+    	public DateTime? StartTime { set {  } }
+
+    	/// <summary>
+    	/// Explicit interface methods, so serializers call them through the interface.
+    	/// </summary>
+    	void IXmlSerializable.ReadXml(XmlReader reader)
+    	{
+    	}
+
+    	void IXmlSerializable.WriteXml(XmlWriter writer)
+    	{
+    	}
+
+    	void IJsonSerializable.ReadJson(JsonReader reader)
+    	{
+    	}
+
+    	void IJsonSerializable.WriteJson(JsonWriter writer)
+    	{
+    	}
+    }
+}

@@ -1,0 +1,76 @@
+using System;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
+{
+    /// <summary>
+    /// Message number 147, sent as a query. It is the only one here that implements IHasShift, and
+    /// it adds shift, cost department and reason data.
+    /// </summary>
+    [Serializable]
+    [XmlRoot("DCS_MESSAGE")]
+    [DcsMessage(147, DcsMessageType.Query)]
+    public class StartMiscelleneousActionsMessage : DcsMessage, IStartMessage, IHasRouteUniqueIdReference, IHasShift, IXmlSerializable, IJsonSerializable, IStartEndMessage, ICoordinateMessage
+    {
+    	private int? xCoord;
+    	private int? yCoord;
+    	private int? odoMeter;
+    	/// <summary>
+    	/// Shift, CostDept and Reason are reference strings, so null marks them absent. The numeric
+    	/// fields are nullable for the same purpose.
+    	/// </summary>
+    	private string shift;
+    	private int? routeUniqueIdReference;
+    	private int? orderUniqueIdReference;
+    	private int? shiftSequence;
+    	private string costDept;
+    	private DateTime? startTime;
+    	private string reason;
+    	/// <summary>
+    	/// This is kept separate from the free-text reason and is nullable, so either one can be
+    	/// sent without the other.
+    	/// </summary>
+    	private int? menuReason;
+    	/// <summary>
+    	/// Static, so the tables are shared by all instances of this type.
+    	/// </summary>
+    	private static Dictionary<string, int> xmlElementMappings;
+    	private static Dictionary<string, int> jsonElementMappings;
+
+    	public int? XCoord { set {  } }
+    	public int? YCoord { set {  } }
+    	public int? OdoMeter { set {  } }
+    	public string Shift { set {  } }
+    	public int? RouteUniqueIdReference { set {  } }
+    	public int? OrderUniqueIdReference { set {  } }
+    	public int? ShiftSequence { set {  } }
+    	public string CostDept { set {  } }
+    	public DateTime? StartTime { set {  } }
+    	public string Reason { set {  } }
+    	public int? MenuReason { set {  } }
+
+    	/// <summary>
+    	/// Explicit interface implementation, so callers must go through the serialization
+    	/// interface.
+    	/// </summary>
+    	void IXmlSerializable.ReadXml(XmlReader reader)
+    	{
+    	}
+
+    	void IXmlSerializable.WriteXml(XmlWriter writer)
+    	{
+    	}
+
+    	void IJsonSerializable.ReadJson(JsonReader reader)
+    	{
+    	}
+
+    	void IJsonSerializable.WriteJson(JsonWriter writer)
+    	{
+    	}
+    }
+}

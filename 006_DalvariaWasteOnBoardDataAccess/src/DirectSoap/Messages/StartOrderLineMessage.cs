@@ -1,0 +1,62 @@
+using System;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
+{
+    /// <summary>
+    /// Message number 14, sent as a query. It carries both an order line reference and its order
+    /// reference.
+    /// </summary>
+    [Serializable]
+    [DcsMessage(14, DcsMessageType.Query)]
+    [XmlRoot("DCS_MESSAGE")]
+    public class StartOrderLineMessage : DcsMessage, IStartMessage, IHasRouteUniqueIdReference, IXmlSerializable, IJsonSerializable, IStartEndMessage, ICoordinateMessage
+    {
+    	private int? xCoord;
+    	private int? yCoord;
+    	private int? odoMeter;
+    	private int? routeUniqueIdReference;
+    	private DateTime? startTime;
+    	/// <summary>
+    	/// Nullable, so the order line and the order can each be left unset.
+    	/// </summary>
+    	private int? orderLineUniqueIdReference;
+    	private int? orderUniqueIdReference;
+    	/// <summary>
+    	/// Static, so one table per format is shared across instances.
+    	/// </summary>
+    	private static Dictionary<string, int> xmlElementMappings;
+    	private static Dictionary<string, int> jsonElementMappings;
+
+    	public int? XCoord { set {  } }
+    	public int? YCoord { set {  } }
+    	public int? OdoMeter { set {  } }
+    	public int? RouteUniqueIdReference { set {  } }
+    	public DateTime? StartTime { set {  } }
+    	public int? OrderLineUniqueIdReference { set {  } }
+    	public int? OrderUniqueIdReference { set {  } }
+
+    	/// <summary>
+    	/// Explicit implementations, reachable only through the serialization interfaces.
+    	/// </summary>
+    	void IXmlSerializable.ReadXml(XmlReader reader)
+    	{
+    	}
+
+    	void IXmlSerializable.WriteXml(XmlWriter writer)
+    	{
+    	}
+
+    	void IJsonSerializable.ReadJson(JsonReader reader)
+    	{
+    	}
+
+    	void IJsonSerializable.WriteJson(JsonWriter writer)
+    	{
+    	}
+    }
+}

@@ -1,0 +1,60 @@
+using System;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
+{
+    /// <summary>
+    /// Message number 12, sent as a query. It has the same fields as message 108 but a different
+    /// number.
+    /// </summary>
+    [Serializable]
+    [DcsMessage(12, DcsMessageType.Query)]
+    [XmlRoot("DCS_MESSAGE")]
+    public class StartOrderMessage : DcsMessage, IStartMessage, IHasRouteUniqueIdReference, IXmlSerializable, IJsonSerializable, IStartEndMessage, ICoordinateMessage
+    {
+    	private int? xCoord;
+    	private int? yCoord;
+    	private int? odoMeter;
+    	private int? routeUniqueIdReference;
+    	/// <summary>
+    	/// Nullable, so null means no order was given, which is distinct from an id of zero.
+    	/// </summary>
+    	private int? orderUniqueIdReference;
+    	private DateTime? startTime;
+    	/// <summary>
+    	/// Static, so every instance uses the same XML table and the same JSON table.
+    	/// </summary>
+    	private static Dictionary<string, int> xmlElementMappings;
+    	private static Dictionary<string, int> jsonElementMappings;
+
+    	public int? XCoord { set {  } }
+    	public int? YCoord { set {  } }
+    	public int? OdoMeter { set {  } }
+    	public int? RouteUniqueIdReference { set {  } }
+    	public int? OrderUniqueIdReference { set {  } }
+    	public DateTime? StartTime { set {  } }
+
+    	/// <summary>
+    	/// Explicit interface methods, called through IXmlSerializable or IJsonSerializable.
+    	/// </summary>
+    	void IXmlSerializable.ReadXml(XmlReader reader)
+    	{
+    	}
+
+    	void IXmlSerializable.WriteXml(XmlWriter writer)
+    	{
+    	}
+
+    	void IJsonSerializable.ReadJson(JsonReader reader)
+    	{
+    	}
+
+    	void IJsonSerializable.WriteJson(JsonWriter writer)
+    	{
+    	}
+    }
+}

@@ -1,0 +1,53 @@
+using System;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using Newtonsoft.Json;
+
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
+{
+    /// <summary>
+    /// Message number 22, sent as a query. It has the smallest field set here and no static mapping
+    /// tables.
+    /// </summary>
+    [Serializable]
+    [XmlRoot("DCS_MESSAGE")]
+    [DcsMessage(22, DcsMessageType.Query)]
+    public class StartRouteMessage : DcsMessage, IStartMessage, IHasRouteUniqueIdReference, IXmlSerializable, IJsonSerializable, IStartEndMessage, ICoordinateMessage
+    {
+    	/// <summary>
+    	/// Nullable, so a route can be started before a position fix or an odometer reading is
+    	/// available.
+    	/// </summary>
+    	private int? xCoord;
+    	private int? yCoord;
+    	private int? odoMeter;
+    	private int? routeUniqueIdReference;
+    	private DateTime? startTime;
+
+    	public int? XCoord { set {  } }
+    	public int? YCoord { set {  } }
+    	public int? OdoMeter { set {  } }
+    	public int? RouteUniqueIdReference { set {  } }
+    	public DateTime? StartTime { set {  } }
+
+    	/// <summary>
+    	/// Explicit implementations, reachable only through the serialization interfaces.
+    	/// </summary>
+    	void IXmlSerializable.ReadXml(XmlReader reader)
+    	{
+    	}
+
+    	void IXmlSerializable.WriteXml(XmlWriter writer)
+    	{
+    	}
+
+    	void IJsonSerializable.ReadJson(JsonReader reader)
+    	{
+    	}
+
+    	void IJsonSerializable.WriteJson(JsonWriter writer)
+    	{
+    	}
+    }
+}

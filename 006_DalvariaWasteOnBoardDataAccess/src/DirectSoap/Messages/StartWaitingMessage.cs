@@ -1,0 +1,145 @@
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
+{
+    #region Using Directives;
+
+    using System;
+    using System.Diagnostics;
+    using System.Diagnostics.CodeAnalysis;
+    using System.Xml;
+    using System.Xml.Serialization;
+    using Newtonsoft.Json;
+
+    #endregion
+
+    /// <summary>
+    /// Message sent when a wait starts. The XML root element is DCS_MESSAGE, the same as the other
+    /// message types here, so the root name alone does not tell them apart. The DcsMessage
+    /// attribute carries the number and Query kind used to tell them apart. Position, odometer and
+    /// references are all nullable, so an unset value stays null rather than zero.
+    /// </summary>
+    [Serializable]
+    [XmlRoot("DCS_MESSAGE")]
+    [DcsMessage(124, DcsMessageType.Query)]
+    public class StartWaitingMessage : DcsMessage, IStartMessage, IHasRouteUniqueIdReference, IHasShift, IXmlSerializable, IJsonSerializable, IStartEndMessage, ICoordinateMessage, IDcsMessage
+    {
+        /// <summary>
+        /// DebuggerBrowsable Never hides the backing fields from the debugger's variable view. The
+        /// same attribute is on every backing field in these message classes.
+        /// </summary>
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? xCoord;
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? yCoord;
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? odoMeter;
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string shift;
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? routeUniqueIdReference;
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? orderUniqueIdReference;
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? shiftSequence;
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string costDept;
+        
+        /// <summary>
+        /// Nullable so that a message without a start time can be told apart from one carrying
+        /// DateTime.MinValue.
+        /// </summary>
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private DateTime? startTime;
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? reasonType;
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string otherReason;
+
+        public int? XCoord
+        {
+            set {}
+        }
+
+        public int? YCoord
+        {
+            set {}
+        }
+
+        public int? OdoMeter
+        {
+            set {}
+        }
+
+        public string Shift
+        {
+            set {}
+        }
+
+        public int? RouteUniqueIdReference
+        {
+            set {}
+        }
+
+        public int? OrderUniqueIdReference
+        {
+            set {}
+        }
+
+        public int? ShiftSequence
+        {
+            set {}
+        }
+
+        public string CostDept
+        {
+            set {}
+        }
+
+        public DateTime? StartTime
+        {
+            set {}
+        }
+
+        public int? ReasonType
+        {
+            set {}
+        }
+
+        public string OtherReason
+        {
+            set {}
+        }
+
+        #region IXmlSerializable Members
+
+        void IXmlSerializable.ReadXml(XmlReader reader)
+        {
+        }
+
+        void IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+        }
+
+        #endregion
+
+        #region IJsonSerializable Members
+
+        void IJsonSerializable.ReadJson(JsonReader reader)
+        {
+        }
+
+        void IJsonSerializable.WriteJson(JsonWriter writer)
+        {
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,125 @@
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
+{
+    #region Using Directives;
+
+    using System;
+    using System.Diagnostics;
+    using System.Diagnostics.CodeAnalysis;
+    using System.Xml;
+    using System.Xml.Serialization;
+    using Newtonsoft.Json;
+
+    #endregion
+
+    /// <summary>
+    /// Weighing details for a whole order. Unlike the order line message, it also implements
+    /// IHasWasteFlowNumber and carries a weigh order number string. It keeps an order line
+    /// reference as well, which may be null when the details cover the whole order. Attribute order
+    /// differs from its siblings but does not change behaviour.
+    /// </summary>
+    [Serializable]
+    [DcsMessage(40, DcsMessageType.Query)]
+    [XmlRoot("DCS_MESSAGE")]
+    public class WeighingDetailsForOrderMessage : DcsMessage, IHasRouteUniqueIdReference, IHasWasteFlowNumber, ICoordinateMessage, IXmlSerializable, IJsonSerializable, IDcsMessage
+    {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? xCoord;
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? yCoord;
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? odoMeter;
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? routeUniqueIdReference;
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? orderUniqueIdReference;
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? orderLineUniqueIdReference;
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string weighOrderNumber;
+        
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int? weight;
+        
+        /// <summary>
+        /// WasteFlowNumber is kept as a string, so any leading characters or zeros pass through
+        /// unchanged rather than being parsed as a number.
+        /// </summary>
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string wasteFlowNumber;
+
+        public int? XCoord
+        {
+            set {}
+        }
+
+        public int? YCoord
+        {
+            set {}
+        }
+
+        public int? OdoMeter
+        {
+            set {}
+        }
+
+        public int? RouteUniqueIdReference
+        {
+            set {}
+        }
+
+        public int? OrderUniqueIdReference
+        {
+            set {}
+        }
+
+        public int? OrderLineUniqueIdReference
+        {
+            set {}
+        }
+
+        public string WeighOrderNumber
+        {
+            set {}
+        }
+
+        public int? Weight
+        {
+            set {}
+        }
+
+        public string WasteFlowNumber
+        {
+            set {}
+        }
+
+        #region IXmlSerializable Members
+
+        void IXmlSerializable.ReadXml(XmlReader reader)
+        {
+        }
+
+        void IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+        }
+
+        #endregion
+
+        #region IJsonSerializable Members
+
+        void IJsonSerializable.ReadJson(JsonReader reader)
+        {
+        }
+
+        void IJsonSerializable.WriteJson(JsonWriter writer)
+        {
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.Configuration;
+using Dalvaria.WasteOnBoard.Model.EBA;
+using Dalvaria.WasteOnBoard.Model.WasteDisposal;
+
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
+{
+    /// <summary>
+    /// Holds an order together with its jobs, status and disposal details; serializable for local
+    /// storage.
+    /// </summary>
+    [Serializable]
+    internal class OrderInformation
+    {
+        private OrderMessage m_order;
+        /// <summary>
+        /// Follows the processing status of the order, separately from the order message.
+        /// </summary>
+        private OrderState m_orderSate;
+		private List<JobExtra> m_jobs;
+		private EbaInfo m_eba;
+        private LocationType m_internalDisposal;
+      
+        #region public OrderMessage Order
+        public OrderMessage Order
+        {
+            set
+            {
+                
+            }
+        }
+        #endregion
+
+        public OrderState OrderState
+        {
+            set
+            {
+                
+            }
+        }
+
+        /// <summary>
+        /// The setter is private; callers add jobs to the list instead of replacing it.
+        /// </summary>
+        public List<JobExtra> Jobs
+        {
+            get
+            {
+                return m_jobs;
+            }
+            private set
+            {
+            }
+        }
+
+        /// <summary>
+        /// Tip sites for this order; only this class sets the list.
+        /// </summary>
+        public List<TipSite> TipSites
+	    {
+		    get;
+		    private set;
+		}
+
+	    #region public EbaInfo EbaInfo
+		public EbaInfo EbaInfo
+        {
+            set
+            {
+                
+            }
+        }
+        #endregion
+
+        public LocationType InternalDisposal
+        {
+            set
+            {
+                
+            }
+        }
+
+        
+    }
+}

@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
+using Dalvaria.WasteOnBoard.DataAccess.MomServer;
+using Dalvaria.WasteOnBoard.Model.Messages;
+
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Transport
+{
+	[Serializable]
+	class RestTransport : ITransport
+	{
+		/// <summary>
+		/// Default poll count for ordinary requests.
+		/// </summary>
+		public const int PollCountDefault = 10;
+		/// <summary>
+		/// Larger count used for device login.
+		/// </summary>
+		public const int PollCountLogin = 30;
+		/// <summary>
+		/// Largest count, used for the message server login.
+		/// </summary>
+		public const int PollCountMomServerLogin = 120;
+
+		/// <summary>
+		/// Shared by all instances, together with the pending acknowledgement set.
+		/// </summary>
+		private static readonly Object m_syncRoot = new Object();
+		private const string LogSource = "RestTransport";
+		/// <summary>
+		/// Static, so pending acknowledgements are shared across every RestTransport in the
+		/// process.
+		/// </summary>
+		private static readonly HashSet<string> m_pendingAcks = new HashSet<string>();
+
+		private String m_authenticateUrl;
+		private String m_requestUrl;
+
+		/// <summary>
+		/// Authentication and requests use separate URLs; pollCount falls back to PollCountDefault.
+		/// </summary>
+		public RestTransport(string authenticateUrl, string requestUrl, int pollCount = PollCountDefault)
+		{
+			m_authenticateUrl = authenticateUrl;
+			m_requestUrl = requestUrl;
+			PollCount = pollCount;
+		}
+
+		public int PollCount { get; set; }
+
+		public void ReportLog(String deviceId, DateTime startTime, DateTime endTime)
+		{
+		}
+
+		public void ReportError(String deviceId)
+		{
+		}
+
+		public void ReportAppFeedback(string deviceId, string comment, int value, int max)
+		{
+		}
+
+		public void ReportAppFeedback(string deviceId, string comment, FeedbackRating rating)
+		{
+		}
+
+		public void ReportErrorsAndLog(String deviceId, DateTime startTime, DateTime endTime)
+		{
+		}
+	}
+}

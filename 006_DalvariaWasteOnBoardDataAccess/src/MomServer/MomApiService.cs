@@ -1,0 +1,300 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Threading;
+using System.Web.Services;
+using System.Web.Services.Protocols;
+using System.Xml.Serialization;
+
+namespace Dalvaria.WasteOnBoard.DataAccess.MomServer
+{
+	/// <remarks/>
+	[System.Diagnostics.DebuggerStepThroughAttribute()]
+	[System.ComponentModel.DesignerCategoryAttribute("code")]
+	[System.Web.Services.WebServiceBindingAttribute(Name = "MomApiPort", Namespace = "http://schemas.example/mobile/service")]
+	public class MomApiService : System.Web.Services.Protocols.SoapHttpClientProtocol
+	{
+		public MomApiService()
+		{
+		}
+
+		public MomApiService(string url)
+		{
+		}
+
+		/// <remarks/>
+		public event RegisterLogCompletedEventHandler RegisterLogCompleted;
+
+		/// <remarks/>
+		public event RegisterErrorCompletedEventHandler RegisterErrorCompleted;
+
+		/// <remarks/>
+		public event RegisterFeedbackCompletedEventHandler RegisterFeedbackCompleted;
+
+		private SendOrPostCallback AuthenticateIosDeviceOperationCompleted;
+		private SendOrPostCallback CreateDeviceOperationCompleted;
+		private SendOrPostCallback RegisterLogOperationCompleted;
+		private SendOrPostCallback RegisterErrorOperationCompleted;
+		private SendOrPostCallback RegisterFeedbackOperationCompleted;
+		private SendOrPostCallback RetrieveStickyAlertsOperationCompleted;
+
+		/// <remarks/>
+		public event AuthenticateIosDeviceCompletedEventHandler AuthenticateIosDeviceCompleted;
+
+		/// <remarks/>
+		public event CreateDeviceCompletedEventHandler CreateDeviceCompleted;
+
+		/// <remarks/>
+		public event RetrieveStickyAlertsCompletedEventHandler RetrieveStickyAlertsCompleted;
+
+		/// <remarks/>
+		// ReSharper disable InconsistentNaming
+		public void AuthenticateIosDeviceAsync(IosDeviceInformation deviceInformation)
+		{
+		}
+
+		/// <remarks/>
+		public void AuthenticateIosDeviceAsync(IosDeviceInformation deviceInformation, object userState)
+		{
+		}
+
+		private void OnAuthenticateIosDeviceCompleted(object arg)
+		{
+		}
+
+		/// <remarks/>
+		public void CreateDeviceAsync(string serverId, string label)
+		{
+		}
+
+		/// <remarks/>
+		public void CreateDeviceAsync(string serverId, string label, object userState)
+		{
+		}
+
+		private void OnCreateDeviceCompleted(object arg)
+		{
+		}
+
+		/// <remarks/>
+		[System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.example/mobile/service/MomApi/RegisterLog", RequestNamespace = "http://schemas.example/mobile/service", ResponseNamespace = "http://schemas.example/mobile/service", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+		public void RegisterLog(string deviceId, [System.Xml.Serialization.XmlElementAttribute("logs")] LogLine[] logs)
+		{
+		}
+
+		/// <remarks/>
+		public void EndRegisterLog(IAsyncResult asyncResult)
+		{
+		}
+
+		/// <remarks/>
+		public void RegisterLogAsync(string deviceId, LogLine[] logs)
+		{
+		}
+
+		/// <remarks/>
+		public void RegisterLogAsync(string deviceId, LogLine[] logs, object userState)
+		{
+		}
+
+		private void OnRegisterLogCompleted(object arg)
+		{
+		}
+
+		/// <remarks/>
+		[System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.example/mobile/service/MomApi/RegisterError", RequestNamespace = "http://schemas.example/mobile/service", ResponseNamespace = "http://schemas.example/mobile/service", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+		public void RegisterError(string deviceId, System.DateTime created, string message, string type, [System.Xml.Serialization.XmlElementAttribute(IsNullable = true)] string stackTrace)
+		{
+		}
+
+		/// <remarks/>
+		public void EndRegisterError(IAsyncResult asyncResult)
+		{
+		}
+
+		/// <remarks/>
+		public void RegisterErrorAsync(string deviceId, System.DateTime created, string message, string type, string stackTrace)
+		{
+		}
+
+		/// <remarks/>
+		public void RegisterErrorAsync(string deviceId, System.DateTime created, string message, string type, string stackTrace, object userState)
+		{
+		}
+
+		private void OnRegisterErrorCompleted(object arg)
+		{
+		}
+
+		/// <remarks/>
+		[System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.example/mobile/service/MomApi/RegisterFeedback", RequestNamespace = "http://schemas.example/mobile/service", ResponseNamespace = "http://schemas.example/mobile/service", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+		public void RegisterFeedback(string deviceId, string comment, FeedbackRating rating)
+		{
+		}
+
+		/// <remarks/>
+		public void EndRegisterFeedback(IAsyncResult asyncResult)
+		{
+		}
+
+		/// <remarks/>
+		public void RegisterFeedbackAsync(string deviceId, string comment, FeedbackRating rating)
+		{
+		}
+
+		/// <remarks/>
+		public void RegisterFeedbackAsync(string deviceId, string comment, FeedbackRating rating, object userState)
+		{
+		}
+
+		private void OnRegisterFeedbackCompleted(object arg)
+		{
+		}
+
+		/// <remarks/>
+		public void RetrieveStickyAlertsAsync(string deviceId)
+		{
+		}
+
+		/// <remarks/>
+		public void RetrieveStickyAlertsAsync(string deviceId, object userState)
+		{
+		}
+
+		private void OnRetrieveStickyAlertsCompleted(object arg)
+		{
+		}
+		// ReSharper restore InconsistentNaming
+	}
+
+	/// <remarks/>
+	[System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.17020")]
+	[System.SerializableAttribute()]
+	[System.Diagnostics.DebuggerStepThroughAttribute()]
+	[System.ComponentModel.DesignerCategoryAttribute("code")]
+	[System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://schemas.example/mobile/service")]
+	public class IosDeviceInformation
+	{
+		/// <remarks/>
+		public ApplicationType ApplicationType;
+
+		/// <remarks/>
+		[System.Xml.Serialization.XmlIgnoreAttribute()]
+		public bool ApplicationTypeSpecified;
+
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
+		public string ApplicationVersion;
+
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
+		public string ApplicationIdentifier;
+
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
+		public string DeviceId;
+
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
+		public string SystemId;
+
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
+		public string DriverId;
+
+		/// <remarks/>
+		public bool MaintenancePerformed;
+
+		/// <remarks/>
+		[System.Xml.Serialization.XmlIgnoreAttribute()]
+		public bool MaintenancePerformedSpecified;
+
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
+		public string Password;
+
+		/// <remarks/>
+		[System.Xml.Serialization.XmlIgnoreAttribute()]
+		public bool RunDateSpecified;
+
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
+		public string TruckNumber;
+
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
+		public string OsVersion;
+
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
+		public string DeviceModel;
+	}
+
+	/// <remarks/>
+	[System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.17020")]
+	[System.SerializableAttribute()]
+	[System.Diagnostics.DebuggerStepThroughAttribute()]
+	[System.ComponentModel.DesignerCategoryAttribute("code")]
+	[System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://schemas.example/mobile/service")]
+	public class IosSessionInformation
+	{
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
+		public string SessionKey;
+
+		/// <remarks/>
+		public IosSessionRejectReason RejectReason;
+
+		/// <remarks/>
+		[System.Xml.Serialization.XmlIgnoreAttribute()]
+		public bool RejectReasonSpecified;
+
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
+		public IosUpgradeInformation Upgrade;
+
+		/// <remarks/>
+		public bool UpgradeRequired;
+
+		/// <remarks/>
+		[System.Xml.Serialization.XmlIgnoreAttribute()]
+		public bool UpgradeRequiredSpecified;
+
+		/// <remarks/>
+		public bool UploadPreviousSessionRequired;
+
+		/// <remarks/>
+		[System.Xml.Serialization.XmlIgnoreAttribute()]
+		public bool UploadPreviousSessionRequiredSpecified;
+
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
+		public string VehicleRegistration;
+
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute("Settings")]
+		public Setting[] Settings;
+	}
+
+	/// <remarks/>
+	[System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.17020")]
+	[System.SerializableAttribute()]
+	[System.Diagnostics.DebuggerStepThroughAttribute()]
+	[System.ComponentModel.DesignerCategoryAttribute("code")]
+	[System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://schemas.example/mobile/service")]
+	public class IosUpgradeInformation
+	{
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute("Files", IsNullable = true)]
+		public string[] Files;
+
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
+		public string Script;
+
+		/// <remarks/>
+		[System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
+		public string Version;
+	}
+	// ReSharper restore InconsistentNaming
+}

@@ -1,0 +1,35 @@
+#region Usings
+
+using System.Collections.Generic;
+using System.Xml;
+using System.Xml.XPath;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Core;
+
+#endregion
+
+namespace Dalvaria.WasteOnBoard.DataAccess.Xml
+{
+    /// <summary>
+    /// Reads depots from server XML.
+    /// </summary>
+    public static class Depots
+    {
+        #region Static
+
+        private static string LogSource = null;
+
+        #endregion
+
+        #region Load
+
+        /// <summary>
+        /// Adds the depots in doc to items.
+        /// </summary>
+        public static void Load(List<Depot> items, XPathDocument doc)
+        {
+        }
+
+        #endregion
+    }
+}
