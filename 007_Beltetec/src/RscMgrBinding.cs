@@ -5,23 +5,90 @@ using ObjCRuntime;
 
 namespace Beltetec {
 	/// <summary>
-	/// Every member here has an empty body, so calls do nothing and the write-only setters keep no
-	/// value.
+	/// Result of a cable manager call.
 	/// </summary>
-	public class RscMgr {
-		public RscMgr() {}
-		public void Init() {}
-		public RscMgrDelegate Delegate { set {} }
-		public int Baud { set {} }
-		public int GetModemStatus { set {} }
-		public int GetReadBytesAvailable { set {} }
-		public void Open() {}
-		public void SetStopBits(StopBitsType type) {}
-		public void Write(byte[] data, int offset, int count) {}
+	public enum rsp_stat {
+		RscSuccess = 0,
+		RscNotOpen = -1,
+		RscNoCable = -2,
+		RscBadParam = -3,
+	}
+
+	public enum StopBitsType {
+		One = 1,
+		Two = 2,
 	}
 
 	/// <summary>
-	/// Subclasses must override all four notices, though nothing shown in RscMgr ever calls them.
+	/// Plain stand-in of the serial cable manager: with no cable attached it keeps what is set,
+	/// takes what is written and hands out the bytes fed in by <see cref="Receive"/>, telling its
+	/// delegate as the native manager does.
+	/// </summary>
+	public class RscMgr {
+		private readonly System.Collections.Generic.List<byte> m_rxBuffer = new System.Collections.Generic.List<byte>();
+		private readonly System.IO.MemoryStream m_written = new System.IO.MemoryStream();
+		private bool m_isOpen;
+
+		public RscMgr() {}
+		public void Init(RscMgrDelegate theDelegate) { Delegate = theDelegate; }
+		public RscMgrDelegate Delegate { get; set; }
+		public uint Baud { get; private set; } = 9600;
+		public StopBitsType StopBits { get; private set; } = StopBitsType.One;
+		public uint ModemStatus { get; set; }
+		public void SetBaud(uint baud) { Baud = baud; }
+		public void SetStopBits(StopBitsType type) { StopBits = type; }
+
+		public rsp_stat Open() { m_isOpen = true; return rsp_stat.RscSuccess; }
+
+		public rsp_stat Close() {
+			if (!m_isOpen)
+				return rsp_stat.RscNotOpen;
+			m_isOpen = false;
+			return rsp_stat.RscSuccess;
+		}
+
+		public rsp_stat GetModemStatus(out uint modemStatus) {
+			modemStatus = ModemStatus;
+			return m_isOpen ? rsp_stat.RscSuccess : rsp_stat.RscNotOpen;
+		}
+
+		public rsp_stat GetRxBufferAvail(out uint rxBufferAvail) {
+			lock (m_rxBuffer)
+				rxBufferAvail = (uint) m_rxBuffer.Count;
+			return m_isOpen ? rsp_stat.RscSuccess : rsp_stat.RscNotOpen;
+		}
+
+		/// <summary>Writes the whole buffer; returns the count written, or a negative status when not open.</summary>
+		public int Write(byte[] data) {
+			if (!m_isOpen)
+				return (int) rsp_stat.RscNotOpen;
+			lock (m_written)
+				m_written.Write(data, 0, data.Length);
+			return data.Length;
+		}
+
+		public int Read(byte[] buffer, int offset, int count) {
+			lock (m_rxBuffer) {
+				int n = Math.Min(count, m_rxBuffer.Count);
+				m_rxBuffer.CopyTo(0, buffer, offset, n);
+				m_rxBuffer.RemoveRange(0, n);
+				return n;
+			}
+		}
+
+		/// <summary>What has been written to the cable so far.</summary>
+		public byte[] Written { get { lock (m_written) return m_written.ToArray(); } }
+
+		/// <summary>Bytes arriving from the cable: buffered, then the delegate is told.</summary>
+		public void Receive(byte[] data) {
+			lock (m_rxBuffer)
+				m_rxBuffer.AddRange(data);
+			Delegate?.ReadBytesAvailable(data.Length);
+		}
+	}
+
+	/// <summary>
+	/// Subclasses must override all four notices; RscMgr calls ReadBytesAvailable as bytes arrive.
 	/// </summary>
 	public abstract class RscMgrDelegate {
 		public abstract void ReadBytesAvailable (int len);
