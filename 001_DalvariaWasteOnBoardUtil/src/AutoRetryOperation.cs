@@ -89,12 +89,14 @@ namespace Dalvaria.WasteOnBoard.Util
 					// operation is Succ, just stop
 					case OperationResult.Succ:
 						m_state = State.Idle;
+						m_operationState = OperationState.Finished;
 						OnSucc(m_param);
 						break;
 
 					// operation failed, stop trying
 					case OperationResult.FailedAndStopTrying:
 						m_state = State.Idle;
+						m_operationState = OperationState.RetryFinished;
 						OnStopped(m_param);
 						break;
 
@@ -124,10 +126,12 @@ namespace Dalvaria.WasteOnBoard.Util
 		/// </summary>
 		void OperationThread()
 		{
+			m_thread = Thread.CurrentThread;
 			do {
 				InvokeOperation(m_param);
 			} while (false);
 			Stop();
+			m_thread = null;
 		}
 
 		public bool Disposed
@@ -213,6 +217,7 @@ namespace Dalvaria.WasteOnBoard.Util
 					m_stop.Reset();
 					m_retryNow.Reset();
 					m_attempt = 0;
+					m_operationState = OperationState.Running;
 
 					m_state = State.Started;
 					ThreadPool.QueueUserWorkItem((c) => { OperationThread(); });

@@ -1,5 +1,4 @@
 using System;
-using Dalvaria.WasteOnBoard.Util.Source;
 
 
 namespace Dalvaria.WasteOnBoard.Util

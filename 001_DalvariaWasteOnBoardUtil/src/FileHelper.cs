@@ -1,4 +1,3 @@
-using Dalvaria.WasteOnBoard.WorkSession;
 using System.Collections.Generic;
 using System.Security;
 using System;

@@ -3,7 +3,6 @@ using System.Reflection;
 using ObjCRuntime;
 using Foundation;
 using UIKit;
-using Dalvaria.WasteOnBoard.iPhone;
 using System.Globalization;
 
 namespace Dalvaria.WasteOnBoard.Util

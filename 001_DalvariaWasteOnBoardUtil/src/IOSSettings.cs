@@ -62,6 +62,14 @@ namespace Dalvaria.WasteOnBoard.Util
 			NSUserDefaults.StandardUserDefaults.Synchronize(); // this is essential for a first-time set-up
 		}
 
+		/// <summary>
+		/// The scale is emulated (Settings bundle switch "ScaleEmulation"): no no-data timeout applies.
+		/// </summary>
+		public static bool IsScaleEmulationEnabled
+		{
+			get { return NSUserDefaults.StandardUserDefaults.BoolForKey("ScaleEmulation"); }
+		}
+
 		private static readonly string LogSource = null;
 	}
 }

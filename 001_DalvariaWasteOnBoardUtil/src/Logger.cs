@@ -45,9 +45,6 @@ namespace Dalvaria.WasteOnBoard.Util
 
 
 
-		[DllImport("/System/Library/Frameworks/Foundation.framework/Foundation", EntryPoint = "NSLog")]
-		private static extern void NSLog(IntPtr format, IntPtr arg1);
-
 		#region properties
 		public static bool ShowErrorAndFatalOnly { get; set; }
 		#endregion //properties
@@ -79,7 +76,7 @@ namespace Dalvaria.WasteOnBoard.Util
 			{
 				// Reading this member makes SQLite load. A failure is recorded as
 				// SQLiteIsInstalled = false and saved.
-				string tempSQlite = System.Data.SQLite.SQLiteConnection.SQLiteCompiled_3_7_15;
+				int tempSQlite = SQLite.SQLite3.LibVersionNumber();
 			}
 			catch (Exception ex)
 			{
@@ -91,16 +88,16 @@ namespace Dalvaria.WasteOnBoard.Util
 					ex = ex.InnerException;
 				} while (ex != null);
 				Console.WriteLine("*** Exception:" + fout);
-				Dalvaria.WasteOnBoard.iPhone.Default.SQLiteIsInstalled = false;
-				Dalvaria.WasteOnBoard.iPhone.Default.Save();
-				Console.WriteLine("SQLiteIsInstalled:" + Dalvaria.WasteOnBoard.iPhone.Default.SQLiteIsInstalled);
+				CommonUtilSettings.Default.SQLiteIsInstalled = false;
+				CommonUtilSettings.Default.Save();
+				Console.WriteLine("SQLiteIsInstalled:" + CommonUtilSettings.Default.SQLiteIsInstalled);
 			}
 			// set initial settings
-			if (!Dalvaria.WasteOnBoard.iPhone.Default.AppStarted)
+			if (!CommonUtilSettings.Default.AppStarted)
 			{
 				// On a first start the last log-to-device date is reset to DateTime.MinValue
 				// before the CSV log file is refreshed.
-				Dalvaria.WasteOnBoard.iPhone.Default.LastDateLogToDevice = DateTime.MinValue;
+				CommonUtilSettings.Default.LastDateLogToDevice = DateTime.MinValue;
 				MyConsole.RefreshLogCSVFile();
 			}
 		}
@@ -131,7 +128,7 @@ namespace Dalvaria.WasteOnBoard.Util
 			LogCollection warningLogs = new LogCollection();
 			// Warnings are fetched only when Warn ranks below the configured minimum level. When
 			// none are found, the error upload path runs instead.
-			if (LogItem.LogLevel.Warn < (LogItem.LogLevel)Dalvaria.WasteOnBoard.iPhone.Default.LogMinLevel)
+			if (LogItem.LogLevel.Warn < (LogItem.LogLevel)CommonUtilSettings.Default.LogMinLevel)
 			{
 				warningLogs.Logs = await AppendLogs(new List<LogItem.LogLevel>() { LogItem.LogLevel.Warn }, startUtcTime, endUtcTime);
 
@@ -216,7 +213,7 @@ namespace Dalvaria.WasteOnBoard.Util
 			// warning list is empty.
 			List<LogItem> warningLogs = await AppendLogs(new List<LogItem.LogLevel>() { LogItem.LogLevel.Warn }, startUtcTime, endUtcTime);
 			List<LogItem> infoLogs = null;
-			if (LogItem.LogLevel.Warn < (LogItem.LogLevel)Dalvaria.WasteOnBoard.iPhone.Default.LogMinLevel)
+			if (LogItem.LogLevel.Warn < (LogItem.LogLevel)CommonUtilSettings.Default.LogMinLevel)
 			{
 				infoLogs = await AppendLogs(new List<LogItem.LogLevel>() { LogItem.LogLevel.Info }, startUtcTime, endUtcTime);
 
@@ -319,10 +316,10 @@ namespace Dalvaria.WasteOnBoard.Util
 			bool allerased = true;
 			// With nothing to delete, or when logs are kept locally, only the last-upload time is
 			// stamped.
-			if (logs == null || logs.Count < 1 || Dalvaria.WasteOnBoard.iPhone.Default.KeepLogsLocally)
+			if (logs == null || logs.Count < 1 || CommonUtilSettings.Default.KeepLogsLocally)
 			{
 				//if no logs provided, we just set the log getting time and return
-				Dalvaria.WasteOnBoard.iPhone.Default.LastDateLoggedToComposite = DateTime.UtcNow;
+				CommonUtilSettings.Default.LastDateLoggedToComposite = DateTime.UtcNow;
 				MyConsole.RefreshLogCSVFile();
 				return;
 			}
@@ -332,7 +329,7 @@ namespace Dalvaria.WasteOnBoard.Util
 			new LogSQLiteDatabaseHelper().DeleteData<LogItem>(item => allerased = false, logs);
 			if (allerased)
 			{
-				Dalvaria.WasteOnBoard.iPhone.Default.LastDateLoggedToComposite = DateTime.UtcNow;
+				CommonUtilSettings.Default.LastDateLoggedToComposite = DateTime.UtcNow;
 			}
 			MyConsole.RefreshLogCSVFile();
 		}
@@ -499,10 +496,8 @@ namespace Dalvaria.WasteOnBoard.Util
 		private static async void LogOutput(string type, string source, string msg, string stackTrace)
 		{
 			var nsstring = "LoggerUI:" + (String.Format(LogTextFormat, type, DateTime.UtcNow.ToEpoch(), source, msg, stackTrace));
-			// Passing the text as the argument of a "%@" format keeps any % in a message from
-			// being read as an NSLog format specifier.
-			NSLog(NSString.CreateNative("%@"),
-					NSString.CreateNative(nsstring));
+			// The device log is the process's error output here.
+			Console.Error.WriteLine(nsstring);
 			LogItem log = null;
 			if (!(type != "Info"
 			    || type != "Data"
@@ -539,7 +534,7 @@ namespace Dalvaria.WasteOnBoard.Util
 				}
 
 				log = new LogItem(type, source, msg, stackTrace);
-				log.DeviceId = Dalvaria.WasteOnBoard.iPhone.Default.deviceId;
+				log.DeviceId = CommonUtilSettings.Default.deviceId;
 				bool isWriteonIphoneSuccess = await LogSQLiteDatabaseHelper.Default.Insert<LogItem>(log);
 			}
 			catch (SQLite.SQLiteException ex)
@@ -598,7 +593,7 @@ namespace Dalvaria.WasteOnBoard.Util
 			try
 			{
 				List<LogItem> logitems = await LogSQLiteDatabaseHelper.Default.GetData<LogItem>(item => true, loglevels);
-				logitems.ForEach(item => item.DeviceId = Dalvaria.WasteOnBoard.iPhone.Default.deviceId);
+				logitems.ForEach(item => item.DeviceId = CommonUtilSettings.Default.deviceId);
 				MyConsole.InUploadLogsList(logitems);
 				return logitems;
 

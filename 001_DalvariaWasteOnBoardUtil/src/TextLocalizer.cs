@@ -5,7 +5,6 @@ using UIKit;
 using System.IO;
 using ObjCRuntime;
 using Foundation;
-using Dalvaria.WasteOnBoard.iPhone;
 using System.Linq;
 
 namespace Dalvaria.WasteOnBoard.Util
@@ -142,7 +141,7 @@ namespace Dalvaria.WasteOnBoard.Util
 
 		public void LoadTranslations(Stream stream)
 		{
-			DoTranslations();
+			DoTranslations(stream);
 		}
 
 		void AddTranslator<T>(Action<T, string> translator)

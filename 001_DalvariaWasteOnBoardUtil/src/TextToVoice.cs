@@ -1,5 +1,5 @@
-using MonoTouch.AVFoundation;
-using MonoTouch.Foundation;
+using AVFoundation;
+using Foundation;
 
 namespace Dalvaria.WasteOnBoard.Util
 {

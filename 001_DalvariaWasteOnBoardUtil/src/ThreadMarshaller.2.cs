@@ -3,7 +3,7 @@ using Foundation;
 
 namespace Dalvaria.WasteOnBoard.Util
 {
-    public static class ThreadMarshaller
+    public static partial class ThreadMarshaller
     {
         #region Nested Types
 

@@ -6,7 +6,7 @@ namespace Dalvaria.WasteOnBoard.Util
 	/// <summary>
 	/// All three overloads dispatch through one lazily created NSObject.
 	/// </summary>
-	public static class ThreadMarshaller
+	public static partial class ThreadMarshaller
 	{
 		private static NSObject s_helperObj = null;
 

@@ -1,4 +1,3 @@
-using Dalvaria.WasteOnBoard.Util.Source;
 using UIKit;
 
 namespace Dalvaria.WasteOnBoard.Util

@@ -3,6 +3,11 @@ using System.Dynamic;
 
 namespace MyScanApiHelperBinding
 {
+	/// <summary>
+	/// Plain stand-in of the Bluetooth scanner helper: no scanner is attached until one is fed in
+	/// by <see cref="DeviceArrived"/>; its removal and the barcodes it reads are fed the same way,
+	/// and each raises its event as the native helper does.
+	/// </summary>
 	public class MyScanApiHelper
 	{
 		public MyScanApiHelper()
@@ -22,15 +27,34 @@ namespace MyScanApiHelperBinding
 		/// Handlers receive the scanned text through MyScanApiHelperDecodedDataEventArgs.
 		/// </summary>
 		public event EventHandler<MyScanApiHelperDecodedDataEventArgs> OnDecodedData;
+
+		/// <summary>A scanner connects.</summary>
+		public void DeviceArrived(string deviceName)
+		{
+			OnDeviceArrived?.Invoke(this, new MyScanApiHelperDeviceArrivedEventArgs { DeviceName = deviceName });
+		}
+
+		/// <summary>The scanner goes away.</summary>
+		public void DeviceRemoved()
+		{
+			OnDeviceRemoved?.Invoke(this, EventArgs.Empty);
+		}
+
+		/// <summary>The scanner reads a barcode.</summary>
+		public void DecodedData(string data)
+		{
+			OnDecodedData?.Invoke(this, new MyScanApiHelperDecodedDataEventArgs(data));
+		}
 	}
 
 	public class MyScanApiHelperDecodedDataEventArgs : EventArgs
 	{
 		public MyScanApiHelperDecodedDataEventArgs (string num)
 		{
+			Data = num;
 		}
 		public string Data {
-			set { }
+			get; set;
 		}
 	}
 
@@ -40,7 +64,7 @@ namespace MyScanApiHelperBinding
 		{
 		}
 		public string DeviceName {
-			set { }
+			get; set;
 		}
 	}
 

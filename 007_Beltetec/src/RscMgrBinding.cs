@@ -34,7 +34,19 @@ namespace Beltetec {
 		public RscMgrDelegate Delegate { get; set; }
 		public uint Baud { get; private set; } = 9600;
 		public StopBitsType StopBits { get; private set; } = StopBitsType.One;
-		public uint ModemStatus { get; set; }
+		private uint m_modemStatus;
+
+		/// <summary>The cable's modem lines: a change is told to the delegate.</summary>
+		public uint ModemStatus {
+			get { return m_modemStatus; }
+			set { m_modemStatus = value; Delegate?.PortStatusChanged(); }
+		}
+
+		/// <summary>A cable is plugged in: the delegate is told.</summary>
+		public void ConnectCable(string protocol) { Delegate?.CableConnected(protocol); }
+
+		/// <summary>The cable is pulled out: the delegate is told.</summary>
+		public void DisconnectCable() { Delegate?.CableDisconnected(); }
 		public void SetBaud(uint baud) { Baud = baud; }
 		public void SetStopBits(StopBitsType type) { StopBits = type; }
 

@@ -1,9 +1,7 @@
 using System;
 using UIKit;
 using Foundation;
-using CoreBluetooth;
 using ObjCRuntime;
-using AudioUnit;
 
 namespace GrabbaBinding
 {

@@ -1,5 +1,6 @@
 using System;
 using ObjCRuntime;
+using UIKit;
 using System.Diagnostics;
 namespace MyZBar
 {
@@ -8,10 +9,15 @@ namespace MyZBar
     /// </summary>
     public class MyZBarCodeScannerScanSuccEventArgs : EventArgs
     {
-        public string Text { set { } }
+        public string Text { get; set; }
 
         public MyZBarCodeScannerScanSuccEventArgs() : base() { }
     }
+    /// <summary>
+    /// Plain stand-in of the camera scanner: ShowScanner presents a reader screen on the
+    /// controller; a code fed in by <see cref="Decode"/> or a <see cref="Cancel"/> closes it and
+    /// raises ScanSucc or Cancelled.
+    /// </summary>
     public class MyZBarCodeScanner
     {
         /// <summary>
@@ -22,8 +28,8 @@ namespace MyZBar
         EventHandler cancelled;
         public event EventHandler Cancelled
         {
-            add { }
-            remove { }
+            add { cancelled += value; }
+            remove { cancelled -= value; }
         }
         /// <summary>
         /// 扫描成功后的Section委托
@@ -32,9 +38,11 @@ namespace MyZBar
         EventHandler<MyZBarCodeScannerScanSuccEventArgs> scanSucc;
         public event EventHandler<MyZBarCodeScannerScanSuccEventArgs> ScanSucc
         {
-            add { }
-            remove { }
+            add { scanSucc += value; }
+            remove { scanSucc -= value; }
         }
+
+        private UIViewController m_reader;
 
         public MyZBarCodeScanner() { }
 
@@ -44,13 +52,41 @@ namespace MyZBar
         /// <value>The controller.</value>
         public object Controller
         {
-            set { }
+            get; set;
         }
 
         /// <summary>
         /// Shows the scanner.
         /// </summary>
-        public void ShowScanner() { }
+        public void ShowScanner()
+        {
+            m_reader = new UIViewController { Title = "Scan barcode" };
+            (Controller as UIViewController)?.PresentViewController(m_reader, true, null);
+        }
+
+        /// <summary>
+        /// The camera reads a code: the reader closes and ScanSucc is raised.
+        /// </summary>
+        public void Decode(string text)
+        {
+            CloseReader();
+            scanSucc?.Invoke(this, new MyZBarCodeScannerScanSuccEventArgs { Text = text });
+        }
+
+        /// <summary>
+        /// The user cancels the reader.
+        /// </summary>
+        public void Cancel()
+        {
+            CloseReader();
+            cancelled?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void CloseReader()
+        {
+            m_reader?.DismissViewController(true, null);
+            m_reader = null;
+        }
 
 
         /// <summary>

@@ -232,6 +232,31 @@ namespace Foundation
 		public string BundlePath { get; }
 		public string ResourcePath => BundlePath;
 
+		Dictionary<string, Dictionary<string, string>> stringTables;
+
+		/// <summary>The value of the key in the table (Localizable.strings by default) of the first language folder
+		/// (&lt;lang&gt;.lproj) that has it; else the given value.</summary>
+		public string LocalizedString(string key, string value, string table)
+		{
+			if (stringTables == null) {
+				stringTables = new Dictionary<string, Dictionary<string, string>>();
+				var lang = System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
+				foreach (var dir in new[] { lang + ".lproj", "Base.lproj", "en.lproj" }) {
+					var path = Path.Combine(BundlePath, dir);
+					if (!Directory.Exists(path)) continue;
+					foreach (var file in Directory.GetFiles(path, "*.strings")) {
+						var name = Path.GetFileNameWithoutExtension(file);
+						if (stringTables.ContainsKey(name)) continue;
+						var entries = new Dictionary<string, string>();
+						foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(File.ReadAllText(file), "\"((?:[^\"\\\\]|\\\\.)*)\"\\s*=\\s*\"((?:[^\"\\\\]|\\\\.)*)\"\\s*;"))
+							entries[System.Text.RegularExpressions.Regex.Unescape(m.Groups[1].Value)] = System.Text.RegularExpressions.Regex.Unescape(m.Groups[2].Value);
+						stringTables[name] = entries;
+					}
+				}
+			}
+			return stringTables.TryGetValue(table ?? "Localizable", out var t) && t.TryGetValue(key, out var v) ? v : value;
+		}
+
 		public string PathForResource(string name, string ofType)
 		{
 			var path = Path.Combine(BundlePath, string.IsNullOrEmpty(ofType) ? name : name + "." + ofType);

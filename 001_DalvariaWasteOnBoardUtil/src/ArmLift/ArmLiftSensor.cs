@@ -51,7 +51,7 @@ namespace Dalvaria.WasteOnBoard.Util.ArmLift
 		{
 		}
 
-		public string WasteType { set { m_wasteType = value; } }
+		public string WasteType { get { return m_wasteType; } set { m_wasteType = value; } }
 		public int LiftCount { get { return m_liftCount; } protected set { m_liftCount = value; } }
 		
 		public void ResetLiftCount()

@@ -236,11 +236,11 @@ namespace Dalvaria.WasteOnBoard.Util.BarcodeScanner
         #region Logging
 
         /// <summary>
-        /// Writes at trace level through the shared log.
+        /// Writes at debug level, the finest, through the shared log.
         /// </summary>
         private void AppendLog(string log)
         {
-		    Log.AddEntryTrace(log);
+		    Logger.Debug(LogSource, log);
 		}
 
         #endregion

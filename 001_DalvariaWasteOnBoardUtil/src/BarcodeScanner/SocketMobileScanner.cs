@@ -1,7 +1,6 @@
 using System;
 
 using MonoTouch;
-using MonoTouch.UIKit;
 using MyScanApiHelperBinding;
 
 namespace Dalvaria.WasteOnBoard.Util.BarcodeScanner

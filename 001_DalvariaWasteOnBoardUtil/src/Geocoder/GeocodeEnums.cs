@@ -8,7 +8,10 @@ namespace Dalvaria.WasteOnBoard.Util.Geocoder
         Inited,
         Searching,
         Completed,
-        ErrorOccured
+        ErrorOccured,
+        NoResult,
+        JustOneMatch,
+        MultipleMatches
     }
 
     /// <summary>

@@ -170,7 +170,7 @@ namespace Dalvaria.WasteOnBoard.Util.Geocoder
 		{
 			m_address = address;
 			DoSearchAsny(new ForwardGeoRequest(address, m_regionType == PlaceFinderRegion.Country ? "countryCode:" + m_regionValue :
-				m_regionType == PlaceFinderRegion.StateOrTerritory ? "state:" + m_regionValue : null, m_regionBounds));
+				m_regionType == PlaceFinderRegion.AdministrativeArea ? "state:" + m_regionValue : null, m_regionBounds));
 		}
 
 		public void Search(double latitude, double longitude)

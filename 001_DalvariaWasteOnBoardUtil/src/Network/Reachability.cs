@@ -1,7 +1,7 @@
 using System;
 
 using SystemConfiguration;
-using MonoTouch.CoreFoundation;
+using CoreFoundation;
 
 namespace Dalvaria.WasteOnBoard.Util.Network
 {

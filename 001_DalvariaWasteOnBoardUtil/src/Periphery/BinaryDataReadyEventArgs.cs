@@ -11,7 +11,10 @@ namespace Dalvaria.WasteOnBoard.Util.Periphery
 
 		public BinaryDataReadyEventArgs (byte[] data)
 		{
+			Data = data;
 		}
+
+		public byte[] Data { get; }
 		
 		public int LengthParsed { set { lengthParsed = value; } }
 	}

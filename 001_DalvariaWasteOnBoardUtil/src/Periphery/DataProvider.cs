@@ -177,6 +177,13 @@ namespace Dalvaria.WasteOnBoard.Util.Periphery
 
 		protected void AppendData(byte[] buff, int actualRead)
 		{
+			byte[] actual = new byte[actualRead];
+			Array.Copy(buff, actual, actualRead);
+			RawDataReceived?.Invoke(this, new BinaryDataReadyEventArgs(actual));
+			if (m_isBinaryFormat)
+				AppendBinaryData(actual);
+			else
+				AppendTextData(buff, actualRead);
 		}
 		
 		private void AppendBinaryData(byte[] actual)
@@ -192,12 +199,25 @@ namespace Dalvaria.WasteOnBoard.Util.Periphery
 			lengthParsed = 0;
 		}
 		
+		/// <summary>
+		/// Buffers the text and hands on each complete line (ended by the line separator).
+		/// </summary>
 		private void AppendTextData(byte[] buff, int actualRead)
 		{
+			m_textBuffer += System.Text.Encoding.ASCII.GetString(buff, 0, actualRead);
+			char[] separator = m_lineSeparator ?? new[] { '\r', '\n' };
+			int end;
+			while ((end = m_textBuffer.IndexOfAny(separator)) >= 0) {
+				string line = m_textBuffer.Substring(0, end);
+				m_textBuffer = m_textBuffer.Substring(end + 1);
+				if (line.Length > 0)
+					OnDataReceived(line);
+			}
 		}
 		
 		protected virtual void OnDataReceived(string data)
 		{
+			TextReceived?.Invoke(this, new TextReadyEventArgs(data));
 		}
 
 		protected virtual void OnDataReceived(string data, byte[] rawData)

@@ -9,6 +9,9 @@ namespace Dalvaria.WasteOnBoard.Util.Periphery
 	{
 		public TextReadyEventArgs (string text)
 		{
+			Text = text;
 		}
+
+		public string Text { get; }
 	}
 }

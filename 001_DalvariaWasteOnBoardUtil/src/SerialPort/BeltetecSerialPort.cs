@@ -84,7 +84,7 @@ namespace Dalvaria.WasteOnBoard.Util.SerialPort
 			Beltetec.rsp_stat rs = s_rscMgr.Open();
 
 			if (rs != Beltetec.rsp_stat.RscSuccess) {
-				ChangeStatus(SerialPortStatus.Error, "Can't Open Beltetec Cable, error:" + rs.ToString());
+				ChangeStatus(SerialPortStatus.ErrorOccured, "Can't Open Beltetec Cable, error:" + rs.ToString());
 
 				Logger.Error(LogSource, new Exception("Can't open cable"));
 			} else {
@@ -178,6 +178,11 @@ namespace Dalvaria.WasteOnBoard.Util.SerialPort
 				}
 				return (int)rxBufferAvail;
 			}
+		}
+
+		public int Read(byte[] buff, int i, int bytesToRead)
+		{
+			return s_rscMgr.Read(buff, i, bytesToRead);
 		}
 
 		/// <summary>

@@ -1,5 +1,4 @@
 using System;
-using Dalvaria.WasteOnBoard.Localization;
 
 namespace Dalvaria.WasteOnBoard.Util.SerialPort
 {
@@ -119,6 +118,19 @@ namespace Dalvaria.WasteOnBoard.Util.SerialPort
         {
         }
 
+        public SerialPinChangedEventArgs(bool ctsHolding, bool dsrHolding, bool cdHolding)
+        {
+            CtsHolding = ctsHolding;
+            DsrHolding = dsrHolding;
+            CDHolding = cdHolding;
+        }
+
+        public bool CtsHolding { get; }
+
+        public bool DsrHolding { get; }
+
+        public bool CDHolding { get; }
+
         public SerialPinChange EventType
         {
             get;
@@ -138,7 +150,13 @@ namespace Dalvaria.WasteOnBoard.Util.SerialPort
     {
         public SerialPortStatusChangedEventArgs(SerialPortStatus status, string message)
         {
+            Status = status;
+            Message = message;
         }
+
+        public SerialPortStatus Status { get; }
+
+        public string Message { get; }
     }
 
     public class SerialDataReceivedEventArgs : EventArgs
@@ -174,6 +192,7 @@ namespace Dalvaria.WasteOnBoard.Util.SerialPort
     public enum SerialPortStatus
     {
         Unknown,
+        Opening,
         Opened,
         Closed,
         ErrorOccured

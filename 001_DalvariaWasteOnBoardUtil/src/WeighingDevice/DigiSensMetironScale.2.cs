@@ -10,6 +10,12 @@ namespace Dalvaria.WasteOnBoard.Util.WeighingDevice
 		/// </summary>
 		public class DigiSensWeightEventArgs : WeightUpdatedEventArgs
 		{
+			public DigiSensWeightEventArgs(WeightData weight, StatusOfMeasure status)
+				: base(weight)
+			{
+				Status = status;
+			}
+
 			public Dalvaria.WasteOnBoard.Util.WeighingDevice.DigiSensMetironScale.StatusOfMeasure Status { get; internal set; }
 		}
 		

@@ -1,8 +1,8 @@
 using CoreGraphics;
 using System;
 using System.Threading;
-using Dalvaria.WasteOnBoard.iPhone;
 using Dalvaria.WasteOnBoard.Util;
+using Dalvaria.WasteOnBoard.Util.Periphery;
 
 namespace Dalvaria.WasteOnBoard.Util.WeighingDevice
 {
@@ -17,6 +17,10 @@ namespace Dalvaria.WasteOnBoard.Util.WeighingDevice
 		/// Stays -1 until the first data with a channel arrives.
 		/// </summary>
 		private int m_channel = -1;
+
+		public ElphinestoneScale(DataProvider dataProvider) : base(dataProvider)
+		{
+		}
 
 		private void DataProvider_StatusChanged(object sender, EventArgs e)
 		{

@@ -45,6 +45,57 @@ namespace Dalvaria.WasteOnBoard.Util.WeighingDevice
 
 		private void m_dataProvider_DataReceived(object sender, TextReadyEventArgs e)
 		{
+			if (!m_PauseUpdate)
+				OnTextReceived(e.Text);
+		}
+
+		/// <summary>
+		/// A line of text from the device; a scale that talks in text reads its weights from it.
+		/// </summary>
+		protected virtual void OnTextReceived(string text)
+		{
+			DataReceivingStarted = true;
+		}
+
+		protected ScaleState m_state;
+
+		/// <summary>
+		/// Setting a new state raises StatusChanged.
+		/// </summary>
+		protected ScaleState State
+		{
+			set {
+				if (m_state != value) {
+					m_state = value;
+					OnStatusChanged();
+				}
+			}
+		}
+
+		public ScaleState CurrState
+		{
+			get { return m_state; }
+		}
+
+		/// <summary>
+		/// Set once the first data arrived from the device.
+		/// </summary>
+		public bool DataReceivingStarted { get; protected set; }
+
+		public event EventHandler StatusChanged;
+
+		protected void OnStatusChanged()
+		{
+			StatusChanged?.Invoke(this, EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// A new reading in the scale's target unit.
+		/// </summary>
+		protected void OnDataUpdated(float weight)
+		{
+			Weight = new WeightData(weight, m_targetUnit);
+			OnWeightUpdated(new WeightUpdatedEventArgs(Weight));
 		}
 
 		/// <summary>
@@ -81,18 +132,21 @@ namespace Dalvaria.WasteOnBoard.Util.WeighingDevice
 
 		protected virtual void OnWeightAdded(WeightUpdatedEventArgs args)
 		{
+			WeightAdded?.Invoke(this, args);
 		}
 
 		public event EventHandler<WeightUpdatedEventArgs> WeightAdded;
 
 		protected virtual void OnWeightSubtraced(WeightUpdatedEventArgs args)
 		{
+			WeightSubtracted?.Invoke(this, args);
 		}
 
 		public event EventHandler<WeightUpdatedEventArgs> WeightSubtracted;
 
 		protected virtual void OnWeightUpdated(WeightUpdatedEventArgs args)
 		{
+			WeightUpdated?.Invoke(this, args);
 		}
 		
 		public event EventHandler<WeightUpdatedEventArgs> WeightUpdated;

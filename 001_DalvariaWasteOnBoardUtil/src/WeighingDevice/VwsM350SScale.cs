@@ -30,6 +30,27 @@ namespace Dalvaria.WasteOnBoard.Util.WeighingDevice
 
 		public VwsM350SScale(DataProvider dataProvider) : base(dataProvider)
 		{
+			ScaleType = ScaleType.VwsM350S;
+		}
+
+		/// <summary>
+		/// Each reading is a number, optionally followed by its unit ("1250.5 kg"); other lines are skipped.
+		/// </summary>
+		protected override void OnTextReceived(string text)
+		{
+			foreach (string line in text.Split(s_separator, StringSplitOptions.RemoveEmptyEntries)) {
+				string[] parts = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+				float weight;
+				if (parts.Length == 0 || !float.TryParse(parts[0], NumberStyles.Float, _enUSCulture, out weight)) {
+					Logger.Debug(LogSource, "Not a weight: " + line);
+					continue;
+				}
+				UnitOfMessure unit;
+				if (parts.Length < 2 || !Enum.TryParse(parts[1], true, out unit))
+					unit = UnitOfMessure.Kg;
+				Weight = new WeightData(weight, unit);
+				OnWeightUpdated(new WeightUpdatedEventArgs(Weight));
+			}
 		}
 
 		private void DataProvider_StatusChanged(object sender, EventArgs e)

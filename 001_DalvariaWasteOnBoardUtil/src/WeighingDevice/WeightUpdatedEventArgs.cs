@@ -1,5 +1,4 @@
 using System;
-using Dalvaria.WasteOnBoard.Util.Localization;
 
 namespace Dalvaria.WasteOnBoard.Util.WeighingDevice
 {
@@ -10,11 +9,19 @@ namespace Dalvaria.WasteOnBoard.Util.WeighingDevice
     {
         public WeightUpdatedEventArgs(WeightData weight)
         {
+            Weight = weight;
         }
 
         public WeightUpdatedEventArgs(string operation, int sequence, WeightData weight)
+            : this(weight)
         {
+            Operation = operation;
+            Sequence = sequence;
         }
+
+        public string Operation { get; }
+
+        public int Sequence { get; }
 
         public WeightData Weight
         {

@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using Dalvaria.WasteOnBoard.Util;
+
+namespace Dalvaria.WasteOnBoard.Web.Data.CommonMessage
+{
+	/// <summary>
+	/// Log entries gathered for one upload. Info and Error entries can carry the entries of lower
+	/// rank that belong to them (Warns), which go up with them.
+	/// </summary>
+	public class LogCollection
+	{
+		private readonly ConditionalWeakTable<LogItem, Info> m_infos = new ConditionalWeakTable<LogItem, Info>();
+		private readonly ConditionalWeakTable<LogItem, Error> m_errors = new ConditionalWeakTable<LogItem, Error>();
+
+		/// <summary>
+		/// Sends the entries of one device and time range; set by the data layer that talks to the back office.
+		/// </summary>
+		public static Func<string, DateTime, DateTime, IList<LogItem>, Task> Uploader { get; set; }
+
+		public List<LogItem> Logs { get; set; } = new List<LogItem>();
+
+		public Info[] Infos
+		{
+			get { return Logs.Where(l => l.Level == LogItem.LogLevel.Info.ToString()).Select(l => m_infos.GetValue(l, item => new Info(item))).ToArray(); }
+		}
+
+		public Error[] Errors
+		{
+			get {
+				return Logs.Where(l => l.Level == LogItem.LogLevel.Warn.ToString() || l.Level == LogItem.LogLevel.Error.ToString() || l.Level == LogItem.LogLevel.Fatal.ToString())
+					.Select(l => m_errors.GetValue(l, item => new Error(item))).ToArray();
+			}
+		}
+
+		public Task Push(LogItem item)
+		{
+			Logs.Add(item);
+			return Task.FromResult(true);
+		}
+
+		/// <summary>
+		/// Every entry, each followed by the entries attached to it.
+		/// </summary>
+		public IList<LogItem> Flatten()
+		{
+			var all = new List<LogItem>();
+			foreach (LogItem log in Logs) {
+				all.Add(log);
+				Info info;
+				Error error;
+				if (m_infos.TryGetValue(log, out info))
+					all.AddRange(info.Warns.Flatten());
+				if (m_errors.TryGetValue(log, out error))
+					all.AddRange(error.Warns.Flatten());
+			}
+			return all;
+		}
+
+		public Task UpLoad(string deviceId, DateTime startUtcTime, DateTime endUtcTime)
+		{
+			Func<string, DateTime, DateTime, IList<LogItem>, Task> uploader = Uploader;
+			if (uploader == null)
+				throw new InvalidOperationException("No log uploader is set");
+			return uploader(deviceId, startUtcTime, endUtcTime, Flatten());
+		}
+	}
+
+	/// <summary>
+	/// An Info entry with the entries attached to it.
+	/// </summary>
+	public class Info
+	{
+		public Info(LogItem log)
+		{
+			Log = log;
+		}
+
+		public LogItem Log { get; }
+
+		public string Source
+		{
+			get { return Log.Source; }
+		}
+
+		public LogCollection Warns { get; } = new LogCollection();
+	}
+
+	/// <summary>
+	/// A Warn, Error or Fatal entry with the entries attached to it.
+	/// </summary>
+	public class Error
+	{
+		public Error(LogItem log)
+		{
+			Log = log;
+		}
+
+		public LogItem Log { get; }
+
+		public string Source
+		{
+			get { return Log.Source; }
+		}
+
+		public LogCollection Warns { get; } = new LogCollection();
+	}
+}
