@@ -396,7 +396,14 @@ namespace UIKit
 			set => view = value;
 		}
 
-		public virtual void LoadView() => view = new UIView(UIScreen.MainScreen.Bounds);
+		public virtual void LoadView()
+		{
+			bool loaded = false;
+			LoadViewFromNib(ref loaded);
+			if (!loaded) view = new UIView(UIScreen.MainScreen.Bounds);
+		}
+
+		partial void LoadViewFromNib(ref bool loaded);
 		public virtual void ViewDidLoad() { }
 		public virtual void ViewWillAppear(bool animated) { }
 		public virtual void ViewDidAppear(bool animated) { }
