@@ -5,7 +5,7 @@ namespace Dalvaria.WasteOnBoard.UILib
     using Foundation;
     using Dalvaria.WasteOnBoard.Util;
 
-    public class AudioPlaybackManager
+    public partial class AudioPlaybackManager
     {
         public class PlaybackProgressEventArgs : EventArgs
         {
@@ -14,7 +14,13 @@ namespace Dalvaria.WasteOnBoard.UILib
             /// </summary>
             public PlaybackProgressEventArgs(NSUrl url, double currentTime)
             {
+                Url = url;
+                CurrentTime = currentTime;
             }
+
+            public NSUrl Url { get; private set; }
+
+            public double CurrentTime { get; private set; }
         }
     }
 }

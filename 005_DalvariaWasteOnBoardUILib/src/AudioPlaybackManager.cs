@@ -1,7 +1,7 @@
 using System;
 using AVFoundation;
 using Foundation;
-using Util.Diagnostics;
+using Dalvaria.WasteOnBoard.Util;
 
 namespace Dalvaria.WasteOnBoard.UILib
 {
@@ -88,19 +88,19 @@ namespace Dalvaria.WasteOnBoard.UILib
 			m_audioSession = AVAudioSession.SharedInstance ();
             var err = m_audioSession.SetCategory (AVAudioSession.CategoryPlayback);
             if (err != null) {
-                Logger.Instance.Information (LogSource, $"Error setting audio session category : {err}");
+                Logger.Info (LogSource, $"Error setting audio session category : {err}");
             }
             err = m_audioSession.SetActive (true);
             if (err != null) {
-                Logger.Instance.Information (LogSource, $"Error making audio session active : {err}");
+                Logger.Info (LogSource, $"Error making audio session active : {err}");
             }
 
 			// we receive the event notifications from the AVAudioSession object
 			m_audioSession.BeginInterruption += HandleBeginInterruption;
             m_audioSession.EndInterruption += HandleEndInterruption;
 
-			m_player.BeginInterruption += (sender, e) => Logger.Instance.Information(LogSource, "BeginInterruption on audio player");
-			m_player.EndInterruption += (sender, e) => Logger.Instance.Information(LogSource, "EndInterruption on audio player");
+			m_player.BeginInterruption += (sender, e) => Logger.Info(LogSource, "BeginInterruption on audio player");
+			m_player.EndInterruption += (sender, e) => Logger.Info(LogSource, "EndInterruption on audio player");
 
 			// Playing is raised before Play starts, and only when PrepareToPlay succeeds.
 			if (m_player.PrepareToPlay()) {
@@ -143,27 +143,24 @@ namespace Dalvaria.WasteOnBoard.UILib
 
 		private void OnStatusChanged(PlaybackStatus status) 
 		{
-			// Status changes are logged only at Trace level, but events are always raised.
-			if (Logger.LogLevel == LogLevel.Trace)
-				Logger.Instance.Information (LogSource, "Player status changed : " + status);
+			// Status changes are logged at Debug level, and events are always raised.
+			Logger.Debug (LogSource, "Player status changed : " + status);
 
 			if (PlaybackStatusChanged != null) {
-				var args = new PlaybackStatusEventArgs ();
-				args.Status = status;
+				var args = new PlaybackStatusEventArgs (m_currentUrl, status);
 				PlaybackStatusChanged (this, args);
 			}
 		}
 
 		private void OnErrorOccured(string error) {
-			Logger.Instance.Error (LogSource, error);
+			Logger.Error (LogSource, new Exception (error));
             OnStatusChanged (PlaybackStatus.Stopped);
 		}
 
 		private void OnUpdateProgress (double currentTime)
 		{
 			if (PlaybackProgressUpdated != null) {
-				var args = new PlaybackProgressEventArgs ();
-				args.CurrentTime = currentTime;
+				var args = new PlaybackProgressEventArgs (m_currentUrl, currentTime);
 				PlaybackProgressUpdated (this, args);
 			}
 		}

@@ -66,8 +66,25 @@ namespace Dalvaria.WasteOnBoard.UILib
 
         public WeakReference<UIView> MovableContainerView {get; private set;}
 
+        /// <summary>
+        /// Set by KeyboardHelpers.EnsureTextFieldVisible: while true, keyboard changes leave the view where it is.
+        /// </summary>
+        public bool DisableNotification { get; set; }
+
+        /// <summary>
+        /// Told by KeyboardHelpers of every keyboard change: when the keyboard goes down the view is put back.
+        /// </summary>
+        public void MonitorView (WeakReference<UIView> movableContainerView, bool keyboardUp)
+        {
+            UIView view;
+            if (!DisableNotification && !keyboardUp && movableContainerView != null && movableContainerView.TryGetTarget (out view))
+                ResetTheView (view);
+        }
+
         protected void KeyboardHideNotification (NSNotification notification)
         {
+            if (DisableNotification)
+                return;
             UIView view;
             if((MovableContainerView != null) && MovableContainerView.TryGetTarget(out view))
                 ResetTheView( view );
@@ -75,6 +92,8 @@ namespace Dalvaria.WasteOnBoard.UILib
 
         protected void KeyboardUpNotification (NSNotification notification)
         {
+            if (DisableNotification)
+                return;
             // this will be called before the screen moves
             NSDictionary userInfo = notification.UserInfo;
             var keyboardEndFrame = userInfo.ObjectForKey( UIKeyboard.FrameEndUserInfoKey ) as NSValue;

@@ -6,6 +6,7 @@ using CoreAnimation;
 using CoreGraphics;
 using Foundation;
 using UIKit;
+using Dalvaria.WasteOnBoard.UILib.ExtensionMethods;
 
 namespace Dalvaria.WasteOnBoard.UILib
 {

@@ -68,7 +68,7 @@ namespace Dalvaria.WasteOnBoard.UILib
 
 			// Calling again for the same container only toggles it and never adds a second
 			// monitor.
-			var monitor = _monitors.Find (m => m.MovableContainerView == movableContainerView);
+			var monitor = _monitors.Find (m => m.MovableContainerView.TryGetTarget (out var view) && view == movableContainerView);
 			if (monitor == null) {
 				monitor = new EnsureTextFieldsVisibleWhenKeyboardShows (movableContainerView);
 				_monitors.Add (monitor);

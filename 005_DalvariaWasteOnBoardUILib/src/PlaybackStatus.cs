@@ -1,12 +1,14 @@
 namespace Dalvaria.WasteOnBoard.UILib
 {
-    /// <summary>
-    /// Playback states; ErrorOccured marks a failed playback.
-    /// </summary>
-    public enum PlaybackStatus
-    {
-        Playing,        // playing audio
-        Stopped,        // stopped audio
-        ErrorOccured
-    }
+	/// <summary>
+	/// The states AudioPlaybackManager reports through PlaybackStatusChanged.
+	/// </summary>
+	public enum PlaybackStatus
+	{
+		Stopped,
+		Playing,
+		PlaybackCompleted,
+		InterruptionBegan,
+		InterruptionEnded
+	}
 }

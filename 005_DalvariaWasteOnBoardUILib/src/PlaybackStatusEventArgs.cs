@@ -7,6 +7,8 @@ namespace Dalvaria.WasteOnBoard.UILib
     {
 		public PlaybackStatusEventArgs(NSUrl url, PlaybackStatus status)
 		{
+			Url = url;
+			Status = status;
 		}
 
         /// <summary>
@@ -15,7 +17,15 @@ namespace Dalvaria.WasteOnBoard.UILib
         /// </summary>
         public PlaybackStatusEventArgs(NSUrl url, string error)
         {
+            Url = url;
+            Error = error;
         }
+
+        public NSUrl Url { private set; get; }
+
+        public PlaybackStatus Status { private set; get; }
+
+        public string Error { private set; get; }
 
         public double CurrentTime { private set; get; }
     }

@@ -1,6 +1,5 @@
 using System;
 using Foundation;
-using Dalvaria.WasteOnBoard.Model;
 using UIKit;
 
 namespace Dalvaria.WasteOnBoard.UILib

@@ -2,7 +2,6 @@ using UIKit;
 using Foundation;
 using CoreGraphics;
 using System.Xml.Serialization;
-using CoreImage;
 using Dalvaria.WasteOnBoard.Util;
 
 namespace Dalvaria.WasteOnBoard.UILib

@@ -1,8 +1,6 @@
 using Foundation;
 using UIKit;
-using CoreText;
 using CoreGraphics;
-using Dalvaria.WasteOnBoard.Model;
 
 namespace Dalvaria.WasteOnBoard.UILib
 {

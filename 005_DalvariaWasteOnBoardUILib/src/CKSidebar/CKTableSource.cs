@@ -28,6 +28,26 @@ namespace Dalvaria.WasteOnBoard.UILib.CKSidebar
     
     public event EventHandler<ICKSidebarItem> OnSelectedBarItem;
 
+    public override nint RowsInSection (UITableView tableview, nint section)
+    {
+      return _controllers.Count;
+    }
+
+    /// <summary>
+    /// One sidebar cell per item: its icons and title, active when it is the selected item.
+    /// </summary>
+    public override UITableViewCell GetCell (UITableView tableView, Foundation.NSIndexPath indexPath)
+    {
+      var item = _controllers [(int)indexPath.Row];
+      var cell = tableView.DequeueReusableCell (CKSideBarCell.CellIdentifier) as CKSideBarCell
+        ?? new CKSideBarCell (UITableViewCellStyle.Default, CKSideBarCell.CellIdentifier);
+      cell.SelectedImage = item.BarItem?.Selected;
+      cell.UnSelectedImage = item.BarItem?.UnSelected;
+      cell.TitleLabel.Text = item.Title;
+      cell.IsActive = item == SelectedBarItem;
+      return cell;
+    }
+
     // optional override
     public override void RowSelected (UITableView tableView, Foundation.NSIndexPath indexPath)
     {

@@ -6,7 +6,8 @@ using System.Linq;
 using CoreAnimation;
 using CoreGraphics;
 using UIKit;
-using Util.Diagnostics;
+using Dalvaria.WasteOnBoard.Util;
+using Dalvaria.WasteOnBoard.UILib.ExtensionMethods;
 
 namespace Dalvaria.WasteOnBoard.UILib.MyCardView
 {    
@@ -358,7 +359,7 @@ namespace Dalvaria.WasteOnBoard.UILib.MyCardView
 				item.CardView.SetNeedsDisplay ();
 				LayoutItems (index, index);
 			} else {
-				Logger.Instance.Error (LogSource, String.Format ("Error reloading item at index {0}, valid item indexes = {1}", index, String.Join (",", Enumerable.Range (0, m_items.Count))));
+				Logger.Error (LogSource, new Exception (String.Format ("Error reloading item at index {0}, valid item indexes = {1}", index, String.Join (",", Enumerable.Range (0, m_items.Count)))));
 			}
 		}
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using CoreGraphics;
 using Foundation;
-using MapKit;
 using UIKit;
 
 namespace Dalvaria.WasteOnBoard.UILib.MyTableView
@@ -33,6 +32,42 @@ namespace Dalvaria.WasteOnBoard.UILib.MyTableView
 			public DataSource(MyTableView tableView)
 			{
 				m_tableView = tableView;
+			}
+
+			public override nint NumberOfSections(UITableView tableView)
+			{
+				return m_tableView.Sections.Count;
+			}
+
+			public override nint RowsInSection(UITableView tableview, nint section)
+			{
+				return m_tableView.Sections[(int)section].Rows.Count;
+			}
+
+			public override string TitleForHeader(UITableView tableView, nint section)
+			{
+				return m_tableView.Sections[(int)section].Header;
+			}
+
+			public override string TitleForFooter(UITableView tableView, nint section)
+			{
+				return m_tableView.Sections[(int)section].Footer;
+			}
+
+			/// <summary>
+			/// A cell holding the row's view, checked when the row is selected.
+			/// </summary>
+			public override UITableViewCell GetCell(UITableView tableView, NSIndexPath indexPath)
+			{
+				var section = m_tableView.Sections[(int)indexPath.Section];
+				var row = section.Rows[(int)indexPath.Row];
+				row.Section = section;
+
+				var cell = new UITableViewCell(UITableViewCellStyle.Default, null);
+				cell.ContentView.AddSubview(row.View);
+				cell.UserInteractionEnabled = row.Enabled;
+				cell.Accessory = row.Selected ? UITableViewCellAccessory.Checkmark : UITableViewCellAccessory.None;
+				return cell;
 			}
 
 			public override void RowSelected(UITableView tableView, Foundation.NSIndexPath indexPath)

@@ -4,8 +4,7 @@ namespace Dalvaria.WasteOnBoard.UILib.SideTab
     using Foundation;
     using UIKit;
 
-    [Register ("SideTabViewController")]
-    public class SideTabViewController : UIViewController
+    public partial class SideTabViewController : UIViewController
     {
         public class SelectedItemChangedEventArgs : EventArgs
         {
@@ -15,7 +14,13 @@ namespace Dalvaria.WasteOnBoard.UILib.SideTab
             /// </summary>
             internal SelectedItemChangedEventArgs(SideTabItem oldItem, SideTabItem newItem)
             {
+                OldItem = oldItem;
+                NewItem = newItem;
             }
+
+            public SideTabItem OldItem { get; private set; }
+
+            public SideTabItem NewItem { get; private set; }
         }
     }
 }

@@ -20,6 +20,10 @@ namespace Dalvaria.WasteOnBoard.UILib.SideTab
         /// <summary>
         /// Never display the view.
         /// </summary>
-        None
+        None,
+        /// <summary>
+        /// The default: in the inner content view beside the tab bar, as Left.
+        /// </summary>
+        Default = Left
     }
 }

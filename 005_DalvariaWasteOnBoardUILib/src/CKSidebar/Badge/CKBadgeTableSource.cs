@@ -38,6 +38,27 @@ namespace Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge
 
     public event EventHandler<ICKBadgeSidebarItem> OnSelectedBarItem;
 
+    public override nint RowsInSection (UITableView tableview, nint section)
+    {
+      return Count;
+    }
+
+    /// <summary>
+    /// One badge cell per item: its icons, title and badge text, active when it is the selected item.
+    /// </summary>
+    public override UITableViewCell GetCell (UITableView tableView, NSIndexPath indexPath)
+    {
+      var item = _controllers [(int)indexPath.Row];
+      var cell = tableView.DequeueReusableCell (CellIdentifier) as CKBagdeSideBarCell
+        ?? new CKBagdeSideBarCell (UITableViewCellStyle.Default, CellIdentifier);
+      cell.SelectedImage = item.BarItem?.Selected;
+      cell.UnSelectedImage = item.BarItem?.UnSelected;
+      cell.TitleLabel.Text = item.Title;
+      cell.BadgeString = item.BadgeText;
+      cell.IsActive = item == SelectedBarItem;
+      return cell;
+    }
+
     public override void RowSelected (UITableView tableView, NSIndexPath indexPath)
     {
       var badgeBarItem = _controllers [(int)indexPath.Row];
