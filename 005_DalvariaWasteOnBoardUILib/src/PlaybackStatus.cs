@@ -1,14 +1,15 @@
 namespace Dalvaria.WasteOnBoard.UILib
 {
-	/// <summary>
-	/// The states AudioPlaybackManager reports through PlaybackStatusChanged.
-	/// </summary>
-	public enum PlaybackStatus
-	{
-		Stopped,
-		Playing,
-		PlaybackCompleted,
-		InterruptionBegan,
-		InterruptionEnded
-	}
+    /// <summary>
+    /// Playback states; ErrorOccured marks a failed playback.
+    /// </summary>
+    public enum PlaybackStatus
+    {
+        Playing,        // playing audio
+        Stopped,        // stopped audio
+        ErrorOccured,
+        PlaybackCompleted,  // reached the end of the audio
+        InterruptionBegan,  // the audio session was interrupted
+        InterruptionEnded   // the interruption is over
+    }
 }

@@ -1,7 +1,7 @@
 namespace Dalvaria.WasteOnBoard.UILib.SideTab
 {
     /// <summary>
-    /// Which end of the side tab bar a tab button (or separator) is placed at.
+    /// The edge of the side tab that the tab buttons line up against.
     /// </summary>
     public enum TabButtonAlignment
     {

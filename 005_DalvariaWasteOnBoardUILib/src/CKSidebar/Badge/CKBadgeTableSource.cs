@@ -50,7 +50,7 @@ namespace Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge
     {
       var item = _controllers [(int)indexPath.Row];
       var cell = tableView.DequeueReusableCell (CellIdentifier) as CKBagdeSideBarCell
-        ?? new CKBagdeSideBarCell (UITableViewCellStyle.Default, CellIdentifier);
+        ?? new CKBagdeSideBarCell (UITableViewCellStyle.Subtitle, CellIdentifier);
       cell.SelectedImage = item.BarItem?.Selected;
       cell.UnSelectedImage = item.BarItem?.UnSelected;
       cell.TitleLabel.Text = item.Title;

@@ -1,0 +1,138 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using CoreGraphics;
+using Dalvaria.WasteOnBoard.UILib;
+using Dalvaria.WasteOnBoard.UILib.CKSidebar;
+using Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge;
+using Dalvaria.WasteOnBoard.UILib.MyCardView;
+using Dalvaria.WasteOnBoard.UILib.MyTableView;
+using Dalvaria.WasteOnBoard.UILib.SideTab;
+using Foundation;
+using UIKit;
+using Xunit;
+
+namespace WasteOnBoard.Tests.UILib
+{
+	public class UILibTests
+	{
+		static T Find<T>(UIView view) where T : UIView =>
+			view as T ?? view.Subviews.Select(Find<T>).FirstOrDefault(v => v != null);
+
+		// J01/J09: the iPad sidebar lists one row per screen with its title, keeps the badge text, and a tap shows the screen.
+		[Fact]
+		public void BadgeSidebarGivesARowPerScreenAndShowsTheTappedOne()
+		{
+			var items = new List<ICKBadgeSidebarItem> {
+				new CKBadgeSidebarItem (new UIViewController { Title = "Home" }, "home.png") { Name = "home", Title = "Home" },
+				new CKBadgeSidebarItem (new UIViewController { Title = "Jobs" }, "jobs.png") { Name = "order", Title = "Jobs" },
+			};
+			var sidebar = new CKBagdeSideBarController (items);
+			sidebar.SetViewControllers (items);
+			sidebar.UpdateBadge ("order", "3");
+			var table = Find<UITableView> (sidebar.View);
+
+			Assert.Equal (new[] { "Home", "Jobs" }, table.VisibleCells.Select (c => ((CKSideBarCell)c).TitleLabel.Text));
+			Assert.Equal ("3", items[1].BadgeText);
+			Assert.Equal (items.Select (i => i.Controller), sidebar.ChildViewControllers);
+
+			table.SendRowSelected (NSIndexPath.FromRowSection (1, 0));
+			Assert.Same (items[1].Controller, sidebar.PresentedViewController);
+		}
+
+		// J01: the side tab bar switches content when another tab button is touched.
+		[Fact]
+		public void SideTabsSwitchToTheTouchedTab()
+		{
+			var tabs = new SideTabViewController ();
+			var first = new SideTabItem (new UIButton { Tag = 0 }, new UIView (), ViewLocation.FullScreen);
+			var second = new SideTabItem (new UIButton { Tag = 1 }, new UIView (), ViewLocation.FullScreen);
+			tabs.AddTab (first);
+			tabs.AddTab (second);
+			SideTabItem newItem = null;
+			tabs.SelectedItemChanged += (s, e) => newItem = e.NewItem;
+
+			second.ButtonView.SendActionForControlEvents (UIControlEvent.TouchDownRepeat);
+
+			Assert.Same (second, tabs.SelectedItem);
+			Assert.Same (second, newItem);
+			Assert.False (second.ButtonView.Enabled);
+			Assert.True (first.ButtonView.Enabled);
+			Assert.Same (second.ContentView, tabs.View.Subviews.Last ());
+		}
+
+		// J19/J22: a table of sections gives a row per entry; in multiple mode a tap toggles the row's selection.
+		[Fact]
+		public void MyTableViewShowsARowPerEntryAndTogglesSelection()
+		{
+			var list = new MyTableView { SelectionMode = MyTableView.SelectionModes.Multiple };
+			var section = new Section ("Checks", null, null);
+			section.Rows.Add (new Row (new UIView (new CGRect (0, 0, 100, 40))) { Selectable = true });
+			section.Rows.Add (new Row (new UIView (new CGRect (0, 0, 100, 40))) { Selectable = true });
+			list.Sections.Add (section);
+			list.Reload ();
+			var table = Find<UITableView> (list);
+
+			Assert.Equal (2, table.VisibleCells.Length);
+			table.SendRowSelected (NSIndexPath.FromRowSection (1, 0));
+			Assert.Same (section.Rows[1], Assert.Single (list.SelectedRows));
+			table.SendRowSelected (NSIndexPath.FromRowSection (1, 0));
+			Assert.Empty (list.SelectedRows);
+		}
+
+		// J07/J33: cards are stacked top to bottom with the item space between them.
+		[Fact]
+		public void CardsViewStacksTheCards()
+		{
+			var cards = new MyCardsView (new CGRect (0, 0, 300, 500)) { ItemSpace = 10 };
+			var a = new CardItemWrapper (new UIView (new CGRect (0, 0, 50, 100)));
+			var b = new CardItemWrapper (new UIView (new CGRect (0, 0, 50, 60)));
+			cards.InsertCard (0, a);
+			cards.InsertCard (1, b);
+
+			Assert.Equal (new CGRect (0, 0, 300, 100), a.CardView.Frame);
+			Assert.Equal (new CGRect (0, 110, 300, 60), b.CardView.Frame);
+		}
+
+		// J06: sections keep their first position and enumerate in order.
+		[Fact]
+		public void SectionManagerNumbersSectionsOnce()
+		{
+			var sections = new SectionManager<string> ();
+			sections.Add ("Depot");
+			sections.Add ("Site 1");
+			sections.Add ("Depot");
+
+			Assert.Equal (new[] { "Depot", "Site 1" }, sections);
+			Assert.Equal (1, sections["Site 1"]);
+		}
+
+		// J14: a weight field takes digits only.
+		[Fact]
+		public void PositiveIntegerFieldRejectsOtherCharacters()
+		{
+			var field = new UITextField ();
+			Helpers.RestrictTextInputCharacters (field, Helpers.NumberRestriction.PositiveInteger);
+
+			Assert.True (field.SendTyped ("120"));
+			Assert.False (field.SendTyped ("-5"));
+			Assert.Equal ("120", field.Text);
+		}
+
+		// J11: a voice note plays when its file exists; a missing file reports Stopped.
+		[Fact]
+		public void AudioPlaybackReportsPlayingOrStopped()
+		{
+			var statuses = new List<PlaybackStatus> ();
+			var player = new AudioPlaybackManager ();
+			player.PlaybackStatusChanged += (s, e) => statuses.Add (e.Status);
+			var file = Path.GetTempFileName ();
+
+			player.Play (NSUrl.FromFilename (file));
+			player.Play (NSUrl.FromFilename (file + ".missing"));
+
+			Assert.Equal ("Playing,Stopped", string.Join (",", statuses));
+			File.Delete (file);
+		}
+	}
+}
