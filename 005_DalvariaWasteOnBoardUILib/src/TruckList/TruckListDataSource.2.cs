@@ -5,7 +5,7 @@ namespace Dalvaria.WasteOnBoard.UILib.TruckList
     using UIKit;
     using Dalvaria.WasteOnBoard.Model.Fleet;
 
-    public class TruckListDataSource : UITableViewSource
+    public partial class TruckListDataSource : UITableViewSource
     {
         public class RowEventArgs : EventArgs
         {
