@@ -7,6 +7,9 @@ namespace Dalvaria.WasteOnBoard.UILib
     {
         Playing,        // playing audio
         Stopped,        // stopped audio
-        ErrorOccured
+        ErrorOccured,
+        PlaybackCompleted,  // reached the end of the audio
+        InterruptionBegan,  // the audio session was interrupted
+        InterruptionEnded   // the interruption is over
     }
 }
