@@ -55,7 +55,7 @@ namespace Foundation
 	public partial class NSDate : NSObject
 	{
 		readonly DateTime utc;
-		NSDate(DateTime value) { utc = value.ToUniversalTime(); }
+		public NSDate(DateTime value) { utc = value.ToUniversalTime(); }
 		public static NSDate Now => new NSDate(DateTime.UtcNow);
 		public static explicit operator NSDate(DateTime value) => new NSDate(value);
 		public static explicit operator DateTime(NSDate value) => value.utc;
