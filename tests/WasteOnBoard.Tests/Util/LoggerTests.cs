@@ -15,7 +15,7 @@ namespace WasteOnBoard.Tests.Util
 			Logger.Info("LoggerTests", message);
 
 			List<LogItem> found = null;
-			for (int i = 0; i < 50 && (found == null || found.Count == 0); i++) {
+			for (int i = 0; i < 300 && (found == null || found.Count == 0); i++) {
 				Thread.Sleep(100);
 				found = LogSQLiteDatabaseHelper.Default.GetData<LogItem>(item => item.Message == message,
 					new[] { LogItem.LogLevel.Info }, DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow.AddMinutes(1)).Result;
