@@ -45,6 +45,31 @@ namespace Dalvaria.WasteOnBoard.DataAccess.BravoZaLicenseManagement
 		}
 	}
 
+	public delegate void VerifyLicenseCompletedEventHandler(object sender, VerifyLicenseCompletedEventArgs e);
+
+	/// <summary>
+	/// The answer of VerifyLicense, handed to the VerifyLicenseCompleted handlers.
+	/// </summary>
+	public class VerifyLicenseCompletedEventArgs : AsyncCompletedEventArgs
+	{
+		private readonly object[] results;
+
+		internal VerifyLicenseCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState)
+			: base(exception, cancelled, userState)
+		{
+			this.results = results;
+		}
+
+		public ServiceResult Result
+		{
+			get
+			{
+				RaiseExceptionIfNecessary();
+				return (ServiceResult)results[0];
+			}
+		}
+	}
+
 	/// <remarks/>
 	[GeneratedCode("System.Xml", "4.0.30319.17020")]
 	[Serializable]
@@ -53,6 +78,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.BravoZaLicenseManagement
 	[XmlType(Namespace = "http://schemas.datacontract.org/2004/07/USH.Domain.Services.LicenseManagement.V1")]
 	public class ServiceResult
 	{
+		/// <remarks/>
+		[XmlElement(IsNullable = true)]
+		public DateTime? LeaseExpiresUtc;
+
 		/// <remarks/>
 		[XmlIgnore]
 		public bool LeaseExpiresUtcSpecified;

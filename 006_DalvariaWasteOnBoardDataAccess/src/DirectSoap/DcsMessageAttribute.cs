@@ -18,6 +18,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		/// <param name="type">Maximum number of instances of this message allowed in a DCS1.5 message</param>
 		public DcsMessageAttribute(int messageId, DcsMessageType type)
 		{
+			MessageId = messageId;
+			Type = type;
 		}
 
 		public int MessageId
@@ -29,7 +31,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			// Private setters make the ID and type fixed after construction.
 			private set
 			{
-				
+				_messageId = value;
 			}
 		}
 
@@ -41,7 +43,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			}
 			private set
 			{
-				
+				_type = value;
 			}
 		}
 	}

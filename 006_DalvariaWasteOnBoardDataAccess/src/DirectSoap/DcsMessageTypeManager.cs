@@ -18,6 +18,13 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		/// </summary>
 		static DcsMessageTypeManager()
 		{
+			s_messageTypes = new Dictionary<int, Type>();
+			foreach (var type in typeof(DcsMessage).Assembly.GetTypes())
+			{
+				var attribute = (DcsMessageAttribute)Attribute.GetCustomAttribute(type, typeof(DcsMessageAttribute));
+				if (attribute != null && typeof(DcsMessage).IsAssignableFrom(type))
+					s_messageTypes[attribute.MessageId] = type;
+			}
 		}
 	}
 }

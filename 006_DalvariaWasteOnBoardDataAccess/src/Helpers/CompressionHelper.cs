@@ -1,6 +1,5 @@
 using System.ComponentModel.Design;
 using ICSharpCode.SharpZipLib.GZip;
-using Dalvaria.WasteOnBoard.Util.Debugging;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.Helpers
 {

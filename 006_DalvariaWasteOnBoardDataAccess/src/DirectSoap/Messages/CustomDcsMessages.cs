@@ -3,8 +3,6 @@ using System;
 using System.Xml;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
-using Dalvaria.WasteOnBoard.DataAccess.Api;
-using Dalvaria.WasteOnBoard.DataAccess.DataRepositories;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 {
@@ -13,26 +11,17 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
     [DcsMessage(26, DcsMessageType.Query)]
     public partial class WeighingDetailsForRouteMessage : DcsMessage, IStartMessage, IHasRouteUniqueIdReference, IHasWasteFlowNumber, IXmlSerializable, IJsonSerializable
     {
-        public int?  XCoord
+        public int? XCoord
         {
-            set
-            {
-
-            }
+            get; set;
         }
         public int? YCoord
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? OdoMeter
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         /// <summary>
         /// RouteUniqueIdReference fulfils IHasRouteUniqueIdReference, so its name and type must
@@ -40,53 +29,32 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? RouteUniqueIdReference
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? OrderUniqueIdReference
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public DateTime? StartTime
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? Pto1
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? Pto2
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public string WeighTicketNumber
         {
-            set
-            {
-                
-            }
+            get; set;
         }
 
         public int? Weight
         {
-            set
-            {
-                
-            }
+            get; set;
         }
 
         /// <summary>
@@ -94,24 +62,15 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string WasteFlowNumber
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? UniqueId
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public string FollowUpSheet
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         void IXmlSerializable.WriteXml(XmlWriter writer)
         {
@@ -126,40 +85,25 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
     [System.Xml.Serialization.XmlRoot("DCS_MESSAGE")]
     public partial class WeighingDetailsWithoutOrderMessage : DcsMessage, IEndMessageWithStart, IHasRouteUniqueIdReference, IHasWasteFlowNumber, IXmlSerializable, IJsonSerializable
     {
-        public int?  XCoord
+        public int? XCoord
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? YCoord
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? OdoMeter
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? RouteUniqueIdReference
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? OrderUniqueIdReference
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         /// <summary>
         /// This message implements IEndMessageWithStart, so it carries StartTime next to EndTime.
@@ -167,40 +111,25 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public DateTime? StartTime
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public DateTime? EndTime
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public string WeighTicketNumber
         {
-            set
-            {
-                
-            }
+            get; set;
         }
 
         public int? Weight
         {
-            set
-            {
-                
-            }
+            get; set;
         }
 
         public string WasteFlowNumber
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         void IXmlSerializable.WriteXml(XmlWriter writer)
         {
@@ -216,73 +145,43 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
     {
         public int? XCoord
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? YCoord
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? OdoMeter
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public string Shift
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public string RouteCode
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public string OrderNumber
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? ShiftSequence
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public string CostDept
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public DateTime? StartTime
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public string Remarks
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         void IXmlSerializable.WriteXml(XmlWriter writer)
         {
@@ -305,52 +204,31 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string Title
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? OrderLineUniqueIdReference
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? InstructionUniqueIdReference
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? OrderUniqueIdReference
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public string InstructionDetail
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? RouteUniqueIdReference
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public DateTime? Time
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         void IXmlSerializable.WriteXml(XmlWriter writer)
         {
@@ -370,10 +248,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? Sequence
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         /// <summary>
         /// FileUniqueIdReference fulfils IHasFileUniqueIdReference and ties this line to a document
@@ -381,38 +256,23 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? FileUniqueIdReference
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? InstructionUniqueIdReference
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? OrderLineUniqueIdReference
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? OrderUniqueIdReference
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? RouteUniqueIdReference
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         void IXmlSerializable.WriteXml(XmlWriter writer)
         {
@@ -429,59 +289,35 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
     {
         public int? XCoord
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? YCoord
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? OdoMeter
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public string Shift
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public string RouteCode
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public string OrderNumber
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public int? ShiftSequence
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public string CostDept
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         /// <summary>
         /// This message carries both StartTime and EndTime because it implements IStartEndMessage,
@@ -490,24 +326,15 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public DateTime? StartTime
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public DateTime? EndTime
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public string Remarks
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         void IXmlSerializable.WriteXml(XmlWriter writer)
         {
@@ -529,24 +356,15 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? FileUniqueIdReference
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public byte[] Data
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public DateTime? Time
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         void IXmlSerializable.WriteXml(XmlWriter writer)
         {
@@ -567,10 +385,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? FileUniqueIdReference
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         void IXmlSerializable.WriteXml(XmlWriter writer)
         {
@@ -591,32 +406,20 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? FileUniqueIdReference
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public string FileName
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         public FileType? FileType
         {
-            set
-            {
-                
-            }
+            get; set;
         }
 
         public DateTime? TimeStamp
         {
-            set
-            {
-                
-            }
+            get; set;
         }
         void IXmlSerializable.WriteXml(XmlWriter writer)
         {

@@ -55,6 +55,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         {
             // A null value means the coordinate is not set. It is stored as null, never as zero,
             // so zero remains a valid coordinate.
+            get { return fXCoord; }
             set { fXCoord = value; }
         }
 		
@@ -63,7 +64,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? YCoord
         {
-            set { fYCoord = value; }
+            get { return fYCoord; } set { fYCoord = value; }
         }
 		
         /// <summary>
@@ -71,7 +72,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OdoMeter
         {
-            set { fOdoMeter = value;  }
+            get { return fOdoMeter; } set { fOdoMeter = value;  }
         }
 		
         /// <summary>
@@ -79,7 +80,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? RouteUniqueIdReference
         {
-            set { fRoutUniqueIdReference = value; }
+            get { return fRoutUniqueIdReference; } set { fRoutUniqueIdReference = value; }
         }
 		
 		/// <summary>
@@ -87,7 +88,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OrderUniqueIdReference
         {
-            set { fOrderUniqueIdReference = value; }
+            get { return fOrderUniqueIdReference; } set { fOrderUniqueIdReference = value; }
         }
 		
 
@@ -98,6 +99,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         {
             // The time is not stored in this class. It goes straight to the base class, so this
             // value and base.StartTime are always the same value.
+            get { return base.StartTime; }
             set { base.StartTime = value; }
         }
 
@@ -106,7 +108,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public System.DateTime? EndTime
         {
-            set { base.EndTime = value; }
+            get { return base.EndTime; } set { base.EndTime = value; }
         }
 
         /// <summary>
@@ -200,7 +202,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OdoMeter
         {
-            set { fOdometer = value; }
+            get { return fOdometer; } set { fOdometer = value; }
         }
 
         /// <summary>
@@ -208,7 +210,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? YCoord
         {
-            set { fYCoord = value; }
+            get { return fYCoord; } set { fYCoord = value; }
         }
 
         /// <summary>
@@ -216,7 +218,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? XCoord
         {
-            set { fXCoord = value; }
+            get { return fXCoord; } set { fXCoord = value; }
         }
 
         /// <summary>
@@ -224,7 +226,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string Shift
         {
-            set { fShift = value; }
+            get { return fShift; } set { fShift = value; }
         }
 
         /// <summary>
@@ -232,7 +234,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? RouteUniqueIdReference
         {
-            set { fRouteUniqueIdReference = value; }
+            get { return fRouteUniqueIdReference; } set { fRouteUniqueIdReference = value; }
         }
 
         /// <summary>
@@ -240,7 +242,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OrderUniqueIdReference
         {
-            set { fOrderUniqueIdReference = value; }
+            get { return fOrderUniqueIdReference; } set { fOrderUniqueIdReference = value; }
         }
 
         /// <summary>
@@ -251,6 +253,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
             // The underscore in Shift_Sequence differs from the ShiftSequence name used by the
             // other messages. Code that binds to properties by name has to use each spelling as it
             // stands.
+            get { return fShiftSequence; }
             set { fShiftSequence = value; }
         }
 
@@ -259,7 +262,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string Remarks
         {
-            set { fRemarks = value; }
+            get { return fRemarks; } set { fRemarks = value; }
         }        
 
         /// <summary>
@@ -268,6 +271,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         public System.DateTime? StartTime
         {
             // Stored in the base class, like the other message times.
+            get { return base.StartTime; }
             set { base.StartTime = value; }
         }
 
@@ -276,7 +280,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
       	public string CostDept
         {
-            set { fCostDept = value; }
+            get { return fCostDept; } set { fCostDept = value; }
         }
 
         /// <summary>
@@ -289,7 +293,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
        	public int? Status
         {
-            set { fStatus = value; }
+            get { return fStatus; } set { fStatus = value; }
         }
 
         /// <summary>
@@ -369,6 +373,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         public System.DateTime? EndTime
         {
             // Written to the base class, so it shares storage with base.EndTime.
+            get { return base.EndTime; }
             set { base.EndTime = value; }
         }
 
@@ -377,7 +382,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OdoMeter
         {
-            set { fOdoMeter = value; }
+            get { return fOdoMeter; } set { fOdoMeter = value; }
         }
 
         /// <summary>
@@ -385,7 +390,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string Shift
         {
-            set { fShift = value; }
+            get { return fShift; } set { fShift = value; }
         }
 
         /// <summary>
@@ -393,7 +398,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? ShiftSequence
         {
-            set { fShiftSequence = value; }
+            get { return fShiftSequence; } set { fShiftSequence = value; }
         }
 
         /// <summary>
@@ -405,6 +410,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         public System.DateTime? StartTime
         {
             // Written to the base class, so it shares storage with base.StartTime.
+            get { return base.StartTime; }
             set { base.StartTime = value; }
         }
 
@@ -413,7 +419,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? XCoord
         {
-            set { fXCoord = value; }
+            get { return fXCoord; } set { fXCoord = value; }
         }
 
         /// <summary>
@@ -421,7 +427,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? YCoord
         {
-            set { fYCoord = value; }
+            get { return fYCoord; } set { fYCoord = value; }
         }
 
         /// <summary>
@@ -434,7 +440,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? Status
         {
-            set { fStatus = value; }
+            get { return fStatus; } set { fStatus = value; }
         }
 
         /// <summary>
@@ -525,7 +531,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? XCoord
         {
-            set { fXCoord = value; }
+            get { return fXCoord; } set { fXCoord = value; }
         }
 		
         /// <summary>
@@ -533,7 +539,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? YCoord
         {
-            set { fYCoord = value; }
+            get { return fYCoord; } set { fYCoord = value; }
         }
 		
         /// <summary>
@@ -541,7 +547,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OdoMeter
         {
-            set { fOdoMeter = value; }
+            get { return fOdoMeter; } set { fOdoMeter = value; }
         }
 		
         /// <summary>
@@ -549,7 +555,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string Shift
         {
-            set { fShift = value; }
+            get { return fShift; } set { fShift = value; }
         }		
 		
         /// <summary>
@@ -558,6 +564,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         public int? RouteUniqueIdReference
         {
             // Stored in the field spelled fRoutUniqueIdReference.
+            get { return fRoutUniqueIdReference; }
             set { fRoutUniqueIdReference = value; }
         }		
 		
@@ -566,7 +573,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OrderUniqueIdReference
         {
-            set { fOrderUniqueIdReference = value; }
+            get { return fOrderUniqueIdReference; } set { fOrderUniqueIdReference = value; }
         }		
 		
         /// <summary>
@@ -574,7 +581,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? ShiftSequence
         {
-            set { fShiftSequence = value; }
+            get { return fShiftSequence; } set { fShiftSequence = value; }
         }
 
 		/// <summary>
@@ -582,7 +589,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string CostDept
         {
-            set { fCostDept = value; }
+            get { return fCostDept; } set { fCostDept = value; }
         }
 
         /// <summary>
@@ -599,6 +606,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         {
             // Forwards to the base class, so there is no separate copy of the start time in this
             // class.
+            get { return base.StartTime; }
             set { base.StartTime = value; }
         }
 
@@ -612,6 +620,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         {
             // Forwards to the base class, so there is no separate copy of the end time in this
             // class.
+            get { return base.EndTime; }
             set { base.EndTime = value; }
         }
 		
@@ -620,7 +629,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
        	public string Remarks
         {
-            set { fRemarks = value; }
+            get { return fRemarks; } set { fRemarks = value; }
         }
 
         /// <summary>
@@ -630,6 +639,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         {
             // The property name Reason maps to the field fReasonForBreakdown. Null means no reason
             // code was given.
+            get { return fReasonForBreakdown; }
             set { fReasonForBreakdown = value; }
         }
 
@@ -639,6 +649,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
        	public string OtherReason
         {
             // Independent of Reason. Setting one does not clear the other.
+            get { return fOtherReasonForBreakdown; }
             set { fOtherReasonForBreakdown = value; }
         }
 
@@ -721,7 +732,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? XCoord
         {
-            set { fXCoord = value; }
+            get { return fXCoord; } set { fXCoord = value; }
         }
 		
         /// <summary>
@@ -729,7 +740,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? YCoord
         {
-            set { fYCoord = value; }
+            get { return fYCoord; } set { fYCoord = value; }
         }
 		
         /// <summary>
@@ -737,7 +748,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OdoMeter
         {
-            set { fOdoMeter = value; }
+            get { return fOdoMeter; } set { fOdoMeter = value; }
         }
 		
         /// <summary>
@@ -745,7 +756,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? RouteUniqueIdReference
         {
-            set { fRoutUniqueIdReference = value; }
+            get { return fRoutUniqueIdReference; } set { fRoutUniqueIdReference = value; }
         }
 		
 		/// <summary>
@@ -753,7 +764,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OrderUniqueIdReference
         {
-            set { fOrderUniqueIdReference = value; }
+            get { return fOrderUniqueIdReference; } set { fOrderUniqueIdReference = value; }
         }
 		
 		/// <summary>
@@ -761,7 +772,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public System.DateTime? StartTime
         {
-            set { base.StartTime = value; }
+            get { return base.StartTime; } set { base.StartTime = value; }
         }
 
         /// <summary>
@@ -769,7 +780,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public System.DateTime? EndTime
         {
-            set { base.EndTime = value; }
+            get { return base.EndTime; } set { base.EndTime = value; }
         }
 		
         /// <summary>
@@ -778,6 +789,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		public int? DriverSequence
         {
             // Identifies the crew member's position by sequence number. Null means not set.
+            get { return fDriverSequence; }
             set { fDriverSequence = value; }
         }
 
@@ -788,7 +800,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
        	public string DriverName
         {
-            set { fDriverName = value; }
+            get { return fDriverName; } set { fDriverName = value; }
         }
 		
         /// <summary>
@@ -803,6 +815,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         public int? BreakType
         {
             // The setter accepts any integer. Only 1 to 3 are documented.
+            get { return fBreakType; }
             set { fBreakType = value; }
         }
 
@@ -890,7 +903,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? XCoord
         {
-            set { fXCoord = value; }
+            get { return fXCoord; } set { fXCoord = value; }
         }
 		
         /// <summary>
@@ -898,7 +911,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? YCoord
         {
-            set { fYCoord = value; }
+            get { return fYCoord; } set { fYCoord = value; }
         }
 		
         /// <summary>
@@ -906,7 +919,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OdoMeter
         {
-            set { fOdoMeter = value; }
+            get { return fOdoMeter; } set { fOdoMeter = value; }
         }
 		
         /// <summary>
@@ -914,7 +927,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string Shift
         {
-            set { fShift = value; }
+            get { return fShift; } set { fShift = value; }
         }
 		
         /// <summary>
@@ -922,7 +935,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? RouteUniqueIdReference
         {
-            set { fRoutUniqueIdReference = value; }
+            get { return fRoutUniqueIdReference; } set { fRoutUniqueIdReference = value; }
         }
 		
         /// <summary>
@@ -930,7 +943,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OrderUniqueIdReference
         {
-            set { fOrderUniqueIdReference = value; }
+            get { return fOrderUniqueIdReference; } set { fOrderUniqueIdReference = value; }
         }		
 		
         /// <summary>
@@ -938,7 +951,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? ShiftSequence
         {
-            set { fShiftSequence = value; }
+            get { return fShiftSequence; } set { fShiftSequence = value; }
         }
 
 		/// <summary>
@@ -946,7 +959,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string CostDept
         {
-            set { fCostDept = value; }
+            get { return fCostDept; } set { fCostDept = value; }
         }
 
 		/// <summary>
@@ -956,6 +969,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         public System.DateTime? StartTime
         {
             // Stored in the base class as BREAK_START_TERM.
+            get { return base.StartTime; }
             set { base.StartTime = value; }
         }
 
@@ -966,6 +980,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         public System.DateTime? EndTime
         {
             // Stored in the base class as BREAK_END_TERM.
+            get { return base.EndTime; }
             set { base.EndTime = value; }
         }
 
@@ -979,7 +994,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public EndBreakBreakType? BreakType
         {
-            set { fBreakType = value; }
+            get { return fBreakType; } set { fBreakType = value; }
         }
 
 		/// <summary>
@@ -987,7 +1002,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string Location
         {
-            set { fLocation = value; }
+            get { return fLocation; } set { fLocation = value; }
         }
 
         /// <summary>
@@ -995,7 +1010,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string Remarks
         {
-            set { fRemarks = value; }
+            get { return fRemarks; } set { fRemarks = value; }
         }
 
         /// <summary>
@@ -1071,7 +1086,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? XCoord
         {
-            set { fXCoord = value; }
+            get { return fXCoord; } set { fXCoord = value; }
         }
 		
         /// <summary>
@@ -1079,7 +1094,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? YCoord
         {
-            set { fYCoord = value; }
+            get { return fYCoord; } set { fYCoord = value; }
         }
 		
         /// <summary>
@@ -1087,7 +1102,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OdoMeter
         {
-            set { fOdoMeter = value; }
+            get { return fOdoMeter; } set { fOdoMeter = value; }
         }
 		
 		/// <summary>
@@ -1095,7 +1110,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? RouteUniqueIdReference
         {
-            set { fRoutUniqueIdReference = value; }
+            get { return fRoutUniqueIdReference; } set { fRoutUniqueIdReference = value; }
         }
 		
         /// <summary>
@@ -1103,7 +1118,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OrderUniqueIdReference
         {
-            set { fOrderUniqueIdReference = value; }
+            get { return fOrderUniqueIdReference; } set { fOrderUniqueIdReference = value; }
         }
 
         /// <summary>
@@ -1113,6 +1128,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         public System.DateTime? EndTime
         {
             // Stored in the base class, so it shares storage with base.EndTime.
+            get { return base.EndTime; }
             set { base.EndTime = value; }
         }
 		
@@ -1121,7 +1137,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? Pto1
         {
-        	set { fPto1 = value; }
+        	get { return fPto1; } set { fPto1 = value; }
         }
 
 		        /// <summary>
@@ -1129,7 +1145,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? Pto2
         {
-        	set { fPto2 = value; }
+        	get { return fPto2; } set { fPto2 = value; }
         }
 
         /// <summary>

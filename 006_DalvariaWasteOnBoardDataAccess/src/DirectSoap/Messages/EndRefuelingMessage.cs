@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Util.Parsing;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 {

@@ -6,8 +6,6 @@ using System.Xml.Serialization;
 
 using Newtonsoft.Json;
 
-using Dalvaria.WasteOnBoard.DataAccess.Interfaces;
-using Dalvaria.WasteOnBoard.DataAccess.Misc;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 {
@@ -89,37 +87,27 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public int? XCoord
 		{
-			set
-			{
-			}
+			get { return _xCoord; } set { _xCoord = value; }
 		}
 
 		public int? YCoord
 		{
-			set
-			{
-			}
+			get { return _yCoord; } set { _yCoord = value; }
 		}
 
 		public int? OdoMeter
 		{
-			set
-			{
-			}
+			get { return _odoMeter; } set { _odoMeter = value; }
 		}
 
 		public int? OrderUniqueIdReference
 		{
-			set
-			{
-			}
+			get { return _orderUniqueIdReference; } set { _orderUniqueIdReference = value; }
 		}
 
 		public int? OrderLineUniqueIdReference
 		{
-			set
-			{
-			}
+			get { return _orderLineUniqueIdReference; } set { _orderLineUniqueIdReference = value; }
 		}
 
 		/// <summary>
@@ -127,86 +115,62 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		/// </summary>
 		public int? RemarkNumber1
 		{
-			set
-			{
-			}
+			get { return _remarkNumber1; } set { _remarkNumber1 = value; }
 		}
 
 		public string Remark1
 		{
-			set
-			{
-			}
+			get { return _remark1; } set { _remark1 = value; }
 		}
 
 		public int? RemarkNumber2
 		{
-			set
-			{
-			}
+			get { return _remarkNumber2; } set { _remarkNumber2 = value; }
 		}
 
 		public int? RemarkNumber3
 		{
-			set
-			{
-			}
+			get { return _remarkNumber3; } set { _remarkNumber3 = value; }
 		}
 
 		public int? RemarkNumber4
 		{
-			set
-			{
-			}
+			get { return _remarkNumber4; } set { _remarkNumber4 = value; }
 		}
 
 		public int? RemarkNumber5
 		{
-			set
-			{
-			}
+			get { return _remarkNumber5; } set { _remarkNumber5 = value; }
 		}
 
 		public string Remark2
 		{
-			set
-			{
-			}
+			get { return _remark2; } set { _remark2 = value; }
 		}
 
 		public string Remark3
 		{
-			set
-			{
-			}
+			get { return _remark3; } set { _remark3 = value; }
 		}
 
 		public string Remark4
 		{
-			set
-			{
-			}
+			get { return _remark4; } set { _remark4 = value; }
 		}
 
 		public string Remark5
 		{
-			set
-			{
-			}
+			get { return _remark5; } set { _remark5 = value; }
 		}
 
 		public DateTime? Time
 		{
-			set
-			{
-			}
+			get { return _time; } set { _time = value; }
 		}
 
 		public int? RouteUniqueIdReference
 		{
-			set
-			{
-			}
+			get { return _routeUniqueIdReference; } set { _routeUniqueIdReference = value; }
 		}
 
 		#endregion

@@ -6,8 +6,6 @@ using System.Xml.Serialization;
 
 using Newtonsoft.Json;
 
-using Dalvaria.WasteOnBoard.DataAccess.Interfaces;
-using Dalvaria.WasteOnBoard.DataAccess.Misc;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 {
@@ -103,44 +101,32 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public LiftMatchType? MatchType
 		{
-			set
-			{
-			}
+			get { return m_MatchType; } set { m_MatchType = value; }
 		}
 
 		public int? XCoord
 		{
-			set
-			{
-			}
+			get { return m_XCoord; } set { m_XCoord = value; }
 		}
 
 		public int? YCoord
 		{
-			set
-			{
-			}
+			get { return m_YCoord; } set { m_YCoord = value; }
 		}
 
 		public decimal? GrossWeight
 		{
-			set
-			{
-			}
+			get { return m_GrossWeight; } set { m_GrossWeight = value; }
 		}
 
 		public decimal? TarraWeight
 		{
-			set
-			{
-			}
+			get { return m_TarraWeight; } set { m_TarraWeight = value; }
 		}
 
 		public decimal? NetWeight
 		{
-			set
-			{
-			}
+			get { return m_NetWeight; } set { m_NetWeight = value; }
 		}
 
 		/// <summary>
@@ -148,93 +134,67 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		/// </summary>
 		public DateTime? Time
 		{
-			set
-			{
-			}
+			get; set;
 		}
 
 		public int? OrderLineUniqueIdReference
 		{
-			set
-			{
-			}
+			get { return m_OrderLineUniqueIdReference; } set { m_OrderLineUniqueIdReference = value; }
 		}
 
 		public int? OrderUniqueIdReference
 		{
-			set
-			{
-			}
+			get { return m_OrderUniqueIdReference; } set { m_OrderUniqueIdReference = value; }
 		}
 
 		public int? RouteUniqueIdReference
 		{
-			set
-			{
-			}
+			get { return m_RouteUniqueIdReference; } set { m_RouteUniqueIdReference = value; }
 		}
 
 		public string Tag
 		{
-			set
-			{
-			}
+			get { return m_Tag; } set { m_Tag = value; }
 		}
 
 		public string ExportReference
 		{
-			set
-			{
-			}
+			get { return m_ExportReference; } set { m_ExportReference = value; }
 		}
 
 		public DateTime? GpsTimestamp
 		{
-			set
-			{
-			}
+			get { return m_GpsTimestamp; } set { m_GpsTimestamp = value; }
 		}
 
 		public IntBoolean? IsCleared
 		{
-			set
-			{
-			}
+			get { return m_IsCleared; } set { m_IsCleared = value; }
 		}
 
 		public IntBoolean? IsCollected
 		{
-			set
-			{
-			}
+			get { return m_IsCollected; } set { m_IsCollected = value; }
 		}
 
 		public int? ErrorCode
 		{
-			set
-			{
-			}
+			get { return m_ErrorCode; } set { m_ErrorCode = value; }
 		}
 
 		public int? TagErrorCode
 		{
-			set
-			{
-			}
+			get { return m_TagErrorCode; } set { m_TagErrorCode = value; }
 		}
 
 		public string WeighingErrorCode
 		{
-			set
-			{
-			}
+			get { return m_WeighingErrorCode; } set { m_WeighingErrorCode = value; }
 		}
 
 		public IntBoolean? IsDumped
 		{
-			set
-			{
-			}
+			get { return m_IsDumped; } set { m_IsDumped = value; }
 		}
 
 		/// <summary>
@@ -243,16 +203,12 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		/// </summary>
 		public DateTime? InstrumentTimeStamp
 		{
-			set
-			{
-			}
+			get { return m_InstrumentTimestamp; } set { m_InstrumentTimestamp = value; }
 		}
 
 		public IntBoolean? IsContaminated
 		{
-			set
-			{
-			}
+			get { return m_IsContaminated; } set { m_IsContaminated = value; }
 		}
 
 		#endregion

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Collections.Generic;
 using System.Xml;
 using Newtonsoft.Json;
-using Util;
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 {
     #region RawFileMessage
@@ -30,7 +29,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? RouteUniqueIdReference
         {
-            set {}
+            get { return _routeUniqueIdReference; } set { _routeUniqueIdReference = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -41,7 +40,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OrderUniqueIdReference
         {
-            set {}
+            get { return _orderUniqueIdReference; } set { _orderUniqueIdReference = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -52,7 +51,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public DateTime? Time
         {
-            set {}
+            get { return _time; } set { _time = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -63,7 +62,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? XCoord
         {
-            set {}
+            get { return _xCoord; } set { _xCoord = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -74,7 +73,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? YCoord
         {
-            set {}
+            get { return _yCoord; } set { _yCoord = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -85,7 +84,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public byte[] Data
         {
-            set {}
+            get { return _data; } set { _data = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -96,7 +95,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string FileName
         {
-            set {}
+            get { return _fileName; } set { _fileName = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -107,7 +106,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OrderLineUniqueIdReference
         {
-            set {}
+            get { return _orderLineUniqueIdReference; } set { _orderLineUniqueIdReference = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -118,7 +117,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public RawFileType? Type
         {
-            set {}
+            get { return _type; } set { _type = value; }
         }
         
         /// <summary>
@@ -159,7 +158,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? XCoord
         {
-            set {}
+            get { return _xCoord; } set { _xCoord = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -170,7 +169,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? YCoord
         {
-            set {}
+            get { return _yCoord; } set { _yCoord = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -181,7 +180,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OdoMeter
         {
-            set {}
+            get { return _odoMeter; } set { _odoMeter = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -192,7 +191,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? RouteUniqueIdReference
         {
-            set {}
+            get { return _routeUniqueIdReference; } set { _routeUniqueIdReference = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -203,7 +202,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OrderUniqueIdReference
         {
-            set {}
+            get { return _orderUniqueIdReference; } set { _orderUniqueIdReference = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -214,7 +213,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public DateTime? Time
         {
-            set {}
+            get { return _time; } set { _time = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -225,7 +224,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string ReasonNot
         {
-            set {}
+            get { return _reasonNot; } set { _reasonNot = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -236,7 +235,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string Remark
         {
-            set {}
+            get { return _remark; } set { _remark = value; }
         }
         
         /// <summary>
@@ -272,7 +271,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string RejectReason
         {
-            set {}
+            get { return _rejectReason; } set { _rejectReason = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -283,7 +282,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string Remarks
         {
-            set {}
+            get { return _remarks; } set { _remarks = value; }
         }
         
         /// <summary>
@@ -315,7 +314,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OdoMeter
         {
-            set {}
+            get { return _odoMeter; } set { _odoMeter = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -326,7 +325,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OrderUniqueIdReference
         {
-            set {}
+            get { return _orderUniqueIdReference; } set { _orderUniqueIdReference = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -337,7 +336,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string Remark
         {
-            set {}
+            get { return _remark; } set { _remark = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -348,7 +347,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? RouteUniqueIdReference
         {
-            set {}
+            get { return _routeUniqueIdReference; } set { _routeUniqueIdReference = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -359,7 +358,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public DateTime? Time
         {
-            set {}
+            get { return _time; } set { _time = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -370,7 +369,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? XCoord
         {
-            set {}
+            get { return _xCoord; } set { _xCoord = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -381,7 +380,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? YCoord
         {
-            set {}
+            get { return _yCoord; } set { _yCoord = value; }
         }
         
         /// <summary>
@@ -395,7 +394,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string Shift
         {
-            set {}
+            get { return _shift; } set { _shift = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -406,7 +405,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? ShiftSequence
         {
-            set {}
+            get { return _shiftSequence; } set { _shiftSequence = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -417,7 +416,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string RemarkType
         {
-            set {}
+            get { return _remarkType; } set { _remarkType = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -428,7 +427,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string ReasonNot
         {
-            set {}
+            get { return _reasonNot; } set { _reasonNot = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -439,7 +438,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? RemarkAmount
         {
-            set {}
+            get { return _remarkAmount; } set { _remarkAmount = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -450,7 +449,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OrderLineUniqueIdReference
         {
-            set {}
+            get { return _orderLineUniqueIdReference; } set { _orderLineUniqueIdReference = value; }
         }
         
         /// <summary>
@@ -482,7 +481,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? XCoord
         {
-            set {}
+            get { return _xCoord; } set { _xCoord = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -493,7 +492,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? YCoord
         {
-            set {}
+            get { return _yCoord; } set { _yCoord = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -504,7 +503,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OdoMeter
         {
-            set {}
+            get { return _odoMeter; } set { _odoMeter = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -515,7 +514,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string Shift
         {
-            set {}
+            get { return _shift; } set { _shift = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -526,7 +525,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string OrderNumber
         {
-            set {}
+            get { return _orderNumber; } set { _orderNumber = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -537,7 +536,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? SequenceNumber
         {
-            set {}
+            get { return _sequenceNumber; } set { _sequenceNumber = value; }
         }
         
         /// <summary>
@@ -551,7 +550,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public DateTime? CancelTime
         {
-            set {}
+            get { return _cancelTime; } set { _cancelTime = value; }
         }
         
         /// <summary>
@@ -583,7 +582,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? XCoord
         {
-            set {}
+            get { return _xCoord; } set { _xCoord = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -594,7 +593,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? YCoord
         {
-            set {}
+            get { return _yCoord; } set { _yCoord = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -605,7 +604,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OdoMeter
         {
-            set {}
+            get { return _odoMeter; } set { _odoMeter = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -616,7 +615,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string RouteCode
         {
-            set {}
+            get { return _routeCode; } set { _routeCode = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -627,7 +626,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public DateTime? RequestTime
         {
-            set {}
+            get { return _requestTime; } set { _requestTime = value; }
         }
         
         /// <summary>
@@ -642,7 +641,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string DRIVER1
         {
-            set {}
+            get { return _driver1; } set { _driver1 = value; }
         }
         
         /// <summary>
@@ -674,7 +673,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? XCoord
         {
-            set {}
+            get { return _xCoord; } set { _xCoord = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -685,7 +684,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? YCoord
         {
-            set {}
+            get { return _yCoord; } set { _yCoord = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -696,7 +695,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OdoMeter
         {
-            set {}
+            get { return _odoMeter; } set { _odoMeter = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -707,7 +706,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? RouteUniqueIdReference
         {
-            set {}
+            get { return _routeUniqueIdReference; } set { _routeUniqueIdReference = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -718,7 +717,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OrderUniqueIdReference
         {
-            set {}
+            get { return _orderUniqueIdReference; } set { _orderUniqueIdReference = value; }
         }
         
         /// <summary>
@@ -751,7 +750,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? XCoord
         {
-            set {}
+            get { return _xCoord; } set { _xCoord = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -762,7 +761,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? YCoord
         {
-            set {}
+            get { return _yCoord; } set { _yCoord = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -773,7 +772,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OdoMeter
         {
-            set {}
+            get { return _odoMeter; } set { _odoMeter = value; }
         }
         
         /// <summary>
@@ -788,7 +787,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? OdoInput
         {
-            set {}
+            get { return _odoInput; } set { _odoInput = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -799,7 +798,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public DateTime? StartTime
         {
-            set {}
+            get { return _startTime; } set { _startTime = value; }
         }
         
         /// <summary>
@@ -813,7 +812,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string Driver1Number
         {
-            set {}
+            get { return _driver1Number; } set { _driver1Number = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -824,7 +823,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string Driver2Number
         {
-            set {}
+            get { return _driver2Number; } set { _driver2Number = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -835,7 +834,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string Driver3Number
         {
-            set {}
+            get { return _driver3Number; } set { _driver3Number = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -846,7 +845,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string Driver4Number
         {
-            set {}
+            get { return _driver4Number; } set { _driver4Number = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -857,7 +856,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string Trailer
         {
-            set {}
+            get { return _trailer; } set { _trailer = value; }
         }
         
         /// <summary>
@@ -872,7 +871,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public Vehicle? ReplacementTruck
         {
-            set {}
+            get { return _replacementTruck; } set { _replacementTruck = value; }
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -883,7 +882,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public string Remarks
         {
-            set {}
+            get { return _remarks; } set { _remarks = value; }
         }
         
         /// <summary>

@@ -9,7 +9,6 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Util;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 {
@@ -53,78 +52,91 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		/// X-coordinate
 		public int? XCoord
 		{
+			get => _XCoord;
 			set => _XCoord = value;
 		}
 
 		/// Y-coordinate
 		public int? YCoord
 		{
+			get => _YCoord;
 			set => _YCoord = value;
 		}
 
 		/// Odometer
 		public int? OdoMeter
 		{
+			get => _OdoMeter;
 			set => _OdoMeter = value;
 		}
 
 		/// Shift
 		public string Shift
 		{
+			get => _Shift;
 			set => _Shift = value;
 		}
 
 		/// Route Unique Reference
 		public int? RouteUniqueIdReference
 		{
+			get => _RouteUniqueIdReference;
 			set => _RouteUniqueIdReference = value;
 		}
 
 		/// Order Unique Reference
 		public int? OrderUniqueIdReference
 		{
+			get => _OrderUniqueIdReference;
 			set => _OrderUniqueIdReference = value;
 		}
 
 		/// ShiftTransaction position
 		public int? ShiftSequence
 		{
+			get => _ShiftSequence;
 			set => _ShiftSequence = value;
 		}
 
 		/// Destination Latitude
 		public int? DestinationLat
 		{
+			get => _DestinationLat;
 			set => _DestinationLat = value;
 		}
 
 		/// Destination Longitude
 		public int? DestinationLon
 		{
+			get => _DestinationLon;
 			set => _DestinationLon = value;
 		}
 
 		/// Destination City
 		public string DestinationCity
 		{
+			get => _DestinationCity;
 			set => _DestinationCity = value;
 		}
 
 		/// Destination Address
 		public string DestinationAddress
 		{
+			get => _DestinationAddress;
 			set => _DestinationAddress = value;
 		}
 
 		/// Destination Country
 		public string DestinationCountry
 		{
+			get => _DestinationCountry;
 			set => _DestinationCountry = value;
 		}
 
 		/// When the driver has started driving to the destination
 		public Started? Started
 		{
+			get => _Started;
 			set => _Started = value;
 		}
 

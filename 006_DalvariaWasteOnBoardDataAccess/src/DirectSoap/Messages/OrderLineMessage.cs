@@ -9,7 +9,6 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Util;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 {
@@ -92,190 +91,222 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		/// Sequence Number
 		public int? SequenceNumber
 		{
+			get => _SequenceNumber;
 			set => _SequenceNumber = value;
 		}
 
 		/// For ShipmentStatus ACK: 0=Success, 1=Failure
 		public int? ActionCode
 		{
+			get => _ActionCode;
 			set => _ActionCode = value;
 		}
 
 		/// First custom string to show on device
 		public string MenuString1
 		{
+			get => _MenuString1;
 			set => _MenuString1 = value;
 		}
 
 		/// Second custom string to show on device
 		public string MenuString2
 		{
+			get => _MenuString2;
 			set => _MenuString2 = value;
 		}
 
 		/// Third custom string to show on device
 		public string MenuString3
 		{
+			get => _MenuString3;
 			set => _MenuString3 = value;
 		}
 
 		/// Which icon to show in the menu
 		public MenuIconOption? MenuIconOption
 		{
+			get => _MenuIconOption;
 			set => _MenuIconOption = value;
 		}
 
 		/// Link to Route Shift
 		public int? RouteUniqueIdReference
 		{
+			get => _RouteUniqueIdReference;
 			set => _RouteUniqueIdReference = value;
 		}
 
 		/// Link to Order
 		public int? OrderUniqueIdReference
 		{
+			get => _OrderUniqueIdReference;
 			set => _OrderUniqueIdReference = value;
 		}
 
 		/// Link to Order Line
 		public int? OrderLineUniqueIdReference
 		{
+			get => _OrderLineUniqueIdReference;
 			set => _OrderLineUniqueIdReference = value;
 		}
 
 		/// City name for navigation
 		public string NavCityName
 		{
+			get => _NavCityName;
 			set => _NavCityName = value;
 		}
 
 		/// Address for navigation
 		public string NavAddressName
 		{
+			get => _NavAddressName;
 			set => _NavAddressName = value;
 		}
 
 		/// X Waarde X-coordinaat
 		public int? NavXCoordinate
 		{
+			get => _NavXCoordinate;
 			set => _NavXCoordinate = value;
 		}
 
 		/// Y Waarde Y-coordinaat
 		public int? NavYCoordinate
 		{
+			get => _NavYCoordinate;
 			set => _NavYCoordinate = value;
 		}
 
 		/// Driver service code
 		public string RouteCode
 		{
+			get => _RouteCode;
 			set => _RouteCode = value;
 		}
 
 		/// Description or Identifier linked for example: account code , ak
 		public string OrderDescription
 		{
+			get => _OrderDescription;
 			set => _OrderDescription = value;
 		}
 
 		/// Info line 1 for driver service info
 		public string InfoLine1
 		{
+			get => _InfoLine1;
 			set => _InfoLine1 = value;
 		}
 
 		/// Info line 2 for driver service info
 		public string InfoLine2
 		{
+			get => _InfoLine2;
 			set => _InfoLine2 = value;
 		}
 
 		/// R Registration
 		public Registration? Registration
 		{
+			get => _Registration;
 			set => _Registration = value;
 		}
 
 		/// Service Product Description
 		public string ProductDescription
 		{
+			get => _ProductDescription;
 			set => _ProductDescription = value;
 		}
 
 		/// Product Description
 		public string ProductSynDescription
 		{
+			get => _ProductSynDescription;
 			set => _ProductSynDescription = value;
 		}
 
 		/// Type Service
 		public string EquipmentType
 		{
+			get => _EquipmentType;
 			set => _EquipmentType = value;
 		}
 
 		/// Identifier or description for container
 		public string ContainerNumber
 		{
+			get => _ContainerNumber;
 			set => _ContainerNumber = value;
 		}
 
 		public Layout? Layout
 		{
+			get => _Layout;
 			set => _Layout = value;
 		}
 
 		public decimal? Amount
 		{
+			get => _Amount;
 			set => _Amount = value;
 		}
 
 		/// Info line 3 for driver service info
 		public string InfoLine3
 		{
+			get => _InfoLine3;
 			set => _InfoLine3 = value;
 		}
 
 		/// Info line 4 for driver service info
 		public string InfoLine4
 		{
+			get => _InfoLine4;
 			set => _InfoLine4 = value;
 		}
 
 		/// Information about the address at the service location
 		public string ServiceAdressInfo
 		{
+			get => _ServiceAdressInfo;
 			set => _ServiceAdressInfo = value;
 		}
 
 		/// Container description like "Container 660 liter"
 		public string ContainerDescription
 		{
+			get => _ContainerDescription;
 			set => _ContainerDescription = value;
 		}
 
 		/// Defines the driverservice action， ST=Used as counter indicator ,PU= Pickup ,SW= Swap of coantainer , DE= Delivery
 		public string ProductAction
 		{
+			get => _ProductAction;
 			set => _ProductAction = value;
 		}
 
 		/// Material group declaration code
 		public string ProductMaterialCode
 		{
+			get => _ProductMaterialCode;
 			set => _ProductMaterialCode = value;
 		}
 
 		/// Truck schedule unique reference
 		public string TruckScheduleUniqueIdReference
 		{
+			get => _TruckScheduleUniqueIdReference;
 			set => _TruckScheduleUniqueIdReference = value;
 		}
 
 		/// Based on the product setup, display disposal information like “internal only”, “external only” or “I/E-The goods can be incinerated either in the internal installation or externally”
 		public string DisposalInternalExternal
 		{
+			get => _DisposalInternalExternal;
 			set => _DisposalInternalExternal = value;
 		}
 

@@ -61,111 +61,111 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// and is only ever read back through serialization, so adding a getter changes nothing on
         /// the wire.
         /// </summary>
-        public int? SequenceNumber { set { sequenceNumber = value; } }
+        public int? SequenceNumber { get { return sequenceNumber; } set { sequenceNumber = value; } }
 
-        public int? ActionCode { set { actionCode = value; } }
+        public int? ActionCode { get { return actionCode; } set { actionCode = value; } }
 
-        public string MenuString1 { set { menuString1 = value; } }
+        public string MenuString1 { get { return menuString1; } set { menuString1 = value; } }
 
-        public string MenuString2 { set { menuString2 = value; } }
+        public string MenuString2 { get { return menuString2; } set { menuString2 = value; } }
 
-        public string MenuString3 { set { menuString3 = value; } }
+        public string MenuString3 { get { return menuString3; } set { menuString3 = value; } }
 
-        public MenuIconOption? MenuIconOption { set { menuIconOption = value; } }
+        public MenuIconOption? MenuIconOption { get { return menuIconOption; } set { menuIconOption = value; } }
 
-        public int? RouteUniqueIdReference { set { routeUniqueIdReference = value; } }
+        public int? RouteUniqueIdReference { get { return routeUniqueIdReference; } set { routeUniqueIdReference = value; } }
 
-        public int? OrderUniqueIdReference { set { orderUniqueIdReference = value; } }
+        public int? OrderUniqueIdReference { get { return orderUniqueIdReference; } set { orderUniqueIdReference = value; } }
 
-        public string NavCityName { set { navCityName = value; } }
+        public string NavCityName { get { return navCityName; } set { navCityName = value; } }
 
-        public string NavAddressName { set { navAddressName = value; } }
+        public string NavAddressName { get { return navAddressName; } set { navAddressName = value; } }
 
-        public int? NavXCoordinate { set { navXCoordinate = value; } }
+        public int? NavXCoordinate { get { return navXCoordinate; } set { navXCoordinate = value; } }
 
-        public int? NavYCoordinate { set { navYCoordinate = value; } }
+        public int? NavYCoordinate { get { return navYCoordinate; } set { navYCoordinate = value; } }
 
-        public string RouteCode { set { routeCode = value; } }
+        public string RouteCode { get { return routeCode; } set { routeCode = value; } }
 
-        public string OrderDescription { set { orderDescription = value; } }
+        public string OrderDescription { get { return orderDescription; } set { orderDescription = value; } }
 
-        public string CustomerName { set { customerName = value; } }
+        public string CustomerName { get { return customerName; } set { customerName = value; } }
 
-        public string CustomerContactName { set { customerContactName = value; } }
+        public string CustomerContactName { get { return customerContactName; } set { customerContactName = value; } }
 
-        public string ContactTelephoneNr { set { contactTelephoneNr = value; } }
+        public string ContactTelephoneNr { get { return contactTelephoneNr; } set { contactTelephoneNr = value; } }
 
-        public string InfoLine1 { set { infoLine1 = value; } }
+        public string InfoLine1 { get { return infoLine1; } set { infoLine1 = value; } }
 
-        public string InfoLine2 { set { infoLine2 = value; } }
+        public string InfoLine2 { get { return infoLine2; } set { infoLine2 = value; } }
 
-        public string OrderNumber { set { orderNumber = value; } }
+        public string OrderNumber { get { return orderNumber; } set { orderNumber = value; } }
 
-        public string DisposalSite { set { disposalSite = value; } }
+        public string DisposalSite { get { return disposalSite; } set { disposalSite = value; } }
 
-        public string DisposalSiteAddress { set { disposalSiteAddress = value; } }
+        public string DisposalSiteAddress { get { return disposalSiteAddress; } set { disposalSiteAddress = value; } }
 
-        public string DisposalSiteCity { set { disposalSiteCity = value; } }
+        public string DisposalSiteCity { get { return disposalSiteCity; } set { disposalSiteCity = value; } }
 
-        public string WasteFlowNumber { set { wasteFlowNumber = value; } }
+        public string WasteFlowNumber { get { return wasteFlowNumber; } set { wasteFlowNumber = value; } }
 
-        public string DebtorNoCustomer { set { debtorNoCustomer = value; } }
+        public string DebtorNoCustomer { get { return debtorNoCustomer; } set { debtorNoCustomer = value; } }
 
-        public string CustomerAddressName { set { customerAddressName = value; } }
+        public string CustomerAddressName { get { return customerAddressName; } set { customerAddressName = value; } }
 
-        public string CustomerPostalCode { set { customerPostalCode = value; } }
+        public string CustomerPostalCode { get { return customerPostalCode; } set { customerPostalCode = value; } }
 
-        public string WasteDescription { set { wasteDescription = value; } }
+        public string WasteDescription { get { return wasteDescription; } set { wasteDescription = value; } }
 
-        public int? NumberOfOrderLines { set { numberOfOrderLines = value; } }
+        public int? NumberOfOrderLines { get { return numberOfOrderLines; } set { numberOfOrderLines = value; } }
 
-        public Layout? Layout { set { layout = value; } }
+        public Layout? Layout { get { return layout; } set { layout = value; } }
 
-        public string InfoLine3 { set { infoLine3 = value; } }
+        public string InfoLine3 { get { return infoLine3; } set { infoLine3 = value; } }
 
-        public string InfoLine4 { set { infoLine4 = value; } }
+        public string InfoLine4 { get { return infoLine4; } set { infoLine4 = value; } }
 
-        public string ServiceAdressInfo { set { serviceAdressInfo = value; } }
+        public string ServiceAdressInfo { get { return serviceAdressInfo; } set { serviceAdressInfo = value; } }
 
-        public string SecondaryNavCity { set { secondaryNavCity = value; } }
+        public string SecondaryNavCity { get { return secondaryNavCity; } set { secondaryNavCity = value; } }
 
-        public string SecondaryNavStreet { set { secondaryNavStreet = value; } }
+        public string SecondaryNavStreet { get { return secondaryNavStreet; } set { secondaryNavStreet = value; } }
 
-        public string SecondaryNavNumber { set { secondaryNavNumber = value; } }
+        public string SecondaryNavNumber { get { return secondaryNavNumber; } set { secondaryNavNumber = value; } }
 
-        public OwnDisposal? OwnDisposal { set { ownDisposal = value; } }
+        public OwnDisposal? OwnDisposal { get { return ownDisposal; } set { ownDisposal = value; } }
 
-        public string Servicestop { set { servicestop = value; } }
+        public string Servicestop { get { return servicestop; } set { servicestop = value; } }
 
-        public string Customer { set { customer = value; } }
+        public string Customer { get { return customer; } set { customer = value; } }
 
-        public DateTime? StartTime { set { startTime = value; } }
+        public DateTime? StartTime { get { return startTime; } set { startTime = value; } }
 
-        public DateTime? EndTime { set { endTime = value; } }
+        public DateTime? EndTime { get { return endTime; } set { endTime = value; } }
 
-        public DateTime? StartTimeWindow { set { startTimeWindow = value; } }
+        public DateTime? StartTimeWindow { get { return startTimeWindow; } set { startTimeWindow = value; } }
 
-        public DateTime? EndTimeWindow { set { endTimeWindow = value; } }
+        public DateTime? EndTimeWindow { get { return endTimeWindow; } set { endTimeWindow = value; } }
 
-        public int? DisposalSiteNavXCoordinate { set { disposalSiteNavXCoordinate = value; } }
+        public int? DisposalSiteNavXCoordinate { get { return disposalSiteNavXCoordinate; } set { disposalSiteNavXCoordinate = value; } }
 
-        public int? DisposalSiteNavYCoordinate { set { disposalSiteNavYCoordinate = value; } }
+        public int? DisposalSiteNavYCoordinate { get { return disposalSiteNavYCoordinate; } set { disposalSiteNavYCoordinate = value; } }
 
-        public int? XCoord { set { xCoord = value; } }
+        public int? XCoord { get { return xCoord; } set { xCoord = value; } }
 
-        public int? YCoord { set { yCoord = value; } }
+        public int? YCoord { get { return yCoord; } set { yCoord = value; } }
 
-        public int? OdoMeter { set { odoMeter = value; } }
+        public int? OdoMeter { get { return odoMeter; } set { odoMeter = value; } }
 
         /// <summary>
         /// This value goes under different names per format: "truckscheduleuniqueid" in XML and
         /// "TRUCK_SCHEDULE_UNIQUEID_REFERENCE" in JSON. Renaming one does not rename the other.
         /// </summary>
-        public string TruckScheduleUniqueIdReference { set { truckScheduleUniqueIdReference = value; } }
+        public string TruckScheduleUniqueIdReference { get { return truckScheduleUniqueIdReference; } set { truckScheduleUniqueIdReference = value; } }
 
-        public string DisposalInternalExternal { set { disposalInternalExternal = value; } }
+        public string DisposalInternalExternal { get { return disposalInternalExternal; } set { disposalInternalExternal = value; } }
 
-        public string AddresId { set { addresId = value; } }
+        public string AddresId { get { return addresId; } set { addresId = value; } }
         #endregion
 
         #region IXmlSerializable members

@@ -82,137 +82,137 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// </summary>
         public int? XCoord
         {
-            set { xCoord = value; }
+            get { return xCoord; } set { xCoord = value; }
         }
 
         public int? YCoord
         {
-            set { yCoord = value; }
+            get { return yCoord; } set { yCoord = value; }
         }
 
         public int? OdoMeter
         {
-            set { odoMeter = value; }
+            get { return odoMeter; } set { odoMeter = value; }
         }
 
         public int? RouteUniqueIdReference
         {
-            set { routeUniqueIdReference = value; }
+            get { return routeUniqueIdReference; } set { routeUniqueIdReference = value; }
         }
 
         public int? OrderUniqueIdReference
         {
-            set { orderUniqueIdReference = value; }
+            get { return orderUniqueIdReference; } set { orderUniqueIdReference = value; }
         }
 
         public string IdOfDataset
         {
-            set { idOfDataset = value; }
+            get { return idOfDataset; } set { idOfDataset = value; }
         }
 
         public int? TimeWeightSystem
         {
-            set { timeWeightSystem = value; }
+            get { return timeWeightSystem; } set { timeWeightSystem = value; }
         }
 
         public int? Weight
         {
-            set { weight = value; }
+            get { return weight; } set { weight = value; }
         }
 
         public string ChipId
         {
-            set { chipId = value; }
+            get { return chipId; } set { chipId = value; }
         }
 
         public StatusWeight? StatusWeight
         {
-            set { statusWeight = value; }
+            get { return statusWeight; } set { statusWeight = value; }
         }
 
         public StatusIndent? StatusIndent
         {
-            set { statusIndent = value; }
+            get { return statusIndent; } set { statusIndent = value; }
         }
 
         public Antenna? Antenna
         {
-            set { antenna = value; }
+            get { return antenna; } set { antenna = value; }
         }
 
         public BinNo? BinNo
         {
-            set { binNo = value; }
+            get { return binNo; } set { binNo = value; }
         }
 
         public EmptyStatus? EmptyStatus
         {
-            set { emptyStatus = value; }
+            get { return emptyStatus; } set { emptyStatus = value; }
         }
 
         public Stop? Stop
         {
-            set { stop = value; }
+            get { return stop; } set { stop = value; }
         }
 
         public NoLiftInformation? NoLiftInformation
         {
-            set { noLiftInformation = value; }
+            get { return noLiftInformation; } set { noLiftInformation = value; }
         }
 
         public ChipRecognitionActive? ChipRecognitionInactive
         {
-            set { chipRecognitionInactive = value; }
+            get { return chipRecognitionInactive; } set { chipRecognitionInactive = value; }
         }
 
         public string Bypass
         {
-            set { bypass = value; }
+            get { return bypass; } set { bypass = value; }
         }
 
         public int? LiftStartTime
         {
-            set { liftStartTime = value; }
+            get { return liftStartTime; } set { liftStartTime = value; }
         }
 
         public int? TimeOfLiftProcedure
         {
-            set { timeOfLiftProcedure = value; }
+            get { return timeOfLiftProcedure; } set { timeOfLiftProcedure = value; }
         }
 
         public int? TimeOfIndent
         {
-            set { timeOfIndent = value; }
+            get { return timeOfIndent; } set { timeOfIndent = value; }
         }
 
         public int? TimeOfEmptySensor
         {
-            set { timeOfEmptySensor = value; }
+            get { return timeOfEmptySensor; } set { timeOfEmptySensor = value; }
         }
 
         public int? WeightIndex
         {
-            set { weightIndex = value; }
+            get { return weightIndex; } set { weightIndex = value; }
         }
 
         public StopReason? StopReason
         {
-            set { stopReason = value; }
+            get { return stopReason; } set { stopReason = value; }
         }
 
         public int? BinReaktion
         {
-            set { binReaktion = value; }
+            get { return binReaktion; } set { binReaktion = value; }
         }
 
         public DateTime? Time
         {
-            set { time = value; }
+            get { return time; } set { time = value; }
         }
 
         public string Memoryindex
         {
-            set { memoryindex = value; }
+            get { return memoryindex; } set { memoryindex = value; }
         }
 
         #endregion

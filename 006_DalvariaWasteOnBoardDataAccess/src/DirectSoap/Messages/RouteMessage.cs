@@ -24,7 +24,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// SequenceNumber
 		public int? SequenceNumber
 		{
-			set { }
+			get { return _sequenceNumber; } set { _sequenceNumber = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -32,7 +32,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// ActionCode
 		public int? ActionCode
 		{
-			set { }
+			get { return _actionCode; } set { _actionCode = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -40,7 +40,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// MenuString1
 		public string MenuString1
 		{
-			set { }
+			get { return _menuString1; } set { _menuString1 = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -48,7 +48,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// MenuString2
 		public string MenuString2
 		{
-			set { }
+			get { return _menuString2; } set { _menuString2 = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -56,7 +56,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// MenuString3
 		public string MenuString3
 		{
-			set { }
+			get { return _menuString3; } set { _menuString3 = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -64,7 +64,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// MenuIconOption
 		public MenuIconOption? MenuIconOption
 		{
-			set { }
+			get { return _menuIconOption; } set { _menuIconOption = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -72,7 +72,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// RouteUniqueId
 		public int? RouteUniqueIdReference
 		{
-			set { }
+			get { return _routeUniqueId; } set { _routeUniqueId = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -80,7 +80,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// InfoLine1
 		public string InfoLine1
 		{
-			set { }
+			get { return _infoLine1; } set { _infoLine1 = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -88,7 +88,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// InfoLine2
 		public string InfoLine2
 		{
-			set { }
+			get { return _infoLine2; } set { _infoLine2 = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -96,7 +96,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// RouteCode
 		public string RouteCode
 		{
-			set { }
+			get { return _routeCode; } set { _routeCode = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -104,7 +104,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// RouteDescription
 		public string RouteDescription
 		{
-			set { }
+			get { return _routeDescription; } set { _routeDescription = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -112,7 +112,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// WasteFlowNumber
 		public string WasteFlowNumber
 		{
-			set { }
+			get { return _wasteFlowNumber; } set { _wasteFlowNumber = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -120,7 +120,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// WasteDescription
 		public string WasteDescription
 		{
-			set { }
+			get { return _wasteDescription; } set { _wasteDescription = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -128,7 +128,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// DisposalSite
 		public string DisposalSite
 		{
-			set { }
+			get { return _disposalSite; } set { _disposalSite = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -136,7 +136,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// DisposalSiteAddress
 		public string DisposalSiteAddress
 		{
-			set { }
+			get { return _disposalSiteAddress; } set { _disposalSiteAddress = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -144,7 +144,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// DisposalSiteCity
 		public string DisposalSiteCity
 		{
-			set { }
+			get { return _disposalSiteCity; } set { _disposalSiteCity = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -152,7 +152,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// NumberOfOrders
 		public int? NumberOfOrders
 		{
-			set { }
+			get { return _numberOfOrders; } set { _numberOfOrders = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -160,7 +160,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// Layout
 		public Layout? Layout
 		{
-			set { }
+			get { return _layout; } set { _layout = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -168,7 +168,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// TruckScheduleUniqueId
 		public string TruckScheduleUniqueIdReference
 		{
-			set { }
+			get { return _truckScheduleUniqueId; } set { _truckScheduleUniqueId = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -176,7 +176,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// PreDrivenRouteUniqueId
 		public int? PreDrivenRouteUniqueIdReference
 		{
-			set { }
+			get { return _preDrivenRouteUniqueId; } set { _preDrivenRouteUniqueId = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -184,7 +184,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// DisposalInternalExternal
 		public string DisposalInternalExternal
 		{
-			set { }
+			get { return _disposalInternalExternal; } set { _disposalInternalExternal = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -192,7 +192,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// GuidedRouteCode
 		public string GuidedRouteCode
 		{
-			set { }
+			get { return _guidedRouteCode; } set { _guidedRouteCode = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -200,7 +200,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// StartCoordY
 		public int? StartCoordY
 		{
-			set { }
+			get { return _startCoordY; } set { _startCoordY = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -208,7 +208,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// StartCoordX
 		public int? StartCoordX
 		{
-			set { }
+			get { return _startCoordX; } set { _startCoordX = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -216,7 +216,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// EndCoordY
 		public int? EndCoordY
 		{
-			set { }
+			get { return _endCoordY; } set { _endCoordY = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -224,7 +224,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// EndCoordX
 		public int? EndCoordX
 		{
-			set { }
+			get { return _endCoordX; } set { _endCoordX = value; }
 		}
 
 		#endregion

@@ -20,7 +20,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// DriverSequence
 		public int? DriverSequence
 		{
-			set { }
+			get { return _driverSequence; } set { _driverSequence = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -28,7 +28,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// DriverName
 		public string DriverName
 		{
-			set { }
+			get { return _driverName; } set { _driverName = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -36,7 +36,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// Driver
 		public int? Driver
 		{
-			set { }
+			get { return _driver; } set { _driver = value; }
 		}
 
 		#endregion

@@ -20,7 +20,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// XCoord
 		public int? XCoord
 		{
-			set { }
+			get { return _xCoord; } set { _xCoord = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -28,7 +28,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// YCoord
 		public int? YCoord
 		{
-			set { }
+			get { return _yCoord; } set { _yCoord = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -36,7 +36,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// OdoMeter
 		public int? OdoMeter
 		{
-			set { }
+			get { return _odoMeter; } set { _odoMeter = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -44,7 +44,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// RouteUniqueId
 		public int? RouteUniqueIdReference
 		{
-			set { }
+			get { return _routeUniqueId; } set { _routeUniqueId = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -52,7 +52,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// OnTime
 		public DateTime? OnTime
 		{
-			set { }
+			get { return _onTime; } set { _onTime = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -60,7 +60,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// DriverSequence
 		public int? DriverSequence
 		{
-			set { }
+			get { return _driverSequence; } set { _driverSequence = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -68,7 +68,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// DriverNumber
 		public string DriverNumber
 		{
-			set { }
+			get { return _driverNumber; } set { _driverNumber = value; }
 		}
 
 		#endregion

@@ -20,7 +20,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// DriverSequence
 		public int? DriverSequence
 		{
-			set { }
+			get { return _driverSequence; } set { _driverSequence = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -28,7 +28,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// RejectReason
 		public string RejectReason
 		{
-			set { }
+			get { return _rejectReason; } set { _rejectReason = value; }
 		}
 
 		#endregion

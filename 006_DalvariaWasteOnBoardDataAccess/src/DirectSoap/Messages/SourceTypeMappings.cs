@@ -5,7 +5,6 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages {
     using System.Xml;
     using Newtonsoft.Json;
     using Dalvaria.WasteOnBoard.DataAccess.DirectSoap;
-    using Dalvaria.WasteOnBoard.DataAccess.Json.Converters;
     
     
     /// <summary>
@@ -55,43 +54,35 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages {
         private static Dictionary<string, int> JsonProperties;
         
         public System.Nullable<int> XCoord {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> YCoord {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> OdoMeter {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> RouteUniqueIdReference {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> OrderUniqueIdReference {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<System.DateTime> EndTime {
-            set {
-            }
+            get; set;
         }
         
         public string ReasonNot {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> Emptying {
-            set {
-            }
+            get; set;
         }
         
         /// <summary>
@@ -157,18 +148,15 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages {
         private static Dictionary<string, int> JsonProperties;
         
         public System.Nullable<int> XCoord {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> YCoord {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> OdoMeter {
-            set {
-            }
+            get; set;
         }
         
         /// <summary>
@@ -176,33 +164,27 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages {
         /// when renaming either one.
         /// </summary>
         public System.Nullable<int> OdoInput {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<System.DateTime> StartTime {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<System.DateTime> EndTime {
-            set {
-            }
+            get; set;
         }
         
         public string Remarks {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<TruckFull> TruckFull {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> StartOdoInput {
-            set {
-            }
+            get; set;
         }
         
         void System.Xml.Serialization.IXmlSerializable.ReadXml(XmlReader reader) {
@@ -264,63 +246,51 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages {
         private static Dictionary<string, int> JsonProperties;
         
         public System.Nullable<int> XCoord {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> YCoord {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> OdoMeter {
-            set {
-            }
+            get; set;
         }
         
         public string Shift {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> RouteUniqueIdReference {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> OrderUniqueIdReference {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> ShiftSequence {
-            set {
-            }
+            get; set;
         }
         
         public string CostDept {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<System.DateTime> StartTime {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<System.DateTime> EndTime {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> ReasonType {
-            set {
-            }
+            get; set;
         }
         
         public string OtherReason {
-            set {
-            }
+            get; set;
         }
         
         void System.Xml.Serialization.IXmlSerializable.ReadXml(XmlReader reader) {
@@ -360,33 +330,27 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages {
         private static Dictionary<string, int> JsonProperties;
         
         public System.Nullable<int> XCoord {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> YCoord {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> OdoMeter {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> RouteUniqueIdReference {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> OrderUniqueIdReference {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<System.DateTime> RequestTime {
-            set {
-            }
+            get; set;
         }
         
         void System.Xml.Serialization.IXmlSerializable.ReadXml(XmlReader reader) {
@@ -433,38 +397,31 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages {
         private static Dictionary<string, int> JsonProperties;
         
         public System.Nullable<int> XCoord {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> YCoord {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> OdoMeter {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> RouteUniqueIdReference {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> OrderUniqueIdReference {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<System.DateTime> Time {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<decimal> ExtraWaste {
-            set {
-            }
+            get; set;
         }
         
         void System.Xml.Serialization.IXmlSerializable.ReadXml(XmlReader reader) {
@@ -526,58 +483,47 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages {
         private static Dictionary<string, int> JsonProperties;
         
         public System.Nullable<int> XCoord {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> YCoord {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> OdoMeter {
-            set {
-            }
+            get; set;
         }
         
         public string Shift {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> RouteUniqueIdReference {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> OrderUniqueIdReference {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> ShiftSequence {
-            set {
-            }
+            get; set;
         }
         
         public string CostDept {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<System.DateTime> Time {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<decimal> Litres {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<decimal> TypeFuel {
-            set {
-            }
+            get; set;
         }
         
         void System.Xml.Serialization.IXmlSerializable.ReadXml(XmlReader reader) {
@@ -623,38 +569,31 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages {
         private static Dictionary<string, int> JsonProperties;
         
         public System.Nullable<int> XCoord {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> YCoord {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> OdoMeter {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> RouteUniqueIdReference {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> OrderUniqueIdReference {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<System.DateTime> Time {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> Speed {
-            set {
-            }
+            get; set;
         }
         
         void System.Xml.Serialization.IXmlSerializable.ReadXml(XmlReader reader) {
@@ -701,33 +640,27 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages {
         private static Dictionary<string, int> JsonProperties;
         
         public System.Nullable<int> XCoord {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> YCoord {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> OdoMeter {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> RouteUniqueIdReference {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<int> OrderUniqueIdReference {
-            set {
-            }
+            get; set;
         }
         
         public System.Nullable<System.DateTime> EndTime {
-            set {
-            }
+            get; set;
         }
         
         /// <summary>
@@ -735,8 +668,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages {
         /// this as null.
         /// </summary>
         public System.Nullable<int> ServiceAddressUniqueId {
-            set {
-            }
+            get; set;
         }
         
         void System.Xml.Serialization.IXmlSerializable.ReadXml(XmlReader reader) {

@@ -20,7 +20,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// XCoord
 		public int? XCoord
 		{
-			set { }
+			get { return _xCoord; } set { _xCoord = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -28,7 +28,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// YCoord
 		public int? YCoord
 		{
-			set { }
+			get { return _yCoord; } set { _yCoord = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -36,7 +36,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// OdoMeter
 		public int? OdoMeter
 		{
-			set { }
+			get { return _odoMeter; } set { _odoMeter = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -44,7 +44,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// RouteUniqueId
 		public int? RouteUniqueIdReference
 		{
-			set { }
+			get { return _routeUniqueId; } set { _routeUniqueId = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -52,7 +52,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// OrderUniqueId
 		public int? OrderUniqueIdReference
 		{
-			set { }
+			get { return _orderUniqueId; } set { _orderUniqueId = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -60,7 +60,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		// StartTime
 		public DateTime? StartTime
 		{
-			set { }
+			get { return _startTime; } set { _startTime = value; }
 		}
 
 		#endregion

@@ -37,7 +37,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public int? XCoord
 		{
-			set { _xcoord = value; }
+			get { return _xcoord; } set { _xcoord = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -45,7 +45,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public int? YCoord
 		{
-			set { _ycoord = value; }
+			get { return _ycoord; } set { _ycoord = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -53,7 +53,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public int? OdoMeter
 		{
-			set { _odoMeter = value; }
+			get { return _odoMeter; } set { _odoMeter = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -61,7 +61,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public string Shift
 		{
-			set { _shift = value; }
+			get { return _shift; } set { _shift = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -69,7 +69,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public int? RouteUniqueIdReference
 		{
-			set { _routeId = value; }
+			get { return _routeId; } set { _routeId = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -77,7 +77,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public int? OrderUniqueIdReference
 		{
-			set { _orderId = value; }
+			get { return _orderId; } set { _orderId = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -85,7 +85,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public int? ShiftSequence
 		{
-			set { _shiftSequence = value; }
+			get { return _shiftSequence; } set { _shiftSequence = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -93,7 +93,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public string CostDept
 		{
-			set { _costDept = value; }
+			get { return _costDept; } set { _costDept = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -101,7 +101,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public DateTime? StartTime
 		{
-			set { _start = value; }
+			get { return _start; } set { _start = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -109,7 +109,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public int? DriverSequence
 		{
-			set { _driverSequence = value; }
+			get { return _driverSequence; } set { _driverSequence = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -117,7 +117,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public string DriverName
 		{
-			set { _driverName = value; }
+			get { return _driverName; } set { _driverName = value; }
 		}
 
 		/// <summary>

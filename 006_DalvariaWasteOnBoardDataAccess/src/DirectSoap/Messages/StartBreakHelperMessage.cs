@@ -36,7 +36,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public int? XCoord
 		{
-			set { _xcoord = value; }
+			get { return _xcoord; } set { _xcoord = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -44,7 +44,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public int? YCoord
 		{
-			set { _ycoord = value; }
+			get { return _ycoord; } set { _ycoord = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -52,7 +52,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public int? OdoMeter
 		{
-			set { _odoMeter = value; }
+			get { return _odoMeter; } set { _odoMeter = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -60,7 +60,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public int? RouteUniqueIdReference
 		{
-			set { _routeId = value; }
+			get { return _routeId; } set { _routeId = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -68,7 +68,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public int? OrderUniqueIdReference
 		{
-			set { _orderId = value; }
+			get { return _orderId; } set { _orderId = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -76,7 +76,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public DateTime? StartTime
 		{
-			set { _start = value; }
+			get { return _start; } set { _start = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -84,7 +84,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public int? DriverSequence
 		{
-			set { _driverSequence = value; }
+			get { return _driverSequence; } set { _driverSequence = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -92,7 +92,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public string DriverName
 		{
-			set { _driverName = value; }
+			get { return _driverName; } set { _driverName = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -100,7 +100,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public StartBreakHelperBreakType? BreakType
 		{
-			set { _breakType = value; }
+			get { return _breakType; } set { _breakType = value; }
 		}
 
 		/// <summary>

@@ -38,7 +38,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public int? XCoord
 		{
-			set { _xcoord = value; }
+			get { return _xcoord; } set { _xcoord = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -46,7 +46,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public int? YCoord
 		{
-			set { _ycoord = value; }
+			get { return _ycoord; } set { _ycoord = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -54,7 +54,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public int? OdoMeter
 		{
-			set { _odoMeter = value; }
+			get { return _odoMeter; } set { _odoMeter = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -62,7 +62,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public string Shift
 		{
-			set { _shift = value; }
+			get { return _shift; } set { _shift = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -70,7 +70,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public int? RouteUniqueIdReference
 		{
-			set { _routeId = value; }
+			get { return _routeId; } set { _routeId = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -78,7 +78,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public int? OrderUniqueIdReference
 		{
-			set { _orderId = value; }
+			get { return _orderId; } set { _orderId = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -86,7 +86,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public int? ShiftSequence
 		{
-			set { _shiftSequence = value; }
+			get { return _shiftSequence; } set { _shiftSequence = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -94,7 +94,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public string CostDept
 		{
-			set { _costDept = value; }
+			get { return _costDept; } set { _costDept = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -102,7 +102,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public DateTime? StartTime
 		{
-			set { _start = value; }
+			get { return _start; } set { _start = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -110,7 +110,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public StartBreakBreakType? BreakType
 		{
-			set { _breakType = value; }
+			get { return _breakType; } set { _breakType = value; }
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -118,7 +118,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public string Location
 		{
-			set { _location = value; }
+			get { return _location; } set { _location = value; }
 		}
 
 		/// <summary>

@@ -33,14 +33,14 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
     	private static Dictionary<string, int> xmlElementMappings;
     	private static Dictionary<string, int> jsonElementMappings;
 
-    	public int? XCoord { set {  } }
-    	public int? YCoord { set {  } }
-    	public int? OdoMeter { set {  } }
-    	public int? RouteUniqueIdReference { set {  } }
-    	public DateTime? StartTime { set {  } }
-    	public int? Pto1 { set {  } }
-    	public int? Pto2 { set {  } }
-    	public int? CustomerUniqueIdReference { set {  } }
+    	public int? XCoord { get { return xCoord; } set { xCoord = value; } }
+    	public int? YCoord { get { return yCoord; } set { yCoord = value; } }
+    	public int? OdoMeter { get { return odoMeter; } set { odoMeter = value; } }
+    	public int? RouteUniqueIdReference { get { return routeUniqueIdReference; } set { routeUniqueIdReference = value; } }
+    	public DateTime? StartTime { get { return startTime; } set { startTime = value; } }
+    	public int? Pto1 { get { return pto1; } set { pto1 = value; } }
+    	public int? Pto2 { get { return pto2; } set { pto2 = value; } }
+    	public int? CustomerUniqueIdReference { get { return customerUniqueIdReference; } set { customerUniqueIdReference = value; } }
 
     	/// <summary>
     	/// Explicit interface implementation, so a caller needs an IXmlSerializable or

@@ -31,12 +31,12 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
     	private static Dictionary<string, int> xmlElementMappings;
     	private static Dictionary<string, int> jsonElementMappings;
 
-    	public int? XCoord { set {  } }
-    	public int? YCoord { set {  } }
-    	public int? OdoMeter { set {  } }
-    	public int? RouteUniqueIdReference { set {  } }
-    	public int? OrderUniqueIdReference { set {  } }
-    	public DateTime? StartTime { set {  } }
+    	public int? XCoord { get { return xCoord; } set { xCoord = value; } }
+    	public int? YCoord { get { return yCoord; } set { yCoord = value; } }
+    	public int? OdoMeter { get { return odoMeter; } set { odoMeter = value; } }
+    	public int? RouteUniqueIdReference { get { return routeUniqueIdReference; } set { routeUniqueIdReference = value; } }
+    	public int? OrderUniqueIdReference { get { return orderUniqueIdReference; } set { orderUniqueIdReference = value; } }
+    	public DateTime? StartTime { get { return startTime; } set { startTime = value; } }
 
     	/// <summary>
     	/// Explicit implementations, reached only by casting to the serialization interface.

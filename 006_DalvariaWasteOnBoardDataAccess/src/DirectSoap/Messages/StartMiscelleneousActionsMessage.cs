@@ -41,17 +41,17 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
     	private static Dictionary<string, int> xmlElementMappings;
     	private static Dictionary<string, int> jsonElementMappings;
 
-    	public int? XCoord { set {  } }
-    	public int? YCoord { set {  } }
-    	public int? OdoMeter { set {  } }
-    	public string Shift { set {  } }
-    	public int? RouteUniqueIdReference { set {  } }
-    	public int? OrderUniqueIdReference { set {  } }
-    	public int? ShiftSequence { set {  } }
-    	public string CostDept { set {  } }
-    	public DateTime? StartTime { set {  } }
-    	public string Reason { set {  } }
-    	public int? MenuReason { set {  } }
+    	public int? XCoord { get { return xCoord; } set { xCoord = value; } }
+    	public int? YCoord { get { return yCoord; } set { yCoord = value; } }
+    	public int? OdoMeter { get { return odoMeter; } set { odoMeter = value; } }
+    	public string Shift { get { return shift; } set { shift = value; } }
+    	public int? RouteUniqueIdReference { get { return routeUniqueIdReference; } set { routeUniqueIdReference = value; } }
+    	public int? OrderUniqueIdReference { get { return orderUniqueIdReference; } set { orderUniqueIdReference = value; } }
+    	public int? ShiftSequence { get { return shiftSequence; } set { shiftSequence = value; } }
+    	public string CostDept { get { return costDept; } set { costDept = value; } }
+    	public DateTime? StartTime { get { return startTime; } set { startTime = value; } }
+    	public string Reason { get { return reason; } set { reason = value; } }
+    	public int? MenuReason { get { return menuReason; } set { menuReason = value; } }
 
     	/// <summary>
     	/// Explicit interface implementation, so callers must go through the serialization

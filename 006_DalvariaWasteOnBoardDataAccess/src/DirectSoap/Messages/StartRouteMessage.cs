@@ -25,11 +25,11 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
     	private int? routeUniqueIdReference;
     	private DateTime? startTime;
 
-    	public int? XCoord { set {  } }
-    	public int? YCoord { set {  } }
-    	public int? OdoMeter { set {  } }
-    	public int? RouteUniqueIdReference { set {  } }
-    	public DateTime? StartTime { set {  } }
+    	public int? XCoord { get { return xCoord; } set { xCoord = value; } }
+    	public int? YCoord { get { return yCoord; } set { yCoord = value; } }
+    	public int? OdoMeter { get { return odoMeter; } set { odoMeter = value; } }
+    	public int? RouteUniqueIdReference { get { return routeUniqueIdReference; } set { routeUniqueIdReference = value; } }
+    	public DateTime? StartTime { get { return startTime; } set { startTime = value; } }
 
     	/// <summary>
     	/// Explicit implementations, reachable only through the serialization interfaces.

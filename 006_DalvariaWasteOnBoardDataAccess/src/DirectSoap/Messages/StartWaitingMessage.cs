@@ -65,57 +65,57 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
         public int? XCoord
         {
-            set {}
+            get { return xCoord; } set { xCoord = value; }
         }
 
         public int? YCoord
         {
-            set {}
+            get { return yCoord; } set { yCoord = value; }
         }
 
         public int? OdoMeter
         {
-            set {}
+            get { return odoMeter; } set { odoMeter = value; }
         }
 
         public string Shift
         {
-            set {}
+            get { return shift; } set { shift = value; }
         }
 
         public int? RouteUniqueIdReference
         {
-            set {}
+            get { return routeUniqueIdReference; } set { routeUniqueIdReference = value; }
         }
 
         public int? OrderUniqueIdReference
         {
-            set {}
+            get { return orderUniqueIdReference; } set { orderUniqueIdReference = value; }
         }
 
         public int? ShiftSequence
         {
-            set {}
+            get { return shiftSequence; } set { shiftSequence = value; }
         }
 
         public string CostDept
         {
-            set {}
+            get { return costDept; } set { costDept = value; }
         }
 
         public DateTime? StartTime
         {
-            set {}
+            get { return startTime; } set { startTime = value; }
         }
 
         public int? ReasonType
         {
-            set {}
+            get { return reasonType; } set { reasonType = value; }
         }
 
         public string OtherReason
         {
-            set {}
+            get { return otherReason; } set { otherReason = value; }
         }
 
         #region IXmlSerializable Members

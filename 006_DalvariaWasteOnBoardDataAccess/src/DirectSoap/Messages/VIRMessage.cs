@@ -48,37 +48,37 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
         public int? XCoord
         {
-            set {}
+            get { return xCoord; } set { xCoord = value; }
         }
 
         public int? YCoord
         {
-            set {}
+            get { return yCoord; } set { yCoord = value; }
         }
 
         public int? OdoMeter
         {
-            set {}
+            get { return odoMeter; } set { odoMeter = value; }
         }
 
         public int? RouteUniqueIdReference
         {
-            set {}
+            get { return routeUniqueIdReference; } set { routeUniqueIdReference = value; }
         }
 
         public int? OrderUniqueIdReference
         {
-            set {}
+            get { return orderUniqueIdReference; } set { orderUniqueIdReference = value; }
         }
 
         public VirType? Type
         {
-            set {}
+            get { return type; } set { type = value; }
         }
 
         public Problem? Problem
         {
-            set {}
+            get { return problem; } set { problem = value; }
         }
 
         #region IXmlSerializable Members

@@ -69,67 +69,67 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
         public int? XCoord
         {
-            set {}
+            get { return xCoord; } set { xCoord = value; }
         }
 
         public int? YCoord
         {
-            set {}
+            get { return yCoord; } set { yCoord = value; }
         }
 
         public int? OdoMeter
         {
-            set {}
+            get { return odoMeter; } set { odoMeter = value; }
         }
 
         public int? RouteUniqueIdReference
         {
-            set {}
+            get { return routeUniqueIdReference; } set { routeUniqueIdReference = value; }
         }
 
         public int? OrderUniqueIdReference
         {
-            set {}
+            get { return orderUniqueIdReference; } set { orderUniqueIdReference = value; }
         }
 
         public int? SequenceNumber
         {
-            set {}
+            get { return sequenceNumber; } set { sequenceNumber = value; }
         }
 
         public DateTime? Weightime
         {
-            set {}
+            get { return weightime; } set { weightime = value; }
         }
 
         public string WeighTicketNumber
         {
-            set {}
+            get { return weighTicketNumber; } set { weighTicketNumber = value; }
         }
 
         public int? Switch
         {
-            set {}
+            get; set;
         }
 
         public int? Weight
         {
-            set {}
+            get { return weight; } set { weight = value; }
         }
 
         public int? OrderLineUniqueIdReference
         {
-            set {}
+            get { return orderLineUniqueIdReference; } set { orderLineUniqueIdReference = value; }
         }
 
         public string Container
         {
-            set {}
+            get { return container; } set { container = value; }
         }
 
         public WeighDataManual? Manual
         {
-            set {}
+            get { return manual; } set { manual = value; }
         }
 
         #region IXmlSerializable Members

@@ -55,47 +55,47 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         
         public int? XCoord
         {
-            set {}
+            get { return xCoord; } set { xCoord = value; }
         }
 
         public int? YCoord
         {
-            set {}
+            get { return yCoord; } set { yCoord = value; }
         }
 
         public int? OdoMeter
         {
-            set {}
+            get { return odoMeter; } set { odoMeter = value; }
         }
 
         public int? RouteUniqueIdReference
         {
-            set {}
+            get { return routeUniqueIdReference; } set { routeUniqueIdReference = value; }
         }
 
         public int? OrderUniqueIdReference
         {
-            set {}
+            get { return orderUniqueIdReference; } set { orderUniqueIdReference = value; }
         }
 
         public DateTime? Weightime
         {
-            set {}
+            get { return weightime; } set { weightime = value; }
         }
 
         public int? Weight
         {
-            set {}
+            get { return weight; } set { weight = value; }
         }
 
         public string EquipmentType
         {
-            set {}
+            get { return equipmentType; } set { equipmentType = value; }
         }
 
         public int? OrderLineUniqueIdReference
         {
-            set {}
+            get { return orderLineUniqueIdReference; } set { orderLineUniqueIdReference = value; }
         }
 
         #region IXmlSerializable Members

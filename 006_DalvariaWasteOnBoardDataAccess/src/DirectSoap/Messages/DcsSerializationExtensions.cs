@@ -1,0 +1,118 @@
+using System;
+using System.Globalization;
+using System.Xml;
+using Newtonsoft.Json;
+
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
+{
+	/// <summary>
+	/// Reads and writes DCS message fields as attributes of the message element. An absent or
+	/// empty attribute reads as null; a null value writes no attribute.
+	/// </summary>
+	internal static class XmlExtensions
+	{
+		public static string ReadStringAttribute(this XmlReader reader, string name)
+		{
+			var value = reader.GetAttribute(name);
+			return string.IsNullOrEmpty(value) ? null : value;
+		}
+
+		public static int? ReadNullableIntAttribute(this XmlReader reader, string name)
+		{
+			var value = reader.ReadStringAttribute(name);
+			return value == null ? (int?)null : XmlConvert.ToInt32(value);
+		}
+
+		public static int? ReadIntAttribute(this XmlReader reader, string name)
+		{
+			return reader.ReadNullableIntAttribute(name);
+		}
+
+		public static DateTime? ReadDateTimeAttribute(this XmlReader reader, string name)
+		{
+			var value = reader.ReadStringAttribute(name);
+			return value == null ? (DateTime?)null : XmlConvert.ToDateTime(value, XmlDateTimeSerializationMode.RoundtripKind);
+		}
+
+		/// <summary>
+		/// Takes the enum member by name or by number; a value the enum does not define fails here.
+		/// </summary>
+		public static T? ReadNullableEnum<T>(this XmlReader reader, string name) where T : struct
+		{
+			var value = reader.ReadStringAttribute(name);
+			return value == null ? (T?)null : JsonExtensions.ParseEnum<T>(value);
+		}
+
+		public static void WriteAttribute(this XmlWriter writer, string name, string value)
+		{
+			if (value != null)
+				writer.WriteAttributeString(name, value);
+		}
+
+		public static void WriteAttribute(this XmlWriter writer, string name, int? value)
+		{
+			if (value != null)
+				writer.WriteAttributeString(name, XmlConvert.ToString(value.Value));
+		}
+
+		public static void WriteAttribute(this XmlWriter writer, string name, DateTime? value)
+		{
+			if (value != null)
+				writer.WriteAttributeString(name, XmlConvert.ToString(value.Value, XmlDateTimeSerializationMode.RoundtripKind));
+		}
+
+		public static void WriteAttribute<T>(this XmlWriter writer, string name, T? value) where T : struct, IConvertible
+		{
+			if (value != null)
+				writer.WriteAttributeString(name, value.Value.ToInt32(CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture));
+		}
+	}
+
+	/// <summary>
+	/// Reads the value after a property name of a flat DCS message object.
+	/// </summary>
+	internal static class JsonExtensions
+	{
+		private const string TimeFormat = "yyyy-MM-dd'T'HH:mm:ss.FFFFFFFK";
+
+		public static string ToJsonString(DateTime time)
+		{
+			return time.ToString(TimeFormat, CultureInfo.InvariantCulture);
+		}
+
+		public static int? ReadNullableInt(this JsonReader reader)
+		{
+			return reader.ReadAsInt32();
+		}
+
+		public static string ReadString(this JsonReader reader)
+		{
+			return reader.ReadAsString();
+		}
+
+		public static DateTime? ReadNullableTime(this JsonReader reader)
+		{
+			if (!reader.Read() || reader.TokenType == JsonToken.Null)
+				return null;
+			if (reader.Value is DateTime)
+				return (DateTime)reader.Value;
+			if (reader.Value is DateTimeOffset)
+				return ((DateTimeOffset)reader.Value).DateTime;
+			return DateTime.Parse(Convert.ToString(reader.Value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
+		}
+
+		public static T? ReadNullableEnum<T>(this JsonReader reader) where T : struct
+		{
+			var value = reader.ReadAsString();
+			return value == null ? (T?)null : ParseEnum<T>(value);
+		}
+
+		internal static T ParseEnum<T>(string value) where T : struct
+		{
+			var result = (T)Enum.Parse(typeof(T), value, true);
+			if (!Enum.IsDefined(typeof(T), result))
+				throw new FormatException(value + " is no " + typeof(T).Name);
+			return result;
+		}
+	}
+}
