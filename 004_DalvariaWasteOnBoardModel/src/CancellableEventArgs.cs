@@ -13,9 +13,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		
 		public bool Cancel
 		{
-			set
-			{
-			}
+			get; set;
 		}
 	}
 }

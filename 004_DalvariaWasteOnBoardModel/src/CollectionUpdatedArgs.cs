@@ -9,10 +9,28 @@ namespace Dalvaria.WasteOnBoard.Model
 	{
 		public CollectionUpdatedArgs(CollectionUpdateType type, object newItem, object oldItem)
 		{
+			Type = type;
+			NewItem = newItem;
+			OldItem = oldItem;
+			Index = -1;
 		}
 
 		public CollectionUpdatedArgs(CollectionUpdateType type, object newItem, int index)
 		{
+			Type = type;
+			NewItem = newItem;
+			Index = index;
 		}
+
+		public CollectionUpdateType Type { get; private set; }
+
+		public object NewItem { get; private set; }
+
+		public object OldItem { get; private set; }
+
+		/// <summary>
+		/// -1 when the change was reported with new and old items.
+		/// </summary>
+		public int Index { get; private set; }
 	}
 }

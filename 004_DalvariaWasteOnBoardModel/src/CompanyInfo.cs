@@ -20,5 +20,13 @@ namespace Dalvaria.WasteOnBoard.Model {
     public string Phone { get; set; }
     public string Fax { get; set; }
     public string TermsAndConditions { get; set; }
+    /// <summary>
+    /// When the backend last recorded the truck's mileage.
+    /// </summary>
+    public DateTime? DateLastMileage { get; set; }
+    /// <summary>
+    /// The company works with active waste registration (trips, VIR).
+    /// </summary>
+    public bool IsActiveWaste { get; set; }
   }
 }

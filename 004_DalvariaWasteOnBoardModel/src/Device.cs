@@ -10,10 +10,8 @@ using Dalvaria.WasteOnBoard.Model.Questionnaire;
 using Dalvaria.WasteOnBoard.Model.Regular;
 using Dalvaria.WasteOnBoard.Model.Residential;
 using Dalvaria.WasteOnBoard.Util;
-using Dalvaria.WasteOnBoard.Util.AutoCompleteSearch;
 using Dalvaria.WasteOnBoard.Util.BarcodeScanner;
 using Dalvaria.WasteOnBoard.Util.ArmLift;
-using Dalvaria.WasteOnBoard.Util.BarcodeScanner.External;
 using Dalvaria.WasteOnBoard.Util.WeighingDevice;
 
 namespace Dalvaria.WasteOnBoard.Model
@@ -170,8 +168,13 @@ namespace Dalvaria.WasteOnBoard.Model
 
 		public static LocationProvider LocationProvider
 		{
+			get
+			{
+				return _locationProvider;
+			}
 			set
 			{
+				_locationProvider = value;
 			}
 		}
 

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 
-using Dalvaria.WasteOnBoard.Misc;
 
 #endregion
 
@@ -13,7 +12,7 @@ namespace Dalvaria.WasteOnBoard.Model
 {
     [Serializable]
     [DebuggerTypeProxyAttribute(typeof(EnumerableDebuggerTypeProxy))]
-    public class DriverMessageCollection : ObservableCollectionBase
+    public class DriverMessageCollection : ObservableCollectionBase<DriverMessage>
     {
         public DriverMessageCollection()
         { }
@@ -163,6 +162,11 @@ namespace Dalvaria.WasteOnBoard.Model
         public void SetCollection(IObservableCollection collection)
         {
             m_collection = collection;
+        }
+
+        public IObservableCollection GetCollection()
+        {
+            return m_collection;
         }
 
         public void OnPropertyUpdated(string propName, object oldValue)

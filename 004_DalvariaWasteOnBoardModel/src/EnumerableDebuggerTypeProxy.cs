@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Collections;
 using System.Diagnostics;
+using System.Linq;
 
 namespace Dalvaria.WasteOnBoard.Model
 {
@@ -26,7 +27,7 @@ namespace Dalvaria.WasteOnBoard.Model
             {
                 // The container is enumerated each time the debugger reads this, so a lazy or
                 // one-shot sequence is run again.
-                return EnumerableHelper.ToArray(_container);
+                return _container.Cast<object>().ToArray();
             }
         }
     }

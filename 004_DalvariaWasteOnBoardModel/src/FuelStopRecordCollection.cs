@@ -7,7 +7,7 @@ namespace Dalvaria.WasteOnBoard.Model
 {
 	[Serializable]
 	[DebuggerTypeProxyAttribute(typeof(EnumerableDebuggerTypeProxy))]
-	public class FuelStopRecordCollection : ObservableCollectionBase
+	public class FuelStopRecordCollection : ObservableCollectionBase<FuelStopRecord>
 	{
 		public FuelStopRecordCollection()
 		{ }

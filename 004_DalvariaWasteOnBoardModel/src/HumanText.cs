@@ -1,24 +1,22 @@
-using Utility.Logging;
 
 namespace Dalvaria.WasteOnBoard.Model
 {
 	public static class HumanText
 	{
 		/// <summary>
-		/// Copies the placemark fields into the job location and rebuilds the display address;
-		/// job.Location must not be null.
+		/// Copies the placemark fields into the job's address fields and rebuilds the first
+		/// address line from the street number and street.
 		/// </summary>
 		public static void UpdateJobAddressUsingPlacemark(Job job, MapKit.MKPlacemark placemark)
 		{
-			job.Location.StreetNumber = placemark.SubThoroughfare;
-			job.Location.Street = placemark.Thoroughfare;
-			job.Location.Suburb = placemark.Locality;
-			job.Location.State = placemark.AdministrativeArea;
-			job.Location.Postcode = placemark.PostalCode;
-			job.Location.CountryCode = placemark.CountryCode;
-			job.Location.Description = placemark.Name;
+			job.AddNum1 = placemark.SubThoroughfare;
+			job.AddStreet = placemark.Thoroughfare;
+			job.CustCity = placemark.Locality;
+			job.CustState = placemark.AdministrativeArea;
+			job.CustZip = placemark.PostalCode;
+			job.CustAddressSiteName = placemark.Name;
 
-			job.Address = job.Location.ToDisplayString(PrintLocation.One);
+			job.CustAddress1 = (placemark.SubThoroughfare + " " + placemark.Thoroughfare).Trim();
 		}
 
 	}

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Dalvaria.WasteOnBoard.Model.EBA;
 using Dalvaria.WasteOnBoard.Model.WasteDisposal;
@@ -24,5 +25,15 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// Null when the backend did not send an order count.
 		/// </summary>
 		int? NumberOrOrders { get; }
+		/// <summary>
+		/// When the work on the job actually started and ended (local time), and how long it took.
+		/// </summary>
+		DateTime ActualStartTime { get; set; }
+		DateTime ActualEndTime { get; set; }
+		TimeSpan ActualSpentTime { get; set; }
+		/// <summary>
+		/// Ties the extra data to the collection holding its job, as the job is tied.
+		/// </summary>
+		void SetCollection(IObservableCollection collection);
 	}
 }

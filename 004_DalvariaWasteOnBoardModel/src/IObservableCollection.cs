@@ -11,5 +11,10 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// </summary>
 		void BeginReload();
 		void EndReload();
+
+		/// <summary>
+		/// An item of the collection reports a change of one of its properties.
+		/// </summary>
+		void RaiseItemPropertyUpdatedEvent(ItemPropertyUpdatedEventArgs args);
 	}
 }

@@ -129,5 +129,18 @@ namespace Dalvaria.WasteOnBoard.Model
 		void LastEvacuation(Route route);
 		void RegisterFailedHouseHoldWaste(Job job, string reason);
 		void RegisterGully(Gully.Gully gully);
+		/// <summary>
+		/// Progress and status texts of the backend traffic.
+		/// </summary>
+		event EventHandler<StatusReportArgs> StatusReport;
+		/// <summary>
+		/// The key of the session the traffic belongs to.
+		/// </summary>
+		string SessionKey { get; set; }
+		/// <summary>
+		/// When the mileage was last calibrated against the backend; null before the first time.
+		/// </summary>
+		DateTime? MileageCalibratedTime { get; set; }
+		DateTime? LogoffTime { get; set; }
 	}
 }

@@ -10,10 +10,21 @@ namespace Dalvaria.WasteOnBoard.Model
 
     	internal ItemPropertyUpdatedEventArgs( IPropertyNotifier item, string propName,object oldValue)
     	{
+    		Item = item;
+    		PropertyName = propName;
+    		OldValue = oldValue;
     	}
 
     	internal ItemPropertyUpdatedEventArgs( IPropertyNotifier item, string propName)
     	{
+    		Item = item;
+    		PropertyName = propName;
     	}
+
+    	public IPropertyNotifier Item { get; private set; }
+
+    	public string PropertyName { get; private set; }
+
+    	public object OldValue { get; private set; }
 	}
 }

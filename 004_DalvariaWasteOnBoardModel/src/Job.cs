@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Serialization;
 using System.Security;
 using System.Diagnostics;
 using Dalvaria.WasteOnBoard.Model.Activity;
 using Dalvaria.WasteOnBoard.Model.Attachment;
 using Dalvaria.WasteOnBoard.Model.EBA;
-using Dalvaria.WasteOnBoard.Model.Tip;
 using Dalvaria.WasteOnBoard.Model.Checklist;
 using Dalvaria.WasteOnBoard.Model.MiscCharge;
 using System.Globalization;
@@ -15,9 +15,9 @@ using Dalvaria.WasteOnBoard.Model.WasteDisposal;
 using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
 using Dalvaria.WasteOnBoard.Model.Dorbeno;
 using Dalvaria.WasteOnBoard.Model.Instruction;
-using Dalvaria.WasteOnBoard.Model.ContainerExchange;
 using Dalvaria.WasteOnBoard.Model.Gully;
 using Dalvaria.WasteOnBoard.Model.Calendar;
+using Dalvaria.WasteOnBoard.Util;
 
 namespace Dalvaria.WasteOnBoard.Model
 {
@@ -25,7 +25,7 @@ namespace Dalvaria.WasteOnBoard.Model
 	/// Represents a job.
 	/// </summary>
 	[Serializable]
-	public partial class Job : IPropertyNotifier
+	public partial class Job : PropertyNotifierBase, IPropertyNotifier
 	{
 		#region Constructors
 		/// <summary>
@@ -106,7 +106,7 @@ namespace Dalvaria.WasteOnBoard.Model
 			get { return m_jobType; }
 			internal set
 			{
-				SetIConvert(ref m_jobType, value, s => s.GetJobTypeFromText(), "JobType");
+				IPropEqualCheckExt(ref m_jobType, value, "JobType");
 			}
 		}
 
@@ -273,6 +273,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		[XmlIgnore]
 		public int RouteId
 		{
+			get { return m_routeId; }
 			set { IPropEqualCheck(ref m_routeId, value); }
 		}
 
@@ -578,7 +579,7 @@ namespace Dalvaria.WasteOnBoard.Model
         {
             // The amount due is the total price minus the amount paid. For example, 120.00 total
             // with 45.50 paid leaves 74.50 due. The result is negative when the job is overpaid.
-            get { return m_payTotalPrice.Sub(m_payAmountHasPaid); }
+            get { return (double)((decimal)m_payTotalPrice - (decimal)m_payAmountHasPaid); }
         }
         #endregion
 
@@ -629,6 +630,7 @@ namespace Dalvaria.WasteOnBoard.Model
         [XmlIgnore]
         public int Sequence
         {
+            get { return _sequence; }
             set
             {
                  // SequenceDisplay is recomputed from the sequence, so listeners are told that it
@@ -674,6 +676,7 @@ namespace Dalvaria.WasteOnBoard.Model
         [XmlIgnore]
         public IJobExtra Extra
         {
+            get { return m_extra; }
             set
             {
                 if (m_extra == value) return;
@@ -854,7 +857,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		internal void SetAsUncompleted()
 		{
 
-			JobStatus = JobStatus.Incomplete;
+			JobStatus = JobStatus.Uncompleted;
 		}
 		#endregion
 
@@ -871,7 +874,7 @@ namespace Dalvaria.WasteOnBoard.Model
 			// The reassignment target is cleared before the status change, so listeners see a
 			// Ready job with no truck number.
 			m_reassignedToTruckNum = null;
-			JobStatus = JobStatus.Ready;
+			JobStatus = JobStatus.NotStarted;
 		}
 		#endregion
 
@@ -888,7 +891,7 @@ namespace Dalvaria.WasteOnBoard.Model
 			// The target truck is stored before the status becomes Incomplete, so handlers of the
 			// status change can read it.
 			m_reassignedToTruckNum = toTruckNum;
-			JobStatus = JobStatus.Incomplete;
+			JobStatus = JobStatus.Uncompleted;
 		}
 		#endregion
 
@@ -987,7 +990,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// <param name="msg">The log message.</param>
 		public void AddLog(string msg)
 		{
-			Logs.Add(new JobLog(this, msg));
+			Logs.Add(new JobLog(msg));
 		}
 
 		/// <summary>
@@ -998,7 +1001,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// <param name="dataType">Type of the data.</param>
 		public void AddLog(string msg, object data, JobLogActivityType dataType)
 		{
-			Logs.Add(new JobLog(this, msg, data, dataType));
+			Logs.Add(new JobLog(msg, data, dataType));
 		}
 		#endregion
 		#region LogUpdated
@@ -1017,7 +1020,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		public ReadOnlyCollection<Code> JobNotes
 		{
 			// With no notes yet, an empty read-only collection is returned rather than null.
-			get { return (m_jobNotes != null) ? m_jobNotes.AsReadOnly() : ReadOnlyCollectionBase.Empty<Code>(); }
+			get { return (m_jobNotes != null) ? m_jobNotes.AsReadOnly() : new ReadOnlyCollection<Code>(new Code[0]); }
 		}
 
 		/// <summary>
@@ -1052,6 +1055,12 @@ namespace Dalvaria.WasteOnBoard.Model
 
         #region ScheduledTimeDesc
         public string CalendarEventId;
+
+        /// <summary>
+        /// The single calendar event the Scheduled* setters write.
+        /// </summary>
+        [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
+        private CalendarEvent _calEvt;
 		public string ScheduledTimeDesc;
 		public CustomerStatus CustomerStatus;
         #endregion
@@ -1238,6 +1247,7 @@ namespace Dalvaria.WasteOnBoard.Model
         #endregion
 
         #region LastUpdatedTime
+        DateTime m_lastUpdatedTime;
 
         /// <summary>
         /// Gets or sets LastUpdatedTime property of DriverLink API  
@@ -1313,7 +1323,7 @@ namespace Dalvaria.WasteOnBoard.Model
                 // null LastOperation with a non-null collection throws.
                 return
                   (m_jobOperations != null) &&
-                  (LastOperation.Status == OperationStatus.OpPending);
+                  (LastOperation.Status == OperationStatus.Pending);
             }
         }
         #endregion
@@ -1385,7 +1395,7 @@ namespace Dalvaria.WasteOnBoard.Model
             {
                 // An operation that has already succeeded keeps its unread flag, and nothing
                 // happens when there are no operations.
-                if (m_jobOperations?.Count > 0 && LastOperation.Status != OperationStatus.OpSuccess)
+                if (m_jobOperations?.Count > 0 && LastOperation.Status != OperationStatus.Accepted)
                     LastOperation.IsUnread = value;
             }
         }
@@ -1413,6 +1423,11 @@ namespace Dalvaria.WasteOnBoard.Model
 				m_logs.SetCollection(collection);
 			if (m_extra != null)
 				m_extra.SetCollection(collection);
+		}
+
+		public IObservableCollection GetCollection()
+		{
+			return m_collection;
 		}
         #endregion
 
@@ -1444,18 +1459,14 @@ namespace Dalvaria.WasteOnBoard.Model
 				if (int.TryParse(oldValue.ToString(), out int i) && Activities.GetStatusType(i, out fjStatus, out _) && (fjStatus == JobStatus.Failed))
 					JobStatus = JobStatus.Completed;
 
-                // The geo event is logged for every service type change, including changes that
-                // leave the status alone. It records the new type and the parsed old code, which
-                // is 0 when the old value was not numeric.
-                if (Geolocation.GeoLogging.LogEnabled)
-                {
-                    Geolocation.GeoLogging.AddEvent(DateTime.UtcNow,
-                        Geolocation.GeoLoggingEventType.ServiceTypeChangedLocally,
-                        VehicleLocation.GetGpsInfo(),
-                        ServiceType.ToString(),
-                        i.ToString(),
-                        JobNumber);
-                }
+                // The change is logged for every service type change, including changes that leave
+                // the status alone. It records the vehicle's location, the new type and the parsed
+                // old code, which is 0 when the old value was not numeric.
+                Logger.Info(LogSource ?? "Job", "ServiceTypeChangedLocally at {0}: {1} {2} {3}",
+                    Device.LocationProvider == null ? null : Device.LocationProvider.Location,
+                    ServiceType,
+                    i,
+                    JobNumber);
             }
         }
         #endregion
@@ -1599,6 +1610,7 @@ namespace Dalvaria.WasteOnBoard.Model
         [XmlIgnore]
         public double EndOdometer
         {
+            get { return m_endOdometer; }
             set { IPropEqualCheckExt(ref m_endOdometer, value, "EndOdometer"); }
         }
         #endregion
@@ -1673,12 +1685,12 @@ namespace Dalvaria.WasteOnBoard.Model
                     if (inst.FileName == fileName)
                     {
                         inst.Description = description;
-                        inst.Memo = memo;
-                        inst.Pictures = pictures;
-                        inst.OrderLineId = orderLineId;
-                        inst.OrderId = orderId;
-                        inst.RouteId = routeId;
-                        inst.Time = time;
+                        inst.Detail = memo;
+                        inst.Pictures = Dalvaria.WasteOnBoard.Model.Instruction.Instruction.ByFileName(pictures);
+                        inst.OrderLineUniqueIdReference = orderLineId;
+                        inst.OrderUniqueIdReference = orderId;
+                        inst.RouteUniqueReference = routeId;
+                        inst.Time = time.GetValueOrDefault();
                         inst.FileName = fileName;
                         found = true;
                         break;
@@ -1689,7 +1701,7 @@ namespace Dalvaria.WasteOnBoard.Model
             {
                 // The property is used here, not the field, so the collection is created when it
                 // was still null.
-                this.Instructions.Add(new Dalvaria.WasteOnBoard.Model.Instruction.Instruction(description, memo, pictures, orderLineId, orderId, routeId, time, fileName));
+                this.Instructions.Add(new Dalvaria.WasteOnBoard.Model.Instruction.Instruction { Description = description, Detail = memo, Pictures = Dalvaria.WasteOnBoard.Model.Instruction.Instruction.ByFileName(pictures), OrderLineUniqueIdReference = orderLineId, OrderUniqueIdReference = orderId, RouteUniqueReference = routeId, Time = time.GetValueOrDefault(), FileName = fileName });
             }
         }
         #endregion
@@ -1748,7 +1760,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
     #region JobCollection
     [Serializable, DebuggerTypeProxy(typeof(EnumerableDebuggerTypeProxy))]
-	public partial class JobCollection : ObservableCollectionBase
+	public partial class JobCollection : ObservableCollectionBase<Job>
 	{
 		#region Constructors
 		/// <summary>
@@ -1767,7 +1779,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// <param name="item">The job to add.</param>
 		public void Add(Job item)
 		{
-
+			base.Add(item);
 		}
 		#endregion
 		#region AddRange
@@ -1777,11 +1789,19 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// <param name="items">The items.</param>
 		public void AddRange(IEnumerable<Job> items)
 		{
-
+			foreach (Job item in items)
+				base.Add(item);
 		}
 
+        /// <summary>
+        /// Replaces every job with the given ones; observers get one Reloaded notice.
+        /// </summary>
         public void RePopulateList(IEnumerable<Job> items)
         {
+            BeginReload();
+            Clear();
+            AddRange(items);
+            EndReload();
         }
 
 		#region AddRange
@@ -1805,7 +1825,45 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// <value></value>
 		public Job this[int index]
 		{
+			get { return base[index]; }
 			set { IList[index] = value; }
+		}
+
+		/// <summary>
+		/// Tells the observers that a job of the collection was changed and stored.
+		/// </summary>
+		public void SaveJob(Job job)
+		{
+			if (Contains(job))
+				OnCollectionUpdated(CollectionUpdateType.Updated, job, job);
+		}
+
+		static bool IsFinished(Job job)
+		{
+			return job.JobStatus == JobStatus.Completed || job.JobStatus == JobStatus.Failed;
+		}
+
+		/// <summary>
+		/// The first unfinished job after the given one (from the start when it is null), or null.
+		/// </summary>
+		public Job NextJobOf(Job job)
+		{
+			for (int i = job == null ? 0 : IndexOf(job) + 1; i < Count; i++)
+			{
+				if (!IsFinished(this[i]))
+					return this[i];
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The job before the given one, or null; also counts the jobs started and not finished.
+		/// </summary>
+		public Job PreviousJobOf(Job job, out int startedNotCompletedCount)
+		{
+			startedNotCompletedCount = this.Count(j => j.JobStatus == JobStatus.Processing || j.JobStatus == JobStatus.Paused);
+			int index = job == null ? -1 : IndexOf(job);
+			return index > 0 ? this[index - 1] : null;
 		}
 		#region Remove
 		/// <summary>
@@ -1836,6 +1894,10 @@ namespace Dalvaria.WasteOnBoard.Model
 
         partial class JobSequenceComparer : System.Collections.IComparer
         {
+            public int Compare(object x, object y)
+            {
+                return ((Job)x).Sequence.CompareTo(((Job)y).Sequence);
+            }
         }
 		#endregion
 
@@ -1843,6 +1905,10 @@ namespace Dalvaria.WasteOnBoard.Model
 
 		partial class JobCustomerNameComparer : System.Collections.IComparer
 		{
+			public int Compare(object x, object y)
+			{
+				return string.Compare(((Job)x).CustName, ((Job)y).CustName, StringComparison.CurrentCulture);
+			}
 		}
 		#endregion
 		#endregion
@@ -1853,6 +1919,8 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// </summary>
 		public void SortBySequence()
 		{
+			InnerList.Sort(new JobSequenceComparer());
+			OnCollectionChanged();
 		}
         #endregion
 
@@ -1862,6 +1930,8 @@ namespace Dalvaria.WasteOnBoard.Model
         /// </summary>
         public void SortByCustomerName()
 		{
+			InnerList.Sort(new JobCustomerNameComparer());
+			OnCollectionChanged();
 		}
 		#endregion
 	}
@@ -1871,7 +1941,7 @@ namespace Dalvaria.WasteOnBoard.Model
 	#region JobOperation
 
 	[Serializable]
-	public partial class JobOperation : IPropertyNotifier
+	public partial class JobOperation : PropertyNotifierBase, IPropertyNotifier
 	{
         public JobOperation(Job newJob, OperationAction action)
         {
@@ -1936,6 +2006,12 @@ namespace Dalvaria.WasteOnBoard.Model
         }
 
         public event EventHandler DecisionUpdated;
+
+        void OnDecisionUpdated(OperationDecision oldValue, OperationDecision newValue)
+        {
+            if (DecisionUpdated != null)
+                DecisionUpdated(this, EventArgs.Empty);
+        }
         #endregion
 
         #region Status
@@ -1947,6 +2023,7 @@ namespace Dalvaria.WasteOnBoard.Model
         [XmlIgnore]
         public OperationStatus Status
         {
+            get { return m_status; }
             set
 			{
 				// An identical status is ignored, so no Status notification is raised.
@@ -2025,6 +2102,11 @@ namespace Dalvaria.WasteOnBoard.Model
 		{
 			m_collection = collection;
 		}
+
+		public IObservableCollection GetCollection()
+		{
+			return m_collection;
+		}
 		#endregion
 
 		#region OnPropertyUpdated
@@ -2042,7 +2124,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
     #region JobOperationCollection
     [Serializable, DebuggerTypeProxy(typeof(EnumerableDebuggerTypeProxy))]
-    public class JobOperationCollection : ObservableCollectionBase
+    public class JobOperationCollection : ObservableCollectionBase<JobOperation>
     {
         #region Constructors
         /// <summary>
@@ -2247,6 +2329,16 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// </summary>
 		public string TruckNo;
 		#endregion
+
+		/// <summary>
+		/// The driver's name, and the event (date, id, route batch) and odometer time the login
+		/// was for.
+		/// </summary>
+		public string DriverName;
+		public DateTime? EventDate;
+		public string EventId;
+		public string RouteBatchId;
+		public DateTime? OdoMeterDateTime;
 
 		#region Odometer
 		/// <summary>

@@ -26,6 +26,8 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        public JobAlertStatus Status { get; set; }
+
         public string Message
         {
             set
@@ -33,5 +35,14 @@ namespace Dalvaria.WasteOnBoard.Model
                 _message = value;
             }
         }
+    }
+
+    /// <summary>
+    /// How serious an alert is; error alerts make Job.HasError true.
+    /// </summary>
+    public enum JobAlertStatus
+    {
+        Information,
+        Error
     }
 }

@@ -100,6 +100,19 @@ namespace Dalvaria.WasteOnBoard.Model
 
        
 
+        /// <summary>
+        /// The route of the next job, empty when there is none.
+        /// </summary>
+        public string CurrentRoute { get; set; }
+
+        /// <summary>
+        /// Applies the filter again: listeners rebuild the job list.
+        /// </summary>
+        public void UpdateJobListByFilter()
+        {
+            OnChanged();
+        }
+
         public JobStateFilter CurrentStateFilter
         {
             set

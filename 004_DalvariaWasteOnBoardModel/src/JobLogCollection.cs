@@ -7,7 +7,7 @@ namespace Dalvaria.WasteOnBoard.Model
 {
 	[Serializable]
 	[DebuggerTypeProxyAttribute(typeof(EnumerableDebuggerTypeProxy))]
-	public class JobLogCollection : ObservableCollectionBase
+	public class JobLogCollection : ObservableCollectionBase<JobLog>
 	{
 		public JobLogCollection()
 		{ }

@@ -54,28 +54,37 @@ namespace Dalvaria.WasteOnBoard.Model {
   }
 
   [Serializable, System.Diagnostics.DebuggerTypeProxy(typeof(EnumerableDebuggerTypeProxy))]
-  public class JobSiteCollection : ObservableCollectionBase {
+  public class JobSiteCollection : ObservableCollectionBase<JobSite> {
     public JobSiteCollection() {
     }
 
     public void Add(JobSite item) {
+      base.Add(item);
     }
 
     public void AddRange(IEnumerable<JobSite> items) {
+      foreach (var item in items)
+        base.Add(item);
     }
 
     public void AddRange(JobSiteCollection items) {
+      foreach (var item in items)
+        base.Add(item);
     }
 
-    public JobSite this[int index] { set {} }
+    public JobSite this[int index] { get { return base[index]; } set { base[index] = value; } }
 
     public void Remove(JobSite item) {
+      base.Remove(item);
     }
 
     public void Insert(int index, JobSite item) {
+      base.Insert(index, item);
     }
 
     public void SortBySequence() {
+      InnerList.Sort(new SequenceComparer());
+      OnCollectionChanged();
     }
 
     class SequenceComparer : System.Collections.IComparer {

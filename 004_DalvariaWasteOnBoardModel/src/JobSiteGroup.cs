@@ -22,16 +22,20 @@ namespace Dalvaria.WasteOnBoard.Model
         private JobSiteGroupByTypes _groupBy;
 
         /// <summary>
-        /// The grouping mode is fixed at construction. JobSites is never assigned here, so it stays
-        /// null unless it is set elsewhere in this partial class.
+        /// The grouping mode is fixed at construction; the group starts with no sites.
         /// </summary>
         public JobSiteGroup(JobSiteGroupByTypes groupBy)
         {
             _groupBy = groupBy;
+            _jobSites = new JobSiteCollection();
         }
 
         public int RouteId
         {
+            get
+            {
+                return _routeId;
+            }
             set
             {
                 _routeId = value;
@@ -75,6 +79,33 @@ namespace Dalvaria.WasteOnBoard.Model
             set
             {
             }
+        }
+
+        /// <summary>
+        /// Groups follow the order of their grouping types, then their route, then their name.
+        /// </summary>
+        public int CompareTo(JobSiteGroup other)
+        {
+            if (other == null)
+                return 1;
+
+            int result = _groupBy.CompareTo(other._groupBy);
+            if (result == 0)
+                result = _routeId.CompareTo(other._routeId);
+            if (result == 0)
+                result = string.Compare(_name, other._name, StringComparison.CurrentCulture);
+            return result;
+        }
+
+        /// <summary>
+        /// Folds every site of the group.
+        /// </summary>
+        public void Collapse()
+        {
+            if (_jobSites == null)
+                return;
+            foreach (var site in _jobSites)
+                site.Expanded = false;
         }
 
         public JobSiteGroupByTypes GroupBy

@@ -14,6 +14,10 @@ namespace Dalvaria.WasteOnBoard.Model
 		Rejected,
 		NotStarted,
 		Paused,
-		NotChanged
+		NotChanged,
+		/// <summary>
+		/// Started by the driver and not yet completed, failed or paused.
+		/// </summary>
+		Processing
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using Dalvaria.WasteOnBoard.Model.Printing;
 using Dalvaria.WasteOnBoard.Model.WasteDisposal;
 
 namespace Dalvaria.WasteOnBoard.Model
@@ -31,7 +30,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
 		public string CurrencySign
 		{
-			get { return WobLocalizable.CurrencySymbol; }
+			get { return Device.Currency.Symbol; }
 		}
 
 		public bool IsPaymentEditable;

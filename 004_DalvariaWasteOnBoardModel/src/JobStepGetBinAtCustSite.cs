@@ -11,7 +11,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		public int BinCount;
 
 		public JobStepGetBinAtCustSite()
-			: base()
+			: base(null)
 		{
 			// Serial number entry is optional unless the step sets it as required.
 			BinSerialNumRequired = false;

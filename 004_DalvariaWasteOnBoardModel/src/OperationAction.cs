@@ -7,6 +7,12 @@ namespace Dalvaria.WasteOnBoard.Model
 	{
 		Modify,
 		Add,
-		Remove
+		Remove,
+		/// <summary>
+		/// Load states of a job in transit (see JobOperationTransitRule).
+		/// </summary>
+		InProgress,
+		Skipped,
+		Blocked
 	}
 }

@@ -8,6 +8,19 @@ namespace Dalvaria.WasteOnBoard.Model
 		None,
 		AcceptOrReject,
 		Acknowledge,
-		AskDriverToAcceptOrReject
+		AskDriverToAcceptOrReject,
+		/// <summary>
+		/// Load states of a job in transit (see JobOperationTransitRule).
+		/// </summary>
+		OnMyWay,
+		EmptyLoad,
+		WaitDigOut,
+		DigOutProblems,
+		NormalLoad,
+		WaitWeighing,
+		WaitOverweight,
+		Overweight,
+		WaitOverload,
+		Overload
 	}
 }

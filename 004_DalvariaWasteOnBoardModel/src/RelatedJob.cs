@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using Dalvaria.WasteOnBoard.Model.Gateway;
 
 namespace Dalvaria.WasteOnBoard.Model
 {

@@ -5,11 +5,8 @@ using Dalvaria.WasteOnBoard.Model.EBA;
 using Dalvaria.WasteOnBoard.Model.Dorbeno;
 using Dalvaria.WasteOnBoard.Model.Service.Google;
 using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
-using Dalvaria.WasteOnBoard.Model.Util;
 using Dalvaria.WasteOnBoard.Util;
 using System.Xml.Serialization;
-using PolylineEncoder.Pcl.Net;
-using PolylineEncoder.Pcl.Net.Models;
 using Dalvaria.WasteOnBoard.Model.WasteDisposal;
 
 

@@ -25,10 +25,14 @@ namespace Dalvaria.WasteOnBoard.Model
 		{
 			public AppUpgradeEventArgs(UpgradeInfo info)
 			{
+				Info = info;
 			}
+
+			public UpgradeInfo Info { get; private set; }
+
 			public bool ShouldIgnore
 			{
-				set { }
+				get; set;
 			}
 		}
 
@@ -39,7 +43,15 @@ namespace Dalvaria.WasteOnBoard.Model
 		{
 			internal MultipleRouteFoundedEventArgs(List<Route> routes)
 			{
+				Routes = routes;
 			}
+
+			public List<Route> Routes { get; private set; }
+
+			/// <summary>
+			/// The route the driver chose; null until a listener sets it.
+			/// </summary>
+			public Route SelectedRoute { get; set; }
 		}
 	}
 }

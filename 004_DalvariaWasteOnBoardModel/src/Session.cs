@@ -9,7 +9,6 @@ using Dalvaria.WasteOnBoard.Model.Dorbeno;
 using Dalvaria.WasteOnBoard.Model.Location;
 using Dalvaria.WasteOnBoard.Util;
 using System.ComponentModel;
-using PolylineEncoderNet;
 using System.Text;
 using Dalvaria.WasteOnBoard.Model.Activity;
 using Dalvaria.WasteOnBoard.Model.Gully;
@@ -24,7 +23,6 @@ using System.Xml.Serialization;
 
 namespace Dalvaria.WasteOnBoard.Model
 {
-    [Serializable]
     public partial class Session : IDisposable
     {
         #region Nonserialized Members
@@ -188,8 +186,23 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
+        /// <summary>
+        /// A new session talking to the backend through the DAL: empty job, tip, fuel stop and
+        /// message lists, then the events hooked.
+        /// </summary>
         public Session(ISessionDal dal)
         {
+            m_sessionDal = dal;
+            m_sessionDal.Session = this;
+            m_jobs = new JobCollection();
+            m_invalidJobOperations = new JobOperationCollection();
+            m_tipRecords = new TipRecordCollection();
+            m_fuelStopRecords = new FuelStopRecordCollection();
+            m_driverMessages = new DriverMessageCollection();
+            m_statistics = new SessionStatistics(this);
+            m_status = SessionStatus.Init;
+
+            HookUpEvents();
         }
 
         #endregion Constructors
@@ -241,7 +254,7 @@ namespace Dalvaria.WasteOnBoard.Model
         /// </summary>
         private void HookUpEvents()
         {
-            this.InitStatusProperties();
+            this.UpdateRemoteUpdateUnreadCount();
 
             // The retry name is built from LogSource, so m_attachmentDataPath and m_key should be
             // set before this runs.
@@ -272,11 +285,71 @@ namespace Dalvaria.WasteOnBoard.Model
 
             if (m_binManager != null)
             {
-                m_binManager.binTracking.HandleTrackingRecordAdded += HandleBinManagerhandleTrackingRecordAdded;
-                m_binManager.binTracking.HandleTrackingRecordRemoved += HandleBinManagerhandleTrackingRecordRemoved;
+                m_binManager.BinMovementRecordAdded += HandleBinManagerhandleTrackingRecordAdded;
+                m_binManager.BinMovementRecordRemoved += HandleBinManagerhandleTrackingRecordRemoved;
             }
 
             this.m_eventInited = true;
+        }
+
+        /// <summary>
+        /// Undoes HookUpEvents, so a disposed session no longer hears its jobs, DAL, team, tip,
+        /// fuel and bin members.
+        /// </summary>
+        private void DetachEventHandlers()
+        {
+            if (!m_eventInited)
+                return;
+
+            m_loginAutoRetry.DoWork -= DoLogin;
+            m_loginAutoRetry.BeforeNextRetry -= m_loginAutoRetry_BeforeNextRetry;
+            m_loginAutoRetry.Finished -= m_loginAutoRetry_Finished;
+            m_jobs.CollectionUpdated -= m_jobs_CollectionUpdated;
+            m_jobs.ItemPropertyUpdated -= m_jobs_ItemPropertyUpdated;
+            m_sessionDal.StatusReport -= m_sessionDal_StatusReport;
+
+            if (m_driversTeam != null)
+            {
+                m_driversTeam.DriverBreakEnding -= DriversTeam_DriverBreakEnding;
+                m_driversTeam.DriverBreakStarting -= DriversTeam_DriverBreakStarting;
+                m_driversTeam.TeamBreakEnding -= DriversTeam_TeamBreakEnding;
+                m_driversTeam.TeamBreakStarting -= DriversTeam_TeamBreakStarting;
+                m_driversTeam.CoDriverAdding -= DriversTeam_CoDriverAdding;
+                m_driversTeam.CoDriverRemoving -= DriversTeam_CoDriverRemoving;
+                m_driversTeam.DriverChanging -= DriversTeam_OnDriverChanging;
+            }
+
+            if (m_tipRecords != null)
+                m_tipRecords.CollectionUpdated -= HandleTipRecordsCollectionUpdated;
+
+            if (m_fuelStopRecords != null)
+                m_fuelStopRecords.CollectionUpdated -= HandleFuelStopsCollectionUpdated;
+
+            if (m_binManager != null)
+            {
+                m_binManager.BinMovementRecordAdded -= HandleBinManagerhandleTrackingRecordAdded;
+                m_binManager.BinMovementRecordRemoved -= HandleBinManagerhandleTrackingRecordRemoved;
+            }
+
+            m_eventInited = false;
+        }
+
+        /// <summary>
+        /// At the start of a run the VIR counts as done only when a report with a valid entry is
+        /// held.
+        /// </summary>
+        private void InitCommonVirStartRun()
+        {
+            _virCompleted = VirReport != null && VirReport.HasValidItems;
+        }
+
+        /// <summary>
+        /// The reported VIR entries become the session's VIR report.
+        /// </summary>
+        private void CommitVir(BaseVir[] virs)
+        {
+            VirReport = new VirCollection(virs.ToList());
+            _virCompleted = VirReport.HasValidItems;
         }
 
         /// <summary>
@@ -330,17 +403,17 @@ namespace Dalvaria.WasteOnBoard.Model
         {
             foreach (var vir in baseViRs)
             {
-                vir.OdometerReadingAtEndTime = odometer;
+                vir.OdoMeter = odometer;
                 // Every VIR gets the same session-wide total weight, converted from kilograms as a
                 // float to an int.
-                vir.ActualWeight = Use.ConvertToInt(this.TotalWeightInKg);
+                vir.ActualWeight = Convert.ToInt32(this.TotalWeightInKg);
             }
             var isTip = baseViRs.Any(c => c is TipForm);
             // A tip form in the batch closes the current waste-disposal flow as Completed before
             // the VIRs are committed.
             if (isTip)
             {
-                this.WasteDisposalModel.End(WasteFlowAction.Completed, null);
+                this.WasteDisposalModel.EndWasteDisposal(this.WasteDisposalModel.Last);
             }
             this.CommitVir(baseViRs.ToArray());
         }
@@ -364,17 +437,17 @@ namespace Dalvaria.WasteOnBoard.Model
         {
             if (m_driversTeam != null)
             {
-                m_driversTeam.Resume();
+                m_driversTeam.ReInitializeBreak(m_driversTeam.CurrentBreakIsAtHomeBase);
             }
 
             foreach (var job in m_jobs)
             {
-                job.Resume();
+                job.SetCollection(m_jobs);
             }
 
             if (m_statistics != null)
             {
-                m_statistics.CalculateSessionStatistics();
+                m_statistics.Update();
                 m_statistics.HookupEvent();
             }
 
@@ -441,6 +514,8 @@ namespace Dalvaria.WasteOnBoard.Model
 
         private void m_jobs_CollectionUpdated(object sender, CollectionUpdatedArgs e)
         {
+            // The site groups are built again from the jobs when next read.
+            m_jobSiteGroups = null;
         }
 
         private void m_jobs_ItemPropertyUpdated(object sender, ItemPropertyUpdatedEventArgs e)
@@ -470,18 +545,30 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public void PauseJob(Job job)
         {
+            CheckJobParameter(job);
+            job.SetAsPaused();
+            SaveJob(job);
         }
 
         public void CompleteJob(Job job)
         {
+            CheckJobParameter(job);
+            job.SetAsCompleted();
+            SaveJob(job);
         }
 
         public void StartJob(Job job)
         {
+            CheckJobParameter(job);
+            job.SetAsStarted();
+            SaveJob(job);
         }
 
         public void UnstartJob(Job job)
         {
+            CheckJobParameter(job);
+            job.SetAsNotStarted();
+            SaveJob(job);
         }
 
         public BulkBinTrackingMode BulkBinTrackingMode { get; set; }
@@ -496,10 +583,16 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public void FailJob(Job job, string failureCode, string failureText)
         {
+            CheckJobParameter(job);
+            job.SetAsFailed(failureCode, failureText);
+            SaveJob(job);
         }
 
         public void ResetJobToUncomplete(Job job)
         {
+            CheckJobParameter(job);
+            job.SetAsUncompleted();
+            SaveJob(job);
         }
 
         public void ResetJobOperationToPending(Job job)
@@ -548,7 +641,7 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
-        public string TruckNr { get { return LoginInfo.TruckNr; } }
+        public string TruckNr { get { return LoginInfo.TruckNo; } }
 
         public string DriverName { get { return LoginInfo.DriverName; } }
 
@@ -574,7 +667,7 @@ namespace Dalvaria.WasteOnBoard.Model
             get
             {
                 if (Configuration == null)
-                    return ApplicationType.Default;
+                    return ApplicationType.Regular;
 
                 return Configuration.ApplicationType;
             }
@@ -596,6 +689,7 @@ namespace Dalvaria.WasteOnBoard.Model
         /// </summary>
         public string Key
         {
+            get { return m_key; }
             set
             {
                 m_key = value;
@@ -650,11 +744,28 @@ namespace Dalvaria.WasteOnBoard.Model
         }
 
         /// <summary>
+        /// The extra services the driver did besides the scheduled jobs.
+        /// </summary>
+        public IEnumerable<Job> ExtraJobs
+        {
+            get { return m_jobs.Where(j => j.ExtraServices != null).SelectMany(j => j.ExtraServices); }
+        }
+
+        /// <summary>
+        /// The job being worked now, or null.
+        /// </summary>
+        public Job JobInProgress
+        {
+            get { return m_jobs.FirstOrDefault(j => j.JobStatus == JobStatus.Processing); }
+        }
+
+        /// <summary>
         /// A job outside the collection is silently ignored, and null clears the selection. The
         /// previous job is marked as seen before listeners hear about the change.
         /// </summary>
         public Job SelectedJob
         {
+            get { return m_selectedJob; }
             set
             {
                 if (value == null || m_jobs.Contains(value))
@@ -677,7 +788,7 @@ namespace Dalvaria.WasteOnBoard.Model
             if (job == null)
                 return;
 
-            job.SeenLatestUpdate = true;
+            job.LastOperationIsUnread = false;
             SaveJob(job);
         }
 
@@ -742,14 +853,22 @@ namespace Dalvaria.WasteOnBoard.Model
         public event EventHandler RemoteUpdateUnreadCountChanged;
 
         /// <summary>
-        /// The unread total is team chat messages plus remote job updates. With no team, only
+        /// The unread total is driver messages plus remote job updates. With no messages, only
         /// remote updates count.
         /// </summary>
+        /// <summary>
+        /// Jobs whose latest remote update the driver has not seen yet.
+        /// </summary>
+        private int NumRemoteUpdateUnread
+        {
+            get { return m_jobs == null ? 0 : m_jobs.Count(j => j.LastOperation != null && j.LastOperation.IsUnread); }
+        }
+
         private void UpdateRemoteUpdateUnreadCount()
         {
             int unread = 0;
-            if (m_driversTeam != null)
-                unread += m_driversTeam.UnreadMessageCount;
+            if (m_driverMessages != null)
+                unread += m_driverMessages.AmountOfUnreadMessage;
 
             unread += NumRemoteUpdateUnread;
 
@@ -766,11 +885,11 @@ namespace Dalvaria.WasteOnBoard.Model
             {
                 if (m_jobListFilter != null)
                 {
-                    m_jobListFilter.FilterChanged -= JobFilterChanged;
+                    m_jobListFilter.Changed -= JobFilterChanged;
                 }
 
                 m_jobListFilter = value;
-                m_jobListFilter.FilterChanged += JobFilterChanged;
+                m_jobListFilter.Changed += JobFilterChanged;
             }
         }
 
@@ -787,22 +906,29 @@ namespace Dalvaria.WasteOnBoard.Model
         }
 
         /// <summary>
-        /// Debounces refreshes. A pending main-thread run is cancelled, so rapid calls end in a
+        /// Debounces refreshes. A pending main-thread run is dropped, so rapid calls end in a
         /// single filter update.
         /// </summary>
+        [NonSerialized]
+        private int m_jobsQueryHandler;
+
         public void UpdateJobList()
         {
-            if (m_jobsQueryHandler != 0)
-                AppHelper.CancelRunOnMainThread(m_jobsQueryHandler);
+            // Each call numbers its request; a queued run that is no longer the latest does
+            // nothing.
+            int request = ++m_jobsQueryHandler;
 
-            m_jobsQueryHandler = AppHelper.RunOnMainThread(() =>
+            ThreadMarshaller.InvokeOnMainThread(() =>
             {
+                if (request != m_jobsQueryHandler)
+                    return;
+
                 foreach (var jobSiteGroup in JobSiteGroups)
                     jobSiteGroup.Collapse();
 
                 // When m_nextJobNumber is past the last job, for example 5 with 5 jobs, no current
                 // route is set and an empty string is used.
-                m_jobListFilter.CurrentRoute = m_nextJobNumber < m_jobs.Count ? m_jobs[m_nextJobNumber].RouteId : string.Empty;
+                m_jobListFilter.CurrentRoute = m_nextJobNumber < m_jobs.Count ? m_jobs[m_nextJobNumber].RouteId.ToString() : string.Empty;
                 m_jobListFilter.UpdateJobListByFilter();
             });
             
@@ -824,18 +950,39 @@ namespace Dalvaria.WasteOnBoard.Model
 
         private void ResetJobSites()
         {
+            m_jobSiteGroups = new List<JobSiteGroup>();
+            foreach (var job in m_jobs)
+                GroupJobBySite(job);
+            m_jobSitesInited = true;
         }
 
         private void UpdateJobSites()
         {
+            ResetJobSites();
         }
 
         private void RemoveJobFromJobSite(Job job)
         {
         }
 
+        /// <summary>
+        /// Jobs are grouped by route; within a route, jobs for the same customer at the same
+        /// address share a site.
+        /// </summary>
         private void GroupJobBySite(Job job)
         {
+            var group = m_jobSiteGroups.FirstOrDefault(g => g.RouteId == job.RouteId);
+            if (group == null)
+            {
+                group = new JobSiteGroup(JobSiteGroupByTypes.RouteNr) { RouteId = job.RouteId, Name = job.RouteId.ToString() };
+                m_jobSiteGroups.Add(group);
+            }
+
+            var site = group.JobSites.FirstOrDefault(s => s.CustName == job.CustName && s.CustAddress1 == job.CustAddress1);
+            if (site == null)
+                group.JobSites.Add(new JobSite(job, this) { Sequence = job.Sequence, CustName = job.CustName, CustAddress1 = job.CustAddress1, CustAddress2 = job.CustAddress2, CustCity = job.CustCity, CustZip = job.CustZip, CustState = job.CustState });
+            else
+                site.Jobs.Add(job);
         }
 
         private void RemoveEmptySiteGroups()
@@ -1023,7 +1170,7 @@ namespace Dalvaria.WasteOnBoard.Model
             switch (args.State)
             {
                 case AutoRetryOperation.OperationState.Cancelled:
-                    SetStatusMessageOnly(AppStrings.LogInCancelledMessage);
+                    SetStatusMessageOnly(R.SouceGet("LogInCancelledMessage"));
                     break;
                 case AutoRetryOperation.OperationState.Finished:
                     // Cancelling after success stops any further scheduled retries from running
@@ -1032,7 +1179,7 @@ namespace Dalvaria.WasteOnBoard.Model
                     
                     SetStatus(SessionStatus.LoginSuccessful);
 
-                    var progress = args.Arg as SessionDataLoader.Progress;
+                    var progress = args.Arg as LoginResult;
 
                     List<Route> routes = null;
 
@@ -1040,10 +1187,10 @@ namespace Dalvaria.WasteOnBoard.Model
                         routes = progress.Routes;
 
 
-                    // A missing route list, or routes spread over more than one distinct Event,
-                    // asks the UI to choose. A single event, including an empty route list,
+                    // A missing route list, or routes spread over more than one distinct shift,
+                    // asks the UI to choose. A single shift, including an empty route list,
                     // proceeds without asking.
-                    if (routes == null || routes.Select(route => route.Event).Distinct().Count() > 1)
+                    if (routes == null || routes.Select(route => route.ShiftNumber).Distinct().Count() > 1)
                     {
                         Route selectedRoute;
 
@@ -1087,7 +1234,7 @@ namespace Dalvaria.WasteOnBoard.Model
         {
             set
             {
-                m_attachmentDataPath = CacheManager.BuildAttachmentCacheDir(value);
+                m_attachmentDataPath = System.IO.Path.Combine(value, "Attachment");
             }
         }
 
@@ -1210,8 +1357,8 @@ namespace Dalvaria.WasteOnBoard.Model
                     // This inner call records LoggedOn and raises its own change. The outer call
                     // then stores LoggedOn again with the current status name as its message, so
                     // listeners see two notifications.
-                    this.SetStatus(SessionStatus.LoggedOn, "WAIT FOR DISPATCHER TO VALIDATE IF DRIVER TEAM HAS CHANGED");
-                    status = SessionStatus.LoggedOn;
+                    this.SetStatus(SessionStatus.LoggedIn, "WAIT FOR DISPATCHER TO VALIDATE IF DRIVER TEAM HAS CHANGED");
+                    status = SessionStatus.LoggedIn;
                     message = this.Status.ToString();
 
                     // Assumes m_driversTeam is set whenever Running is requested without a team
@@ -1237,7 +1384,8 @@ namespace Dalvaria.WasteOnBoard.Model
 
         private void OnStatusChanged(SessionStatus old, string message)
         {
-           
+            if (StatusUpdated != null)
+                StatusUpdated(this, new StatusChangedEventArgs(old, m_status) { Message = message });
         }
 
         /// <summary>
@@ -1364,7 +1512,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
             lock (collection.SyncRoot)
             {
-                collection.Add(new DriverMessage(MileAge, isCustom, false, code, text));
+                collection.Add(new DriverMessage(DriverMessageSource.Driver, TruckNr, null) { Direction = DriverMessageDirection.Outgoing, IsCustom = isCustom, IsUnread = false, PredefinedCode = code, Text = text, Time = DateTime.Now });
             }
 
             UpdateUnreadMessage();
@@ -1501,6 +1649,15 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
+        /// <summary>
+        /// Registers a container picked up or delivered on the job with the backend; false when
+        /// the backend refuses it.
+        /// </summary>
+        public bool RegisterContainer(Job job, string containerNumber, ContainerPickupType containerPickupType, AfterReject afterReject)
+        {
+            return m_sessionDal.RegisterContainer(job, containerNumber, containerPickupType, afterReject);
+        }
+
         public void RegisterStartTimeForExchange(ContainerExchange exchange)
         {
         }
@@ -1551,8 +1708,8 @@ namespace Dalvaria.WasteOnBoard.Model
         #region Serious
 
         /// <summary>
-        /// Needs CompanyInfo, ShiftInfo, LoginInfo and m_driversTeam to be non-null. Any missing
-        /// one throws when the summary is read.
+        /// Needs CompanyInfo, ShiftInfo and LoginInfo to be non-null. Any missing one throws when
+        /// the summary is read.
         /// </summary>
         public string SessionSummary
         {
@@ -1565,16 +1722,15 @@ namespace Dalvaria.WasteOnBoard.Model
                "EVENT DATE: " + LoginInfo.EventDate + "\n" +
                "EVENT ID: " + LoginInfo.EventId + "\n" +
                "ROUTE BATCH: " + LoginInfo.RouteBatchId + "\n" +
-               "TRUCK: " + LoginInfo.TruckNr + "\n" +
-               "COMPANY: " + CompanyInfo.CompanyName + "\n" +
+               "TRUCK: " + LoginInfo.TruckNo + "\n" +
+               "COMPANY: " + CompanyInfo.Name + "\n" +
                "DRIVER: " + LoginInfo.DriverId + "\n" +
                "TIME: " + ShiftInfo.StartTime + "\n" +
                "START ODO: " + ShiftInfo.OnLoginOdoMeter + "\n" +
                "END ODO: " + ShiftInfo.EndWeightOdometer + "\n" +
                "VIR COMPLETED: " + (!_virCompleted ? "NO" : "YES") + "\n" +
-               "TEAM COMPLETED: " + (!m_driversTeam.TeamTeamMembers.All(c => c.IsChecked) ? "NO" : "YES") + "\n" +
-               "ODO DATE: " + LoginInfo.OdoMeterDateTime + "\n" +
-               "TRUCK KEY: " + Use.GetDesKey(LoginInfo.TruckNr) + "\n"
+               "TEAM COMPLETED: " + (!_teamChecked ? "NO" : "YES") + "\n" +
+               "ODO DATE: " + LoginInfo.OdoMeterDateTime + "\n"
                );
             }
         }
@@ -1608,31 +1764,31 @@ namespace Dalvaria.WasteOnBoard.Model
 
         /// <summary>
         /// Tip sites attached to routes, with duplicates removed by the type's equality. Routes
-        /// without a location are skipped.
+        /// without tip sites are skipped.
         /// </summary>
         public List<TipSite> GetRouteOnlyTipSites
         {
             get
             {
-                return this.m_routes.Where(c => c.Location != null).Select(c => c.Location).Distinct().ToList();
+                return this.m_routes.Where(c => c.TipSites != null).SelectMany(c => c.TipSites).Distinct().ToList();
             }
         }
 
         /// <summary>
-        /// Job and route tip-site UoMs are merged, and one entry is kept per
-        /// DuplicatedByWasteTypeUom key, so the first occurrence, from jobs before routes, wins.
+        /// Job and route tip-site UoMs are merged, and one entry is kept per waste type and unit,
+        /// so the first occurrence, from jobs before routes, wins.
         /// </summary>
         public IEnumerable<TipSiteWasteTypeUom> GetUniqueWasteTypeUomOfTipSite
         {
             get
             {
-                var foo = this.m_jobs.SelectMany(
-                    c => c.GetWasteTypeUom.SelectMany(events => events.TipSites))
-                    .SelectMany(c => c.GetWasteTypeUoms);
+                var foo = this.m_jobs.Where(c => c.Extra != null && c.Extra.TipSites != null)
+                    .SelectMany(c => c.Extra.TipSites)
+                    .SelectMany(c => c.WasteTypeUoms);
 
-                var bar = this.m_routes.SelectMany(c => c.TipSiteList).SelectMany(c => c.GetWasteTypeUoms);
+                var bar = this.m_routes.Where(c => c.TipSites != null).SelectMany(c => c.TipSites).SelectMany(c => c.WasteTypeUoms);
 
-                return foo.Concat(bar).GroupBy(c => new DuplicatedByWasteTypeUom(c))
+                return foo.Concat(bar).GroupBy(c => new { c.WasteTypeCode, c.UOM })
                     .Select(c => c.First()).ToList();
             }
         }
@@ -1691,7 +1847,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         void DriversTeam_DriverBreakStarting(object sender, DriverBreakEventArgs e)
         {
-            if (e.Team == null)
+            if (e.Driver == null)
                 return;
         }
 
@@ -1791,15 +1947,15 @@ namespace Dalvaria.WasteOnBoard.Model
         #region First and last evacuation
 
         /// <summary>
-        /// A route must be non-null and have at least one job. Otherwise it throws before anything
-        /// is reported.
+        /// A route must be non-null and have at least one job of the session. Otherwise it throws
+        /// before anything is reported.
         /// </summary>
         public void ReportFirstEvacuation(Route route)
         {
             if (route == null)
                 throw new ArgumentNullException("route");
 
-            if (route.Jobs.Count == 0)
+            if (!m_jobs.Any(j => j.RouteId == route.RouteUniqueId))
                 throw new InvalidOperationException("This route doesn't have any job.");
         }
 
@@ -1808,7 +1964,7 @@ namespace Dalvaria.WasteOnBoard.Model
             if (route == null)
                 throw new ArgumentNullException("route");
 
-            if (route.Jobs.Count == 0)
+            if (!m_jobs.Any(j => j.RouteId == route.RouteUniqueId))
                 throw new InvalidOperationException("This route doesn't have any job.");
         }
 

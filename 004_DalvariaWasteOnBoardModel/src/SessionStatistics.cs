@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Dalvaria.WasteOnBoard.Model.Settings;
 
 namespace Dalvaria.WasteOnBoard.Model
 {
@@ -36,6 +35,15 @@ namespace Dalvaria.WasteOnBoard.Model
 		public event EventHandler Updated;
 
 		/// <summary>
+		/// From now on the statistics follow every change of the session's jobs.
+		/// </summary>
+		public void HookupEvent()
+		{
+			Session.Jobs.CollectionUpdated += (sender, e) => Update();
+			Session.Jobs.ItemPropertyUpdated += (sender, e) => Update();
+		}
+
+		/// <summary>
 		/// Rebuilds the per-bin-type counts from scratch on every call; Jobs must not be null.
 		/// </summary>
 		public void Update()
@@ -49,16 +57,18 @@ namespace Dalvaria.WasteOnBoard.Model
 				foreach (var job in Session.Jobs) UpdateJob(job, binTypeStatis);
 				foreach (var job in Session.ExtraJobs) UpdateExtraJob(job, binTypeStatis);
 			} 
-			if (Session.OnboardBins != null)
+			if (Session.BinManager != null)
 			{
-				foreach (var bin in Session.OnboardBins)
+				foreach (var bin in Session.BinManager.BinsOnBoard)
 				{
 					SessionStatisticsItem single;
-					// Onboard bins count only toward the scheduled count of their type.
-					if (!binTypeStatis.TryGetValue(bin.BinType, out single))
+					// Onboard bins count only toward the scheduled count of their type; the type's
+					// name comes from the session's bin type codes.
+					if (!binTypeStatis.TryGetValue(bin.BinTypeId, out single))
 					{
-						single = new SessionStatisticsItem { Id = bin.BinType, Name = bin.BinTypeDesc };
-						binTypeStatis.Add(bin.BinType, single);
+						var binType = Session.BinTypes == null ? null : Session.BinTypes.Find(c => c.Id == bin.BinTypeId);
+						single = new SessionStatisticsItem { Id = bin.BinTypeId, Name = binType == null ? bin.BinTypeId : binType.Description };
+						binTypeStatis.Add(bin.BinTypeId, single);
 					}
 
 					single.ScheduledCount++;
@@ -66,17 +76,10 @@ namespace Dalvaria.WasteOnBoard.Model
 			}
 
             TotalWeightTipped = 0;
-            foreach (var mvmt in Session.BinMovements)
-            {
-                // Throws if the truck has no action for the movement's code.
-                var action = Session.Truck.BinMovementActions[mvmt.ActionCode];
-                // Movements that do not lift, or that also empty, are left out of the tipped
-                // weight.
-                var free = !action.IsLifting || action.IsEmptying;
-
-                if (!mvmt.IsPickup && !free)//normal dump
-                    TotalWeightTipped += mvmt.BinWeightFloat;
-            }
+            // The tipped weight is the net weight of every tip record of the session.
+            if (Session.TipRecords != null)
+                foreach (var tip in Session.TipRecords)
+                    TotalWeightTipped += tip.WeightNet;
 
 		    // With no job in progress, the previous distance is kept.
 		    if (Session.JobInProgress != null)
@@ -90,9 +93,8 @@ namespace Dalvaria.WasteOnBoard.Model
 
 		void UpdateJob(Job job, Dictionary<string, SessionStatisticsItem> binTypeStatis)
 		{
-			// The bin type of the bin item takes precedence over the job's own type. Jobs with no
-			// bin type are counted only in Jobs.
-			var binType = job.BinItem !=null? job.BinItem.BinTypeId: job.BinType;
+			// Jobs with no container (bin) type are counted only in Jobs.
+			var binType = job.ContainerType;
 
 			SessionStatisticsItem single;
 			if (binType == null)
@@ -103,12 +105,12 @@ namespace Dalvaria.WasteOnBoard.Model
 
 			if (!binTypeStatis.TryGetValue(binType, out single))
 			{
-				single = new SessionStatisticsItem { Id = binType, Name = job.BinTypeDesc};
+				single = new SessionStatisticsItem { Id = binType, Name = job.ContainerDesc};
 				binTypeStatis.Add(binType, single);
 			}
 
 			single.ScheduledCount++;
-			switch (job.Status)
+			switch (job.JobStatus)
 			{
 				case JobStatus.Completed:
 					single.CompletedCount++;
@@ -117,7 +119,7 @@ namespace Dalvaria.WasteOnBoard.Model
 					single.FailedCount++;
 					break;
 				// Pending and any unknown status are both counted as pending.
-				case JobStatus.Pending:
+				case JobStatus.PendingToAdd:
 				default:
 					single.PendingCount++;
 					break;
@@ -127,7 +129,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
 		void UpdateExtraJob(Job job, Dictionary<string, SessionStatisticsItem> binTypeStatis)
 		{
-			var binType = job.BinItem != null ? job.BinItem.BinTypeId : job.BinType;
+			var binType = job.ContainerType;
 
 			SessionStatisticsItem single;
 			if (binType == null)
@@ -138,12 +140,12 @@ namespace Dalvaria.WasteOnBoard.Model
 
 			if (!binTypeStatis.TryGetValue(binType, out single))
 			{
-				single = new SessionStatisticsItem { Id = binType, Name = job.BinTypeDesc };
+				single = new SessionStatisticsItem { Id = binType, Name = job.ContainerDesc };
 				binTypeStatis.Add(binType, single);
 			}
 
 			single.ExtraCount++;
-			switch (job.Status)
+			switch (job.JobStatus)
 			{
 				case JobStatus.Completed:
 					single.CompletedExtraCount++;
@@ -151,7 +153,7 @@ namespace Dalvaria.WasteOnBoard.Model
 				case JobStatus.Failed:
 					single.FailedExtraCount++;
 					break;
-				case JobStatus.Pending:
+				case JobStatus.PendingToAdd:
 				default:
 					single.PendingExtraCount++;
 					break;

@@ -9,11 +9,17 @@ namespace Dalvaria.WasteOnBoard.Model
 	{
     	public StatusChangedEventArgs(SessionStatus oldStatus, SessionStatus newStatus)
     	{
+    		OldStatus = oldStatus;
+    		NewStatus = newStatus;
     	}
+
+    	public SessionStatus OldStatus { get; private set; }
+
+    	public SessionStatus NewStatus { get; private set; }
 
     	public string Message
     	{
-      		set { }
+      		get; set;
     	}
   	}
 }

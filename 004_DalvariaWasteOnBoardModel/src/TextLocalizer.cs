@@ -3,6 +3,7 @@ using System.Linq;
 using Foundation;
 using UIKit;
 using System.Reflection;
+using Dalvaria.WasteOnBoard.Util;
 
 
 namespace Dalvaria.WasteOnBoard.Model
@@ -48,6 +49,14 @@ namespace Dalvaria.WasteOnBoard.Model
 
                 return _currentLanguage;
             }
+        }
+
+        /// <summary>
+        /// The text in the current language, from the app's string resources.
+        /// </summary>
+        public static string Localize(this string text)
+        {
+            return R.SouceGet(text);
         }
 
         public static void TranslateView(UIViewController viewController, params UIView[] subViews)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Dalvaria.WasteOnBoard.Model.Printing;
 using Dalvaria.WasteOnBoard.Model.WasteDisposal;
 using Dalvaria.WasteOnBoard.Model.Location;
 using Dalvaria.WasteOnBoard.Model.Attachment;

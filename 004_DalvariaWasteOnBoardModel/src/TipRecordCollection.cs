@@ -9,7 +9,7 @@ namespace Dalvaria.WasteOnBoard.Model
 	/// Holding all TipRecords for output of a docket
 	///</summary>
 	[Serializable, System.Diagnostics.DebuggerTypeProxyAttribute(typeof(EnumerableDebuggerTypeProxy))]
-	public class TipRecordCollection : ObservableCollectionBase
+	public class TipRecordCollection : ObservableCollectionBase<TipRecord>
 	{
 		public TipRecordCollection()
 		{

@@ -48,6 +48,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
 		public string UOM
 		{
+			get { return _uom; }
 			set { _uom = value; _hashCode = null; }
 		}
 
@@ -57,11 +58,43 @@ namespace Dalvaria.WasteOnBoard.Model
 		}
 
 		/// <summary>
+		/// Waste type, its description and the unit, as shown to the driver.
+		/// </summary>
+		public string FullUom
+		{
+			get { return string.Format("{0} {1} ({2})", _wasteTypeCode, _wasteTypeDesc, _uom).Trim(); }
+		}
+
+		/// <summary>
 		/// The owning site is kept so that each unit of measure can reach its site.
 		/// </summary>
 		public TipSiteWasteTypeUom(TipSite site)
 		{
 			Site = site;
+		}
+
+		/// <summary>
+		/// Two units of measure are equal when waste type, description, unit and site are.
+		/// </summary>
+		public bool Equals(TipSiteWasteTypeUom other)
+		{
+			if (ReferenceEquals(other, null))
+				return false;
+
+			return _wasteTypeCode == other._wasteTypeCode && _wasteTypeDesc == other._wasteTypeDesc
+				&& _uom == other._uom && _siteNum == other._siteNum;
+		}
+
+		public override bool Equals(object obj)
+		{
+			return Equals(obj as TipSiteWasteTypeUom);
+		}
+
+		public override int GetHashCode()
+		{
+			if (_hashCode == null)
+				_hashCode = (_wasteTypeCode + "|" + _wasteTypeDesc + "|" + _uom + "|" + _siteNum).GetHashCode();
+			return _hashCode.Value;
 		}
 	}
 

@@ -6,8 +6,8 @@ using System.Xml.Linq;
 namespace Dalvaria.WasteOnBoard.Model.Activity
 {
     [Serializable]
-	[DebuggerTypeProxy(typeof(DebugView.EnumerableDebuggerTypeProxy))]	
-	public class ActivityCollection : ObservableCollectionBase
+	[DebuggerTypeProxy(typeof(EnumerableDebuggerTypeProxy))]	
+	public class ActivityCollection : ObservableCollectionBase<BaseActivity>
     {
 		/// <summary>
 		/// Initializes a new instance of the <see cref="Dalvaria.WasteOnBoard.Model.Activity.ActivityCollection"/> class.
@@ -42,6 +42,17 @@ namespace Dalvaria.WasteOnBoard.Model.Activity
         public void Remove(BaseActivity item)
         {
             base.Remove(item);
+        }
+
+        /// <summary>
+        /// The job status a status code stands for, and its name; false when the code names no
+        /// status.
+        /// </summary>
+        public bool GetStatusType(int code, out JobStatus status, out string statusName)
+        {
+            status = (JobStatus)code;
+            statusName = Enum.GetName(typeof(JobStatus), code);
+            return statusName != null;
         }
     }
 }

@@ -10,6 +10,8 @@ namespace Dalvaria.WasteOnBoard.Model.Activity
 		Maintenance,
 		Repair,
 		Refuel,
+		RefuelVehicle,
+		ColdEngineRefuelTruck,
 		Break
 	}
 }

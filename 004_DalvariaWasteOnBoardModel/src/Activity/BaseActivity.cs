@@ -10,7 +10,7 @@ namespace Dalvaria.WasteOnBoard.Model.Activity
     public abstract partial class BaseActivity : IComparable
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private ActivityState m_cstate = ActivityState.Complete;
+        private ActivityState m_cstate = ActivityState.Ended;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private int m_routeUniqueIdReference;
@@ -56,6 +56,18 @@ namespace Dalvaria.WasteOnBoard.Model.Activity
             {
                 m_routeUniqueIdReference = value;
             }
+        }
+
+        /// <summary>
+        /// Activities are ordered by their start time; one not started yet comes first.
+        /// </summary>
+        public int CompareTo(object obj)
+        {
+            var other = obj as BaseActivity;
+            if (other == null)
+                return 1;
+
+            return Nullable.Compare(StartTime, other.StartTime);
         }
     }
 }

@@ -66,7 +66,7 @@ namespace Dalvaria.WasteOnBoard.Model.Activity
             get
             {
                 // Reported as Service, not by the class name.
-                return ActivityType.Service;
+                return ActivityType.Maintenance;
             }
         }
     }

@@ -1,5 +1,4 @@
 using System;
-using Utility.Util;
 using Dalvaria.WasteOnBoard.Model.Location;
 
 namespace Dalvaria.WasteOnBoard.Model.Attachment

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using Dalvaria.WasteOnBoard.Util;
 
 namespace Dalvaria.WasteOnBoard.Model.Attachment
 {
@@ -76,7 +77,7 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
         {
             // Nothing is initialised here; every string field stays null and Status starts at the
             // enum's zero value until the setters run.
-            Log.Debug(LogSource, "Constructor");
+            Logger.Debug(LogSource, "Constructor");
         }
         
 		/// <summary>
@@ -92,7 +93,7 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
                 // FromJob marks a job attachment, and any other index, including zero unless
                 // FromJob is zero, marks it FromTouch. Setting Source afterwards overrides this.
                 this.Source = ((int)OnlineAttachmentSource.FromJob == this.m_index) ? OnlineAttachmentSource.FromJob : OnlineAttachmentSource.FromTouch;
-                Log.Debug(LogSource, "Setting Index to: " + this.m_index + ", Source: " + this.Source);
+                Logger.Debug(LogSource, "Setting Index to: " + this.m_index + ", Source: " + this.Source);
             }
         }
 
@@ -105,7 +106,7 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
             set
             {
                 this.m_localFilename = (value);
-                Log.Debug(LogSource, "Setting LocalFilename to: " + this.m_localFilename);
+                Logger.Debug(LogSource, "Setting LocalFilename to: " + this.m_localFilename);
             }
         }
 
@@ -118,7 +119,7 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
             set
             {
                 this.m_remoteUniqueKey = (value);
-                Log.Debug(LogSource, "Setting RemoteUniqueKey to: " + this.m_remoteUniqueKey);
+                Logger.Debug(LogSource, "Setting RemoteUniqueKey to: " + this.m_remoteUniqueKey);
             }
         }
 
@@ -131,7 +132,7 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
             set
             {
                 this.m_remoteFilename = (value);
-                Log.Debug(LogSource, "Setting RemoteFilename to: " + this.m_remoteFilename);
+                Logger.Debug(LogSource, "Setting RemoteFilename to: " + this.m_remoteFilename);
             }
         }
 
@@ -144,7 +145,7 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
             set
             {
                 this.m_documentName = (value);
-                Log.Debug(LogSource, "Setting DocumentName to: " + this.m_documentName);
+                Logger.Debug(LogSource, "Setting DocumentName to: " + this.m_documentName);
             }
         }
 
@@ -154,10 +155,11 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
 		/// <value>The source.</value>
 		public OnlineAttachmentSource Source
         {
+            get { return m_source; }
             set
             {
                 this.m_source = (value);
-                Log.Debug(LogSource, "Setting Source to: " + this.m_source);
+                Logger.Debug(LogSource, "Setting Source to: " + this.m_source);
             }
         }
 
@@ -170,7 +172,7 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
             set
             {
                 this.m_mimeType = (value);
-                Log.Debug(LogSource, "Setting MimeType to: " + this.m_mimeType);
+                Logger.Debug(LogSource, "Setting MimeType to: " + this.m_mimeType);
             }
         }
 
@@ -183,7 +185,7 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
             set
             {
                 this.m_fileSizeInByte = (value);
-                Log.Debug(LogSource, "Setting FileSizeInByte to: " + this.m_fileSizeInByte);
+                Logger.Debug(LogSource, "Setting FileSizeInByte to: " + this.m_fileSizeInByte);
             }
         }
 
@@ -198,7 +200,7 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
             internal set
             {
                 // Logs before assigning, so the message holds both the old and the new status.
-                Log.Debug(LogSource, @"ID {0}  Status changed from {1} to {2}", GetHashCode(), Status, value);
+                Logger.Debug(LogSource, @"ID {0}  Status changed from {1} to {2}", GetHashCode(), Status, value);
 
                 // The field is written before the event is raised, so handlers that read Status
                 // see the new value. The event fires even when the value is unchanged.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Dalvaria.WasteOnBoard.Util;
 
 namespace Dalvaria.WasteOnBoard.Model.Attachment
 {
@@ -36,7 +37,7 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
             get { return m_status; }
             internal set
             {
-                Log.Debug("OnlineAttachmentList", @"ID {0} Attachment List changed from {1} to {2}", GetHashCode(), Status, value);
+                Logger.Debug("OnlineAttachmentList", @"ID {0} Attachment List changed from {1} to {2}", GetHashCode(), Status, value);
 
                 // As in OnlineAttachment, the event is raised after the field is updated, and also
                 // when the value does not change.

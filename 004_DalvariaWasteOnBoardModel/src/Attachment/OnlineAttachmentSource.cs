@@ -11,5 +11,13 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
 		Route = 3,
 		Company = 4,
 		Vehicle = 5,
+		/// <summary>
+		/// Attached to the job on the device.
+		/// </summary>
+		FromJob = 6,
+		/// <summary>
+		/// Drawn or taken on the device.
+		/// </summary>
+		FromTouch = 7,
 	}
 }

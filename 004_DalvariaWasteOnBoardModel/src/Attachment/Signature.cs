@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CoreGraphics;
-using Utility.Logging;
-using Utility.Util;
 
 namespace Dalvaria.WasteOnBoard.Model.Attachment
 {
@@ -23,6 +21,7 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
 		private List<List<CGPoint>> _lines;
 		public List<List<CGPoint>> Lines
 		{
+			get { return _lines; }
 			set { _lines = value;  }
 		}
 

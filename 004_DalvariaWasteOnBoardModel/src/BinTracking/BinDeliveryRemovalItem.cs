@@ -41,6 +41,10 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
 
         public BinMovementLocation Location
         {
+            get
+            {
+                return _location;
+            }
             set
             {
                 _location = value;
@@ -49,6 +53,10 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
 
         public string LocationId
         {
+            get
+            {
+                return _locationId;
+            }
             set
             {
                 _locationId = value;

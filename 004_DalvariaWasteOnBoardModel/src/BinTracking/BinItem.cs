@@ -38,6 +38,23 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
 
 		string m_notes;
 
+		/// <summary>
+		/// The job the bin was added to.
+		/// </summary>
+		public string AllocatedJobNumber { get; set; }
+
+		/// <summary>
+		/// The service the bin is handled with in its bulk job (delivery, relocate...).
+		/// </summary>
+		public Bulk.BulkServiceTypes Type { get; set; }
+
+		/// <summary>
+		/// Where a delivered bin is to be left, and notes for the driver about it.
+		/// </summary>
+		public BinDeliveryRemovalItem DestinationLocation { get; set; }
+
+		public string DestinationLocationNotes { get; set; }
+
 		public string Notes
 		{
 			get { return m_notes; }
@@ -53,7 +70,8 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
 		public BinMovement LastMovement
 		{get
 			{
-				return m_movements.Count > 0? m_movements[m_movements.Count - 1]: null;
+				// The movements hold the newest first.
+				return m_movements.Count > 0? m_movements[0]: null;
 			}
 		}
 
@@ -65,13 +83,14 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
 		}
 
 		/// <summary>
-		/// Takes its fields from the record's properties. The movements collection must not be
-		/// null, because LastMovement reads it.
+		/// A bin first seen through a movement record. The movements collection must not be null,
+		/// because LastMovement reads it.
 		/// </summary>
 		public BinItem (BinMovement record)
 		{
-			//Update properties with the last record
-			UpdateWith(record);
+			//Start the movements with the record
+			m_movements = new BinMovementCollection();
+			m_movements.Add(record);
 		}
 
 		///<summary>
@@ -98,7 +117,8 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
 			else
 			{
 				//Create new collection of records & add all
-                m_movements = new BinMovementCollection(source.Movements);
+                m_movements = new BinMovementCollection();
+                m_movements.AddRange(source.Movements);
 			}
 		}
 	}

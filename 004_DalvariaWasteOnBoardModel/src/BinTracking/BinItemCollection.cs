@@ -8,7 +8,7 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
 	///Holding all BinItems
 	///</summary>
 	[Serializable, System.Diagnostics.DebuggerTypeProxyAttribute(typeof(EnumerableDebuggerTypeProxy))]
-	public class BinItemCollection : ObservableCollectionBase
+	public class BinItemCollection : ObservableCollectionBase<BinItem>
 	{
 		public BinItemCollection()
 		{

@@ -65,13 +65,13 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
         {
             // Only bulk jobs carry bins, so any other job type is refused before the bin is
             // touched.
-            var curJob = m_session.CurrentJob as BulkJob;
+            var curJob = m_session.SelectedJob as BulkJob;
             if (curJob == null)
                 throw new Exception("Cannot add bin to current job. Current job type is not bulk.");
 
             // The current job is passed rather than curJob, but both refer to the same object once
             // the type check passes.
-            DoAddNewBinToJob(bin, m_session.CurrentJob);
+            DoAddNewBinToJob(bin, m_session.SelectedJob);
         }
 
         private void DoAddNewBinToJob(BinItem bin, Job job)
@@ -80,8 +80,7 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
             // the bin already allocated.
             bin.AllocatedJobNumber = job.JobNumber;
             AddNewBin(bin);
-            AddBinToJobEvt evt = new AddBinToJobEvt(job, bin);
-            job.AddEvent(evt);
+            job.AddLog("Bin " + bin.SerialNum + " added to job", bin, JobLogActivityType.LocalEvent);
         }
 
         #region Manage bin deliveries and removals
@@ -90,53 +89,52 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
             DoAddNewBinToJob(bin, job);
             // The bin is also listed as incoming, which later delivery and relocate completion
             // iterate over.
-            job.IncomingBins.Add(bin);
+            job.BinDeliveredToCustomer.Add(bin);
         }
 
         /// <summary>
-        /// Records the bin's current DestinationLocation in an event; it does not change the
+        /// Records the bin's current DestinationLocation in a job log; it does not change the
         /// destination itself.
         /// </summary>
         public void SetBinDeliveryDestToJob(BinItem bin, BulkJob job)
         {
             // The bin must be a delivery bin in the job
-            if (bin.Type != BinType.Delivery || !job.IncomingBins.Contains(bin))
-                throw new Exception("The bin " + bin.BinNum + " is not a delivery bin in the job.");
+            if (bin.Type != BulkServiceTypes.Delivery || !job.BinDeliveredToCustomer.Contains(bin))
+                throw new Exception("The bin " + bin.SerialNum + " is not a delivery bin in the job.");
 
-            SetBinDestEvt evt = new SetBinDestEvt(job, bin, bin.DestinationLocation);
-            job.AddEvent(evt);
+            job.AddLog("Destination of bin " + bin.SerialNum + " set", bin.DestinationLocation, JobLogActivityType.LocalEvent);
         }
 
         public void UndoSetBinDeliveryDest(BulkJob job, BinItem bin)
         {
-            if (job.IncomingBins.Contains(bin) == false)
+            if (job.BinDeliveredToCustomer.Contains(bin) == false)
                 return;
 
-            // Only the most recent destination event for this exact bin instance is removed, so
-            // earlier settings survive an undo.
-            SetBinDestEvt evt = job.GetLatestEvent(e => e.Type == JobEventType.SetBinDestination && ((SetBinDestEvt)e).Bin == bin) as SetBinDestEvt;
+            // Only the most recent destination log for this bin's destination is removed (the
+            // newest log is first), so earlier settings survive an undo.
+            JobLog evt = job.Logs.FirstOrDefault(e => e.Data != null && e.Data == bin.DestinationLocation);
             if (evt != null)
-                job.RemoveEvent(evt);
+                job.Logs.Remove(evt);
         }
 
 		internal void CompleteBinRelocate(BulkJob job)
 		{
 			// A relocate job is expected to hold exactly one incoming bin; zero or several both
 			// throw.
-			if(job.IncomingBins.Count != 1)
+			if(job.BinDeliveredToCustomer.Count != 1)
 				throw new Exception("This job does not have relocate bin.");
 
-			BinItem relocateBin = job.IncomingBins[0];
-			MoveBin(relocateBin, BinMovement.FinishRelocate(job.Location.LocationType, job.Location.LocationID, 
-				job.JobNumber, job.ActualCompleted));
+			BinItem relocateBin = job.BinDeliveredToCustomer[0];
+			MoveBin(relocateBin, BinMovement.FinishRelocate(job.BinDeliveryItem.Location, job.BinDeliveryItem.LocationId, 
+				job.JobNumber, job.Extra.ActualEndTime));
 		}
 
 		internal void UndoCompleteBinRelocate(BulkJob job)
 		{
-			if (job.IncomingBins.Count != 1)
+			if (job.BinDeliveredToCustomer.Count != 1)
 				throw new Exception("This job does not have relocate bin.");
 
-			BinItem relocateBin = job.IncomingBins[0];
+			BinItem relocateBin = job.BinDeliveredToCustomer[0];
 			// Removes the bin's newest movement, which is assumed to be the finish-relocate record
 			// added above.
 			UndoLastMove(relocateBin);
@@ -146,27 +144,27 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
         {
             // An empty job throws, but a job whose bins are neither Delivery nor Relocate passes
             // without moving anything.
-            if (job.IncomingBins.Count < 1)
+            if (job.BinDeliveredToCustomer.Count < 1)
                 throw new Exception("No bins found in job.");
 
             // A Relocate bin anywhere in the list throws midway, so bins checked earlier may
             // already have been moved.
-            foreach (BinItem bin in job.IncomingBins)
+            foreach (BinItem bin in job.BinDeliveredToCustomer)
             {
                 // Bins with Delivery type can be delivered to any location supported
-                if (bin.Type == BinType.Relocate)
+                if (bin.Type == BulkServiceTypes.Relocate)
                     throw new Exception("Bin being relocated is not allowed to deliver.");
 
                 // Bins with Destination specified can be delivered to their Destsination
-                if (bin.Type == BinType.Delivery)
+                if (bin.Type == BulkServiceTypes.Delivery)
                 {
                     if (bin.DestinationLocation == null)
-                        throw new Exception(string.Format("No destination is assigned for bin {0} in job.", bin.BinNum));
+                        throw new Exception(string.Format("No destination is assigned for bin {0} in job.", bin.SerialNum));
 
 
                     // The delivery is timed with ActualStarted, not the completion time.
-                    MoveBin(bin, BinMovement.LeaveBin(bin.DestinationLocation.LocationType, bin.DestinationLocation.LocationID,
-                        job.JobNumber,job.ActualStarted, bin.DestinationLocationNotes));
+                    MoveBin(bin, BinMovement.LeaveBin(bin.DestinationLocation.Location, bin.DestinationLocation.LocationId,
+                        job.JobNumber,job.Extra.ActualStartTime, bin.DestinationLocationNotes));
                 }
             }
         }
@@ -175,9 +173,9 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
         {
             // Mirrors CompleteBinDelivery by undoing one movement per Delivery bin; other bin
             // types are left alone.
-            foreach (BinItem bin in job.IncomingBins)
+            foreach (BinItem bin in job.BinDeliveredToCustomer)
             {
-                if (bin.Type == BinType.Delivery)
+                if (bin.Type == BulkServiceTypes.Delivery)
                 {
                     UndoLastMove(bin);
                 }
@@ -190,7 +188,7 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
             m_binsOnBoard.Remove(bin);
             m_binsOffLoaded.Add(bin);
 
-            BinMovement offloadMovement = BinMovement.LeaveBin(location, locId, m_session.CurrentJob.JobNumber, DateTime.Now);
+            BinMovement offloadMovement = BinMovement.LeaveBin(location, locId, m_session.SelectedJob.JobNumber, DateTime.Now);
             // The movement is added directly rather than through MoveBin, so
             // BinMovementRecordAdded is not raised for an offload.
             bin.Movements.Add(offloadMovement);
@@ -206,11 +204,11 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
         public void UndoAddBinRemoval(BulkJob job, int index)
         {
             // An out-of-range index is ignored rather than thrown.
-            if (job.OutgoingBins.Count <= index)
+            if (job.BinRemovedFromCustomer.Count <= index)
                 return;
 
-            BinItem bin = job.OutgoingBins[index];
-            job.OutgoingBins.RemoveAt(index);
+            BinItem bin = job.BinRemovedFromCustomer[index];
+            job.BinRemovedFromCustomer.RemoveAt(index);
 
             // The removed bin is re-added as a delivery, which also raises a new add-bin event on
             // the job.
@@ -224,12 +222,13 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
             {
                 // Only bins currently at a customer location matching this job's location are
                 // emptied.
-                if (bin.CurrentLocation.LocationType == BinMovementLocation.Customer &&
-                    bin.CurrentLocation.Contains(s=>s.LocationID == job.Location.LocationID))
+                if (bin.LastMovement != null && bin.LastMovement.Location == BinMovementLocation.CustomerSite &&
+                    bin.LastMovement.LocationId == job.BinDeliveryItem.LocationId)
                 {
-                    MoveBin(bin, BinMovement.RemoveFromBin(bin.ActualWasteType, bin.ActualServiceType, 
-                            BinMovementLocation.TipSite, m_session.TipSite.Id, m_session.TipSite.Name,
-                            m_session.CurrentJob.JobNumber, job.ActualStarted));
+                    var tipSite = m_session.WasteDisposalModel.Last.WasteDisposalLocation;
+                    MoveBin(bin, BinMovement.RemoveFromBin(
+                            BinMovementLocation.TipSite, tipSite.VendorNumber, tipSite.Name,
+                            m_session.SelectedJob.JobNumber, job.Extra.ActualStartTime));
                 }
             }
         }
@@ -240,7 +239,7 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
             // emptied for this job.
             foreach (BinItem bin in BinsOnBoard)
             {
-                if (bin.CurrentLocation.LocationType == BinMovementLocation.TipSite)
+                if (bin.LastMovement != null && bin.LastMovement.Location == BinMovementLocation.TipSite)
                 {
                     UndoLastMove(bin);
                 }
@@ -259,8 +258,9 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
 			if (bin.Movements.Count <= 0)
 				return;
 
-			BinMovement movementRemoved = bin.Movements[bin.Movements.Count - 1];
-			bin.Movements.RemoveAt(bin.Movements.Count - 1);
+			// The movements hold the newest first.
+			BinMovement movementRemoved = bin.Movements[0];
+			bin.Movements.RemoveAt(0);
 			// Raises the removal event only when someone is subscribed.
 			if (BinMovementRecordRemoved != null)
 				OnBinMovementRemoved(bin, movementRemoved);
@@ -273,7 +273,7 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
 		private void OnBinMovementAdded(BinItem bin)
 		{
 			if (BinMovementRecordAdded != null)
-				BinMovementRecordAdded(this, new BinMovementEventArgs(bin));
+				BinMovementRecordAdded(this, new BinMovementEventArgs(bin, bin.LastMovement));
 		}
 
 		public event EventHandler<BinMovementEventArgs> BinMovementRecordRemoved;

@@ -45,12 +45,48 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
 
 		public BinMovementLocation Location
 		{
+			get { return m_location; }
 			set { m_location = value; }
 		}
 
 		public string LocationId
 		{
+			get { return m_locationId; }
 			set { m_locationId = value; }
+		}
+
+		/// <summary>
+		/// Only putting the bin off the truck leaves it off board.
+		/// </summary>
+		public bool IsOnBoard
+		{
+			get { return m_action != BinMovementAction.PutOffTheTruck; }
+		}
+
+		static BinMovement Create(BinMovementAction action, BinMovementLocation location, string locationId, string jobNumber, DateTime time, string notes)
+		{
+			return new BinMovement(action) { m_location = location, m_locationId = locationId, m_jobNumber = jobNumber, m_time = time, m_notes = notes };
+		}
+
+		/// <summary>
+		/// The bin is left at the place it was relocated to.
+		/// </summary>
+		public static BinMovement FinishRelocate(BinMovementLocation location, string locationId, string jobNumber, DateTime time)
+		{
+			return Create(BinMovementAction.PutOffTheTruck, location, locationId, jobNumber, time, null);
+		}
+
+		public static BinMovement LeaveBin(BinMovementLocation location, string locationId, string jobNumber, DateTime time, string notes = null)
+		{
+			return Create(BinMovementAction.PutOffTheTruck, location, locationId, jobNumber, time, notes);
+		}
+
+		/// <summary>
+		/// The bin is emptied at a site, whose name goes into the notes.
+		/// </summary>
+		public static BinMovement RemoveFromBin(BinMovementLocation location, string locationId, string locationName, string jobNumber, DateTime time)
+		{
+			return Create(BinMovementAction.EmptyAtTipSite, location, locationId, jobNumber, time, locationName);
 		}
 
 		public string Notes

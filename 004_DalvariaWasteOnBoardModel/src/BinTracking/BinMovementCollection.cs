@@ -7,7 +7,7 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
 {
 	[Serializable]
 	[DebuggerTypeProxyAttribute(typeof(EnumerableDebuggerTypeProxy))]
-	public class BinMovementCollection : ObservableCollectionBase
+	public class BinMovementCollection : ObservableCollectionBase<BinMovement>
 	{
 		public BinMovementCollection()
 		{ }
@@ -41,6 +41,7 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
 
 		public BinMovement this[int index]
 		{
+			get { return base[index]; }
 			set { base.SetItem(index, value); }
 		}
 

@@ -9,6 +9,12 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
 	{
 		public BinMovementEventArgs(BinItem bin, BinMovement movement)
 		{
+			Bin = bin;
+			Movement = movement;
 		}
+
+		public BinItem Bin { get; private set; }
+
+		public BinMovement Movement { get; private set; }
 	}
 }

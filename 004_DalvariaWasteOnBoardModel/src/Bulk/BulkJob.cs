@@ -81,7 +81,7 @@ namespace Dalvaria.WasteOnBoard.Model.Bulk
 		}
 
 		private System.Collections.Generic.List<ContentItem> m_binContents;
-		private System.Collections.Generic.List<BinItem> m_binDeliveredToCustomer;
-		private System.Collections.Generic.List<BinItem> m_binRemovedFromCustomer;
+		private System.Collections.Generic.List<BinItem> m_binDeliveredToCustomer = new System.Collections.Generic.List<BinItem>();
+		private System.Collections.Generic.List<BinItem> m_binRemovedFromCustomer = new System.Collections.Generic.List<BinItem>();
 	}
 }

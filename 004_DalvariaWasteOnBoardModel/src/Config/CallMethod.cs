@@ -8,6 +8,10 @@ namespace Dalvaria.WasteOnBoard.Model.Config
 		None,
 		Phone,
 		Skype,
+		/// <summary>
+		/// A phone number called through Skype.
+		/// </summary>
+		SkypeOut,
 		Viber
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using Dalvaria.WasteOnBoard.Handler;
 using Dalvaria.WasteOnBoard.Util;
 
 
@@ -58,6 +57,43 @@ namespace Dalvaria.WasteOnBoard.Model.Config {
                     (_configBundle = LoadDefaultConfigFile ()
                     ?? LoadUserSettings ()
                     ?? new ConfigBundle ());
+            }
+        }
+
+        static ConfigManager GetInstance () {
+            lock (Sync) {
+                return _instance ?? (_instance = new ConfigManager ());
+            }
+        }
+
+        /// <summary>
+        /// The config file shipped with the app (Config.xml beside it), or null when there is none.
+        /// </summary>
+        static ConfigBundle LoadDefaultConfigFile () {
+            var path = System.IO.Path.Combine (Foundation.NSBundle.MainBundle.BundlePath, "Config.xml");
+            if (!System.IO.File.Exists (path))
+                return null;
+            using (var reader = System.IO.File.OpenText (path))
+                return ReadBundle (reader);
+        }
+
+        /// <summary>
+        /// The bundle saved in the user defaults, or null when none was saved.
+        /// </summary>
+        static ConfigBundle LoadUserSettings () {
+            var xml = Foundation.NSUserDefaults.StandardUserDefaults.StringForKey ("ConfigBundle");
+            if (xml == null)
+                return null;
+            using (var reader = new System.IO.StringReader (xml))
+                return ReadBundle (reader);
+        }
+
+        static ConfigBundle ReadBundle (System.IO.TextReader reader) {
+            try {
+                return (ConfigBundle)new System.Xml.Serialization.XmlSerializer (typeof (ConfigBundle)).Deserialize (reader);
+            } catch (InvalidOperationException ex) {
+                Logger.Error (LogSource, ex);
+                return null;
             }
         }
 

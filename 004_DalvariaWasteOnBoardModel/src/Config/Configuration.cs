@@ -84,6 +84,11 @@ namespace Dalvaria.WasteOnBoard.Model.Config
         {
             set { }
         }
+
+        /// <summary>
+        /// The kind of application this configuration runs the app as.
+        /// </summary>
+        public ApplicationType ApplicationType { get; set; }
       
 
         /// <summary>

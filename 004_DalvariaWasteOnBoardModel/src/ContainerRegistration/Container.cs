@@ -34,7 +34,7 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 		/// <summary>
 		/// Read-only and not stored, so it is not kept through serialization.
 		/// </summary>
-		public ContainerPickupType ActionType { get { return ContainerPickupType.Undefined; } }
+		public ContainerPickupType ActionType { get { return ContainerPickupType.Unknown; } }
 		public int? SequenceNumber { get; set; }
 
         /// <summary>

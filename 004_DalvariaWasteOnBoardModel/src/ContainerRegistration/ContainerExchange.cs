@@ -28,6 +28,38 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
     /// </summary>
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     private int? mRejectReason;
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private DateTime? mStartTime;
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private DateTime? mEndTime;
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private DateTime? mStartRegistrationTime;
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private DateTime? mEndRegistrationTime;
+    /// <summary>
+    /// Set when the dispatcher rejected the registration; the rejected side (its job, container
+    /// and pickup type) or both sides are kept for ForceContainerRegistration.
+    /// </summary>
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private bool mReject;
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private Job mRejectedIndexJob;
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private string mRejectedContainer;
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private ContainerPickupType mContainerPickupType;
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private Job mDepositedJob;
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private string mDepositedContainer;
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private Job mSetupJob;
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private string mSetUpContainer;
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private bool mNoScanContainer;
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    private bool mCreateEba;
 
     public ContainerExchange(){}
 
@@ -103,6 +135,20 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
         mRejectReason = value;
       }
     }
+
+    /// <summary>
+    /// The odometer reading when the exchange started; null until it has started.
+    /// </summary>
+    public int? StartMeter { get; set; }
+
+    /// <summary>
+    /// What the exchange reports (an ExchageEventType), with its risk and state flags.
+    /// </summary>
+    public int? EventType { get; set; }
+
+    public bool HasRisk { get; set; }
+
+    public bool NoEnhancedStateChange { get; set; }
 
     public DateTime? EndTime
     {
@@ -184,35 +230,15 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
       }
       else
       {
-        // At most 20 jobs are visited; the loop stops early when Move(1) returns no job.
-        for (int i = 0 ; i < 20 ; i++)
+        // Continues only when the exchange belongs to an order; it is registered on the
+        // selected job, which is started first.
+        Job d = session.SelectedJob;
+        if (mOrderID.HasValue && d != null)
         {
-          // The fields are refreshed before moving, so the job that is current on entry is
-          // refreshed too.
-          session.GlobalUnfinshedJobSite.Jobs.Current.JobGeneralInfo.RefreshFields();
-          Job h = session.GlobalUnfinshedJobSite.Jobs.Move(1) as Job;
-          if (h == null) break;
-        }
-
-        // Continues only when the job that is current after the loop has an order id.
-        if (session.GlobalUnfinshedJobSite.Jobs.Current.JobGeneralInfo.OrderID.HasValue)
-        {
-          // Setup jobs are completed first so StartJob can start the exchange job.
-          session.AutoCompleteContainerJobSetups();
-          if (session.StartJob())
-          {
-            Job d = session.CurrentJobSite.Jobs.CurrentItem as Job;
-            if (d != null)
-            {
-              // Starts a reload on the container list, so observers get one Reloaded notice for
-              // both registrations.
-              d.Containers.BeginReload();
-              // The pickup is registered before the delivery, both as first attempts.
-              session.RegisterContainer(d ,mDepositedContainer,ContainerPickupType.Pickup,AfterReject.FirstTime);
-              session.RegisterContainer(d, mSetUpContainer , ContainerPickupType.Delivery, AfterReject.FirstTime);
-            }
-          }
-           
+          session.StartJob(d);
+          // The pickup is registered before the delivery, both as first attempts.
+          session.RegisterContainer(d ,mDepositedContainer,ContainerPickupType.Pickup,AfterReject.FirstTime);
+          session.RegisterContainer(d, mSetUpContainer , ContainerPickupType.Delivery, AfterReject.FirstTime);
         }
       }
     }

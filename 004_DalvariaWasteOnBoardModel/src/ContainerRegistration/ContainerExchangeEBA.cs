@@ -62,4 +62,16 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 			}
 		}
 	}
+
+	/// <summary>
+	/// Kinds of event a container exchange reports (ContainerExchange.EventType).
+	/// </summary>
+	public enum ExchageEventType
+	{
+		Evacuation,
+		Hazardous,
+		Broken,
+		NotPlaced,
+		RiskFull
+	}
 }

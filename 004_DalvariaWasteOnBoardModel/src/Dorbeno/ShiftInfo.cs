@@ -24,6 +24,13 @@ namespace Dalvaria.WasteOnBoard.Model.Dorbeno
 
 		public string TruckScheduleUniqueIdReference {set {_truckSchedulerUniqueId = value;}}
 
+		/// <summary>
+		/// When the shift started, the odometer at login and the odometer at the end weighing.
+		/// </summary>
+		public System.DateTime? StartTime { get; set; }
+		public int OnLoginOdoMeter { get; set; }
+		public int? EndWeightOdometer { get; set; }
+
 		#endregion
 	}
 }

@@ -37,6 +37,11 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 
 		public String TeamCode { get; set; }
 
+        /// <summary>
+        /// Set while the dispatcher has still to confirm a change of the team.
+        /// </summary>
+        public bool DriverChangePending { get; set; }
+
         public bool CurrentBreakIsAtHomeBase { get; set; }
 
         DateTime? currentBreakStartTime;

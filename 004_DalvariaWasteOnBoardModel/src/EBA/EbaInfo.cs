@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using Dalvaria.WasteOnBoard.Model.Util;
 
 namespace Dalvaria.WasteOnBoard.Model.EBA
 {

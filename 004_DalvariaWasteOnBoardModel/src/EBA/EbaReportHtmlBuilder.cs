@@ -1,6 +1,6 @@
 using System;
 using System.Diagnostics;
-using Dalvaria.WasteOnBoard.Model.Util;
+using Dalvaria.WasteOnBoard.Util;
 
 namespace Dalvaria.WasteOnBoard.Model.EBA
 {
@@ -35,7 +35,7 @@ namespace Dalvaria.WasteOnBoard.Model.EBA
 		/// </summary>
 		private void FillOrderDetail (ref string template, string jobNumber)
 		{
-			Log.Info (LogSource, "Filling Order detail");
+			Logger.Info(LogSource, "Filling Order detail");
 		}
 
 		private void FillConsigneeDetail (ref string template, EbaParty party)
@@ -50,7 +50,7 @@ namespace Dalvaria.WasteOnBoard.Model.EBA
 		{
 			// The doubled braces print literally as "{ }" in the log, so the template body itself
 			// is never logged.
-			Log.Info (LogSource, "string FillPlaceholder (ref string template = {{ }}, string placeholder = '{0}', string value = '{1}')", placeholder, value);
+			Logger.Info(LogSource, "string FillPlaceholder (ref string template = {{ }}, string placeholder = '{0}', string value = '{1}')", placeholder, value);
 			template = template.Replace (placeholder, value);
 		}
 
@@ -60,7 +60,7 @@ namespace Dalvaria.WasteOnBoard.Model.EBA
 		/// </summary>
 		private static void FillPlaceholder (ref string template, string placeholder, string value, string nullText)
 		{
-			Log.Info (LogSource, "string FillPlaceholder (ref string template = {{ }}, string placeholder = '{0}', string value = '{1}', string nullText = '{2}')", placeholder, value, nullText);
+			Logger.Info(LogSource, "string FillPlaceholder (ref string template = {{ }}, string placeholder = '{0}', string value = '{1}', string nullText = '{2}')", placeholder, value, nullText);
 			if (string.IsNullOrWhiteSpace (value))
 			{
 				template = template.Replace (placeholder, nullText);
@@ -78,7 +78,7 @@ namespace Dalvaria.WasteOnBoard.Model.EBA
 		/// </summary>
 		private static void FillPlaceholder (ref string template, string placeholder, string value, string nullText, bool shouldBold)
 		{
-			Log.Info (LogSource, "string FillPlaceholder (ref string template = {{ }}, string placeholder = '{0}', string value = '{1}', string nullText = '{2}', bool shouldBold = {3})", placeholder, value, nullText, shouldBold);
+			Logger.Info(LogSource, "string FillPlaceholder (ref string template = {{ }}, string placeholder = '{0}', string value = '{1}', string nullText = '{2}', bool shouldBold = {3})", placeholder, value, nullText, shouldBold);
 			if (shouldBold)
 			{
 				nullText = string.Format ("<b>{0}</b>", nullText);

@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using Dalvaria.WasteOnBoard.Handler;
 
 
 namespace Dalvaria.WasteOnBoard.Model.Features {

@@ -1,4 +1,3 @@
-using Dalvaria.WasteOnBoard.Model.LaunchApp;
 
 
 namespace Dalvaria.WasteOnBoard.Model.Features
@@ -42,7 +41,7 @@ namespace Dalvaria.WasteOnBoard.Model.Features
         public static readonly IFeature AllowJobPause = new SimpleFeature(Feature.AllowJobPause);
         public static readonly IFeature ShowMaintenance = new SimpleFeature(Feature.ShowMaintenance);
         public static readonly IFeature AutoAcceptJob = new SimpleFeature(Feature.AutoAcceptJob);
-        public static readonly IFeature AutoSHowOdo = new SimpleFeature(Feature.AutoSHowOdo);
+        public static readonly IFeature AutoSHowOdo = new SimpleFeature(Feature.AutoShowOdo);
         public static readonly IFeature DisableCalendar = new SimpleFeature(Feature.DisableCalendar);
         public static readonly IFeature DisableNav = new SimpleFeature(Feature.DisableNav);
         public static readonly IFeature StopLoginRetryOnServerError = new SimpleFeature(Feature.StopLoginRetryOnServerError);
@@ -197,7 +196,7 @@ namespace Dalvaria.WasteOnBoard.Model.Features
         public static readonly IFeature OrderScreenLocation = new SimpleFeature(Feature.OrderScreenLocation);
         public static readonly IFeature AutoLocation = new SimpleFeature(Feature.AutoLocation);
         public static readonly IFeature Questionnaire = new SimpleFeature(Feature.Questionnaire);
-        public static readonly IFeature CustomOrderQuestionnaire = new SimpleFeature(Feature.CustomOrderQuestionnaire);
+        public static readonly IFeature CustomOrderQuestionnaire = new SimpleFeature(Feature.CustomQuestionnaireOrder);
         public static readonly IFeature CheckJobBeforeEbaActivation = new SimpleFeature(Feature.CheckJobBeforeEbaActivation);
         public static readonly IFeature SaveLastLoginCredentials = new SimpleFeature(Feature.SaveLastLoginCredentials);
         public static readonly IFeature ScheduledJobSort = new SimpleFeature(Feature.ScheduledJobSort);
@@ -264,5 +263,24 @@ namespace Dalvaria.WasteOnBoard.Model.Features
         }
 
         public Feature Kind { get; }
+
+        /// <summary>
+        /// Renders the strokes as an SVG image of the signature's size, one polyline per stroke.
+        /// </summary>
+        public byte[] DrawSignature(Attachment.Signature signature)
+        {
+            var inv = System.Globalization.CultureInfo.InvariantCulture;
+            var svg = new System.Text.StringBuilder();
+            svg.AppendFormat(inv, "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"{0}\" height=\"{1}\">", (double)signature.Width, (double)signature.Height);
+            foreach (var line in signature.Lines ?? new System.Collections.Generic.List<System.Collections.Generic.List<CoreGraphics.CGPoint>>())
+            {
+                svg.Append("<polyline fill=\"none\" stroke=\"black\" stroke-width=\"2\" points=\"");
+                foreach (var point in line)
+                    svg.AppendFormat(inv, "{0},{1} ", (double)point.X, (double)point.Y);
+                svg.Append("\"/>");
+            }
+            svg.Append("</svg>");
+            return System.Text.Encoding.UTF8.GetBytes(svg.ToString());
+        }
     }
 }

@@ -1,4 +1,3 @@
-using Dalvaria.WasteOnBoard.Model.Util;
 
 namespace Dalvaria.WasteOnBoard.Model.Features
 {

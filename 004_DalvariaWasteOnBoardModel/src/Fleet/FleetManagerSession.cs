@@ -7,7 +7,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
   /// <summary>
   /// Event data for fleet manager login and driver messages.
   /// </summary>
-  public class FleetManagerSession
+  public partial class FleetManagerSession
 	{
     /// <summary>
     /// Login result: a success flag and a message.

@@ -236,7 +236,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
         {
             // Fetches from the end of the current track up to now and appends, so a track must
             // already be loaded or this fails on null.
-            GetGpsTrailTimeRange(m_gpsTrack.EndTime, DateTime.Now, true);
+            GetGpsTrailTimeRange(m_gpsTrack.Info.EndTime, DateTime.Now, true);
         }
 
         /// <summary>
@@ -256,8 +256,8 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
 
             // The time of day in the date is dropped; the range runs from the start to the end of
             // that day.
-            DateTime startTime = Util.BeginningTimePointOfDay(date);
-            DateTime endTime = Util.EndingTimePointOfDay(date);
+            DateTime startTime = date.Date;
+            DateTime endTime = date.Date.AddDays(1).AddTicks(-1);
 
             GetGpsTrailTimeRange(startTime, endTime, false);
         }
@@ -341,6 +341,12 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
 
         public event EventHandler GpsTrailVisibleChanged;
 
+        private void OnGpsTrailVisibleChanged()
+        {
+            if (GpsTrailVisibleChanged != null)
+                GpsTrailVisibleChanged(this, EventArgs.Empty);
+        }
+
         public Track GpsTrail
         {
             set { m_gpsTrack = value; }
@@ -377,17 +383,22 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
 			m_collection = collection;
 		}
 
+		public IObservableCollection GetCollection()
+		{
+			return m_collection;
+		}
+
 		public void OnPropertyUpdated(string propName, object oldValue)
 		{
 			// Throws if SetCollection has not been called first, because the collection field is
 			// not set by the constructor.
-			m_collection.Update(this, oldValue);
+			m_collection.RaiseItemPropertyUpdatedEvent(new ItemPropertyUpdatedEventArgs(this, propName, oldValue));
 		}
 	}
 
 	[Serializable]
 	[DebuggerTypeProxyAttribute(typeof(EnumerableDebuggerTypeProxy))]
-	public class TruckCollection : ObservableCollectionBase
+	public class TruckCollection : ObservableCollectionBase<Truck>
 	{
 		public TruckCollection()
 		{ }
@@ -587,14 +598,21 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
                 // The change event fires only when the status actually changes.
                 if (value != m_status)
                 {
+                    var old = m_status;
                     m_status = value;
 
-                    OnStatusChange();
+                    OnStatusChange(old);
                 }
             }
         }
 
         public event EventHandler<StatusChangedEventArgs> StatusChanged;
+
+        private void OnStatusChange(SessionStatus old)
+        {
+            if (StatusChanged != null)
+                StatusChanged(this, new StatusChangedEventArgs(old, m_status));
+        }
 
         public event EventHandler DataSyncStarted;
 
@@ -640,6 +658,12 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
         }
 
         public event EventHandler SelectedTruckChanged;
+
+        private void OnSelectedTruckChanged()
+        {
+            if (SelectedTruckChanged != null)
+                SelectedTruckChanged(this, EventArgs.Empty);
+        }
 
         #endregion
 

@@ -17,6 +17,10 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
         FuelStop,
         Depot,
         Stationary,
-        Unknown
+        Unknown,
+        /// <summary>
+        /// Points recorded while a job is worked.
+        /// </summary>
+        Job
     }
 }

@@ -9,6 +9,14 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
         RightSide = 1,
         LeftSide = 2,
         BothSides = 3,
-        SiteCollection = 4
+        SiteCollection = 4,
+        /// <summary>
+        /// Bins are being emptied into the truck.
+        /// </summary>
+        Collecting = 5,
+        /// <summary>
+        /// The truck is unloading at a disposal site.
+        /// </summary>
+        Dumping = 6
     }
 }

@@ -58,6 +58,16 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 
 		public ActivityType ActivityType;
 
+		/// <summary>
+		/// Position of the point in its track.
+		/// </summary>
+		public int Index;
+
+		/// <summary>
+		/// Heading towards the next point; null until a next point is known.
+		/// </summary>
+		public double? Direction;
+
 		public GpsPoint()
 		{
 		}
@@ -72,7 +82,7 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 				switch (m_activity)
 				{
 					case TrackActivity.DisposalStop:
-						ActivityType = ActivityType.Disposal;
+						ActivityType = ActivityType.Tip;
 						break;
 
 					case TrackActivity.JobPointAtStop:
@@ -84,7 +94,7 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 						break;
 
 					case TrackActivity.TruckDown:
-						ActivityType = ActivityType.Other;
+						ActivityType = ActivityType.Unknown;
 						break;
 				}
 			}
@@ -107,14 +117,23 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 						break;
 
 					case CollectingType.Dumping:
-						ActivityType = ActivityType.Disposal;
+						ActivityType = ActivityType.Tip;
 						break;
 
 					default:
-						ActivityType = ActivityType.Other;
+						ActivityType = ActivityType.Unknown;
 						break;
 				}
 			}
+		}
+
+		/// <summary>
+		/// Takes the new location of a location update, recorded under the given activity.
+		/// </summary>
+		public void UpdateWith(LocationUpdatedEventAgrs e, string activity)
+		{
+			Location = e.NewLocation;
+			Activity = activity;
 		}
 
 		static char[] _separator = { ',' };

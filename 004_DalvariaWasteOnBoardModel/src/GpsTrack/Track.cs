@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using PolylineEncoder.Pcl.Net;
-using Utility.Logging;
-using Utility.Util;
 using Dalvaria.WasteOnBoard.Model.Location;
+using Dalvaria.WasteOnBoard.Util;
 
 namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 {
@@ -73,6 +71,16 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 
 		public TrackInfo()
 		{
+		}
+
+		/// <summary>
+		/// A new track of the session, started at the given time.
+		/// </summary>
+		public TrackInfo(Session session, DateTime time)
+		{
+			id = Guid.NewGuid().ToString("N");
+			sessionKey = session.Key;
+			StartTime = time;
 		}
 
 		public string Id
@@ -190,6 +198,18 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 			}
 		}
 
+		/// <summary>
+		/// Tracks are ordered by the time they ended.
+		/// </summary>
+		public int CompareTo(object obj)
+		{
+			var other = obj as TrackInfo;
+			if (other == null)
+				return 1;
+
+			return endTime.CompareTo(other.endTime);
+		}
+
 		///<value>
 		///End time of this GPS route
 		///</value>
@@ -277,6 +297,13 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 		}
 
 		public event EventHandler StatusChanged;
+
+		void OnStatusChanged()
+		{
+			var handler = StatusChanged;
+			if (handler != null)
+				handler(this, EventArgs.Empty);
+		}
 
 		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
 		private TrackInfo trackInfo;
@@ -378,6 +405,12 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 				m_southEast.Longitude = newPoint.Location.Longitude;
 		}
 
+		void RemoveDataFile()
+		{
+			if (Info != null && Info.DataPath != null && System.IO.File.Exists(DataFileName))
+				System.IO.File.Delete(DataFileName);
+		}
+
 		public void ClearData()
 		{
 			RemoveDataFile();
@@ -433,7 +466,7 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 			}
 			catch (Exception exc)
 			{
-				Logger.LogException(exc, this.GetType().Name);
+				Logger.Error(this.GetType().Name, exc);
 			}
 
 			if (this.LoadDataFinished != null)
@@ -558,6 +591,23 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 			}
 		}
 
+		/// <summary>
+		/// The points without those at the same place as the point before them.
+		/// </summary>
+		static List<GpsPoint> RemoveStationaryPoints(List<GpsPoint> points)
+		{
+			var moving = new List<GpsPoint>();
+			foreach (var point in points)
+			{
+				var previous = moving.Count > 0 ? moving[moving.Count - 1] : null;
+				if (previous == null
+					|| Math.Abs(point.Location.Latitude - previous.Location.Latitude) > 0.0000001
+					|| Math.Abs(point.Location.Longitude - previous.Location.Longitude) > 0.0000001)
+					moving.Add(point);
+			}
+			return moving;
+		}
+
 		void RemoveStationaryPoints()
 		{
 			for (int i = this.Points.Count - 1; i > 0; --i)
@@ -665,7 +715,7 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 			DateTime time2 = DateTime.Now;
 			System.Diagnostics.Debug.WriteLine("time cost {0}", (time2 - time).TotalMilliseconds);
 			if (recordBefore > Points.Count)
-				Logger.LogDetailEvent(this.GetType().Name, string.Format("Simplified Point: Before: {0} After: {1}", recordBefore, Points.Count));
+				Logger.Info(this.GetType().Name, string.Format("Simplified Point: Before: {0} After: {1}", recordBefore, Points.Count));
 		}
 
 		///<summary>
@@ -825,7 +875,7 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 						ExitHeadingAngle = exitHeadingAngle,
 						DistanceToNextInKm = GpsUtil.DistanceBetweenPoints(_points[gpsPointIndex].Location, _points[gpsPointIndex + 1].Location)/1000000.0,
 						IntoStreet = intoStreet,
-						DebugInfo = string.Format(WobLocalizable.DebugInfoTemplate, gpsPoint.Index, gpsPoint.Direction.Value, gpsPoint.Location.DirectionTo(previousGpsPoint.Location), GpsUtil.DistanceBetweenPoints(gpsPoint.Location, previousGpsPoint.Location), angleFromPreviousBearingToCurrent, turnAngle)
+						DebugInfo = string.Format("Point {0}: heading {1:0}, to previous {2:0}, distance {3:0.0}, bearing {4:0}, turn {5:0}", gpsPoint.Index, gpsPoint.Direction.Value, gpsPoint.Location.DirectionTo(previousGpsPoint.Location), GpsUtil.DistanceBetweenPoints(gpsPoint.Location, previousGpsPoint.Location), angleFromPreviousBearingToCurrent, turnAngle)
 					};
 
 					if (gpsPoint.Group != null)
@@ -866,9 +916,9 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 					var approximateDistance1 = GpsUtil.DistanceBetweenPointsApproximately(start, end);
 					var approximateDistance2 = GpsUtil.DistanceBetweenPointsApproximately(start, middle);
 
-					Logger.LogDebug("-------------");
-					Logger.LogDebug(string.Format("A: {0} Index: {1}", approximateDistance2 / approximateDistance1, i));
-					Logger.LogDebug(string.Format("B: {0} Index: {1}", distanceAPartB / initialDistance, i));
+					Logger.Debug(GetType().Name, "-------------");
+					Logger.Debug(GetType().Name, string.Format("A: {0} Index: {1}", approximateDistance2 / approximateDistance1, i));
+					Logger.Debug(GetType().Name, string.Format("B: {0} Index: {1}", distanceAPartB / initialDistance, i));
 				}
 			}
 		}
@@ -879,6 +929,20 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 			{ 
 				starred = value; 
 			}
+		}
+
+		/// <summary>
+		/// Tracks are ordered as their infos are.
+		/// </summary>
+		public int CompareTo(object obj)
+		{
+			var other = obj as Track;
+			if (other == null)
+				return 1;
+			if (trackInfo == null || other.trackInfo == null)
+				return (trackInfo == null ? 0 : 1) - (other.trackInfo == null ? 0 : 1);
+
+			return trackInfo.CompareTo(other.trackInfo);
 		}
 
 		///<summary>

@@ -44,10 +44,10 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
             // out-of-order old points later in the list are kept.
             foreach (GpsPoint point in m_points)
             {
-                if (point.Time < checkTime)
+                if (point.Location.Time < checkTime)
                     removeTill++;
 
-                if(point.Time > checkTime)
+                if(point.Location.Time > checkTime)
                     break;
             }
 

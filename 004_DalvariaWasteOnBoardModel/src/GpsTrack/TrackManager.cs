@@ -3,7 +3,8 @@ using System.IO;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Linq;
-using Utility.Logging;
+using Dalvaria.WasteOnBoard.Model.Settings;
+using Dalvaria.WasteOnBoard.Util;
 
 namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 {
@@ -63,9 +64,6 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 					{
 						var xmlSerializer = new XmlSerializer(typeof(TrackInfoIndex));
 
-						//use secondary data folder which has better crash consistency
-						bool iOSprotectionSuccessful = Util.UtilFile.iOSSetFileDataProtection(Util.UtilFile.WOBDataFolder.Secondary, false);
-
 						index = xmlSerializer.Deserialize(fs) as TrackInfoIndex;
 					}
 
@@ -84,7 +82,7 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 				}
 				catch (Exception x)
 				{
-					Logger.LogException(x, this, Logger.Flag_Track + Logger.Flag_Settings);
+					Logger.Error(GetType().Name, x);
 					_trackInfoList = new List<TrackInfo>();
 				}
 			}

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Threading;
 
 using Dalvaria.WasteOnBoard.Model.Location;
+using Dalvaria.WasteOnBoard.Util;
 
 namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 {
@@ -39,7 +40,7 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
             // Created with no due time, so the timer stays idle until something calls Change; Stop
             // parks it again with Timeout.Infinite.
             m_timer = new Timer(TimerCallback);
-            Log.Debug(LogSource, "Constructor");
+            Logger.Debug(LogSource, "Constructor");
         }
 
         public Track GpsTrack
@@ -65,6 +66,10 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
             if (!Enabled)
             {
                 Stop();
+            }
+            else
+            {
+                m_timer.Change(0, Timeout.Infinite);
             }
         }
 
@@ -96,7 +101,7 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
                 // twice is silent.
                 if (m_playbackSpeed != oldSpeed)
                 {
-                    Log.Debug(LogSource, "PlaybackSpeed changed from {0} to {1}", oldSpeed, value);
+                    Logger.Debug(LogSource, "PlaybackSpeed changed from {0} to {1}", oldSpeed, value);
 
                     OnPlaybackSpeedChanged();
                 }
@@ -108,6 +113,13 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 		/// </summary>
 		public event EventHandler PlaybackSpeedChanged;
 
+		private void OnPlaybackSpeedChanged()
+		{
+			var handler = PlaybackSpeedChanged;
+			if (handler != null)
+				handler(this, EventArgs.Empty);
+		}
+
 		/// <summary>
 		/// Timers the callback.
 		/// </summary>
@@ -117,15 +129,15 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
             // Publishes the current point and then schedules the next one after the recorded gap
             // divided by the playback speed. Example: points 30 s apart at speed 10 give a 3000 ms
             // delay.
-            var loc = m_track.Locations[CurrentGpsPointIndex];
+            var loc = m_track.Points[CurrentGpsPointIndex].Location;
 
-            Log.Debug(LogSource,"Current location  time {0}", loc.Time.ToLongTimeString());
+            Logger.Debug(LogSource,"Current location  time {0}", loc.Time.ToLongTimeString());
 
             Location = loc;
             CurrentGpsPointIndex++;
             // Reads one point ahead; on the last point this index is past the end of Locations and
             // the callback throws, since no bounds check is made.
-            var nextLoc = m_track.Locations[CurrentGpsPointIndex];
+            var nextLoc = m_track.Points[CurrentGpsPointIndex].Location;
             // A speed of zero gives an infinite delta, and casting that to int below does not give
             // a usable delay.
             var msDelta = nextLoc.Time.Subtract(loc.Time).TotalMilliseconds / m_playbackSpeed;

@@ -155,24 +155,24 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 		{
 			// A fix less accurate than the limit reuses the last point's location; if there is no
 			// point yet, the fix is ignored.
-			if (e.Location.HorizontalAccuracy > _maxHoriAccuracy)
+			if (e.NewLocation.HorizontalAccuracy > _maxHoriAccuracy)
 			{
 				if (_lastPoint != null)
-					e.Location = _lastPoint.Location;
+					e.NewLocation = _lastPoint.Location;
 				else
 					return;
 			}
 
 			if (_lastPoint != null)
 			{
-				double distance = GpsUtil.DistanceBetweenPoints(_lastPoint.Location, e.Location);
+				double distance = GpsUtil.DistanceBetweenPoints(_lastPoint.Location, e.NewLocation);
 				// While a job is active, small movements only move the last point, so no new
 				// points build up during a stop.
 				if (distance < _stationaryDistanceThreshold)
 				{
 					if (_lastPoint.ActivityType == ActivityType.Job)
 					{
-						_lastPoint.Location = e.Location;
+						_lastPoint.Location = e.NewLocation;
 						return;
 					}
 				}

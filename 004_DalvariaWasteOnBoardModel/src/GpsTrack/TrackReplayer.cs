@@ -55,17 +55,15 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 		public event EventHandler StatusChanged;
 		private void OnStatusChanged()
 		{
-			// Going to Playing turns on the mock feed at the track's point interval and restarts
-			// the monitor so it takes the new settings. Going to Stopped only raises the event.
+			// Going to Playing turns on the simulated location feed when the device runs on one,
+			// which plays the track's points at their recorded pace. Going to Stopped only raises
+			// the event.
 			if (m_status == PlaybackStatus.Playing)
 			{
-				GpsMock mock = LocationMonhitor.Current.Mock;
+				var mock = Device.LocationProvider as TrackPathSimulator;
 				if (mock != null)
 				{
 					mock.Enabled = true;
-					mock.Interval = m_track.TrackPlaybackPtIntervalSec;
-
-					LocationMonhitor.Current.Restart();
 				}
 			}
 
@@ -108,9 +106,9 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 			if (m_currentLocaiton != null)
 			{
 				int i = 0;
-				foreach (TrackPoint trkPt in m_track.TrackPoints)
+				foreach (GpsPoint trkPt in m_track.Points)
 				{
-					double m = LocationHelper.MetersFromLocation(trkPt.Lat, trkPt.Lng, m_currentLocaiton.Lat, m_currentLocaiton.Lng);
+					double m = GpsUtil.DistanceBetweenPoints(trkPt.Location, m_currentLocaiton);
 					if (meters == null || m < meters)
 					{
 						meters = m;
@@ -152,14 +150,9 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 				{
 					m_selectedTurn = value;
 
-					// The event args are disposed as soon as the handlers return, so handlers must
-					// not keep them.
-					using (var ev = new SelectedTurnChangedEventArgs())
-					{
-						EventHandler h = SelectedTurnChanged;
-						if (h != null)
-							h(this, ev);
-					}
+					EventHandler h = SelectedTurnChanged;
+					if (h != null)
+						h(this, EventArgs.Empty);
 				}
 			}
 		}
@@ -175,7 +168,7 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 					m_selectedTurnIndex = value;
 					// The index is stored before the lookup, and the turn setter then raises its
 					// own change event.
-					SelectedTurn = m_track.TurnPointForIndex(value);
+					SelectedTurn = m_track.Turns != null && value >= 0 && value < m_track.Turns.Count ? m_track.Turns[value] : null;
 				}
 			}
 		}
@@ -204,7 +197,7 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 		public event EventHandler<TurnPointEventArgs> TurnCompleted;
 
 		/// <summary>
-		/// Listeners see the completed turn before the track's turn index moves on. Resetting
+		/// Listeners see the completed turn before the selected turn index moves on. Resetting
 		/// StartOfNextTurnReached to false does not stop playback.
 		/// </summary>
 		private void OnTurnCompleted(TurnPoint turn)
@@ -214,7 +207,7 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 				h(this, new TurnPointEventArgs(turn));
 
 			StartOfNextTurnReached = false;
-			m_track.CurrentTurnIndex++;
+			SelectedTurnIndex = m_selectedTurnIndex + 1;
 		}
 
 		public event EventHandler NextTurnApproaching;
@@ -252,11 +245,11 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 		{
 			TurnPoint nextTurn = null;
 
-			foreach (TurnPoint turnPoint in m_track.TurnPoints)
+			foreach (TurnPoint turnPoint in m_track.Turns)
 			{
-				double m = LocationHelper.MetersFromLocation(turnPoint.Lat, turnPoint.Lng, lat, lng);
+				double m = GpsUtil.DistanceBetweenPoints(new LocationData(turnPoint.Latitude, turnPoint.Longitude), new LocationData(lat, lng));
 
-				if(turnPoint.ToAction == TurnType.Left || turnPoint.ToAction == TurnType.Right)
+				if(turnPoint.Direction == TurnDirection.Left || turnPoint.Direction == TurnDirection.Right)
 				{
 					if(m <= 15)
 					{

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Dalvaria.WasteOnBoard.Model.Job_;
 
 namespace Dalvaria.WasteOnBoard.Model.Gully
 {

@@ -70,6 +70,23 @@ namespace Dalvaria.WasteOnBoard.Model.Instruction
 
 		public int InstructionId {set {_instructionId = value;}}
 
+		/// <summary>
+		/// The instruction file this instruction was read from; it identifies the instruction.
+		/// </summary>
+		public string FileName { get; set; }
+
+		/// <summary>
+		/// Pictures keyed by their file name, as Pictures holds them.
+		/// </summary>
+		public static Dictionary<string, Picture> ByFileName(IEnumerable<Picture> pictures)
+		{
+			var byName = new Dictionary<string, Picture>();
+			if (pictures != null)
+				foreach (var picture in pictures)
+					byName[picture.LocalFilename] = picture;
+			return byName;
+		}
+
 		#endregion
 
 		#region Static Fields

@@ -6,7 +6,7 @@ namespace Dalvaria.WasteOnBoard.Model.Instruction
 {
 	[Serializable]
 	[DebuggerTypeProxy (typeof (EnumerableDebuggerTypeProxy))]
-	public class InstructionCollection : ObservableCollectionBase
+	public class InstructionCollection : ObservableCollectionBase<Instruction>
 	{
 		#region Setup
 

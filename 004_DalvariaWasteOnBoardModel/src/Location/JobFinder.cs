@@ -1,3 +1,4 @@
+using Dalvaria.WasteOnBoard.Util;
 namespace Dalvaria.WasteOnBoard.Model.Location
 {
     public class JobFinder
@@ -22,7 +23,7 @@ namespace Dalvaria.WasteOnBoard.Model.Location
         public JobFinder(Session session)
         {
             m_session = session;
-            Log.Debug("JobFinder", "Constructor");
+            Logger.Debug("JobFinder", "Constructor");
         }
 
 		/// <summary>
@@ -66,7 +67,7 @@ namespace Dalvaria.WasteOnBoard.Model.Location
             set
             {
                 // Logs the previous ad hoc location, before the new value is assigned.
-                Log.Status("", " AdHoc Job Location written : ", m_adHocJobLocation);
+                Logger.Info("", " AdHoc Job Location written : ", m_adHocJobLocation);
                 m_adHocJobLocation = value;
             }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using Dalvaria.WasteOnBoard.Model.Location;
+using Dalvaria.WasteOnBoard.Util;
 
 namespace Dalvaria.WasteOnBoard.Model.Location
 {
@@ -63,7 +64,7 @@ namespace Dalvaria.WasteOnBoard.Model.Location
                 var oldLoc = m_location;
                 m_location = value;
 
-                Log.Debug(LogSource, "Location changed from {0} to {1}", oldLoc, value);
+                Logger.Debug(LogSource, "Location changed from {0} to {1}", oldLoc, value);
 
                 // Raised on every assignment, even when the same instance is assigned again.
                 OnLocationUpdated(oldLoc, m_location);
@@ -85,7 +86,7 @@ namespace Dalvaria.WasteOnBoard.Model.Location
         {
             if (LocationUpdated != null)
             {
-                LocationUpdated(this, new LocationUpdatedEventAgrs { OldLocation = oldLoc, NewLocation = newLoc });
+                LocationUpdated(this, new LocationUpdatedEventAgrs(oldLoc, newLoc));
             }
         }
 
@@ -104,7 +105,7 @@ namespace Dalvaria.WasteOnBoard.Model.Location
                 // Assigning the same source again raises no event.
                 if (m_source != value)
                 {
-                    Log.Debug(LogSource, "{0} {1} Source Changed from {2} to {3}", this, GetHashCode(), m_source, value);
+                    Logger.Debug(LogSource, "{0} {1} Source Changed from {2} to {3}", this, GetHashCode(), m_source, value);
 
                     m_source = value;
                     OnSourceChanged();
@@ -113,6 +114,13 @@ namespace Dalvaria.WasteOnBoard.Model.Location
         }
 
         public event EventHandler SourceChanged;
+
+        private void OnSourceChanged()
+        {
+            var handler = SourceChanged;
+            if (handler != null)
+                handler(this, EventArgs.Empty);
+        }
 
 		/// <summary>
 		/// Gets or sets a value indicating whether this <see cref="Dalvaria.WasteOnBoard.Model.Location.LocationProvider"/> is enabled.
@@ -128,7 +136,7 @@ namespace Dalvaria.WasteOnBoard.Model.Location
                 // only on a real change.
                 if (m_enabled != value)
                 {
-                    Log.Debug(LogSource, "Enabled Changed from {0} to {1}", m_enabled, value);
+                    Logger.Debug(LogSource, "Enabled Changed from {0} to {1}", m_enabled, value);
                     m_enabled = value;
                     // The EnabledChanged event is never raised here; subclasses react through this
                     // override instead.
@@ -160,11 +168,11 @@ namespace Dalvaria.WasteOnBoard.Model.Location
 		/// <param name="error">Error.</param>
 		protected void OnErrorOccured(Exception error)
         {
-            Log.Error(LogSource, "ErrorOccured", error);
+            Logger.Error(LogSource, error, "ErrorOccured");
 
             if (ErrorOccured != null)
             {
-                ErrorOccured(this, new LocationProviderErrorEventAgrs { Error = error });
+                ErrorOccured(this, new LocationProviderErrorEventAgrs(error));
             }
         }
 
@@ -176,7 +184,7 @@ namespace Dalvaria.WasteOnBoard.Model.Location
         {
             if (m_location == null)
             {
-                Log.Status(LogSource, "Location is null");
+                Logger.Info(LogSource, "Location is null");
                 return;
             }
             // The first usable fix becomes the reference point and nothing is raised for it.
@@ -184,28 +192,28 @@ namespace Dalvaria.WasteOnBoard.Model.Location
             // first fix.
             if (m_prevLocation == null)
             {
-                Log.Status(LogSource, "PrevLocation is null");
+                Logger.Info(LogSource, "PrevLocation is null");
                 m_prevLocation = Location;
                 return;
             }
 
             // Takes longitude before latitude for both points, in the order GetDistInMi is called
             // with here.
-            double dist = GisCalc.GetDistInMi(Location.Longitude, Location.Latitude, m_prevLocation.Longitude, m_prevLocation.Latitude);
+            double dist = GpsUtil.GetDistInMi(Location.Longitude, Location.Latitude, m_prevLocation.Longitude, m_prevLocation.Latitude);
 
-            Log.Debug(LogSource, "dist : {0}", dist);
+            Logger.Debug(LogSource, "dist : {0}", dist);
 
             // More than 0.05 mile, about 80 m, counts as moving. A replayed GPX track always
             // reports stopped, whatever the distance.
             if (dist > 0.05 && Source != LocationServiceSource.From_GPX_Track)
             {
-                Log.Status(LogSource, "Calling OnStartMoving");
+                Logger.Info(LogSource, "Calling OnStartMoving");
 
                 OnStartMoving();
             }
             else
             {
-                Log.Status(LogSource, "Calling OnStopped");
+                Logger.Info(LogSource, "Calling OnStopped");
 
                 OnStopped();
 
@@ -257,7 +265,7 @@ namespace Dalvaria.WasteOnBoard.Model.Location
             var oldMileage = m_mileage;
             // Replaces the running total outright; later UpdateMilage calls add to this value.
             m_mileage = mileage;
-            Log.Debug(LogSource, "Mileage changed from {0} to {1}", oldMileage, mileage);
+            Logger.Debug(LogSource, "Mileage changed from {0} to {1}", oldMileage, mileage);
         }
 
 		/// <summary>
@@ -275,7 +283,7 @@ namespace Dalvaria.WasteOnBoard.Model.Location
 		/// <param name="driven">Driven.</param>
 		protected void UpdateMilage(double driven)
         {
-            Log.Debug(LogSource, "Prev Mileage : {0}, driven : {1}", m_mileage, driven);
+            Logger.Debug(LogSource, "Prev Mileage : {0}, driven : {1}", m_mileage, driven);
             // No unit conversion is done, so driven must be in the same unit as the stored
             // mileage.
             m_mileage += driven;

@@ -4,6 +4,7 @@ using Foundation;
 using System.Diagnostics;
 
 using Dalvaria.WasteOnBoard.Model.Location;
+using Dalvaria.WasteOnBoard.Util;
 
 namespace Dalvaria.WasteOnBoard.Model.Location
 {
@@ -20,15 +21,15 @@ namespace Dalvaria.WasteOnBoard.Model.Location
 
             if (CLLocationManager.LocationServicesEnabled)
             {
-                Log.Status("LocationProvideriOS", "LocationServicesEnabled : " + CLLocationManager.LocationServicesEnabled);
+                Logger.Info("LocationProvideriOS", "LocationServicesEnabled : " + CLLocationManager.LocationServicesEnabled);
             }
             else
             {
-                Log.Warn("LocationProvideriOS", "LocationServicesEnabled : " + CLLocationManager.LocationServicesEnabled);
+                Logger.Warn("LocationProvideriOS", "LocationServicesEnabled : " + CLLocationManager.LocationServicesEnabled);
             }
 
             // Set last, so any SourceChanged handlers see a fully built provider.
-            Source = LocationServiceSource.Hardware;
+            Source = LocationServiceSource.Gps;
         }
 
         private void UpdateLocation(CLLocation location)
@@ -49,7 +50,7 @@ namespace Dalvaria.WasteOnBoard.Model.Location
 
                 // Only the latitude fills the format; the longitude argument has no placeholder
                 // and is not printed.
-                Log.Debug("LocationProvideriOS", "Location Updated: {0}", Location.Latitude, Location.Longitude);
+                Logger.Debug("LocationProvideriOS", "Location Updated: {0}", Location.Latitude, Location.Longitude);
             }
             else
             {
@@ -60,9 +61,17 @@ namespace Dalvaria.WasteOnBoard.Model.Location
                     Time = DateTime.UtcNow
                 };
 
-                Log.Warn("LocationProvideriOS", "Location is invalid");
+                Logger.Warn("LocationProvideriOS", "Location is invalid");
                 OnErrorOccured(new InvalidOperationException("Location Part is null or invalid"));
             }
+        }
+
+        /// <summary>
+        /// CoreLocation times are NSDates; the location data holds a DateTime.
+        /// </summary>
+        static DateTime FromNSDate(NSDate date)
+        {
+            return (DateTime)date;
         }
 
         protected override void OnEnabledChanged()
@@ -93,13 +102,13 @@ namespace Dalvaria.WasteOnBoard.Model.Location
 
             public override void UpdatedHeading(CLLocationManager manager, CLHeading newHeading)
             {
-                Log.Doing("LocationProvideriOS", "iOS Heading Updated: {0}, {1} : {2}", newHeading.HeadingAccuracy,
+                Logger.Debug("LocationProvideriOS", "iOS Heading Updated: {0}, {1} : {2}", newHeading.HeadingAccuracy,
                     newHeading.MagneticHeading, newHeading.TrueHeading);
             }
 
             public override void Failed(CLLocationManager manager, NSError error)
             {
-                Log.Doing("LocationProvideriOS", "iOS Location Failed: {0}", error);
+                Logger.Debug("LocationProvideriOS", "iOS Location Failed: {0}", error);
             }
 
             public override void UpdatedLocation(CLLocationManager manager, CLLocation newLocation,

@@ -12,6 +12,10 @@ namespace Dalvaria.WasteOnBoard.Model.Location
 		Gps = 1, 
 		WiFi = 2,
 		GSM = 3,
-		Other = 4
+		Other = 4,
+		/// <summary>
+		/// Replayed from a recorded track.
+		/// </summary>
+		From_GPX_Track = 8
 	}
 }

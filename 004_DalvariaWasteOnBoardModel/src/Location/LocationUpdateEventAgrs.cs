@@ -11,7 +11,16 @@ namespace Dalvaria.WasteOnBoard.Model.Location
 	{
 		public LocationUpdatedEventAgrs(LocationData oldLoc, LocationData newLoc)
 		{
+			OldLocation = oldLoc;
+			NewLocation = newLoc;
 		}
+
+		public LocationData OldLocation { get; private set; }
+
+		/// <summary>
+		/// A listener may replace a poor fix with a better one before it is recorded.
+		/// </summary>
+		public LocationData NewLocation { get; set; }
 	}
 
 	/// <summary>
@@ -21,6 +30,9 @@ namespace Dalvaria.WasteOnBoard.Model.Location
 	{
 		public LocationProviderErrorEventAgrs(Exception error)
 		{
+			Error = error;
 		}
+
+		public Exception Error { get; private set; }
 	}
 }

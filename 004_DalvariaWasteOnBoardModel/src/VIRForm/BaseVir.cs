@@ -39,6 +39,10 @@ namespace Dalvaria.WasteOnBoard.Model.VIRForm
         /// VirCollection.
         /// </summary>
         public int OdoMeter { get; set; }
+        /// <summary>
+        /// Weight carried when the entry was reported, in kilograms.
+        /// </summary>
+        public int ActualWeight { get; set; }
         public string OrderUniqueIdReference { get; set; }
         public string RouteUniqueIdReference { get; set; }
     }

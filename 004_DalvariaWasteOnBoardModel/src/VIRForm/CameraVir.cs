@@ -47,6 +47,15 @@ namespace Dalvaria.WasteOnBoard.Model.VIRForm
             }
         }
 
+        /// <summary>
+        /// Valid once at least one photo is held.
+        /// </summary>
+        public override bool IsValid()
+        {
+            lock (_syncRoot)
+                return _imageUrlList.Count > 0;
+        }
+
         public void SetList(List<string> obj)
         {
             return;

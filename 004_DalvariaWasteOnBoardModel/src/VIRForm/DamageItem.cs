@@ -48,6 +48,14 @@ namespace Dalvaria.WasteOnBoard.Model.VIRForm
             _answer = value;
         }
 
+        /// <summary>
+        /// Valid once an answer is given.
+        /// </summary>
+        public override bool IsValid()
+        {
+            return !string.IsNullOrEmpty(_answer);
+        }
+
     }
 
     #endregion

@@ -14,4 +14,22 @@ namespace Dalvaria.WasteOnBoard.Model.VIRForm
 		[SREnumDescription("Problem")]
 		Broken = 2,
 	}
+
+	public static class ProblemExtensions
+	{
+		/// <summary>
+		/// The answer as a phrase, e.g. "Lighting: Ok", from the description texts of both enums.
+		/// </summary>
+		public static string GetPhrase(this Problem problem, VirType type)
+		{
+			return Describe(type) + ": " + Describe(problem);
+		}
+
+		static string Describe(System.Enum value)
+		{
+			var field = value.GetType().GetField(value.ToString());
+			var attribute = field == null ? null : (EnumDescriptionAttribute)System.Attribute.GetCustomAttribute(field, typeof(EnumDescriptionAttribute));
+			return attribute != null ? attribute.Text : value.ToString();
+		}
+	}
 }

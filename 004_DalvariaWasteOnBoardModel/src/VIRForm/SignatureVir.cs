@@ -30,6 +30,14 @@ namespace Dalvaria.WasteOnBoard.Model.VIRForm
 
 		public override string Question { get; }
 
+		/// <summary>
+		/// Valid once the driver has signed and given a name.
+		/// </summary>
+		public override bool IsValid()
+		{
+			return _signature != null && !string.IsNullOrEmpty(_driverName);
+		}
+
 		#endregion
 	}
 }

@@ -9,13 +9,13 @@ namespace Dalvaria.WasteOnBoard.Model.VIRForm
 
     [Serializable]
     [DebuggerTypeProxy(typeof(EnumerableDebuggerTypeProxy))]
-    public class VirCollection : ObservableCollectionBase
+    public class VirCollection : ObservableCollectionBase<BaseVir>
     {
         #region Constructor
 
         public VirCollection(List<BaseVir> items)
         {
-     
+            AddRange(items);
 		}
 
 		#endregion
@@ -38,12 +38,13 @@ namespace Dalvaria.WasteOnBoard.Model.VIRForm
 
         public void AddRange(List<BaseVir> items)
         {
-			return;
+			foreach (var item in items)
+				Add(item);
         }
 
 		public void Add(BaseVir item)
 		{
-			return;
+			base.Add(item);
 		}
 
 		#endregion
@@ -51,9 +52,13 @@ namespace Dalvaria.WasteOnBoard.Model.VIRForm
 		#region Indexer
 		public BaseVir this[int index]
         {
+            get
+            {
+				return base[index];
+            }
             set
             {
-				return;
+				base[index] = value;
             }
         }
 
@@ -63,7 +68,7 @@ namespace Dalvaria.WasteOnBoard.Model.VIRForm
 
 		public void Remove(BaseVir item)
 		{
-			return;
+			base.Remove(item);
 		}
 		#endregion
 
@@ -71,7 +76,7 @@ namespace Dalvaria.WasteOnBoard.Model.VIRForm
 		/// True as soon as one entry is valid and false for an empty collection; OfType skips nulls
 		/// and anything that is not a BaseVir.
 		/// </summary>
-		public bool HasValidItems { get { return Collection.OfType<BaseVir>().Any(i => i.IsValid()); } }
+		public bool HasValidItems { get { return this.OfType<BaseVir>().Any(i => i.IsValid()); } }
 	}
 
 	#endregion

@@ -19,7 +19,7 @@ namespace Dalvaria.WasteOnBoard.Model.VIRForm
         #region Public Properties
         public Problem Problem { get; set; }
 
-        public override BaseKind Kind {get {return BaseKind.Vehicle;}}
+        public override BaseKind Kind {get {return BaseKind.Vir;}}
         /// <summary>
         /// Built from the enum name of Type, so renaming a VirType member changes the question
         /// text.
@@ -31,6 +31,14 @@ namespace Dalvaria.WasteOnBoard.Model.VIRForm
         /// </summary>
         public override string Answer { get { return Problem.GetPhrase(Type); } }
         public VirType Type { get; set; }
+
+        /// <summary>
+        /// Valid when the answer is one of the answers offered.
+        /// </summary>
+        public override bool IsValid()
+        {
+            return Enum.IsDefined(typeof(Problem), Problem);
+        }
 
         #endregion
     }

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using Dalvaria.WasteOnBoard.Model.Config;
 using Dalvaria.WasteOnBoard.Model.Features;
-using Dalvaria.WasteOnBoard.Model.Util;
 
 namespace Dalvaria.WasteOnBoard.Model.VoIP
 {

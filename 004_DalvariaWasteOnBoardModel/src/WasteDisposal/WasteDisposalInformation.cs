@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using Dalvaria.WasteOnBoard.Model.BarcodeScanning;
 using Dalvaria.WasteOnBoard.Model.Login;
-using Dalvaria.WasteOnBoard.Model.Validation;
 
 namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
 {
@@ -87,8 +85,13 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
         /// </summary>
         public TipSite WasteDisposalLocation
         {
+            get
+            {
+                return _wasteDisposalLocation;
+            }
             set
             {
+                _wasteDisposalLocation = value;
             }
         }
 

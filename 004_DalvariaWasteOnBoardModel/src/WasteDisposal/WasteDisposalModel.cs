@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
-using Dalvaria.Util;
 
 namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
 {
@@ -139,6 +138,17 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
 
         public void OnWasteDisposalEnded(WasteDisposalInformation information)
         {
+        }
+
+        /// <summary>
+        /// Remarks to check when a route starts: a waste disposal that is still in progress.
+        /// </summary>
+        public System.Threading.Tasks.Task<List<string>> USCheckSentences()
+        {
+            var sentences = new List<string>();
+            if (_wasteDisposalInProgress)
+                sentences.Add("A waste disposal is still in progress.");
+            return System.Threading.Tasks.Task.FromResult(sentences);
         }
 
         /// <summary>

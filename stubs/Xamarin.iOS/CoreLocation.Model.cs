@@ -1,0 +1,97 @@
+// Stand-in for Xamarin.iOS: CoreLocation and MapKit as the model (004) calls them. The location
+// manager delivers nothing unless fed: Feed hands a fix to the delegate while updating is on.
+using System;
+using Foundation;
+
+namespace CoreLocation
+{
+	public partial struct CLLocationCoordinate2D
+	{
+		public CLLocationCoordinate2D(double latitude, double longitude)
+		{
+			Latitude = latitude;
+			Longitude = longitude;
+		}
+
+		public double Latitude { get; set; }
+		public double Longitude { get; set; }
+	}
+
+	/// <summary>A location fix: keeps what it was made with.</summary>
+	public partial class CLLocation : NSObject
+	{
+		public CLLocation(CLLocationCoordinate2D coordinate, double horizontalAccuracy, double verticalAccuracy, double speed, NSDate timestamp)
+		{
+			Coordinate = coordinate;
+			HorizontalAccuracy = horizontalAccuracy;
+			VerticalAccuracy = verticalAccuracy;
+			Speed = speed;
+			Timestamp = timestamp;
+		}
+
+		public CLLocationCoordinate2D Coordinate { get; }
+		public double HorizontalAccuracy { get; }
+		public double VerticalAccuracy { get; }
+		public double Speed { get; }
+		public NSDate Timestamp { get; }
+	}
+
+	public partial class CLHeading : NSObject
+	{
+		public double HeadingAccuracy { get; set; }
+		public double MagneticHeading { get; set; }
+		public double TrueHeading { get; set; }
+	}
+
+	/// <summary>Place data for a coordinate: keeps what is set.</summary>
+	public partial class CLPlacemark : NSObject
+	{
+		public string Name { get; set; }
+		public string Thoroughfare { get; set; }
+		public string SubThoroughfare { get; set; }
+		public string Locality { get; set; }
+		public string AdministrativeArea { get; set; }
+		public string PostalCode { get; set; }
+		public string CountryCode { get; set; }
+	}
+
+	public partial class CLLocationManagerDelegate : NSObject
+	{
+		public virtual void UpdatedHeading(CLLocationManager manager, CLHeading newHeading) { }
+		public virtual void Failed(CLLocationManager manager, NSError error) { }
+		public virtual void UpdatedLocation(CLLocationManager manager, CLLocation newLocation, CLLocation oldLocation) { }
+		public virtual void LocationsUpdated(CLLocationManager manager, CLLocation[] locations) { }
+	}
+
+	public partial class CLLocationManager : NSObject
+	{
+		/// <summary>Location services are on unless a setting turns them off.</summary>
+		public static bool LocationServicesEnabled { get; set; } = true;
+
+		public CLLocationManagerDelegate Delegate { get; set; }
+
+		public bool IsUpdatingLocation { get; private set; }
+
+		public CLLocation Location { get; private set; }
+
+		public void StartUpdatingLocation() => IsUpdatingLocation = true;
+
+		public void StopUpdatingLocation() => IsUpdatingLocation = false;
+
+		/// <summary>Feeds one fix, as the device would; ignored while updating is off.</summary>
+		public void Feed(CLLocation location)
+		{
+			if (!IsUpdatingLocation)
+				return;
+			Location = location;
+			Delegate?.LocationsUpdated(this, new[] { location });
+		}
+	}
+}
+
+namespace MapKit
+{
+	public partial class MKPlacemark : CoreLocation.CLPlacemark
+	{
+	}
+}
