@@ -1,13 +1,16 @@
+using UIKit;
+
 namespace sellaLinRegular
 {
     public class Application
     {
         /// <summary>
-        /// Main is empty, so nothing starts from here; any UIApplication start-up call must be
-        /// added here.
+        /// Starts the app with the delegate registered for the device: "AppDelegateIPhone" on a
+        /// phone, "AppDelegateIPad" on an iPad.
         /// </summary>
         private static void Main(string[] args)
         {
+            UIApplication.Main(args, null, UIDevice.CurrentDevice.UserInterfaceIdiom == UIUserInterfaceIdiom.Phone ? "AppDelegateIPhone" : "AppDelegateIPad");
         }
      }
 
