@@ -32,8 +32,11 @@ namespace UIKit
 		/// <summary>Loads the view from the nib of the controller's NibName, when it has one.</summary>
 		partial void LoadViewFromNib(ref bool loaded)
 		{
-			if (NibName == null) return;
-			(NibBundle ?? NSBundle.MainBundle).LoadNib(NibName, this, null);
+			// with no nib name, the nib named after the controller's class is used when there is one
+			var bundle = NibBundle ?? NSBundle.MainBundle;
+			var name = NibName ?? GetType().GetCustomAttributes(typeof(RegisterAttribute), false).Cast<RegisterAttribute>().FirstOrDefault()?.Name ?? GetType().Name;
+			if (NibName == null && bundle.PathForResource(name, "xib") == null) return;
+			bundle.LoadNib(name, this, null);
 			loaded = IsViewLoaded;
 		}
 
