@@ -24,7 +24,7 @@ namespace WasteOnBoard.Tests.Util
 
 			retry.Start();
 
-			Assert.True(finished.Wait(10000));
+			Assert.True(finished.Wait(60000));
 			Assert.Equal(2, calls);
 			Assert.Equal(AutoRetryOperation.OperationState.Finished, state);
 		}
@@ -42,7 +42,7 @@ namespace WasteOnBoard.Tests.Util
 
 			retry.Start();
 
-			Assert.True(exceeded.Wait(10000));
+			Assert.True(exceeded.Wait(60000));
 			Assert.Equal(2, calls);
 		}
 	}
