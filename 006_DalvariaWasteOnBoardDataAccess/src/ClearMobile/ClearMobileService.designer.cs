@@ -65,7 +65,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.ClearMobile {
     public class IosDeviceInformation {
         
         /// <remarks/>
-        public ApplicationType ApplicationType;
+        public MomServer.ApplicationType ApplicationType;
         
         /// <remarks/>
         [System.Xml.Serialization.XmlIgnoreAttribute()]
@@ -93,6 +93,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess.ClearMobile {
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
         public string Password;
+        
+        /// <remarks/>
+        public System.DateTime RunDate;
         
         /// <remarks/>
         [System.Xml.Serialization.XmlIgnoreAttribute()]
@@ -170,6 +173,54 @@ namespace Dalvaria.WasteOnBoard.DataAccess.ClearMobile {
         /// <remarks/>
         [System.Xml.Serialization.XmlAnyElementAttribute()]
         public System.Xml.XmlElement Any;
+    }
+
+    /// <remarks/>
+    public delegate void AuthenticateIosDeviceCompletedEventHandler(object sender, AuthenticateIosDeviceCompletedEventArgs e);
+
+    /// <summary>
+    /// The answer of AuthenticateIosDevice: the session the server opened for this device.
+    /// </summary>
+    public class AuthenticateIosDeviceCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+
+        private readonly object[] results;
+
+        internal AuthenticateIosDeviceCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+
+        /// <remarks/>
+        public IosSessionInformation Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((IosSessionInformation)(this.results[0]));
+            }
+        }
+    }
+
+    /// <remarks/>
+    public delegate void RequestCompletedEventHandler(object sender, RequestCompletedEventArgs e);
+
+    /// <summary>
+    /// The answer of Request: the messages the server hands back.
+    /// </summary>
+    public class RequestCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+
+        private readonly object[] results;
+
+        internal RequestCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+
+        /// <remarks/>
+        public DCS_MESSAGESDCS_MESSAGES[] Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((DCS_MESSAGESDCS_MESSAGES[])(this.results[0]));
+            }
+        }
     }
 }
 

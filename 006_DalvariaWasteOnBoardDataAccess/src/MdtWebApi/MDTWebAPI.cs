@@ -131,4 +131,76 @@ namespace Dalvaria.WasteOnBoard.DataAccess.MdtWebApi {
         private void OngetLinkedBookingsCompleted(object arg) {
         }
     }
+
+    /// <remarks/>
+    public delegate void getAttachmentCompletedEventHandler(object sender, getAttachmentCompletedEventArgs e);
+
+    /// <summary>
+    /// The answer of getAttachment: the attachment rows, with their file content.
+    /// </summary>
+    public class getAttachmentCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+
+        private readonly object[] results;
+
+        internal getAttachmentCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+
+        /// <remarks/>
+        public getAttachment_ttAttachmentRow[] Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((getAttachment_ttAttachmentRow[])(this.results[0]));
+            }
+        }
+    }
+
+    /// <remarks/>
+    public delegate void getAttachmentListCompletedEventHandler(object sender, getAttachmentListCompletedEventArgs e);
+
+    /// <summary>
+    /// The answer of getAttachmentList: the attachments stored for the booking.
+    /// </summary>
+    public class getAttachmentListCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+
+        private readonly object[] results;
+
+        internal getAttachmentListCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+
+        /// <remarks/>
+        public getAttachmentList_ttAttachmentListRow[] Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((getAttachmentList_ttAttachmentListRow[])(this.results[0]));
+            }
+        }
+    }
+
+    /// <remarks/>
+    public delegate void getLinkedBookingsCompletedEventHandler(object sender, getLinkedBookingsCompletedEventArgs e);
+
+    /// <summary>
+    /// The answer of getLinkedBookings: the bookings linked to the booking asked for.
+    /// </summary>
+    public class getLinkedBookingsCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+
+        private readonly object[] results;
+
+        internal getLinkedBookingsCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+
+        /// <remarks/>
+        public getLinkedBookings_ttBookingsRow[] Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((getLinkedBookings_ttBookingsRow[])(this.results[0]));
+            }
+        }
+    }
 }

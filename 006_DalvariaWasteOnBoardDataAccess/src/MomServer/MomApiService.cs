@@ -214,6 +214,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess.MomServer
 		public string Password;
 
 		/// <remarks/>
+		public System.DateTime RunDate;
+
+		/// <remarks/>
 		[System.Xml.Serialization.XmlIgnoreAttribute()]
 		public bool RunDateSpecified;
 
@@ -297,4 +300,76 @@ namespace Dalvaria.WasteOnBoard.DataAccess.MomServer
 		public string Version;
 	}
 	// ReSharper restore InconsistentNaming
+
+	/// <remarks/>
+	public delegate void AuthenticateIosDeviceCompletedEventHandler(object sender, AuthenticateIosDeviceCompletedEventArgs e);
+
+	/// <summary>
+	/// The answer of AuthenticateIosDevice: the session the server opened for this device.
+	/// </summary>
+	public class AuthenticateIosDeviceCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+
+		private readonly object[] results;
+
+		internal AuthenticateIosDeviceCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
+				base(exception, cancelled, userState) {
+			this.results = results;
+		}
+
+		/// <remarks/>
+		public IosSessionInformation Result {
+			get {
+				this.RaiseExceptionIfNecessary();
+				return ((IosSessionInformation)(this.results[0]));
+			}
+		}
+	}
+
+	/// <remarks/>
+	public delegate void CreateDeviceCompletedEventHandler(object sender, CreateDeviceCompletedEventArgs e);
+
+	/// <summary>
+	/// The answer of CreateDevice: the id the server gave the new device.
+	/// </summary>
+	public class CreateDeviceCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+
+		private readonly object[] results;
+
+		internal CreateDeviceCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
+				base(exception, cancelled, userState) {
+			this.results = results;
+		}
+
+		/// <remarks/>
+		public string Result {
+			get {
+				this.RaiseExceptionIfNecessary();
+				return ((string)(this.results[0]));
+			}
+		}
+	}
+
+	/// <remarks/>
+	public delegate void RetrieveStickyAlertsCompletedEventHandler(object sender, RetrieveStickyAlertsCompletedEventArgs e);
+
+	/// <summary>
+	/// The answer of RetrieveStickyAlerts: the alerts that stay on the device's screen.
+	/// </summary>
+	public class RetrieveStickyAlertsCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+
+		private readonly object[] results;
+
+		internal RetrieveStickyAlertsCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
+				base(exception, cancelled, userState) {
+			this.results = results;
+		}
+
+		/// <remarks/>
+		public StickyAlert[] Result {
+			get {
+				this.RaiseExceptionIfNecessary();
+				return ((StickyAlert[])(this.results[0]));
+			}
+		}
+	}
 }

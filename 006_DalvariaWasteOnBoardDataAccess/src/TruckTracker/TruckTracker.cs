@@ -225,4 +225,127 @@ namespace Dalvaria.WasteOnBoard.DataAccess.TruckTracker {
         private void OnSendMessageToDriversCompleted(object arg) {
         }
     }
+
+    /// <remarks/>
+    public delegate void AuthenticateCompletedEventHandler(object sender, AuthenticateCompletedEventArgs e);
+
+    /// <summary>
+    /// The answer of Authenticate: the session key the server hands out.
+    /// </summary>
+    public class AuthenticateCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+
+        private readonly object[] results;
+
+        internal AuthenticateCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+
+        /// <remarks/>
+        public string Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((string)(this.results[0]));
+            }
+        }
+    }
+
+    /// <remarks/>
+    public delegate void AuthenticateMDTCompletedEventHandler(object sender, AuthenticateMDTCompletedEventArgs e);
+
+    /// <summary>
+    /// The answer of AuthenticateMDT: the session key the server hands out for the device.
+    /// </summary>
+    public class AuthenticateMDTCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+
+        private readonly object[] results;
+
+        internal AuthenticateMDTCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+
+        /// <remarks/>
+        public string Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((string)(this.results[0]));
+            }
+        }
+    }
+
+    /// <remarks/>
+    public delegate void GetMessagesForDriverCompletedEventHandler(object sender, GetMessagesForDriverCompletedEventArgs e);
+
+    /// <summary>
+    /// The answer of GetMessagesForDriver: the messages sent to the truck in the time range.
+    /// </summary>
+    public class GetMessagesForDriverCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+
+        private readonly object[] results;
+
+        internal GetMessagesForDriverCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+
+        /// <remarks/>
+        public GetMessagesForDriver_MessagesRow[] Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((GetMessagesForDriver_MessagesRow[])(this.results[0]));
+            }
+        }
+    }
+
+    /// <remarks/>
+    public delegate void GetTruckGPSTrailCompletedEventHandler(object sender, GetTruckGPSTrailCompletedEventArgs e);
+
+    /// <summary>
+    /// The answer of GetTruckGPSTrail: the truck's trail in the time range as the server encodes it.
+    /// </summary>
+    public class GetTruckGPSTrailCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+
+        private readonly object[] results;
+
+        internal GetTruckGPSTrailCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+
+        /// <remarks/>
+        public string Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((string)(this.results[0]));
+            }
+        }
+    }
+
+    /// <remarks/>
+    public delegate void GetTrucksDataCompletedEventHandler(object sender, GetTrucksDataCompletedEventArgs e);
+
+    /// <summary>
+    /// The answer of GetTrucksData: one row per truck of the company.
+    /// </summary>
+    public class GetTrucksDataCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+
+        private readonly object[] results;
+
+        internal GetTrucksDataCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+
+        /// <remarks/>
+        public GetTrucksData_TrucksDataRow[] Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((GetTrucksData_TrucksDataRow[])(this.results[0]));
+            }
+        }
+    }
+
+    /// <remarks/>
+    public delegate void SendMessageToDriversCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
 }

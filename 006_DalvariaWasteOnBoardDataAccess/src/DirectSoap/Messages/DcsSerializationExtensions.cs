@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Xml;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 {
@@ -66,6 +68,43 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 			if (value != null)
 				writer.WriteAttributeString(name, value.Value.ToInt32(CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture));
 		}
+
+		/// <summary>
+		/// Reads the content of the element the reader is on and steps past it; an empty element
+		/// reads as null.
+		/// </summary>
+		public static int? ReadNullableElementContentAsInt(this XmlReader reader)
+		{
+			var value = reader.ReadElementContentAsString();
+			return value.Length == 0 ? (int?)null : XmlConvert.ToInt32(value);
+		}
+
+		public static decimal? ReadNullableElementContentAsDecimal(this XmlReader reader)
+		{
+			var value = reader.ReadElementContentAsString();
+			return value.Length == 0 ? (decimal?)null : XmlConvert.ToDecimal(value);
+		}
+
+		/// <summary>
+		/// Reads a true/false element into a two-valued enum (false is its first member, true its
+		/// second) and sets the field with it; an empty element gives null.
+		/// </summary>
+		public static T? ReadBoolean<T>(this XmlReader reader, ref T? field) where T : struct
+		{
+			var value = reader.ReadElementContentAsString();
+			field = value.Length == 0 ? (T?)null : (T)Enum.ToObject(typeof(T), XmlConvert.ToBoolean(value) ? 1 : 0);
+			return field;
+		}
+
+		/// <summary>
+		/// Writes a two-valued enum as a true/false element, the way ReadBoolean reads it back; a
+		/// null value writes nothing.
+		/// </summary>
+		public static void WriteNullableBooleanElement<T>(this XmlWriter writer, string element, T? value) where T : struct, IConvertible
+		{
+			if (value != null)
+				writer.WriteElementString(element, XmlConvert.ToString(value.Value.ToInt32(CultureInfo.InvariantCulture) != 0));
+		}
 	}
 
 	/// <summary>
@@ -105,6 +144,35 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		{
 			var value = reader.ReadAsString();
 			return value == null ? (T?)null : ParseEnum<T>(value);
+		}
+
+		/// <summary>
+		/// The index of a property name in a message's name table; an unknown name gives the default.
+		/// </summary>
+		public static TValue GetValueOrDefault<TKey, TValue>(this Dictionary<TKey, TValue> table, TKey key, TValue defaultValue)
+		{
+			TValue value;
+			return table.TryGetValue(key, out value) ? value : defaultValue;
+		}
+
+		/// <summary>
+		/// Converts the property value and sets the field with it, as WriteJson wrote it.
+		/// </summary>
+		public static T ToObject<T>(this JToken token, ref T field)
+		{
+			field = token.ToObject<T>();
+			return field;
+		}
+
+		/// <summary>
+		/// Writes an enum field as its number, or null.
+		/// </summary>
+		public static void WriteJson<T>(this T? value, JsonWriter writer) where T : struct, IConvertible
+		{
+			if (value == null)
+				writer.WriteNull();
+			else
+				writer.WriteValue(value.Value.ToInt32(CultureInfo.InvariantCulture));
 		}
 
 		internal static T ParseEnum<T>(string value) where T : struct
