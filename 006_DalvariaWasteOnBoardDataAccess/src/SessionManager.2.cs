@@ -2,7 +2,7 @@ using System;
 
 namespace Dalvaria.WasteOnBoard.DataAccess
 {
-    public class SessionManager
+    public partial class SessionManager
     {
         /// <summary>
         /// Event data raised when the user's session changes; carries no readable properties.

@@ -412,6 +412,16 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         LanguagePolish,
     }
 
+    /// <summary>
+    /// The break an EndBreakMessage ends, with the numbers its BreakType documents.
+    /// </summary>
+    public enum EndBreakBreakType
+    {
+        LunchBreak = 1,
+        BreakTruck = 2,
+        BreakLocation = 3,
+    }
+
     public enum StartBreakBreakType
     {
         AutomaticBreak, 
