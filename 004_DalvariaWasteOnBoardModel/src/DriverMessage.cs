@@ -37,6 +37,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public DriverMessage this[int index]
         {
+            get { return base[index]; }
             set { base.SetItem(index, value); }
         }
 

@@ -41,6 +41,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
 		public FuelStopRecord this[int index]
 		{
+			get { return base[index]; }
 			set { base.SetItem(index, value); }
 		}
 

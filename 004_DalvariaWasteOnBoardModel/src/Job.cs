@@ -33,11 +33,14 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// </summary>
 		public Job()
 		{
+			SetToInitialState();
 		}
 
         public Job(string number, string custName)
+            : this()
         {
-
+            JobNumber = number;
+            CustName = custName;
         }
 		#endregion
 
@@ -2162,6 +2165,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// <value></value>
 		public JobOperation this[int index]
 		{
+			get { return base[index]; }
 			set { IList[index] = value; }
 		}
 		#endregion

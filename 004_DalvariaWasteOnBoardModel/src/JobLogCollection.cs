@@ -41,6 +41,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
 		public JobLog this[int index]
 		{
+			get { return base[index]; }
 			set { base.SetItem(index, value); }
 		}
 

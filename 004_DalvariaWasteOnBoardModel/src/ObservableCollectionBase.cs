@@ -193,12 +193,6 @@ namespace Dalvaria.WasteOnBoard.Model
 			get { return InnerList.SyncRoot; }
 		}
 
-		public object this[int index]
-		{
-			get { return InnerList[index]; }
-			set { List[index] = value; }
-		}
-
 		protected void SetItem(int index, object value)
 		{
 			List[index] = value;
@@ -264,7 +258,7 @@ namespace Dalvaria.WasteOnBoard.Model
 	[System.Serializable]
 	public class ObservableCollectionBase<T> : ObservableCollectionBase, IEnumerable<T>
 	{
-		public new T this[int index]
+		public T this[int index]
 		{
 			get { return (T)InnerList[index]; }
 			set { List[index] = value; }

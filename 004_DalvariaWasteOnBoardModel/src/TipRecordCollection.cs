@@ -51,6 +51,10 @@ namespace Dalvaria.WasteOnBoard.Model
 
 		public new TipRecord this[int index]
 		{
+			get
+			{
+				return base[index];
+			}
 			set
 			{
 				value.Odometer = 0;

@@ -32,9 +32,12 @@ namespace Dalvaria.WasteOnBoard.Model.Activity
 		/// <param name="index">Index.</param>
         public BaseActivity this[int index]
         {
+            get
+            {
+                return base[index];
+            }
             set
             {
-                // Write-only indexer; items are read through the base collection.
                 SetItem(index, value);
             }
         }

@@ -52,6 +52,10 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
 
 		public new BinItem this[int index]
 		{
+			get
+			{
+				return base[index];
+			}
 			set
 			{
 				base[index] = value;

@@ -430,6 +430,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
 
 		public Truck this[int index]
 		{
+			get { return base[index]; }
 			set { base.SetItem(index, value); }
 		}
 
