@@ -18,6 +18,11 @@ namespace Dalvaria.WasteOnBoard.Model
         /// Never assigned, so it stays null.
         /// </summary>
         public static readonly string DefaultConfirm;
+        /// <summary>
+        /// The sequence the cancel button takes.
+        /// </summary>
+        public const int ButtonIndexCancel = 1;
+
         public static readonly string DefaultOkText = LanguageHelper.Text(Language.namedText.COMMON, Language.textKey.OK);
 
 		/// <summary>
@@ -51,7 +56,7 @@ namespace Dalvaria.WasteOnBoard.Model
         {
             // The cancel button takes sequence 1, so any extra buttons should be numbered relative
             // to it if the order matters.
-            CancelButton = new AlertButton { Title = DefaultCancelText, Sequence = 1 };
+            CancelButton = new AlertButton { Title = DefaultCancelText, Sequence = ButtonIndexCancel };
         }
 
 		/// <summary>
@@ -61,7 +66,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		public AlertViewModel(string cancel)
         {
             // A null or empty text is accepted as given and becomes the button title.
-            CancelButton = new AlertButton { Title = cancel, Sequence = 1 };
+            CancelButton = new AlertButton { Title = cancel, Sequence = ButtonIndexCancel };
         }
 
 
@@ -81,6 +86,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// <value>The title.</value>
 		public string Title
         {
+            get { return m_title; }
             set
             {
                 m_title = value;
@@ -93,6 +99,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// <value>The message.</value>
 		public string Message
         {
+            get { return m_message; }
             set
             {
                 m_message = value;
@@ -117,6 +124,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// <value>The buttons.</value>
 		public List<AlertButton> Buttons
         {
+            get { return m_buttons; }
             set
             {
                 // The list is stored by reference, so later changes to it by the caller also show
@@ -169,6 +177,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// <value>The title.</value>
 		public string Title
         {
+            get { return m_title; }
             set
             {
                 m_title = value;
@@ -181,6 +190,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// <value>The button click.</value>
 		public Action ButtonClick
         {
+            get { return m_buttonClick; }
             set
             {
                 m_buttonClick = value;
@@ -193,6 +203,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// <value>The sequence.</value>
 		public int Sequence
         {
+            get { return m_sequence; }
             set
             {
                 m_sequence = value;
@@ -211,5 +222,15 @@ namespace Dalvaria.WasteOnBoard.Model
                 m_delayForEnable = value;
             }
         }
+
+		/// <summary>
+		/// The action style, as UIKit numbers it: 0 default, 1 cancel, 2 destructive.
+		/// </summary>
+		public int ActionStyle { get; set; }
+
+		/// <summary>
+		/// The file of the button's icon; null for none.
+		/// </summary>
+		public string ImageName { get; set; }
     }
 }

@@ -107,6 +107,7 @@ namespace Dalvaria.WasteOnBoard.Model
         }
         public DriverMessageDirection Direction
         {
+            get { return m_direction; }
             set { m_direction = value; }
         }
 
@@ -129,14 +130,17 @@ namespace Dalvaria.WasteOnBoard.Model
         }
         public DateTime Time
         {
+            get { return m_time; }
             set { m_time = value; }
         }
+        public DriverMessageStatus Status { get; set; }
         public bool IsCustom
         {
             set { m_isCustom = value; }
         }
         public string Text
         {
+            get { return m_text; }
             set { m_text = value; }
         }
         public string PredefinedCode

@@ -41,7 +41,7 @@ namespace Dalvaria.WasteOnBoard.UILib
 			{
 				UpdateBadge();
 
-				labName.Text = myData.GroupName;
+				labName.Text = myData.Name;
 				labDesc.Text = myData.Description;
 			}else{
 				if(m_badgeView != null)

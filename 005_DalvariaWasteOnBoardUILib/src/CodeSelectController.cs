@@ -124,6 +124,14 @@ namespace Dalvaria.WasteOnBoard.UILib
 
     public string TitleForPredefinedSection { get; set; }
 
+    /// <summary>
+    /// The answer entered in the custom box.
+    /// </summary>
+    public string Answer
+    {
+      get { return txtCustome.Text; }
+    }
+
     public List<Model.Code> PredefinedItems
     {
       set 

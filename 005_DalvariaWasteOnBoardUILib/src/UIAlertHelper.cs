@@ -24,24 +24,24 @@ namespace Dalvaria.WasteOnBoard.UILib
 				return;
 			}
 
-			if (avm.ButtonActions != null && avm.ButtonActions.Count > 0 && avm.ButtonActions.Count <= MaxActionButtons) {
+			if (avm.Buttons != null && avm.Buttons.Count > 0 && avm.Buttons.Count <= MaxActionButtons) {
 				UIActionSheet actionSheet = new UIActionSheet ();
 				actionSheet.Title = String.IsNullOrWhiteSpace(avm.Title) ? "" : avm.Title;
 				// The message is added as the first button at index 0, so action indexes are
 				// shifted by one.
-				actionSheet.Add (avm.Messsage);
-				var actions = avm.ButtonActions.OrderBy (aa => aa.ButtonIndex).ToList();
+				actionSheet.Add (avm.Message);
+				var actions = avm.Buttons.OrderBy (aa => aa.Sequence).ToList();
 				var btnActions = new List <Action>();
 				foreach (var act in actions) {
-					actionSheet.Add (act.ActionText);
-					btnActions.Add(act.ActionItself);
+					actionSheet.Add (act.Title);
+					btnActions.Add(act.ButtonClick);
 				}
 
 				// If one action is marked as cancel, that action's button, shifted by one, becomes
 				// the cancel button. Otherwise a Cancel button is added last, and it runs no
 				// action.
-				if (avm.ButtonActions.Any (a => a.ButtonIndex == AlertViewModel.ButtonIndexCancel))
-					actionSheet.CancelButtonIndex = actions.FindIndex (a => a.ButtonIndex == AlertViewModel.ButtonIndexCancel) + 1;
+				if (avm.Buttons.Any (a => a.Sequence == AlertViewModel.ButtonIndexCancel))
+					actionSheet.CancelButtonIndex = actions.FindIndex (a => a.Sequence == AlertViewModel.ButtonIndexCancel) + 1;
 							
 				else 
 				{
@@ -62,13 +62,13 @@ namespace Dalvaria.WasteOnBoard.UILib
 			} else {
 				// In the alert fallback, every action runs right away, one after another, without
 				// waiting for a tap.
-				var alert = new UIAlertView (avm.Title, avm.Messsage, null, "OK", null);
+				var alert = new UIAlertView (avm.Title, avm.Message, null, "OK", null);
 				alert.Show ();
-				if(avm.ButtonActions != null && avm.ButtonActions.Any())
+				if(avm.Buttons != null && avm.Buttons.Any())
 				{
-					foreach(var a in avm.ButtonActions)
+					foreach(var a in avm.Buttons)
 					{
-						ButtonHandler (a.ActionItself);
+						ButtonHandler (a.ButtonClick);
 					}
 				}
 			}

@@ -32,10 +32,12 @@ namespace Dalvaria.WasteOnBoard.Model.Checklist
 		}
 		public string Name
 		{
+			get { return m_name; }
 			set { m_name = value; }
 		}
 		public string Description
 		{
+			get { return m_description; }
 			set { m_description = value; }
 		}
 
@@ -51,6 +53,11 @@ namespace Dalvaria.WasteOnBoard.Model.Checklist
 		public List<CheckItem> Items
 		{
 			get { return m_items; }
+		}
+
+		public int UncheckedCount
+		{
+			get { return m_items.FindAll(i => !i.IsChecked).Count; }
 		}
 	}
 }

@@ -55,6 +55,7 @@ namespace Dalvaria.WasteOnBoard.Model.Checklist
 
 		public string SelectedPredefinedChoice
 		{
+			get { return m_selectedPredefinedChoice; }
 			set { m_selectedPredefinedChoice = value; }
 		}
 
@@ -65,7 +66,13 @@ namespace Dalvaria.WasteOnBoard.Model.Checklist
 
 		public string CustomText
 		{
+			get { return m_customText; }
 			set { m_customText = value; }
 		}
+
+		/// <summary>
+		/// Whether more than one predefined choice may be selected.
+		/// </summary>
+		public bool MultipleSel { get; set; }
 	}
 }

@@ -35,6 +35,7 @@ namespace Dalvaria.WasteOnBoard.Model.Checklist
 
 		public string Value
 		{
+			get { return m_value; }
 			set { m_value = value; }
 		}
 	}

@@ -39,7 +39,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
         //
         // Cache
         //
-        private int m_index;
+        private int? m_index;
         [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
         private string m_truckNo;
         [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
@@ -111,16 +111,19 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
         }
 
 
-        public int Index
+        public int? Index
         {
+            get { return m_index; }
             set { m_index = value; }
         }
         public string TruckNo
         {
+            get { return m_truckNo; }
             set { m_truckNo = value; }
         }
         public string DriverName
         {
+            get { return m_driverName; }
             set { m_driverName = value; }
         }
         public int? DriverNo
@@ -129,6 +132,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
         }
         public DateTime UTCDateTime
         {
+            get { return m_utcDateTime; }
             set { m_utcDateTime = value; }
         }
         public string ServCodes
@@ -141,6 +145,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
         }
         public string RouteNo
         {
+            get { return m_routeNo; }
             set { m_routeNo = value; }
         }
         public DateTime RouteDate
@@ -149,6 +154,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
         }
         public bool IsLoggedOn
         {
+            get { return m_isLoggedOn; }
             set { m_isLoggedOn = value; }
         }
         public DateTime LastConnectedDateTime
@@ -349,6 +355,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
 
         public Track GpsTrail
         {
+            get { return m_gpsTrack; }
             set { m_gpsTrack = value; }
         }
 

@@ -228,6 +228,12 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 		}
 	}
 
+	public class TrackStats
+	{
+		public DateTime StartDate;
+		public DateTime EndDate;
+	}
+
 	public partial class Track : IComparable
 	{
 		readonly object _syncroot;
@@ -322,6 +328,29 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 		public List<GpsPoint> Points
 		{
 			get { return _points; }
+			set { _points = value; }
+		}
+
+		///<summary>
+		///The time span of this GPS route: from the first to the last point; an empty route gives unset dates
+		///</summary>
+		public TrackStats GetStats()
+		{
+			var stats = new TrackStats();
+			if (_points.Count > 0)
+			{
+				stats.StartDate = _points[0].Location.Time;
+				stats.EndDate = _points[_points.Count - 1].Location.Time;
+			}
+			return stats;
+		}
+
+		///<summary>
+		///The points where a turn instruction is given
+		///</summary>
+		public List<GpsPoint> InstructionEvents
+		{
+			get { return _points.FindAll(p => p.IsStreetIntersection); }
 		}
 
 		int m_rawPointCount;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Dalvaria.WasteOnBoard.Model.Location;
 
 namespace Dalvaria.WasteOnBoard.Model.GpsTrack
@@ -141,6 +142,14 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 		}
 
 		public event EventHandler NearestPointIndexOnTrackChanged;
+
+		/// <summary>
+		/// The track's points replayed so far, up to the nearest one to the current location.
+		/// </summary>
+		public List<GpsPoint> CurrentTrackPoints
+		{
+			get => m_track.Points.GetRange(0, Math.Min(m_nearestPointIndexOnTrack + 1, m_track.Points.Count));
+		}
 
 		public TurnPoint SelectedTurn
 		{

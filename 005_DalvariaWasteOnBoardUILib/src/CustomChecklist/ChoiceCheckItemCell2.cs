@@ -109,9 +109,9 @@ namespace Dalvaria.WasteOnBoard.UILib.CustomChecklist
 
 				// Buttons are only created when the list is shorter than the choice count.
 				// Existing buttons keep their old frame and title.
-				for (int ind = 0; ind < m_checkItem.Choices.Count; ind++)
+				for (int ind = 0; ind < m_checkItem.PredefinedChoices.Count; ind++)
 				{					
-					var height = m_checkItem.Choices[ind].Label.GetHeight(labLabel.Font, labLabel.Frame.Width);
+					var height = m_checkItem.PredefinedChoices[ind].Description.GetHeight(labLabel.Font, labLabel.Frame.Width);
 
 					UIButton btn = null;
 					if (m_checkboxes.Count > ind) {
@@ -119,7 +119,7 @@ namespace Dalvaria.WasteOnBoard.UILib.CustomChecklist
 					}
 					else {
 						btn = new UIButton ();
-						btn.SetTitle (m_checkItem.Choices [ind].Label, UIControlState.Normal);
+						btn.SetTitle (m_checkItem.PredefinedChoices [ind].Description, UIControlState.Normal);
 
 						// The tag holds the choice position, and the click handler stores that
 						// position in Val.
@@ -172,7 +172,7 @@ namespace Dalvaria.WasteOnBoard.UILib.CustomChecklist
 			if (Enabled) {
 				var clicked = (int)((UIButton)sender).Tag;
 		
-				var curVal = m_checkItem.Val!= null ? m_checkItem.Val.ToString() : "";
+				var curVal = m_checkItem.SelectedPredefinedChoice!= null ? m_checkItem.SelectedPredefinedChoice.ToString() : "";
 
 				// Multiple selection keeps a comma-joined list such as "0,2". Single selection
 				// stores one position.
@@ -188,7 +188,7 @@ namespace Dalvaria.WasteOnBoard.UILib.CustomChecklist
 
 				// Trimming the commas at both ends removes the leading comma left by appending to
 				// an empty value.
-				m_checkItem.Val = curVal.Trim (',');
+				m_checkItem.SelectedPredefinedChoice = curVal.Trim (',');
 
 				UpdateCheckboxStatus ();
 			}
@@ -198,8 +198,8 @@ namespace Dalvaria.WasteOnBoard.UILib.CustomChecklist
 		{
 			// A choice is checked when its tag appears among the comma-split parts of Val. With
 			// Val "0,2", buttons 0 and 2 turn red.
-			if (m_checkItem != null && m_checkItem.Choices.Count>0) {
-				var curVal = m_checkItem.Val != null ? m_checkItem.Val.ToString () : "";
+			if (m_checkItem != null && m_checkItem.PredefinedChoices.Count>0) {
+				var curVal = m_checkItem.SelectedPredefinedChoice != null ? m_checkItem.SelectedPredefinedChoice.ToString () : "";
 				var choices = curVal.Split (',');
 
 				foreach (var checkbox in m_checkboxes) {

@@ -39,7 +39,7 @@ namespace Dalvaria.WasteOnBoard.UILib.CustomChecklist
 		
 		void HandleTouchUpInsideCheckbox (object sender, EventArgs e)
 		{
-			m_checkItem.Checked = !m_checkItem.Checked;
+			m_checkItem.IsChecked = !m_checkItem.IsChecked;
 			UpdateView();
 		}		
 		
@@ -102,10 +102,10 @@ namespace Dalvaria.WasteOnBoard.UILib.CustomChecklist
 			if (m_checkItem != null) {
 				labLabel.Text = m_checkItem.Label;
 				labIndex.Text = m_index.ToString();
-				labAnswer.Text = (m_checkItem.SelectedAnswer != null ? m_checkItem.SelectedAnswer : "Select");
+				labAnswer.Text = (m_checkItem.CustomText != null ? m_checkItem.CustomText : "Select");
 				UpdateViewFrameSize ();
 
-				if(m_checkItem.Checked) {
+				if(m_checkItem.IsChecked) {
 					btnCheckbox.SetBackgroundImage(UIImage.FromBundle("Images/Checklist/btn_checked.png"), UIControlState.Normal);
 				}
 				else {
@@ -135,16 +135,16 @@ namespace Dalvaria.WasteOnBoard.UILib.CustomChecklist
 
 		void HandleTouchUpInsideAnswer (object sender, EventArgs e)
 		{
-			var codeSelector = new CodeSelectController();
+			var codeSelector = new CodeSelectController(true);
 			codeSelector.Cancelled +=(a, c)=>{
 				DismissPopOverOrModalView();
 			};
 			
 			// Choosing an answer also ticks the item.
-			codeSelector.Done +=(a, c)=>{
-				m_checkItem.SelectedAnswer = codeSelector.Answer;
+			codeSelector.Saved +=(a, c)=>{
+				m_checkItem.CustomText = codeSelector.Answer;
 				labAnswer.Text = codeSelector.Answer;
-				m_checkItem.Checked = true;
+				m_checkItem.IsChecked = true;
 				DismissPopOverOrModalView();
 				UpdateView();
 			};

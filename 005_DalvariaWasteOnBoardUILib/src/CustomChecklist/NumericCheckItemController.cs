@@ -91,10 +91,9 @@ namespace Dalvaria.WasteOnBoard.UILib.CustomChecklist
 			if (m_checkItem != null) {
 				labLabel.Text = m_checkItem.Label;
 				labIndex.Text = m_index.ToString();
-				// The numeric answer is always shown, including when it is zero.
-				labAnswer.Text = m_checkItem.AnswerInt.ToString();
+								labAnswer.Text = m_checkItem.Value;
 
-				if(m_checkItem.Checked) {
+				if(m_checkItem.IsChecked) {
 					btnCheckbox.SetBackgroundImage(UIImage.FromBundle("Images/Checklist/btn_checked.png"), UIControlState.Normal);
 				}
 				else {

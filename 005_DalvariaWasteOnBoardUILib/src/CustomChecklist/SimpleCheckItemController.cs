@@ -37,7 +37,7 @@ namespace Dalvaria.WasteOnBoard.UILib.CustomChecklist
 		void HandleTouchUpInsideCheckbox (object sender, EventArgs e)
 		{
 			// Mutates the shared CheckItem directly; the view only reflects the new state.
-			m_checkItem.Checked = !m_checkItem.Checked;
+			m_checkItem.IsChecked = !m_checkItem.IsChecked;
 			UpdateView();
 		}
 
@@ -103,7 +103,7 @@ namespace Dalvaria.WasteOnBoard.UILib.CustomChecklist
 			if (m_checkItem != null) {
 				labLabel.Text = m_checkItem.Label;
 				labIndex.Text = m_index.ToString();
-				if(m_checkItem.Checked) {
+				if(m_checkItem.IsChecked) {
 					btnCheckbox.SetBackgroundImage(UIImage.FromBundle("Images/Checklist/btn_checked.png"), UIControlState.Normal);
 				}
 				else {

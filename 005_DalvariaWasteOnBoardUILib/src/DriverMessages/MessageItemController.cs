@@ -55,10 +55,10 @@ namespace Dalvaria.WasteOnBoard.UILib.DriverMessages
       string localMessageTime = (new NSDateFormatter { DateStyle = NSDateFormatterStyle.Long, TimeStyle = NSDateFormatterStyle.Medium, FormattingContext = NSFormattingContext.Dynamic }).StringFor((NSDate)_message.Time.ToLocalTime());
       labTime.Text = localMessageTime;
 
-      labText.Text = _message.MessageText;
+      labText.Text = _message.Text;
 
       // Incoming messages only hide the cyan line; the delivery status views are left untouched.
-      if (_message.Incoming)
+      if (_message.Direction == DriverMessageDirection.Incoming)
       {
         cyanLineView.BackgroundColor = UIColor.Clear;
       }
@@ -122,6 +122,9 @@ namespace Dalvaria.WasteOnBoard.UILib.DriverMessages
 
     [Outlet]
     UIImageView imgBackground { get; set; }
+
+    [Outlet]
+    UIView cyanLineView { get; set; }
     
     private void ReleaseDesignerOutlets ()
     {

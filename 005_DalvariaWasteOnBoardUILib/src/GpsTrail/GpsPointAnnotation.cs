@@ -18,7 +18,7 @@ namespace Dalvaria.WasteOnBoard.UILib.GpsTrail
 			set{
 				m_data = value;
 				// The map coordinate follows the data whenever it is replaced through this setter.
-				SetCoordinate(new CLLocationCoordinate2D(m_data.Latitude, m_data.Longitude));
+				SetCoordinate(new CLLocationCoordinate2D(m_data.Location.Latitude, m_data.Location.Longitude));
 			}
 		}
 
@@ -32,7 +32,7 @@ namespace Dalvaria.WasteOnBoard.UILib.GpsTrail
 		public override string Title {
 			get {
 				// The title is null while no point is attached.
-				return m_data!=null?m_data.Time.ToString():null;
+				return m_data!=null?m_data.Location.Time.ToString():null;
 			}
 		}
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Dalvaria.WasteOnBoard.Model.GpsTrack;
 using MapKit;
 
@@ -84,6 +86,20 @@ namespace Dalvaria.WasteOnBoard.UILib.GpsTrail
 			set
 			{
 				m_minStopTimeInMinutes = value;
+			}
+		}
+
+		/// <summary>
+		/// The trail points drawn as events: turn instructions and collecting points as switched
+		/// on, and stops of at least the minimum stop time.
+		/// </summary>
+		public IEnumerable<GpsPoint> Events
+		{
+			get
+			{
+				return m_gpsTrail.Points.Where(p => (m_showTurnInstructions && p.IsStreetIntersection)
+					|| (m_showCollectingPoints && p.ActivityType == ActivityType.Job)
+					|| p.StopTimeInMinute >= m_minStopTimeInMinutes);
 			}
 		}
 		#endregion

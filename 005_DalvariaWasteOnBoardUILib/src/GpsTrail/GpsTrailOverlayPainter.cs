@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using CoreGraphics;
 using MapKit;
 using Dalvaria.WasteOnBoard.Model.GpsTrack;
-using Util.Math;
+using Dalvaria.WasteOnBoard.Model.Location;
 using System.Linq;
 
 // Based On https://developer.apple.com/library/ios/documentation/MapKit/Reference/MKOverlayPathRenderer_Class/Reference/Reference.html#//apple_ref/occ/clm/MKOverlayPathRenderer/strokeColor
@@ -69,7 +69,7 @@ namespace Dalvaria.WasteOnBoard.UILib.GpsTrail
 
 		private static void DrawFullGpsTrail (Track gpsTrail, MKMapRect mapRect, nfloat zoomScale, IMapPointConverter converter, nfloat lineWidth, CGContext context)
 		{
-			var points = gpsTrail.GpsPoints;
+			var points = gpsTrail.Points;
 			var strokeColor = UIKit.UIColor.Blue.CGColor;
 
 			if (points.Count < 2)
@@ -87,7 +87,7 @@ namespace Dalvaria.WasteOnBoard.UILib.GpsTrail
 
 			for (int index = 1; index < points.Count; index++) {
 				var p2 = points [index];
-				var d = Vincenty.GetDistance (pLast, p2);
+				var d = GpsUtil.DistanceBetweenPoints (pLast.Location, p2.Location);
                 // Altitude is used here as a marker rather than a height. Values outside 1 to 254
                 // are drawn gray as a separate trail piece.
                 var z = (int)p2.Location.Altitude;

@@ -4,8 +4,6 @@ using CoreLocation;
 using Foundation;
 using MapKit;
 using ObjCRuntime;
-using Polyline = PolylineEncoder.Pcl.Net.Model.Polyline;
-using Dalvaria.WasteOnBoard.Model.GPS;
 
 namespace Dalvaria.WasteOnBoard.UILib.GpsTrail
 {

@@ -1,11 +1,9 @@
 using CoreGraphics;
 using Foundation;
 using System;
-using Polyline = PolylineEncoder.Pcl.Net.Model.Polyline;
 using MapKit;
 using ObjCRuntime;
 using CoreLocation;
-using Dalvaria.WasteOnBoard.Model.GPS;
 
 namespace Dalvaria.WasteOnBoard.UILib.GpsTrail
 {

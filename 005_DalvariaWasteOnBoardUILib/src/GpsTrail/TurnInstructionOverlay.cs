@@ -2,7 +2,6 @@ using System;
 using CoreLocation;
 using MapKit;
 using Dalvaria.WasteOnBoard.Model.GpsTrack;
-using Util.Math;
 using System.Linq;
 
 namespace Dalvaria.WasteOnBoard.UILib.GpsTrail
@@ -35,7 +34,7 @@ namespace Dalvaria.WasteOnBoard.UILib.GpsTrail
 		{
 			get 
 			{
-				if (m_gpsTrail.GpsPoints.Count == 0)
+				if (m_gpsTrail.Points.Count == 0)
 					return new MKMapRect();
 
 				double minLng = Double.MaxValue;
@@ -43,7 +42,7 @@ namespace Dalvaria.WasteOnBoard.UILib.GpsTrail
 				double minLat = Double.MaxValue;
 				double maxLat = Double.MinValue;
 
-				foreach (var point in m_gpsTrail.GpsPoints)
+				foreach (var point in m_gpsTrail.Points)
 				{
 					minLat = Math.Min(minLat, point.Location.Latitude);
 					maxLat = Math.Max(maxLat, point.Location.Latitude);

@@ -5,7 +5,6 @@ using CoreGraphics;
 using CoreLocation;
 using MapKit;
 using ObjCRuntime;
-using Dalvaria.WasteOnBoard.Model.GPS;
 
 namespace Dalvaria.WasteOnBoard.UILib.GpsTrail
 {

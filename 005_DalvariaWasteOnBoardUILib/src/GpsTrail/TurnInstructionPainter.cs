@@ -52,7 +52,7 @@ namespace Dalvaria.WasteOnBoard.UILib.GpsTrail
 			// The replayed points are wrapped in a new Track so its events cover only the part
 			// already replayed.
 			Track t = new Track ();
-			t.GpsPoints = points;
+			t.Points = points;
 			var eventRects = new List<CGRect>();
 
 			foreach(var ev in t.InstructionEvents){

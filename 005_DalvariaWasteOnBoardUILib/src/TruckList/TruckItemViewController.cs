@@ -182,6 +182,21 @@ namespace Dalvaria.WasteOnBoard.UILib.TruckList
 
 		public event EventHandler ShowDetailClicked;
 
+		/// <summary>
+		/// The truck shown is the sender, so the list can act on it.
+		/// </summary>
+		void OnLoadGpsTrailClicked()
+		{
+			if(LoadGpsTrailClicked!=null)
+				LoadGpsTrailClicked(m_truck, EventArgs.Empty);
+		}
+
+		void OnShowDetailClicked()
+		{
+			if(ShowDetailClicked!=null)
+				ShowDetailClicked(m_truck, EventArgs.Empty);
+		}
+
 		void HandleGpsTrailLoadStarted (object sender, EventArgs e)
 		{
 			UpdateGpsTrailStatus();
@@ -194,7 +209,7 @@ namespace Dalvaria.WasteOnBoard.UILib.TruckList
 
 		void UpdateGpsTrailStatus()
 		{
-			if(m_truck==null || !m_truck.IsLoadingGpsTrail)
+			if(m_truck==null || !m_truck.GpsTrailLoading)
 			{
 				imgGpsTrailStatus.Image = null;
 				btnLoadGpsTrail.Enabled = true;
@@ -227,7 +242,7 @@ namespace Dalvaria.WasteOnBoard.UILib.TruckList
 				#endregion
 				#region Status
 
-				if(m_truck.Online){
+				if(m_truck.IsLoggedOn){
 					labStatus.Text = "Online";
 					labStatus.TextColor = UIColor.FromRGBA(0.2f, 0.7f, 0.11f, 1.0f);
 				}else{
@@ -245,8 +260,8 @@ namespace Dalvaria.WasteOnBoard.UILib.TruckList
 				#endregion
 				#region Truck Num
 
-				if(!string.IsNullOrWhiteSpace(m_truck.TruckNum)){
-					labTruckNum.Text = m_truck.TruckNum;
+				if(!string.IsNullOrWhiteSpace(m_truck.TruckNo)){
+					labTruckNum.Text = m_truck.TruckNo;
 				}else{
 					labTruckNum.Text = "-";
 				}
@@ -263,24 +278,24 @@ namespace Dalvaria.WasteOnBoard.UILib.TruckList
 				#endregion
 				#region Route Num
 
-				if(!string.IsNullOrWhiteSpace(m_truck.Route))
-					labRouteNum.Text = m_truck.Route;
+				if(!string.IsNullOrWhiteSpace(m_truck.RouteNo))
+					labRouteNum.Text = m_truck.RouteNo;
 				else
 					labRouteNum.Text = "-";
 
 				#endregion
 				#region Last Update Date
 
-				labLastUpdateTime.Text = m_truck.LastUpdateTime;
+				labLastUpdateTime.Text = m_truck.UTCDateTime.ToLocalTime().ToString();
 
 				#endregion
 				#region Number of unread messages
 
-				if(m_truck.UnreadMsgCount>0)
+				if(m_truck.DriverMessages.AmountOfUnreadMessage>0)
 				{
-					var txt = m_truck.UnreadMsgCount.ToString();
+					var txt = m_truck.DriverMessages.AmountOfUnreadMessage.ToString();
 					// Counts above 9 are shown as "9+" to keep the badge small.
-					if(m_truck.UnreadMsgCount>9){
+					if(m_truck.DriverMessages.AmountOfUnreadMessage>9){
 						txt="9+";
 					}
 					m_unreadMsgCountBadge.BadgeText = txt;					
@@ -300,7 +315,7 @@ namespace Dalvaria.WasteOnBoard.UILib.TruckList
 					imgGpsTrailStatus.Image = null;
 					btnLoadGpsTrail.Enabled = true;
 					btnLoadGpsTrail.SetImage(UIImage.FromBundle("Images/Fleet/IconDownload.png"), UIControlState.Normal);
-					btnShowDetail.Enabled = !m_truck.IsLoadingGpsTrail;
+					btnShowDetail.Enabled = !m_truck.GpsTrailLoading;
 					btnShowDetail.Hidden = false;
 					var trackStat = m_truck.GpsTrail.GetStats();
 					string trackDate;
@@ -321,7 +336,7 @@ namespace Dalvaria.WasteOnBoard.UILib.TruckList
 						labGpsTrailDate.Text = "No GPS Trail";
 						btnShowDetail.Enabled = false;
 						// The detail button stays visible only while a trail is loading.
-						btnShowDetail.Hidden = !m_truck.IsLoadingGpsTrail;
+						btnShowDetail.Hidden = !m_truck.GpsTrailLoading;
 						UpdateGpsTrailStatus();
 					}
 

@@ -14,8 +14,10 @@ namespace Dalvaria.WasteOnBoard.UILib.TruckList
             /// </summary>
             public RowEventArgs(Truck data)
             {
-				
+				Data = data;
             }
+
+            public Truck Data { get; private set; }
         }
     }
 }

@@ -62,13 +62,13 @@ namespace Dalvaria.WasteOnBoard.UILib.TruckList
 		private void OnHighlightRow(Truck data)
 		{
 			if(HighlightRow!=null)
-				HighlightRow(this, new RowEventArgs {Data = data});
+				HighlightRow(this, new RowEventArgs(data));
 		}
 		
 		private void OnShowDetail(Truck data)
 		{
 			if(ShowRowDetail!=null)
-				ShowRowDetail(this, new RowEventArgs {Data = data});
+				ShowRowDetail(this, new RowEventArgs(data));
 		}
 
 		void HandleLoadGpsTrailClicked (object sender, EventArgs e)
@@ -78,7 +78,7 @@ namespace Dalvaria.WasteOnBoard.UILib.TruckList
 			
 			if(truck!=null)
 			{
-				truck.LoadGpsTrail();
+				truck.GetGpsTrail(Server.Instance.CurrDate);
 			}
 		}
 
@@ -98,13 +98,13 @@ namespace Dalvaria.WasteOnBoard.UILib.TruckList
 		{
 			// Guards against index paths that refer to a list that has since been replaced or
 			// shrunk.
-			if(indexPath.Section >= m_trucksInGroups.Count || indexPath.Row >= m_trucksInGroups[indexPath.Section].Trucks.Count)
+			if(indexPath.Section >= m_trucksInGroups.Count || indexPath.Row >= m_trucksInGroups[(int)indexPath.Section].Trucks.Count)
 			{
 				Console.Error.WriteLine("Index out of range!");
 				return;
 			}
 
-			var data = m_trucksInGroups[indexPath.Section].Trucks[indexPath.Row];
+			var data = m_trucksInGroups[(int)indexPath.Section].Trucks[(int)indexPath.Row];
 			var cellDataview = (TruckItemTableViewCell)cell;
 			cellDataview.UpdateCell(data);
 			if(cellDataview.DataView!=null){
@@ -121,24 +121,24 @@ namespace Dalvaria.WasteOnBoard.UILib.TruckList
 		
 		public override void RowSelected(UITableView tableView, NSIndexPath indexPath)
 		{
-			if(indexPath.Section >= m_trucksInGroups.Count || indexPath.Row >= m_trucksInGroups[indexPath.Section].Trucks.Count)
+			if(indexPath.Section >= m_trucksInGroups.Count || indexPath.Row >= m_trucksInGroups[(int)indexPath.Section].Trucks.Count)
 			{
 				Console.Error.WriteLine("Index out of range!");
 				return;
 			}
 			
-			OnHighlightRow(m_trucksInGroups[indexPath.Section].Trucks[indexPath.Row]);
+			OnHighlightRow(m_trucksInGroups[(int)indexPath.Section].Trucks[(int)indexPath.Row]);
 		}
 
 		public override void AccessoryButtonTapped(UITableView tableView, NSIndexPath indexPath)
 		{
-			if(indexPath.Section >= m_trucksInGroups.Count || indexPath.Row >= m_trucksInGroups[indexPath.Section].Trucks.Count)
+			if(indexPath.Section >= m_trucksInGroups.Count || indexPath.Row >= m_trucksInGroups[(int)indexPath.Section].Trucks.Count)
 			{
 				Console.Error.WriteLine("Index out of range!");
 				return;
 			}
 			
-			var data = m_trucksInGroups[indexPath.Section].Trucks[indexPath.Row];			
+			var data = m_trucksInGroups[(int)indexPath.Section].Trucks[(int)indexPath.Row];			
 			OnShowDetail(data);
 		}
 		#endregion
