@@ -108,6 +108,7 @@ namespace Dalvaria.WasteOnBoard.Model
         }
         public DriverMessageDirection Direction
         {
+            get { return m_direction; }
             set { m_direction = value; }
         }
 
@@ -130,14 +131,17 @@ namespace Dalvaria.WasteOnBoard.Model
         }
         public DateTime Time
         {
+            get { return m_time; }
             set { m_time = value; }
         }
+        public DriverMessageStatus Status { get; set; }
         public bool IsCustom
         {
             set { m_isCustom = value; }
         }
         public string Text
         {
+            get { return m_text; }
             set { m_text = value; }
         }
         public string PredefinedCode
