@@ -1086,6 +1086,7 @@ namespace Dalvaria.WasteOnBoard.Model
         [XmlIgnore]
         public DateTime? ScheduledStartTime
         {
+            get { return _calEvt?.StartTime; }
             set { IPropEqualCheckUpdateExt(ref _calEvt, value is null ? null : new CalendarEvent(CalendarEventType.Time, value.Value, default, default), "Calendar"); }
         }
 

@@ -1302,6 +1302,26 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public event EventHandler<StatusChangedEventArgs> StatusUpdated;
 
+        /// <summary>
+        /// Stored while still in use: the app stopped without logging the session off.
+        /// </summary>
+        public bool IsCrashed
+        {
+            get
+            {
+                return m_status == SessionStatus.LoggedIn || m_status == SessionStatus.LoginSuccessful || m_status == SessionStatus.NotYetKnown
+                    || m_status == SessionStatus.Running || m_status == SessionStatus.Paused;
+            }
+        }
+
+        /// <summary>
+        /// The log off was begun but has not succeeded yet.
+        /// </summary>
+        public bool IsUnfinished
+        {
+            get { return m_status == SessionStatus.LoggingOff || m_status == SessionStatus.LoggedOffFail || m_status == SessionStatus.LogOffRetrying; }
+        }
+
         #endregion Status Changed
 
         #region Change Status

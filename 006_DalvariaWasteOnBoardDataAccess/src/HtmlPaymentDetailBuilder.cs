@@ -1,13 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.DataAccess.Platform;
-using Dalvaria.WasteOnBoard.Model.Checklist.ItemValue;
-using Dalvaria.WasteOnBoard.Model.CustomerActivities;
-using Dalvaria.WasteOnBoard.Model.Lookup;
-using Dalvaria.WasteOnBoard.Model.Job;
-using Dalvaria.WasteOnBoard.Model.Setting;
-using Dalvaria.WasteOnBoard.Model.Transaction;
 using UIKit;
 using CoreGraphics;
 using Dalvaria.WasteOnBoard.Model.Attachment;

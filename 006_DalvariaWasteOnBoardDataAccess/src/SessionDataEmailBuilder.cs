@@ -1,7 +1,6 @@
 using Dalvaria.WasteOnBoard.Model.Attachment;
 using ZipArchive = ICSharpCode.SharpZipLib.Zip.ZipOutputStream;
 using ZipEntry = ICSharpCode.SharpZipLib.Zip.ZipEntry;
-using VIRForm = Dalvaria.WasteOnBoard.Model.VIRForm.Form;
 
 
 namespace Dalvaria.WasteOnBoard.DataAccess {

@@ -2,15 +2,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess
 {
     using System;
     using System.Xml.Serialization;
-    using Dalvaria.WasteOnBoard.Core;
-    using Dalvaria.WasteOnBoard.Core.Fleet;
     using Dalvaria.WasteOnBoard.Model;
-    using Dalvaria.WasteOnBoard.Model.Calculator;
-    using Dalvaria.WasteOnBoard.Model.Communication;
     using Dalvaria.WasteOnBoard.Model.DriversTeam;
-    using Dalvaria.WasteOnBoard.Model.Logging;
 
-    using AppVersion = Dalvaria.WasteOnBoard.Model.Version;
     using Dalvaria.WasteOnBoard.Model.Fleet;
 
     /// <summary>
@@ -22,7 +16,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess
     {
         #region Fields
 
-        public SessionDalType DalType;
+        public SessionType DalType;
         public string ServerUrl;
         /// <summary>
         /// A copy of the status kept in the index, so the list can be shown without loading each

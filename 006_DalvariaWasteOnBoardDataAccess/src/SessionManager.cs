@@ -6,11 +6,9 @@ using System.Threading;
 using System.Xml.Serialization;
 using System.Diagnostics;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Core;
 using System.ComponentModel;
 using Dalvaria.WasteOnBoard.DataAccess.LocalFile;
 using Dalvaria.WasteOnBoard.DataAccess.Xml;
-using Dalvaria.WasteOnBoard.Model.Message;
 using Dalvaria.WasteOnBoard.Model.DriversTeam;
 
 #endregion

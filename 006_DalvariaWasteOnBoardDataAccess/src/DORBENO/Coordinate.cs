@@ -27,15 +27,19 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DORBENO
 
 		public double Latitude
 		{
+			get { return _latitude; }
 			set
 			{
+				_latitude = value;
 			}
 		}
 
 		public double Longitude
 		{
+			get { return _longitude; }
 			set
 			{
+				_longitude = value;
 			}
 		}
 	}

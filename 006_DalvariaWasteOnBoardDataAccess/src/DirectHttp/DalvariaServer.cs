@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using Dalvaria.WasteOnBoard.DataAccess.LocalFile;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
-using Dalvaria.WasteOnBoard.Core;
 using Dalvaria.WasteOnBoard.DataAccess.Xml;
 using Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request;
 

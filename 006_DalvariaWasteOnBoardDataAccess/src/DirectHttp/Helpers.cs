@@ -1,6 +1,5 @@
 #region Usings
 
-using Dalvaria.WasteOnBoard.Core;
 using System.Globalization;
 
 #endregion

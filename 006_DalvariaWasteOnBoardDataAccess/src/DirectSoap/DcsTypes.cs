@@ -32,6 +32,17 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 	}
 
 	/// <summary>
+	/// Where an order is in its processing, by the DCS order messages: received (OrderMessage),
+	/// started (StartOrderMessage), ended (EndOrderMessage).
+	/// </summary>
+	internal enum OrderState
+	{
+		Received,
+		Started,
+		Ended
+	}
+
+	/// <summary>
 	/// Whether queued messages go out only when asked, or also on the manager's own timer.
 	/// </summary>
 	public enum FlushMode

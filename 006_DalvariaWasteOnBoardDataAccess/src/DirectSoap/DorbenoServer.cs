@@ -4,13 +4,9 @@ using System.Timers;
 using ICSharpCode.SharpZipLib.Zip;
 using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
 using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Transport;
-using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages.Feedback;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Feedback;
-using Dalvaria.WasteOnBoard.Model.LogFiles;
 using System.Net;
-using Dalvaria.WasteOnBoard.DataAccess.DorleraErrorLog;
-using Dalvaria.WasteOnBoard.DataAccess.Attachment;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 {

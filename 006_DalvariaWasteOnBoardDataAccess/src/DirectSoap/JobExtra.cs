@@ -23,6 +23,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		/// </summary>
 		private int? m_addresId;
 		private List<Container> m_containers;
+		[NonSerialized]
+		private IObservableCollection m_collection;
 
 
 		public JobExtra()
@@ -78,6 +80,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		public EbaInfo EbaDocument
 		{
+			get { return m_eba; }
 			set
 			{
 				
@@ -89,6 +92,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		public LocationType InternalDisposal
 		{
+			get { return m_internalDisposal; }
 			set
 			{
 				
@@ -100,6 +104,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		public int? AddresId
 		{
+			get { return m_addresId; }
 			set
 			{
 				
@@ -110,6 +115,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		#region containers
 		public List<Container> Containers
 		{
+			get { return m_containers; }
 			set
 			{
 				
@@ -123,6 +129,25 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		public int? NumberOrOrders
 		{
 			get;
+		}
+
+		/// <summary>
+		/// The tip sites of the order the job belongs to.
+		/// </summary>
+		public List<TipSite> TipSites
+		{
+			get { return m_order.TipSites; }
+		}
+
+		public DateTime ActualStartTime { get; set; }
+
+		public DateTime ActualEndTime { get; set; }
+
+		public TimeSpan ActualSpentTime { get; set; }
+
+		public void SetCollection(IObservableCollection collection)
+		{
+			m_collection = collection;
 		}
 	}
 }

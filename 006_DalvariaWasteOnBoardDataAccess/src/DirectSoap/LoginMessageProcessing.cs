@@ -1,7 +1,5 @@
 using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
-using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages.Configuration;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Model.Configuration;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 {

@@ -3,15 +3,10 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Timers;
 using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
-using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages.Configuration;
-using Dalvaria.WasteOnBoard.DataAccess.Packaging;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Model.BroadCast;
 using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
 using Dalvaria.WasteOnBoard.Model.EBA;
-using Dalvaria.WasteOnBoard.Model.Enums;
 using Dalvaria.WasteOnBoard.Model.Features;
-using Dalvaria.WasteOnBoard.Model.Instructions;
 using Dalvaria.WasteOnBoard.Model.WasteDisposal;
 using Container = Dalvaria.WasteOnBoard.Model.ContainerRegistration.Container;
 

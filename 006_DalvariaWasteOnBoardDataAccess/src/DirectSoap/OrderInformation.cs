@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Model.Configuration;
 using Dalvaria.WasteOnBoard.Model.EBA;
 using Dalvaria.WasteOnBoard.Model.WasteDisposal;
 

@@ -6,21 +6,16 @@ using System.Xml.XPath;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request;
 using System.Collections;
-using Dalvaria.WasteOnBoard.Core;
 using Dalvaria.WasteOnBoard.DataAccess.Xml;
 using System.Xml.Serialization;
 using Dalvaria.WasteOnBoard.DataAccess.DirectHttp;
 using System.Collections.Generic;
-using Dalvaria.WasteOnBoard.Core.DirectHttp;
-using Dalvaria.WasteOnBoard.Core.Messaging;
 using Dalvaria.WasteOnBoard.Model.Attachment;
 using Dalvaria.WasteOnBoard.Model.BinTracking;
 using Dalvaria.WasteOnBoard.Model.Fleet;
 using Dalvaria.WasteOnBoard.Model.Location;
 using Dalvaria.WasteOnBoard.Model.DriversTeam;
-using Dalvaria.WasteOnBoard.Model.Message;
 using Dalvaria.WasteOnBoard.Model.EBA;
-using Dalvaria.WasteOnBoard.Model.Communication;
 using Dalvaria.WasteOnBoard.Model.Checklist;
 using Dalvaria.WasteOnBoard.Model.VIRForm;
 using Job = Dalvaria.WasteOnBoard.Model.Job;
@@ -93,6 +88,16 @@ namespace Dalvaria.WasteOnBoard.DataAccess.LocalFile
         /// </summary>
         private void SaveToFile(out Exception error)
         {
+            error = null;
+            try
+            {
+                using (var stream = System.IO.File.Create(System.IO.Path.Combine(m_localDataPath, DataFilename)))
+                    new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, this);
+            }
+            catch (Exception ex)
+            {
+                error = ex;
+            }
         }
 
         #endregion
@@ -174,6 +179,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.LocalFile
         /// </summary>
         public void UpdateExistingJob(Job job, out Exception error)
         {
+            error = null;
         }
 
         /// <summary>
@@ -189,6 +195,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.LocalFile
         /// </summary>
         public void CreateNewJob(Job job, out Exception error)
         {
+            error = null;
         }
 
         /// <summary>
@@ -196,6 +203,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.LocalFile
         /// </summary>
         public void ResponseJobOperation(Model.JobOperation op, out Exception error)
         {
+            error = null;
         }
 
         /// <summary>
@@ -241,7 +249,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.LocalFile
         /// <summary>
         /// Write-only from outside. Only this class reads it.
         /// </summary>
-        public bool AutoDataSyncEnabled { set; private get; }
+        public bool AutoDataSyncEnabled { set; get; }
 
         /// <summary>
         /// msg describes why the sync is started.
@@ -311,7 +319,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.LocalFile
         /// <summary>
         /// Write-only from outside. Only this class reads it.
         /// </summary>
-        public string ShiftCode { set; private get; }
+        public string ShiftCode { set; get; }
 
         #endregion
 
@@ -673,6 +681,109 @@ namespace Dalvaria.WasteOnBoard.DataAccess.LocalFile
         /// </summary>
         public void RequestPreDrivenRoute(Model.Route route)
         {
+        }
+
+        #endregion
+    
+
+        #region Rest of ISessionDal
+
+        // This DAL keeps the session in local files only and has no back office to talk to: what
+        // needs one is refused, and the reports it would carry are not registered.
+
+        public string SessionKey { get; set; }
+
+        public DateTime? MileageCalibratedTime { get; set; }
+
+        public DateTime? LogoffTime { get; set; }
+
+        public OnlineState IsOnline()
+        {
+            return OnlineState.Offline;
+        }
+
+        public LoginResult LogIn(DeviceLoginInfo user)
+        {
+            return new LoginResult { Success = false, Error = new InvalidOperationException("A local-file session has no back office to log in to.") };
+        }
+
+        /// <summary>
+        /// Logging off ends the local session: it is written to LocalDataPath one last time.
+        /// </summary>
+        public LogOffResult LogOff(bool isAutoLogoff, bool waitUntilReady)
+        {
+            Exception error;
+            LogoffTime = DateTime.Now;
+            SaveToFile(out error);
+            return new LogOffResult(error == null, error);
+        }
+
+        public System.Threading.Tasks.Task<LogOffResult> LogOffAsync()
+        {
+            return System.Threading.Tasks.Task.Run(() => LogOff(false, true));
+        }
+
+        public System.Threading.Tasks.Task<List<Model.Login.StickyNote>> ReceiveStickyNotes(string deviceId)
+        {
+            return System.Threading.Tasks.Task.FromException<List<Model.Login.StickyNote>>(new InvalidOperationException("A local-file session has no back office to receive sticky notes from."));
+        }
+
+        /// <summary>
+        /// The enum values are the back office's codes.
+        /// </summary>
+        public int ConvertActivityItemRefueledItemRefueled(Model.Activity.RefuellingActivity.ActivityItemRefueled refueled)
+        {
+            return (int)refueled;
+        }
+
+        public int ConvertActivityReasonTypeIntoReasonType(Model.Activity.DefaultActivity.ActivityReasonType type)
+        {
+            return (int)type;
+        }
+
+        public bool RegisterContainerPlacement(Model.Dorbeno.JobAddress address)
+        {
+            return IsOnline() == OnlineState.Online;
+        }
+
+        public bool RegisterContainer(Job job, string containerNumber, Model.ContainerRegistration.ContainerPickupType containerPickupType, Model.ContainerRegistration.AfterReject afterReject)
+        {
+            return IsOnline() == OnlineState.Online;
+        }
+
+        public bool ForceToRegisterContainer(Job job, string containerNumber, Model.ContainerRegistration.ContainerPickupType containerPickupType)
+        {
+            return IsOnline() == OnlineState.Online;
+        }
+
+        public bool ValidContainerExchange(Model.ContainerRegistration.ContainerExchange exchange)
+        {
+            return IsOnline() == OnlineState.Online;
+        }
+
+        public bool ForceContainerExchange(Model.ContainerRegistration.ContainerExchange exchange)
+        {
+            return IsOnline() == OnlineState.Online;
+        }
+
+        public bool StartTripRegistration()
+        {
+            return IsOnline() == OnlineState.Online;
+        }
+
+        public void RegisterStartTimeOfExchange(Model.ContainerRegistration.ContainerExchange exchange)
+        {
+            throw new InvalidOperationException("A local-file session has no back office to register the exchange with.");
+        }
+
+        public void RegisterEndTimeOfExchange(Model.ContainerRegistration.ContainerExchange exchange)
+        {
+            throw new InvalidOperationException("A local-file session has no back office to register the exchange with.");
+        }
+
+        public void RegisterGully(Model.Gully.Gully gully)
+        {
+            throw new InvalidOperationException("A local-file session has no back office to register the gully with.");
         }
 
         #endregion

@@ -2,7 +2,6 @@ using System.Xml;
 using System.Xml.XPath;
 using System.Collections.Generic;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Model.Vehicle;
 using Dalvaria.WasteOnBoard.Model.Checklist;
 
 

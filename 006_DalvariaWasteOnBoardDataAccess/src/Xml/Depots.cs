@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Xml.XPath;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Core;
 
 #endregion
 

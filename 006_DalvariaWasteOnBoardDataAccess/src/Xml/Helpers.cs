@@ -4,7 +4,6 @@ using System.Xml;
 using System.Xml.XPath;
 using System.Collections.Generic;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Core;
 
 #endregion
 

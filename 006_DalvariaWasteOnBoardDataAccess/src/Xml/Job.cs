@@ -1,10 +1,7 @@
 using System.Xml;
 using System.Xml.XPath;
-using Dalvaria.WasteOnBoard.Core;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Attachment;
-using Dalvaria.WasteOnBoard.Model.BinProducts;
-using Dalvaria.WasteOnBoard.Model.Locations;
 using Dalvaria.WasteOnBoard.Model.EBA;
 using Dalvaria.WasteOnBoard.Model.Checklist;
 

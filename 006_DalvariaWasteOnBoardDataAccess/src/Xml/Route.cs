@@ -4,11 +4,8 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Xml.XPath;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Core;
 using Dalvaria.WasteOnBoard.Model.Checklist;
 using Dalvaria.WasteOnBoard.Model.Attachment;
-using Dalvaria.WasteOnBoard.Model.BinProducts;
-using Dalvaria.WasteOnBoard.Model.Locations;
 using PolylineEncoder;
 
 #endregion

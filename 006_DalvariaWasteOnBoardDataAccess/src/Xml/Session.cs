@@ -4,16 +4,11 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Xml.XPath;
 using System.Data.SqlClient;
-using Dalvaria.WasteOnBoard.Core;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Fleet;
 using Dalvaria.WasteOnBoard.Model.Attachment;
-using Dalvaria.WasteOnBoard.Model.Communication;
 using Dalvaria.WasteOnBoard.Model.DriversTeam;
 using Dalvaria.WasteOnBoard.Model.Login;
-using Dalvaria.WasteOnBoard.Model.Jobs;
-using Dalvaria.WasteOnBoard.Model.Extensibility;
-using Dalvaria.WasteOnBoard.Model.Configuration;
 using Dalvaria.WasteOnBoard.Model.Checklist;
 
 #endregion

@@ -12,7 +12,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
     internal class AddFuelStopRecordMessage : Message
     {
         internal AddFuelStopRecordMessage(Model.Session session, FuelStopRecord rec)
-            : base(session.Id, "FUELTRANS")
+            : base(session.Key, "FUELTRANS")
         {
         }
     }

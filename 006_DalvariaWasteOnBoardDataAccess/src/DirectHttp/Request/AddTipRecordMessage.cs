@@ -12,7 +12,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
     internal class AddTipRecordMessage : Message
     {
         internal AddTipRecordMessage(Model.Session session, TipRecord rec)
-            : base(session.Id, "TIPTIME")
+            : base(session.Key, "TIPTIME")
         {
         }
     }

@@ -9,7 +9,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
     internal class DeleteFuelStopRecordMessage : Message
     {
         public DeleteFuelStopRecordMessage(Model.Session session, Model.FuelStopRecord rec)
-            : base(session.Id, "FUELTRANSDELETE")
+            : base(session.Key, "FUELTRANSDELETE")
         {
         }
     }

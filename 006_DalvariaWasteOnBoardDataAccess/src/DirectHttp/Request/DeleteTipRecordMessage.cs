@@ -9,7 +9,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
     internal class DeleteTipRecordMessage : Message
     {
         public DeleteTipRecordMessage(Model.Session session, Model.TipRecord tipRec)
-            : base(session.Id, "TIPTIMEDELETE")
+            : base(session.Key, "TIPTIMEDELETE")
         {
         }
     }

@@ -2,30 +2,11 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Security;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Model.Lookup;
 using Dalvaria.WasteOnBoard.Model.Checklist;
-using Dalvaria.WasteOnBoard.Model.Checklist.ItemValue;
-using Dalvaria.WasteOnBoard.Model.CustomerActivities;
 using Dalvaria.WasteOnBoard.Model.Fleet;
-using Dalvaria.WasteOnBoard.Model.Job;
-using Dalvaria.WasteOnBoard.Model.Cursor;
-using Dalvaria.WasteOnBoard.Model.Transaction;
 using Dalvaria.WasteOnBoard.Model.Bulk;
 using Dalvaria.WasteOnBoard.Model.Location;
-using Dalvaria.WasteOnBoard.DataAccess.DirectHttp.WasteOnBoard;
 using Dalvaria.WasteOnBoard.Model.BinTracking;
-using Dalvaria.WasteOnBoard.Model.Gps;
-using Dalvaria.WasteOnBoard.Model.DriversTeam.Activity;
-using Dalvaria.WasteOnBoard.Model.Session.ActivePeriod;
-using Dalvaria.WasteOnBoard.Model.VehicleInspectionRoutine;
-using Dalvaria.WasteOnBoard.DataAccess.Platform;
-using Dalvaria.WasteOnBoard.Model.Sqlite;
-using Dalvaria.WasteOnBoard.Model.Enumerations.Checklist;
-using Dalvaria.WasteOnBoard.Model.Enumerations.Job;
-using Dalvaria.WasteOnBoard.Model.Shift;
-using Dalvaria.WasteOnBoard.Model.VehicleDefect;
-using Dalvaria.WasteOnBoard.Model.Route;
-using Dalvaria.WasteOnBoard.Model.Assets;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request {
     [Serializable]

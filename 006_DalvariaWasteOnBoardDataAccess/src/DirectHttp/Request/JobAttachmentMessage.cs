@@ -48,11 +48,11 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
         /// session must not be null, because its Id is read in the base call.
         /// </summary>
         public JobAttachmentMessage(Model.Session session, Model.Job job, Picture attachment)
-            : base(session.Id, "ATTACH")
+            : base(session.Key, "ATTACH")
         {
             // Ties the send time to the job's assigned time, so this message never uses the base
             // default of DateTime.MaxValue.
-            PreferredSendTime = job.AssignedTime;
+            PreferredSendTime = job.ScheduledStartTime ?? DateTime.MaxValue;
         }
 
         #endregion

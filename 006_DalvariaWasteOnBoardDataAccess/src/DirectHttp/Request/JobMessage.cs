@@ -47,7 +47,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
         {
             // Ties the send time to the job's assigned time, so this message never uses the base
             // default of DateTime.MaxValue.
-            PreferredSendTime = job.AssignedTime;
+            PreferredSendTime = job.ScheduledStartTime ?? DateTime.MaxValue;
         }
 
         #endregion

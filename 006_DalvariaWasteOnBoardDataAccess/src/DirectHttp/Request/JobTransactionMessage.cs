@@ -1,11 +1,8 @@
 using System;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.DataAccess.DirectHttp.WasteOnBoard;
 using Dalvaria.WasteOnBoard.Model.Bulk;
 using Dalvaria.WasteOnBoard.Model.BinTracking;
-using Dalvaria.WasteOnBoard.Model.Job;
 using System.Collections.Generic;
-using Dalvaria.WasteOnBoard.Model.Bulk.Item;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request {
     [Serializable]
@@ -17,7 +14,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request {
         string m_jobNumber;
         private readonly List<Message> m_messages;
         public Session Session { internal set; get; }
-        public Model.Job.Job Job {
+        public Model.Job Job {
             internal set; get;
         }
         public String JobNumber { private set; get; }

@@ -28,7 +28,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
         /// session must not be null: its Id is read before the constructor body runs.
         /// </summary>
         public LogoffMessage(Model.Session session, bool isAutoLogoff)
-            : base(session.Id, "LOGOFF")
+            : base(session.Key, "LOGOFF")
         {
             m_autoLogoff = isAutoLogoff;
         }

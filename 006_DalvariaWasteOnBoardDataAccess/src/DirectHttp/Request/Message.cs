@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using System.Collections.Generic;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.DataAccess.LocalFile;
-using Dalvaria.WasteOnBoard.Core;
 using Dalvaria.WasteOnBoard.DataAccess.Xml;
 
 #endregion
@@ -245,7 +244,16 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
         /// <summary>
         /// Only the sender code inside this class reads it. Outside code can only assign it.
         /// </summary>
-        public MesssagePriority Priority { private get; set; }
+        public MessagePriority Priority { private get; set; }
+
+        /// <summary>
+        /// How soon the sender has to pass the message on; Normal unless set.
+        /// </summary>
+        public enum MessagePriority
+        {
+            Normal,
+            Urgent
+        }
         #endregion
     }
 }

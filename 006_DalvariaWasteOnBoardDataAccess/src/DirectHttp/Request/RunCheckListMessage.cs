@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Dalvaria.WasteOnBoard.DataAccess.DirectHttp.WasteOnBoard;
 using Dalvaria.WasteOnBoard.Model.Checklist;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request {

@@ -1,5 +1,4 @@
 using System;
-using Dalvaria.WasteOnBoard.Core;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
 {
@@ -11,7 +10,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
     internal class StartRunMessage : Message
     {
         public StartRunMessage(Model.Session session)
-            : base(session.Id, "STARTRUN")
+            : base(session.Key, "STARTRUN")
         {
         }
     }

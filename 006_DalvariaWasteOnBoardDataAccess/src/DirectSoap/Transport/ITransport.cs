@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Dalvaria.WasteOnBoard.DataAccess.ClearMobile;
 using Dalvaria.WasteOnBoard.DataAccess.DirectMOM;
 using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
 using Dalvaria.WasteOnBoard.DataAccess.MomServer;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
 using Dalvaria.WasteOnBoard.DataAccess.MomServer;
-using Dalvaria.WasteOnBoard.Model.Messages;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Transport
 {

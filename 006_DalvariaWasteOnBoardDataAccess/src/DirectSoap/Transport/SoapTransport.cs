@@ -1,7 +1,6 @@
 using System;
 using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
 using Dalvaria.WasteOnBoard.DataAccess.MomServer;
-using Dalvaria.WasteOnBoard.Model.Messages;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Transport
 {

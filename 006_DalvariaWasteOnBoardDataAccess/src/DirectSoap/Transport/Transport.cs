@@ -6,8 +6,6 @@ using PolylineEncoder.Pcl.Net;
 using Dalvaria.WasteOnBoard.DataAccess.DirectMOM;
 using Dalvaria.WasteOnBoard.DataAccess.MomServer;
 using Dalvaria.WasteOnBoard.Model.Login;
-using Dalvaria.WasteOnBoard.Util.Config;
-using Dalvaria.WasteOnBoard.Util.Controls.MessageBox;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Transport
 {

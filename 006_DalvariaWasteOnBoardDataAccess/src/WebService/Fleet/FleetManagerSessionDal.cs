@@ -3,7 +3,6 @@
 using System;
 using System.Xml.Serialization;
 using Dalvaria.WasteOnBoard.Model.Fleet;
-using Dalvaria.WasteOnBoard.Core;
 using Dalvaria.WasteOnBoard.DataAccess.Xml;
 using Dalvaria.WasteOnBoard.DataAccess.TruckTracker;
 using Dalvaria.WasteOnBoard.DataAccess.DirectHttp;

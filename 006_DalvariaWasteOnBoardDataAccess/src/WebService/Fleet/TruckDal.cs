@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Globalization;
 using System.Web.Services.Protocols;
 using Dalvaria.WasteOnBoard.Model.Fleet;
-using Dalvaria.WasteOnBoard.Core;
 using Dalvaria.WasteOnBoard.Model.BinTracking;
 using Dalvaria.WasteOnBoard.DataAccess.Xml;
 using Dalvaria.WasteOnBoard.DataAccess.TruckTracker;
