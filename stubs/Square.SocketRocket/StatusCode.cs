@@ -1,5 +1,5 @@
 // Stand-in for Square.SocketRocket, the iOS websocket client binding the app was built against.
-// It holds only what the project calls: the close status code a closed endpoint reports. The
+// This file holds the close status code a closed endpoint reports (WebSocket.cs the connection). The
 // numbers are the websocket close codes of RFC 6455, the same ones
 // System.Net.WebSockets.WebSocketCloseStatus carries, so a code taken from a ClientWebSocket
 // converts by cast.
