@@ -5,7 +5,7 @@ using Dalvaria.WasteOnBoard.DataAccess.Xml;
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
 {
     /// <summary>
-    /// Request with the "FUELTRANS" process name. session must not be null, because its Id is read
+    /// Request with the "FUELTRANS" process name. session must not be null, because its Key is read
     /// in the base call.
     /// </summary>
     [Serializable]

@@ -5,7 +5,7 @@ using Dalvaria.WasteOnBoard.DataAccess.Xml;
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
 {
     /// <summary>
-    /// Request with the "TIPTIME" process name. session must not be null, because its Id is read in
+    /// Request with the "TIPTIME" process name. session must not be null, because its Key is read in
     /// the base call.
     /// </summary>
     [Serializable]

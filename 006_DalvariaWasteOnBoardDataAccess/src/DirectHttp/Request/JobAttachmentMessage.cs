@@ -45,7 +45,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
         #region Constructors
 
         /// <summary>
-        /// session must not be null, because its Id is read in the base call.
+        /// session must not be null, because its Key is read in the base call.
         /// </summary>
         public JobAttachmentMessage(Model.Session session, Model.Job job, Picture attachment)
             : base(session.Key, "ATTACH")

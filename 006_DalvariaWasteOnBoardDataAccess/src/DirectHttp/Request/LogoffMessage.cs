@@ -25,7 +25,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
         #region Constructors
 
         /// <summary>
-        /// session must not be null: its Id is read before the constructor body runs.
+        /// session must not be null: its Key is read before the constructor body runs.
         /// </summary>
         public LogoffMessage(Model.Session session, bool isAutoLogoff)
             : base(session.Key, "LOGOFF")

@@ -3,7 +3,7 @@ using System;
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
 {
     /// <summary>
-    /// Request with the "STARTRUN" process name. session must not be null, because its Id is read
+    /// Request with the "STARTRUN" process name. session must not be null, because its Key is read
     /// in the base call.
     /// </summary>
     [Serializable]
