@@ -1089,6 +1089,7 @@ namespace Dalvaria.WasteOnBoard.Model
         [XmlIgnore]
         public DateTime? ScheduledStartTime
         {
+            get { return _calEvt?.StartTime; }
             set { IPropEqualCheckUpdateExt(ref _calEvt, value is null ? null : new CalendarEvent(CalendarEventType.Time, value.Value, default, default), "Calendar"); }
         }
 

@@ -25,10 +25,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
         #region Constructors
 
         /// <summary>
-        /// session must not be null: its Id is read before the constructor body runs.
+        /// session must not be null: its Key is read before the constructor body runs.
         /// </summary>
         public LogoffMessage(Model.Session session, bool isAutoLogoff)
-            : base(session.Id, "LOGOFF")
+            : base(session.Key, "LOGOFF")
         {
             m_autoLogoff = isAutoLogoff;
         }
