@@ -5,7 +5,6 @@ using CoreLocation;
 using MapKit;
 using WasteOnBoard;
 using Dalvaria.WasteOnBoard.Util;
-using WasteOnBoard.Resources.Languages;
 using ViewAdapter = System.Collections.Generic.Queue<UIKit.UIView>;
 
 using UIKit;

@@ -1,5 +1,5 @@
 using System;
-using Dalvaria.WasteOnBoard.Data;
+using System.IO;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Features;
 
@@ -25,13 +25,32 @@ namespace WasteOnBoard.DORBENO
         {
         }
 
-        /// <summary>
-        /// Getter-only auto-property with no initializer, so Kind is always the enum's default
-        /// value.
-        /// </summary>
         public Dalvaria.WasteOnBoard.Model.Feature Kind
         {
-            get;
+            get { return Dalvaria.WasteOnBoard.Model.Feature.DownloadSaver; }
+        }
+
+        /// <summary>
+        /// Writes the document under path, named fileName with the extension of kind, and returns the
+        /// full file name.
+        /// </summary>
+        public string SaveDocumentOnDisk(DocumentType documentType, byte[] data, string path, string fileName, DocumentType kind)
+        {
+            Directory.CreateDirectory(path);
+            var file = Path.Combine(path, Path.ChangeExtension(fileName, ExtentionOfKind(kind)));
+            File.WriteAllBytes(file, data);
+            return file;
+        }
+
+        public string ExtentionOfKind(DocumentType kind)
+        {
+            switch (kind)
+            {
+                case DocumentType.ImgJpg: return ".jpg";
+                case DocumentType.ImgPng: return ".png";
+                case DocumentType.Pdf: return ".pdf";
+                default: return ".txt";
+            }
         }
 
         public void EnableDownloading(bool enable)

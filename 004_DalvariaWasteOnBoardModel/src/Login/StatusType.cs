@@ -9,6 +9,7 @@ namespace Dalvaria.WasteOnBoard.Model.Login
 		Information,
 		License,
 		Error,
-		Update
+		Update,
+		Inactive
 	}
 }

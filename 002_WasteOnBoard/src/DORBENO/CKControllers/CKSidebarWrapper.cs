@@ -8,6 +8,7 @@ namespace WasteOnBoard.DORBENO.CKControllers
 		private CKSideBarItem _barItem;
 		public CKSideBarItem BarItem
 		{
+			get { return _barItem; }
 			set { _barItem = value; }
 		}
 
@@ -43,6 +44,7 @@ namespace WasteOnBoard.DORBENO.CKControllers
 
 		public bool IsSelected
 		{
+			get { return _isSelected; }
 			set
 			{
 				_isSelected = value;
@@ -51,6 +53,7 @@ namespace WasteOnBoard.DORBENO.CKControllers
 
 		public string Name
 		{
+			get { return _name; }
 			set
 			{
 				_name = value;
@@ -59,6 +62,7 @@ namespace WasteOnBoard.DORBENO.CKControllers
 
 		public string BadgeText
 		{
+			get { return _badgeText; }
 			set
 			{
 				_badgeText = value;
@@ -67,6 +71,7 @@ namespace WasteOnBoard.DORBENO.CKControllers
 
 		public string Title
 		{
+			get { return _title; }
 			set
 			{
 				_title = value;

@@ -5,9 +5,7 @@ using WasteOnBoard.Map;
 using Dalvaria.WasteOnBoard.Model;
 using WasteOnBoard.UIViewControllers;
 using Dalvaria.WasteOnBoard.UILib.CKSidebar;
-using Dalvaria.WasteOnBoard.Model.Collections;
 using WasteOnBoard.JobDetail;
-using Dalvaria.WasteOnBoard.Framework.Configuration.Appearance;
 using Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge;
 
 namespace WasteOnBoard.DORBENO.CKControllers
@@ -20,6 +18,7 @@ namespace WasteOnBoard.DORBENO.CKControllers
         private CKSideBarItem _barItem;
         public CKSideBarItem BarItem
         {
+            get { return _barItem; }
             set { _barItem = value; }
         }
 
@@ -31,16 +30,19 @@ namespace WasteOnBoard.DORBENO.CKControllers
 
 		public bool IsSelected
         {
+            get { return _isSelected; }
             set { _isSelected = value; }
         }
 
         public string BadgeText
         {
+            get { return _badgeText; }
             set { _badgeText = value; }
         }
 
         public string Name
         {
+            get { return _name; }
             set { _name = value; }
         }
 

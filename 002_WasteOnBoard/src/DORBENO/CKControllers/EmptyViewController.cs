@@ -44,21 +44,25 @@ namespace WasteOnBoard.DORBENO.CKControllers
 
 		public bool IsSelected
 		{
+			get { return _isSelected; }
 			set { _isSelected = value; }
 		}
 
 		public string BadgeText
 		{
+			get { return _badgeText; }
 			set { _badgeText = value; }
 		}
 
 		public string Name
 		{
+			get { return _name; }
 			set { _name = value; }
 		}
 
 		public CKSideBarItem BarItem
 		{
+			get { return _barItem; }
 			set { _barItem = value; }
 		}
 

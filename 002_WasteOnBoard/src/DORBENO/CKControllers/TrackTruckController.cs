@@ -5,7 +5,6 @@ using Dalvaria.WasteOnBoard.Model.Activity;
 using Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge;
 using WasteOnBoard.DORBENO.Activity;
 using Dalvaria.WasteOnBoard.UILib.CKSidebar;
-using WasteOnBoard.DORBENO.JobDetail.Biodry;
 using System.Linq.Expressions;
 using System.Diagnostics.CodeAnalysis;
 
@@ -18,17 +17,17 @@ namespace WasteOnBoard.DORBENO.CKControllers
     /// </summary>
     public sealed class CKTruckActivityController : UISplitViewController, ICKBadgeSidebarItem
     {
-        public CKSideBarItem BarItem { private get; set; }
+        public CKSideBarItem BarItem { get; set; }
 
         readonly ActivityRecorderListViewController Master;
         UIViewController Detail;
         public UIViewController Controller { get { return this; } }
 
-        public bool IsSelected { private get; set; }
+        public bool IsSelected { get; set; }
 
-        public string BadgeText { private get; set; }
+        public string BadgeText { get; set; }
 
-        public string Name { private get; set; }
+        public string Name { get; set; }
 
         /// <summary>
         /// Navigation key string for the break detail.
@@ -123,17 +122,17 @@ namespace WasteOnBoard.DORBENO.CKControllers
     /// </summary>
     public sealed class CKFeedbackController : UISplitViewController, ICKBadgeSidebarItem
     {
-        public CKSideBarItem BarItem { private get; set; }
+        public CKSideBarItem BarItem { get; set; }
 
         readonly UIViewController Master;
         readonly UIViewController Detail;
         public UIViewController Controller { get { return this; } }
 
-        public bool IsSelected { private get; set; }
+        public bool IsSelected { get; set; }
 
-        public string BadgeText { private get; set; }
+        public string BadgeText { get; set; }
 
-        public string Name { private get; set; }
+        public string Name { get; set; }
 
         public CKFeedbackController(Session session)
         {
@@ -178,17 +177,17 @@ namespace WasteOnBoard.DORBENO.CKControllers
     /// </summary>
     public sealed class CKWasteDisposal : UISplitViewController, ICKBadgeSidebarItem
     {
-        public CKSideBarItem BarItem { private get; set; }
+        public CKSideBarItem BarItem { get; set; }
 
         UIViewController Master;
         UIViewController Detail;
         public UIViewController Controller { get { return this; } }
 
-        public bool IsSelected { private get; set; }
+        public bool IsSelected { get; set; }
 
-        public string BadgeText { private get; set; }
+        public string BadgeText { get; set; }
 
-        public string Name { private get; set; }
+        public string Name { get; set; }
 
         public const string CurrentDisposal = "currentdisposal";
 
@@ -264,7 +263,7 @@ namespace WasteOnBoard.DORBENO.CKControllers
     /// </summary>
     public sealed class CKHomeController : UISplitViewController, ICKBadgeSidebarItem
     {
-        public CKSideBarItem BarItem { private get; set; }
+        public CKSideBarItem BarItem { get; set; }
 
         public readonly UIViewController Detail;
         public UIViewController Controller { get { return this; } }
@@ -272,11 +271,11 @@ namespace WasteOnBoard.DORBENO.CKControllers
         public const string RouteDetail = "route";
         public const string ChatDetail = "chat";
 
-        public bool IsSelected { private get; set; }
+        public bool IsSelected { get; set; }
 
-        public string BadgeText { private get; set; }
+        public string BadgeText { get; set; }
 
-        public string Name { private get; set; }
+        public string Name { get; set; }
 
         public CKHomeController(Session session)
         {

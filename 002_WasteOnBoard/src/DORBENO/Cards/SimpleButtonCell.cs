@@ -4,7 +4,6 @@ namespace WasteOnBoard.DORBENO.Cards
 	using Foundation;
 	using UIKit;
 	using Dalvaria.WasteOnBoard.UILib.MyCardView;
-	using Dalvaria.WasteOnBoard.Model.Permanent;
 
 	[Register ("SimpleButtonCell")]
 	public class SimpleButtonCell : UITableViewCell, IUpdatableView

@@ -2,10 +2,7 @@ using System;
 
 using Foundation;
 using UIKit;
-using Dalvaria.WasteOnBoard.UILib.LabeledTextField;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
-using Dalvaria.WasteOnBoard.UILib.Styles;
-using WasteOnBoard.UIReusableLib;
 
 namespace WasteOnBoard.DORBENO.Cards
 {

@@ -1,9 +1,6 @@
 using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Model.Chat;
-using Dalvaria.WasteOnBoard.Model.Extensions;
-using UIPasteboard = UIKit.UIPasteboard;
 
 namespace WasteOnBoard.DORBENO.Chat
 {

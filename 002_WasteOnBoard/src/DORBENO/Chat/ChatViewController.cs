@@ -8,8 +8,6 @@ using Dalvaria.WasteOnBoard.UILib.ChatList;
 using WasteOnBoard.UIViewControllers;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
 using System.Threading.Tasks;
-using WasteOnBoard.UIReusableLib;
-using Dalvaria.WasteOnBoard.UILib.Styles;
 
 namespace WasteOnBoard.DORBENO.Chat
 {

@@ -5,7 +5,6 @@ using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
-using WasteOnBoard.Messages;
 
 namespace WasteOnBoard.DORBENO.Container
 {

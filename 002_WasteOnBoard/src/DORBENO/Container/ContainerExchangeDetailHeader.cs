@@ -2,12 +2,9 @@ using System;
 using System.CodeDom.Compiler;
 using Foundation;
 using UIKit;
-using Dalvaria.WasteOnBoard.Logic.Utils;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
-using Dalvaria.WasteOnBoard.Logic.Utils;
-using WasteOnBoard.Messages;
 
 namespace WasteOnBoard.DORBENO.Container
 {

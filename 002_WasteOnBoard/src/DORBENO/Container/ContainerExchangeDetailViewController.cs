@@ -1,11 +1,9 @@
 using System.CodeDom.Compiler;
 using Foundation;
 using UIKit;
-using Dalvaria.WasteOnBoard.Logic.Utils;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
 using WasteOnBoard.Helper;
-using WasteOnBoard.Messages;
 using WasteOnBoard.UIViewControllers;
 
 namespace WasteOnBoard.DORBENO.Container

@@ -35,7 +35,7 @@ namespace WasteOnBoard.DORBENO.Container
             set
             {
                 _route = value;
-                lblRoute.Text = value.Code;
+                lblRoute.Text = value.Number;
             }
         }
 

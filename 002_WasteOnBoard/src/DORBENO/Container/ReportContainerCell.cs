@@ -4,17 +4,13 @@ using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
-using Dalvaria.WasteOnBoard.Logic.Clients;
 using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
 using Dalvaria.WasteOnBoard.UILib;
 using WasteOnBoard.Map;
 using WasteOnBoard.Helper;
 using WasteOnBoard.DORBENO.GPS;
-using Dalvaria.WasteOnBoard.Logic.Utils;
-using WasteOnBoard.Messages;
 using System.Diagnostics;
 using System.CodeDom.Compiler;
-using Dalvaria.WasteOnBoard.GUI.iOS;
 
 
 namespace WasteOnBoard.DORBENO.Container

@@ -5,7 +5,6 @@ using WasteOnBoard.UIViewControllers;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Feedback;
-using Dalvaria.WasteOnBoard.UILib.ObjCHelper;
 
 namespace WasteOnBoard.DORBENO.Feedback
 {

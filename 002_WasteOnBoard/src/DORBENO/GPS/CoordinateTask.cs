@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using CoreLocation;
 using Foundation;
 using MapKit;
@@ -11,6 +12,23 @@ namespace WasteOnBoard.DORBENO.GPS
 
         public CoordinateTask()
         {
+        }
+
+        public Task<string> GetAddress(double lat, double lng)
+        {
+            return GetAddress(lat, lng, found => { }, error => { });
+        }
+
+        /// <summary>
+        /// The task ends with the address found, or faults with the geocoder's error text.
+        /// </summary>
+        public Task<string> GetAddress(double lat, double lng, Action<string> onFound, Action<string> onError)
+        {
+            var result = new TaskCompletionSource<string>();
+            DeoCodeCoordinate(lat, lng,
+                found => { onFound(found); result.TrySetResult(found); },
+                error => { onError(error); result.TrySetException(new Exception(error)); });
+            return result.Task;
         }
 
         /// <summary>

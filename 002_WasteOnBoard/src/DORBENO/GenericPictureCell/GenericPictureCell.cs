@@ -4,8 +4,6 @@ using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
-using Dalvaria.WasteOnBoard.UILib.Styles;
-using WasteOnBoard.UIReusableLib;
 
 namespace WasteOnBoard.DORBENO.GenericPictureCell
 {

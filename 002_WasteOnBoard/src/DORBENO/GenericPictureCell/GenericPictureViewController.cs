@@ -7,9 +7,6 @@ using Dalvaria.WasteOnBoard.Util;
 using UIKit;
 using System.Linq;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
-using Dalvaria.WasteOnBoard.Util.MathAndStatistic;
-using Dalvaria.WasteOnBoard.Util.Data;
-using Dalvaria.WasteOnBoard.UILib.Helper;
 
 namespace WasteOnBoard.DORBENO.GenericPictureCell
 {

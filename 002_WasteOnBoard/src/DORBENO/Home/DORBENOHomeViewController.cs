@@ -12,7 +12,6 @@ using GoogleAnalytics.iOS;
 using Dalvaria.WasteOnBoard.Util;
 using DORBENOCards = WasteOnBoard.DORBENO.Home.Cards;
 using WasteOnBoard.DORBENO.Team;
-using Dalvaria.WasteOnBoard.API.Interface.Communication;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
 using Dalvaria.WasteOnBoard.Util.Chat;
 using BigTed;

@@ -2,10 +2,8 @@ using System;
 using System.CodeDom.Compiler;
 using Foundation;
 using UIKit;
-using Dalvaria.WasteOnBoard.Logic.Utils;
 using Dalvaria.WasteOnBoard.Model;
 using WasteOnBoard.DORBENO.Home.Cards;
-using WasteOnBoard.Messages;
 using WasteOnBoard.UIViewControllers;
 
 namespace WasteOnBoard.DORBENO.Home

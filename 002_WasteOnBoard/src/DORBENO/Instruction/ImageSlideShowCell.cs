@@ -5,7 +5,6 @@ using System.Diagnostics;
 using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
-using WOB.Resources.Break;
 
 namespace WasteOnBoard.DORBENO.Instruction
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using MonoTouch.Dialog;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
-using WasteOnBoard.UIReusableLib;
 
 namespace WasteOnBoard.Dorbeno.JobList
 {

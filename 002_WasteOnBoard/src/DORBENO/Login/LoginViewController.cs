@@ -18,12 +18,8 @@ using Dalvaria.WasteOnBoard.Model.Features;
 using Dalvaria.WasteOnBoard.Model.Location;
 using Dalvaria.WasteOnBoard.Model.Login;
 using Dalvaria.WasteOnBoard.Util;
-using WasteOnBoard.DORBENO.Settings;
 using WasteOnBoard.DORBENO.TableSource;
 using ViewAdapter = System.Collections.Generic.Queue<UIKit.UIView>;
-using Dalvaria.WasteOnBoard.Model.CrashRecoveryTool;
-using WasteOnBoard.Resources.Languages;
-using WasteOnBoard.MyScanApi;
 
 
 namespace WasteOnBoard.DORBENO.Login

@@ -4,7 +4,6 @@ using Foundation;
 using ObjCRuntime;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Framework.Configuration.Appearance;
 using WasteOnBoard.UIViewControllers;
 using Dalvaria.WasteOnBoard.Model.Core;
 using WasteOnBoard.DORBENO.CKControllers;

@@ -37,7 +37,7 @@ namespace WasteOnBoard.DORBENO.MomServer
 
     public Feature Kind
     {
-      get { return Feature.BroadCast; }
+      get { return Feature.BroadCastAlerts; }
     }
 
     /// <summary>
@@ -93,7 +93,7 @@ namespace WasteOnBoard.DORBENO.MomServer
     {
       var firstNotification = _notifications[0];
       _notifications.RemoveAt(0);
-      var topViewController = AppDelegate.Instance.Window.RootViewController;
+      var topViewController = AppDelegateCommon.SharedInstance.Window.RootViewController;
       // Walks down to the controller that is currently presented, so the notice is shown above any
       // modal screen rather than beneath it.
       while (topViewController.PresentedViewController != null)

@@ -19,7 +19,7 @@ namespace WasteOnBoard.DORBENO.MomServer
 
     public Feature Kind
     {
-      get { return Feature.ConnectionError; }
+      get { return Feature.ConnectionErrorMom; }
     }
   }
 }

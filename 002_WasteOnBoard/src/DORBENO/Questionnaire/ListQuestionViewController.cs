@@ -7,7 +7,6 @@ using UIKit;
 
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Questionnaire;
-using Dalvaria.WasteOnBoard.Model.Extensions;
 
 namespace WasteOnBoard.DORBENO.Questionnaire
 {

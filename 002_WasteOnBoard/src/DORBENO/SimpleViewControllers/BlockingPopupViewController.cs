@@ -9,7 +9,6 @@ namespace WasteOnBoard.DORBENO.SimpleViewControllers
 	using Dalvaria.WasteOnBoard.UILib.MyCardView;
 	using Dalvaria.WasteOnBoard.Model.Resources;
 	using Dalvaria.WasteOnBoard.Util;
-	using Dalvaria.WasteOnBoard.Resources;
 	using WasteOnBoard.DORBENO.Cards;
 	using CoreGraphics;
 	

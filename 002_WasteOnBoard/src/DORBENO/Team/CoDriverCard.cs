@@ -1,10 +1,7 @@
 using System;
 using Foundation;
-using Util;
 using Dalvaria.WasteOnBoard.Model.DriversTeam;
 using UIKit;
-using Dalvaria.WasteOnBoard.Lib.Queue;
-using Dalvaria.WasteOnBoard.Model.Queue;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
 
 

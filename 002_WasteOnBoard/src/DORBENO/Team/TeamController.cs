@@ -4,8 +4,6 @@ namespace WasteOnBoard.DORBENO.Team
 	using System.Collections.Generic;
 	using UIKit;
 	using Dalvaria.WasteOnBoard.Model.DriversTeam;
-	using Dalvaria.WasteOnBoard.Resources;
-	using Dalvaria.WasteOnBoard.Model.Permanent;
 	using Dalvaria.WasteOnBoard.Model;
 
 

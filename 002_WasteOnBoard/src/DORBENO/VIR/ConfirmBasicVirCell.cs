@@ -1,7 +1,6 @@
 using System;
 using Foundation;
 using UIKit;
-using Dalvaria.WasteOnBoard.Model.Extensions;
 
 namespace WasteOnBoard.DORBENO.VIR
 {

@@ -5,9 +5,7 @@ using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model.VIRForm;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
-using Dalvaria.WasteOnBoard.UILib.ObjCHelper;
 using Dalvaria.WasteOnBoard.Util;
-using WasteOnBoard.DORBENO.Libraries;
 
 
 namespace WasteOnBoard.DORBENO.VIR

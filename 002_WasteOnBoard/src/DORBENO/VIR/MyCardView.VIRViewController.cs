@@ -8,7 +8,6 @@ using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.VIR;
 using Dalvaria.WasteOnBoard.Model.VIRForm;
-using Dalvaria.WasteOnBoard.UILib.ObjCHelper;
 using WasteOnBoard.DORBENO.GenericPictureCell;
 using Dalvaria.WasteOnBoard.Util;
 using WasteOnBoard.UIViewControllers;

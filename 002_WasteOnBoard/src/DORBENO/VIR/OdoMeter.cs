@@ -1,5 +1,4 @@
 using System;
-using WasteOnBoard.UIViewControllers;
 using Dalvaria.WasteOnBoard.Model.VIRForm;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
 using UIKit;

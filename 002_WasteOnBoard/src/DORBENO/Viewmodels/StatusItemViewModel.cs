@@ -2,8 +2,8 @@ using System;
 using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.Login;
 using Dalvaria.WasteOnBoard.UILib;
-using WasteOnBoard.UIViewControllers;
 
 namespace WasteOnBoard.DORBENO.Viewmodels
 {

@@ -1,4 +1,3 @@
-using WasteOnBoard.Helper;
 
 namespace WasteOnBoard.DORBENO.Viewmodels
 {

@@ -5,11 +5,8 @@ namespace WasteOnBoard.DORBENO.Activity.Detail
 	using Foundation;
 	using UIKit;
 	using Dalvaria.WasteOnBoard.Util;
-	using Dalvaria.WasteOnBoard.Resources;
 
-	using Dalvaria.WasteOnBoard.Model.Entity;
 	using Dalvaria.WasteOnBoard.UILib.MyCardView;
-	using Dalvaria.WasteOnBoard.Model.Permanent;
 	using Dalvaria.WasteOnBoard.Model.Activity;
 	using CoreGraphics;
 
@@ -52,7 +49,7 @@ namespace WasteOnBoard.DORBENO.Activity.Detail
 		public void EnableView (bool enable)
 		{
 		
-			Util.InvokeOnMainThread (() => {
+			ThreadMarshaller.InvokeOnMainThread (() => {
 				
 
 				// The switch maps entity keys 1 to 7 onto the fields; a key outside that range is
@@ -160,7 +157,7 @@ namespace WasteOnBoard.DORBENO.Activity.Detail
 		public void UpdateView ()
 		{
 			
-			Util.InvokeOnMainThread (() => {
+			ThreadMarshaller.InvokeOnMainThread (() => {
 				
 				#region Textfield
 				

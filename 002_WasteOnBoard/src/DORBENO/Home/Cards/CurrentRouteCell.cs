@@ -4,11 +4,9 @@ using System.ComponentModel;
 using System.Diagnostics;
 using Foundation;
 using UIKit;
-using Util;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
-using WasteOnBoard.UIViewControllers;
 
 namespace WasteOnBoard.DORBENO.Home.Cards
 {

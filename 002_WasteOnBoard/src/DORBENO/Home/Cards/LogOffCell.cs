@@ -4,9 +4,7 @@ using System.Threading;
 using Foundation;
 using UIKit;
 
-using Dalvaria.WasteOnBoard.API.Interface.Communication;
 using Dalvaria.WasteOnBoard.Model;
-using WasteOnBoard.UIViewControllers;
 using Dalvaria.WasteOnBoard.Util;
 using BigTed;
 

@@ -4,7 +4,6 @@ using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
-using WasteOnBoard.Messages;
 
 namespace WasteOnBoard.DORBENO.Home.Cards
 {
