@@ -11,6 +11,8 @@ namespace UIKit
 	{
 		public UIView(IntPtr handle) { }
 
+		public virtual UIColor TintColor { get; set; }
+
 		/// <summary>The size the text takes at the given width, wrapped onto as many lines as it needs.</summary>
 		public CGSize StringSize(string text, UIFont font, nfloat forWidth, UILineBreakMode breakMode)
 		{

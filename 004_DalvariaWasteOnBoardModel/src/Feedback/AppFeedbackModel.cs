@@ -27,10 +27,11 @@ namespace Dalvaria.WasteOnBoard.Model.Feedback
         #region Public Properties
 
         /// <summary>
-        /// Write-only. Every assignment stamps LastTimeEdit, even when the value has not changed.
+        /// Every assignment stamps LastTimeEdit, even when the value has not changed.
         /// </summary>
         public string Subject
         {
+            get { return _subject; }
             set
             {_subject = value;
 
@@ -40,6 +41,7 @@ namespace Dalvaria.WasteOnBoard.Model.Feedback
 
         public string Message
         {
+            get { return _message; }
             set
             {
                 _message = value;
@@ -50,6 +52,7 @@ namespace Dalvaria.WasteOnBoard.Model.Feedback
 
         public FeedbackRating Rating
         {
+            get { return _rating; }
             set
             {
                 _rating = value;
@@ -57,6 +60,11 @@ namespace Dalvaria.WasteOnBoard.Model.Feedback
                 ValueChange();
             }
         }
+
+        /// <summary>
+        /// The introduction shown above the feedback form.
+        /// </summary>
+        public string Label { get; set; }
 
         /// <summary>
         /// Only the subject is checked; an empty message and any rating still count as valid.

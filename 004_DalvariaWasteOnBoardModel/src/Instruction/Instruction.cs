@@ -6,7 +6,7 @@ using Dalvaria.WasteOnBoard.Model.Attachment;
 namespace Dalvaria.WasteOnBoard.Model.Instruction
 {
 	/// <summary>
-	/// Write-only properties; the values are kept in private fields hidden from the debugger.
+	/// The values are kept in private fields hidden from the debugger.
 	/// </summary>
 	[Serializable]
 	public class Instruction
@@ -42,9 +42,9 @@ namespace Dalvaria.WasteOnBoard.Model.Instruction
 
 		#region Properties
 
-		public string Section {set {_section = value;}}
+		public string Section {get {return _section;} set {_section = value;}}
 
-		public string Description {set {_description = value;}}
+		public string Description {get {return _description;} set {_description = value;}}
 
 		public string Detail {set {_detail = value;}}
 
@@ -60,15 +60,15 @@ namespace Dalvaria.WasteOnBoard.Model.Instruction
 
 		public int RouteUniqueReference {set {_routeUniqueReference = value;}}
 
-		public DateTime Time {set {_time = value;}}
+		public DateTime Time {get {return _time;} set {_time = value;}}
 
-		public string Author {set {_author = value;}}
+		public string Author {get {return _author;} set {_author = value;}}
 
 		public bool FromUser {set {_fromUser = value;}}
 
 		public bool Saved {set {_saved = value;}}
 
-		public int InstructionId {set {_instructionId = value;}}
+		public int InstructionId {get {return _instructionId;} set {_instructionId = value;}}
 
 		/// <summary>
 		/// The instruction file this instruction was read from; it identifies the instruction.

@@ -189,7 +189,7 @@ namespace WasteOnBoard.DORBENO.Feedback
 
         /// <summary>
         /// Runs on every appearance, so edits typed into the text fields are overwritten by the
-        /// model's Destination values each time the card is shown again.
+        /// model's subject and message each time the card is shown again.
         /// </summary>
         private void LoadDataFromModel()
         {
@@ -197,15 +197,12 @@ namespace WasteOnBoard.DORBENO.Feedback
             {
                 lblIntro.Text = Model.Label;
 
-                if (Model.Destination != null)
-                {
-                    txtFeedBack.Text = Model.Destination.Subject;
-                    txtDescription.Text = Model.Destination.Description;
-                }
+                txtFeedBack.Text = Model.Subject;
+                txtDescription.Text = Model.Message;
 
                 // Without a model Rating keeps its current value, which starts at 0 and so falls
                 // to the default case below.
-                Rating = Model.Rating;
+                Rating = (int)Model.Rating;
             }
 
             switch (Rating)
@@ -308,9 +305,9 @@ namespace WasteOnBoard.DORBENO.Feedback
         /// </summary>
         public void Reset()
         {
-            // Requires Model and Model.Destination to be non-null; either being null throws here.
-            Model.Destination.Subject = "";
-            Model.Destination.Description = "";
+            // Requires Model to be non-null.
+            Model.Subject = "";
+            Model.Message = "";
             // Rating 0 is not a star count; LoadDataFromModel turns it into 5 on the next
             // appearance.
             Model.Rating = 0;

@@ -118,13 +118,13 @@ namespace WasteOnBoard.DORBENO.Viewmodels
         /// </summary>
         public InstructionViewModel(bool landscape, Dalvaria.WasteOnBoard.Model.Instruction.Instruction instruction, Int32 position)
         {
-            _id = instruction.Id;
+            _id = instruction.InstructionId;
             _description = instruction.Description;
-            _title = instruction.Title;
+            _title = instruction.Section;
             _author = instruction.Author;
             // Only the calendar date is kept; the time of day is dropped, for example 14:30 on a
             // day becomes 00:00 on that day.
-            Date = instruction.Date.Date;
+            Date = instruction.Time.Date;
 
             _landscape = landscape;
         }
