@@ -62,6 +62,8 @@ namespace WasteOnBoard
 
         public AppDelegateIPadDorbeno()
 		{
+			Dalvaria.WasteOnBoard.DataAccess.DirectSoap.MessageProcessing.BroadCast = new DORBENO.MomServer.BroadCastFeature();
+			Dalvaria.WasteOnBoard.DataAccess.DirectSoap.MessageProcessing.DocumentSaver = new DORBENO.DocumentSaver();
 		}
 
 	    public override UIWindow Window { get; set; }

@@ -17,7 +17,7 @@ using Container = Dalvaria.WasteOnBoard.Model.ContainerRegistration.Container;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 {
-	internal static class MessageProcessing
+	public static class MessageProcessing
 	{
 		#region private class SessionSummary
 
@@ -117,9 +117,13 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			
 		}
 
-		private static IBroadCast BroadCast
+		/// <summary>
+		/// Set by the app at start (DORBENO/MomServer/BroadCastFeature).
+		/// </summary>
+		public static IBroadCast BroadCast
 		{
 			get;
+			set;
 		}
 
 		private static void UpdateJobFilterForMultipleRoutes(ISessionDal session)
@@ -140,9 +144,13 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			
 		}
 
-		private static IDocumentSaver DocumentSaver
+		/// <summary>
+		/// Set by the app at start (DORBENO/DocumentSaver).
+		/// </summary>
+		public static IDocumentSaver DocumentSaver
 		{
 			get;
+			set;
 		}
 	}
 }
