@@ -311,12 +311,12 @@ namespace WasteOnBoard.DORBENO.Break
 
                     var card = new DriverBreakCard(breakResult, DriversTeamModel,driver.Position.ToString(), driver.Name, driver.EmployeeId, driver.BreakId);
 
-                    AddCard(card.View);
+                    AddCardSafely(card.View);
                     _driverBreakCards.Add(driver.Position, card);
                 }
 
                 _locationCard = new BreakLocationCard(DriversTeamModel);
-                AddCard( _locationCard.View);
+                AddCardSafely( _locationCard.View);
                 DriversTeamModel.PropertyChanged += LocationChange;
                 // A spinner is shown until the location arrives. When the location is already
                 // known, a success toast is shown for 2 seconds instead.

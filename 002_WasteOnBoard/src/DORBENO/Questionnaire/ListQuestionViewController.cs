@@ -158,8 +158,8 @@ namespace WasteOnBoard.DORBENO.Questionnaire
 		private void UpdateButtonStatus()
 		{
 			// Save is enabled only when an answer exists and parses to a string for this item.
-			_saveButtonItem.Enabled = _question.Answer != null &&
-									  _question.Answer.TryParse<string>(_question.QuestionnaireItem) != null;
+			_saveButtonItem.Enabled = _question.CurrentAnswer != null &&
+									  _question.CurrentAnswer.TryParse<string>(_question.QuestionnaireItem) != null;
 		}
 
 		#endregion
@@ -177,10 +177,10 @@ namespace WasteOnBoard.DORBENO.Questionnaire
 			}
 
 			// Only a confirmed job with a non-empty first answer value prefills the text field.
-			if (_question.Answer == null ||
-			    _question.Answer.Answers.First().DalvariaValue == null ||
-			    _question.Answer.Answers.First().DalvariaValue.Value == null ||
-			    _question.Answer.Answers.First().DalvariaValue.Value.Length <= 0 ||
+			if (_question.CurrentAnswer == null ||
+			    _question.CurrentAnswer.Answers.First().DalvariaValue == null ||
+			    _question.CurrentAnswer.Answers.First().DalvariaValue.Value == null ||
+			    _question.CurrentAnswer.Answers.First().DalvariaValue.Value.Length <= 0 ||
 			    _question.Questionnaire.Jobstatus != JobStatusType.Confirmed)
 			{
 				return;
@@ -190,7 +190,7 @@ namespace WasteOnBoard.DORBENO.Questionnaire
 			{
 				// Single throws if the answer holds more than one entry, unlike the First calls
 				// above.
-				txtCustom.Text = _question.Answer.Answers.Single().DalvariaValue.Value;
+				txtCustom.Text = _question.CurrentAnswer.Answers.Single().DalvariaValue.Value;
 			}
 		}
 
@@ -198,7 +198,7 @@ namespace WasteOnBoard.DORBENO.Questionnaire
 		{
 			// Raised with the current answer as is; no validation happens here.
 			if(OnSave != null)
-				OnSave(this, _question.Answer);
+				OnSave(this, _question.CurrentAnswer);
 		}
 
 		private void Close()

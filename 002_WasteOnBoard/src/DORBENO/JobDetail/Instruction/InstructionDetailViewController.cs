@@ -107,7 +107,7 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
             SetupNavBarButton();
             InitCards();
 
-            AddCard(new ImageAddCardView(_pictureCell.View, AddPicture));
+            AddCardSafely(new ImageAddCardView(_pictureCell.View, AddPicture));
 
             UpdateView();
         }
@@ -307,7 +307,7 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
             section.Add(_titleCell);
             section.Add(_instructionCell);
             root.Add(section);
-            AddCard(new DialogViewController(root).View);
+            AddCardSafely(new DialogViewController(root).View);
         }
 
         /// <summary>
