@@ -33,7 +33,6 @@ namespace UIKit
 
 	public partial class UIView
 	{
-		public virtual UIColor TintColor { get; set; }
 		/// <summary>UIKit's default margins of 8 points on each side.</summary>
 		public virtual UIEdgeInsets LayoutMargins { get; set; } = new UIEdgeInsets(8, 8, 8, 8);
 
