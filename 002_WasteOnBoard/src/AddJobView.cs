@@ -5,7 +5,6 @@ using BigTed;
 using MonoTouch.Dialog;
 using Foundation;
 using UIKit;
-using Util;
 using Dalvaria.WasteOnBoard.Model;
 
 namespace WasteOnBoard

@@ -5,7 +5,6 @@ using Foundation;
 using UIKit;
 using Artem.Google.Net;
 using System.ComponentModel;
-using Util;
 
 namespace WasteOnBoard
 {

@@ -5,7 +5,6 @@ using UIKit;
 
 using WasteOnBoard.JobDetail;
 using WasteOnBoard.JobOperationList;
-using Dalvaria.WasteOnBoard.Model.Server;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib.CustomChecklist;
 

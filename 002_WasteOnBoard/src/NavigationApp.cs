@@ -2,7 +2,6 @@ using CoreLocation;
 using Foundation;
 using MapKit;
 using UIKit;
-using GoogleAnalytics;
 
 namespace WasteOnBoard
 {

@@ -3,7 +3,6 @@ using System.ComponentModel;
 
 using Foundation;
 using UIKit;
-using Util;
 
 namespace WasteOnBoard
 {

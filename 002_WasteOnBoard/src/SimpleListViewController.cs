@@ -6,7 +6,6 @@ using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model.BinTracking;
 using Dalvaria.WasteOnBoard.Model.BinContent;
-using WasteOnBoard.Extensions;
 using WasteOnBoard.JobDetail.BinContent;
 
 namespace WasteOnBoard

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Foundation;
 using UIKit;
-using Util;
 
 namespace WasteOnBoard
 {

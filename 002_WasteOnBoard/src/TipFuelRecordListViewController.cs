@@ -6,7 +6,6 @@ using WasteOnBoard.Tip;
 using Dalvaria.WasteOnBoard.DataAccess;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib;
-using Dalvaria.WasteOnBoard.UILib.FloatingPannel;
 
 namespace WasteOnBoard
 {

@@ -6,7 +6,7 @@ namespace MonoTouch.Dialog
 {
 	/// <summary>The member is edited as a text entry, with an optional placeholder.</summary>
 	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property, Inherited = false)]
-	public class EntryAttribute : Attribute
+	public partial class EntryAttribute : Attribute
 	{
 		public EntryAttribute() : this(null) { }
 		public EntryAttribute(string placeholder) { Placeholder = placeholder; }

@@ -83,8 +83,10 @@ namespace CoreLocation
 		{
 			if (!IsUpdatingLocation)
 				return;
+			var previous = Location;
 			Location = location;
 			Delegate?.LocationsUpdated(this, new[] { location });
+			RaiseLocation(location, previous);
 		}
 	}
 }

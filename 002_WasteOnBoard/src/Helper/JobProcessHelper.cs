@@ -2,18 +2,14 @@ using System;
 using System.Collections.Generic;
 using Foundation;
 using UIKit;
-using Dalvaria.WasteOnBoard.DataAccess.Service;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.EBA;
 using Dalvaria.WasteOnBoard.Model.Questionnaire;
 using Dalvaria.WasteOnBoard.Model.WasteDisposal;
-using Dalvaria.WasteOnBoard.Model.WasteDisposal.HouseHoldJob;
-using Dalvaria.WasteOnBoard.UILib.UIAlertControllerWrapper;
 using Dalvaria.WasteOnBoard.Util;
 using WasteOnBoard.RouteDetail;
 using WasteOnBoard.JobDetail.Transport;
 using WasteOnBoard.UIViewControllers;
-using WasteOnBoard.JobDetail.WasteDiposalJob;
 
 namespace WasteOnBoard.Helper
 {

@@ -1,6 +1,5 @@
 using Dalvaria.WasteOnBoard.Model.Dorbeno;
 using WasteOnBoard.Interfaces;
-using WasteOnBoard.Service.IO;
 using WasteOnBoard.DORBENO.Viewmodels;
 
 namespace WasteOnBoard.Helper

@@ -1,8 +1,6 @@
 using System;
 using UIKit;
-using Dalvaria.WasteOnBoard.Logic;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.PositionTracker;
 using WasteOnBoard.RouteDetail;
 
 namespace WasteOnBoard.Helper

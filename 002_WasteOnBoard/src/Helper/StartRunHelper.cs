@@ -1,15 +1,11 @@
 using System;
 using Foundation;
 using UIKit;
-using Dalvaria.WasteOnBoard.Logic.Utils;
 using Dalvaria.WasteOnBoard.Model;
 
 using Dalvaria.WasteOnBoard.UILib;
-using WasteOnBoard.Messages;
-using Dalvaria.WasteOnBoard.Logic.Clients;
 using WasteOnBoard.Helper;
 
-using Dalvaria.WasteOnBoard.Model.Messages;
 
 namespace WasteOnBoard.Helper
 {

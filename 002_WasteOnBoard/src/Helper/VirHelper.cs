@@ -2,17 +2,9 @@ using System;
 using CoreGraphics;
 using Foundation;
 using UIKit;
-using Dalvaria.WasteOnBoard.Common;
 using Dalvaria.WasteOnBoard.DataAccess;
-using Dalvaria.WasteOnBoard.Logging;
 using Dalvaria.WasteOnBoard.Model;
-using WasteOnBoard.Enhanced;
 using WasteOnBoard.DORBENO.Login;
-using WasteOnBoard.DORBENO.Views;
-using WasteOnBoard.MySnapScan;
-using WasteOnBoard.ViewControllers;
-using WasteOnBoard.ViewControllers.Questionnaire;
-using Util;
 
 namespace WasteOnBoard.Helper
 {

@@ -6,18 +6,13 @@ using System.Linq;
 using Foundation;
 using MonoTouch.Dialog;
 using UIKit;
-using Dalvaria.WasteOnBoard.Config;
 using Dalvaria.WasteOnBoard.DataAccess;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Model.DataAccess;
 using Dalvaria.WasteOnBoard.Model.Settings;
 using WasteOnBoard.Summary;
 using Dalvaria.WasteOnBoard.UILib;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
-using Dalvaria.WasteOnBoard.UILib.Utity;
 using Dalvaria.WasteOnBoard.Util;
-using Dalvaria.WasteOnBoard.Util.Device;
-using Dalvaria.WasteOnBoard.Util.Utility;
 
 namespace WasteOnBoard.Home
 {

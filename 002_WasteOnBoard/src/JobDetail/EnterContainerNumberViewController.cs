@@ -2,10 +2,8 @@ using System;
 using CoreGraphics;
 using Foundation;
 using UIKit;
-using Util;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
-using Dalvaria.WasteOnBoard.Model.Queue;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
 
 namespace WasteOnBoard.JobDetail

@@ -4,9 +4,6 @@ using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
-using Dalvaria.WasteOnBoard.Model.Extensions;
-using Dalvaria.WasteOnBoard.Model.Log;
-using Dalvaria.WasteOnBoard.Framework.Configuration.Appearance;
 
 namespace WasteOnBoard.JobDetail
 {

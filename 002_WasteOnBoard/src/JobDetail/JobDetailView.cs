@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
-using Artem.GoogleGeocoding;
 using BigTed;
 using CoreGraphics;
 using EventKit;
@@ -12,16 +11,11 @@ using EventKitUI;
 using Foundation;
 using GoogleAnalytics.iOS;
 using MessageUI;
-using PolylineEncoder.Net.Utility;
 using UIKit;
 using Dalvaria.WasteOnBoard.DataAccess;
-using WasteOnBoard.JobDetail.AdditionalHelper;
 using WasteOnBoard.JobDetail.BinContent;
 using WasteOnBoard.JobDetail.Liquid;
 using WasteOnBoard.JobDetail.MessageBox;
-using WasteOnBoard.JobDetail.Pictures;
-using WasteOnBoard.JobDetail.RelatedJobs;
-using WasteOnBoard.JobDetail.SpecialEquiptment;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Fleet;
 using WasteOnBoard.Tip;
@@ -30,7 +24,6 @@ using UIImage = UIKit.UIImage;
 using UILabel = UIKit.UILabel;
 using System.Runtime.CompilerServices;
 using WasteOnBoard.BinSerialTracking;
-using Dalvaria.WasteOnBoard.Tracking;
 
 namespace WasteOnBoard.JobDetail
 {

@@ -6,6 +6,7 @@ using MonoTouch.Dialog;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Util;
 using Dalvaria.WasteOnBoard.UILib;
+using MyCardView = Dalvaria.WasteOnBoard.UILib.MyCardView;
 
 namespace WasteOnBoard.JobDetail
 {

@@ -2,10 +2,8 @@ using System;
 
 using UIKit;
 
-using WasteOnBoard.UILib;
 
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.UILib.Checklist;
 
 using CoreGraphics;
 using Foundation;

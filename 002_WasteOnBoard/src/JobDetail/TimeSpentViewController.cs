@@ -4,13 +4,10 @@ using UIKit;
 
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib;
-using WasteOnBoard.UILib;
-using Dalvaria.WasteOnBoard.Utilities;
 
 using CoreGraphics;
 using Foundation;
 using ObjCRuntime;
-using Artem.FontAwesome;
 
 namespace WasteOnBoard.JobDetail
 {
@@ -24,6 +21,22 @@ namespace WasteOnBoard.JobDetail
 
 		UIPopoverController m_popOver;
 		UITableViewCell m_tableViewCell;
+
+		/// <summary>The row that shows this section: made on first call, holding the section's view.</summary>
+		public UITableViewCell GetCell()
+		{
+			if (m_tableViewCell == null)
+			{
+				m_tableViewCell = new UITableViewCell(UITableViewCellStyle.Default, null);
+				m_tableViewCell.ContentView.AddSubview(View);
+			}
+			return m_tableViewCell;
+		}
+
+		public nfloat GetCellHeight()
+		{
+			return View.Frame.Height;
+		}
 
 		#endregion
 

@@ -5,7 +5,6 @@ using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model.WasteDisposal;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
-using Dalvaria.WasteOnBoard.WasteOnBoardResources;
 
 namespace WasteOnBoard.JobDetail
 {

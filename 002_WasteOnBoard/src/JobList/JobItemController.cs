@@ -6,9 +6,7 @@ using CoreGraphics;
 using Foundation;
 using UIKit;
 
-using Dalvaria.WasteOnBoard.Core;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.UIModel.JobList;
 using Dalvaria.WasteOnBoard.UILib;
 
 namespace WasteOnBoard.JobList

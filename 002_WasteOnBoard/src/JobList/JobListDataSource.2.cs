@@ -6,7 +6,7 @@ namespace WasteOnBoard.JobList
     /// <summary>
     /// Table source for the job list.
     /// </summary>
-    public class JobListDataSource : UITableViewSource
+    public partial class JobListDataSource : UITableViewSource
     {
        
         /// <summary>

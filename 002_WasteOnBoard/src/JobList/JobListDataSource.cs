@@ -4,7 +4,6 @@ using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 using CoreGraphics;
-using Util;
 
 namespace WasteOnBoard.JobList
 {

@@ -2,7 +2,6 @@ using System;
 using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Util.Localization;
 
 namespace WasteOnBoard.JobList
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using Foundation;
 using UIKit;
-using Dalvaria.WasteOnBoard.Data;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib;
 using WasteOnBoard.DORBENO.Viewmodels;

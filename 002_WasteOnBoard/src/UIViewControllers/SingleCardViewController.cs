@@ -2,8 +2,6 @@ using System.ComponentModel;
 using CoreGraphics;
 using Foundation;
 using UIKit;
-using Dalvaria.WasteOnBoard.Framework;
-using Dalvaria.WasteOnBoard.Framework.Configuration.Appearance;
 using Dalvaria.WasteOnBoard.Model;
 
 namespace WasteOnBoard.UIViewControllers

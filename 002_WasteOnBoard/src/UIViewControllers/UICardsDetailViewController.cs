@@ -1,9 +1,7 @@
 using System;
-using GoogleAnalytics.iOS;
 using MonoTouch.Dialog;
 using Foundation;
 using UIKit;
-using Dalvaria.WasteOnBoard.UILib.ActionSheetLib;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
 
 namespace WasteOnBoard.UIViewControllers

@@ -4,8 +4,6 @@ using System.Linq;
 using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Util.Logger;
-using Xamarin.GoogleAnalytics.iOS;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
 
 namespace WasteOnBoard.UIViewControllers

@@ -2,9 +2,6 @@ using Foundation;
 using System;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model.Attachment;
-using WasteOnBoard.JobDetail.Instruction;
-using WasteOnBoard.UIReusableLib;
-using WasteOnBoard.UIReusableLib.Resource;
 
 namespace WasteOnBoard.JobDetail.Attachment
 {

@@ -6,7 +6,6 @@ using Dalvaria.WasteOnBoard.Model.BinContent;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.BinTracking;
 using System.Drawing;
-using WasteOnBoard.Extensions;
 using MonoTouch.Dialog;
 using System.Linq;
 using System.Collections.Generic;

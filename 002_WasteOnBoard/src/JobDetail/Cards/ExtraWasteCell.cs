@@ -3,7 +3,6 @@ using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
 using Dalvaria.WasteOnBoard.Model;
-using WasteOnBoard.UIControls;
 
 namespace WasteOnBoard.JobDetail.Cards
 {

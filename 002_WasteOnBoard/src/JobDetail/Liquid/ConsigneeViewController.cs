@@ -5,9 +5,6 @@ using UIKit;
 using System.Drawing;
 using Dalvaria.WasteOnBoard;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.UIModel.JobDetailLiquid;
-using Dalvaria.WasteOnBoard.Core;
-using Dalvaria.WasteOnBoard.UIModel;
 using Dalvaria.WasteOnBoard.UILib;
 
 namespace WasteOnBoard.JobDetail.Liquid
@@ -17,6 +14,22 @@ namespace WasteOnBoard.JobDetail.Liquid
 	{
 		private const string ViewName = "ConsigneeView";
 		private UITableViewCell m_tableViewCell;
+
+		/// <summary>The row that shows this section: made on first call, holding the section's view.</summary>
+		public UITableViewCell GetCell()
+		{
+			if (m_tableViewCell == null)
+			{
+				m_tableViewCell = new UITableViewCell(UITableViewCellStyle.Default, null);
+				m_tableViewCell.ContentView.AddSubview(View);
+			}
+			return m_tableViewCell;
+		}
+
+		public nfloat GetCellHeight()
+		{
+			return View.Frame.Height;
+		}
 
 		private static string LogSource = null;
 	    public ConsigneeViewController()

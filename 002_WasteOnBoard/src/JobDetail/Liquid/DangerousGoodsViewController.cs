@@ -1,10 +1,9 @@
+using System;
 using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.UIModel.JobDetailLiquid;
 using Dalvaria.WasteOnBoard.UILib;
-using Dalvaria.WasteOnBoard.Core;
 
 
 namespace WasteOnBoard.JobDetail.Liquid
@@ -13,6 +12,22 @@ namespace WasteOnBoard.JobDetail.Liquid
 	public partial class DangerousGoodsViewController : UIViewController, ISectionCell
 	{
 		private UITableViewCell m_tableViewCell;
+
+		/// <summary>The row that shows this section: made on first call, holding the section's view.</summary>
+		public UITableViewCell GetCell()
+		{
+			if (m_tableViewCell == null)
+			{
+				m_tableViewCell = new UITableViewCell(UITableViewCellStyle.Default, null);
+				m_tableViewCell.ContentView.AddSubview(View);
+			}
+			return m_tableViewCell;
+		}
+
+		public nfloat GetCellHeight()
+		{
+			return View.Frame.Height;
+		}
 		private static string LogSource = null;
 	    public DangerousGoodsViewController()
 		{

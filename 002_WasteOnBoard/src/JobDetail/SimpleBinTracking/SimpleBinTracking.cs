@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using Dalvaria.WasteOnBoard.UILib;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
-using WasteOnBoard.Map.Common;
 using Foundation;
 using UIKit;
 

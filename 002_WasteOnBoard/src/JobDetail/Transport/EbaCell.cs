@@ -2,7 +2,6 @@ using System;
 using CoreGraphics;
 using Foundation;
 using UIKit;
-using Dalvaria.WasteOnBoard.DataAccess.Service;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.EBA;
 using WasteOnBoard.Helper;
