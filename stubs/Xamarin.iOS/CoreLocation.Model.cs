@@ -83,10 +83,8 @@ namespace CoreLocation
 		{
 			if (!IsUpdatingLocation)
 				return;
-			var previous = Location;
 			Location = location;
 			Delegate?.LocationsUpdated(this, new[] { location });
-			RaiseLocation(location, previous);
 		}
 	}
 }

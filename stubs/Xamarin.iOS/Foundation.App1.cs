@@ -30,12 +30,6 @@ namespace Foundation
 		public bool AllMembers;
 		public bool Conditional;
 	}
-
-	public partial class NSErrorEventArgs : EventArgs
-	{
-		public NSErrorEventArgs(NSError error) { Error = error; }
-		public NSError Error { get; }
-	}
 }
 
 namespace Foundation

@@ -306,3 +306,34 @@ namespace UIKit
 		public CGPoint LocationInView(UIView view) => Location;
 	}
 }
+
+namespace UIKit
+{
+	public partial class UIView
+	{
+		public UIView(IntPtr handle) { }
+	}
+
+	public partial class UIViewController
+	{
+		public UIViewController(IntPtr handle) { }
+	}
+
+	public partial class UIDatePicker
+	{
+		public virtual nint MinuteInterval { get; set; } = 1;
+		public virtual NSDate MinimumDate { get; set; }
+		public virtual NSDate MaximumDate { get; set; }
+		public virtual double CountDownDuration { get; set; }
+	}
+
+	public partial class UIApplication
+	{
+		/// <summary>Opens the address in the app that handles it: the stand-in prints one line.</summary>
+		public bool OpenUrl(NSUrl url)
+		{
+			Console.WriteLine("Open URL: {0}", url);
+			return true;
+		}
+	}
+}

@@ -37,8 +37,8 @@ namespace WasteOnBoard.JobDetail.Attachment
         /// </summary>
         public void UpdateView()
         {
-            labTitle.Text = Picture.FileName;
-            imgPicture.Image = new UIImage(Picture.FullFilePath);
+            labTitle.Text = System.IO.Path.GetFileName(Picture.LocalFilename);
+            imgPicture.Image = new UIImage(Picture.LocalFilename);
         }
 
         /// <summary>
