@@ -337,3 +337,43 @@ namespace UIKit
 		}
 	}
 }
+
+namespace UIKit
+{
+	public partial class UITabBarItem : UIBarItem
+	{
+		public string BadgeValue { get; set; }
+	}
+
+	public partial class UINavigationItem : NSObject
+	{
+		public string Title { get; set; }
+		public UIBarButtonItem LeftBarButtonItem { get; set; }
+		public UIBarButtonItem RightBarButtonItem { get; set; }
+	}
+
+	public partial class UIViewController
+	{
+		UITabBarItem tabBarItem;
+		UINavigationItem navigationItem;
+
+		public UITabBarItem TabBarItem { get => tabBarItem ?? (tabBarItem = new UITabBarItem()); set => tabBarItem = value; }
+		public UINavigationItem NavigationItem => navigationItem ?? (navigationItem = new UINavigationItem());
+	}
+}
+
+namespace UIKit
+{
+	public partial class UITableViewCell
+	{
+		public virtual UIView BackgroundView { get; set; }
+	}
+
+	public partial class UIButton
+	{
+		readonly Dictionary<UIControlState, UIImage> images = new Dictionary<UIControlState, UIImage>();
+
+		public void SetImage(UIImage image, UIControlState forState) { images[forState] = image; if (forState == UIControlState.Normal) ImageView.Image = image; }
+		public UIImage ImageForState(UIControlState state) => images.TryGetValue(state, out var i) ? i : null;
+	}
+}

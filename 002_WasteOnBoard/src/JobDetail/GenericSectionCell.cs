@@ -60,7 +60,7 @@ namespace WasteOnBoard.JobDetail
 			labTitle.Text = Title;
 			// While the card has sub-items, the detail text is blanked so only the children carry
 			// detail.
-			labDetail.Text = _cardHelper.HasChildren? "" : Detail;
+			labDetail.Text = _cardHelper.SubCards.Count > 0 ? "" : Detail;
 		}
 		
 		public UIView RightItem { get; set; }
@@ -69,13 +69,13 @@ namespace WasteOnBoard.JobDetail
 
 	    public event EventHandler CardItemUpdated
 	    {
-	        add { _cardHelper.CardItemUpdated += value; }
-	        remove { _cardHelper.CardItemUpdated -= value; }
+	        add { _cardHelper.AnySubItemUpdated += value; }
+	        remove { _cardHelper.AnySubItemUpdated -= value; }
 	    }
 
         private void OnCardItemUpdated()
         {
-            _cardHelper.OnCardItemUpdated();
+            _cardHelper.OnUpdated();
         }
 
         public void BeginBatchUpdate()

@@ -35,11 +35,15 @@ namespace Dalvaria.WasteOnBoard.Model.MiscCharge
         { }
 
 		/// <summary>
-		/// Sets the description.
+		/// Gets or sets the description.
 		/// </summary>
 		/// <value>The description.</value>
 		public string Description
         {
+            get
+            {
+                return m_description;
+            }
             set
             {
                 m_description = value;

@@ -155,7 +155,7 @@ namespace Dalvaria.WasteOnBoard.UILib.MyCardView
             OnUpdated();
         }
 
-        private void OnUpdated()
+        public void OnUpdated()
         {
             var eh = this.AnySubItemUpdated;
             if (eh != null)

@@ -77,8 +77,8 @@ namespace WasteOnBoard.JobDetail.MiscCharge
 		public void UpdateView ()
 		{
 			labDescription.Text = m_data.Description;
-			// The price uses the default ToString of its type, with no currency format.
-			labPrice.Text = m_data.Price.ToString ();
+			// The price (the line's total amount) uses the default ToString of its type, with no currency format.
+			labPrice.Text = m_data.TotalAmount.ToString ();
 
 			BackgroundColor = UIColor.White;
 		}
