@@ -2,9 +2,6 @@ using Foundation;
 using System;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model.Attachment;
-using WasteOnBoard.JobDetail.Instruction;
-using WasteOnBoard.UIReusableLib;
-using WasteOnBoard.UIReusableLib.Resource;
 
 namespace WasteOnBoard.JobDetail.Attachment
 {
@@ -40,8 +37,8 @@ namespace WasteOnBoard.JobDetail.Attachment
         /// </summary>
         public void UpdateView()
         {
-            labTitle.Text = Picture.FileName;
-            imgPicture.Image = new UIImage(Picture.FullFilePath);
+            labTitle.Text = System.IO.Path.GetFileName(Picture.LocalFilename);
+            imgPicture.Image = new UIImage(Picture.LocalFilename);
         }
 
         /// <summary>
