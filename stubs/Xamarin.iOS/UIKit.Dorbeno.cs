@@ -9,8 +9,6 @@ namespace UIKit
 {
 	public partial class UIView
 	{
-		public UIView(IntPtr handle) { }
-
 		public virtual UIColor TintColor { get; set; }
 
 		/// <summary>The size the text takes at the given width, wrapped onto as many lines as it needs.</summary>
@@ -62,23 +60,14 @@ namespace UIKit
 
 	public partial class UISegmentedControl : UIControl
 	{
-		public UISegmentedControl() { }
 		public UISegmentedControl(IntPtr handle) { }
 		public UISegmentedControl(CGRect frame) : base(frame) { }
 
-		/// <summary>-1 when no segment is selected. Setting it raises nothing, as on the device.</summary>
-		public virtual nint SelectedSegment { get; set; } = -1;
 	}
 
 	public partial class UISwitch : UIControl
 	{
-		public UISwitch() { }
 		public UISwitch(IntPtr handle) { }
-		public UISwitch(CGRect frame) : base(frame) { }
-
-		public virtual bool On { get; set; }
-
-		public virtual void SetState(bool newState, bool animated) => On = newState;
 	}
 
 	public partial class UICollectionViewSource : NSObject
@@ -88,15 +77,10 @@ namespace UIKit
 
 	public partial class UICollectionView : UIScrollView
 	{
-		public UICollectionView() { }
 		public UICollectionView(IntPtr handle) { }
-		public UICollectionView(CGRect frame) : base(frame) { }
 	}
 
 	public partial class UICollectionViewCell : UIView
 	{
-		public UICollectionViewCell() { }
-		public UICollectionViewCell(IntPtr handle) { }
-		public UICollectionViewCell(CGRect frame) : base(frame) { }
 	}
 }

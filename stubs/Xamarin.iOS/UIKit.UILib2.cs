@@ -57,28 +57,10 @@ namespace UIKit
 		public virtual UIControlContentVerticalAlignment ContentVerticalAlignment { get; set; }
 	}
 
-	public partial class UIButton
-	{
-		readonly Dictionary<UIControlState, UIImage> images = new Dictionary<UIControlState, UIImage>();
-
-		public void SetImage(UIImage image, UIControlState forState)
-		{
-			images[forState] = image;
-			if (forState == UIControlState.Normal) ImageView.Image = image;
-		}
-
-		public UIImage ImageForState(UIControlState state) => images.TryGetValue(state, out var i) ? i : null;
-	}
-
 	public partial class UITableView
 	{
 		public virtual UIView TableHeaderView { get; set; }
 		public virtual UIView TableFooterView { get; set; }
-	}
-
-	public partial class UITableViewCell
-	{
-		public virtual UIView BackgroundView { get; set; }
 	}
 
 	public partial class UINavigationController
@@ -142,31 +124,6 @@ namespace UIKit
 		public void AddAction(UIAlertAction action) => actions.Add(action);
 
 		public override void ViewDidAppear(bool animated) => Console.WriteLine("[alert] " + Title + ": " + Message);
-	}
-
-	/// <summary>The old alert view: Show prints its title and message.</summary>
-	public partial class UIAlertView : UIView
-	{
-		public UIAlertView(string title, string message, NSObject del, string cancelButtonTitle, params string[] otherButtons)
-		{
-			Title = title;
-			Message = message;
-			CancelButtonTitle = cancelButtonTitle;
-			OtherButtons = otherButtons ?? new string[0];
-		}
-
-		public string Title { get; set; }
-		public string Message { get; set; }
-		public string CancelButtonTitle { get; }
-		public string[] OtherButtons { get; }
-
-		public void Show() => Console.WriteLine("[alert] " + Title + ": " + Message);
-	}
-
-	public partial class UIButtonEventArgs : EventArgs
-	{
-		public UIButtonEventArgs(nint buttonIndex) { ButtonIndex = buttonIndex; }
-		public nint ButtonIndex { get; }
 	}
 
 	/// <summary>An action sheet: keeps its buttons; ShowInView prints its title and buttons.</summary>
@@ -239,14 +196,11 @@ namespace CoreGraphics
 {
 	public partial class CGContext
 	{
-		public CGColor StrokeColor { get; private set; }
-		public void SetStrokeColor(CGColor color) => StrokeColor = color;
 
 		// Paths and painting: nothing is drawn.
 		public void AddRect(CGRect rect) { }
 		public void AddEllipseInRect(CGRect rect) { }
 		public void AddLineToPoint(nfloat x, nfloat y) { }
 		public void FillPath() { }
-		public void StrokePath() { }
 	}
 }
