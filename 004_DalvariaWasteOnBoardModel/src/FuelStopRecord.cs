@@ -8,6 +8,7 @@ namespace Dalvaria.WasteOnBoard.Model
 	{
 		public string FuelStationId;
 		public string FuelStationName;
+		public DateTime FuelStopAt;
 
 		/// <summary>
 		/// Odometer, cost and quantity are each held both as entered text and as a parsed number;

@@ -5,7 +5,6 @@ using UIKit;
 
 using MyScanApiHelperBinding;
 using MyZBar;
-using Util;
 
 namespace WasteOnBoard.BinSerialTracking
 {

@@ -4,7 +4,6 @@ using UIKit;
 using CoreGraphics;
 using Dalvaria.WasteOnBoard.Model.BinTracking;
 using Dalvaria.WasteOnBoard.Model;
-using WasteOnBoard.Extensions;
 using System.Drawing;
 
 namespace WasteOnBoard.BinSerialTracking

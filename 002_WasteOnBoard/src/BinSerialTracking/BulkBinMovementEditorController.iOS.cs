@@ -4,7 +4,6 @@ using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.BinTracking;
 using Dalvaria.WasteOnBoard.Model.Bulk;
-using Dalvaria.WasteOnBoard.Model.Common;
 using Dalvaria.WasteOnBoard.UILib;
 using Dalvaria.WasteOnBoard.Util;
 

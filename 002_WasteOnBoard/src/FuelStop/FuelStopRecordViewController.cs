@@ -50,7 +50,7 @@ namespace WasteOnBoard.FuelStop
 			labTime.Text = data.FuelStopAt.ToString("t");
 			labFuelStationName.Text = data.FuelStationName;
 			// Litres always show two decimals after a leading space, as in " 12.50 Litres".
-			labQtyInLitres.Text = data.QtyInLitres.ToString(" 0.00 Litres");
+			labQtyInLitres.Text = data.QtyInLitresFloat.ToString(" 0.00 Litres");
 			
 			if (ShowJobNumber == true)
 			{
@@ -62,7 +62,7 @@ namespace WasteOnBoard.FuelStop
 			}
 
 			// Cost uses grouping and two decimals, for example 1234.5 gives "$1,234.50".
-			labCost.Text = string.Format("${0:#,0.00}", data.FuelCost);
+			labCost.Text = string.Format("${0:#,0.00}", data.CostFloat);
 		}
 	}
 }

@@ -5,10 +5,6 @@ using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.UILib;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
-using Dalvaria.WasteOnBoard.UILib.MyTables;
-using Dalvaria.WasteOnBoard.UILib.Styles;
-using WasteOnBoard.Helper;
-using WasteOnBoard.UIReusableLib;
 
 using Timer = System.Timers.Timer;
 using Dalvaria.WasteOnBoard.Model.Gully;

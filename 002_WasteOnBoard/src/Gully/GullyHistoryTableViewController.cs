@@ -3,8 +3,6 @@ using System.Linq;
 using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.UILib.MyTables;
-using WasteOnBoard.UIReusableLib;
 using Dalvaria.WasteOnBoard.Model.Gully;
 
 namespace WasteOnBoard.Gully

@@ -4,12 +4,9 @@ using Foundation;
 using UIKit;
 
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Logic.Settings;
 
 using WasteOnBoard.GpsTrack;
-using Util;
 
-using BigTed;
 
 namespace WasteOnBoard.Map
 {

@@ -3,15 +3,10 @@ using System.Linq;
 using System.Globalization;
 using Foundation;
 using UIKit;
-using Util;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Model.Jobs.TipSite;
 using Dalvaria.WasteOnBoard.UILib;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
 using WasteOnBoard.DORBENO.Break;
-using WasteOnBoard.DORBENO.RouteDetail;
-using WOB.Resources.AppResource;
-using WOB.Resources.MyJobs;
 
 namespace WasteOnBoard.RouteDetail
 {

@@ -4,23 +4,16 @@ using System.Drawing;
 using System.Linq;
 using Foundation;
 using UIKit;
-using Util;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Model.Jobs;
 using WasteOnBoard.DORBENO.Break;
 using Dalvaria.WasteOnBoard.Model.EBA;
 using WasteOnBoard.DORBENO.Home;
 using WasteOnBoard.DORBENO.Home.Cards;
 using WasteOnBoard.DORBENO.JobDetail;
-using WasteOnBoard.DORBENO.ProgressSetup;
 using WasteOnBoard.JobDetail;
 using Dalvaria.WasteOnBoard.UILib;
-using WasteOnBoard.UIControls;
 using WasteOnBoard.UIViewControllers;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
-using WasteOnBoard.DORBENO.ProgressSetup.Cards;
-using WOB.Resources.AppResource;
-using Dalvaria.WasteOnBoard.WasteOnBoardResources;
 
 namespace WasteOnBoard.RouteDetail
 {

@@ -2,11 +2,8 @@ using System;
 using System.CodeDom.Compiler;
 using Foundation;
 using UIKit;
-using Dalvaria.WasteOnBoard.Logic.Utils;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
-using WasteOnBoard.Helper;
-using WasteOnBoard.Messages;
 
 namespace WasteOnBoard.RouteDetail
 {
@@ -38,15 +35,15 @@ namespace WasteOnBoard.RouteDetail
 
         public void UpdateView()
         {
-            if (_route.Code == "")
+            if (_route.Number == "")
             {
-                lblRouteNr.Text = _route.VehicleRegistration;
+                lblRouteNr.Text = _session.TruckNr;
             }
             else
             {
-                lblRouteNr.Text = _route.Code;
+                lblRouteNr.Text = _route.Number;
             }
-            lblDescription.Text = _route.Description;
+            lblDescription.Text = _route.DisplayName;
         }
         protected RouteInfoCard(IntPtr handle)
             : base(handle)

@@ -4,7 +4,6 @@ using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
-using WasteOnBoard.Helper;
 
 namespace WasteOnBoard.RouteDetail
 {
@@ -35,15 +34,15 @@ namespace WasteOnBoard.RouteDetail
 
         public void UpdateView()
         {
-            if(_route.Code == "")
+            if(_route.Number == "")
             {
-                lblRouteNr.Text = _route.VehicleRegistration;
+                lblRouteNr.Text = _session.TruckNr;
             }
             else
             {
-                lblRouteNr.Text = _route.Code;
+                lblRouteNr.Text = _route.Number;
             }
-            lblDescription.Text = _route.Description;
+            lblDescription.Text = _route.DisplayName;
         }
         protected RouteInfoCardForLines(IntPtr handle)
             : base(handle)

@@ -4,11 +4,9 @@ using MonoTouch.Dialog;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.EBA;
-using Dalvaria.WasteOnBoard.Util.Logger;
 using WasteOnBoard.Helper;
 using WasteOnBoard.JobDetail.Transport;
 using WasteOnBoard.UIViewControllers;
-using Xamarin.GoogleAnalytics.iOS;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
 
 namespace WasteOnBoard.RouteDetail

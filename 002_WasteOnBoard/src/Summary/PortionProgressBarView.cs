@@ -34,6 +34,18 @@ namespace WasteOnBoard.Summary
 				return m_portions;
 			}
 		}
+		/// <summary>
+		/// Shows one segment of the given percent.
+		/// </summary>
+		public int Progress
+		{
+			set
+			{
+				m_portions.Clear();
+				m_portions.Add(new Portion("Progress", value, UIColor.Green));
+				SetNeedsDisplay();
+			}
+		}
         public override void Draw (CGRect rect)
 		{
 			Tool.EntryPoint();

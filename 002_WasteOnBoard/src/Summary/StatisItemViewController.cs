@@ -52,14 +52,14 @@ namespace WasteOnBoard.Summary
 
 		public void Update (SessionStatisticsItem data)
 		{
-			labTitle.Text = data.Title;
-			labScheduled.Text = data.ScheduledJobs.ToString ();
-            labCompleted.Text = data.CompletedJobs.ToString();
-			labFailed.Text = data.FailedJobs.ToString ();
-			labPending.Text = data.PendingJobs.ToString ();
+			labTitle.Text = data.Name;
+			labScheduled.Text = data.ScheduledCount.ToString ();
+            labCompleted.Text = data.CompletedCount.ToString();
+			labFailed.Text = data.FailedCount.ToString ();
+			labPending.Text = data.PendingCount.ToString ();
 			// Progress is taken as a fraction from 0 to 1 and scaled to percent, e.g. 0.456
 			// becomes 45 after the int cast.
-			m_progressBar.Progress = (int)(data.Progress * 100);
+			m_progressBar.Progress = (int)(data.CompletedPercentage * 100);
 		}
 	}
 }

@@ -5,13 +5,8 @@ using CoreGraphics;
 using Foundation;
 using UIKit;
 
-using Dalvaria.WasteOnBoard.Logic.Impl;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib;
-using WasteOnBoard.Conversion;
-using Logic.Tracking;
-using UaTrackerCommon;
-using UaTrackingCommmunity;
 using System.Globalization;
 
 

@@ -4,6 +4,7 @@ using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib;
+using MyCardView = Dalvaria.WasteOnBoard.UILib.MyCardView;
 
 namespace WasteOnBoard.Tip
 {

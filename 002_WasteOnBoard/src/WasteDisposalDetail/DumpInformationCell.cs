@@ -6,12 +6,8 @@ namespace WasteOnBoard.WasteDisposalDetail
     using Foundation;
     using UIKit;
     using Dalvaria.WasteOnBoard.Model;
-    using Dalvaria.WasteOnBoard.Model.Replica;
-    using Dalvaria.WasteOnBoard.Model.Replica.Detail.WasteDisposal;
-    using Dalvaria.WasteOnBoard.Model.Resources;
     using Dalvaria.WasteOnBoard.Model.WasteDisposal;
     using Dalvaria.WasteOnBoard.Util;
-    using Dalvaria.WasteOnBoard.Resources;
     using Dalvaria.WasteOnBoard.UILib.MyCardView;
 
 

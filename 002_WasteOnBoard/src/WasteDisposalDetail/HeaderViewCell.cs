@@ -5,7 +5,6 @@ namespace WasteOnBoard.WasteDisposalDetail
     using UIKit;
     using Dalvaria.WasteOnBoard.Model;
     using Dalvaria.WasteOnBoard.Util;
-    using Dalvaria.WasteOnBoard.Util.Components;
     using Dalvaria.WasteOnBoard.UILib.MyCardView;
     using Dalvaria.WasteOnBoard.Model.WasteDisposal;
 

@@ -4,10 +4,7 @@ using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.WasteDisposal;
-using Dalvaria.WasteOnBoard.UILib.Styles;
-using Dalvaria.WasteOnBoard.UILib.MyTables;
 using Dalvaria.WasteOnBoard.UILib;
-using WasteOnBoard.UIReusableLib;
 
 namespace WasteOnBoard.WasteDisposalList
 {

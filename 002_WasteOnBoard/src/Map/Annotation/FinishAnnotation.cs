@@ -7,6 +7,10 @@ namespace WasteOnBoard.Map.Annotation
 {
 	public partial class FinishAnnotation : MKAnnotation
 	{
+		readonly CLLocationCoordinate2D _clCoordinate;
+
+		public override CLLocationCoordinate2D Coordinate => _clCoordinate;
+
 		public FinishAnnotation(CLLocationCoordinate2D clCoordinate)
 		{
 			_clCoordinate = clCoordinate;

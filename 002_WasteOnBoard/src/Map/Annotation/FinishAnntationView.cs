@@ -3,7 +3,6 @@ using Foundation;
 using MapKit;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
-using WasteOnBoard.UIReusableLib;
 
 namespace WasteOnBoard.Map.Annotation
 {

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 
 using WasteOnBoard.DORBENO.Activity;
-using WasteOnBoard.DORBENO.Viewmodels.Activity;
 
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Activity;
