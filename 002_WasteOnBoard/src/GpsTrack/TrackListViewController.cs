@@ -49,7 +49,7 @@ namespace WasteOnBoard.GpsTrack
 		/// </summary>
 		private void HandleDeviceLocationProviderLocationUpdated (object sender, Dalvaria.WasteOnBoard.Model.Location.LocationUpdatedEventAgrs e)
 		{
-			if (DataModel.Current.LocationProvider.Recorder.IsRecording) {
+			if (Device.GpsRecorder.IsRecording) {
 				this.UpdateList ();
 			}
 		}
@@ -83,7 +83,7 @@ namespace WasteOnBoard.GpsTrack
 			// The table is reloaded even when the data source has no session yet.
 			this.tableView.ReloadData();
 			
-			if (DataModel.Current.LocationProvider.Recorder.IsRecording)
+			if (Device.GpsRecorder.IsRecording)
 			{
 				if (this.tableView.NumberOfSections() > 0 && this.tableView.NumberOfRowsInSection(0) > 0)
 				{
@@ -102,9 +102,9 @@ namespace WasteOnBoard.GpsTrack
 					DateTime thisMonthBegin = new DateTime(now.Year, now.Month, 1);
 					// The section follows the grouping in TrackListViewSource: 1 this month, 2
 					// last month, 3 earlier.
-					if (this.m_dataSource.SelectedTrack.DateInfo.Date >= thisMonthBegin) {
+					if (this.m_dataSource.SelectedTrack.EndTime.Date >= thisMonthBegin) {
 						section = 1;
-					} else if (this.m_dataSource.SelectedTrack.DateInfo.Date >= thisMonthBegin.AddMonths(-1)) {
+					} else if (this.m_dataSource.SelectedTrack.EndTime.Date >= thisMonthBegin.AddMonths(-1)) {
 						section = 2;
 					} else {
 						section = 3;
@@ -116,7 +116,7 @@ namespace WasteOnBoard.GpsTrack
 					if (row >= 0) {
 						var selectedTrackIndex = NSIndexPath.FromItemSection((int)row, (int)section);
 				
-						this.tableView.SelectRow(selectedTrackIndex, true, Util.MyHelper.IsiPad ? UITableViewScrollPosition.Top : UITableViewScrollPosition.Bottom);
+						this.tableView.SelectRow(selectedTrackIndex, true, UIDevice.CurrentDevice.UserInterfaceIdiom == UIUserInterfaceIdiom.Pad ? UITableViewScrollPosition.Top : UITableViewScrollPosition.Bottom);
 					}
 				}
 			}

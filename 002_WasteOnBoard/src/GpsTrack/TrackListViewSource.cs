@@ -52,17 +52,18 @@ namespace WasteOnBoard.GpsTrack
 				List<TrackInfo> earlierMonthTrackList = new List<TrackInfo>();
 				
 				// Recording tracks are added as they are, without date sorting.
-				recordingTrackList.AddRange(session.GpsTrackBegin.Recording);
+				if (Device.GpsRecorder.IsRecording)
+					recordingTrackList.Add(Device.GpsRecorder.Track.Info);
 
 				// Each archive group is sorted newest first.
-				thisMonthTrackList.AddRange(session.GpsTrackBegin.Archive.TrackArray.Where(x => x.DateInfo.Date >= thisMonthBegin));
-				thisMonthTrackList = thisMonthTrackList.OrderByDescending(x => x.DateInfo.Date).ToList();
+				thisMonthTrackList.AddRange(Device.GpsTrackManager.TrackInfoList.Where(x => !recordingTrackList.Contains(x)).Where(x => x.EndTime.Date >= thisMonthBegin));
+				thisMonthTrackList = thisMonthTrackList.OrderByDescending(x => x.EndTime.Date).ToList();
 				
-				lastMonthTrackList.AddRange(session.GpsTrackBegin.Archive.TrackArray.Where(x => x.DateInfo.Date >= lastMonthBegin && x.DateInfo.Date < lastMonthEnd));
-				lastMonthTrackList = lastMonthTrackList.OrderByDescending(x => x.DateInfo.Date).ToList();
+				lastMonthTrackList.AddRange(Device.GpsTrackManager.TrackInfoList.Where(x => !recordingTrackList.Contains(x)).Where(x => x.EndTime.Date >= lastMonthBegin && x.EndTime.Date < lastMonthEnd));
+				lastMonthTrackList = lastMonthTrackList.OrderByDescending(x => x.EndTime.Date).ToList();
 
-				earlierMonthTrackList.AddRange(session.GpsTrackBegin.Archive.TrackArray.Where(x => x.DateInfo.Date < earlierMonthEnd));
-				earlierMonthTrackList = earlierMonthTrackList.OrderByDescending(x => x.DateInfo.Date).ToList();
+				earlierMonthTrackList.AddRange(Device.GpsTrackManager.TrackInfoList.Where(x => !recordingTrackList.Contains(x)).Where(x => x.EndTime.Date < earlierMonthEnd));
+				earlierMonthTrackList = earlierMonthTrackList.OrderByDescending(x => x.EndTime.Date).ToList();
 				
 				var sections = new List<List<TrackInfo>>();
 				sections.Add (recordingTrackList);
