@@ -113,6 +113,7 @@ namespace Dalvaria.WasteOnBoard.Model
         private List<Code> m_binTypes;
 
         private List<Code> m_wasteTypes;
+        private List<Code> m_materialCodes;
 
         private List<ServiceType> m_serviceTypes;
 
@@ -1077,6 +1078,14 @@ namespace Dalvaria.WasteOnBoard.Model
         public List<Code> WasteTypes
         {
             get { return m_wasteTypes; }
+        }
+
+        /// <summary>
+        /// Weighing protocols (material codes).
+        /// </summary>
+        public List<Code> MaterialCodes
+        {
+            get { return m_materialCodes; }
         }
 
         public List<ServiceType> ServiceTypes

@@ -36,15 +36,15 @@ namespace WasteOnBoard.ConfigEditor
             item = new ConfigItem ()
             {
                 Title = "Waste Types",
-                Detail = Util.MyHelper.GetCodeListDescription (session.WasteCodes2),
-                Data = session.WasteCodes2
+                Detail = Util.MyHelper.GetCodeListDescription (session.WasteTypes),
+                Data = session.WasteTypes
 			};
 			m_configItems.Add (item);
             item = new ConfigItem ()
             {
                 Title = "Waste Container Types",
-                Detail = Util.MyHelper.GetCodeListDescription (session.ContainerCodes),
-                Data = session.ContainerCodes
+                Detail = Util.MyHelper.GetCodeListDescription (session.BinTypes),
+                Data = session.BinTypes
 			};
 			m_configItems.Add (item);
             item = new ConfigItem ()
@@ -69,9 +69,9 @@ namespace WasteOnBoard.ConfigEditor
 				// Indexes 0 to 2 match the order of the constructor; adding or moving an item
 				// there must be done here as well.
 				ConfigItem item = m_configItems[0];
-				item.Detail = Util.MyHelper.GetCodeListDescription (value.WasteCodes);
+				item.Detail = Util.MyHelper.GetCodeListDescription (value.WasteTypes);
 				item = m_configItems[1];
-				item.Detail = Util.MyHelper.GetCodeListDescription (value.ContainerCodes);
+				item.Detail = Util.MyHelper.GetCodeListDescription (value.BinTypes);
 				item = m_configItems[2];
 				item.Detail = Util.MyHelper.GetCodeListDescription (value.MaterialCodes);
 			}
