@@ -78,4 +78,31 @@ namespace MapKit
 	{
 		public virtual MKMapRect BoundingMapRect { get; set; }
 	}
+
+	/// <summary>A shape made of points: keeps them.</summary>
+	public partial class MKMultiPoint : MKOverlay
+	{
+		protected CLLocationCoordinate2D[] coordinates = new CLLocationCoordinate2D[0];
+
+		public nint PointCount => coordinates.Length;
+
+		public CLLocationCoordinate2D[] GetCoordinates(nint first, nint count)
+		{
+			var result = new CLLocationCoordinate2D[(int)count];
+			Array.Copy(coordinates, (int)first, result, 0, (int)count);
+			return result;
+		}
+	}
+
+	/// <summary>A line through the given coordinates.</summary>
+	public partial class MKPolyline : MKMultiPoint
+	{
+		public static MKPolyline FromCoordinates(CLLocationCoordinate2D[] coords)
+		{
+			var line = new MKPolyline { coordinates = (CLLocationCoordinate2D[])coords.Clone() };
+			if (coords.Length > 0)
+				line.SetCoordinate(coords[coords.Length / 2]);
+			return line;
+		}
+	}
 }

@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using MapKit;
 using CoreLocation;
 using UIKit;
 using PolylineEncoder.Pcl.Net.Models;
 using PolylineEncoder.Pcl.Net;
+using Dalvaria.WasteOnBoard.Model.GpsTrack;
+using Dalvaria.WasteOnBoard.Model.Location;
 
 namespace WasteOnBoard.Map.Wrappers
 {
@@ -62,9 +65,15 @@ namespace WasteOnBoard.Map.Wrappers
 			}
 		}
 
+		/// <summary>
+		/// The route's points, decoded from the encoded polyline it was made with.
+		/// </summary>
+		public List<CLLocationCoordinate2D> Coordinates { get; private set; }
+
 		public RoutePolyLineWrapper(string encodedString)
 		{
 			_syncroot = new object();
+			Coordinates = new TrackEncoder().DecodePoints(encodedString).Select(p => new CLLocationCoordinate2D(p.Location.Latitude, p.Location.Longitude)).ToList();
 		}
 
 		private void CalculateBoundingMapRect()
@@ -79,7 +88,7 @@ namespace WasteOnBoard.Map.Wrappers
 			lock (_syncroot)
 			{
 				//Distance is the diagonal distance drawn from top-left corner to the bottom-right corner (not bearing based though!!)
-				Distance = Util.Location.GetDistance(minY, minX, maxY, maxX);
+				Distance = GpsUtil.DistanceBetweenPoints(new LocationData(minY, minX), new LocationData(maxY, maxX));
 			}
 
 			//This might not be the fastest way of doing it... But it's free!!
