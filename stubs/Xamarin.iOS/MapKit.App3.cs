@@ -37,12 +37,6 @@ namespace MapKit
 
 	public partial struct MKMapRect
 	{
-		public MKMapRect(double x, double y, double width, double height)
-		{
-			Origin = new MKMapPoint(x, y);
-			Size = new MKMapSize(width, height);
-		}
-
 		public MKMapPoint Origin { get; set; }
 		public MKMapSize Size { get; set; }
 	}
@@ -58,19 +52,10 @@ namespace MapKit
 		public virtual string Subtitle => null;
 	}
 
-	/// <summary>The view that marks an annotation: keeps its annotation and callout views.</summary>
+	/// <summary>The view that marks an annotation: keeps its callout views.</summary>
 	public partial class MKAnnotationView : UIView
 	{
-		public MKAnnotationView() { }
-		public MKAnnotationView(MKAnnotation annotation, string reuseIdentifier) { Annotation = annotation; ReuseIdentifier = reuseIdentifier; }
-		public MKAnnotationView(IntPtr handle) : this() { }
-
-		public virtual MKAnnotation Annotation { get; set; }
-		public string ReuseIdentifier { get; }
-		public virtual UIImage Image { get; set; }
-		public virtual bool CanShowCallout { get; set; }
 		public virtual UIView LeftCalloutAccessoryView { get; set; }
-		public virtual UIView RightCalloutAccessoryView { get; set; }
 	}
 
 	/// <summary>A shape laid over the map: keeps its bounding rect.</summary>
