@@ -8,60 +8,10 @@ using UIKit;
 
 namespace MapKit
 {
-	/// <summary>A point on the flat world map.</summary>
-	public partial struct MKMapPoint
-	{
-		/// <summary>Width and height of the whole world in map points.</summary>
-		public const double WorldSize = 268435456.0;
-
-		public MKMapPoint(double x, double y) { X = x; Y = y; }
-
-		public double X { get; set; }
-		public double Y { get; set; }
-
-		public static MKMapPoint FromCoordinate(CLLocationCoordinate2D coordinate)
-		{
-			var sin = Math.Sin(coordinate.Latitude * Math.PI / 180.0);
-			var x = (coordinate.Longitude + 180.0) / 360.0 * WorldSize;
-			var y = (0.5 - Math.Log((1 + sin) / (1 - sin)) / (4 * Math.PI)) * WorldSize;
-			return new MKMapPoint(x, y);
-		}
-	}
-
-	public partial struct MKMapSize
-	{
-		public MKMapSize(double width, double height) { Width = width; Height = height; }
-		public double Width { get; set; }
-		public double Height { get; set; }
-	}
-
-	public partial struct MKMapRect
-	{
-		public MKMapPoint Origin { get; set; }
-		public MKMapSize Size { get; set; }
-	}
-
-	/// <summary>A point of interest on a map: keeps its coordinate.</summary>
-	public partial class MKAnnotation : NSObject
-	{
-		CLLocationCoordinate2D coordinate;
-
-		public virtual CLLocationCoordinate2D Coordinate => coordinate;
-		public virtual void SetCoordinate(CLLocationCoordinate2D value) => coordinate = value;
-		public virtual string Title => null;
-		public virtual string Subtitle => null;
-	}
-
 	/// <summary>The view that marks an annotation: keeps its callout views.</summary>
 	public partial class MKAnnotationView : UIView
 	{
 		public virtual UIView LeftCalloutAccessoryView { get; set; }
-	}
-
-	/// <summary>A shape laid over the map: keeps its bounding rect.</summary>
-	public partial class MKOverlay : MKAnnotation
-	{
-		public virtual MKMapRect BoundingMapRect { get; set; }
 	}
 
 	/// <summary>A shape made of points: keeps them.</summary>
@@ -70,6 +20,23 @@ namespace MapKit
 		protected CLLocationCoordinate2D[] coordinates = new CLLocationCoordinate2D[0];
 
 		public nint PointCount => coordinates.Length;
+
+		/// <summary>The map rect around the points.</summary>
+		public override MKMapRect BoundingMapRect
+		{
+			get {
+				if (coordinates.Length == 0) return new MKMapRect();
+				double minX = double.MaxValue, minY = double.MaxValue, maxX = double.MinValue, maxY = double.MinValue;
+				foreach (var c in coordinates) {
+					var p = MKMapPoint.FromCoordinate(c);
+					minX = Math.Min(minX, p.X); minY = Math.Min(minY, p.Y); maxX = Math.Max(maxX, p.X); maxY = Math.Max(maxY, p.Y);
+				}
+				return new MKMapRect(minX, minY, maxX - minX, maxY - minY);
+			}
+		}
+
+		/// <summary>The middle point of the shape.</summary>
+		public CLLocationCoordinate2D Coordinate => coordinates.Length == 0 ? new CLLocationCoordinate2D() : coordinates[coordinates.Length / 2];
 
 		public CLLocationCoordinate2D[] GetCoordinates(nint first, nint count)
 		{
@@ -84,10 +51,7 @@ namespace MapKit
 	{
 		public static MKPolyline FromCoordinates(CLLocationCoordinate2D[] coords)
 		{
-			var line = new MKPolyline { coordinates = (CLLocationCoordinate2D[])coords.Clone() };
-			if (coords.Length > 0)
-				line.SetCoordinate(coords[coords.Length / 2]);
-			return line;
+			return new MKPolyline { coordinates = (CLLocationCoordinate2D[])coords.Clone() };
 		}
 	}
 }

@@ -60,10 +60,10 @@ namespace MapKit
 		public virtual string Subtitle => null;
 	}
 
-	/// <summary>An overlay gives the map rect it covers.</summary>
-	public abstract partial class MKOverlay : NSObject
+	/// <summary>An overlay gives the map rect it covers (none unless a subclass tells it).</summary>
+	public partial class MKOverlay : NSObject
 	{
-		public abstract MKMapRect BoundingMapRect { get; }
+		public virtual MKMapRect BoundingMapRect { get; set; }
 	}
 
 	/// <summary>Draws an overlay: points are map points measured from the overlay's bounding rect origin.</summary>

@@ -8,21 +8,10 @@ namespace UIKit
 {
 	public enum UITableViewCellEditingStyle { None, Delete, Insert }
 
-	public partial class UIView
-	{
-		public UIView(IntPtr handle) : this() { }
-	}
-
 	public partial class UITableViewSource
 	{
 		public virtual void CommitEditingStyle(UITableView tableView, UITableViewCellEditingStyle editingStyle, NSIndexPath indexPath) { }
 		public virtual void MoveRow(UITableView tableView, NSIndexPath sourceIndexPath, NSIndexPath destinationIndexPath) { }
-	}
-
-	/// <summary>A row of segments: keeps the selected one.</summary>
-	public partial class UISegmentedControl : UIControl
-	{
-		public virtual nint SelectedSegment { get; set; } = -1;
 	}
 
 	/// <summary>A progress bar: keeps its progress (0 to 1).</summary>
@@ -33,25 +22,6 @@ namespace UIKit
 
 	public partial class UIDocumentInteractionControllerDelegate : NSObject
 	{
-	}
-
-	/// <summary>The bar items a controller shows in its navigation bar: keeps what is set.</summary>
-	public partial class UINavigationItem : NSObject
-	{
-		public string Title { get; set; }
-		public UIBarButtonItem LeftBarButtonItem { get; set; }
-		public UIBarButtonItem RightBarButtonItem { get; set; }
-	}
-
-	public partial class UIViewController
-	{
-		UINavigationItem navigationItem;
-		public UINavigationItem NavigationItem => navigationItem ?? (navigationItem = new UINavigationItem { Title = Title });
-	}
-
-	public partial class UINavigationController
-	{
-		public UIViewController PopViewControllerAnimated(bool animated) => PopViewController(animated);
 	}
 
 	public partial class UIBezierPath
