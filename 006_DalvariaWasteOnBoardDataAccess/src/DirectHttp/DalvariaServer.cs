@@ -84,6 +84,28 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp
         #region Implementation
 
         /// <summary>
+        /// Posts the request XML to the server and reads its XML answer; one exchange at a time.
+        /// </summary>
+        public XPathDocument Send(string requestXml)
+        {
+            lock (m_connLock)
+            {
+                var req = (HttpWebRequest)WebRequest.Create(m_serverUrl);
+                req.Method = "POST";
+                req.ContentType = "text/xml; charset=utf-8";
+                req.Timeout = m_requestTimeout;
+                req.ReadWriteTimeout = m_requestTimeout;
+                var body = System.Text.Encoding.UTF8.GetBytes(requestXml);
+                req.ContentLength = body.Length;
+                using (var stream = req.GetRequestStream())
+                    stream.Write(body, 0, body.Length);
+                using (var resp = req.GetResponse())
+                using (var stream = resp.GetResponseStream())
+                    return new XPathDocument(stream);
+            }
+        }
+
+        /// <summary>
         /// Adds the query string to the request before it is sent.
         /// </summary>
         private void AttachQueryString(HttpWebRequest req, string query)

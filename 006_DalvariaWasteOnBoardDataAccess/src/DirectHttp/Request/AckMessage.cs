@@ -22,6 +22,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
         public AckMessage(string sessionKey, string ackId)
             : base(sessionKey, "")
         {
+            AckId = ackId;
         }
 
         #endregion

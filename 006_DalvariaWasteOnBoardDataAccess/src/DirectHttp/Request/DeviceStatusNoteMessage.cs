@@ -20,5 +20,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request {
         /// Exposes the same instance held in the field, not a copy.
         /// </summary>
         public VehicleDefectItem Defect { get { return this.m_defect; }}
+
+        public DeviceStatusNoteMessage(string sessionKey, VehicleDefectItem defect)
+            : base(sessionKey, "DEVICESTATUSNOTE") {
+            this.m_defect = defect;
+        }
     }
 }

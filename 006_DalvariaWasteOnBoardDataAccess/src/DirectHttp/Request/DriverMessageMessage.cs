@@ -14,6 +14,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
         public DriverMessageMessage(string sessionKey, DriverMessage msg)
             : base(sessionKey, "REPLY")
         {
+            m_driverMessage = msg;
+            RequireAckFromServer = true;
         }
 
         #region Ack From Server
@@ -23,6 +25,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
         /// </summary>
         protected override void OnGotAckFromServer()
         {
+            m_driverMessage.Status = DriverMessageStatus.Delivered;
         }
 
         #endregion

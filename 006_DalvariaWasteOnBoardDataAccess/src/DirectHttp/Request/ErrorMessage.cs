@@ -14,6 +14,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
         public ErrorMessage(string sessionKey, string queueId, string itemId, string errorCode)
             : base(sessionKey, "ERROR")
         {
+            QueueId = queueId;
+            ItemId = itemId;
+            ErrorCode = errorCode;
         }
 
         #endregion

@@ -69,6 +69,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
             PreferredSendTime = DateTime.MaxValue;
             // Never null after construction, so Data can be read without a null check.
             m_data = new Dictionary<string, string>();
+            lock (m_idLock)
+                m_id = (++m_prevIdCount).ToString();
         }
 
         public Message(string sessionKey, string processName)
@@ -144,7 +146,12 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
         public bool GotAck
         {
             get { return m_gotAck; }
-            internal set { m_gotAck = value; }
+            internal set
+            {
+                m_gotAck = value;
+                if (value)
+                    OnGotAckFromServer();
+            }
         }
 
         /// <summary>
