@@ -155,10 +155,12 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public virtual string MediaType
         {
+            get { return m_mediaType; }
             set { m_mediaType = value; }
         }
         public byte[] MediaData
         {
+            get { return m_mediaData; }
             set { m_mediaData = value; }
         }
         #endregion

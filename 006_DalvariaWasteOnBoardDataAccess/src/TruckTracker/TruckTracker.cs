@@ -157,6 +157,17 @@ namespace Dalvaria.WasteOnBoard.DataAccess.TruckTracker {
         
         /// <remarks/>
         public TruckTrackerService(string url) {
+            this.Url = url;
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("urn:dalvaria-trucktracker/Authenticate", RequestNamespace="urn:dalvaria-trucktracker", ResponseNamespace="urn:dalvaria-trucktracker", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public string Authenticate(string CompanyId, string Username, string Password) {
+            object[] results = this.Invoke("Authenticate", new object[] {
+                        CompanyId,
+                        Username,
+                        Password});
+            return ((string)(results[0]));
         }
         
         /// <remarks/>
@@ -204,6 +215,16 @@ namespace Dalvaria.WasteOnBoard.DataAccess.TruckTracker {
         }
         
         /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("urn:dalvaria-trucktracker/GetTrucksData", RequestNamespace="urn:dalvaria-trucktracker", ResponseNamespace="urn:dalvaria-trucktracker", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public GetTrucksData_TrucksDataRow[] GetTrucksData(string CompanyId, string Username, string Password) {
+            object[] results = this.Invoke("GetTrucksData", new object[] {
+                        CompanyId,
+                        Username,
+                        Password});
+            return ((GetTrucksData_TrucksDataRow[])(results[0]));
+        }
+        
+        /// <remarks/>
         public void GetTrucksDataAsync(string CompanyId, string Username, string Password) {
         }
         
@@ -212,6 +233,19 @@ namespace Dalvaria.WasteOnBoard.DataAccess.TruckTracker {
         }
         
         private void OnGetTrucksDataCompleted(object arg) {
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("urn:dalvaria-trucktracker/SendMessageToDrivers", RequestNamespace="urn:dalvaria-trucktracker", ResponseNamespace="urn:dalvaria-trucktracker", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public void SendMessageToDrivers(string CompanyId, string Username, string Password, string TruckNum, string TextMessage, string MediaType, [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")] byte[] MediaData) {
+            this.Invoke("SendMessageToDrivers", new object[] {
+                        CompanyId,
+                        Username,
+                        Password,
+                        TruckNum,
+                        TextMessage,
+                        MediaType,
+                        MediaData});
         }
         
         /// <remarks/>
