@@ -257,7 +257,6 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp {
         /// once acknowledged.
         /// </summary>
         private void HandleAnswer(XPathDocument doc, List<Request.Message> batch) {
-            m_xmlDoc = doc;
             var acks = DataAccess.Xml.Ack.Load(doc);
             foreach (var msg in batch) {
                 if (acks.Contains(msg.Id))
@@ -370,6 +369,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp {
         public LoginResult LogIn(DeviceLoginInfo user) {
             try {
                 var doc = SendNow(new LoginMessage(user, null), "Login", user);
+                m_xmlDoc = doc;
                 var nav = doc.CreateNavigator();
                 var error = nav.SelectSingleNode("//Error");
                 if (error != null)
