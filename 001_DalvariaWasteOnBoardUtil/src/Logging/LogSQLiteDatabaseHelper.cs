@@ -26,6 +26,8 @@ namespace Dalvaria.WasteOnBoard.Util
 				if (s_connection == null) {
 					Directory.CreateDirectory(Path.GetDirectoryName(Logger.GetDatabasePathFull));
 					s_connection = new SQLiteConnection(Logger.GetDatabasePathFull);
+					// the log file may be written by another process of the app at the same time
+					s_connection.BusyTimeout = TimeSpan.FromSeconds(10);
 					s_connection.CreateTable<LogItem>();
 				}
 				return s_connection;
@@ -38,12 +40,13 @@ namespace Dalvaria.WasteOnBoard.Util
 				Connection.CreateTable<T>();
 		}
 
+		/// <summary>
+		/// The local store is quick: the work is done before the task is handed back.
+		/// </summary>
 		public Task<bool> Insert<T>(T item)
 		{
-			return Task.Run(() => {
-				lock (s_lock)
-					return Connection.Insert(item) > 0;
-			});
+			lock (s_lock)
+				return Task.FromResult(Connection.Insert(item) > 0);
 		}
 
 		/// <summary>
@@ -59,10 +62,8 @@ namespace Dalvaria.WasteOnBoard.Util
 			where T : LogItem, new()
 		{
 			var levelNames = new HashSet<string>(levels.Select(l => l.ToString()));
-			return Task.Run(() => {
-				lock (s_lock)
-					return Connection.Table<T>().ToList().Where(item => levelNames.Contains(item.Level) && predicate(item)).ToList();
-			});
+			lock (s_lock)
+				return Task.FromResult(Connection.Table<T>().ToList().Where(item => levelNames.Contains(item.Level) && predicate(item)).ToList());
 		}
 
 		/// <summary>
@@ -91,14 +92,13 @@ namespace Dalvaria.WasteOnBoard.Util
 		/// </summary>
 		public Task CacheLog(LogItem log)
 		{
-			return Task.Run(() => {
-				string dir = Path.Combine(LogCacheDir, log.Level ?? "Info");
-				string line = String.Format(Logger.LogTextFormat, log.Level, log.LogTimeStamp, log.Source, log.Message, log.StackTrace);
-				lock (s_lock) {
-					Directory.CreateDirectory(dir);
-					File.AppendAllText(Path.Combine(dir, String.Format("{0:yyyyMMdd}.txt", log.UtcTime)), line + Environment.NewLine);
-				}
-			});
+			string dir = Path.Combine(LogCacheDir, log.Level ?? "Info");
+			string line = String.Format(Logger.LogTextFormat, log.Level, log.LogTimeStamp, log.Source, log.Message, log.StackTrace);
+			lock (s_lock) {
+				Directory.CreateDirectory(dir);
+				File.AppendAllText(Path.Combine(dir, String.Format("{0:yyyyMMdd}.txt", log.UtcTime)), line + Environment.NewLine);
+			}
+			return Task.FromResult(true);
 		}
 	}
 }
