@@ -42,6 +42,7 @@ namespace WasteOnBoard
 		private static bool _testFlightInited;
 		private ILicenseSession _licenseSession;
 		private OperationListViewController _operationList;
+		private Session _session;
 
 		/// <summary>
 		/// The values are the signal numbers that get passed straight to the native sigaction call.
@@ -57,6 +58,7 @@ namespace WasteOnBoard
 
 		public AppDelegateCommon ()
 		{
+			SharedInstance = this;
 		}
 
 		internal static string AppStartSheme { get; }
@@ -106,8 +108,10 @@ namespace WasteOnBoard
 
 		public Session Session
 		{
+			get { return _session; }
 			set
 			{
+				_session = value;
 			}
 		}
 

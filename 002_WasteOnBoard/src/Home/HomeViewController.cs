@@ -775,7 +775,7 @@ namespace WasteOnBoard.Home
 			this.SetBtnStartBreakTitle();
 		}
 
-		void DriversTeam_TeamBreakEnded(object sender, DriversTeam.TeamBreakResultEventArgs e)
+		void DriversTeam_TeamBreakEnded(object sender, Dalvaria.WasteOnBoard.Model.DriversTeam.TeamBreakResultEventArgs e)
 		{
 			LogHelper.Info(LogSource, "DriversTeam_TeamBreakEnded - {0}, {1}", e.Success, e.Message);
 
@@ -793,7 +793,7 @@ namespace WasteOnBoard.Home
 			});
 		}
 
-		void DriversTeam_DriverBreakEnded(object sender, DriversTeam.DriverBreakResultEventArgs e)
+		void DriversTeam_DriverBreakEnded(object sender, Dalvaria.WasteOnBoard.Model.DriversTeam.DriverBreakResultEventArgs e)
 		{
 			LogHelper.Info(LogSource, "DriversTeam_DriverBreakEnded - {0}, {1}", e.Success, e.Message);
 

@@ -16,7 +16,7 @@ namespace WasteOnBoard.JobDetail
     /// identifier.
     /// </summary>
     [Register("BulkBinTrackingCell")]
-    public class BulkBinTrackingCell: UITableViewCell, MyCardView.IUpdatableView
+    public class BulkBinTrackingCell: UITableViewCell, Dalvaria.WasteOnBoard.UILib.MyCardView.IUpdatableView
     {
         #region Constants
 

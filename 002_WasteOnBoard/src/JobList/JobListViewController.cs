@@ -104,22 +104,22 @@ namespace WasteOnBoard.JobList
 
         void HandleJobSiteCollectionUpdated(object sender, CollectionUpdatedArgs e)
         {
-            Logger.TraceMethod(LogSource);
+            Tool.EntryPoint();
         }
 
         void HandleSessionJobRemoteUpdateRequested(object sender, EventArgs e)
         {
-            Logger.TraceMethod(LogSource);
+            Tool.EntryPoint();
         }
 
         void HandleSessionDataSyncStarted(object sender, DataSyncStartedEventArgs e)
         {
-            Logger.TraceMethod(LogSource);
+            Tool.EntryPoint();
         }
 
         void HandleSessionDataSyncEnded(object sender, DataSyncEndedEventArgs e)
         {
-            Logger.TraceMethod(LogSource);
+            Tool.EntryPoint();
         }
 
         void HandleM_jobListDataSourceMoveRowOperationsUpdated(object sender, EventArgs e)
@@ -128,7 +128,7 @@ namespace WasteOnBoard.JobList
 
 	    void HandleJobListDataSourceJobSelected(object sender, JobListDataSource.JobSelectedEventArgs e)
         {
-            Logger.TraceMethod(LogSource);
+            Tool.EntryPoint();
         }
 
         /// <summary>
@@ -139,7 +139,7 @@ namespace WasteOnBoard.JobList
 
         void HandleSessionJobsItemPropertyUpdated(object sender, ItemPropertyUpdatedEventArgs e)
         {
-            Logger.TraceMethod(LogSource);
+            Tool.EntryPoint();
             // Only Job items are forwarded; property updates for any other item type are traced
             // and otherwise ignored.
             if (e.Item is Job)
@@ -148,12 +148,12 @@ namespace WasteOnBoard.JobList
 
         void HandleSessionJobsCollectionUpdated(object sender, CollectionUpdatedArgs e)
         {
-            Logger.TraceMethod(LogSource);
+            Tool.EntryPoint();
         }
 
         void HandleSessionSelectedJobChanged(object sender, EventArgs e)
         {
-            Logger.TraceMethod(LogSource);
+            Tool.EntryPoint();
         }
 
         public void HighlightSelectedJob()
@@ -174,7 +174,7 @@ namespace WasteOnBoard.JobList
 
         private void UpdateJob(Job job)
         {
-            Logger.TraceMethod(LogSource);
+            Tool.EntryPoint();
             // Debug.Print output appears only in debug builds.
             Debug.Print("UPDATING JOB...");
         }
@@ -185,7 +185,7 @@ namespace WasteOnBoard.JobList
 
         private void UpdateList(object obj, EventArgs e)
         {
-            Logger.TraceMethod(LogSource);
+            Tool.EntryPoint();
         }
 
         public override void ViewDidAppear(bool animated)
@@ -204,7 +204,7 @@ namespace WasteOnBoard.JobList
 
         void HandleConfigsUpdated(object sender, EventArgs e)
         {
-            Logger.TraceMethod(LogSource);
+            Tool.EntryPoint();
         }
 
         #endregion

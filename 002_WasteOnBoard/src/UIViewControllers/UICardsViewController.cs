@@ -5,11 +5,12 @@ using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
+using Dalvaria.WasteOnBoard.Util;
 
 namespace WasteOnBoard.UIViewControllers
 {
 	[Register("UICardsViewController")]
-	public class UICardsViewController : UIViewController
+	public class UICardsViewController : UIBaseViewController
     {
         public const int DefaultCardSpace = 20;
         public const int NoneCardSpace = 0;
@@ -130,13 +131,13 @@ namespace WasteOnBoard.UIViewControllers
 
 		public override void ViewDidDisappear(bool animated)
 		{
-			LogHelper.Trace($"[UICardsViewController.ViewDidDisappear] {ViewName}");
+			Logger.Debug(nameof(UICardsViewController), $"[UICardsViewController.ViewDidDisappear] {ViewName}");
 			base.ViewDidDisappear(animated);
 		}
 
 		public override void ViewDidAppear(bool animated)
 		{
-			LogHelper.Trace($"[UICardsViewController.ViewDidAppear] {ViewName}");
+			Logger.Debug(nameof(UICardsViewController), $"[UICardsViewController.ViewDidAppear] {ViewName}");
 			base.ViewDidAppear(animated);
 		}
 
@@ -183,7 +184,7 @@ namespace WasteOnBoard.UIViewControllers
 		{
 			InvokeOnMainThread(() =>
 				   {
-					   _cardsView.AddItem(item);
+					   _cardsView.InsertCard(_cardsView.Items.Count, AsCard(item));
 					   View.LayoutSubviews();
 				   });
 		}
@@ -194,50 +195,20 @@ namespace WasteOnBoard.UIViewControllers
 		internal void UpdateHeader(UIView header)
 		{
 			Header = header;
-			RebuildView(_cardsView.CardItems);
+			RebuildView(_cardsView.Items.Select(c => c.CardView));
 		}
 
 		private void SetupCards()
 		{
-			_cardsView = new MyCardsView(View.Bounds, CardAlignment,
-				(cardsView, item) =>
-				{
-					// Cells are created on demand; the update handler is hooked once, when the
-					// cell is registered.
-					ICardItem cell = null;
-					if (item is NSIndexPath)
-					{
-						var path = (NSIndexPath)item;
-
-						cell = cardsView.TableView.CellAt(path) as ICardItem;
-
-						if (cell == null)
-						{
-							cell = cardsView.RegisterItem(path);
-
-							if (cell != null)
-							{
-								cell.CardItemUpdated += (sender, evt) =>
-								{
-									EvaluateNewPositions(cardsView, path, cell);
-								};
-
-								cell.UpdateView();
-							}
-						}
-					}
-				})
+			_cardsView = new MyCardsView(View.Bounds)
 			{
-				Background = Background,
-				AllowTracking = AllowTracking,
-				TableView = { AllowsSelection = false },
-				TableFooterView = new UIView(),
+				BackgroundColor = Background,
 				ItemSpace = ItemSpace,
 			};
 
             // No visible space between Header and first element.
             Header = new UIView(new CoreGraphics.CGRect(0, 0, UIScreen.MainScreen.Bounds.Size.Width, 0.001f));
-            _cardsView.SectionHeaderView = Header;
+            _cardsView.Header = new CardItemWrapper(Header);
 
 			View.AddSubview(_cardsView);
 			View.SendSubviewToBack(_cardsView);
@@ -264,7 +235,8 @@ namespace WasteOnBoard.UIViewControllers
 					ui_container_views.Add((ICardItem)v);
 		    }
 
-            _cardsView.SetItems(ui_container_views);
+            _cardsView.RemoveAllCards();
+            ui_container_views.ForEach(c => _cardsView.InsertCard(_cardsView.Items.Count, c));
 		}
 
 		/// <summary>
@@ -274,31 +246,51 @@ namespace WasteOnBoard.UIViewControllers
 		public void UpdateCards(IEnumerable<UIView> views)
 		{
 			var enumerable = views as IList<UIView> ?? views.ToList();
-			var removeList = _cardsView.CardItems
-				.Where(c => c is UITableViewCell)
-				.Where(c => (!enumerable.Contains(c))).ToList();
+			var removeList = _cardsView.Items
+				.Where(c => c.CardView is UITableViewCell)
+				.Where(c => (!enumerable.Contains(c.CardView))).ToList();
 
 			var addList = enumerable
 				.Where(c => c is UITableViewCell)
-				.Where(c => (!_cardsView.CardItems.Contains(c))).ToList();
+				.Where(c => (!_cardsView.Items.Any(i => i.CardView == c))).ToList();
 
-			removeList.ForEach(c => _cardsView.RemoveFromCardView(c));
-			addList.ForEach(c => _cardsView.AddItem(c));
+			removeList.ForEach(c => _cardsView.RemoveCard(c));
+			addList.ForEach(c => _cardsView.InsertCard(_cardsView.Items.Count, AsCard(c)));
 		}
 
 		internal void ShowAlert(string header, string message)
 		{
-			AlertHelper.PresentOkAlert(header, message);
+			AppDelegateCommon.SharedInstance.ShowAlert(header, message, "OK");
 		}
 
 		internal void ShowAlert(AlertViewModel avm)
         {
-            AlertHelper.PresentOkAlert(avm.Title, avm.Message);
+            AppDelegateCommon.SharedInstance.ShowAlert(avm.Title, avm.Message, "OK");
+		}
+
+		/// <summary>
+		/// Adds the card at the end; getting View loads the view, which sets up the card view.
+		/// </summary>
+		internal void AddCard(UIView item)
+		{
+			var view = View;
+			_cardsView.InsertCard(_cardsView.Items.Count, AsCard(item));
+			view.LayoutSubviews();
 		}
 
 		public virtual void RemoveCardSafely(UIView item)
 		{
-			_cardsView.RemoveFromCardView(item);
+			var card = _cardsView.Items.FirstOrDefault(c => c.CardView == item);
+			if (card != null)
+				_cardsView.RemoveCard(card);
+		}
+
+		/// <summary>
+		/// A view that is no card item is shown through a wrapper.
+		/// </summary>
+		private static ICardItem AsCard(UIView view)
+		{
+			return view as ICardItem ?? new CardItemWrapper(view);
 		}
 
 		private void ReleaseDesignerOutlets()
