@@ -4,13 +4,8 @@ using UIKit;
 using Dalvaria.WasteOnBoard.UILib.TruckList;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Fleet;
-using Dalvaria.WasteOnBoard.Model.Data;
 using Dalvaria.WasteOnBoard.Model.Settings;
-using Dalvaria.WasteOnBoard.Core;
-using Dalvaria.WasteOnBoard.Core.Data;
-using Dalvaria.WasteOnBoard.Core.View;
 using Dalvaria.WasteOnBoard.UILib;
-using Dalvaria.WasteOnBoard.UIModel;
 
 
 namespace WasteOnBoard.TruckList

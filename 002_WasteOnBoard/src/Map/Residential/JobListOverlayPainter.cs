@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using CoreGraphics;
+using CoreLocation;
 using MapKit;
+using Dalvaria.WasteOnBoard.UILib.GpsTrail;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 
@@ -37,21 +39,16 @@ namespace WasteOnBoard.Map.Residential
             m_overlay.Jobs.ForEach(j => {
                 // Each dot is a square 20 points wide (10 times the scale of 2) with its top-left
                 // corner at the job's map point.
+                var point = m_pointConverter.PointForMapPoint (MKMapPoint.FromCoordinate (new CLLocationCoordinate2D (j.GeoLatitude, j.GeoLongitude)));
                 var rect = new CGRect (
-                                m_pointConverter.ConvertCoordinateToPoint (j.Location).X,
-                                m_pointConverter.ConvertCoordinateToPoint (j.Location).Y,
+                                point.X,
+                                point.Y,
                                 10 * s_scale,
                                 10 * s_scale);
 
-                // A job without an outcome counts as not finished.
-                JobOutcome.Code statusTyple = JobOutcome.Code.NotFinished;
-                JobOutcome status = j.Outcome;
-                if (status != null)
-                {
-                    statusTyple = status.Type;
-                }
+                JobStatus statusTyple = j.JobStatus;
 
-                if (statusTyple == JobOutcome.Code.Finished)
+                if (statusTyple == JobStatus.Completed)
                 {
                     rectOncompleted.Add(rect);
                     return;
@@ -59,13 +56,13 @@ namespace WasteOnBoard.Map.Residential
 
                 // Not-finished jobs are drawn in the failed colour; the uncompleted list is never
                 // filled, so purple never appears.
-                if (statusTyple == JobOutcome.Code.NotFinished)
+                if (statusTyple != JobStatus.RemovedByDispatcher)
                 {
                     rectOnFailed.Add(rect);
                     return;
                 }
 
-                if (statusTyple == JobOutcome.Code.Removed)
+                if (statusTyple == JobStatus.RemovedByDispatcher)
                 {
                     rectRemoved.Add(rect);
                     return;

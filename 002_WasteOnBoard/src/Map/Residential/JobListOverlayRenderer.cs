@@ -1,6 +1,7 @@
 using System;
 using CoreGraphics;
 using MapKit;
+using Dalvaria.WasteOnBoard.UILib.GpsTrail;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 
