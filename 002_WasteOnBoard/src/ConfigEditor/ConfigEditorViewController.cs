@@ -17,7 +17,7 @@ namespace WasteOnBoard.ConfigEditor
 		{
 			// The data source is built from the shared session at construction, before any Session
 			// is set on this controller.
-			this.m_dataSource = new ConfigItemsTableViewSource (Util.MyHelper.Session);
+			this.m_dataSource = new ConfigItemsTableViewSource (AppDelegateCommon.SharedInstance.Session);
 		}
 		
 		public override void DidReceiveMemoryWarning ()
