@@ -634,6 +634,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public string DriverId
         {
+            get { return LoginInfo == null ? null : LoginInfo.DriverId; }
             set
             {
                 if (LoginInfo == null) return;

@@ -18,6 +18,7 @@ using Dalvaria.WasteOnBoard.Model.Features;
 using Dalvaria.WasteOnBoard.Model.Location;
 using Dalvaria.WasteOnBoard.Model.Login;
 using Dalvaria.WasteOnBoard.Util;
+using Dalvaria.WasteOnBoard.DataAccess;
 using WasteOnBoard.DORBENO.TableSource;
 using ViewAdapter = System.Collections.Generic.Queue<UIKit.UIView>;
 
@@ -76,7 +77,8 @@ namespace WasteOnBoard.DORBENO.Login
 
         private BackgroundWorker _restoreSessionWorker;
         private UIPopoverController _popOver;
-        private readonly AutoResetEvent _routeSelectedEvent;
+        private readonly AutoResetEvent _routeSelectedEvent = new AutoResetEvent(false);
+        private Session.MultipleRouteFoundedEventArgs _routesFound;
 
         private bool _maintenanceCheck;
         private bool _maintenanceCheckDone;
@@ -89,6 +91,11 @@ namespace WasteOnBoard.DORBENO.Login
 
         public event EventHandler SessionChanged;
         public event EventHandler LicenseSessionChanged;
+        /// <summary>
+        /// Raised when a log-in succeeds; the app delegates then replace the login screen.
+        /// </summary>
+        public event EventHandler Success;
+        public event EventHandler<Session.MultipleRouteFoundedEventArgs> RouteSelected;
 
         /// <summary>
         /// Assigning a session resets the maintenance flags, attaches handlers and starts it
@@ -106,7 +113,7 @@ namespace WasteOnBoard.DORBENO.Login
             }
         }
 
-        public Session Session { get; private set; }
+        public Session Session { get { return AppDelegateCommon.SharedInstance.Session; } }
 
         bool _receivedStickNotes;
 
@@ -149,7 +156,7 @@ namespace WasteOnBoard.DORBENO.Login
             UpdateButtons();
 
             // Navigation info is refreshed only once a route is known.
-            if (Session.RouteId != UnknownId)
+            if (Session.CurrentRouteId != UnknownId)
                 NavigationManager.UpdateNavigationInfo();
 
             // The previous login is restored before the crash check, so CanRecover compares
@@ -185,7 +192,10 @@ namespace WasteOnBoard.DORBENO.Login
             btnMenu.Layer.CornerRadius = 3.0f;
             btnAction.Layer.CornerRadius = 3.0f;
 
-            Title = LangResource.view_title_login;
+            Title = R.SouceGet("view_title_login");
+
+            _statusSource = new TableStatusSource();
+            tvStatus.Source = _statusSource;
 
             btnMenu.TouchUpInside += BtnMenuTouchUpInside;
             btnAction.TouchUpInside += BtnActionTouchUpInside;
@@ -205,7 +215,7 @@ namespace WasteOnBoard.DORBENO.Login
 
             // Observer for every text field's change notification; TextChangedEvent filters for
             // 8-character entries.
-            _textValueChange = NSNotificationCenter.DefaultCenter.AddObserver("UITextFieldTextDidChangeNotification", TextChangedEvent);
+            _textValueChange = NSNotificationCenter.DefaultCenter.AddObserver(new NSString("UITextFieldTextDidChangeNotification"), TextChangedEvent);
         }
 
         public override void ViewDidAppear(bool animated)
@@ -239,7 +249,7 @@ namespace WasteOnBoard.DORBENO.Login
 
         public void UpdateTextFields()
         {
-            txtTruckID.Text = Session.TruckId ?? "";
+            txtTruckID.Text = Session.TruckNr ?? "";
             txtDriverID.Text = Session.DriverId ?? "";
         }
 
@@ -265,14 +275,14 @@ namespace WasteOnBoard.DORBENO.Login
             switch (action)
             {
                 case BtnActionType.Update: // Update
-                    UpdateButton(btnAction, ColorScheme.RedColorSet, Lang.login_button_update_app, "Images/logvicon.png");
+                    UpdateButton(btnAction, ColorScheme.RedColorSet, R.SouceGet("login_button_update_app"), "Images/logvicon.png");
 
                     lblServerType.Hidden = true;
                     break;
 
                 case BtnActionType.Login: // Login
-                    UpdateButton(btnAction, ColorScheme.GreenColorSet, Lang.login_b_login_up, "Images/logincon.png");
-                    lbliOSVersion.Text = string.Format(LangResource.login_lbl_version, ApplicationVersion.GetSimpleVersion());
+                    UpdateButton(btnAction, ColorScheme.GreenColorSet, R.SouceGet("login_b_login_up"), "Images/logincon.png");
+                    lbliOSVersion.Text = string.Format(R.SouceGet("login_lbl_version"), ApplicationVersion.GetSimpleVersion());
                     lblServerType.Hidden = false;
                     break;
 
@@ -298,7 +308,7 @@ namespace WasteOnBoard.DORBENO.Login
         {
             if (ServerSettingsModified)
             {
-                lblServerType.Text = App.Instance.Server.ServerType.ToString();
+                lblServerType.Text = Device.ServerType.ToString();
                 ServerSettingsModified = false;
             }
         }
@@ -314,9 +324,9 @@ namespace WasteOnBoard.DORBENO.Login
             }
             else
             {
-                lblRecover.Hidden = !App.Instance.CrashRecoveryService.Exists;
+                lblRecover.Hidden = !SessionManager.Instance.LastSessionCrashed;
 
-                UpdateBtnActionVisual(App.Instance.CrashRecoveryService.Exists
+                UpdateBtnActionVisual(SessionManager.Instance.LastSessionCrashed
                                       ? BtnActionType.Recover
                                       : BtnActionType.Login);
             }
@@ -354,16 +364,16 @@ namespace WasteOnBoard.DORBENO.Login
         {
             var menuOptions = new[]
                                   {
-                                      LangResource.dialog_menu_option_about, LangResource.dialog_menu_option_copyright,
-                                      LangResource.dialog_menu_option_release_notes, LangResource.dialog_menu_option_feedback
+                                      R.SouceGet("dialog_menu_option_about"), R.SouceGet("dialog_menu_option_copyright"),
+                                      R.SouceGet("dialog_menu_option_release_notes"), R.SouceGet("dialog_menu_option_feedback")
                                   };
-            var cancel = LangResource.dialog_menu_option_cancel;
+            var cancel = R.SouceGet("dialog_menu_option_cancel");
 
             var actionOptions = menuOptions.ToList();
-            actionOptions.Add(LangResource.dialog_menu_option_remove_session);
-            actionOptions.Add(LangResource.dialog_menu_option_copy_settings);
+            actionOptions.Add(R.SouceGet("dialog_menu_option_remove_session"));
+            actionOptions.Add(R.SouceGet("dialog_menu_option_copy_settings"));
 
-            var actionSheet = new UIActionSheet(LangResource.dialog_menu_title, null, cancel, null, actionOptions.ToArray());
+            var actionSheet = new UIActionSheet(R.SouceGet("dialog_menu_title"), null, cancel, null, actionOptions.ToArray());
             actionSheet.Clicked += (s, e1) =>
             {
                 DismissPopOverOrModalView();
@@ -372,10 +382,10 @@ namespace WasteOnBoard.DORBENO.Login
                 // remove-session and 6 is copy-settings; reordering the options breaks this.
                 if (e1.ButtonIndex == 5)
                 {
-                    if (App.Instance.CrashRecoveryService.Exists)
+                    if (SessionManager.Instance.LastSessionCrashed)
                     {
                         var message = "Are you sure you want to remove query-session?";
-                        var alert = new UIAlertView("Warning", message, null, LangResource.option_cancel, LangResource.option_ok);
+                        var alert = new UIAlertView("Warning", message, null, R.SouceGet("option_cancel"), R.SouceGet("option_ok"));
                         alert.Clicked += (se, e2) =>
                         {
                             // Index 0 is Cancel.
@@ -389,8 +399,8 @@ namespace WasteOnBoard.DORBENO.Login
                     }
                     else
                     {
-                        var message = LangResource.dialog_message_clear_session_data;
-                        new UIAlertView("Warning", message, null, LangResource.option_ok).Show();
+                        var message = R.SouceGet("dialog_message_clear_session_data");
+                        new UIAlertView("Warning", message, null, R.SouceGet("option_ok")).Show();
                     }
                 }
                 else if (e1.ButtonIndex == 6)
@@ -429,7 +439,7 @@ namespace WasteOnBoard.DORBENO.Login
                     Session.AppState = AppState.Login;
                     ResetToLogin();
 
-                    if (App.Instance.CrashRecoveryService.Exists)
+                    if (SessionManager.Instance.LastSessionCrashed)
                         RemoveRecover("All the previous settings have been updated, Query has been deleted.");
 
                     if (s != null)
@@ -459,7 +469,7 @@ namespace WasteOnBoard.DORBENO.Login
             {
                 Logger.Log(LogSource, string.Format(logFormat, DateTime.Now, l.Message, l.Severity.ToString()), l.LogLevel);
             }
-            Logger.Log(LogSource, string.Format(logFormat, DateTime.Now, text, "Requested"));
+            Logger.Info(LogSource, string.Format(logFormat, DateTime.Now, text, "Requested"));
 
             App.Instance.ClearData();
         }
@@ -503,22 +513,22 @@ namespace WasteOnBoard.DORBENO.Login
             {
                 Tracker.LogGoogleEvent(ViewName,
                                        string.Format(ActionUpdateToNewVersion,
-                                                     VersionService.SimpleVersionMajorMinor, _newVersion),
+                                                     Device.AppVersion, _newVersion),
                                        Session.ToString());
 
-                Logger.Log(LogSource, String.Format("Starting update to {0}, {1}", _newVersion, _updateUrl));
+                Logger.Info(LogSource, String.Format("Starting update to {0}, {1}", _newVersion, _updateUrl));
                 UIApplication.SharedApplication.OpenUrl(new NSUrl(_updateUrl));
             }
             catch (Exception ex)
             {
-                Logger.Log(LogSource, ex);
-                Helper.Alert(Lang.dialog_notfound_title, String.Format(Lang.dialog_update_not_found_message, _updateUrl));
+                Logger.Error(LogSource, ex);
+                Helper.Alert(R.SouceGet("dialog_notfound_title"), String.Format(R.SouceGet("dialog_update_not_found_message"), _updateUrl));
             }
         }
 
         public void DisableRecover()
         {
-            RemoveRecover(Lang.dialog_message_session_removed);
+            RemoveRecover(R.SouceGet("dialog_message_session_removed"));
         }
 
         /// <summary>
@@ -527,7 +537,7 @@ namespace WasteOnBoard.DORBENO.Login
         /// </summary>
         internal void RemoveRecover(string msg)
         {
-            App.Instance.CrashRecoveryService.Restart();
+            SessionManager.Instance.ClearAll();
 
             UpdateSessionStatus(msg);
 
@@ -558,9 +568,9 @@ namespace WasteOnBoard.DORBENO.Login
         public void SetFieldToBecomeFirsResponse(UITextField source, UITextField target, bool endEditing = false)
         {
             if (endEditing)
-                source.EditingEnded -= (s, e) => target.BecomeFirstResponder();
+                source.EditingDidEnd -= (s, e) => target.BecomeFirstResponder();
             else
-                source.EditingEnded += (s, e) => target.BecomeFirstResponder();
+                source.EditingDidEnd += (s, e) => target.BecomeFirstResponder();
         }
         #endregion
 
@@ -607,7 +617,7 @@ namespace WasteOnBoard.DORBENO.Login
             {
                 // Recovery needs a known route, an existing query session and the same login name
                 // as the crash.
-                var canRecover = Session.RouteId != UnknownId && App.Instance.CrashRecoveryService.Exists &&
+                var canRecover = Session.CurrentRouteId != UnknownId && SessionManager.Instance.LastSessionCrashed &&
                                  App.Instance.CrashRecoveryService.IsQuerySession &&
                                  App.Instance.CrashRecoveryService.UserName == Session.Login;
 
@@ -619,7 +629,7 @@ namespace WasteOnBoard.DORBENO.Login
 
         private static void Exit()
         {
-            Logger.Log(LogSource, "User closing app: " + DateTime.Now.ToString(Format.DateTimeFormat));
+            Logger.Info(LogSource, "User closing app: " + DateTime.Now.ToString(Format.DateTimeFormat));
             Thread.CurrentThread.Suspend();
         }
 
@@ -645,9 +655,52 @@ namespace WasteOnBoard.DORBENO.Login
         private void UpdateSessionStatus(string msg)
         {
             Session.StatusText = msg;
-            _statusSource.AddMessage(new WebOperationStatus { StatusText = msg, StatusType = WebOperationType.None });
+            _statusSource.AddMessage(msg, StatusType.Information);
             tvStatus.ReloadData();
             ManagePanelVisibility(true);
+        }
+
+        /// <summary>
+        /// Shows a message from the app (log-off reason, server notice) in the status list.
+        /// </summary>
+        public void SetMessage(string msg)
+        {
+            if (!string.IsNullOrEmpty(msg))
+                InvokeOnMainThread(() => UpdateSessionStatus(msg));
+        }
+
+        private void HandleLoginStatusUpdated(object sender, StatusChangedEventArgs e)
+        {
+            switch (e.NewStatus)
+            {
+                case SessionStatus.LoginSuccessful:
+                    Session.StatusUpdated -= HandleLoginStatusUpdated;
+                    InvokeOnMainThread(() =>
+                    {
+                        if (!string.IsNullOrEmpty(e.Message))
+                            UpdateSessionStatus(e.Message);
+                        Success?.Invoke(this, EventArgs.Empty);
+                    });
+                    break;
+                case SessionStatus.Rejected:
+                case SessionStatus.Expired:
+                case SessionStatus.UpdateRequired:
+                    Session.StatusUpdated -= HandleLoginStatusUpdated;
+                    SessionInlogError(e.Message);
+                    break;
+                default:
+                    if (!string.IsNullOrEmpty(e.Message))
+                        InvokeOnMainThread(() => UpdateSessionStatus(e.Message));
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Shows the login panel (ID fields and buttons) or hides it while a check or log-in runs.
+        /// </summary>
+        private void ManagePanelVisibility(bool visible)
+        {
+            txtTruckID.Hidden = txtDriverID.Hidden = btnAction.Hidden = btnMenu.Hidden = !visible;
         }
 
         private void ChangeInputFieldsState(bool status)
@@ -688,7 +741,7 @@ namespace WasteOnBoard.DORBENO.Login
 
         private void SetButtenBackToPrevState()
         {
-            if (_receivedStickNotes && lblRecover.Hidden && App.Instance.CrashRecoveryService.Exists)
+            if (_receivedStickNotes && lblRecover.Hidden && SessionManager.Instance.LastSessionCrashed)
             {
                 var recoveryExists = !lblRecover.Hidden && !string.IsNullOrEmpty(lblRecover.Text) &&
                                  lblRecover.Text != UndetectedRecovery.UndetectedRecoveryMsg;
@@ -737,13 +790,13 @@ namespace WasteOnBoard.DORBENO.Login
                 }
                 else
                 {
-                    var alert = new UIAlertView("", AppCrashMessage, null, LangResource.option_cancel, LangResource.option_ok);
+                    var alert = new UIAlertView("", AppCrashMessage, null, R.SouceGet("option_cancel"), R.SouceGet("option_ok"));
                     alert.Clicked += (s, e) =>
                     {
                         switch (e.ButtonIndex)
                         {
                             case 0:
-                                RemoveRecover(Lang.login_recovery_cancelled_log); // Cancel recovery
+                                RemoveRecover(R.SouceGet("login_recovery_cancelled_log")); // Cancel recovery
                                 break;
                             default:
                                 RestoreCrashedSession(); // Restore Session
@@ -793,7 +846,7 @@ namespace WasteOnBoard.DORBENO.Login
             {
                 InvokeOnMainThread(() =>
                 {
-                    RemoveRecover(Lang.login_recovery_timedout_log); // Recovery Timeout
+                    RemoveRecover(R.SouceGet("login_recovery_timedout_log")); // Recovery Timeout
                 });
             }
         }
@@ -815,8 +868,8 @@ namespace WasteOnBoard.DORBENO.Login
                     Session.Password = txtDriverID.Text;
                     // One-shot subscription; HandleSessionStatusUpdated removes itself after the
                     // first status.
-                    SessionStatusUpdated += HandleSessionStatusUpdated;
-                    UpdateSessionStatus(Lang.login_recovery_pleasewait_status);
+                    Session.StatusUpdated += HandleSessionStatusUpdated;
+                    UpdateSessionStatus(R.SouceGet("login_recovery_pleasewait_status"));
                     RetryLogin();
                 }
                 else
@@ -842,9 +895,7 @@ namespace WasteOnBoard.DORBENO.Login
         {
             if (_recoverSession)
             {
-                Session.AutoAssignRoutePaused = false;
-                Session.LoginStatusContinuetype = LoginStatusType.ReloginAfterCrash;
-                Session.Start(App.Instance.Device as DeviceInformation);
+                Session.Resume(true);
             }
         }
 
@@ -852,33 +903,36 @@ namespace WasteOnBoard.DORBENO.Login
         {
             InvokeOnMainThread(() =>
             {
-                switch (e.StatusType)
+                switch (e.NewStatus)
                 {
-                    case WebOperationType.LoginSuccess:
-                        UpdateSessionStatus(e.Status);
+                    case SessionStatus.LoginSuccessful:
+                        UpdateSessionStatus(e.Message);
                         // The background poll starts only after a successful relogin.
                         _restoreSessionWorker.RunWorkerAsync();
                         break;
                     default:
-                        SessionInlogError(e.Status);
-                        RemoveRecover(Lang.login_recovery_aborted_log); // Aborted recovery
+                        SessionInlogError(e.Message);
+                        RemoveRecover(R.SouceGet("login_recovery_aborted_log")); // Aborted recovery
                         _recoverSession = false;
                         break;
                 }
 
-                SessionStatusUpdated -= HandleSessionStatusUpdated;
+                Session.StatusUpdated -= HandleSessionStatusUpdated;
             });
         }
 
         private void HandleSessionMultipleRouteFounded(object sender, Session.MultipleRouteFoundedEventArgs e)
         {
+            // The session reads e.SelectedRoute when this returns, so the picker's choice is waited for.
+            _routesFound = e;
             InvokeOnMainThread(() => ShowMultipleRoutePicker(e.Routes));
+            _routeSelectedEvent.WaitOne();
         }
 
         private void ShowMultipleRoutePicker(List<Route> routes)
         {
             var picker = new SimplePickerView { Model = new RouteModel(routes) };
-            var contentViewController = new UIViewController { View = picker, PreferredContentSize = new SizeF(320f, 220f) };
+            var contentViewController = new UIViewController { View = picker, PreferredContentSize = new CGSize(320f, 220f) };
 
             // Hide the pop as this can happen when the app goes to the background.
             DismissPopOverOrModalView();
@@ -888,7 +942,8 @@ namespace WasteOnBoard.DORBENO.Login
 
             picker.RouteSelected += (s, e1) =>
             {
-                var handleArgs = new Session.RouteSelectedEventArgs(picker.SelectedRoute);
+                var handleArgs = _routesFound;
+                handleArgs.SelectedRoute = picker.SelectedRoute;
                 ManagePanelVisibility(IsVisible);
                 ClearNotifications();
                 var handler = RouteSelected;
@@ -913,7 +968,7 @@ namespace WasteOnBoard.DORBENO.Login
         private void ShowPopOver(UIView button, UIViewController contentViewController)
         {
             _popOver = new UIPopoverController(contentViewController);
-            _popOver.PopoverContentSize = new SizeF(320f, 220f);
+            _popOver.PopoverContentSize = new CGSize(320f, 220f);
             _popOver.PresentFromRect(button.Frame, View, UIPopoverArrowDirection.Unknown, true);
         }
 
@@ -922,9 +977,9 @@ namespace WasteOnBoard.DORBENO.Login
             InvokeOnMainThread(() =>
             {
                 ManagePanelVisibility(true);
-                UpdateSessionStatus(string.Format(Lang.login_updateapp_message, VersionService.AppVersion, e.Version));
+                UpdateSessionStatus(string.Format(R.SouceGet("login_updateapp_message"), Device.AppVersion, e.Version));
                 UpdateBtnActionVisual(BtnActionType.Login);
-                RemoveStatusMessage(string.Format(LangResource.login_checking_version, VersionService.AppVersion));
+                RemoveStatusMessage(string.Format(R.SouceGet("login_checking_version"), Device.AppVersion));
             });
         }
 
@@ -934,7 +989,7 @@ namespace WasteOnBoard.DORBENO.Login
             Session.AppUpgradeRequired -= HandleAppUpgradeRequired;
             Session.AppUpgradeRequired += HandleAppUpgradeRequired;
 
-            UpdateSessionStatus(string.Format(Lang.login_checking_version, VersionService.AppVersion));
+            UpdateSessionStatus(string.Format(R.SouceGet("login_checking_version"), Device.AppVersion));
             ManagePanelVisibility(false);
             VersionService.GetUpdates(((DeviceInformation)App.Instance.Device).GetInfo());
         }
@@ -952,7 +1007,7 @@ namespace WasteOnBoard.DORBENO.Login
                          _updateCheckButton = false;
                          _newVersion = result.Version;
                          _updateUrl = VersionService.UpdateUrl;
-                         UpdateSessionStatus(Lang.login_update_available);
+                         UpdateSessionStatus(R.SouceGet("login_update_available"));
                          ManagePanelVisibility(true);
                          UpdateBtnActionVisual(BtnActionType.Update);
 
@@ -960,9 +1015,9 @@ namespace WasteOnBoard.DORBENO.Login
                      }
                      else
                      {
-                         Logger.Log("UpdateCheck", "Up To Date");
+                         Logger.Info("UpdateCheck", "Up To Date");
 
-                         if (Session.RouteId != UnknownId)
+                         if (Session.CurrentRouteId != UnknownId)
                              NavigationManager.UpdateNavigationInfo();
 
                          // Continues into login only when the check came from the Login button.
@@ -982,13 +1037,13 @@ namespace WasteOnBoard.DORBENO.Login
         {
             InvokeOnMainThread(() =>
             {
-                UpdateSessionStatus(string.Format(Lang.login_checking_version, VersionService.AppVersion));
+                UpdateSessionStatus(string.Format(R.SouceGet("login_checking_version"), Device.AppVersion));
 
                 if (string.IsNullOrEmpty(Session.ServerUrl))
                 {
-                    Logger.Log(LogSource, "Server Settings Missing");
+                    Logger.Info(LogSource, "Server Settings Missing");
                     BtnMenuTouchUpInside(btnMenu, null);
-                    Helper.Alert(Lang.login_credentials_info_title, Lang.login_serveractions_popover);
+                    Helper.Alert(R.SouceGet("login_credentials_info_title"), R.SouceGet("login_serveractions_popover"));
                 }
                 else
                 {
@@ -1029,19 +1084,16 @@ namespace WasteOnBoard.DORBENO.Login
 
         private void CreateSessionAndLogin()
         {
-            // Changed IDs mark the session as manually initiated.
-            if (txtTruckID.Text != Session.TruckId || txtDriverID.Text != Session.DriverId)
-                Session.InitiatorType = SessionInitiator.Manual;
-
-            Session.Login = txtTruckID.Text;
-            Session.Password = txtDriverID.Text;
-            // The start is truncated to midnight, and the UTC end is start plus Duration.
-            Session.StartTime = Session.StartTimeNextReport.Date;
-
-            Session.StartTimeUtc = Session.StartTime.ToUniversalTime();
-            Session.EndTimeUtc = Session.StartTimeUtc.Add(Session.Duration);
-            Session.LoginStatusContinuetype = LoginStatusType.SessionCreated;
-            Session.Start(App.Instance.Device as DeviceInformation);
+            // The run is for today: the event date is truncated to midnight.
+            var user = new DeviceLoginInfo
+            {
+                TruckNo = txtTruckID.Text,
+                DriverId = txtDriverID.Text,
+                EventDate = DateTime.Now.Date
+            };
+            Session.StatusUpdated -= HandleLoginStatusUpdated;
+            Session.StatusUpdated += HandleLoginStatusUpdated;
+            Session.StartLogIn(user);
         }
         #endregion
 
@@ -1050,7 +1102,7 @@ namespace WasteOnBoard.DORBENO.Login
             if (string.IsNullOrEmpty(deviceId) || !SettingsHelper.IsValid)
                 return;
 
-            var serverType = App.Instance.Server.ServerType;
+            var serverType = Device.ServerType;
             // Alerts are fetched only for Production and Buffer servers.
             if (serverType != ServerType.Production && serverType != ServerType.Buffer)
                 return;
@@ -1096,7 +1148,7 @@ namespace WasteOnBoard.DORBENO.Login
             switch (kind)
             {
                 case ViewKind.SimpleText:
-                    content = new SimpleTextViewController(menuOption.Title, App.Instance.ApplicationTitle);
+                    content = new SimpleTextViewController(menuOption.Title, Device.ApplicationName);
                     content.View.BackgroundColor = Configurator.BannerColor;
                     break;
                 case ViewKind.Webview:
@@ -1138,11 +1190,11 @@ namespace WasteOnBoard.DORBENO.Login
                     {
                         DismissPopOverOrModalView();
 
-                        var actionSheet = new UIActionSheet("Release Notes", null, LangResource.option_cancel, null,
+                        var actionSheet = new UIActionSheet("Release Notes", null, R.SouceGet("option_cancel"), null,
                                                             new[]
                                                                 {
-                                                                    LangResource.action_open_safary,
-                                                                    LangResource.action_send_email
+                                                                    R.SouceGet("action_open_safary"),
+                                                                    R.SouceGet("action_send_email")
                                                                 });
                         actionSheet.Clicked += (s1, e1) =>
                         {
@@ -1155,7 +1207,7 @@ namespace WasteOnBoard.DORBENO.Login
                                     {
                                         var popover = new UIPopoverController(nav)
                                         {
-                                            PopoverContentSize = new SizeF(600f, 480f),
+                                            PopoverContentSize = new CGSize(600f, 480f),
                                             Delegate = new PopoverDelegate()
                                         };
                                         popover.PresentFromBarButtonItem((UIBarButtonItem)s, UIPopoverArrowDirection.Unknown, true);
@@ -1168,7 +1220,7 @@ namespace WasteOnBoard.DORBENO.Login
                                 case 1:
                                     var popover1 = new UIPopoverController(new SendReleaseNotePopUp(ReleaseNotesAddres))
                                     {
-                                        PopoverContentSize = new SizeF(320f, 0f),
+                                        PopoverContentSize = new CGSize(320f, 0f),
                                         Delegate = new PopoverDelegate()
                                     };
                                     popover1.PresentFromBarButtonItem((UIBarButtonItem)s, UIPopoverArrowDirection.Unknown, true);
@@ -1185,7 +1237,7 @@ namespace WasteOnBoard.DORBENO.Login
                         {
                             var popover = new UIPopoverController(nav)
                             {
-                                PopoverContentSize = new SizeF(600f, 480f),
+                                PopoverContentSize = new CGSize(600f, 480f),
                                 Delegate = new PopoverDelegate()
                             };
                             popover.PresentFromBarButtonItem((UIBarButtonItem)sender, UIPopoverArrowDirection.Unknown, true);
