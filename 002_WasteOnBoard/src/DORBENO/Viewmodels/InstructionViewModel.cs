@@ -59,6 +59,7 @@ namespace WasteOnBoard.DORBENO.Viewmodels
 
         public string Title
         {
+            get { return _title; }
             set
             {
                 _title = value;
@@ -75,6 +76,7 @@ namespace WasteOnBoard.DORBENO.Viewmodels
 
         public string Author
         {
+            get { return _author; }
             set
             {
                 _author = value;
@@ -83,6 +85,7 @@ namespace WasteOnBoard.DORBENO.Viewmodels
 
         public UIImage Image
         {
+            get { return _image; }
             set
             {
                 _image = value;

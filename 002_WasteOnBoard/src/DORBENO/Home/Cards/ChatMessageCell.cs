@@ -42,7 +42,7 @@ namespace WasteOnBoard.DORBENO.Home.Cards
             var noMsgLabelText = ApplicationContext.Current.HasInternetConnection ? 
                 "Please wait while we download..." : "Enable Wi-Fi or get reception to start chatting...";
             
-		    var message    = ApplicationContext.Current.Session.DriverMessages.LastDriverMessage;
+		    var message    = AppDelegateCommon.SharedInstance.Session.DriverMessages.LastDriverMessage;
             // A message of exactly 25 characters is shown whole; 30 characters become the first 25
             // plus "...".
             labLatestMsg.Text = message == null ?  noMsgLabelText:

@@ -55,7 +55,7 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 
 			// Every tap reads the current session, so the screen shows the state at tap time, not
 			// the state when the card was built.
-			tapRecognizer.AddTarget(() => { ShowRoutes(AppData.Current.Session, card);});
+			tapRecognizer.AddTarget(() => { ShowRoutes(AppDelegateCommon.SharedInstance.Session, card);});
 			this.AddGestureRecognizer(tapRecognizer);
 		}
 
@@ -105,7 +105,7 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 
         public void UpdateView()
         {
-			var session = AppData.Current != null ? AppData.Current.Session : null;
+			var session = AppDelegateCommon.SharedInstance != null ? AppDelegateCommon.SharedInstance.Session : null;
 
 			if (session == null)
 			{
@@ -150,17 +150,17 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 				_lblTitle.Text = "No Route";
 			}
 
-			if(route.Description != null && route.Description.Length > 0)
+			if(route.DisplayName != null && route.DisplayName.Length > 0)
 			{
 				// Splits on the first '-' only. "12 - North - East" gives number "12" and
 				// description "North - East". A leading '-' or no '-' shows the whole text as the
 				// description.
-				string[] parts = route.Description.Split (new[] { '-' }, 2);
+				string[] parts = route.DisplayName.Split (new[] { '-' }, 2);
 
 				if(parts.Length == 1 || parts[0].Trim().Length == 0)
 				{
 					_lblRouteNr.Text = string.Empty;
-					_lblRouteDescription.Text = route.Description;
+					_lblRouteDescription.Text = route.DisplayName;
 				}
 				else
 				{

@@ -50,7 +50,7 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 
         void RemoveProgressBar()
         {
-            if (ApplicationContext.Current == null || ApplicationContext.Current.Session == null)
+            if (AppDelegateCommon.SharedInstance == null || AppDelegateCommon.SharedInstance.Session == null)
                 return;
             InvokeOnMainThread(()=>BTProgressHUD.Dismiss());
         }
@@ -61,18 +61,18 @@ namespace WasteOnBoard.DORBENO.Home.Cards
         /// </summary>
         void DorbenoLogOff(bool virCompleted)
         {
-            ApplicationContext.Current.Logger.WriteInfo("Completed logout controller condition", "Log Off Handler");
+            Logger.Info("Log Off Handler", "Completed logout controller condition");
             DORBENOMachine.LogoffAsync(virCompleted).HandleAnyError(success => 
                     {
-                        ApplicationContext.Current.Logger.WriteInfo("Logged out", "Log Off Handler");
+                        Logger.Info("Log Off Handler", "Logged out");
 
-                        bool checklistFinished = ApplicationContext.Current.Session.LogingOutFowChecklist;
-                        ApplicationContext.Current.Session.LogingOutFowChecklist = false;
+                        bool checklistFinished = AppDelegateCommon.SharedInstance.Session.LogingOutFowChecklist;
+                        AppDelegateCommon.SharedInstance.Session.LogingOutFowChecklist = false;
                         
                         //exiting application
-                        ApplicationContext.Current.Settings.Logout(ApplicationContext.Current.Session);
+                        ApplicationContext.Current.Settings.Logout(AppDelegateCommon.SharedInstance.Session);
 
-                        ApplicationContext.Current.Logger.WriteInfo("exiting sellaLin after Logout", "Log Off Handler");
+                        Logger.Info("Log Off Handler", "exiting sellaLin after Logout");
                         InvokeOnMainThread(()=> 
                         {
                             BTProgressHUD.Dismiss();
@@ -88,7 +88,7 @@ namespace WasteOnBoard.DORBENO.Home.Cards
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
         private async void StartLogOff(int odoMeter)
         {
-            var session = ApplicationContext.Current.Session;
+            var session = AppDelegateCommon.SharedInstance.Session;
 
             if (BTProgressHUD.IsVisible)
                 BTProgressHUD.Dismiss();
@@ -113,14 +113,14 @@ namespace WasteOnBoard.DORBENO.Home.Cards
             }
             catch (Exception e)
             {
-                ApplicationContext.Current.Logger.WriteWarning(e.Message, ViewName);
+                Logger.Warn(ViewName, e.Message);
             }
         }
 
 
         void HandleBtnLogoffClicked(object sender, EventArgs e)
         {
-            StartLogOff(ApplicationContext.Current.Session.LastOdoMeter);
+            StartLogOff(AppDelegateCommon.SharedInstance.Session.LastOdoMeter);
         }
 
         void ShowLogOffController()
@@ -143,9 +143,9 @@ namespace WasteOnBoard.DORBENO.Home.Cards
         /// </summary>
         void PerformLastCheck(bool anyFinishedJobs, Action<int> onValid)
         {
-            new VIRController(ApplicationContext.Current.Session.Jobs, odometer =>
+            new VIRController(AppDelegateCommon.SharedInstance.Session.Jobs, odometer =>
               {
-                  ApplicationContext.Current.Session.UpdateOdoMeter(odometer);
+                  AppDelegateCommon.SharedInstance.Session.UpdateOdoMeter(odometer);
 
                   var checklist = new LoginChecklistController(vir => { }, onValid);
                   ShowLogOff(checklist);

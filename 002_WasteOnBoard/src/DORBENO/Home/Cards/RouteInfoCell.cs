@@ -60,7 +60,7 @@ namespace WasteOnBoard.DORBENO.Home.Cards
         /// </summary>
         public void UpdateView()
         {
-            var session = ApplicationContext.Current.Session;
+            var session = AppDelegateCommon.SharedInstance.Session;
             if (session == null) 
                 return;
             

@@ -58,16 +58,16 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 
 		public void UpdateView ()
 		{
-			var session = AppData.Current.Session;
+			var session = AppDelegateCommon.SharedInstance.Session;
 
 			_lblTruck.Text = TruckInfo;
 			_lblTeam.Text = TeamInfo;
 			_lblLoginTime.Text = LoginDateTimeStr;
 			_lblStartTime.Text = RunInfo;
-			_lblCurrentDriver.Text = session.Driver;
+			_lblCurrentDriver.Text = session.DriverName;
 			if (session.Routes.Count > 0)
 			{
-				_lblTaskOfService.Text = session.Routes[0].Description;
+				_lblTaskOfService.Text = session.Routes[0].DisplayName;
 			}
 		}
 
@@ -75,9 +75,9 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 		{
 			get
 			{
-				var session = AppData.Current.Session;
+				var session = AppDelegateCommon.SharedInstance.Session;
 
-				return session.Truck + (!string.IsNullOrEmpty (_truckinfo) ? " (" + _truckinfo + ")" : string.Empty);
+				return session.TruckNr + (!string.IsNullOrEmpty (_truckinfo) ? " (" + _truckinfo + ")" : string.Empty);
 			}
 		}
 
@@ -85,7 +85,7 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 		{
 			get
 			{
-				var session = AppData.Current.Session;
+				var session = AppDelegateCommon.SharedInstance.Session;
 
 				if (session == null || session.Driver == null
 				    || session.Team == null)
@@ -100,7 +100,7 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 		{
 			get
 			{
-				var session = AppData.Current.Session;
+				var session = AppDelegateCommon.SharedInstance.Session;
 
 				if (session == null || !session.LoginTime.HasValue)
 				{
@@ -114,7 +114,7 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 		{
 			get
 			{
-				var session = AppData.Current.Session;
+				var session = AppDelegateCommon.SharedInstance.Session;
 
 				if (session == null || session.Routes == null )
 				{
@@ -122,7 +122,7 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 				}
 				if (session.Routes.Count > 0)
 				{
-					return session.Routes[0].Description;
+					return session.Routes[0].DisplayName;
 				}
 				return string.Empty;
 			}

@@ -54,10 +54,10 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
 
             if (instructionViewModel != null)
             {
-                imgInstruction.Image = UIImage.FromFileUncached(instructionViewModel.LocalLefImagePath);
+                imgInstruction.Image = instructionViewModel.Image;
                 labTitle.Text = instructionViewModel.Title;
-                labAuthor.Text = instructionViewModel.Author.FirstnameInitial + ". " + instructionViewModel.Author.Lastname;
-                labContentSmall.Text = instructionViewModel.ContentShort;
+                labAuthor.Text = instructionViewModel.Author;
+                labContentSmall.Text = instructionViewModel.DescriptionSmall;
             }
 
             UpdateSize();
