@@ -152,11 +152,27 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 
     public DateTime? EndTime
     {
-
+      get { return mEndTime; }
       set
       {
         mEndTime = value;
       } 
+    }
+
+    /// <summary>
+    /// The container put down at the site (registered as a pickup) and the one set up in its
+    /// place (registered as a delivery).
+    /// </summary>
+    public string DepositedContainer
+    {
+      get { return mDepositedContainer; }
+      set { mDepositedContainer = value; }
+    }
+
+    public string SetUpContainer
+    {
+      get { return mSetUpContainer; }
+      set { mSetUpContainer = value; }
     }
 
     public DateTime? StartTime

@@ -101,8 +101,8 @@ namespace WasteOnBoard.DORBENO.Container
         {
             if (!invokeOnsuccess)
             {
-                exchange.ContainerDeposited = txtContainerDeposited.Text;
-                exchange.ContainerSetupped = txtContainerSetUp.Text;
+                exchange.DepositedContainer = txtContainerDeposited.Text;
+                exchange.SetUpContainer = txtContainerSetUp.Text;
                 UpdateAfterSuccessFullRegister(true);
                 return;
             }
@@ -117,8 +117,8 @@ namespace WasteOnBoard.DORBENO.Container
                 return;
             }
 
-            exchange.ContainerDeposited = txtContainerDeposited.Text;
-            exchange.ContainerSetupped = txtContainerSetUp.Text;
+            exchange.DepositedContainer = txtContainerDeposited.Text;
+            exchange.SetUpContainer = txtContainerSetUp.Text;
 
            UpdateAfterSuccessFullRegister(true);
         }
@@ -152,10 +152,10 @@ namespace WasteOnBoard.DORBENO.Container
         /// </summary>
         void SetupTextFields()
         {
-            txtContainerDeposited.Text = exchange.ContainerDeposited;
+            txtContainerDeposited.Text = exchange.DepositedContainer;
             txtContainerDeposited.AccessibilityIdentifier = "ContainerDepositedExchange";
 
-            txtContainerSetUp.Text = exchange.ContainerSetupped;
+            txtContainerSetUp.Text = exchange.SetUpContainer;
             txtContainerSetUp.AccessibilityIdentifier = "ContainerSetUpExchange";
 
             AccessibilityIdentifier = "ContainerExchangeCell";
@@ -250,12 +250,12 @@ namespace WasteOnBoard.DORBENO.Container
         /// </summary>
         void txtContainerDeposited_ValueChanged (object sender, EventArgs e)
         {
-            exchange.ContainerDeposited = txtContainerDeposited.Text;
+            exchange.DepositedContainer = txtContainerDeposited.Text;
         }
 
         void txtContainerSetUp_ValueChanged (object sender, EventArgs e)
         {
-            exchange.ContainerSetupped = txtContainerSetUp.Text;
+            exchange.SetUpContainer = txtContainerSetUp.Text;
         }
 
     }

@@ -42,10 +42,10 @@ namespace WasteOnBoard.DORBENO.Container
 
         public void UpdateView()
         {
-            if (Exchange != null && Exchange.Status == ContainerRegistrationHeader.VesselStatus.Completed)
+            if (Exchange != null && Exchange.EndTime.HasValue)
             {
-                txtContainerSetup.Text = Exchange.ReceivedOrRemovedContainer.Asid;
-                txtContainerDeposited.Text = Exchange.DepositedContainer.Asid;
+                txtContainerSetup.Text = Exchange.SetUpContainer;
+                txtContainerDeposited.Text = Exchange.DepositedContainer;
             }
             else
             {
