@@ -1093,6 +1093,8 @@ namespace WasteOnBoard.DORBENO.Login
             };
             Session.StatusUpdated -= HandleLoginStatusUpdated;
             Session.StatusUpdated += HandleLoginStatusUpdated;
+            Session.MultipleRouteFounded -= HandleSessionMultipleRouteFounded;
+            Session.MultipleRouteFounded += HandleSessionMultipleRouteFounded;
             Session.StartLogIn(user);
         }
         #endregion
