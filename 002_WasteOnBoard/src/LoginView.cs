@@ -4,16 +4,12 @@ using System.Threading;
 using System.ComponentModel;
 using Foundation;
 using UIKit;
-using Distribution = Dalvaria.WasteOnBoard.Model.Features.Distribution;
 using CultureInfo = System.Globalization.CultureInfo;
 using Model = Dalvaria.WasteOnBoard.Model;
 using UILib = Dalvaria.WasteOnBoard.UILib;
-using GoogleAnalytics.iOS;
 using Dalvaria.WasteOnBoard.UILib.CustomChecklist;
 using Dalvaria.WasteOnBoard.Model.Checklist;
 using System.Collections.Generic;
-using Dalvaria.WasteOnBoard.Model.WorkList;
-using Util;
 namespace WasteOnBoard
 {
     [Foundation.Register ("LoginView")]

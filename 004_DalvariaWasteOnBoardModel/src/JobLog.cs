@@ -8,6 +8,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		public string Message;
 		public object Data;
 		public JobLogActivityType DataType;
+		public DateTime EventTime = DateTime.Now;
 
 		public JobLog()
 		{

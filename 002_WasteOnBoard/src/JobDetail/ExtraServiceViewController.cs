@@ -27,8 +27,8 @@ namespace WasteOnBoard.JobDetail
 		public override void ViewDidLoad ()
 		{
 			base.ViewDidLoad ();
-			// The picker offers the extra bin types meant for tip sites.
-			m_extraServicePickerModel = new ExtraServicePickerModel (RefCodeHelper.ExtraBinTypesForTipSite, Session.Job);
+			// The picker offers the session's bin types for the selected job.
+			m_extraServicePickerModel = new ExtraServicePickerModel (AppDelegateCommon.SharedInstance.Session.BinTypes, AppDelegateCommon.SharedInstance.Session.SelectedJob);
 			picker.ShowSelectionIndicator = true;
 			picker.Model = m_extraServicePickerModel;
             btnCancel.Clicked += (object a, EventArgs c) => {

@@ -4,6 +4,7 @@ using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 using CoreGraphics;
+using Dalvaria.WasteOnBoard.Util;
 
 namespace WasteOnBoard.JobList
 {
@@ -28,11 +29,17 @@ namespace WasteOnBoard.JobList
         readonly List<List<RowInfo>> _rowIndices;
         bool _needsRebuildIndices;
 
+        /// <summary>
+        /// The item indices of each section as they stood when row moving started; null when no
+        /// rows are being moved.
+        /// </summary>
+        public Dictionary<int, List<int>> m_originalsectionsdic;
+
         public JobListDataSource (JobListViewController controller)
         {
             _controller = controller;
 
-            _jobSiteGroups = JobSiteGroup.GetGroupedJobs (ShowOrder.ActionType);
+            _jobSiteGroups = AppDelegateCommon.SharedInstance.Session.JobSiteGroups;
             _rowIndices = new List<List<RowInfo>> ();
         }
 
@@ -62,14 +69,14 @@ namespace WasteOnBoard.JobList
             if (_controller.DataSource.m_originalsectionsdic != null)
             {
                 if (LogTapsgestureFailed != null)
-                    Util.SLogger.LogEvent(Util.LogLevel.Warn, LogSource, " " + LogTapsgestureFailed);
+                    Logger.Warn(LogSource, " " + LogTapsgestureFailed);
                 return;
             }
                 
             if (sender.View.Tag == null)
             {
                 if (LogRouteIdNotFoundInTag != null)
-                    Util.SLogger.LogEvent(Util.LogLevel.Warn, LogSource, " " + LogRouteIdNotFoundInTag);
+                    Logger.Warn(LogSource, " " + LogRouteIdNotFoundInTag);
                 return;
             }
 
@@ -90,9 +97,9 @@ namespace WasteOnBoard.JobList
 
                     rowinfo.Visible = !collapse;
                     if (collapse)
-                        rowinfo.ViewMode = JobItemViewMode.Collapsed;
+                        rowinfo.ViewMode = JobItemViewMode.SiteOnly;
                     else
-                        rowinfo.ViewMode = JobItemViewMode.Invalid;
+                        rowinfo.ViewMode = JobItemViewMode.SiteAndJob;
                 }
                 
                 _controller.TableView.ReloadData(); //causes nasty recursion for some reason
@@ -124,16 +131,16 @@ namespace WasteOnBoard.JobList
 
                     _rowIndices [s].Add (new RowInfo (-1, 0));
 
-                    for (int i = 0; i < _jobSiteGroups[s].Items.Count; i++)
+                    for (int i = 0; i < _jobSiteGroups[s].JobSites.Count; i++)
                     {
                         // In site-only mode each group keeps just its header row.
                         if (_showJobSiteOnly)
                             break;
                         
-                        for (int rss = 0; rss < _jobSiteGroups[s].Items[i].RouteStops.Count; rss++)
+                        for (int rss = 0; rss < _jobSiteGroups[s].JobSites[i].Jobs.Count; rss++)
                         {
-                            // Collapsed groups add no stop rows, but still keep their header.
-                            if (_jobSiteGroups[s].IsCollapsed)
+                            // Collapsed sites add no job rows, but the group still keeps its header.
+                            if (!_jobSiteGroups[s].JobSites[i].Expanded)
                                 continue;
 
                             _rowIndices [s].Add (new RowInfo (i, rss));
@@ -147,7 +154,7 @@ namespace WasteOnBoard.JobList
 
         public override void WillDisplay (UITableView tableView, UITableViewCell cell, Foundation.NSIndexPath indexPath)
         {
-            var c = cell as JobItemView;
+            var c = cell as JobItemCell;
             if (c != null)
             {
                 c.RemoveEffect();
@@ -163,10 +170,14 @@ namespace WasteOnBoard.JobList
 
         public void StartMoveRows ()
         {
+            m_originalsectionsdic = new Dictionary<int, List<int>> ();
+            for (int s = 0; s < _rowIndices.Count; s++)
+                m_originalsectionsdic [s] = _rowIndices [s].ConvertAll (r => r.ItemIndex);
         }
         
         public void FinishMoveRows ()
         {
+            m_originalsectionsdic = null;
         }
         
         public void UndoMoveRows (UITableView tableView)

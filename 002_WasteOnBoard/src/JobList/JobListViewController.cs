@@ -83,6 +83,16 @@ namespace WasteOnBoard.JobList
         [Outlet]
         UIToolbar toolBar { get; set; }
 
+        public UITableView TableView
+        {
+            get { return jobTableView; }
+        }
+
+        public JobListDataSource DataSource
+        {
+            get { return m_jobListDataSource; }
+        }
+
         void ReleaseDesignerOutlets()
         {
         }

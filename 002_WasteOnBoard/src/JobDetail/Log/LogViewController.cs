@@ -12,6 +12,8 @@ namespace WasteOnBoard.JobDetail.Log
 	public partial class LogViewController : UIViewController, ICardItem
 	{
 		const string ViewName = "LogView";
+
+		Session m_session { get { return AppDelegateCommon.SharedInstance.Session; } }
 		
 		public LogViewController ()
 			:base (ViewName, null)
@@ -35,7 +37,7 @@ namespace WasteOnBoard.JobDetail.Log
 		{
 			// With no session nothing is written, so the labels keep their earlier text.
 			if (this.m_session != null) {
-				if (this.m_session.Status == SessionStatus.SessionBegun) {
+				if (this.m_session.Status == SessionStatus.Running) {
 					var job = m_session.SelectedJob;
 					var log = Util.MyHelper.LastLog;
 					// In a begun session without a job or log the labels also keep their earlier

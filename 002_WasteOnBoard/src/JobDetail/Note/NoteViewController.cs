@@ -49,7 +49,7 @@ namespace WasteOnBoard.JobDetail.Note
 		{
 			// The note shown comes from the shared session's last log, not from the value passed
 			// to NoteLog.
-			var session = Util.MyHelper.Session;
+			var session = AppDelegateCommon.SharedInstance.Session;
 			if (session != null) {
 				var job = session.SelectedJob;
 				var log = Util.MyHelper.LastLog;
