@@ -16,7 +16,8 @@ namespace WasteOnBoard.Util
 				var job = session == null ? null : session.SelectedJob;
 				if (job == null || job.Logs.Count == 0)
 					return null;
-				return job.Logs[job.Logs.Count - 1];
+				// The job's log list keeps the newest entry first.
+				return job.Logs[0];
 			}
 		}
 	}
