@@ -1648,6 +1648,7 @@ namespace Dalvaria.WasteOnBoard.Model
         [XmlIgnore]
         public double ExtraWaste
         {
+            get { return m_extraWaste; }
             set { IPropEqualCheck(ref m_extraWaste, value); }
         }
         #endregion

@@ -58,29 +58,29 @@ namespace WasteOnBoard.JobDetail
         {
             _myActionStarted = true;
             btnPickUp.Enabled = false;
-            _model.PickUpContainer(_container);
+            _model.PickUpContainer(false, true, _container.ContainerNumber);
         }
 
         private void ContainerDelivered(object sender, ContainerRegisteredEventArgs e)
         {
-            UpdateContainerState(e, ContainerPickupType.Delivered);
+            UpdateContainerState(e, ContainerPickupType.Delivery);
         }
 
         private void ContainerPickedUp(object sender, ContainerRegisteredEventArgs e)
         {
-            UpdateContainerState(e, ContainerPickupType.PickedUp);
+            UpdateContainerState(e, ContainerPickupType.Pickup);
         }
 
         /// <summary>
         /// Model events can arrive off the main thread, so all UI work is sent to the main thread.
-        /// Every card receives every container event, so the reference check keeps only the event
+        /// Every card receives every container event, so the container number check keeps only the event
         /// for this card's own container.
         /// </summary>
         private void UpdateContainerState(ContainerRegisteredEventArgs e, ContainerPickupType ct)
         {
             InvokeOnMainThread(() =>
             {
-                if (e.Container != _container)
+                if (e.ContainerNumber != _container.ContainerNumber)
                     return;
                 _myActionStarted = false;
                 _container.PickupType = ct;
@@ -156,7 +156,7 @@ namespace WasteOnBoard.JobDetail
             lblMenuString1.Text = _container.MenuString1;
             lblMenuString2.Text = _container.MenuString2;
             lblMenuString3.Text = _container.MenuString3;
-            imgPickedUp.Hidden = _container.PickupType != ContainerPickupType.PickedUp;
+            imgPickedUp.Hidden = _container.PickupType != ContainerPickupType.Pickup;
             btnPickUp.Enabled = IsEnabled && !_myActionStarted && !_myBackendActionStarted;
             ResizeView();
         }

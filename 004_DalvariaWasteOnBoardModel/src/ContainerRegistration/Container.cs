@@ -37,6 +37,12 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 		public ContainerPickupType ActionType { get { return ContainerPickupType.Unknown; } }
 		public int? SequenceNumber { get; set; }
 
+		/// <summary>
+		/// What the driver has done with the container so far; Unknown until it is picked up or
+		/// delivered.
+		/// </summary>
+		public ContainerPickupType PickupType { get; set; }
+
         /// <summary>
         /// Set once the container has been handled, so it is not processed twice.
         /// </summary>

@@ -9,6 +9,9 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 	{
     	public ContainerRegisteredEventArgs(bool result, string containerNumber, ContainerRegistrationErrorType? errorType)
     	{
+    		Result = result;
+    		ContainerNumber = containerNumber;
+    		ErrorType = errorType;
     	}
 
     	public bool Result

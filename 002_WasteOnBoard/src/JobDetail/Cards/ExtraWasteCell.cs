@@ -39,9 +39,9 @@ namespace WasteOnBoard.JobDetail.Cards
         {
             set
             {
-                if (value.CustomerWaste != null && value.CustomerWaste.Quantity.HasValue)
+                if (value.ExtraWaste > 0)
                 {
-                    UpdateWasteLabel(value.CustomerWaste.Quantity.Value);
+                    UpdateWasteLabel(value.ExtraWaste);
                 }
             }
         }
