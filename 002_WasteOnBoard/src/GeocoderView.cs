@@ -4,6 +4,7 @@ using System.CodeDom.Compiler;
 using Foundation;
 using UIKit;
 using Artem.Google.Net;
+using Dalvaria.WasteOnBoard.Util;
 using System.ComponentModel;
 
 namespace WasteOnBoard
@@ -155,10 +156,10 @@ namespace WasteOnBoard
 
 		private void DoGeoRequest(object sender, DoWorkEventArgs e)
 		{
-			var request = new GeoRequest(m_address);
-			var req = request.GetResponse();
+			var request = new ForwardGeoRequest(m_address, null, null);
+			var req = new GeoClient().GetGeoResponse(request);
 			
-			Log.Info("GeocoderView", "DoGeoRequest", "result cords=" + req.Status.ToString());
+			Logger.Info("GeocoderView", "DoGeoRequest: result cords=" + req.Status.ToString());
 			e.Result = req;
 		}
 
@@ -172,7 +173,7 @@ namespace WasteOnBoard
 			else
 			{
 				var response = e.Result as GeoResponse;
-				if (response != null && response.Status.ToString() == "OK")
+				if (response != null && response.Status == GeoStatus.Ok)
 				{
 					m_geoResponse = response;
 					var dataSource = new GeoResultSource(response);

@@ -74,7 +74,7 @@ namespace Artem.Google.Net
 		}
 	}
 
-	public class GeoResult
+	public partial class GeoResult
 	{
 		public string FormattedAddress { get; internal set; }
 		public GeoLocation Location { get; internal set; }
@@ -174,7 +174,8 @@ namespace Artem.Google.Net
 			for (int i = 0; i < nodes.Count; i++) {
 				results[i] = new GeoResult {
 					FormattedAddress = nodes[i].SelectSingleNode("formatted_address")?.InnerText,
-					Location = new GeoLocation(Coordinate(nodes[i], "lat"), Coordinate(nodes[i], "lng"))
+					Location = new GeoLocation(Coordinate(nodes[i], "lat"), Coordinate(nodes[i], "lng")),
+					AddressComponents = GeoAddressComponent.Parse(nodes[i])
 				};
 			}
 			return new GeoResponse(status, results);
