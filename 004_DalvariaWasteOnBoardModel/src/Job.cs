@@ -220,6 +220,13 @@ namespace Dalvaria.WasteOnBoard.Model
 		public double ContainersServiced;
         #endregion
 
+		#region CapacityPercentage
+		/// <summary>
+		/// How full the serviced bins were, in percent (0 to 100).
+		/// </summary>
+		public int CapacityPercentage;
+		#endregion
+
         #region ServiceDescription
         /// <summary>
         /// The service description.
@@ -1520,6 +1527,7 @@ namespace Dalvaria.WasteOnBoard.Model
         [XmlIgnore]
         public float WeightInKg
         {
+            get { return m_weightInKg; }
             set { IPropEqualCheck(ref m_weightInKg, value); }
         }
         #endregion

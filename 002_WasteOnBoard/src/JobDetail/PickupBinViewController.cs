@@ -5,6 +5,8 @@ using CoreGraphics;
 using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.Settings;
+using Dalvaria.WasteOnBoard.Util;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
 
 namespace WasteOnBoard.JobDetail
@@ -18,6 +20,7 @@ namespace WasteOnBoard.JobDetail
 		private static new string LogSource = "PickupBinView";
 
 		UIPopoverController				m_popOver;
+		Session							m_session;
 
 		public bool ShowWeight;
 		public bool ShowExtraButton;
@@ -37,7 +40,7 @@ namespace WasteOnBoard.JobDetail
 		{
 			get
 			{
-				if (Util.MyHelper.IsiPad)
+				if (UIDevice.CurrentDevice.UserInterfaceIdiom == UIUserInterfaceIdiom.Pad)
 					return "GPSTrack_WeightAndExtraServices_iPad";
 				else
 					return "GPSTrack_WeightAndExtraServices_iPhone";
@@ -47,7 +50,7 @@ namespace WasteOnBoard.JobDetail
 		public override void DidReceiveMemoryWarning ()
 		{
 			// Releases the view if it doesn't have a superview.
-			Logger.LogWarning (LogSource, "DidReceiveMemoryWarning.");
+			Logger.Warn (LogSource, "DidReceiveMemoryWarning.");
 			// Outlets are disposed and nulled here, so any later handler that touches them must
 			// run only after the view is loaded again.
 			ReleaseDesignerOutlets ();
@@ -57,7 +60,7 @@ namespace WasteOnBoard.JobDetail
 
 		public override void ViewDidLoad ()
 		{
-			Logger.LogDebug (LogSource, "ViewDidLoad");
+			Logger.Debug (LogSource, "ViewDidLoad");
 			
 			base.ViewDidLoad ();
 			
@@ -74,17 +77,17 @@ namespace WasteOnBoard.JobDetail
 					UIAlertController alert = UIAlertController.Create("Bins: " + this.segBinCount.TitleAt(selectedIndex), "This number of bins will now be picked.\n Do you go on?", UIAlertControllerStyle.Alert);
 					UIAlertAction alerttop = UIAlertAction.Create(title: "Ok", style: UIAlertActionStyle.Default, handler: delegate
 						{
-							// The offset is taken against ContainerCount, not PickupCount, so
-							// ModifyBinCount ends with PickupCount equal to the chosen index.
-							// Example: ContainerCount 2, index 3, offset 1, new count 3.
-							int iOffset = selectedIndex - m_session.SelectedJob.ContainerCount;
+							// The offset is taken against ContainersToService, not ContainersServiced, so
+							// ModifyBinCount ends with ContainersServiced equal to the chosen index.
+							// Example: ContainersToService 2, index 3, offset 1, new count 3.
+							int iOffset = selectedIndex - m_session.SelectedJob.ContainersToService;
 							ModifyBinCount (iOffset);
 						});
 					UIAlertAction alertbottom = UIAlertAction.Create(title: "Cancel", style: UIAlertActionStyle.Default, handler: delegate
 						{
-							// Cancel puts the control back to ContainerCount, which can differ
-							// from the PickupCount shown before the change.
-							segBinCount.SelectedSegment = m_session.SelectedJob.ContainerCount;
+							// Cancel puts the control back to ContainersToService, which can differ
+							// from the ContainersServiced shown before the change.
+							segBinCount.SelectedSegment = m_session.SelectedJob.ContainersToService;
 						});
 					alert.AddAction(alerttop);
 					alert.AddAction(alertbottom);
@@ -114,13 +117,13 @@ namespace WasteOnBoard.JobDetail
 		
 		private void HandleBtnExtrahandleTouchUpInside (object sender, EventArgs e)
 		{
-			ExtraServicesController extrasController = new ExtraServicesController(m_session);
+			ExtraServiceViewController extrasController = new ExtraServiceViewController();
 			
 			// Cancel only closes the popover; nothing is saved and ExtraServiceAdded is not
 			// raised.
-			extrasController.ExtraServiceCanceled += (a,c) => { this.HidePopOver (); };
+			extrasController.Cancel += (a,c) => { this.HidePopOver (); };
 			
-			extrasController.ExtraServiceSaved += HandleExtraServiceSave;
+			extrasController.Save += HandleExtraServiceSave;
 			this.ShowPopOver (this.btnExtra, extrasController);
 		}
 		
@@ -173,8 +176,8 @@ namespace WasteOnBoard.JobDetail
 		private void ModifyBinCount(int offset)
 		{
 			// Clamped at zero so a negative offset can never give a negative pickup count.
-			int iNewCount = Math.Max (this.m_session.SelectedJob.ContainerCount + offset, 0);
-			m_session.SelectedJob.PickupCount = iNewCount;	
+			int iNewCount = Math.Max (this.m_session.SelectedJob.ContainersToService + offset, 0);
+			m_session.SelectedJob.ContainersServiced = iNewCount;	
 			
 			UpdateView();
 		}
@@ -207,7 +210,7 @@ namespace WasteOnBoard.JobDetail
 			{
 				// Editing is allowed only in a begun session with a selected job that is not
 				// suspended.
-				return this.m_session != null && this.m_session.Status == SessionStatus.SessionBegun && this.m_session.SelectedJob != null && this.m_session.SelectedJob.Status != JobStatus.Suspended;
+				return this.m_session != null && this.m_session.Status == SessionStatus.Running && this.m_session.SelectedJob != null && this.m_session.SelectedJob.JobStatus != JobStatus.Paused;
 			}
 		}
 
@@ -215,27 +218,27 @@ namespace WasteOnBoard.JobDetail
 		{
 			// The weight setting is read again on every refresh so the card follows the current
 			// configuration.
-			this.ShowWeight = Util.MyHelper.GpsTrackShowWeight;
+			this.ShowWeight = WobConfigFactory.Config.GpsTrack.ShowWeight;
 
 			// Listeners are told the card changed before the labels are filled, so a height read
 			// in response sees the previous content.
 			this.UpdateViewFrameSize ();
 			
 			if (this.m_session != null) {
-				if (this.m_session.Status == SessionStatus.SessionBegun) {
+				if (this.m_session.Status == SessionStatus.Running) {
 					if (m_session.SelectedJob != null) {
-						this.labPickupCount.Text = string.Format ("{0}", m_session.SelectedJob.PickupCount);
-						this.labWeight.Text = string.Format ("{0}", m_session.SelectedJob.Weight);
-						this.labWeightUnit.Text = string.Format ("{0}", m_session.SelectedJob.ActualWeightUnit);
+						this.labPickupCount.Text = string.Format ("{0}", m_session.SelectedJob.ContainersServiced);
+						this.labWeight.Text = string.Format ("{0}", m_session.SelectedJob.WeightInKg);
+						this.labWeightUnit.Text = "kg";
 						// Stored as 0..100, shown on a 0..1 slider, e.g. 75 becomes 0.75.
 						this.sliderBinFull.Value = (int)m_session.SelectedJob.CapacityPercentage / 100.0f;
 						this.lblFillingLvl.Text = string.Format ("{0}%", m_session.SelectedJob.CapacityPercentage);
 						// The pickup count is used directly as a segment index, which assumes the
 						// count is within the segment range.
-						this.segBinCount.SelectedSegment = this.m_session.SelectedJob.PickupCount;
+						this.segBinCount.SelectedSegment = (int)this.m_session.SelectedJob.ContainersServiced;
 						
-						this.txtContainer.Text = m_session.SelectedJob.ContainerCount.ToString();
-						this.txtWeight.Text = m_session.SelectedJob.Weight.ToString();
+						this.txtContainer.Text = m_session.SelectedJob.ContainersToService.ToString();
+						this.txtWeight.Text = m_session.SelectedJob.WeightInKg.ToString();
 					} else {
 						this.labPickupCount.Text = "none job selected";
 						this.labWeight.Text = "n/a";
@@ -281,8 +284,8 @@ namespace WasteOnBoard.JobDetail
 			// weight in the job.
 			if (this.ShowWeight && sender == this.txtWeight) {
 				double dWeight = 0.0;
-				if (Util.ConvertHelper.TryParse (this.txtWeight.Text, out dWeight)) {
-					this.m_session.SelectedJob.Weight = dWeight;
+				if (double.TryParse (this.txtWeight.Text, out dWeight)) {
+					this.m_session.SelectedJob.WeightInKg = (float)dWeight;
 					this.labWeight.Text = dWeight.ToString ();
 				}
 			}
@@ -331,6 +334,9 @@ namespace WasteOnBoard.JobDetail
 		#endregion
 
 		#region Outlets
+
+		[Outlet]
+		UIButton btnExtra { get; set; }
 
 		[Outlet]
 		UIButton btnSerialCableStatus { get; set; }

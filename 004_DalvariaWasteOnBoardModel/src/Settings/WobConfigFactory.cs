@@ -68,6 +68,14 @@ namespace Dalvaria.WasteOnBoard.Model.Settings
 		{
 			get { return Read("GpsTrackStationaryDistanceThreshold", 10); }
 		}
+
+		/// <summary>
+		/// The job's weight is shown and can be entered on the pickup card.
+		/// </summary>
+		public bool ShowWeight
+		{
+			get { return m_defaults.BoolForKey("GpsTrackShowWeight"); }
+		}
 	}
 
 	/// <summary>
