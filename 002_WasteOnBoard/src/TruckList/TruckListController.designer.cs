@@ -10,7 +10,10 @@ namespace WasteOnBoard.TruckList
 
         void ReleaseDesignerOutlets()
         {
-            DisposeOutlets(tableView);
+            if (tableView != null) {
+                tableView.Dispose();
+                tableView = null;
+            }
         }
     }
 }

@@ -56,6 +56,9 @@ namespace Dalvaria.WasteOnBoard.UILib.TruckList
 			}
 		}
 
+		/// <summary>The truck of the last selected row.</summary>
+		public Truck SelectedItem { get; set; }
+
 		public event EventHandler<RowEventArgs> HighlightRow;
 		public event EventHandler<RowEventArgs> ShowRowDetail;
 
@@ -127,7 +130,8 @@ namespace Dalvaria.WasteOnBoard.UILib.TruckList
 				return;
 			}
 			
-			OnHighlightRow(m_trucksInGroups[(int)indexPath.Section].Trucks[(int)indexPath.Row]);
+			SelectedItem = m_trucksInGroups[(int)indexPath.Section].Trucks[(int)indexPath.Row];
+			OnHighlightRow(SelectedItem);
 		}
 
 		public override void AccessoryButtonTapped(UITableView tableView, NSIndexPath indexPath)
