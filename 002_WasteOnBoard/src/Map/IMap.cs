@@ -1,3 +1,4 @@
+using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.GpsTrack;
 
 namespace WasteOnBoard.Map
@@ -9,5 +10,7 @@ namespace WasteOnBoard.Map
     {
         Track GpsTrack { get; set; }
         MapSettings MapSettings { get; }
+        void OnJobSelected(Job job);
+        void OnSwitchToJobDetail(Job job);
     }
 }

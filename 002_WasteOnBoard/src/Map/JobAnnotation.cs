@@ -17,6 +17,15 @@ namespace WasteOnBoard.Map
 	{
 		public JobAnnotation (Job job)
 		{
+			Job = job;
+		}
+
+		/// <summary>The job this pin marks.</summary>
+		public Job Job { get; private set; }
+
+		public override CLLocationCoordinate2D Coordinate
+		{
+			get { return new CLLocationCoordinate2D (Job.GeoLatitude, Job.GeoLongitude); }
 		}
 
 		public override void SetCoordinate (CLLocationCoordinate2D value)

@@ -186,10 +186,34 @@ namespace WasteOnBoard.Map
             if (Annotation != null) {
                 mapView.RemoveAnnotation (Annotation);
             }
-            // The pin is a new Job carrying only this job's id and the chosen point; m_job must be
+            // The pin is a new Job carrying only this job's number and the chosen point; m_job must be
             // set first.
-            Annotation = new Job { Id = m_job.Id, Location = coord };
+            Annotation = new JobAnnotation (new Job { JobNumber = m_job.JobNumber, GeoLatitude = coord.Latitude, GeoLongitude = coord.Longitude });
             mapView.AddAnnotation (Annotation);
+        }
+
+        private void FindLocation_IsSearching ()
+        {
+            if (m_isSearching) {
+                actSearching.StartAnimating ();
+                btnAction.SetTitle (NSBundle.MainBundle.LocalizedString ("Cancel", "Cancel"), UIControlState.Normal);
+            } else {
+                actSearching.StopAnimating ();
+            }
+        }
+
+        private void FindLocation_Found ()
+        {
+            actSearching.StopAnimating ();
+            btnAction.SetTitle (NSBundle.MainBundle.LocalizedString ("BtnFindAddress", "BtnFindAddress"), UIControlState.Normal);
+        }
+
+        private void FindLocation_Error ()
+        {
+            m_revGeocoder = null;
+            m_isSearching = false;
+            UpdateStatusView ();
+            actSearching.StopAnimating ();
         }
 
         private void OnError (string error)

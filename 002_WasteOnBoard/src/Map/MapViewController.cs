@@ -68,6 +68,7 @@ namespace WasteOnBoard.Map
         /// </summary>
         public Track GpsTrack
         {
+            get { return _gpsTrack; }
             set
             {
                  _gpsTrack = value;
@@ -92,7 +93,7 @@ namespace WasteOnBoard.Map
         /// Must be set, or Session provided, before ViewDidLoad. With null settings ViewDidLoad
         /// creates them from _session.Server.UserId.
         /// </summary>
-        public MapSettings MapSettings { set { _mapSettings = value; } }
+        public MapSettings MapSettings { get { return _mapSettings; } set { _mapSettings = value; } }
 
         public override void ViewDidLoad()
         {
@@ -224,6 +225,14 @@ namespace WasteOnBoard.Map
 			UI.Instance.MapController.MapSettings.ShowWeightOfLoad = _oldMapSettings.ShowWeightOfLoad;
 			UI.Instance.MapController.MapSettings.ShowPreDrivenRoutes = _oldMapSettings.ShowPreDrivenRoutes;		
 			UI.Instance.MapController.MapSettings.ShowTipSite = _oldMapSettings.ShowTipSite;
+        }
+
+        /// <summary>
+        /// A job pin was selected on the map (null for other pins): it becomes the session's selected job.
+        /// </summary>
+        public void OnJobSelected(Job job)
+        {
+            _session.SelectedJob = job;
         }
 
         public void OnSwitchToJobDetail(Job job)

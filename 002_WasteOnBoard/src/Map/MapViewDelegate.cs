@@ -20,13 +20,14 @@ namespace WasteOnBoard.Map
 
 		public override void CalloutAccessoryControlTapped (MKMapView mapView, MKAnnotationView view, UIKit.UIControl control)
 		{
-			((Job) view.Annotation).EditJob (); // Event jobSelected is fired for MapViewController
+			_map.OnSwitchToJobDetail (((JobAnnotation) view.Annotation).Job); // Event SwitchToJobDetail is fired for MapViewController
 		}
 
 		public override void DidSelectAnnotationView (MKMapView mapView, MKAnnotationView view)
 		{
 			// Annotations that are not jobs are passed on as null.
-			_map.OnJobSelected(view.Annotation as Job);
+			var annotation = view.Annotation as JobAnnotation;
+			_map.OnJobSelected(annotation == null ? null : annotation.Job);
 		}
 
 	    #region GPS Trail
