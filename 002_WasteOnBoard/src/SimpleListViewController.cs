@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 using MonoTouch.Dialog;
 using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model.BinTracking;
 using Dalvaria.WasteOnBoard.Model.BinContent;
-using WasteOnBoard.JobDetail.BinContent;
 
 namespace WasteOnBoard
 {
@@ -25,6 +25,10 @@ namespace WasteOnBoard
 			public Item(string title, string detail) {
 				Title = title;
 				Detail = detail;
+			}
+
+			public Item(string title, string detail, bool isWarning) : this(title, detail) {
+				IsWarning = isWarning;
 			}
 		}
 
@@ -50,6 +54,59 @@ namespace WasteOnBoard
 			// exist before ViewDidLoad code or callers touch tableView.
 			this.View.BackgroundColor = UIColor.White;
 			this.ResumeUpdate();
+		}
+
+		/// <summary>
+		/// A list of the items with the row at <paramref name="selectedIndex"/> selected (none when null).
+		/// </summary>
+		public SimpleListViewController(IEnumerable<Item> items, int? selectedIndex) : this()
+		{
+			m_items = items.ToList();
+			ResumeUpdate();
+			if (selectedIndex.HasValue)
+				SelectedIndex = selectedIndex.Value;
+		}
+
+		/// <summary>
+		/// Shows the items in the table, which now lists them from the data source.
+		/// </summary>
+		void ResumeUpdate()
+		{
+			if (m_dataSource == null)
+				m_dataSource = new TableViewDataSource(this);
+			tableView.Source = m_dataSource;
+			tableView.ReloadData();
+		}
+
+		/// <summary>
+		/// No separators below the last row: an empty footer ends the table.
+		/// </summary>
+		void SetNoCachedCombineBlankSeparator()
+		{
+			tableView.TableFooterView = new UIView();
+		}
+
+		/// <summary>
+		/// Cancel and Done on the toolbar, as ShowCancelButton and ShowDoneButton ask.
+		/// </summary>
+		void SetupBottomActionButtons()
+		{
+			var buttons = new List<UIBarButtonItem>();
+			if (ShowCancelButton) {
+				if (m_btnCancel == null) {
+					m_btnCancel = new UIBarButtonItem(UIBarButtonSystemItem.Cancel, null);
+					m_btnCancel.Clicked += OnCancel;
+				}
+				buttons.Add(m_btnCancel);
+			}
+			if (ShowDoneButton) {
+				if (m_btnDone == null) {
+					m_btnDone = new UIBarButtonItem(UIBarButtonSystemItem.Done, null);
+					m_btnDone.Clicked += OnOK;
+				}
+				buttons.Add(m_btnDone);
+			}
+			SetToolbarItems(buttons.ToArray(), false);
 		}
 
 		//Memory in iPad start to shrink
@@ -123,6 +180,7 @@ namespace WasteOnBoard
 		/// that row in section 0, so it must be below the row count or ScrollToRow fails.
 		/// </summary>
 		public int SelectedIndex {
+			get { return m_selectedIndex; }
 			set 
 			{
 				if (value < 0) {
@@ -191,9 +249,25 @@ namespace WasteOnBoard
 			}
 
 
+			public override nint RowsInSection (UITableView tableview, nint section)
+			{
+				return m_controller.m_items == null ? 0 : m_controller.m_items.Count;
+			}
+
+			public override UITableViewCell GetCell (UITableView tableView, NSIndexPath indexPath)
+			{
+				var item = m_controller.m_items [(int)indexPath.Row];
+				var cell = tableView.DequeueReusableCell ("SimpleListItem") ?? new UITableViewCell (UITableViewCellStyle.Subtitle, "SimpleListItem");
+				cell.TextLabel.Text = item.Title;
+				cell.DetailTextLabel.Text = item.Detail;
+				cell.TextLabel.TextColor = item.IsWarning ? UIColor.Red : UIColor.Black;
+				cell.Accessory = indexPath.Row == m_controller.m_selectedIndex ? UITableViewCellAccessory.Checkmark : UITableViewCellAccessory.None;
+				return cell;
+			}
+
 			public override void RowSelected (UITableView tableView, NSIndexPath indexPath)
 			{
-				m_controller.m_selectedIndex = indexPath.Row;
+				m_controller.m_selectedIndex = (int)indexPath.Row;
 				m_controller.OnDone ();
 					
 			}

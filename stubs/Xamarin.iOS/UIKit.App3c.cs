@@ -1,5 +1,7 @@
 // Stand-in for Xamarin.iOS: the UIKit members the app's map screens (002 Map/) call: a gesture recognizer
-// keeps its state and the point of its last touch.
+// keeps its state and the point of its last touch; a navigation controller keeps whether its bars are hidden and
+// pops back to its root; a controller keeps its toolbar items.
+using System.Linq;
 using CoreGraphics;
 
 namespace UIKit
@@ -25,5 +27,32 @@ namespace UIKit
 			State = UIGestureRecognizerState.Ended;
 			SendTap();
 		}
+	}
+}
+
+namespace UIKit
+{
+	public partial class UINavigationController
+	{
+		public bool ToolbarHidden { get; set; } = true;
+		public bool NavigationBarHidden { get; set; }
+
+		public void SetToolbarHidden(bool hidden, bool animated) => ToolbarHidden = hidden;
+		public void SetNavigationBarHidden(bool hidden, bool animated) => NavigationBarHidden = hidden;
+
+		/// <summary>Pops every controller above the root; returns those popped.</summary>
+		public UIViewController[] PopToRootViewController(bool animated)
+		{
+			var popped = ChildViewControllers.Skip(1).ToArray();
+			foreach (var c in popped) c.RemoveFromParentViewController();
+			return popped;
+		}
+	}
+
+	public partial class UIViewController
+	{
+		public UIBarButtonItem[] ToolbarItems { get; set; }
+
+		public void SetToolbarItems(UIBarButtonItem[] items, bool animated) => ToolbarItems = items;
 	}
 }

@@ -71,8 +71,8 @@ namespace WasteOnBoard.FuelStop
 			
 			// The list shows every fuel station, active or not, while the preselection above was
 			// taken from active ones only.
-			var list = new SimpleListViewController(Session.FuelStations.Select(ts => new SimpleListViewController.SimpleListItem(ts.Title, ts.Location, false)), selectedFuelStation.Id);
-			list.RowSelected += (sender, e) =>
+			var list = new SimpleListViewController(Session.FuelStations.Select(ts => new SimpleListViewController.Item(ts.Title, ts.Location, false)), selectedFuelStation.Id);
+			list.Done += (sender, e) =>
 			{
 				// Only a change of row updates the text; tapping the row already held in the index
 				// does nothing.

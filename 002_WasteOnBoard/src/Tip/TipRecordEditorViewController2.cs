@@ -77,8 +77,8 @@ namespace WasteOnBoard.Tip
 
 			m_simpleList = new SimpleListViewController (
 				tipSites
-				.Select (ts => new SimpleListViewController.SimpleListItem (ts.Title, ts.Location, false)), selectedSite == null ? (int?)null : selectedSite.Id);
-			m_simpleList.RowSelected += (sender, e) => {
+				.Select (ts => new SimpleListViewController.Item (ts.Title, ts.Location, false)), selectedSite == null ? (int?)null : selectedSite.Id);
+			m_simpleList.Done += (sender, e) => {
 					m_selectedSiteIndex = m_simpleList.SelectedIndex;
 					UpdateTipListSelectedLabel(tipSites[m_selectedSiteIndex].Title,tipSites[m_selectedSiteIndex].Location);
 					ValidFollowUpNumber();
@@ -114,8 +114,8 @@ namespace WasteOnBoard.Tip
 			// Keeps the units that are shared by all jobs or tied to the current job.
 			var uoms = Session.Uoms.Where (u => u.ForJob == null || u.ForJob == this._session.CurrentJob.Id).ToArray();
 			var list = new SimpleListViewController (uoms
-				.Select (unit => new SimpleListViewController.SimpleListItem (unit.UnitOfMeasurement, null, false)), selectedIndex);
-			list.RowSelected += (sender, e) => 
+				.Select (unit => new SimpleListViewController.Item (unit.UnitOfMeasurement, null, false)), selectedIndex);
+			list.Done += (sender, e) => 
 			{
 					m_selectedUomIndex = list.SelectedIndex;
 					labUOM.Text = ((Dalvaria.WasteOnBoard.Model.Uom)(uoms [list.SelectedIndex])).UnitOfMeasurement;
