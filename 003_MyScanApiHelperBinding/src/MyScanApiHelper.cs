@@ -28,15 +28,33 @@ namespace MyScanApiHelperBinding
 		/// </summary>
 		public event EventHandler<MyScanApiHelperDecodedDataEventArgs> OnDecodedData;
 
+		bool m_deviceAttached;
+
+		/// <summary>True while a scanner is connected and reading.</summary>
+		public bool IsScanning()
+		{
+			return m_deviceAttached;
+		}
+
+		/// <summary>Whether the scanner's beep on a read is on (as configured on the device).</summary>
+		public bool BeepEnabled { get; set; } = true;
+
+		public bool IsBeepEnabled()
+		{
+			return BeepEnabled;
+		}
+
 		/// <summary>A scanner connects.</summary>
 		public void DeviceArrived(string deviceName)
 		{
+			m_deviceAttached = true;
 			OnDeviceArrived?.Invoke(this, new MyScanApiHelperDeviceArrivedEventArgs { DeviceName = deviceName });
 		}
 
 		/// <summary>The scanner goes away.</summary>
 		public void DeviceRemoved()
 		{
+			m_deviceAttached = false;
 			OnDeviceRemoved?.Invoke(this, EventArgs.Empty);
 		}
 

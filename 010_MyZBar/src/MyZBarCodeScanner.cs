@@ -15,8 +15,8 @@ namespace MyZBar
     }
     /// <summary>
     /// Plain stand-in of the camera scanner: ShowScanner presents a reader screen on the
-    /// controller; a code fed in by <see cref="Decode"/> or a <see cref="Cancel"/> closes it and
-    /// raises ScanSucc or Cancelled.
+    /// controller (or a screen embeds <see cref="View"/>); a code fed in by <see cref="Decode"/>
+    /// or a <see cref="Cancel"/> closes it and raises ScanSucc or Cancelled.
     /// </summary>
     public class MyZBarCodeScanner
     {
@@ -43,8 +43,22 @@ namespace MyZBar
         }
 
         private UIViewController m_reader;
+        private UIView m_view;
 
         public MyZBarCodeScanner() { }
+
+        /// <summary>
+        /// The reader's camera view, to embed in a screen; made on first access.
+        /// </summary>
+        public UIView View
+        {
+            get { return m_view ?? (m_view = new UIView()); }
+        }
+
+        /// <summary>
+        /// While false, codes the camera reads are dropped.
+        /// </summary>
+        public bool Enabled { get; set; } = true;
 
         /// <summary>
         /// Sets the controller.
@@ -69,6 +83,8 @@ namespace MyZBar
         /// </summary>
         public void Decode(string text)
         {
+            if (!Enabled)
+                return;
             CloseReader();
             scanSucc?.Invoke(this, new MyZBarCodeScannerScanSuccEventArgs { Text = text });
         }

@@ -133,11 +133,11 @@ namespace WasteOnBoard.BinSerialTracking
 			Tool.EntryPoint ();
 			// When the code reader found QR code or bar code
 
-			Debug.WriteLine (this, args.SerialNumber);
+			Debug.WriteLine (this, args.Text);
 
 			// The property and the text field both get the scanned serial, so the value survives a
 			// view reload.
-			txtSerialNum.Text = SerialNumber = args.SerialNumber;
+			txtSerialNum.Text = SerialNumber = args.Text;
 			Enabled = true;
 			// Unsubscribes and removes the scanner view so the next Scan tap starts fresh.
 			m_scanner.ScanSucc -= HandleBarCodeScanSucc;

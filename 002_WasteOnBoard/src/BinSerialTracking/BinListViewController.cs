@@ -114,11 +114,11 @@ namespace WasteOnBoard.BinSerialTracking
 		{
 			// A null result means the scanned serial is unknown to the session, and a temporary
 			// bin is built from the scanned text.
-			m_editingBin = Session.FindBinBySerialNumber(args.ScanResult);
+			m_editingBin = Session.FindBinBySerialNumber(args.Text);
 
 			if (m_editingBin == null) {
 				// create a new "temp" bin
-				TriggerAddBinEditor(BinItem.Create(args.ScanResult));
+				TriggerAddBinEditor(BinItem.Create(args.Text));
 			} else {
 				TriggerEdit(null);
 			}

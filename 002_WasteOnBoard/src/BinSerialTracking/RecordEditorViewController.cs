@@ -224,7 +224,7 @@ namespace WasteOnBoard.BinSerialTracking
         private void HandleBarCodeScanSucc (object sender2, MyZBar.MyZBarCodeScannerScanSuccEventArgs args)
 		{
 			//only set the edit value, and we will use it to init the model
-			txtSerialNum.Text = args.ScanResult;
+			txtSerialNum.Text = args.Text;
 		}
 
         public override void ViewWillAppear(bool animated)
