@@ -1,6 +1,7 @@
 // Stand-in for Xamarin.iOS: the UIKit members the app's map screens (002 Map/) call: a gesture recognizer
 // keeps its state and the point of its last touch; a navigation controller keeps whether its bars are hidden and
-// pops back to its root; a controller keeps its toolbar items.
+// pops back to its root; a controller keeps its toolbar items; an image stretches between its caps.
+using System;
 using System.Linq;
 using CoreGraphics;
 
@@ -54,5 +55,15 @@ namespace UIKit
 		public UIBarButtonItem[] ToolbarItems { get; set; }
 
 		public void SetToolbarItems(UIBarButtonItem[] items, bool animated) => ToolbarItems = items;
+	}
+}
+
+namespace UIKit
+{
+	public partial class UIImage
+	{
+		/// <summary>The older form of CreateResizableImage: the caps are the left and top widths, mirrored right and bottom.</summary>
+		public UIImage StretchableImage(nint leftCapWidth, nint topCapHeight) =>
+			CreateResizableImage(new UIEdgeInsets(topCapHeight, leftCapWidth, topCapHeight, leftCapWidth), UIImageResizingMode.Stretch);
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 
-using WasteOnBoard.DORBENO.Activity;
 
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Activity;
@@ -33,7 +32,7 @@ namespace WasteOnBoard.RouteDetail.Job
         {
                 Nib = UINib.FromName("JobDetailCell", NSBundle.MainBundle);
 
-            StatusLabel = ObjLanguage.GetString("BasicAssessmentVisitStatus");
+            StatusLabel = TextConstants.GetText("BasicAssessmentVisitStatus");
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 
-using WasteOnBoard.DORBENO.Activity;
 
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Activity;
@@ -27,8 +26,8 @@ namespace WasteOnBoard.RouteDetail.Job
         /// Both texts are resolved once, when the type is first used, so changing the language at
         /// runtime does not update them.
         /// </summary>
-        private static readonly string MissedText = ObjLanguage.GetString("jobview_missed_msg");
-        private static readonly string MissedTextForCompleted = ObjLanguage.GetString("jobview_completed_missed_msg");
+        private static readonly string MissedText = TextConstants.GetText("jobview_missed_msg");
+        private static readonly string MissedTextForCompleted = TextConstants.GetText("jobview_completed_missed_msg");
         public static readonly NSString Key = new NSString("JobDetailHouseHold");
         public static readonly UINib Nib;
 
@@ -101,8 +100,8 @@ namespace WasteOnBoard.RouteDetail.Job
         /// </summary>
         public override void AwakeFromNib()
         {
-            btnComplete.SetTitle(ObjLanguage.GetString("btn_complete"), UIControlState.Normal);
-            btnFail.SetTitle(ObjLanguage.GetString("btn_missed"), UIControlState.Normal);
+            btnComplete.SetTitle(TextConstants.GetText("btn_complete"), UIControlState.Normal);
+            btnFail.SetTitle(TextConstants.GetText("btn_missed"), UIControlState.Normal);
 
             btnHold.TouchUpInside += BtnHoldTouchHandler;
             btnResume.TouchUpInside += ResumHandler;
