@@ -115,11 +115,89 @@ namespace WasteOnBoard
 			}
 		}
 
+		/// <summary>
+		/// The session as the subclasses name it.
+		/// </summary>
+		protected Session session
+		{
+			get { return _session; }
+		}
+
 		public ILicenseSession LicenseSession
 		{
+			get { return _licenseSession; }
 			set
 			{
+				_licenseSession = value;
 			}
+		}
+
+		/// <summary>
+		/// The GPS track being recorded now, told to the track screens.
+		/// </summary>
+		protected Dalvaria.WasteOnBoard.Model.GpsTrack.Track CurrentGpsTrack
+		{
+			get { return Device.GpsRecorder?.Track; }
+		}
+
+		/// <summary>
+		/// The text of the message laid over the screens; null when there is none.
+		/// </summary>
+		protected string OverlayMsg { get; set; }
+
+		/// <summary>
+		/// The controller on top of the window's root, which presents the app's alerts and popups.
+		/// </summary>
+		private UIViewController TopController
+		{
+			get {
+				var top = Window?.RootViewController;
+				while (top?.PresentedViewController != null)
+					top = top.PresentedViewController;
+				return top;
+			}
+		}
+
+		protected void PresentViewController (UIViewController controller, bool animated, Action completionHandler)
+		{
+			TopController?.PresentViewController (controller, animated, completionHandler);
+		}
+
+		/// <summary>
+		/// Closes the information popup when it is the one on top.
+		/// </summary>
+		protected void DismissInformationView ()
+		{
+			DismissTop<UIAlertController> ();
+		}
+
+		/// <summary>
+		/// Closes the downloading message: it is the progress display.
+		/// </summary>
+		protected void DismissDownloadingMsgView ()
+		{
+			RemoveProgressBarSafe ();
+		}
+
+		/// <summary>
+		/// Closes the job operation list that asks to pick a job, if it is open.
+		/// </summary>
+		protected void DismissPickJobPopup (bool animated)
+		{
+			if (_operationList != null && _operationList.PresentingViewController != null)
+				_operationList.DismissViewController (animated, null);
+		}
+
+		protected void HideBtProgressHud ()
+		{
+			RemoveProgressBarSafe ();
+		}
+
+		private void DismissTop<T> () where T : UIViewController
+		{
+			var top = TopController;
+			if (top is T && top.PresentingViewController != null)
+				top.DismissViewController (false, null);
 		}
 
 		private void HandleLicenseVerificationFailure (string message)
@@ -164,34 +242,77 @@ namespace WasteOnBoard
 
 		public void ShowAlertSheet (UIAlertController alert, UIView target)
 		{
+			ShowAlertSheet (alert, target, target?.Bounds ?? CGRect.Empty);
 		}
 
+		/// <summary>
+		/// The sheet points at the frame of the target view.
+		/// </summary>
 		public void ShowAlertSheet (UIAlertController alert, UIView target, CGRect frame)
 		{
+			alert.PopoverPresentationController.SourceView = target;
+			alert.PopoverPresentationController.SourceRect = frame;
+			ShowAlert (alert);
 		}
 
 		public void ShowAlertSheet (AlertViewModel avm, UIView target)
 		{
+			ShowAlertSheet (CreateAlert (avm, UIAlertControllerStyle.ActionSheet), target);
 		}
 
 		public void ShowAlertSheet (AlertViewModel avm, UIView target, CGRect frame)
 		{
+			ShowAlertSheet (CreateAlert (avm, UIAlertControllerStyle.ActionSheet), target, frame);
 		}
 
 		public void ShowAlert (string title, string message, string ok)
 		{
+			var alert = UIAlertController.Create (title, message, UIAlertControllerStyle.Alert);
+			alert.AddAction (UIAlertAction.Create (ok, UIAlertActionStyle.Default, null));
+			ShowAlert (alert);
 		}
 
 		public void ShowAlert (string title, string message, string ok, params object[] args)
 		{
+			ShowAlert (title, String.Format (message, args), ok);
 		}
 
+		/// <summary>
+		/// An alert, or an action sheet over the window when useAlert is false.
+		/// </summary>
 		public void ShowAlert (AlertViewModel alertViewModel, bool useAlert)
 		{
+			var alert = CreateAlert (alertViewModel, useAlert ? UIAlertControllerStyle.Alert : UIAlertControllerStyle.ActionSheet);
+			if (useAlert)
+				ShowAlert (alert);
+			else
+				ShowAlertSheet (alert, Window);
 		}
 
 		public void ShowAlert (AlertViewModel alertViewModel)
 		{
+			ShowAlert (alertViewModel, true);
+		}
+
+		/// <summary>
+		/// The cancel button first, then the others in their sequence; a tap runs the button's action.
+		/// </summary>
+		private static UIAlertController CreateAlert (AlertViewModel avm, UIAlertControllerStyle style)
+		{
+			var alert = UIAlertController.Create (avm.Title, avm.Message, style);
+			var buttons = new List<AlertButton> ();
+			if (avm.CancelButton != null)
+				buttons.Add (avm.CancelButton);
+			if (avm.Buttons != null)
+				buttons.AddRange (avm.Buttons.FindAll (b => b != avm.CancelButton));
+			buttons.Sort ((a, b) => a.Sequence.CompareTo (b.Sequence));
+			foreach (var button in buttons) {
+				var click = button.ButtonClick;
+				alert.AddAction (UIAlertAction.Create (button.Title,
+					button == avm.CancelButton ? UIAlertActionStyle.Cancel : (UIAlertActionStyle) button.ActionStyle,
+					action => click?.Invoke ()));
+			}
+			return alert;
 		}
 
 		public override void ReceivedLocalNotification (UIApplication application, UILocalNotification notification)
@@ -200,18 +321,33 @@ namespace WasteOnBoard
 
 		public void ShowAlert (UIViewController alert)
 		{
+			InvokeOnMainThread (() => PresentViewController (alert, true, null));
 		}
 
+		/// <summary>
+		/// A message that stays until the app closes it; with enableButton the driver can close it.
+		/// </summary>
 		public virtual void ShowBlockingPopup (string text, bool enableButton)
 		{
+			var alert = UIAlertController.Create (null, text, UIAlertControllerStyle.Alert);
+			if (enableButton)
+				alert.AddAction (UIAlertAction.Create (AlertViewModel.DefaultOkText, UIAlertActionStyle.Default, null));
+			ShowBlockingPopup (alert);
 		}
 
 		public virtual void ShowBlockingPopup (List<UIView> cards, bool enableButton, bool enableTracking)
 		{
+			var controller = new UICardsViewController ();
+			foreach (var card in cards)
+				controller.AddCard (card);
+			if (enableTracking)
+				TrackView (controller.GetType ().Name);
+			ShowBlockingPopup (controller);
 		}
 
 		public virtual void ShowBlockingPopup (UIViewController controller)
 		{
+			ShowAlert (controller);
 		}
 
 		public virtual void ShowLoginScreen (string msg)
@@ -222,8 +358,15 @@ namespace WasteOnBoard
 		{
 		}
 
+		/// <summary>
+		/// Puts the new controller at the root of the window, which shows it.
+		/// </summary>
 		internal void ChangeRootview (UIWindow window, UIViewController newView, UIViewAnimationOptions options)
 		{
+			InvokeOnMainThread (() => {
+				window.RootViewController = newView;
+				window.MakeKeyAndVisible ();
+			});
 		}
 
 		public virtual void ShowWasteDisposalDetailController (WasteDisposalInformation information)
@@ -252,6 +395,7 @@ namespace WasteOnBoard
 
 		internal void ShowProgressBarSafe ()
 		{
+			ShowProgressBarSafe (null, ProgressHUD.MaskType.Black);
 		}
 
 		/// <summary>
@@ -259,10 +403,12 @@ namespace WasteOnBoard
 		/// </summary>
 		internal void ShowProgressBarSafe (string title, ProgressHUD.MaskType mask, float process = -1f)
 		{
+			InvokeOnMainThread (() => BTProgressHUD.Show (title, process, mask));
 		}
 
 		internal void RemoveProgressBarSafe ()
 		{
+			InvokeOnMainThread (() => BTProgressHUD.Dismiss ());
 		}
 
 		internal void GetCameraPermission ()

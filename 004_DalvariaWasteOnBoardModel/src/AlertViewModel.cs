@@ -112,6 +112,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// <value>The cancel button.</value>
 		public AlertButton CancelButton
         {
+            get { return m_cancelButton; }
             set
             {
                 m_cancelButton = value;
