@@ -41,6 +41,14 @@ namespace Dalvaria.WasteOnBoard.Model
             set { base.SetItem(index, value); }
         }
 
+        /// <summary>
+        /// The newest message (messages are added at the front), or null when there is none.
+        /// </summary>
+        public DriverMessage LastDriverMessage
+        {
+            get { return Count > 0 ? this[0] : null; }
+        }
+
         public int AmountOfUnreadMessage
         {
             // Counts by building a filtered list on each read, so the cost grows with the number

@@ -652,6 +652,7 @@ namespace Dalvaria.WasteOnBoard.Model
         /// </summary>
         public DriversTeamModel DriversTeam
         {
+            get { return m_driversTeam; }
             set
             {
                 m_driversTeam = value;
@@ -1788,7 +1789,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public DateTime? VirtualEndDateTime { set; private get; }
 
-        public DateTime? LoginDate { set; private get; }
+        public DateTime? LoginDate { set; get; }
 
         public DateTime? TripTimeRegistration { set; private get; }
 

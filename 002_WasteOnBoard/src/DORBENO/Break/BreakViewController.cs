@@ -7,8 +7,6 @@ using BigTed;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.DriversTeam;
 using Dalvaria.WasteOnBoard.UILib;
-using Dalvaria.WasteOnBoard.UILib.ActionSheetLib;
-using Dalvaria.WasteOnBoard.UILib.ActionSheetLib.Cards;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
 using WasteOnBoard.UIViewControllers;
 using WasteOnBoard.DORBENO.Viewmodels;

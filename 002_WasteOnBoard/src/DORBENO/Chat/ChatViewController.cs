@@ -3,8 +3,7 @@ using System.Collections.Specialized;
 using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.UILib.Chat;
-using Dalvaria.WasteOnBoard.UILib.ChatList;
+using Dalvaria.WasteOnBoard.DataAccess;
 using WasteOnBoard.UIViewControllers;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
 using System.Threading.Tasks;
@@ -14,6 +13,10 @@ namespace WasteOnBoard.DORBENO.Chat
     [Register("ChatViewController")]
     public class ChatViewController : SingleCardViewController
     {
+        public ChatViewController() : base("ChatViewController")
+        {
+        }
+
         #region HELPER
         public Session Session { private get; set; }
 
@@ -35,9 +38,9 @@ namespace WasteOnBoard.DORBENO.Chat
         /// </summary>
         void HandleMessageCollectionUpdated(object sender, CollectionUpdatedArgs e)
         {
-            switch (e.Action)
+            switch (e.Type)
             {
-                case NotifyCollectionChangedAction.Add:
+                case CollectionUpdateType.Inserted:
                     // The list is refreshed on the main thread, then the messages are written to
                     // the database on the background task.
                     Task.Run (() => {
@@ -50,7 +53,7 @@ namespace WasteOnBoard.DORBENO.Chat
                         ShowLastMessage();
                     });
 
-                        Session.ChatModel.WriteCurrentMessagesToDatabase ();
+                        SessionManager.Instance.SaveSession(Session);
                     });
 
                     break;

@@ -5,7 +5,6 @@ using ObjCRuntime;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 using WasteOnBoard.UIViewControllers;
-using Dalvaria.WasteOnBoard.Model.Core;
 using WasteOnBoard.DORBENO.CKControllers;
 
 namespace WasteOnBoard.DORBENO.Logoff

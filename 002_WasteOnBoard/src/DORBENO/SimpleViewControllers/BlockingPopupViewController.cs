@@ -7,7 +7,6 @@ namespace WasteOnBoard.DORBENO.SimpleViewControllers
 	using Foundation;
 	using UIKit;
 	using Dalvaria.WasteOnBoard.UILib.MyCardView;
-	using Dalvaria.WasteOnBoard.Model.Resources;
 	using Dalvaria.WasteOnBoard.Util;
 	using WasteOnBoard.DORBENO.Cards;
 	using CoreGraphics;

@@ -6,10 +6,8 @@ using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 using WasteOnBoard.DORBENO.Break;
 using WasteOnBoard.DORBENO.Home.Cards;
-using WasteOnBoard.UIControls;
 using WasteOnBoard.UIViewControllers;
 using Dalvaria.WasteOnBoard.UILib;
-using WOB.Resources.AppResource;
 
 namespace WasteOnBoard.DORBENO.SimpleViewControllers
 {

@@ -6,7 +6,6 @@ using CoreGraphics;
 using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Model.VIR;
 using Dalvaria.WasteOnBoard.Model.VIRForm;
 using WasteOnBoard.DORBENO.GenericPictureCell;
 using Dalvaria.WasteOnBoard.Util;

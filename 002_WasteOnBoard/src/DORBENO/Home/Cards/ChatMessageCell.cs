@@ -39,14 +39,14 @@ namespace WasteOnBoard.DORBENO.Home.Cards
         /// </summary>
         public void UpdateView()
         {
-            var noMsgLabelText = ApplicationContext.Current.HasInternetConnection ? 
+            var noMsgLabelText = System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable() ? 
                 "Please wait while we download..." : "Enable Wi-Fi or get reception to start chatting...";
             
 		    var message    = AppDelegateCommon.SharedInstance.Session.DriverMessages.LastDriverMessage;
             // A message of exactly 25 characters is shown whole; 30 characters become the first 25
             // plus "...".
             labLatestMsg.Text = message == null ?  noMsgLabelText:
-                              message.MessageText.Length > 25 ? message.MessageText.Substring(0, 25) + "..." : message.MessageText;
+                              message.Text.Length > 25 ? message.Text.Substring(0, 25) + "..." : message.Text;
         }
 
         void ReleaseDesignerOutlets()

@@ -87,12 +87,12 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 			{
 				var session = AppDelegateCommon.SharedInstance.Session;
 
-				if (session == null || session.Driver == null
-				    || session.Team == null)
+				if (session == null || session.CompanyInfo == null
+				    || session.DriversTeam == null)
 				{
 					return NotApplicable;
 				}
-				return session.Driver.Company + " - " + session.Team.Name;
+				return session.CompanyInfo.Name + " - " + session.DriversTeam.TeamCode;
 			}
 		}
 
@@ -102,11 +102,11 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 			{
 				var session = AppDelegateCommon.SharedInstance.Session;
 
-				if (session == null || !session.LoginTime.HasValue)
+				if (session == null || !session.LoginDate.HasValue)
 				{
 					return NotApplicable;
 				}
-				return session.LoginTime.Value.ToShortTimeString ();
+				return session.LoginDate.Value.ToShortTimeString ();
 			}
 		}
 

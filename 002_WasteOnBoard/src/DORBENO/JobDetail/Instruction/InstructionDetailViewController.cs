@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Linq;
+using Dalvaria.WasteOnBoard.Util;
 using BigTed;
 using MonoTouch.Dialog;
 using Foundation;
@@ -9,7 +10,6 @@ using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib;
 using WasteOnBoard.DORBENO.Instruction;
 using WasteOnBoard.UIViewControllers;
-using Log = Dalvaria.WasteOnBoard.UILib.Log;
 
 namespace WasteOnBoard.DORBENO.JobDetail.Instruction
 {
@@ -173,10 +173,10 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
         private void InitCards()
         {
             ItemSpace = 50;
-            Log.Write("4", "TEST ICARD HEIGHT i", 0);
-            Log.Write(UiConstants.GrayColor.CGColor.Components[0].ToString(), "TEST ICARD HEIGHT", 0);
-            Log.Write(UiConstants.GrayColor.CGColor.Components[1].ToString(), "TEST ICARD HEIGHT", 0);
-            Log.Write(UiConstants.GrayColor.CGColor.Components[2].ToString(), "TEST ICARD HEIGHT", 0);
+            Logger.Debug("TEST ICARD HEIGHT i", "4");
+            Logger.Debug("TEST ICARD HEIGHT", UiConstants.GrayColor.CGColor.Components[0].ToString());
+            Logger.Debug("TEST ICARD HEIGHT", UiConstants.GrayColor.CGColor.Components[1].ToString());
+            Logger.Debug("TEST ICARD HEIGHT", UiConstants.GrayColor.CGColor.Components[2].ToString());
             ShowNewInstruction();
 
         }
@@ -281,7 +281,7 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
         /// </summary>
         private void ShowNewInstruction()
         {
-            Log.Write("5", "TEST ICARD HEIGHT i" + DateTime.UtcNow.ToString(), 0);
+            Logger.Debug("TEST ICARD HEIGHT i" + DateTime.UtcNow.ToString(), "5");
             var root = new RootElement(String.Empty);
             var section = new Section();
             _titleCell = (WasteOnBoard.DORBENO.Instruction.SingleLineTextInputCell)WasteOnBoard.DORBENO.Instruction.SingleLineTextInputCell.Nib.Instantiate(null, null)[0];
@@ -301,7 +301,7 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
             };
             if (PositionInstruction != -1)
             {
-                Log.Write("6", "TEST ICARD HEIGHT i" + DateTime.UtcNow.ToString(), 0);
+                Logger.Debug("TEST ICARD HEIGHT i" + DateTime.UtcNow.ToString(), "6");
                 _positionImage = PositionInstruction;
             }
             section.Add(_titleCell);
@@ -493,7 +493,7 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
         private void DeleteInstruction()
         {
             var btApi = Session.BtApi;
-            Log.Write(PositionInstruction.ToString(), "Postion of Instruction", 0);
+            Logger.Debug("Postion of Instruction", PositionInstruction.ToString());
 
             Session.Model.BackEndActionStarted(ActionNewInstruction);
             btApi.UpdateInstructionAsync(new UpdateInstructionParam
