@@ -5,6 +5,7 @@ using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 using WasteOnBoard.DORBENO.Home.Cards;
 using WasteOnBoard.UIViewControllers;
+using WasteOnBoard.Helper;
 
 namespace WasteOnBoard.DORBENO.Home
 {
@@ -14,6 +15,8 @@ namespace WasteOnBoard.DORBENO.Home
     /// </summary>
     public class HomeDetailViewController : UICardsDetailViewController
     {
+        public Session Session { get; set; }
+
         public HomeDetailViewController(Session session)
         {
             Session = session;
@@ -30,22 +33,20 @@ namespace WasteOnBoard.DORBENO.Home
                 {
                     // The card list is cleared and rebuilt with one card each time, so repeated
                     // calls never stack duplicate cards.
-                    var sourceType = new HomeCardSource(this, ShiftInfoCard.Nib.Instantiate(null, null)[0] as ShiftInfoCard, Session);
-                    Cards.Clear();     
-                    Cards.Add(sourceType);
-                    this.DetailTableView.ReloadData();
+                    var card = ShiftInfoCard.Nib.Instantiate(null, null)[0] as ShiftInfoCard;
+                    RebuildView(new UIView[] { card });
                 });          
         }
 
         public override void ViewDidAppear(bool animated)
         {
-            DetailTableView.ReloadData();
             base.ViewDidAppear(animated);
         }
 
         void btnLogout_TouchUpInside(object sender, EventArgs e)
         {
-            KocAgentMessager.Instance.Send(Session.Logout());
+            Session.LogOff(false, false);
+            KocAgentMessager.Instance.Send(Session);
         }
     }
 }

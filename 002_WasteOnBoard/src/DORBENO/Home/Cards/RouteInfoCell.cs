@@ -64,29 +64,26 @@ namespace WasteOnBoard.DORBENO.Home.Cards
             if (session == null) 
                 return;
             
-            var route       = session.Jobs;
-            labRouteNum.Text = route == null || string.IsNullOrEmpty(route.RouteNumber)? NotApplicable : route.RouteNumber;
+            var route       = session.Routes == null ? null : session.Routes.FirstOrDefault();
+            labRouteNum.Text = route == null || string.IsNullOrEmpty(route.Number)? NotApplicable : route.Number;
             labShiftNum.Text = route == null || string.IsNullOrEmpty(route.ShiftNumber) ? NotApplicable : route.ShiftNumber;
-            labRouteDescription.Text = route == null || string.IsNullOrEmpty(route.RouteDescription) ? NotApplicable : route.RouteDescription;
+            labRouteDescription.Text = route == null || string.IsNullOrEmpty(route.DisplayName) ? NotApplicable : route.DisplayName;
             
-            // Only the first driver in the shift is shown.
-            var drivers         = new List<DriverInfo>(session.ShiftInfo.Drivers);
-            labDriverName.Text  = drivers.Count == 0 ? NotApplicable : drivers[0].Description;
+            // The logged-in driver is shown.
+            labDriverName.Text  = session.LoginInfo == null || string.IsNullOrEmpty(session.DriverName) ? NotApplicable : session.DriverName;
 
-            var vehicleId = session.ShiftInfo.Vehicle == null ? string.Empty : session.ShiftInfo.Vehicle.Reference;
-            var modelNumber = session.ShiftInfo.Vehicle == null ? string.Empty : session.ShiftInfo.Vehicle.ModelNumber;
+            var vehicleId = session.LoginInfo == null ? string.Empty : session.TruckNr;
 
-            // Shows "reference|model"; "N/A" appears only when both are empty, so one empty part
-            // leaves a bare "|" beside the other.
-            labRegoNum.Text = string.IsNullOrEmpty(vehicleId) && string.IsNullOrEmpty(modelNumber) ? NotApplicable : vehicleId + "|" + modelNumber;
+            labRegoNum.Text = string.IsNullOrEmpty(vehicleId) ? NotApplicable : vehicleId;
             
             // "MMMMM" gives the full month name, e.g. "Monday, 05 March 2018".
-            var date                = session.ShiftInfo.ShiftDate == null ? string.Empty : session.ShiftInfo.ShiftDate.ToString("dddd, dd MMMMM yyyy");
-            var time                = session.ShiftInfo.ShiftTime == null ? string.Empty : session.ShiftInfo.ShiftTime.ToShortTime;          
+            var start               = session.ShiftInfo == null ? null : session.ShiftInfo.StartTime;
+            var date                = start == null ? string.Empty : start.Value.ToString("dddd, dd MMMMM yyyy");
+            var time                = start == null ? string.Empty : start.Value.ToShortTimeString();          
             labRunDate.Text         = string.IsNullOrEmpty(date) ? NotApplicable : date;
             labRunTime.Text         = string.IsNullOrEmpty(time) ? NotApplicable : "at " + time;
 
-            var lastActivityDesc    = session.LastActivityInfo.LastActivityDescription;
+            var lastActivityDesc    = session.CurrentActivity == null ? null : session.CurrentActivity.Title;
             // During a break the activity text replaces the route description and the route number
             // and titles are cleared, so this must run after the fields above are filled.
             if(!string.IsNullOrEmpty(lastActivityDesc) && lastActivityDesc.Contains("Break"))
