@@ -91,6 +91,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public List<JobStatus> JobStateFilterList
         {
+            get { return _jobStateFilter; }
             set
             {
                 _jobStateFilter = value;

@@ -18,6 +18,10 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// <summary>
 		/// Started by the driver and not yet completed, failed or paused.
 		/// </summary>
-		Processing
+		Processing,
+		/// <summary>
+		/// No status: a filter option that stands for no job state.
+		/// </summary>
+		None
 	}
 }

@@ -884,6 +884,7 @@ namespace Dalvaria.WasteOnBoard.Model
         /// </summary>
         public JobListFilter JobListFilter
         {
+            get { return m_jobListFilter; }
             set
             {
                 if (m_jobListFilter != null)

@@ -8,6 +8,10 @@ namespace WasteOnBoard.Dorbeno.JobList
 {
     public class AdvancedJobStateFilterDialog : DialogViewController
     {
+        public AdvancedJobStateFilterDialog(RootElement root) : base(root)
+        {
+        }
+
         /// <summary>
         /// Clears every checkbox before the screen is built.
         /// </summary>
@@ -36,14 +40,16 @@ namespace WasteOnBoard.Dorbeno.JobList
         /// </summary>
         private void HandleTappedJobState(JobStateOption option) {
             if ( option.Status == JobStatus.None ) return;
-            var stateFilters = State.JobFilterState.AdvancedJobStateFilters;
+            // The job state filters are the current session's job list filter.
+            var filter = AppDelegateCommon.SharedInstance.Session.JobListFilter;
+            var stateFilters = filter.JobStateFilterList ?? new List<JobStatus>();
 
             if ( option.Selected ) {
                 stateFilters.Add( option.Status );
             } else {
                 stateFilters.Remove( option.Status );
             }
-            State.SaveSettings();
+            filter.JobStateFilterList = stateFilters;
         }
 
         public class JobStateOption
