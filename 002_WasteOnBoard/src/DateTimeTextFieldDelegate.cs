@@ -17,6 +17,11 @@ namespace WasteOnBoard
 		{
 		}
 
+		public DateTimeTextFieldDelegate (UITextField textField) : this ()
+		{
+			m_titleText = textField.Placeholder;
+		}
+
         public DateTime SelectedDateTime { set { m_picker.SelectedDate = value;} }
 
         public string TitleText { set { m_titleText = value; } }
@@ -36,7 +41,7 @@ namespace WasteOnBoard
             m_picker.ValueChanged += (object a, EventArgs c) => {
                 textField.Text = m_picker.SelectedDate.ToString ();
             };
-            m_picker.Cancel += (object a, EventArgs c) => {
+            m_picker.Cancelled += (object a, EventArgs c) => {
                 if (m_popOver!= null) {
                     m_popOver.Dismiss (true);
                     m_popOver.Dispose ();
@@ -44,9 +49,9 @@ namespace WasteOnBoard
                 }
             };
 
-            m_picker.Save += (object a, EventArgs c) => {
+            m_picker.Done += (object a, EventArgs c) => {
                 // Saved fires only while a popover is open; on the phone path no popover is
-                // created, so Save does not fire Saved there.
+                // created, so Done does not fire Saved there.
                 if (m_popOver!= null) {
 					if (Saved != null)
 						Saved (m_picker, EventArgs.Empty);
@@ -57,18 +62,18 @@ namespace WasteOnBoard
             };
             m_picker.TitleText = m_titleText;
 
-            if (draribexDecider.CurrentTarget == (Target.Phone))
+            if (UIDevice.CurrentDevice.UserInterfaceIdiom == UIUserInterfaceIdiom.Phone)
             {
                 // A screen wider than 770 points is taken as landscape, and the picker is widened
                 // to match.
                 if (UIScreen.MainScreen.Bounds.Width > 770) //horizontal
-                    m_picker.Frame = new CGRect(0, 0, 770, 216);
+                    m_picker.View.Frame = new CGRect(0, 0, 770, 216);
                 else
-                    m_picker.Frame = new CGRect(0, 0, 320, 216);
+                    m_picker.View.Frame = new CGRect(0, 0, 320, 216);
 
                 var vc = new UIViewController();
 
-                vc.View.AddSubview (m_picker);
+                vc.View.AddSubview (m_picker.View);
                 ((AppDelegateCommon)AppDelegateCommon.SharedInstance).ShowAlert (vc);
             }
             else
@@ -76,7 +81,7 @@ namespace WasteOnBoard
                 var vc = new UIViewController();
                 vc.View.Frame = new CGRect(0, 0, 320, 216);
 
-                vc.View.AddSubview (m_picker);
+                vc.View.AddSubview (m_picker.View);
 
                 // Non-phone targets show the picker in a popover anchored to the text field;
                 // phones show it through the app alert.

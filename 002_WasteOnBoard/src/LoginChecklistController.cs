@@ -51,6 +51,21 @@ namespace WasteOnBoard
 		{		
 		}
 
+		/// <summary>
+		/// Done is enabled once every item of every group is checked.
+		/// </summary>
+		void StatusCheckChanged (Dalvaria.WasteOnBoard.Model.Checklist.CheckItem item)
+		{
+			if (btnDone != null)
+				btnDone.Enabled = CheckItemGroups == null || CheckItemGroups.TrueForAll (g => g.UncheckedCount == 0);
+		}
+
+		string GetStepValue (Dalvaria.WasteOnBoard.Model.Checklist.CheckItem item)
+		{
+			var numeric = item as Dalvaria.WasteOnBoard.Model.Checklist.NumericCheckItem;
+			return numeric != null ? numeric.Value : item.IsChecked.ToString ();
+		}
+
 		void AddEndOdoMeter (string input)
 		{
 

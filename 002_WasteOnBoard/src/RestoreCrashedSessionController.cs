@@ -17,6 +17,12 @@ namespace WasteOnBoard
         private const string ViewName = "Restore crash";
 
 		BackgroundWorker m_worker;
+		Dalvaria.WasteOnBoard.Model.Session _session;
+
+		/// <summary>
+		/// The crashed session to restore; set before the view appears.
+		/// </summary>
+		public Dalvaria.WasteOnBoard.Model.Session Session { set { _session = value; } }
 
         public RestoreCrashedSessionController()
             : base(ViewName, null)
@@ -41,7 +47,7 @@ namespace WasteOnBoard
 			m_worker = new BackgroundWorker ();
 			// Runs the restore off the main thread; the session must be assigned before the view
 			// appears.
-			m_worker.DoWork += (sender, e) => _session.RestoreCrashedSession ();
+			m_worker.DoWork += (sender, e) => _session.Resume (true);
 			// BackgroundWorker raises completion on the context that started it, which here is the
 			// main thread from ViewDidAppear.
 			m_worker.RunWorkerCompleted += (sender, e) =>

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UIKit;
 using Foundation;
@@ -16,9 +17,32 @@ namespace Dalvaria.WasteOnBoard.UILib.CustomChecklist
 		{
 		}
 
+		public CustomerTableViewSource (UIViewController controller, bool customView) : this ()
+		{
+			Controller = controller;
+			CustomView = customView;
+		}
+
+		public UIViewController Controller { get; private set; }
+
+		public bool CustomView { get; private set; }
+
+		/// <summary>
+		/// Called with the item whose check status changed.
+		/// </summary>
+		public Action<CheckItem> CheckStatusChanged { get; set; }
+
+		/// <summary>
+		/// Gives the value shown for a checklist step.
+		/// </summary>
+		public Func<CheckItem, string> GetStepValue { get; set; }
+
 		public List<CheckItemGroup> CheckItemGroups {
 			set {
 				m_checkItemGroups = value;
+				foreach (var group in value ?? new List<CheckItemGroup> ())
+					foreach (var item in group.Items)
+						item.CheckStatusChanged += (s, e) => CheckStatusChanged?.Invoke ((CheckItem)s);
 			}
 		}
 
