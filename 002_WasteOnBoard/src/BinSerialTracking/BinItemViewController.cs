@@ -62,8 +62,8 @@ namespace WasteOnBoard.BinSerialTracking
 
 		void UpdateView()
 		{
-			labSerialNum.Text = m_data.Serial;
-            labSerialNum.Font = sellaLinAppDelegate.Current.ThemeProvider.FontUltraLight24;
+			labSerialNum.Text = m_data.SerialNum;
+            labSerialNum.Font = ThemeProvider.Current.FontUltraLight24;
 			int iContainerSize = (int)m_data.ContainerSize;
 			// Values 0 to 5 index into the name list below, for example 2 gives "SmallBin Size".
 			// Any other value falls back to the enum's own name.
@@ -76,7 +76,7 @@ namespace WasteOnBoard.BinSerialTracking
 				labBinType.Text = m_data.ContainerSize.ToString ();
 			}
 
-            labBinType.Font = sellaLinAppDelegate.Current.ThemeProvider.Font;
+            labBinType.Font = ThemeProvider.Current.Font;
 
 			// Process action text
 			switch (m_data.Action)
@@ -107,8 +107,8 @@ namespace WasteOnBoard.BinSerialTracking
 				break;
 			}
 
-			labActionTitle.TextColor = sellaLinAppDelegate.Current.ThemeProvider.ComplimentColor;
-            labActionTitle.Font = sellaLinAppDelegate.Current.ThemeProvider.Font;
+			labActionTitle.TextColor = ThemeProvider.Current.ComplimentColor;
+            labActionTitle.Font = ThemeProvider.Current.Font;
 		}
 
 		public nfloat ContentHeightForTableViewCell

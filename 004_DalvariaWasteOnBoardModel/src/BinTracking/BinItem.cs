@@ -65,6 +65,40 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
 			}
 		}
 
+		/// <summary>
+		/// What is being done with the bin on the current screen.
+		/// </summary>
+		public enum Actions
+		{
+			Default,
+			Add,
+			AddToJob,
+			RemoveFromJob,
+			Queue,
+			Swap,
+			PartialEmpty,
+			EmptyMerge
+		}
+
+		public enum ContainerSizes
+		{
+			Unknown,
+			BeverageCarton,
+			SmallBin,
+			LargeBin,
+			SmallDumpster,
+			LargeDumpster
+		}
+
+		public Actions Action { get; set; }
+
+		public ContainerSizes ContainerSize { get; set; }
+
+		/// <summary>
+		/// The bin needs the driver's attention (shown with a warning icon).
+		/// </summary>
+		public bool IsWarning { get; set; }
+
 		BinMovementCollection m_movements;
 
 		public BinMovement LastMovement
