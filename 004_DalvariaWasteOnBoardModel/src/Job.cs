@@ -125,6 +125,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		[XmlIgnore]
 		public string CustId
 		{
+			get { return m_custId; }
 			set { IPropEqualCheckExt(ref m_custId, value, "CustId"); }
 		}
 		#endregion

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 using XmlSerializer = System.Xml.Serialization.XmlSerializer;
@@ -106,6 +107,37 @@ namespace Dalvaria.WasteOnBoard.Model
                 return;
             foreach (var site in _jobSites)
                 site.Expanded = false;
+        }
+
+        /// <summary>
+        /// When the truck set off for the group's sites; null until set.
+        /// </summary>
+        public DateTime? EnRouteAt { get; set; }
+
+        /// <summary>
+        /// The earliest start (local time) of the group's jobs, or null when none has started.
+        /// </summary>
+        public DateTime? ArrivedSiteAt
+        {
+            get
+            {
+                var started = _jobSites.SelectMany(s => s.Jobs).Where(j => j.Extra != null && j.Extra.ActualStartTime != default(DateTime)).ToList();
+                return started.Count == 0 ? (DateTime?)null : started.Min(j => j.Extra.ActualStartTime);
+            }
+        }
+
+        /// <summary>
+        /// The last end (local time) of the group's jobs once every one is completed or failed, else null.
+        /// </summary>
+        public DateTime? LeftSiteAt
+        {
+            get
+            {
+                var jobs = _jobSites.SelectMany(s => s.Jobs).ToList();
+                if (jobs.Count == 0 || jobs.Any(j => j.JobStatus != JobStatus.Completed && j.JobStatus != JobStatus.Failed))
+                    return null;
+                return jobs.Max(j => j.Extra == null ? default(DateTime) : j.Extra.ActualEndTime);
+            }
         }
 
         public JobSiteGroupByTypes GroupBy

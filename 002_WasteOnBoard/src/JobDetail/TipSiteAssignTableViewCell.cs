@@ -21,7 +21,7 @@ namespace WasteOnBoard.JobDetail
 			SeparatorInset = UIEdgeInsets.Zero;
 			LayoutMargins = UIEdgeInsets.Zero;
     		
-			ContentView.BackgroundColor = Colours.BackgroundColour;
+			ContentView.BackgroundColor = MyColorManager.FromUIColor(ColorConst.DefaultBackgroundColor);
 			var frameSizeNeeded = new CGSize (565, 44*4- 18 + 62); // needs to be small as possible to allow you resize it in "LayoutSubViews"
 
 
@@ -62,6 +62,16 @@ namespace WasteOnBoard.JobDetail
 		// Card UI
 
 		public event EventHandler TipRecordAdded;
+
+		/// <summary>
+		/// Raised when the card's height changed, so the owning table can ask for the row height again.
+		/// </summary>
+		public event EventHandler NeedHeightUpdate;
+
+		void OnNeedHeightUpdate()
+		{
+			NeedHeightUpdate?.Invoke(this, EventArgs.Empty);
+		}
 		
 		public override void LayoutSubviews ()
 		{
@@ -74,7 +84,7 @@ namespace WasteOnBoard.JobDetail
 			// The card frame is reset on every layout pass to the fixed height 44*4 - 18 = 158,
 			// which overrides any height set in the CardItemUpdated handler.
 			m_dataView.CardView.Frame = new CGRect(0, 0, ContentView.Frame.Width, height);            
-            m_dataView.CardView.BackgroundColor = ControlLib.BackgroundColor;
+            m_dataView.CardView.BackgroundColor = MyColorManager.FromUIColor(ColorConst.DefaultBackgroundColor);
 			
 			base.LayoutSubviews ();
 		}

@@ -11,6 +11,7 @@ using CoreGraphics;
 using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.UILib;
+using MyCardView = Dalvaria.WasteOnBoard.UILib.MyCardView;
 using Dalvaria.WasteOnBoard.Model;
 using WasteOnBoard.Tip;
 

@@ -32,6 +32,15 @@ namespace WasteOnBoard.JobList
 			    ContentView.AddSubview(m_dataView.View);
 		}
 
+	    /// <summary>
+	    /// Stops any animation still running on the cell, so a reused cell shows no effect of
+	    /// its previous row.
+	    /// </summary>
+	    public void RemoveEffect()
+	    {
+	        Layer.RemoveAllAnimations();
+	    }
+
 	    public void UpdateCell(Session session, int siteGroupIndex, int siteIndex, int jobIndex, JobItemViewMode viewMode)
 	    {
 	    }

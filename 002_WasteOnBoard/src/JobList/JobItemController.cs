@@ -46,11 +46,11 @@ namespace WasteOnBoard.JobList
 			    return;
 		    }
 
-		    if (viewMode == JobItemViewMode.Site)
+		    if (viewMode == JobItemViewMode.SiteOnly)
 		    {
 			    UpdateJobSiteInfo(session, siteGroupIndex, siteIndex, jobIndex);
 		    }
-		    else if (viewMode == JobItemViewMode.Job)
+		    else if (viewMode == JobItemViewMode.JobOnly)
 		    {
 			    UpdateJobInfo(session, siteGroupIndex, siteIndex, jobIndex);
 		    }
@@ -116,7 +116,7 @@ namespace WasteOnBoard.JobList
 				    addrString = TextConstants.GetText("LABEL_TAP_TO_ARRIVE");
 			    }
 
-			    ShowUpdateBadge(JobOperation.CheckIn);
+			    ShowUpdateBadge(OperationAction.InProgress);
 
 			    labAddress.Frame = new CGRect(46 + offset, 30, 178 - offset, 33);
 			    labAddress.Text = addrString;
@@ -165,7 +165,7 @@ namespace WasteOnBoard.JobList
 				    addrString = addrString + Environment.NewLine + TextConstants.GetText("LABEL_TAP_TO_ARRIVE");
 			    }
 
-			    ShowUpdateBadge(JobOperation.CheckIn);
+			    ShowUpdateBadge(OperationAction.InProgress);
 
 				//  Custom site name  or generated name
 				labCustName.TextColor = jobSiteData.HasPermTemp ? grayClr : blackClr;
@@ -174,8 +174,8 @@ namespace WasteOnBoard.JobList
 
 			    // Shows the client site number if available, a placeholder if not
 			    lblSubAddress.Text =
-				    !string.IsNullOrEmpty(jobSiteData.JobSiteGroup.Client.ClientNumber)
-					    ? jobSiteData.JobSiteGroup.Client.ClientNumber
+				    !string.IsNullOrEmpty(jobSiteData.ClientNumber)
+					    ? jobSiteData.ClientNumber
 					    : TextConstants.GetText(TextConstants.Label.No_ClientNumber);
 
 			    labAddress.Text = addrString;
@@ -188,9 +188,9 @@ namespace WasteOnBoard.JobList
 	    /// The badge looks up the session's site by operation, not by the row's indexes, so every
 	    /// row reflects the same job site.
 	    /// </summary>
-	    private void ShowUpdateBadge(JobOperation operation)
+	    private void ShowUpdateBadge(OperationAction operation)
 		{
-			var session = SessionSingleton.Current.Session;
+			var session = AppDelegateCommon.SharedInstance.Session;
 			var jobSiteData = ModelData.GetJobSiteData(session, operation);
 
 			var unread = false;
@@ -198,7 +198,7 @@ namespace WasteOnBoard.JobList
 		    if (jobSiteData != null)
 		    {
 		        unread = jobSiteData.Unread;
-		        var remotePrinted = jobSiteData.JobSiteGroup.JobSiteGroupReportForm.RemotePrinted;
+		        var remotePrinted = jobSiteData.RemotePrinted;
 
 		        // A remote print takes precedence over the exited state when choosing the text.
 		        if (remotePrinted)
@@ -246,13 +246,13 @@ namespace WasteOnBoard.JobList
 		private void UpdateJobInfo(Session session, int siteGroupIndex, int siteIndex, int jobIndex)
 		{
 			var job = ModelData.GetJob(session, siteGroupIndex, siteIndex, jobIndex);
-			var jobSite = job.JobSite;
+			var jobSite = job;
 
-			labServiceDesc.Text = job.Service.ServiceName;
+			labServiceDesc.Text = job.ServiceDescription;
 			// The container size is appended only when it is positive, for example "Bin (3)".
-			if (jobSite.SiteContainerSize > 0)
+			if (jobSite.ContainersToService > 0)
 			{
-				labServiceDesc.Text += @" (" + jobSite.SiteContainerSize.ToString() + ")";
+				labServiceDesc.Text += @" (" + jobSite.ContainersToService.ToString() + ")";
 			}
 			imgTreeLine.ClipsToBounds = true;
 		    // The tree line is drawn only when the image view sits below the top edge of the cell.
@@ -302,6 +302,12 @@ namespace WasteOnBoard.JobList
 		void ReleaseDesignerOutlets()
 		{
             DisposeOutlets(imgPin, imgTreeLine, imgWarning, labAddress, labCustName, labPlusMinus, labSequence, labServiceDesc, lblSubAddress);
+		}
+
+		static void DisposeOutlets(params UIView[] outlets)
+		{
+			foreach (var outlet in outlets)
+				outlet?.Dispose();
 		}
 
         #endregion
