@@ -1124,6 +1124,45 @@ namespace Dalvaria.WasteOnBoard.Model
             get { return m_tipRecords; }
         }
 
+        /// <summary>
+        /// The tip record being entered or edited.
+        /// </summary>
+        public TipRecord CurrentTipRecord { get; set; }
+
+        /// <summary>
+        /// The unit of measure last chosen for tip weights.
+        /// </summary>
+        public string CurrentUom { get; set; }
+
+        /// <summary>
+        /// The units of measure of the tip sites: those of the routes' sites serve every job, those
+        /// of a job's own sites serve that job only.
+        /// </summary>
+        public List<Uom> Uoms
+        {
+            get
+            {
+                var uoms = m_routes.Where(r => r.TipSites != null).SelectMany(r => r.TipSites).SelectMany(t => t.WasteTypeUoms)
+                    .Select(u => new Uom(u.UOM, null));
+                var jobUoms = m_jobs.Where(j => j.Extra != null && j.Extra.TipSites != null)
+                    .SelectMany(j => j.Extra.TipSites.SelectMany(t => t.WasteTypeUoms).Select(u => new Uom(u.UOM, j.JobNumber)));
+                return uoms.Concat(jobUoms).Distinct().ToList();
+            }
+        }
+
+        /// <summary>
+        /// Adds the record to the session's tip records unless it is there already. A record with
+        /// no tip site is not saved.
+        /// </summary>
+        public RecordStatus SaveTipRecord(TipRecord record)
+        {
+            if (record == null || !record.TipSiteId.HasValue)
+                return RecordStatus.NotSaved;
+            if (!m_tipRecords.Contains(record))
+                m_tipRecords.Add(record);
+            return RecordStatus.Saved;
+        }
+
         private void HandleTipRecordsCollectionUpdated(object sender, CollectionUpdatedArgs e)
         {
         }

@@ -30,6 +30,12 @@ namespace Dalvaria.WasteOnBoard.Model
 		private string docketNum;
 
 		public List<string> JobNumbers;
+
+		/// <summary>The Id of the tip site the load went to; null until one is chosen.</summary>
+		public int? TipSiteId;
+
+		/// <summary>The unit of measure the weights were entered in.</summary>
+		public string Uom;
 		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
 		private int routeNr;
 		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -49,6 +55,10 @@ namespace Dalvaria.WasteOnBoard.Model
 
 		public TipSiteWasteTypeUom WasteTypeUom
 		{
+			get
+			{
+				return _wasteTypeUom;
+			}
 			set
 			{
 				_wasteTypeUom = value;
@@ -73,6 +83,10 @@ namespace Dalvaria.WasteOnBoard.Model
 
 		public string DocketNum
 		{
+			get
+			{
+				return docketNum;
+			}
 			set
 			{
 				docketNum = value;
@@ -108,6 +122,10 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// </summary>
 		public string FolluwUpNumber
 		{
+			get
+			{
+				return this.m_folluwUpNumber;
+			}
 			set
 			{
 				this.m_folluwUpNumber = value;

@@ -129,6 +129,12 @@ namespace Dalvaria.WasteOnBoard.Model
 
 		public double Longitude;
 
+		/// <summary>The back office's number of the site.</summary>
+		public int Id;
+
+		/// <summary>A site the office has withdrawn stays known but is not offered for new records.</summary>
+		public bool Active = true;
+
 		private readonly List<TipSiteWasteTypeUom> _siteWasteTypeUoms = new List<TipSiteWasteTypeUom>();
 
 		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]

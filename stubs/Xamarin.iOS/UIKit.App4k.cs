@@ -9,4 +9,31 @@ namespace UIKit
 	{
 		public UIEdgeInsets SeparatorInset { get; set; }
 	}
+
+	public partial class UITextField
+	{
+		public static readonly NSString TextDidEndEditingNotification = new NSString("UITextFieldTextDidEndEditingNotification");
+
+		public NSObject WeakDelegate { get; set; }
+	}
+
+	public static partial class UIKeyboard
+	{
+		/// <summary>The keyboard's end frame a keyboard notification carries, or an empty frame.</summary>
+		public static CGRect FrameEndFromNotification(NSNotification notification)
+		{
+			var value = notification.UserInfo?[(NSObject)FrameEndUserInfoKey] as NSValue;
+			return value == null ? CGRect.Empty : value.CGRectValue;
+		}
+	}
+
+	public partial class UIScrollView
+	{
+		public UIEdgeInsets ScrollIndicatorInsets { get; set; }
+	}
+
+	public partial class UIPopoverController
+	{
+		public bool IsVisible => PopoverVisible;
+	}
 }

@@ -38,6 +38,7 @@ namespace UIKit
 	{
 		LayoutSubviews = 1 << 0, AllowUserInteraction = 1 << 1, BeginFromCurrentState = 1 << 2, Repeat = 1 << 3, Autoreverse = 1 << 4,
 		CurveEaseInOut = 0 << 16, CurveEaseIn = 1 << 16, CurveEaseOut = 2 << 16, CurveLinear = 3 << 16,
+		TransitionNone = 0 << 20,
 	}
 
 	public enum UIViewAnimationCurve { EaseInOut, EaseIn, EaseOut, Linear }

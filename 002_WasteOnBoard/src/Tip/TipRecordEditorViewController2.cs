@@ -28,8 +28,41 @@ namespace WasteOnBoard.Tip
 		int m_selectedUomIndex;
 		int m_selectedSiteIndex;
 
+		Session _session;
+		Job _currentJob;
+
 		public TipRecordEditorViewController2 () : base (ViewName, null)
 		{
+			Saved += (sender, e) => FinishEditing ();
+			Cancelled += (sender, e) => FinishEditing ();
+		}
+
+		/// <summary>
+		/// True from StartEditing until the record is saved or the edit cancelled.
+		/// </summary>
+		public bool IsContentEditing { get; private set; }
+
+		/// <summary>
+		/// Raised when an edit ends, saved or cancelled.
+		/// </summary>
+		public event EventHandler OnFinalized;
+
+		/// <summary>
+		/// Starts editing the given record, or a new one when null, on the app's session unless
+		/// SetData gave another.
+		/// </summary>
+		public void StartEditing (TipRecord record)
+		{
+			_session = _session ?? AppDelegateCommon.SharedInstance.Session;
+			_session.CurrentTipRecord = record ?? new TipRecord (null);
+			IsContentEditing = true;
+		}
+
+		void FinishEditing ()
+		{
+			IsContentEditing = false;
+			if (OnFinalized != null)
+				OnFinalized (this, EventArgs.Empty);
 		}
 
 
@@ -45,8 +78,8 @@ namespace WasteOnBoard.Tip
 
 			// Only active sites appear, and the list index and FetchData both rely on this
 			// filtered order.
-			var tipSites = _session.TipSites.Where(ts => ts.Active == true).ToArray();
-			txtDocketNum.Text = _session.CurrentTipRecord.DocketNo;
+			var tipSites = _session.GetRouteOnlyTipSites.Where(ts => ts.Active == true).ToArray();
+			txtDocketNum.Text = _session.CurrentTipRecord.DocketNum;
 
 			var selectedUom = _session.CurrentUom;
 			labUOM.Text = selectedUom;
@@ -57,30 +90,30 @@ namespace WasteOnBoard.Tip
 			labNetWeightUom.Text = 
 				string.Format (System.Globalization.CultureInfo.CurrentCulture, UomLbl, WeightConvert.GetPreferedWeightUnits (), string.Empty);
 
-			txtWeightIn.Text = WeightConvert.GetWeightValue (_session.CurrentTipRecord.WeightIn);
-			txtWeightOut.Text = WeightConvert.GetWeightValue (_session.CurrentTipRecord.WeightOut);
-			txtFollowUp.Text = _session.CurrentTipRecord.FollowUpNo;
+			txtWeightIn.Text = WeightConvert.GetWeightValue (_session.CurrentTipRecord.WeightInFloat);
+			txtWeightOut.Text = WeightConvert.GetWeightValue (_session.CurrentTipRecord.WeightOutFloat);
+			txtFollowUp.Text = _session.CurrentTipRecord.FolluwUpNumber;
 			UpdateWeightNet ();
 
 			// A stored site id that is no longer active gives null and clears the label. Otherwise
 			// the first active site is used, which is null when there are none.
 			var selectedSite = _session.CurrentTipRecord.TipSiteId.HasValue ? 
-				_session.TipSites.FirstOrDefault (ts => ts.Id == _session.CurrentTipRecord.TipSiteId && ts.Active == true)
+				_session.GetRouteOnlyTipSites.FirstOrDefault (ts => ts.Id == _session.CurrentTipRecord.TipSiteId && ts.Active == true)
 					: tipSites.FirstOrDefault ();
 			
 			if (selectedSite == null) {
 				labTipSite.Text = string.Empty;
 			} else {
-				labTipSite.Text = selectedSite.Title;
-				labTipSiteAddress.Text = selectedSite.Location;
+				labTipSite.Text = selectedSite.Name;
+				labTipSiteAddress.Text = selectedSite.Address;
 			}
 
 			m_simpleList = new SimpleListViewController (
 				tipSites
-				.Select (ts => new SimpleListViewController.Item (ts.Title, ts.Location, false)), selectedSite == null ? (int?)null : selectedSite.Id);
+				.Select (ts => new SimpleListViewController.Item (ts.Name, ts.Address, false)), selectedSite == null ? (int?)null : selectedSite.Id);
 			m_simpleList.Done += (sender, e) => {
 					m_selectedSiteIndex = m_simpleList.SelectedIndex;
-					UpdateTipListSelectedLabel(tipSites[m_selectedSiteIndex].Title,tipSites[m_selectedSiteIndex].Location);
+					UpdateTipListSelectedLabel(tipSites[m_selectedSiteIndex].Name,tipSites[m_selectedSiteIndex].Address);
 					ValidFollowUpNumber();
 				HidePanel (_coverView, m_simpleList);
 			};
@@ -112,7 +145,7 @@ namespace WasteOnBoard.Tip
 		void ShowUomList(int selectedIndex)
 		{
 			// Keeps the units that are shared by all jobs or tied to the current job.
-			var uoms = Session.Uoms.Where (u => u.ForJob == null || u.ForJob == this._session.CurrentJob.Id).ToArray();
+			var uoms = _session.Uoms.Where (u => u.ForJob == null || u.ForJob == this._session.SelectedJob.JobNumber).ToArray();
 			var list = new SimpleListViewController (uoms
 				.Select (unit => new SimpleListViewController.Item (unit.UnitOfMeasurement, null, false)), selectedIndex);
 			list.Done += (sender, e) => 
@@ -190,21 +223,26 @@ namespace WasteOnBoard.Tip
 			_currentJob = job;
 		}
 
+		void PostFollowUp (NSNotification notification)
+		{
+			ValidFollowUpNumber ();
+		}
+
 		void ValidFollowUpNumber()
 		{
 			// Skips the check when the text equals the current portion number or is empty or
 			// blank.
-			if( this._session.CurrentTipRecord.PortionNo.Equals(txtFollowUp.Text)
+			if( this._session.CurrentTipRecord.FolluwUpNumber.Equals(txtFollowUp.Text)
 				||txtFollowUp.Text==null
 				||txtFollowUp.Text.Trim().Length==0 )
 				return;
 			// First throws if the record's tip site is missing or inactive.
-			var tipSites = _session.TipSites.First(ts => ts.Id == _session.CurrentTipRecord.TipSiteId && ts.Active == true);
-			string tipSiteName = tipSites.Title;
+			var tipSites = _session.GetRouteOnlyTipSites.First(ts => ts.Id == _session.CurrentTipRecord.TipSiteId && ts.Active == true);
+			string tipSiteName = tipSites.Name;
 
 			int previousPortion;
 			// previousPortion receives the value shown in the hint when the number is rejected.
-			FollowUpValidation followUp = new FollowUpValidation (txtFollowUp.Text, tipSiteName, Session.WastesTransferReceipts,out previousPortion);
+			FollowUpValidation followUp = new FollowUpValidation (txtFollowUp.Text, tipSiteName, _session.TipRecords,out previousPortion);
 
 			lblError.Text = followUp.IsValidFollowUp ? "" : "Next "+tipSiteName+" Tip Sheet/Portion Number " + previousPortion;
 		
@@ -247,38 +285,38 @@ namespace WasteOnBoard.Tip
 		}
 		void FetchData(ref TipRecord tipRecord)
 		{
-			var tipSites = _session.TipSites.Where(ts => ts.Active == true);
+			var tipSites = _session.GetRouteOnlyTipSites.Where(ts => ts.Active == true);
 			// SelectedIndex indexes the active-site array, which must match the order the list was
 			// built from.
 			tipRecord.TipSiteId = tipSites.ToArray()[m_simpleList.SelectedIndex].Id;
 
 			tipRecord.Uom = labUOM.Text;
-			tipRecord.DocketNo = txtDocketNum.Text;
+			tipRecord.DocketNum = txtDocketNum.Text;
 
 			// Empty text keeps the follow-up number already stored on the record.
 			if (!string.IsNullOrEmpty(txtFollowUp.Text))
 			{
-				tipRecord.FollowUpNo = txtFollowUp.Text;
+				tipRecord.FolluwUpNumber = txtFollowUp.Text;
 			}
 			Decimal weightInAmount, weightOutAmount;
 			// Unlike UpdateWeightNet, decimals are accepted here; they are converted for storage
 			// and then cut to an int.
 			if (Decimal.TryParse (txtWeightIn.Text, out weightInAmount))
 			{
-				tipRecord.WeightIn = (int) WeightConvert.ToSaveWeight (weightInAmount);
+				tipRecord.WeightInFloat = (int) WeightConvert.ToSaveWeight (weightInAmount);
 			}
 			else
 			{
-				tipRecord.WeightIn = 0;
+				tipRecord.WeightInFloat = 0;
 			}
 
 			if (Decimal.TryParse (txtWeightOut.Text, out weightOutAmount))
 			{
-				tipRecord.WeightOut = (int) WeightConvert.ToSaveWeight (weightOutAmount);
+				tipRecord.WeightOutFloat = (int) WeightConvert.ToSaveWeight (weightOutAmount);
 			}
 			else
 			{
-				tipRecord.WeightOut =0;
+				tipRecord.WeightOutFloat =0;
 			}
 
 
