@@ -92,6 +92,15 @@ namespace WasteOnBoard
 			}
 		}
 
+		/// <summary>
+		/// The storyboard's section headers carry the add buttons of the two lists; the data source
+		/// makes its own from them.
+		/// </summary>
+		private void CopySectionHeaderViewFromStoryboard()
+		{
+			m_dataSource.CreateSectionHeaders(this.tableView.Frame.Width);
+		}
+
 		private partial class TableViewDataSource : UITableViewSource
 		{
 			public Action OnCancel;
@@ -107,12 +116,55 @@ namespace WasteOnBoard
 			{
 				this.m_controller = controller;
 			}
+
+			public Session Session { get; set; }
+
+			/// <summary>The editor presented modally, if any.</summary>
+			public UIViewController CurrentModalViewController { get; set; }
+
+			/// <summary>The floating panel showing an editor, if any.</summary>
+			public UIViewController FloatingController { get; set; }
+
+			UIView[] m_sectionHeaders;
+
+			public void CreateSectionHeaders(nfloat width)
+			{
+				this.m_addTipRecordButton = new UIButton(UIButtonType.ContactAdd);
+				this.m_addTipRecordButton.TouchUpInside += this.OnAddTipRecord;
+				this.m_addFuelStopRecordButton = new UIButton(UIButtonType.ContactAdd);
+				this.m_addFuelStopRecordButton.TouchUpInside += this.OnAddFuelStopRecord;
+				m_sectionHeaders = new[] { MakeHeader(width, "Tipping", m_addTipRecordButton), MakeHeader(width, "Fuel stops", m_addFuelStopRecordButton) };
+			}
+
+			static UIView MakeHeader(nfloat width, string title, UIButton addButton)
+			{
+				var header = new UIView(new CoreGraphics.CGRect(0, 0, width, SectionHeaderHeight));
+				header.AddSubview(new UILabel(new CoreGraphics.CGRect(15, 0, width - 60, SectionHeaderHeight)) { Text = title });
+				addButton.Frame = new CoreGraphics.CGRect(width - 44, (SectionHeaderHeight - 44) / 2, 44, 44);
+				header.AddSubview(addButton);
+				return header;
+			}
+
+			public override nint NumberOfSections(UITableView tableView)
+			{
+				return (nint)(int)Sections.SectionCount;
+			}
+
+			public override UIView GetViewForHeader(UITableView tableView, nint section)
+			{
+				return m_sectionHeaders == null ? null : m_sectionHeaders[section];
+			}
+
+			public override nfloat GetHeightForHeader(UITableView tableView, nint section)
+			{
+				return SectionHeaderHeight;
+			}
 			
 			private void OnAddTipRecord(object sender, EventArgs e)
 			{
 				if (this.m_tipRecordEditor == null)
 				{
-					this.m_tipRecordEditor = Global.MainStoryboard.InstantiateViewController("TipRecordEditor2") as TipRecordEditorViewController2;
+					this.m_tipRecordEditor = UIStoryboard.FromName("WasteOnBoard", null).InstantiateViewController("TipRecordEditor2") as TipRecordEditorViewController2;
 				}
 
 				// The finalized handler is added on every new edit of the reused editor, so
@@ -130,7 +182,7 @@ namespace WasteOnBoard
 			{
 				if (this.m_fuelStopRecordEditor == null)
 				{
-					this.m_fuelStopRecordEditor = Global.MainStoryboard.InstantiateViewController("fuelStopRecordEditor") as FuelStopEditorViewController;
+					this.m_fuelStopRecordEditor = UIStoryboard.FromName("WasteOnBoard", null).InstantiateViewController("fuelStopRecordEditor") as FuelStopEditorViewController;
 					// The fuel editor is kept and reused; its callback is set once, when it is
 					// created.
 					m_fuelStopRecordEditor.OnSaveOrCancel = this.DismissPopOverOrModalView;

@@ -12,5 +12,8 @@ namespace Dalvaria.WasteOnBoard.Model
 		public string Address;
 		public double Latitude;
 		public double Longitude;
+
+		/// <summary>A station the office has withdrawn stays known but is not offered for new stops.</summary>
+		public bool Active = true;
 	}
 }

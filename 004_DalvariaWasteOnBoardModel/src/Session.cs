@@ -718,6 +718,11 @@ namespace Dalvaria.WasteOnBoard.Model
             get { return m_fuelStopRecords; }
         }
 
+        /// <summary>
+        /// The fuel stop being entered or edited.
+        /// </summary>
+        public FuelStopRecord CurrentFuelStop { get; set; }
+
         private void HandleFuelStopsCollectionUpdated(object sender, CollectionUpdatedArgs e)
         {
        }

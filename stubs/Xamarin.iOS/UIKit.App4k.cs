@@ -32,6 +32,12 @@ namespace UIKit
 		public UIEdgeInsets ScrollIndicatorInsets { get; set; }
 	}
 
+	public partial class UITableViewSource
+	{
+		public virtual UIView GetViewForHeader(UITableView tableView, nint section) => null;
+		public virtual nfloat GetHeightForHeader(UITableView tableView, nint section) => -1;
+	}
+
 	public partial class UIPopoverController
 	{
 		public bool IsVisible => PopoverVisible;

@@ -18,7 +18,37 @@ namespace WasteOnBoard.FuelStop
 
 		int m_selectedFuelStationIndex;
 
-		public FuelStopEditorViewController () : base (ViewName, null) { }
+		public FuelStopEditorViewController () : base (ViewName, null)
+		{
+			Saved += (sender, e) => FinishEditing ();
+			Cancelled += (sender, e) => FinishEditing ();
+		}
+
+		Dalvaria.WasteOnBoard.Model.Session m_session;
+
+		/// <summary>Called once an edit ends, saved or cancelled.</summary>
+		public Action OnSaveOrCancel;
+
+		/// <summary>True from StartEditing until the stop is saved or the edit cancelled.</summary>
+		public bool IsContentEditing { get; private set; }
+
+		/// <summary>
+		/// Starts editing the given fuel stop, or a new one when null, on the app's session unless
+		/// one was set.
+		/// </summary>
+		public void StartEditing (FuelStopRecord record)
+		{
+			m_session = m_session ?? AppDelegateCommon.SharedInstance.Session;
+			m_session.CurrentFuelStop = record ?? new FuelStopRecord ();
+			IsContentEditing = true;
+		}
+
+		void FinishEditing ()
+		{
+			IsContentEditing = false;
+			if (OnSaveOrCancel != null)
+				OnSaveOrCancel ();
+		}
 
 		public override void DidReceiveMemoryWarning ()
 		{
@@ -28,9 +58,10 @@ namespace WasteOnBoard.FuelStop
 
 		public Dalvaria.WasteOnBoard.Model.Session Session
 		{
+			get { return m_session; }
 			set
 			{
-				
+				m_session = value;
 			}
 		}
 
@@ -65,13 +96,13 @@ namespace WasteOnBoard.FuelStop
 
 			// First throws when no station matches, so there must be at least one active station,
 			// and a stored station id must still be active.
-			var selectedFuelStation = Session.CurrentFuelStop.FuelStopProps.FuelStationId.HasValue ? 
-				Session.FuelStations.First(ts => ts.Id == Session.CurrentFuelStop.FuelStopProps.FuelStationId && ts.Active == true)
+			var selectedFuelStation = !string.IsNullOrEmpty(Session.CurrentFuelStop.FuelStationId) ? 
+				Session.FuelStations.First(ts => ts.Id == Session.CurrentFuelStop.FuelStationId && ts.Active == true)
 					: Session.FuelStations.First(ts => ts.Active == true);
 			
 			// The list shows every fuel station, active or not, while the preselection above was
 			// taken from active ones only.
-			var list = new SimpleListViewController(Session.FuelStations.Select(ts => new SimpleListViewController.Item(ts.Title, ts.Location, false)), selectedFuelStation.Id);
+			var list = new SimpleListViewController(Session.FuelStations.Select(ts => new SimpleListViewController.Item(ts.Name, ts.Address, false)), Session.FuelStations.IndexOf(selectedFuelStation));
 			list.Done += (sender, e) =>
 			{
 				// Only a change of row updates the text; tapping the row already held in the index
@@ -83,7 +114,7 @@ namespace WasteOnBoard.FuelStop
 					// SelectedIndex is used directly against Session.FuelStations, so the list
 					// rows and that collection must keep the same order.
 					var tipSite = Session.FuelStations[m_selectedFuelStationIndex];
-					txtLocatioin.Text = tipSite.Title;
+					txtLocatioin.Text = tipSite.Name;
 				}
 			};
 

@@ -110,7 +110,7 @@ namespace WasteOnBoard.Tip
 
 			m_simpleList = new SimpleListViewController (
 				tipSites
-				.Select (ts => new SimpleListViewController.Item (ts.Name, ts.Address, false)), selectedSite == null ? (int?)null : selectedSite.Id);
+				.Select (ts => new SimpleListViewController.Item (ts.Name, ts.Address, false)), selectedSite == null ? (int?)null : Array.IndexOf (tipSites, selectedSite));
 			m_simpleList.Done += (sender, e) => {
 					m_selectedSiteIndex = m_simpleList.SelectedIndex;
 					UpdateTipListSelectedLabel(tipSites[m_selectedSiteIndex].Name,tipSites[m_selectedSiteIndex].Address);
