@@ -1140,6 +1140,14 @@ namespace Dalvaria.WasteOnBoard.Model
             set { m_upgradeInfo = value; }
         }
 
+        /// <summary>
+        /// An app upgrade is known and waits to be downloaded.
+        /// </summary>
+        public bool DownloadUpdate
+        {
+            get { return m_upgradeInfo != null; }
+        }
+
         public event EventHandler<AppUpgradeEventArgs> AppUpgradeRequired;
 
         /// <summary>
@@ -1313,6 +1321,16 @@ namespace Dalvaria.WasteOnBoard.Model
         }
 
         public event EventHandler<StatusChangedEventArgs> StatusUpdated;
+
+        /// <summary>
+        /// The last status message shown to the driver (login screen status list).
+        /// </summary>
+        public string StatusText { get; set; }
+
+        /// <summary>
+        /// Set from the login screen's debug check box; kept with the session for crash recovery.
+        /// </summary>
+        public bool DebugMode { get; set; }
 
         /// <summary>
         /// Stored while still in use: the app stopped without logging the session off.

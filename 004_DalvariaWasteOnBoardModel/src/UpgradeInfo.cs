@@ -43,7 +43,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		public string Version
 		{
 			set;
-			private get;
+			get;
 		}
 
 		public string DownloadLocation

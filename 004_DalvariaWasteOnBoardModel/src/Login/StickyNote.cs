@@ -34,7 +34,8 @@ namespace Dalvaria.WasteOnBoard.Model.Login
         }
         public string Title
         {
-            set { }
+            get { return _title; }
+            set { _title = value; }
         }
         public Action OnClicked
         {
@@ -42,7 +43,8 @@ namespace Dalvaria.WasteOnBoard.Model.Login
         }
         public StatusType Status
         {
-            set { }
+            get { return _status; }
+            set { _status = value; }
         }
         public int Priority
         {

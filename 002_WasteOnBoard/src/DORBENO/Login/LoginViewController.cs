@@ -109,7 +109,7 @@ namespace WasteOnBoard.DORBENO.Login
                 _maintenanceCheckDone = false;
                 _maintenanceCheck = false;
                 CreateLicenseSession();
-                _licenseSession.Start();
+                _licenseSession.ForceCheck();
             }
         }
 
@@ -225,7 +225,7 @@ namespace WasteOnBoard.DORBENO.Login
 
             // Re-raises the licence response when returning to a view whose licence session
             // started but whose login never ran.
-            if (Session.LicenseSessionStarted && !Session.Running && _maintenanceCheckDone)
+            if (_licenseSession != null && Session.Status != SessionStatus.Running && _maintenanceCheckDone)
             {
                 OnLicenseResponse(null);
             }
@@ -233,7 +233,7 @@ namespace WasteOnBoard.DORBENO.Login
             if (_maintenanceCheckDone)
             {
                 // Assumes the parent is MainMenuController; any other parent throws here.
-                NavigationItem.LeftBarButtonItem = ((MainMenuController)ParentViewController).SettingsButton;
+                NavigationItem.LeftBarButtonItem = SettingsButton;
                 NavigationItem.RightBarButtonItem = null;
             }
         }
@@ -244,7 +244,7 @@ namespace WasteOnBoard.DORBENO.Login
         private void CreateRunDateDelgate()
         {
             _runDateDelegate = new DateTimeTextFieldDelegate(this, UIDatePickerMode.Date) { DateFormatter = Format.DateFormat };
-            _runDateDelegate.DatePicker.TimeZone = TimeZone.CurrentTimeZone.ToDotNetTimeZone();
+            _runDateDelegate.DatePicker.TimeZone = NSTimeZone.LocalTimeZone;
         }
 
         public void UpdateTextFields()
@@ -282,7 +282,7 @@ namespace WasteOnBoard.DORBENO.Login
 
                 case BtnActionType.Login: // Login
                     UpdateButton(btnAction, ColorScheme.GreenColorSet, R.SouceGet("login_b_login_up"), "Images/logincon.png");
-                    lbliOSVersion.Text = string.Format(R.SouceGet("login_lbl_version"), ApplicationVersion.GetSimpleVersion());
+                    lbliOSVersion.Text = string.Format(R.SouceGet("login_lbl_version"), Device.AppVersion);
                     lblServerType.Hidden = false;
                     break;
 
@@ -453,13 +453,13 @@ namespace WasteOnBoard.DORBENO.Login
             _maintenanceCheck = true;
             Session.Clear();
             CreateLicenseSession();
-            _licenseSession.Start();
+            _licenseSession.ForceCheck();
         }
 
         private async void DeleteAppData(string text)
         {
             // Logout completes before logs are read and data cleared, so the logout is recorded.
-            await Session.Logout();
+            await System.Threading.Tasks.Task.Run(() => Session.LogOff(false, true));
 
             var logs = await Security.GetLogs();
 
@@ -522,7 +522,7 @@ namespace WasteOnBoard.DORBENO.Login
             catch (Exception ex)
             {
                 Logger.Error(LogSource, ex);
-                Helper.Alert(R.SouceGet("dialog_notfound_title"), String.Format(R.SouceGet("dialog_update_not_found_message"), _updateUrl));
+                AppDelegateCommon.SharedInstance.ShowAlert(R.SouceGet("dialog_notfound_title"), String.Format(R.SouceGet("dialog_update_not_found_message"), _updateUrl), R.SouceGet("option_ok"));
             }
         }
 
@@ -598,7 +598,7 @@ namespace WasteOnBoard.DORBENO.Login
         {
             get
             {
-                return !string.IsNullOrEmpty(Session.Login) && !string.IsNullOrEmpty(Session.Password) &&
+                return !string.IsNullOrEmpty(Session.TruckNr) && !string.IsNullOrEmpty(Session.DriverId) &&
                        Session.ServerUrl != null;
             }
         }
@@ -619,7 +619,7 @@ namespace WasteOnBoard.DORBENO.Login
                 // as the crash.
                 var canRecover = Session.CurrentRouteId != UnknownId && SessionManager.Instance.LastSessionCrashed &&
                                  App.Instance.CrashRecoveryService.IsQuerySession &&
-                                 App.Instance.CrashRecoveryService.UserName == Session.Login;
+                                 App.Instance.CrashRecoveryService.UserName == Session.TruckNr;
 
                 Session.DebugMode = App.Instance.CrashRecoveryService.DebugMode;
 
@@ -864,8 +864,8 @@ namespace WasteOnBoard.DORBENO.Login
                     lblRecover.Hidden = true;
                     ChangeInputFieldsState(false);
                     UpdateButtons();
-                    Session.Login = txtTruckID.Text;
-                    Session.Password = txtDriverID.Text;
+                    Session.LoginInfo.TruckNo = txtTruckID.Text;
+                    Session.DriverId = txtDriverID.Text;
                     // One-shot subscription; HandleSessionStatusUpdated removes itself after the
                     // first status.
                     Session.StatusUpdated += HandleSessionStatusUpdated;
@@ -931,8 +931,9 @@ namespace WasteOnBoard.DORBENO.Login
 
         private void ShowMultipleRoutePicker(List<Route> routes)
         {
-            var picker = new SimplePickerView { Model = new RouteModel(routes) };
-            var contentViewController = new UIViewController { View = picker, PreferredContentSize = new CGSize(320f, 220f) };
+            var picker = new SimplePickerView();
+            var contentViewController = new UIViewController { View = picker.View, PreferredContentSize = new CGSize(320f, 220f) };
+            picker.SetStringItems(routes.Select(r => r.DisplayName).ToList(), null);
 
             // Hide the pop as this can happen when the app goes to the background.
             DismissPopOverOrModalView();
@@ -940,10 +941,10 @@ namespace WasteOnBoard.DORBENO.Login
             var nav = new UINavigationController(contentViewController);
             ShowPopOver(btnMenu, nav); // will be hidden under mask!
 
-            picker.RouteSelected += (s, e1) =>
+            picker.Done += (s, e1) =>
             {
                 var handleArgs = _routesFound;
-                handleArgs.SelectedRoute = picker.SelectedRoute;
+                handleArgs.SelectedRoute = routes[picker.SelectedStringIndex];
                 ManagePanelVisibility(IsVisible);
                 ClearNotifications();
                 var handler = RouteSelected;
@@ -977,7 +978,7 @@ namespace WasteOnBoard.DORBENO.Login
             InvokeOnMainThread(() =>
             {
                 ManagePanelVisibility(true);
-                UpdateSessionStatus(string.Format(R.SouceGet("login_updateapp_message"), Device.AppVersion, e.Version));
+                UpdateSessionStatus(string.Format(R.SouceGet("login_updateapp_message"), Device.AppVersion, e.Info.Version));
                 UpdateBtnActionVisual(BtnActionType.Login);
                 RemoveStatusMessage(string.Format(R.SouceGet("login_checking_version"), Device.AppVersion));
             });
@@ -1043,7 +1044,7 @@ namespace WasteOnBoard.DORBENO.Login
                 {
                     Logger.Info(LogSource, "Server Settings Missing");
                     BtnMenuTouchUpInside(btnMenu, null);
-                    Helper.Alert(R.SouceGet("login_credentials_info_title"), R.SouceGet("login_serveractions_popover"));
+                    AppDelegateCommon.SharedInstance.ShowAlert(R.SouceGet("login_credentials_info_title"), R.SouceGet("login_serveractions_popover"), R.SouceGet("option_ok"));
                 }
                 else
                 {
