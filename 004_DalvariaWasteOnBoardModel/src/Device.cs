@@ -118,6 +118,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		public static string AppVersion
 		{
 			get;
+			set;
 		}
 
 		public static ServerType ServerType

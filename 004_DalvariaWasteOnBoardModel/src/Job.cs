@@ -2271,6 +2271,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		[System.ComponentModel.DefaultValue(null)]
 		public string DeviceId
 		{
+			get { return m_deviceId; }
 			set { m_deviceId = value; }
 		}
 		#endregion
@@ -2316,6 +2317,25 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public void SaveToFile(string filename, bool isAutoRebooting)
         {
+        }
+
+        /// <summary>
+        /// The login info stored in the file (as XML).
+        /// </summary>
+        public static LoginInfo LoadFromFile(string filename)
+        {
+            using (var reader = System.IO.File.OpenText(filename))
+                return (LoginInfo)new XmlSerializer(typeof(LoginInfo)).Deserialize(reader);
+        }
+
+        /// <summary>
+        /// Gives the session the truck and driver of the device's last login.
+        /// </summary>
+        public LoginInfo ApplyTo(Session session)
+        {
+            if (CurrentDeviceInfo != null)
+                session.LoginInfo = CurrentDeviceInfo;
+            return this;
         }
         #endregion
     }

@@ -630,7 +630,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         #region Login
 
-        public DeviceLoginInfo LoginInfo { get; private set; }
+        public DeviceLoginInfo LoginInfo { get; internal set; }
 
         public string DriverId
         {
@@ -1172,6 +1172,14 @@ namespace Dalvaria.WasteOnBoard.Model
 
         #region Login
 
+        /// <summary>
+        /// The sticky notes the back office holds for the device.
+        /// </summary>
+        public System.Threading.Tasks.Task<List<Login.StickyNote>> ReceiveStickyNotes(string deviceId)
+        {
+            return m_sessionDal.ReceiveStickyNotes(deviceId);
+        }
+
         public void StartLogIn(DeviceLoginInfo user)
         {
         }
@@ -1326,6 +1334,24 @@ namespace Dalvaria.WasteOnBoard.Model
         /// The last status message shown to the driver (login screen status list).
         /// </summary>
         public string StatusText { get; set; }
+
+        /// <summary>
+        /// Forgets the status text shown on the login screen and the connection samples.
+        /// </summary>
+        public void Clear()
+        {
+            StatusText = null;
+            LoadServerConnectionStats();
+        }
+
+        /// <summary>
+        /// Takes the driver, truck and debug mode of a crashed session, to log in again with them.
+        /// </summary>
+        public void LoadCredentials(Session crashed)
+        {
+            LoginInfo = crashed.LoginInfo;
+            DebugMode = crashed.DebugMode;
+        }
 
         /// <summary>
         /// Set from the login screen's debug check box; kept with the session for crash recovery.
@@ -1936,8 +1962,23 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public event EventHandler ConnectionStatusChanged;
 
+        /// <summary>
+        /// Connection states reported since the last LoadServerConnectionStats; a restored session
+        /// waits for a few before it resumes.
+        /// </summary>
+        public int ConnectionSampleCount { get; private set; }
+
+        /// <summary>
+        /// Starts a new count of connection samples.
+        /// </summary>
+        public void LoadServerConnectionStats()
+        {
+            ConnectionSampleCount = 0;
+        }
+
         protected virtual void OnConnectionStatusChanged(EventArgs e)
         {
+            ConnectionSampleCount++;
             EventHandler handler = ConnectionStatusChanged;
             if (handler != null) handler(this, e);
         }
@@ -2032,7 +2073,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         #endregion
 
-        public DateTime? LogOffTime { set { m_sessionDal.LogoffTime = value; } }
+        public DateTime? LogOffTime { get { return m_sessionDal.LogoffTime; } set { m_sessionDal.LogoffTime = value; } }
 
         #region Update Route Trail
 

@@ -114,6 +114,21 @@ namespace Dalvaria.WasteOnBoard.DataAccess
         }
 
         /// <summary>
+        /// The stored session that was still in use when the app stopped (the last such one in
+        /// the index); null when there is none or it is not loaded.
+        /// </summary>
+        public Model.Session CrashedSession
+        {
+            get
+            {
+                if (SessionInfoList == null || SessionInfoList.InfoItems == null)
+                    return null;
+                var info = SessionInfoList.InfoItems.FindLast(i => i.IsCrashed);
+                return info == null ? null : info.Session;
+            }
+        }
+
+        /// <summary>
         /// Always false here.
         /// </summary>
         public bool HasUnfinishedSession

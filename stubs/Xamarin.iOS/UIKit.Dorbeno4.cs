@@ -1,5 +1,5 @@
 // Stand-in for the iOS SDK members the DORBENO login screen uses (UIKit named colours, the date
-// picker's time zone). Nothing is drawn; properties keep what is set.
+// picker's time zone, the device's vendor identifier, a web view's request). Nothing is drawn; properties keep what is set.
 using System;
 using Foundation;
 
@@ -14,6 +14,36 @@ namespace UIKit
 		public static UIColor FromName(string name) => null;
 	}
 
+	public partial class UIDevice
+	{
+		const string VendorIdKey = "UIDevice.IdentifierForVendor";
+
+		/// <summary>
+		/// Made once for this machine and kept in the user defaults, so it stays the same between
+		/// runs as on a device.
+		/// </summary>
+		public NSUuid IdentifierForVendor
+		{
+			get
+			{
+				var defaults = NSUserDefaults.StandardUserDefaults;
+				if (defaults.StringForKey(VendorIdKey) == null)
+					defaults.SetString(Guid.NewGuid().ToString().ToUpperInvariant(), VendorIdKey);
+				return new NSUuid(defaults.StringForKey(VendorIdKey));
+			}
+		}
+	}
+
+	public partial class UIWebView
+	{
+		/// <summary>
+		/// The page asked for last; nothing is loaded.
+		/// </summary>
+		public NSUrlRequest Request { get; private set; }
+
+		public void LoadRequest(NSUrlRequest request) => Request = request;
+	}
+
 	public partial class UIDatePicker
 	{
 		public virtual NSTimeZone TimeZone { get; set; }
@@ -22,6 +52,23 @@ namespace UIKit
 
 namespace Foundation
 {
+	public partial class NSUrlRequest : NSObject
+	{
+		public NSUrlRequest(NSUrl url) { Url = url; }
+
+		public NSUrl Url { get; }
+	}
+
+	public partial class NSUuid : NSObject
+	{
+		readonly Guid _value;
+
+		public NSUuid() { _value = Guid.NewGuid(); }
+		public NSUuid(string value) { _value = Guid.Parse(value); }
+
+		public string AsString() => _value.ToString().ToUpperInvariant();
+	}
+
 	/// <summary>
 	/// A time zone by name; the local one is the machine's.
 	/// </summary>

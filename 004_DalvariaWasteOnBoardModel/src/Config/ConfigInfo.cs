@@ -137,16 +137,20 @@ namespace Dalvaria.WasteOnBoard.Model.Config {
         public int JobFilter {
             set { }}
         public string DeviceId {
-            set { } }
+            get { return _deviceId; }
+            set { _deviceId = value; } }
         public string ServerUrl {
-            set { } }
+            get { return _serverUrl; }
+            set { _serverUrl = value; } }
 
         public string SystemId{
             set { }}
         public string MOMServerUrl {
-            set { } }
+            get { return _momServerUrl; }
+            set { _momServerUrl = value; } }
         public int ServerType {
-            set { } }
+            get { return _serverType; }
+            set { _serverType = value; } }
         /// <summary>
         /// Casts the stored int straight to the enum without a range check. A number with no
         /// matching member comes back as an unnamed enum value rather than failing.
@@ -154,8 +158,11 @@ namespace Dalvaria.WasteOnBoard.Model.Config {
         public ServerType SelectedServer {
             get { return (ServerType)_serverType; }}
 
+        /// <summary>
+        /// The URL of the selected server: the MOM server's for a MOM server, else the server URL.
+        /// </summary>
         public string CurrentServerUrl {
-            get { return "";} }
+            get { return SelectedServer == Config.ServerType.Mom ? _momServerUrl : _serverUrl; } }
 
         public int CacheOfSession {
             set { } }

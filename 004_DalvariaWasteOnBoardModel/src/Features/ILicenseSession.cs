@@ -12,5 +12,15 @@ namespace Dalvaria.WasteOnBoard.Model.Features
 		/// Runs a license check on demand.
 		/// </summary>
 		void ForceCheck();
+
+		/// <summary>
+		/// Raised when the licence server refuses or cannot be reached.
+		/// </summary>
+		event EventHandler<LicenseVerificationFailedEventArgs> LicenseVerificationFailed;
+
+		/// <summary>
+		/// The screen that shows this session's licence responses.
+		/// </summary>
+		object Receiver { get; set; }
 	}
 }

@@ -52,6 +52,11 @@ namespace Dalvaria.WasteOnBoard.Model.Features
             }
         }
 
+        /// <summary>
+        /// The new version must be installed before the app may be used.
+        /// </summary>
+        public bool ForceUpdate { get; set; }
+
         public string Url
         {
             get

@@ -1,8 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 using System.Linq;
 using UIKit;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.Config;
+using Dalvaria.WasteOnBoard.Model.Features;
 using Dalvaria.WasteOnBoard.Model.Login;
 using Dalvaria.WasteOnBoard.Util;
 
@@ -47,6 +53,68 @@ namespace WasteOnBoard.DORBENO.Login
         {
             var option = GetMenuOptions().FirstOrDefault(m => m.Title == title);
             return option == null ? HomeMenuOption.Cancel : option.Option;
+        }
+
+        private const string CopySettingsUrlFormat = "copySettings.jspa?device={0}";
+        private const string DalvariaContactUrl = "https://www.dalvaria.example/contact";
+
+        /// <summary>
+        /// The folder the sessions and login files are kept in (the app's documents).
+        /// </summary>
+        private static string SessionPath
+        {
+            get { return Environment.GetFolderPath(Environment.SpecialFolder.Personal); }
+        }
+
+        /// <summary>
+        /// The file the device ID for the current server is kept in.
+        /// </summary>
+        private static string DeviceIDPath { get; set; }
+
+        private static string UrlDigest(string url)
+        {
+            using (var md5 = MD5.Create())
+                return BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(url ?? ""))).Replace("-", "");
+        }
+
+        private enum LicenseMode { None, Standard }
+
+        /// <summary>
+        /// Standard (device licence) when the app has a licence manager, else None (customer
+        /// login); the licence session's checks run in both.
+        /// </summary>
+        private LicenseMode LicenseFeature(string deviceId)
+        {
+            if (_licenseSession != null)
+                _licenseSession.DeviceId = deviceId;
+            return Device.Features.Contains(Feature.LicenseManager) ? LicenseMode.Standard : LicenseMode.None;
+        }
+
+        /// <summary>
+        /// The newest version the update check feature knows; without one the running version.
+        /// </summary>
+        private static UpdateCheckResult GetLatestVersion()
+        {
+            if (!Device.Features.Contains(Feature.UpdateCheck))
+                return new UpdateCheckResult(Device.AppVersion, null);
+            return ((UpdateCheckFeature)Device.Features[Feature.UpdateCheck]).GetLatestVersion();
+        }
+
+        /// <summary>
+        /// Takes the device ID kept for this server, or the device's own identifier, stores it and
+        /// logs in with it.
+        /// </summary>
+        private void StartDeviceIDReceiveProccess()
+        {
+            if (DeviceIDPath == null)
+                DeviceIDPath = Path.Combine(SessionPath, "deviceid." + UrlDigest(ConfigManager.Instance.Configs.CurrentServerUrl) + ".xml");
+
+            var deviceId = File.Exists(DeviceIDPath)
+                ? File.ReadAllText(DeviceIDPath).Trim()
+                : UIDevice.CurrentDevice.IdentifierForVendor.AsString();
+            File.WriteAllText(DeviceIDPath, deviceId);
+            ConfigManager.Instance.Configs.DeviceId = deviceId;
+            DoLogin();
         }
 
         private void StartRecovery()

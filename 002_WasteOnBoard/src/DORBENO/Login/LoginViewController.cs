@@ -20,6 +20,7 @@ using Dalvaria.WasteOnBoard.Model.Login;
 using Dalvaria.WasteOnBoard.Util;
 using Dalvaria.WasteOnBoard.DataAccess;
 using WasteOnBoard.DORBENO.TableSource;
+using WasteOnBoard.DORBENO.Feedback;
 using ViewAdapter = System.Collections.Generic.Queue<UIKit.UIView>;
 
 
@@ -32,7 +33,7 @@ namespace WasteOnBoard.DORBENO.Login
         /// Saved truck and driver IDs from the last login; read at startup by
         /// LoadPreviousLoginInfo.
         /// </summary>
-        internal static readonly string LastLoginInfoFileName = Path.Combine(Constants.SessionPath, "lastlogininfo.xml");
+        internal static readonly string LastLoginInfoFileName = Path.Combine(SessionPath, "lastlogininfo.xml");
 
         private const string NewAppIdentifier = "amcsmom://";
         private const int UnknownId = -1;
@@ -185,7 +186,7 @@ namespace WasteOnBoard.DORBENO.Login
         public override void ViewDidLoad()
         {
             base.ViewDidLoad();
-            ApplicationVersion.LoadAppInformation();
+            Device.AppVersion = typeof(AppDelegateCommon).Assembly.GetName().Version.ToString();
 
             btnChkBox.SetImage(UIImage.FromFile("Images/checkbox_unchecked.png"), UIControlState.Normal);
 
@@ -355,8 +356,8 @@ namespace WasteOnBoard.DORBENO.Login
         {
             get
             {
-                return App.Instance.Server.ServerUrl + VersionService.VersionUrl
-                       + string.Format(App.Instance.Device.CopySettingsUrl, UserInterface);
+                return ConfigManager.Instance.Configs.CurrentServerUrl
+                       + string.Format(CopySettingsUrlFormat, UserInterface);
             }
         }
 
@@ -406,7 +407,7 @@ namespace WasteOnBoard.DORBENO.Login
                 else if (e1.ButtonIndex == 6)
                 {
                     var action = string.Format(ActionLanguageSettings, NSLocale.PreferredLanguages[0]);
-                    Tracker.LogGoogleEvent(ViewName, action, Session.ToString());
+                    Logger.Info(ViewName, "{0} {1}", action, Session.ToString());
 
                     UIApplication.SharedApplication.OpenUrl(new NSUrl(CopySettingsUrl));
                 }
@@ -433,10 +434,10 @@ namespace WasteOnBoard.DORBENO.Login
         /// </summary>
         internal void ForceToEnable()
         {
-            App.Instance.Server.EndpointChanged += (s, e) =>
+            ConfigManager.Instance.ConfigsUpdated += (s, e) =>
                 {
                     ManagePanelVisibility(false);
-                    Session.AppState = AppState.Login;
+                    Session.SetStatusUnchecked(SessionStatus.Init);
                     ResetToLogin();
 
                     if (SessionManager.Instance.LastSessionCrashed)
@@ -446,7 +447,7 @@ namespace WasteOnBoard.DORBENO.Login
                     {
                         // The device ID file is keyed by the server URL digest, so each endpoint
                         // has its own ID.
-                        DeviceIDPath = Path.Combine(Constants.SessionPath, "deviceid." + e.Server.UrlDigest + ".xml");
+                        DeviceIDPath = Path.Combine(SessionPath, "deviceid." + UrlDigest(ConfigManager.Instance.Configs.CurrentServerUrl) + ".xml");
                     }
                 };
 
@@ -461,17 +462,17 @@ namespace WasteOnBoard.DORBENO.Login
             // Logout completes before logs are read and data cleared, so the logout is recorded.
             await System.Threading.Tasks.Task.Run(() => Session.LogOff(false, true));
 
-            var logs = await Security.GetLogs();
+            var logs = await LogSQLiteDatabaseHelper.Default.GetData<LogItem>(item => true, new[] { LogItem.LogLevel.Fatal });
 
             // Placeholders are reordered: {2} is the severity, {1} is the message.
             const string logFormat = "{0} - Logged Out because of {2}:{1}";
             foreach (var l in logs)
             {
-                Logger.Log(LogSource, string.Format(logFormat, DateTime.Now, l.Message, l.Severity.ToString()), l.LogLevel);
+                Logger.Info(LogSource, string.Format(logFormat, DateTime.Now, l.Message, l.Level));
             }
             Logger.Info(LogSource, string.Format(logFormat, DateTime.Now, text, "Requested"));
 
-            App.Instance.ClearData();
+            SessionManager.Instance.ClearAll();
         }
 
         void BtnActionTouchUpInside(object sender, EventArgs e)
@@ -511,7 +512,7 @@ namespace WasteOnBoard.DORBENO.Login
         {
             try
             {
-                Tracker.LogGoogleEvent(ViewName,
+                Logger.Info(ViewName, "{0} {1}",
                                        string.Format(ActionUpdateToNewVersion,
                                                      Device.AppVersion, _newVersion),
                                        Session.ToString());
@@ -599,13 +600,13 @@ namespace WasteOnBoard.DORBENO.Login
             get
             {
                 return !string.IsNullOrEmpty(Session.TruckNr) && !string.IsNullOrEmpty(Session.DriverId) &&
-                       Session.ServerUrl != null;
+                       ConfigManager.Instance.Configs.CurrentServerUrl != null;
             }
         }
 
         private bool ValidEndTime
         {
-            get { return Session.EndTime >= Session.StartTime; }
+            get { return Session.LogOffTime >= Session.LoginDate; }
         }
 
         /// <summary>
@@ -618,10 +619,10 @@ namespace WasteOnBoard.DORBENO.Login
                 // Recovery needs a known route, an existing query session and the same login name
                 // as the crash.
                 var canRecover = Session.CurrentRouteId != UnknownId && SessionManager.Instance.LastSessionCrashed &&
-                                 App.Instance.CrashRecoveryService.IsQuerySession &&
-                                 App.Instance.CrashRecoveryService.UserName == Session.TruckNr;
+                                 SessionManager.Instance.CrashedSession != null &&
+                                 SessionManager.Instance.CrashedSession.TruckNr == Session.TruckNr;
 
-                Session.DebugMode = App.Instance.CrashRecoveryService.DebugMode;
+                Session.DebugMode = SessionManager.Instance.CrashedSession != null && SessionManager.Instance.CrashedSession.DebugMode;
 
                 return canRecover;
             }
@@ -641,7 +642,7 @@ namespace WasteOnBoard.DORBENO.Login
             try
             {
                 if (File.Exists(LastLoginInfoFileName))
-                    _loginInfo = SettingsHelper.RestoreSettingsFlat<LoginInfo>(LastLoginInfoFileName);
+                    _loginInfo = LoginInfo.LoadFromFile(LastLoginInfoFileName);
             }
             catch
             {
@@ -766,7 +767,7 @@ namespace WasteOnBoard.DORBENO.Login
             if (_licenseSession == null)
             {
                 _maintenanceCheck = false;
-                _licenseSession = new LicenseSession(null, Session);
+                _licenseSession = AppDelegateCommon.SharedInstance.LicenseSession;
             }
 
             // Subscribed on every call, so repeated calls stack duplicate handlers.
@@ -857,7 +858,7 @@ namespace WasteOnBoard.DORBENO.Login
             {
                 // Credentials come from the recovery store, then are overwritten by the text
                 // fields below.
-                Session.LoadCredentials(App.Instance.CrashRecoveryService);
+                Session.LoadCredentials(SessionManager.Instance.CrashedSession);
 
                 if (CanRecoverWithCredentials)
                 {
@@ -992,12 +993,12 @@ namespace WasteOnBoard.DORBENO.Login
 
             UpdateSessionStatus(string.Format(R.SouceGet("login_checking_version"), Device.AppVersion));
             ManagePanelVisibility(false);
-            VersionService.GetUpdates(((DeviceInformation)App.Instance.Device).GetInfo());
+            System.Threading.Tasks.Task.Run(() => CompleteUpdateCheck(GetLatestVersion()));
         }
 
         private void CompleteUpdateCheck(UpdateCheckResult result)
         {
-            var needsUpdate = result.Status == UpdateCheckStatus.Available;
+            var needsUpdate = result.Version != Device.AppVersion;
 
             InvokeOnMainThread(
                  () =>
@@ -1007,12 +1008,12 @@ namespace WasteOnBoard.DORBENO.Login
                      {
                          _updateCheckButton = false;
                          _newVersion = result.Version;
-                         _updateUrl = VersionService.UpdateUrl;
+                         _updateUrl = result.Url;
                          UpdateSessionStatus(R.SouceGet("login_update_available"));
                          ManagePanelVisibility(true);
                          UpdateBtnActionVisual(BtnActionType.Update);
 
-                         RemoveStatusMessage(result.Message);
+                         RemoveStatusMessage(string.Format(R.SouceGet("login_checking_version"), Device.AppVersion));
                      }
                      else
                      {
@@ -1040,7 +1041,7 @@ namespace WasteOnBoard.DORBENO.Login
             {
                 UpdateSessionStatus(string.Format(R.SouceGet("login_checking_version"), Device.AppVersion));
 
-                if (string.IsNullOrEmpty(Session.ServerUrl))
+                if (string.IsNullOrEmpty(ConfigManager.Instance.Configs.CurrentServerUrl))
                 {
                     Logger.Info(LogSource, "Server Settings Missing");
                     BtnMenuTouchUpInside(btnMenu, null);
@@ -1062,13 +1063,13 @@ namespace WasteOnBoard.DORBENO.Login
         /// </summary>
         private void DoLogin()
         {
-            if (string.IsNullOrEmpty(App.Instance.DeviceId))
+            if (string.IsNullOrEmpty(ConfigManager.Instance.Configs.DeviceId))
             {
                 StartDeviceIDReceiveProccess();
             }
             else
             {
-                var mode = LicenseFeature(Dalvaria.WasteOnBoard.Model.Features.LicenseSession.OnBoardDeviceId);
+                var mode = LicenseFeature(ConfigManager.Instance.Configs.DeviceId);
                 ChangeInputFieldsState(false);
                 // Both licence modes run the same login; any other mode leaves the fields
                 // disabled.
@@ -1102,19 +1103,18 @@ namespace WasteOnBoard.DORBENO.Login
 
         public async void ReceiveStickAlerts(string deviceId)
         {
-            if (string.IsNullOrEmpty(deviceId) || !SettingsHelper.IsValid)
+            if (string.IsNullOrEmpty(deviceId) || string.IsNullOrEmpty(ConfigManager.Instance.Configs.CurrentServerUrl))
                 return;
 
             var serverType = Device.ServerType;
-            // Alerts are fetched only for Production and Buffer servers.
-            if (serverType != ServerType.Production && serverType != ServerType.Buffer)
+            // Alerts are fetched only from the conventional and MOM back offices.
+            if (serverType != ServerType.ClearAfvalris && serverType != ServerType.Mom)
                 return;
 
-            var notes = await StickyNoteManager.GetStickyNotes(deviceId);
+            var notes = await Session.ReceiveStickyNotes(deviceId);
             foreach (var note in notes)
             {
                 ProcessStickyNote(note);
-                StickyNoteManager.Process(App.Session.DeviceBlocked, "");
             }
 
             _receivedStickNotes = true;
@@ -1158,8 +1158,8 @@ namespace WasteOnBoard.DORBENO.Login
                     {
                         var url = menuOption.Option == HomeMenuOption.ReleaseNote
                                       ? ReleaseNotesAddres
-                                      : Constants.DalvariaContactUrl;
-                        var settingsController = new SettingsController(App.Instance.Server, true)
+                                      : DalvariaContactUrl;
+                        var settingsController = new SettingsController(ConfigManager.Instance.Configs, true)
                         {
                             ShowHiddenSettings = false,
                             ActiveSettingEditableState = ActiveSettingEditableState.Disabled
@@ -1171,7 +1171,7 @@ namespace WasteOnBoard.DORBENO.Login
                     }
                     break;
                 case ViewKind.FeedBack:
-                    content = new FeedBackViewController(menuOption.Title, string.Empty, ServerType.DalvariaLive, Session);
+                    content = new AppFeedbackViewController(Session) { Title = menuOption.Title };
                     content.View.BackgroundColor = Configurator.BannerColor;
                     break;
             }
@@ -1260,10 +1260,7 @@ namespace WasteOnBoard.DORBENO.Login
         {
             get
             {
-                // The server URL appears twice, once as the prefix and once inside the query's
-                // {0}.
-                return App.Instance.Server.ServerUrl + VersionService.VersionUrl +
-                       string.Format(ReleaseNotesUrl, App.Instance.Server.ServerUrl, VersionService.VersionId);
+                return string.Format(ReleaseNotesUrl, ConfigManager.Instance.Configs.CurrentServerUrl, Device.ApplicationIdentifier);
             }
         }
 

@@ -43,6 +43,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.LicenseManagement
 
 			public string DeviceId { get; set; }
 
+			public object Receiver { get; set; }
+
 			#endregion
 
 			#region Events
