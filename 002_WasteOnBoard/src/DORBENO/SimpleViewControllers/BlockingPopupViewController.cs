@@ -20,6 +20,7 @@ namespace WasteOnBoard.DORBENO.SimpleViewControllers
 		/// </summary>
 		private static readonly UIColor DefaultBackGroundColor = null;
 		private static readonly UIColor TransparentColor = UIColor.Clear;
+		private const float DefaultSpacing = 10f;
 
 		public BlockingPopupViewController (List<UIView> views, bool enableClose, bool allowTracking)
 		{
@@ -29,6 +30,11 @@ namespace WasteOnBoard.DORBENO.SimpleViewControllers
 		
 		public nfloat TotalHeightOfViews { get; private set; }
 		
+		public override void LoadView ()
+		{
+			View = new SimpleContentView (UIScreen.MainScreen.Bounds);
+		}
+
 		public override void ViewDidLoad ()
 		{
 			base.ViewDidLoad ();
