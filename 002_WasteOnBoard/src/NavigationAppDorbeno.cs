@@ -18,8 +18,8 @@ namespace WasteOnBoard
     internal static class NavigationAppDorbeno
     {
         private const string LogSource = "NavigationApp";
-        private static readonly string NavigateNoneSelect = Lang.navigate_no_app_selected;
-        private static readonly string NavigateMessage = LangResource.navigate_message;
+        private static readonly string NavigateNoneSelect = R.SouceGet("navigate_no_app_selected");
+        private static readonly string NavigateMessage = R.SouceGet("navigate_message");
 
         /// <summary>
         /// Convenience overload; the second and third address parts are passed as empty strings.
@@ -37,7 +37,7 @@ namespace WasteOnBoard
             var nav = navHelper.Kind;
 
             //Load NavigationManager from settings
-            NavigationManager.Load();
+            NavigationManager.UpdateNavigationInfo();
 
             switch (nav)
             {
@@ -45,7 +45,7 @@ namespace WasteOnBoard
                 // ignores "None", so the user never gets two alerts.
                 case NavigationHelper.NavigationAppKind.None:
                     // Alert and exit - no app def'd
-                    Logger.Log(LogSource, "None");
+                    Logger.Info(LogSource, "None");
                     ShowNoAppSelected();
                     break;
 
@@ -92,13 +92,13 @@ namespace WasteOnBoard
         /// </summary>
         private static void ShowAppleStore(NavigationHelper navHelper)
         {
-            var confirm = new UIAlertView("", "", null, LangResource.option_cancel, LangResource.option_ok);
-            confirm.Message = Lang.dialog_notofound_navigationapp_message.Replace("{0}", navHelper.Title);
-            confirm.Title = Lang.dialog_notfound_navigationapp_title;
+            var confirm = new UIAlertView("", "", null, R.SouceGet("option_cancel"), R.SouceGet("option_ok"));
+            confirm.Message = R.SouceGet("dialog_notofound_navigationapp_message").Replace("{0}", navHelper.Title);
+            confirm.Title = R.SouceGet("dialog_notfound_navigationapp_title");
             confirm.Clicked += delegate(object sender, UIButtonEventArgs e)
                 {
                     if (e.ButtonIndex == 1)
-                        App.Instance.OpenUrl(navHelper.AppStoreLink);
+                        UIApplication.SharedApplication.OpenUrl(navHelper.AppStoreLink);
                 };
 
             confirm.Show();
@@ -107,7 +107,7 @@ namespace WasteOnBoard
         private static void ShowNoAppSelected()
         {
             var message = NavigateNoneSelect;
-            new UIAlertView("", message, null, LangResource.option_ok).Show();
+            new UIAlertView("", message, null, R.SouceGet("option_ok")).Show();
         }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace WasteOnBoard
         {
             if (navApp != "None")
                 new UIAlertView("Navigation App Not Found", navApp + " app doesn't exists!",
-                    null, LangResource.option_ok).Show();
+                    null, R.SouceGet("option_ok")).Show();
         }
     }
 }
