@@ -22,6 +22,16 @@ namespace WasteOnBoard.GpsTrack
 			this.m_dataSource = new TrackListViewSource ();
 			this.m_dataSource.SelectedTrackChanged += HandleM_dataSourceSelectedTrackChanged;
 		}
+
+		/// <summary>
+		/// A list of the session's tracks, filled before its view loads.
+		/// </summary>
+		public TrackListViewController (Session session)
+			:this ()
+		{
+			this.m_session = session;
+			this.m_dataSource.ReloadData(session);
+		}
 		
 		private void HandleDeviceGpsRecorderIsRecordingChanged(object sender, EventArgs e)
 		{
@@ -123,6 +133,15 @@ namespace WasteOnBoard.GpsTrack
 		}
 		
 		public event EventHandler SelectedTrackChanged;
+
+		public TrackInfo SelectedTrack {
+			get { return this.m_dataSource.SelectedTrack; }
+		}
+
+		public void SetTrackAsSelected(string trackId)
+		{
+			this.m_dataSource.SetTrackAsSelected(trackId);
+		}
 		
 		private void HandleM_dataSourceSelectedTrackChanged (object sender, EventArgs e)
 		{

@@ -90,6 +90,14 @@ namespace WasteOnBoard.GpsTrack
 		}
 		
 		public event EventHandler SelectedTrackChanged;
+
+		/// <summary>
+		/// Marks the listed track with this id as selected, without raising SelectedTrackChanged.
+		/// </summary>
+		public void SetTrackAsSelected(string trackId)
+		{
+			this.m_selectedTrack = this.m_sections == null ? null : this.m_sections.SelectMany(x => x).FirstOrDefault(x => x.Id == trackId);
+		}
 		
 		public override void RowSelected (UITableView tableView, NSIndexPath indexPath)
 		{

@@ -34,7 +34,7 @@ namespace WasteOnBoard.GpsTrack
 			m_dataView = new TrackViewController ();
 			// The job number setting is read once when the cell is made; the ShowJobNumber setter
 			// changes it later.
-			m_dataView.ShowJobNumber = Util.MyHelper.GpsTrackUseJobs;
+			m_dataView.ShowJobNumber = Dalvaria.WasteOnBoard.Model.Settings.WobConfigFactory.Config.GpsTrack.UseJobs;
 			this.ContentView.AddSubview (m_dataView.View);
 		}
 		

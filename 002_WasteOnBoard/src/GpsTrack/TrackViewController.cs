@@ -25,6 +25,10 @@ namespace WasteOnBoard.GpsTrack
 		#endregion
 		
 		public bool ShowJobNumber;
+		/// <summary>
+		/// The list shows the tracks to pick one from.
+		/// </summary>
+		public bool SelectingTrack;
 		public nfloat ContentHeightForTableViewCell
 		{
 			get
@@ -50,7 +54,7 @@ namespace WasteOnBoard.GpsTrack
 		private void UpdateView()
 		{
 			// While recording, every cell shows the recording state, whatever track it holds.
-			bool isRecording = DataModel.Current.LocationProvider.Recorder.IsRecording;
+			bool isRecording = Device.GpsRecorder.IsRecording;
 			var item = this.FileInfo;
 			if (isRecording)
 			{
@@ -62,7 +66,7 @@ namespace WasteOnBoard.GpsTrack
 				if (item != null)
 				{
 					DateTime now = DateTime.Now;
-					DateTime date = item.DateInfo.Date;
+					DateTime date = item.EndTime.Date;
 					// Tracks from this month get the current icon; older ones get the later icon.
 					if (date >= new DateTime(now.Year, now.Month, 1))
 					{
@@ -85,20 +89,20 @@ namespace WasteOnBoard.GpsTrack
 			
 			// The icon is only an indicator and never takes taps.
 			this.statusIcon.Enabled = false;
-			if (DataModel.Current.State == ProgramState.GpsTrackSelect || isRecording) {
+			if (this.SelectingTrack || isRecording) {
 				if (!this.ShowJobNumber && isRecording) {
 					this.routeName.Text = "";
 					this.statusIcon.Hidden = false;
 				} else {
 					// Without a track the route text is "-".
-					this.routeName.Text = isRecording ? "Current Recording - Tap line to view details" : item != null ? item.RouteList.RouteIds : "-";
+					this.routeName.Text = isRecording ? "Current Recording - Tap line to view details" : item != null ? item.RouteName : "-";
 					this.statusIcon.Hidden = isRecording;
 				}
 			} else {
 				if (this.ShowJobNumber) {
-					this.routeName.Text = item != null ? string.Format("[{0}] {1}", item.JobId, item.RouteList.RouteIds) : "-";
+					this.routeName.Text = item != null ? string.Format("[{0}] {1}", item.JobId, item.RouteName) : "-";
 				} else {
-					this.routeName.Text = item != null ? item.RouteList.RouteIds : "-";
+					this.routeName.Text = item != null ? item.RouteName : "-";
 				}
 				this.statusIcon.Hidden = true;
 			}
@@ -106,7 +110,7 @@ namespace WasteOnBoard.GpsTrack
 			if (this.ShowJobNumber) {
 				this.labDuration.Hidden = false;
 				// With job numbers shown, this label holds the session ident, not a duration.
-				this.labDuration.Text = isRecording ? "Current Recording - Tap line to view details" : string.Format("{0}", DataModel.Current.Serialization.Session.Ident);
+				this.labDuration.Text = isRecording ? "Current Recording - Tap line to view details" : string.Format("{0}", AppDelegateCommon.SharedInstance.Session.Key);
 			} else {
 				this.labDuration.Hidden = true;
 			}

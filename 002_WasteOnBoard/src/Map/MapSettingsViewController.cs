@@ -38,10 +38,13 @@ namespace WasteOnBoard.Map
 			}
 		}
 
+		Dalvaria.WasteOnBoard.Model.Session _session;
+
 		public Dalvaria.WasteOnBoard.Model.Session Session
 		{
 			set
 			{
+				_session = value;
 			}
 		}
 
@@ -163,7 +166,7 @@ namespace WasteOnBoard.Map
 
 			public override void AccessoryButtonTapped (UITableView tableView, NSIndexPath indexPath)
 			{
-				var tipSite = Session.TipSites[(int) indexPath.Row];
+				var tipSite = _controller._session.GetRouteOnlyTipSites[(int) indexPath.Row];
 
 				StartNavigateApp(tipSite);
 			}
@@ -177,7 +180,7 @@ namespace WasteOnBoard.Map
 			{
 				// Any section number SectionManager cannot map to a known value falls to the
 				// default case and throws.
-				var sectionIndex = (Sections) SectionManager.GetSectionIndex(indexPath.Section);
+				var sectionIndex = SectionManager[(int) indexPath.Section];
 				switch (sectionIndex)
 				{
 
@@ -224,20 +227,21 @@ namespace WasteOnBoard.Map
 							break;
 						case MyGpsTrackRows.History:
 							{
-								var gpsTrack = GpsTrackStorage.Instance.LoadDetails();
-								var list = new TrackListViewController(gpsTrack);
+								Device.GpsTrackManager.LoadTrackList();
+								var gpsTrack = Device.GpsTrackManager.TrackInfoList;
+								var list = new TrackListViewController(_controller._session);
 
 								// Marks the saved track already in use so the list opens with it
 								// selected.
 								list.SetTrackAsSelected(_data.MyGpsTrackSelectedId);
 
-								list.TrackSelected += (a, c) =>
+								list.SelectedTrackChanged += (a, c) =>
 									{
 										_data.ShowMyGpsTrack = true;
 										_data.MyGpsTrackRecordingSelected = false;
-										_data.MyGpsTrackSelectedId = list.SelectedTrack.TrackDetails.TrackId;
+										_data.MyGpsTrackSelectedId = list.SelectedTrack.Id;
 
-										UaTrackingCommmunity.TrackScreen("Map Settings - New GPS Tracks - Show Tracks : " + list.SelectedTrack.TrackDetails.TrackId, tableView);
+										UaTrackingCommmunity.TrackScreen("Map Settings - New GPS Tracks - Show Tracks : " + list.SelectedTrack.Id, tableView);
 									};
 
 								// An empty history pushes nothing, so tapping the row gives no
@@ -250,18 +254,19 @@ namespace WasteOnBoard.Map
 							break;
 						case MyGpsTrackRows.MoreHistory:
 							{
-								var gpsTrack = GpsTrackStorage.Instance.LoadDetailsMore();
-								var list = new TrackListViewController(gpsTrack);
+								Device.GpsTrackManager.LoadTrackList(true);
+								var gpsTrack = Device.GpsTrackManager.TrackInfoList;
+								var list = new TrackListViewController(_controller._session);
 
 								list.SetTrackAsSelected(_data.MyGpsTrackSelectedId);
 
-								list.TrackSelected += (a, c) =>
+								list.SelectedTrackChanged += (a, c) =>
 									{
 										_data.ShowMyGpsTrack = true;
 										_data.MyGpsTrackRecordingSelected = false;
-										_data.MyGpsTrackSelectedId = list.SelectedTrack.TrackDetails.TrackId;
+										_data.MyGpsTrackSelectedId = list.SelectedTrack.Id;
 
-										UaTrackingCommmunity.TrackScreen("Map Settings - New GPS Tracks - Show Tracks (More) : " + list.SelectedTrack.TrackDetails.TrackId, tableView);
+										UaTrackingCommmunity.TrackScreen("Map Settings - New GPS Tracks - Show Tracks (More) : " + list.SelectedTrack.Id, tableView);
 									};
 								
 								if (gpsTrack.Count != 0)
@@ -289,6 +294,17 @@ namespace WasteOnBoard.Map
 			}
 
 			#endregion
+
+			/// <summary>
+			/// One switch per tip-site row, made when its row first asks for it.
+			/// </summary>
+			int GetSwitchButtonIndex (nint row)
+			{
+				var index = (int) row;
+				if (_switchButtons[index] == null)
+					_switchButtons[index] = new UISwitch ();
+				return index;
+			}
 
 			enum MyGpsTrackRows
 			{

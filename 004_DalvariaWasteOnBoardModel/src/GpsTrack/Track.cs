@@ -125,8 +125,14 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 
 		public string RouteName
 		{
+			get { return routeName; }
 			set { routeName = value; }
 		}
+
+		/// <summary>
+		/// The job the track was recorded for.
+		/// </summary>
+		public string JobId { get; set; }
 
 		public int JobCount
 		{

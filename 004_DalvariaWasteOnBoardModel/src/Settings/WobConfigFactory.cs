@@ -76,6 +76,14 @@ namespace Dalvaria.WasteOnBoard.Model.Settings
 		{
 			get { return m_defaults.BoolForKey("GpsTrackShowWeight"); }
 		}
+
+		/// <summary>
+		/// The track list shows the job number of each track.
+		/// </summary>
+		public bool UseJobs
+		{
+			get { return m_defaults.BoolForKey("GpsTrackUseJobs"); }
+		}
 	}
 
 	/// <summary>
