@@ -1,6 +1,6 @@
 // Stand-in for Xamarin.iOS: the UIKit members the map settings and GPS track screens (002 Map/, GpsTrack/) call:
 // a table's data source and delegate are the one source it asks for rows and reports taps to; a navigation item
-// keeps the bar buttons set on it.
+// keeps the bar buttons set on it; a cell keeps the view shown at its right.
 namespace UIKit
 {
 	public partial class UITableView
@@ -13,5 +13,10 @@ namespace UIKit
 	{
 		public void SetLeftBarButtonItem(UIBarButtonItem item, bool animated) => LeftBarButtonItem = item;
 		public void SetRightBarButtonItem(UIBarButtonItem item, bool animated) => RightBarButtonItem = item;
+	}
+
+	public partial class UITableViewCell
+	{
+		public virtual UIView AccessoryView { get; set; }
 	}
 }

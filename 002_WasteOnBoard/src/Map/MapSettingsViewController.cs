@@ -150,6 +150,15 @@ namespace WasteOnBoard.Map
 				FuelStops = 4,
 			}
 
+			/// <summary>
+			/// The table's sections in the order of the Sections values.
+			/// </summary>
+			static TableViewDataSource ()
+			{
+				foreach (Sections section in Enum.GetValues (typeof (Sections)))
+					SectionManager.Add (section);
+			}
+
 			internal TableViewDataSource (MapSettingsViewController controller)
 			{
 				_controller = controller;
