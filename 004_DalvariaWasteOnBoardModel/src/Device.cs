@@ -159,10 +159,15 @@ namespace Dalvaria.WasteOnBoard.Model
 			internal set;
 		}
 
+		/// <summary>
+		/// The app's data folder; the GPS tracks are kept in its GpsTrack folder.
+		/// </summary>
 		public static string DataPath
 		{
 			set
 			{
+				_dataPath = value;
+				_gpsTrackManager = new TrackManager(System.IO.Path.Combine(value, "GpsTrack"));
 			}
 		}
 

@@ -26,6 +26,10 @@ namespace WasteOnBoard.GpsTrack
 		{
 		}
 
+		public TrackItemView ()
+		{
+		}
+
 		void WireupEvents ()
 		{
 			btnDelete.TouchUpInside += (a, c) => {
@@ -52,7 +56,7 @@ namespace WasteOnBoard.GpsTrack
 			set {
 				m_trackItem = new TrackItem();
 				m_trackItem.Track = value;
-				mapView.Delegate = new MyGpsTrailMapDelegate (new TrailOverlay (m_trackItem.MapAngle.Points));
+				mapView.Delegate = new MyGpsTrailMapDelegate (new GpsTrailOverlay (value));
 			}
 		}
 
@@ -96,7 +100,7 @@ namespace WasteOnBoard.GpsTrack
 
 			// These lines read item before the null check below, so a cell with no track assigned
 			// fails here.
-			labTitle.Text = item.Track.Data.Name;
+			labTitle.Text = item.Track.Info.RouteName;
 			labDate.Text = item.Date;
 			labDuration.Text = item.Duration;
 			labTime.Text = item.Distance + ", " + item.Time;
@@ -104,14 +108,14 @@ namespace WasteOnBoard.GpsTrack
 			labLoading.Text = NSBundle.MainBundle.LocalizedString ("LblLoading", "LblLoading");
 			actLoading.StartAnimating ();
 
-			if (item != null && item.Track != null && item.Track.Data != null) {
+			if (item != null && item.Track != null && item.Track.Info != null) {
 
                 // A zoom of zero marks a track whose view has not been set yet; it is centred
                 // using the track's distance as the radius.
                 if (item.MapAngle.Zoom == 0) // new track
                 {
                 	float Radiuskilometers = item.TrackDistanceInKilometers;
-                    item.MapAngle.SetCenter (item.Track.Data.MinLat.Value, item.Track.Data.MaxLong.Value,  Radiuskilometers);
+                    item.MapAngle.SetCenter (item.Track.SouthEast.Latitude, item.Track.SouthEast.Longitude,  Radiuskilometers);
                 }
 
                 var coord = item.MapAngle.ConvertCenterFromCoordinateToCLLocationCoordinate2D (CGSize.Empty);

@@ -39,7 +39,7 @@ namespace WasteOnBoard.GpsTrack
 			// Add list control
 			m_list = new MyCardsView ();
 			m_list.Frame = placeholderForList.Frame;
-            m_list.BackgroundColor = Util.UIUtils.StandardViewBackgroundcolor;
+            m_list.BackgroundColor = Util.MyUIUtil.StandardViewBackgroundcolor;
 			View.AddSubview (m_list);
 		}
 
@@ -52,9 +52,9 @@ namespace WasteOnBoard.GpsTrack
 			UIApplication.SharedApplication.BeginInvokeOnMainThread (() => {
 				m_list.List.Clear ();
 				// Newest tracks first, ordered by start time.
-				foreach (var track in from t in Track.List() orderby t.Data.Start descending select t) {
+				foreach (var track in from t in Track.List() orderby t.Info.StartTime descending select t) {
 					track.AutoSave = true;
-					m_list.List.Add (track);
+					m_list.List.Add (new TrackItem { Track = track });
 				}
 				m_list.UpdateView ();
 			});

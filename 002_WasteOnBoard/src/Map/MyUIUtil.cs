@@ -16,5 +16,10 @@ namespace WasteOnBoard.Util
 			var image = UIImage.FromBundle(resourceName);
 			return image == null ? null : image.CreateResizableImage(new UIEdgeInsets(0, 20, 0, 20), UIImageResizingMode.Stretch);
 		}
+
+		/// <summary>
+		/// The light grey behind the lists and cards of a screen.
+		/// </summary>
+		public static readonly UIColor StandardViewBackgroundcolor = UIColor.FromRGB(239, 239, 244);
 	}
 }

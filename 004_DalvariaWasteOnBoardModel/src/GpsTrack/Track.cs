@@ -69,6 +69,8 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 
 		DateTime endTime;
 
+		DateTime startTime;
+
 		public TrackInfo()
 		{
 		}
@@ -184,7 +186,8 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 
 		public DateTime StartTime
 		{
-			set { }
+			get { return startTime; }
+			set { startTime = value; }
 		}
 
 		public int LegIndex
@@ -261,6 +264,21 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 		{
 			trackInfo = info;
 		}
+
+		/// <summary>
+		/// The saved tracks of the device's track manager, each with its info.
+		/// </summary>
+		public static List<Track> List()
+		{
+			var manager = Device.GpsTrackManager;
+			manager.LoadTrackList();
+			return manager.TrackInfoList.ConvertAll(info => info.TrackData ?? (info.TrackData = new Track(info)));
+		}
+
+		/// <summary>
+		/// The track is saved as it changes, as a listed track is.
+		/// </summary>
+		public bool AutoSave { get; set; }
 
 		///<summary>
 		///Replace the breadcrumbs of the current route with the points of an encoded polyline
