@@ -36,6 +36,15 @@ namespace Dalvaria.WasteOnBoard.Model {
     /// </summary>
     public List<Job> Jobs { get { return _jobs; } }
 
+    [NonSerialized]
+    JobSiteGroup _jobSiteGroup;
+
+    /// <summary>
+    /// The group the site is listed in.
+    /// </summary>
+    [System.Xml.Serialization.XmlIgnore]
+    public JobSiteGroup JobSiteGroup { get { return _jobSiteGroup; } set { _jobSiteGroup = value; } }
+
     public string CustName { get; set; }
     public string AddressName { get; set; }
     public string CustAddress1 { get; set; }

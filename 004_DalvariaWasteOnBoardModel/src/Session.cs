@@ -765,6 +765,14 @@ namespace Dalvaria.WasteOnBoard.Model
         /// A job outside the collection is silently ignored, and null clears the selection. The
         /// previous job is marked as seen before listeners hear about the change.
         /// </summary>
+        /// <summary>
+        /// The site of the selected job; null without a selected job.
+        /// </summary>
+        public JobSite JobSite
+        {
+            get { return m_selectedJob == null ? null : JobSiteGroups.SelectMany(g => g.JobSites).FirstOrDefault(s => s.Jobs.Contains(m_selectedJob)); }
+        }
+
         public Job SelectedJob
         {
             get { return m_selectedJob; }
@@ -982,7 +990,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
             var site = group.JobSites.FirstOrDefault(s => s.CustName == job.CustName && s.CustAddress1 == job.CustAddress1);
             if (site == null)
-                group.JobSites.Add(new JobSite(job, this) { Sequence = job.Sequence, CustName = job.CustName, CustAddress1 = job.CustAddress1, CustAddress2 = job.CustAddress2, CustCity = job.CustCity, CustZip = job.CustZip, CustState = job.CustState });
+                group.JobSites.Add(new JobSite(job, this) { JobSiteGroup = group, Sequence = job.Sequence, CustName = job.CustName, CustAddress1 = job.CustAddress1, CustAddress2 = job.CustAddress2, CustCity = job.CustCity, CustZip = job.CustZip, CustState = job.CustState });
             else
                 site.Jobs.Add(job);
         }

@@ -2,11 +2,9 @@ using System;
 using CoreGraphics;
 using Foundation;
 using UIKit;
-using Dalvaria.WasteOnBoard.Core;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib;
-using Dalvaria.WasteOnBoard.UILib.DriverMessage;
-using Dalvaria.WasteOnBoard.UIModel;
+using Dalvaria.WasteOnBoard.UILib.DriverMessages;
 using Dalvaria.WasteOnBoard.Model.Settings;
 
 
@@ -76,10 +74,10 @@ namespace WasteOnBoard.DriverMessages
 		/// </summary>
 		public override void ViewDidAppear(bool animated)
 		{
-			var session = SessionSingleton.Current.Session;
+			var session = AppDelegateCommon.SharedInstance.Session;
 			if (session != null)
 			{
-				session.ModifyStatus = ModifyStatus.DriverMessagesViewed;
+				session.DriverMessages.SetAllMessageCompletedReading();
 			}
 		}
 
@@ -89,7 +87,7 @@ namespace WasteOnBoard.DriverMessages
 	    /// </summary>
 	    private void HandleClickedReply(object sender, EventArgs e)
 	    {
-		    var session = SessionSingleton.Current.Session;
+		    var session = AppDelegateCommon.SharedInstance.Session;
 		    if (session != null)
 		    {
 			    var jobSite = session.JobSite;
@@ -97,7 +95,7 @@ namespace WasteOnBoard.DriverMessages
 			    {
 				    // A site with no name falls back to its address, so the reply always names a
 				    // place.
-				    var siteOrConsigneeName = !string.IsNullOrEmpty(jobSite.Name) ? jobSite.Name : jobSite.Address;
+				    var siteOrConsigneeName = !string.IsNullOrEmpty(jobSite.CustName) ? jobSite.CustName : jobSite.CustAddress1;
 				    var parentJobInfoValueString = new TodaysJobList().GetJobInfoValueString(session, jobSite.JobSiteGroup);
 				    var driverMessageData = new DriverMessageData(sender, jobSite.JobSiteGroup, parentJobInfoValueString, siteOrConsigneeName, DateTime.UtcNow, null);
 					var draftReplyController = new DraftReplyController();
@@ -137,6 +135,15 @@ namespace WasteOnBoard.DriverMessages
 
 		public event System.EventHandler Done;
 
+		static void DisposeOutlets(params NSObject[] outlets)
+		{
+			foreach (var outlet in outlets)
+			{
+				if (outlet != null)
+					outlet.Dispose();
+			}
+		}
+
 		/// <summary>
 		/// The session is passed on only if ViewDidLoad has already created the table source; a
 		/// value set before then is dropped.
@@ -158,16 +165,16 @@ namespace WasteOnBoard.DriverMessages
 		public override void ViewDidUnload()
 		{
             base.ViewDidUnload();
-			var session = SessionSingleton.Current.Session;
+			var session = AppDelegateCommon.SharedInstance.Session;
 			if (session != null)
 			{
-				session.MessageItemPropertyUpdated -= HandleMessageItemPropertyUpdated;
-				session.MessageCollectionUpdated -= HandleMessageCollectionUpdated;
+				session.DriverMessages.ItemPropertyUpdated -= HandleMessageItemPropertyUpdated;
+				session.DriverMessages.CollectionUpdated -= HandleMessageCollectionUpdated;
 
-				if (session.MessagesCollection != null)
+				if (session.DriverMessages != null)
 				{
-					session.MessagesCollection.CollectionUpdated -= HandleMessageCollectionUpdated;
-					session.MessagesCollection.HandleItemPropertyUpdated -= HandleMessageItemPropertyUpdated;
+					session.DriverMessages.CollectionUpdated -= HandleMessageCollectionUpdated;
+					session.DriverMessages.ItemPropertyUpdated -= HandleMessageItemPropertyUpdated;
 				}
 			}
 			if (m_messageTableViewSource != null)
@@ -192,13 +199,13 @@ namespace WasteOnBoard.DriverMessages
 
 		private void UpdateList()
 		{
-			var session = SessionSingleton.Current.Session;
+			var session = AppDelegateCommon.SharedInstance.Session;
 			if (session == null)
 			{
 				return;
 			}
             // With no messages there is nothing to reply to, so the reply button is hidden.
-            if (session.MessagesCollection.Count == 0)
+            if (session.DriverMessages.Count == 0)
             {
                 btnSendReply.Hidden = true;
             }
@@ -211,12 +218,12 @@ namespace WasteOnBoard.DriverMessages
 
 		private void ShowLastMessage()
 		{
-			var session = SessionSingleton.Current.Session;
+			var session = AppDelegateCommon.SharedInstance.Session;
 			if (messageTableView != null && session!=null)
 			{
 				// The index of the last row is Count minus 1; for 5 messages it scrolls to row 4,
 				// and for an empty list it gives -1 and skips the scroll.
-				var replyedCount = session.MessagesCollection.Count-1;
+				var replyedCount = session.DriverMessages.Count-1;
 				if (replyedCount>=0)
 				{
 					var replyIndex = NSIndexPath.FromRowSection(replyedCount, 0);

@@ -1,10 +1,8 @@
 using Foundation;
 using UIKit;
-using Dalvaria.WasteOnBoard.Core;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib;
-using Dalvaria.WasteOnBoard.UILib.DriverMessage;
-using Dalvaria.WasteOnBoard.UIModel;
+using Dalvaria.WasteOnBoard.UILib.DriverMessages;
 using Dalvaria.WasteOnBoard.Model.Settings;
 
 
