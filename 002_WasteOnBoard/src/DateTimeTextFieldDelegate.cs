@@ -22,6 +22,24 @@ namespace WasteOnBoard
 			m_titleText = textField.Placeholder;
 		}
 
+		/// <summary>
+		/// A delegate whose picker shows the given mode, for a field of the given screen.
+		/// </summary>
+		public DateTimeTextFieldDelegate (UIViewController controller, UIDatePickerMode mode) : this ()
+		{
+			m_picker = new SimplePickerView (mode, new RectangleF (0, 0, 320, 216));
+		}
+
+		/// <summary>
+		/// The format the chosen date is written in; the default text of the date when null.
+		/// </summary>
+		public string DateFormatter { get; set; }
+
+		public UIDatePicker DatePicker
+		{
+			get { return m_picker?.DatePicker; }
+		}
+
         public DateTime SelectedDateTime { set { m_picker.SelectedDate = value;} }
 
         public string TitleText { set { m_titleText = value; } }
@@ -39,7 +57,7 @@ namespace WasteOnBoard
             // These handlers are attached on every edit start while the picker is reused, so after
             // several edits each event fires more than once.
             m_picker.ValueChanged += (object a, EventArgs c) => {
-                textField.Text = m_picker.SelectedDate.ToString ();
+                textField.Text = DateFormatter == null ? m_picker.SelectedDate.ToString () : m_picker.SelectedDate.ToString (DateFormatter);
             };
             m_picker.Cancelled += (object a, EventArgs c) => {
                 if (m_popOver!= null) {

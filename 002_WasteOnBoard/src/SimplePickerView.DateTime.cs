@@ -29,5 +29,10 @@ namespace WasteOnBoard
 		}
 
 		public string TitleText { set { labTitle.Text = value; } }
+
+		internal UIDatePicker DatePicker
+		{
+			get { return datePicker; }
+		}
 	}
 }
