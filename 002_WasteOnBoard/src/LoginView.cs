@@ -6,6 +6,7 @@ using Foundation;
 using UIKit;
 using CultureInfo = System.Globalization.CultureInfo;
 using Model = Dalvaria.WasteOnBoard.Model;
+using DataAccess = Dalvaria.WasteOnBoard.DataAccess;
 using UILib = Dalvaria.WasteOnBoard.UILib;
 using Dalvaria.WasteOnBoard.UILib.CustomChecklist;
 using Dalvaria.WasteOnBoard.Model.Checklist;
@@ -62,18 +63,18 @@ namespace WasteOnBoard
         public override void ViewDidLoad () {
             base.ViewDidLoad ();
 
-            this.imgTitle.Image = Resource.loadResourcesBundleImage ("Login/Sellalin_Login.png");
-            this.driverId.Text = Settings.CurrentSetting.DriverId;
-            this.driverPin.Text = Settings.CurrentSetting.DriverPin;
-            this.truckNum.Text = Settings.CurrentSetting.VehicleRego;
+            this.imgTitle.Image = UIImage.FromBundle ("Login/Sellalin_Login.png");
+            this.driverId.Text = CurrentSetting.DriverId;
+            this.driverPin.Text = CurrentSetting.PinNumber;
+            this.truckNum.Text = CurrentSetting.TruckNo;
             // Shown as, for example, "Mon 4 Mar 2024". This is the same pattern as the date part
             // written by TextChangedEvent.
-            this.textRunDate.Text = Settings.CurrentSetting.RunDate.ToString("ddd d MMM yyyy");
-            this.versionNum.Text = Version.VersionNumber + "";
-            this.regoNum.Text = Version.RegoNumber;
+            this.textRunDate.Text = (CurrentSetting.EventDate ?? DateTime.Today).ToString("ddd d MMM yyyy");
+            this.versionNum.Text = Model.Device.AppVersion + "";
+            this.regoNum.Text = Dalvaria.WasteOnBoard.Util.CommonUtilSettings.Default.deviceId;
             // This must be set before the two handler calls at the end of ViewDidLoad, which read
             // it to decide whether the maintenance check is highlighted.
-            this.m_maintenanceCheckRequired = Config.MaintenanceCheckRequired;
+            this.m_maintenanceCheckRequired = Model.Device.Features != null && Model.Device.Features.Contains (Model.Feature.ShowMaintenance);
 			// Re-adding these views moves them to the top of viewLogin, so they draw over its
 			// other subviews.
 			this.viewLogin.AddSubviews(textRunDate, truckNum, statusMessage, summary, versionNum);
@@ -98,17 +99,17 @@ namespace WasteOnBoard
         }
 
         /// <summary>
-        /// This observer is registered for every UITextField text change, but it casts the
-        /// notification object to CheckItemBase. If the sender is any other type, the cast throws.
+        /// This observer is registered for every UITextField text change and casts the
+        /// notification object to UITextField. If the sender is any other type, the cast throws.
         /// </summary>
         void TextChangedEvent (NSNotification notification)
         {
-            Model.Checklist.CheckItemBase cb = (Model.Checklist.CheckItemBase)notification.Object;
+            UITextField cb = (UITextField)notification.Object;
             DateTime dt;
             // Only input in the long format, such as "Monday March 4 2024 5:30 pm", updates the
             // run date. It is rewritten as "Mon 4 Mar 2024 17:30". Text that does not match is
             // ignored.
-            if (DateTime.TryParseExact (cb.Value.Trim (), "dddd MMMM d yyyy h:mm tt", null, Global.DateTimeStyles, out dt)) {
+            if (DateTime.TryParseExact (cb.Text.Trim (), "dddd MMMM d yyyy h:mm tt", null, System.Globalization.DateTimeStyles.None, out dt)) {
                 this.textRunDate.Text = dt.ToString ("ddd d MMM yyyy HH:mm");
             }
         }
@@ -245,8 +246,11 @@ namespace WasteOnBoard
 		/// SessionChanged is raised without a null check, so it throws if nobody has subscribed.
 		/// </summary>
 		private async void RestoreCrashedSession() {
-			var lastSession = await SessionUtils.CheckAndLoadPreviousSession();
-			Session = await SessionUtils.LoadSessionCore(lastSession);
+			var lastSession = await System.Threading.Tasks.Task.Run(() => {
+				DataAccess.SessionManager.Instance.Load();
+				return DataAccess.SessionManager.Instance.SessionInfoList?.InfoItems?.FindLast(i => i.IsCrashed || i.IsUnfinished);
+			});
+			Session = lastSession?.Session;
 			SessionChanged(this, EventArgs.Empty);
 		}
 
@@ -266,17 +270,17 @@ namespace WasteOnBoard
         }
 
         void ReloadAppSettings () {
-            this.labDriverID.Text = Resource.ResMan.GetString ("DriverId");
-            this.labPIN.Text = Resource.ResMan.GetString ("DriverPIN");
-            this.labTruckNum.Text = Resource.ResMan.GetString ("TruckId");
-            this.labRunDate.Text = Resource.ResMan.GetString ("RunningDate");
+            this.labDriverID.Text = Resources.GetString ("DriverId");
+            this.labPIN.Text = Resources.GetString ("DriverPIN");
+            this.labTruckNum.Text = Resources.GetString ("TruckId");
+            this.labRunDate.Text = Resources.GetString ("RunningDate");
 
             // The displayed iOS version is the fixed text "104", not a value read from the device.
             this.labiOSVersion.Text = string.Format (IosVersion, "104");
-            this.labMaintenanceChecked.Text = Resource.ResMan.GetString ("MaintananceChecked");
-            this.labMaintenanceCheckPerformed.Text = Resource.ResMan.GetString ("MaintananceCheckAllDone");
-            this.segMaintChecked.SetTitle (Resource.ResMan.GetString ("MaintenanceCheckedYes"), 0);
-            this.segMaintChecked.SetTitle (Resource.ResMan.GetString ("MaintenanceCheckedNo"), 1);
+            this.labMaintenanceChecked.Text = Resources.GetString ("MaintananceChecked");
+            this.labMaintenanceCheckPerformed.Text = Resources.GetString ("MaintananceCheckAllDone");
+            this.segMaintChecked.SetTitle (Resources.GetString ("MaintenanceCheckedYes"), 0);
+            this.segMaintChecked.SetTitle (Resources.GetString ("MaintenanceCheckedNo"), 1);
         }
 
         void LoadPreviousLoginInfo () { }
@@ -305,9 +309,9 @@ namespace WasteOnBoard
                 // The alert is disposed when the using block ends, right after Show. The Clicked
                 // handler still needs the native alert to be alive to fire.
                 using (UIAlertView alert = new UIAlertView ()) {
-                    alert.Title = Resource.ResMan.GetString ("MandatoryUpdateTitle");
-                    alert.AddButton (Resource.ResMan.GetString ("MandatoryUpdateOK"));
-                    alert.Message = Resource.ResMan.GetString ("MandatoryUpdateBody");
+                    alert.Title = Resources.GetString ("MandatoryUpdateTitle");
+                    alert.AddButton (Resources.GetString ("MandatoryUpdateOK"));
+                    alert.Message = Resources.GetString ("MandatoryUpdateBody");
                     alert.Clicked += (object s, UIButtonEventArgs args) => {
                         if (args.ButtonIndex == 0) {
                             UIApplication.SharedApplication.OpenUrl (new NSUrl (this.m_updateUrl));
@@ -326,7 +330,7 @@ namespace WasteOnBoard
         /// </summary>
         private void DoLogin () {
             // login the user
-            this.statusMessage.Text = Resource.ResMan.GetString ("RestoreCrashedSessionPleaseWait");
+            this.statusMessage.Text = Resources.GetString ("RestoreCrashedSessionPleaseWait");
             this.statusIcon.Hidden = false;
             this.statusIcon.StartAnimating ();
             this.statusMessage.Hidden = false;
@@ -346,13 +350,13 @@ namespace WasteOnBoard
         /// settings, not from the text fields.
         /// </summary>
         void CreateSessionAndLogin () {
-			Session = new Model.Session(true);
+			Session = new Model.Session(new DataAccess.DirectHttp.SessionDal());
 			Session.StatusUpdated += HandleM_sessionStatusUpdated;
 			Session.MultipleRouteFounded += HandleMSessionMultipleRouteFounded;
 			Session.AppUpgradeRequired += HandleAppUpgradeRequired;
 			
-			Session.Login(Settings.CurrentSetting.DriverId, Settings.CurrentSetting.DriverPin,
-			              Settings.CurrentSetting.VehicleRego, this.m_maintenanceCheck);
+			Session.StartLogIn(new Model.DeviceLoginInfo { DriverId = CurrentSetting.DriverId, PinNumber = CurrentSetting.PinNumber,
+			              TruckNo = CurrentSetting.TruckNo, MaintPerformed = this.m_maintenanceCheck });
         }
 
         [Foundation.Action ("startLogOff:")]
@@ -373,15 +377,15 @@ namespace WasteOnBoard
         private void backToDashboard (UIKit.UIButton sender) {
             // Missing driver, PIN and rego values become empty strings, so LoginInfo never gets
             // null for these. The run date and maintenance flag are passed through as they are.
-            Model.LoginInfo loginInfo = new Model.LoginInfo (Settings.CurrentSetting.DriverId ?? "",
-                                    Settings.CurrentSetting.DriverPin ?? "",
-                                    Settings.CurrentSetting.VehicleRego ?? "",
-                                    Settings.CurrentSetting.RunDate,
-                                    m_maintenanceCheck);
+            Model.DeviceLoginInfo loginInfo = new Model.DeviceLoginInfo { DriverId = CurrentSetting.DriverId ?? "",
+                                    PinNumber = CurrentSetting.PinNumber ?? "",
+                                    TruckNo = CurrentSetting.TruckNo ?? "",
+                                    EventDate = CurrentSetting.EventDate,
+                                    MaintPerformed = m_maintenanceCheck };
 
             // This builds the session from the stored credentials and marks it as restoring.
             // CheckCrashedSession then decides whether a previous session is brought back.
-            Session = new Model.Session (new Model.AuthenticationInfo (loginInfo), true);
+            Session = new Model.Session (new DataAccess.DirectHttp.SessionDal (), loginInfo);
             Session.Restoring = true;
             Session.StatusUpdated += HandleM_sessionStatusUpdated;
             CheckCrashedSession ();
@@ -403,12 +407,12 @@ namespace WasteOnBoard
             this.View.Alpha = 0.4f;
             UIView.CommitAnimations(); 
 
-            // Settings.Save runs on a pool thread while this thread blocks on WaitOne until Set,
+            // The login info save runs on a pool thread while this thread blocks on WaitOne until Set,
             // so the save always finishes before the terminate hook runs. Disposing the event
             // before Set would throw, which is why the wait stays inside the using block.
             using (System.Threading.AutoResetEvent are = new System.Threading.AutoResetEvent(false)) {
                 System.Threading.ThreadPool.QueueUserWorkItem(delegate(Object p) {
-                    Settings.CurrentSetting.Save();
+                    m_loginInfo.SaveToFile(LastLoginInfoFileName, false);
                     are.Set();
                 });
                 are.WaitOne();
@@ -416,7 +420,7 @@ namespace WasteOnBoard
 
             // start exit event
 			try {
-				((UILib.CustomTabBarController) TabBarController).OnApplicationWillTerminate();
+				AppDelegateCommon.SharedInstance.WillTerminate (UIApplication.SharedApplication);
 			} catch (Exception ex) {
 				Console.WriteLine (ex);
 			}
@@ -427,6 +431,23 @@ namespace WasteOnBoard
         BackgroundWorker m_restoreSessionWorker;
 		
 		private Model.LoginInfo m_loginInfo;
+
+		/// <summary>
+		/// The login values last entered on this device (driver, PIN, truck, run date), kept in
+		/// m_loginInfo under this device's id.
+		/// </summary>
+		Model.DeviceLoginInfo CurrentSetting {
+			get {
+				string deviceId = Dalvaria.WasteOnBoard.Util.CommonUtilSettings.Default.deviceId;
+				if (m_loginInfo == null) {
+					m_loginInfo = new Model.LoginInfo ();
+					m_loginInfo.DeviceId = deviceId;
+				}
+				if (m_loginInfo.CurrentDeviceInfo == null)
+					m_loginInfo.DeviceInfo.Add (new Model.DeviceLoginInfo { Id = deviceId });
+				return m_loginInfo.CurrentDeviceInfo;
+			}
+		}
 		
 		private static readonly string LastLoginInfoFileName = "lastLoginInfo.xml";
 

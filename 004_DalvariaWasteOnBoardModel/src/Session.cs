@@ -206,6 +206,15 @@ namespace Dalvaria.WasteOnBoard.Model
             HookUpEvents();
         }
 
+        /// <summary>
+        /// A session for a driver already known (driver, PIN, truck and run date stored earlier).
+        /// </summary>
+        public Session(ISessionDal dal, DeviceLoginInfo loginInfo)
+            : this(dal)
+        {
+            LoginInfo = loginInfo;
+        }
+
         #endregion Constructors
 
         #region Public Properties
@@ -631,6 +640,11 @@ namespace Dalvaria.WasteOnBoard.Model
         #region Login
 
         public DeviceLoginInfo LoginInfo { get; private set; }
+
+        /// <summary>
+        /// Set while the session is brought back from the stored credentials instead of a new login.
+        /// </summary>
+        public bool Restoring { get; set; }
 
         public string DriverId
         {
