@@ -46,6 +46,16 @@ namespace Dalvaria.WasteOnBoard.Util
 			set { m_defaults.SetInt(value, "LogMinLevel"); }
 		}
 
+		/// <summary>
+		/// Whether errors and logs are always (true) or never (false) sent after a crash; null
+		/// until the driver has chosen.
+		/// </summary>
+		public bool? ErrorReportAndLogSubmission
+		{
+			get { return m_defaults.StringForKey("ErrorReportAndLogSubmission") == null ? (bool?) null : m_defaults.BoolForKey("ErrorReportAndLogSubmission"); }
+			set { if (value.HasValue) m_defaults.SetBool(value.Value, "ErrorReportAndLogSubmission"); else m_defaults.RemoveObject("ErrorReportAndLogSubmission"); }
+		}
+
 		public DateTime LastDateLogToDevice
 		{
 			get { return GetDate("LastDateLogToDevice"); }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Security;
 using System;
+using System.IO;
 
 namespace Dalvaria.WasteOnBoard.Util
 {
@@ -43,6 +44,47 @@ namespace Dalvaria.WasteOnBoard.Util
 
         public static void DeleteDirectorySafe(string path)
         {
+            try
+            {
+                if (Directory.Exists(path))
+                    Directory.Delete(path, true);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(LogSource, ex);
+            }
+        }
+
+        /// <summary>
+        /// The app's own folder of data files (Library in its documents).
+        /// </summary>
+        public static string WorkingDirectory
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Library"); }
+        }
+
+        /// <summary>
+        /// Deletes the files under the working directory that the filter takes; when any were
+        /// found, afterDeleting runs next.
+        /// </summary>
+        public static DeleteSummary DeleteAllFiles(Predicate<FileInfo> filter, Action afterDeleting = null)
+        {
+            var summary = new DeleteSummary();
+            if (!Directory.Exists(WorkingDirectory))
+                return summary;
+
+            foreach (var file in new DirectoryInfo(WorkingDirectory).GetFiles("*", SearchOption.AllDirectories))
+            {
+                if (!filter(file))
+                    continue;
+                summary.AmoutOfFiles++;
+                summary.BytesOfDeletedFiles += file.Length;
+                file.Delete();
+            }
+
+            if (summary.AmoutOfFiles > 0 && afterDeleting != null)
+                afterDeleting();
+            return summary;
         }
 
         /// <summary>
@@ -64,11 +106,13 @@ namespace Dalvaria.WasteOnBoard.Util
 
             public int AmoutOfFiles
             {
+                get { return _amoutOfFiles; }
                 set { _amoutOfFiles = value; }
             }
 
             public long BytesOfDeletedFiles
             {
+                get { return _bytesOfDeletedFiles; }
                 set { _bytesOfDeletedFiles = value;}
             }
         }

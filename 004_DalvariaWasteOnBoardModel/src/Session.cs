@@ -396,6 +396,63 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        /// <summary>
+        /// Starts the driver's run at startTime; the start odometer, when one is given, goes to
+        /// the back office with the start.
+        /// </summary>
+        public void StartRun(int? odometer, DateTime startTime)
+        {
+            RunStartTime = startTime;
+            if (odometer.HasValue)
+            {
+                StartOdometer = odometer.Value;
+                m_sessionDal.StartRun(odometer.Value);
+            }
+            else
+            {
+                m_sessionDal.StartRun();
+            }
+            m_isRunStarted = true;
+        }
+
+        /// <summary>
+        /// Ends the run; the driver stays logged in.
+        /// </summary>
+        public void EndRun()
+        {
+            m_isRunStarted = false;
+        }
+
+        /// <summary>
+        /// Ends the run with its end odometer, when one is given, before the driver logs off.
+        /// </summary>
+        public void FinishRun(int? odometer)
+        {
+            if (odometer.HasValue)
+                EndOdometer = odometer.Value;
+            EndRun();
+        }
+
+        public DateTime? RunStartTime { get; private set; }
+
+        /// <summary>
+        /// The route driven may be saved for driving it again (pre-driven routes).
+        /// </summary>
+        public bool AllowSaveRouteData
+        {
+            get { return Configuration != null && Configuration.AllowPreDrivenRoute; }
+        }
+
+        /// <summary>
+        /// The driver's holiday, when the back office reports one.
+        /// </summary>
+        public Holiday Holiday { get; set; }
+
+        /// <summary>
+        /// The day from which the vehicle defects are asked; null when they are not.
+        /// </summary>
+        public DateTime? VehicleDefectsFrom { get; set; }
+
         public void UpdateRouteInfo()
         {
         }
@@ -1859,7 +1916,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         #region Vir
 
-        public bool VirCompleted { set { this._virCompleted = value; } }
+        public bool VirCompleted { get { return this._virCompleted; } set { this._virCompleted = value; } }
 
         public bool TeamChecked { set { this._teamChecked = value; } }
 

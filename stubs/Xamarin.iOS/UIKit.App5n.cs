@@ -27,6 +27,31 @@ namespace UIKit
 		public static void SetAnimationCurve(UIViewAnimationCurve curve) => animationCurve = curve;
 	}
 
+	public partial class UINavigationController
+	{
+		public void SetViewControllers(UIViewController[] controllers, bool animated) => ViewControllers = controllers;
+	}
+
+	public partial class UINavigationItem
+	{
+		public UIBarButtonItem[] RightBarButtonItems { get; set; }
+		public bool HidesBackButton { get; set; }
+
+		public void SetRightBarButtonItem(UIBarButtonItem item, bool animated)
+		{
+			RightBarButtonItem = item;
+			RightBarButtonItems = item == null ? null : new[] { item };
+		}
+
+		public void SetRightBarButtonItems(UIBarButtonItem[] items, bool animated)
+		{
+			RightBarButtonItems = items;
+			RightBarButtonItem = items != null && items.Length > 0 ? items[0] : null;
+		}
+
+		public void SetHidesBackButton(bool hides, bool animated) => HidesBackButton = hides;
+	}
+
 	public partial class UIApplication
 	{
 		public bool StatusBarHidden { get; set; }

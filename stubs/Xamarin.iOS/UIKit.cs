@@ -221,7 +221,7 @@ namespace UIKit
 		AllTouchEvents = 0x00000FFF, AllEditingEvents = 0x000F0000, AllEvents = 0xFFFFFFFF,
 	}
 
-	public enum UIControlState : ulong { Normal = 0, Highlighted = 1, Disabled = 2, Selected = 4 }
+	public enum UIControlState : ulong { Normal = 0, Highlighted = 1, Disabled = 2, Selected = 4, Application = 0x00FF0000, Reserved = 0xFF000000 }
 
 	public partial class UIControl : UIView
 	{

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
+using CoreGraphics;
 using System.IO;
 using System.Linq;
 using Foundation;
@@ -8,7 +8,8 @@ using MonoTouch.Dialog;
 using UIKit;
 using Dalvaria.WasteOnBoard.DataAccess;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Model.Settings;
+using Dalvaria.WasteOnBoard.Model.Config;
+using Dalvaria.WasteOnBoard.Model.DriversTeam;
 using WasteOnBoard.Summary;
 using Dalvaria.WasteOnBoard.UILib;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
@@ -39,23 +40,42 @@ namespace WasteOnBoard.Home
 
 		private bool _endBreakErrorMessageShown;
 
+		private Session m_session = null;
+
+		/// <summary>
+		/// The session whose run is shown; setting it refreshes the screen once its view is loaded.
+		/// </summary>
+		public Session Session
+		{
+			get { return m_session; }
+			set
+			{
+				m_session = value;
+				if (this.IsViewLoaded)
+					UpdateView();
+			}
+		}
+
+		/// <summary>
+		/// The odometer confirmation used at log off.
+		/// </summary>
+		private ConfirmInputViewController ConfirmInputViewController { get; } = new ConfirmInputViewController();
+
 		public HomeViewController()
 		{
 		}
 
 		private void UpdateFilesOfMobile()
 		{
-			FileHelper.SetIgnoreBackupEnvironment();
-
 			Session session;
 
-			if (Global.CurrentDatabase == null)
+			if (AppDelegateCommon.SharedInstance.Session == null)
 			{
-				session = SessionAccess.Fetch(Config.Instance.DeviceGuid);
+				session = FetchLatestSession();
 			}
 			else
 			{
-				session = SessionAccess.Fetch(Global.CurrentDatabase);
+				session = AppDelegateCommon.SharedInstance.Session;
 			}
 
 			// A holiday that covers the current moment skips all file tidying and the error-log
@@ -65,7 +85,7 @@ namespace WasteOnBoard.Home
 				return;
 			}
 
-			var workingDirectory = FileManager.DefaultManager.CurrentDirectoryPath;
+			var workingDirectory = FileHelper.WorkingDirectory;
 			var historyFilter = new Predicate<FileInfo>(f =>
 				{
 					return f.DirectoryName == Path.Combine(workingDirectory, "json_history");
@@ -109,7 +129,7 @@ namespace WasteOnBoard.Home
 
 		public override void ViewDidLoad()
 		{
-			if (!Global.Current.IsAppStableVersion)
+			if (Device.IsBeta)
 				this.Title = "sellaLinBeta";
 			else
 				this.Title = "OnBoard";
@@ -132,7 +152,7 @@ namespace WasteOnBoard.Home
 			{
 				// With no stored session there is no driver to upload under, so nothing is
 				// offered.
-				var latestSession = SessionAccess.FetchLatestSession();
+				var latestSession = FetchLatestSession();
 
 				if (latestSession == null)
 				{
@@ -144,31 +164,28 @@ namespace WasteOnBoard.Home
 					"Error occurred last time. Do you want to submit this error along with log files to the server? It helps Dalvaria Support Team find the cause and resolve the problem. OK to submit, Cancel to skip. Note this message is to recover from crash, if you just uninstalled or reinstalled the App, it is likely to appear as well. In such case, please cancel.",
 					() =>
 				{
-					var errSummaryOrNull = ErrLog.GetErrorIfAny(days);
+					var errSummaryOrNull = (DateTime?)DateTime.UtcNow.AddDays(days);
 
 					if (errSummaryOrNull != null)
 					{
-							// Uploading starts up to 3000 lines before the first error line,
-							// clamped at zero; an error at line 1200 starts at 0, one at line 5000
-							// starts at 2000.
-							int startLineNum = Math.Max(errSummaryOrNull.ErrorLaterThanDate.LineNum - 3000, 0);
-
-						FileUploader.StartUpload(latestSession.Driver, LogType.Error, new[] { FileHelper.ErrLogFileName, FileHelper.ErrLogFileName + ".bak" }, null, startLineNum, null, true);
+							// The errors and logs of the day window (days is negative: that many
+							// days back) are uploaded.
+						latestSession.SendLogAndError(errSummaryOrNull.Value, DateTime.UtcNow, CommonUtilSettings.Default.deviceId);
 
 						// The follow-up question is asked only while the preference is still
 						// unset; any answer other than the two known labels leaves it unset, so it
 						// is asked again next time.
-						if (!Config.Instance.ErrorReportAndLogSubmission.HasValue)
+						if (!CommonUtilSettings.Default.ErrorReportAndLogSubmission.HasValue)
 						{
 							AlertDialogPresenter.ShowMessage("Do you want to always do this in this browser?", "Always do", "Always Do", (decision) =>
 				                {
 								if (decision == "Always do")
 								{
-									Config.Instance.ErrorReportAndLogSubmission = true;
+									CommonUtilSettings.Default.ErrorReportAndLogSubmission = true;
 								}
 								else if (decision == "Never do")
 								{
-									Config.Instance.ErrorReportAndLogSubmission = false;
+									CommonUtilSettings.Default.ErrorReportAndLogSubmission = false;
 								}
 				                });
 						}
@@ -179,7 +196,7 @@ namespace WasteOnBoard.Home
 			}
 			catch (Exception ex)
 			{
-				LogHelper.Error(LogSource, ex.Message);
+				Logger.Error(LogSource, ex);
 			}
 		}
 
@@ -191,11 +208,10 @@ namespace WasteOnBoard.Home
 				this.m_popOver.Dismiss(true);
 			}
 
-			var onlineMessageController = Global.MainStoryboard.InstantiateViewController("DetailFromMsg") as MessageListController;
-			onlineMessageController.TypeToShow = MessageListController.OnlineType.Message;
+			var onlineMessageController = new WasteOnBoard.DORBENO.Chat.ChatViewController();
 
 			this.m_popOver = new UIPopoverController(onlineMessageController);
-			this.m_popOver.PopoverContentSize = new SizeF(350, 500);
+			this.m_popOver.PopoverContentSize = new CGSize(350, 500);
 			this.m_popOver.PresentFromRect(this.btnMoreMsg.Frame, this.innerView, UIPopoverArrowDirection.Any, true);
 		}
 
@@ -206,21 +222,62 @@ namespace WasteOnBoard.Home
 				this.m_popOver.Dismiss(true);
 			}
 
-			LogHelper.Info(LogSource, "Before Vehicle View");
-			var vehicleDefectsViewController = Global.MainStoryboard.InstantiateViewController("VehicleInspectionView");
-			LogHelper.Info(LogSource, "After Instantiate View");
+			Logger.Info(LogSource, "Before Vehicle View");
+			var vehicleDefectsViewController = UIStoryboard.FromName("MainStoryboard", null).InstantiateViewController("VehicleInspectionView");
+			Logger.Info(LogSource, "After Instantiate View");
 			this.NavigationController.PushViewController(vehicleDefectsViewController, true);
+		}
+
+		/// <summary>
+		/// The session stored last on this device, or null.
+		/// </summary>
+		private static Session FetchLatestSession()
+		{
+			SessionManager.Instance.Load();
+			return SessionManager.Instance.SessionInfoList?.InfoItems?.LastOrDefault()?.Session;
+		}
+
+		/// <summary>
+		/// The driver chose to save the run's instructions ("Save Always" keeps the choice); the
+		/// run then starts.
+		/// </summary>
+		private void SaveRouteData(int odometer, bool always)
+		{
+			Device.Configuration.SaveRoute = true;
+			this.ConfirmAndStartRun(odometer);
+			if (!always)
+				Device.Configuration.SaveRoute = null;
+		}
+
+		private void ProcessSaveAs(object sender, EventArgs e)
+		{
+			Logger.Info(LogSource, "Save Route pressed");
+			SessionManager.Instance.SaveSession(this.Session);
+		}
+
+		private void ProcessShowAdvancedVir(object sender, EventArgs e)
+		{
+			this.HandleTouchUpInsideBtnVehicleDefectsMore(sender, e);
+		}
+
+		/// <summary>
+		/// The driver confirmed the log off: the sheet's action ends the run and logs off.
+		/// </summary>
+		private void LogOffAndOnAction(int odometer, ActionSheetDelegate onAction)
+		{
+			Logger.Info(LogSource, "Log off with odometer {0}", odometer);
+			onAction.RunAction();
 		}
 
 		private static void RemoveInstructionHistory()
 		{
 			try
 			{
-				FileManager.DefaultManager.RemoveForDirectory(Path.Combine(Global.GetWorkingDirectory(), Global.FolderNameOfJsonHistory));
+				FileHelper.DeleteDirectorySafe(Path.Combine(FileHelper.WorkingDirectory, "json_history"));
 			}
 			catch (Exception ex)
 			{
-				LogHelper.Error(LogSource, ex.Message);
+				Logger.Error(LogSource, ex);
 			}
 		}
 
@@ -228,11 +285,11 @@ namespace WasteOnBoard.Home
 		{
 			try
 			{
-				FileManager.DefaultManager.RemoveForDirectory(Path.Combine(Global.GetWorkingDirectory(), RuntimeConfig.SessionHistoryFolder));
+				FileHelper.DeleteDirectorySafe(Path.Combine(FileHelper.WorkingDirectory, "session_history"));
 			}
 			catch (Exception ex)
 			{
-				LogHelper.Error(LogSource, ex.Message);
+				Logger.Error(LogSource, ex);
 			}
 		}
 
@@ -240,14 +297,14 @@ namespace WasteOnBoard.Home
 		{
 			try
 			{
-				if (summary.NumOfFileFound != 0)
+				if (summary.AmoutOfFiles != 0)
 				{
-					LogHelper.Add(LogSource, "Delete the old file in root directory. NumOfFiles={0}, TotalOfSize={1}", summary.NumOfFileFound, summary.TotalOfSize);
+					Logger.Info(LogSource, "Delete the old file in root directory. NumOfFiles={0}, TotalOfSize={1}", summary.AmoutOfFiles, summary.BytesOfDeletedFiles);
 				}
 			}
 			catch (Exception ex)
 			{
-				LogHelper.Error(LogSource, ex.Message);
+				Logger.Error(LogSource, ex);
 			}
 		}
 
@@ -258,11 +315,11 @@ namespace WasteOnBoard.Home
 				this.m_popOver.Dismiss(true);
 			}
 
-			var podController = Global.MainStoryboard.InstantiateViewController("PointsOfDay2") as PointsOfDayController2;
-			podController.StatisticsUpdated();
+			var podController = new SummaryViewController();
+			podController.Session = this.Session;
 
 			this.m_popOver = new UIPopoverController(podController);
-			this.m_popOver.PopoverContentSize = new SizeF(320, 320);
+			this.m_popOver.PopoverContentSize = new CGSize(320, 320);
 			this.m_popOver.PresentFromRect(this.btnStatisDetail.Frame, this.innerView, UIPopoverArrowDirection.Down, true);
 		}
 
@@ -270,13 +327,13 @@ namespace WasteOnBoard.Home
 		{
 			base.ViewWillAppear(animated);
 
-			LogHelper.Info(LogSource, this.Title + " view will appear.");
+			Logger.Info(LogSource, this.Title + " view will appear.");
 		}
 
 		public override void ViewDidAppear(bool animated)
 		{
 			base.ViewDidAppear(animated);
-			LogHelper.Info(LogSource, this.Title + " view did appear.");
+			Logger.Info(LogSource, this.Title + " view did appear.");
 
 			this.txtFinishOdometer.ResignFirstResponder();
 		}
@@ -301,33 +358,9 @@ namespace WasteOnBoard.Home
 				this.btnStart.Hidden = true;
 				this.btnLogOff.Hidden = true;
 
-				this.Session = Session.LoggedSession;
+				this.Session = AppDelegateCommon.SharedInstance.Session;
 
 				this.m_virAlreadyLoaded = true;
-
-				if (Config.Instance.AlertVehicle)
-				{
-					try
-					{
-						var imei = Global.CurrentGPRSDevice.Get(GPRSActionType.IMEI);
-						var vehicle = BoardEnv.Instance.Driver.Vehicle;
-						var expected = vehicle.IMEI;
-
-						// IMEIs are compared without regard to case; choosing the second action
-						// presses log off and then logs the driver off.
-						if (!string.Equals(imei, expected, StringComparison.InvariantCultureIgnoreCase))
-						{
-							AlertDialogPresenter.Confirm("Wrong Vehicle", string.Format("You've logged in vehicle {0}, but the connected GPRS device belongs to vehicle {1}. Do you want to continue?", expected, imei), () => { }, () => { this.btnLogOff.SendActionForControlEvents(UIControlEvent.TouchUpInside); Driver.Current.LogOff(Driver.LogOffType.OBO); }, null, null);
-						}
-					}
-					catch (Exception ex)
-					{
-						var msg = string.Format("Vehicle {0}: {1}", BoardEnv.Instance.Driver.Vehicle.UniqueID, ex.Message);
-
-						LogHelper.Warning(LogSource, msg);
-						AlertDialogPresenter.ShowMessage("Check IMEI Number", msg);
-					}
-				}
 			}
 		}
 
@@ -360,38 +393,38 @@ namespace WasteOnBoard.Home
 			}
 			else
 			{
-				// Statistics are shown only when the daily record is enabled.
-				this.viewStatistics.Hidden = !this.Session.Daily.Enabled;
+				// Statistics are shown only while the run is started.
+				this.viewStatistics.Hidden = !this.Session.IsRunStarted;
 
-				this.labShiftNum.Text = this.Session.Daily.Shift;
-				this.labDriverName.Text = this.Session.Daily.DriverName;
-				this.labRouteNum.Text = string.IsNullOrEmpty(this.Session.Daily.Route) ? "n/a" : this.Session.Daily.Route;
-				this.labServerType.Text = string.IsNullOrEmpty(this.Session.Daily.Server.Description) ? this.Session.Daily.Server.Type : this.Session.Daily.Server.Description;
+				this.labShiftNum.Text = this.Session.LoginInfo.RouteShiftNum;
+				this.labDriverName.Text = this.Session.DriverName;
+				this.labRouteNum.Text = string.IsNullOrEmpty(this.Session.LoginInfo.RouteNum) ? "n/a" : this.Session.LoginInfo.RouteNum;
+				this.labServerType.Text = this.Session.ServerType.ToString();
 
-				this.labStartTime.Text = string.Format("{0:HH:mm}", this.Session.Daily.Date);
-				this.labRegoNum.Text = this.Session.Daily.RegoNum;
-				this.labRunDate.Text = string.Format("{0:dd/MM}", this.Session.Daily.Date);
-				this.labAlphaBeta.Text = this.Session.Daily.Depot;
+				this.labStartTime.Text = string.Format("{0:HH:mm}", this.Session.RunStartTime);
+				this.labRegoNum.Text = this.Session.TruckPlateNumber;
+				this.labRunDate.Text = string.Format("{0:dd/MM}", this.Session.RunStartTime);
+				this.labAlphaBeta.Text = this.Session.Depots?.FirstOrDefault()?.Name;
 
-				this.labVehicleDefectsStatus.Text = this.Session.HasCompletedDefects == true ? "No Defects" : "Not Completed";
-				this.labVehicleDefectsStatus.TextColor = this.Session.HasCompletedDefects == true ? UIColor.Black : UIColor.Red;
-				this.btnVehicleDefectsMore.Hidden = !this.Session.HasCompletedDefects;
+				this.labVehicleDefectsStatus.Text = this.Session.VirCompleted == true ? "No Defects" : "Not Completed";
+				this.labVehicleDefectsStatus.TextColor = this.Session.VirCompleted == true ? UIColor.Black : UIColor.Red;
+				this.btnVehicleDefectsMore.Hidden = !this.Session.VirCompleted;
 
-				var progress = this.Session.SessionProgress;
+				var progress = this.Session.Statistics;
 
-				this.labSiteCompleted.Text = progress.Completed.ToString();
-				this.labSiteFailed.Text = progress.Failed.ToString();
-				this.labSitePending.Text = progress.Skipped.ToString();
-				this.labSiteScheduled.Text = progress.ExpectedToCollectTotally.ToString();
-				this.labTotalTipVisits.Text = progress.TotalTipVisit.ToString();
-				this.labTotalWeightTipped.Text = progress.TotalWeightTipped.ToEditString();
-				this.labTotalFuelStops.Text = progress.TotalFuelStop.ToString();
+				this.labSiteCompleted.Text = progress.Jobs.CompletedCount.ToString();
+				this.labSiteFailed.Text = progress.Jobs.FailedCount.ToString();
+				this.labSitePending.Text = progress.Jobs.PendingCount.ToString();
+				this.labSiteScheduled.Text = progress.Jobs.ScheduledCount.ToString();
+				this.labTotalTipVisits.Text = this.Session.TipRecords.Count.ToString();
+				this.labTotalWeightTipped.Text = progress.TotalWeightTipped.ToString();
+				this.labTotalFuelStops.Text = this.Session.FuelStopRecords.Count.ToString();
 
 				// This overwrites the depot value set a few lines above whenever ShowBoardID is
 				// on.
-				this.labAlphaBeta.Text = Config.Instance.ShowBoardID ? Config.Instance.BoardID : this.Session.Daily.Depot;
+				this.labAlphaBeta.Text = Device.Configuration.ShowBoardId ? CommonUtilSettings.Default.deviceId : this.Session.Depots?.FirstOrDefault()?.Name;
 
-				if (string.IsNullOrEmpty(this.Session.Daily.Offset))
+				if (this.Session.VehicleDefectsFrom == null)
 				{
 					this.viewVehicleDefects.Hidden = true;
 				}
@@ -399,9 +432,8 @@ namespace WasteOnBoard.Home
 				{
 					this.viewVehicleDefects.Hidden = false;
 
-					// Offset is parsed as a date; the defects panel stays hidden until that day,
-					// and a string that cannot be parsed throws here.
-					if (DateTime.Now.Date < DateTime.Parse(this.Session.Daily.Offset).Date)
+					// The defects panel stays hidden until that day.
+					if (DateTime.Now.Date < this.Session.VehicleDefectsFrom.Value.Date)
 					{
 						this.viewVehicleDefects.Hidden = true;
 					}
@@ -409,7 +441,7 @@ namespace WasteOnBoard.Home
 
 				// The summary and statistics panels move down together: 190 points when the board
 				// ID or defects panel is showing, 152 otherwise.
-				if (Config.Instance.ShowBoardID == true || this.viewVehicleDefects.Hidden == false)
+				if (Device.Configuration.ShowBoardId == true || this.viewVehicleDefects.Hidden == false)
 				{
 					var viewSummaryF = viewSummary.Frame;
 					viewSummaryF.Height = 190;
@@ -419,7 +451,7 @@ namespace WasteOnBoard.Home
 					viewStatisF.Y = 190;
 					viewStatistics.Frame = viewStatisF;
 
-					this.viewOperations.Center = new PointF(this.viewOperations.Center.X, 374.5f);
+					this.viewOperations.Center = new CGPoint(this.viewOperations.Center.X, 374.5f);
 				}
 				else
 				{
@@ -444,12 +476,12 @@ namespace WasteOnBoard.Home
 				}
 
 				this.SetBtnStartBreakTitle();
-				this.btnLogOff.SetTitle(string.Format("Log off {0}", this.Session.Daily.DriverName), UIControlState.Normal);
+				this.btnLogOff.SetTitle(string.Format("Log off {0}", this.Session.DriverName), UIControlState.Normal);
 
 				this.NavigationItem.SetHidesBackButton(false, false);
 
 				var saveAsToolBarButton = new UIBarButtonItem("Save Route", UIBarButtonItemStyle.Plain, ProcessSaveAs);
-				var imageView = new UIImageView(new RectangleF(0, 0, 35, 35));
+				var imageView = new UIImageView(new CGRect(0, 0, 35, 35));
 				imageView.Image = UIImage.FromBundle("advance_vir");
 
 				var virRightToolBarButton = new UIBarButtonItem(imageView);
@@ -503,9 +535,8 @@ namespace WasteOnBoard.Home
 			{
 				// Holiday lookup runs first; a holiday shows its end date and message and stops
 				// the route flow.
-				GeneralUtility.DispatchTaskToCurrentThreadSafely(
-					() => BoardEnv.Instance.GetHolidayInfo(ref this.m_virAlreadyLoaded),
-					true)
+				System.Threading.Tasks.Task.FromResult(
+					AppDelegateCommon.SharedInstance.Session?.Holiday)
 					.ContinueWith((t) =>
 						{
 							if (t.IsFaulted == false)
@@ -517,28 +548,31 @@ namespace WasteOnBoard.Home
 									return;
 								}
 
-								LogHelper.Info(LogSource, "Go to route selection view");
+								Logger.Info(LogSource, "Go to route selection view");
 
-								var checklist = Global.MainStoryboard.InstantiateViewController("LoginChecklist") as LoginChecklistController;
-								checklist.NextStep = () =>
+								var checklist = new LoginChecklistController(false) { Session = AppDelegateCommon.SharedInstance.Session, CheckItemGroups = AppDelegateCommon.SharedInstance.Session.StartRunChecklist };
+								checklist.Done += (cs, ce) =>
 							{
-								var routeView = Global.MainStoryboard.InstantiateViewController("RouteView") as RouteViewController;
+								var routes = AppDelegateCommon.SharedInstance.Session.Routes ?? new List<Route>();
+								var routeView = new SimpleListViewController(routes.Select(x => new SimpleListViewController.Item(x.DisplayName, x.ShiftNumber)), null);
 
-								routeView.OnSelected = (r) =>
+								routeView.Done += (rs, re) =>
 								{
+									var r = routeView.SelectedIndex >= 0 && routeView.SelectedIndex < routes.Count ? routes[routeView.SelectedIndex] : null;
+
 									if (r == null)
 									{
-										LogHelper.Warning(LogSource, "No route given!");
+										Logger.Warn(LogSource, "No route given!");
 									}
 									else
 									{
-										LogHelper.Info(LogSource, "Route {0} with {1} points was selected.", r.RouteNum, r.Points.Count);
+										Logger.Info(LogSource, "Route {0} with {1} points was selected.", r.Number, r.JobSections.Count);
 
-										routeView.CurrentRoute = r;
+										AppDelegateCommon.SharedInstance.Session.StartRoute(r);
 
 										// The checklist odometer is used only when start
 										// kilometres are enabled; otherwise 0 is passed.
-										this.ConfirmAndStartRun(checklist.StartKmsEnabled == true ? checklist.VehicleOdometer : 0);
+										this.ConfirmAndStartRun(Device.Configuration.DisableStartOdoMeter == false ? checklist.Odometer : 0);
 									}
 
 								};
@@ -550,13 +584,6 @@ namespace WasteOnBoard.Home
 
 							this.NavigationController.PushViewController(checklist, true);
 
-							// The vehicle is refreshed in the background while the checklist is on
-							// screen.
-							GeneralUtility.DispatchTaskToCurrentThreadSafely(() =>
-							{
-								BoardEnv.Instance.Driver.Vehicle.Refresh();
-								BoardEnv.Instance.Driver.Vehicle.Fill();
-							});
 
 								
 							}
@@ -564,20 +591,20 @@ namespace WasteOnBoard.Home
 							{
 								this.activityLoading.StopAnimating();
 						}
-					});
+					}, System.Threading.Tasks.TaskContinuationOptions.ExecuteSynchronously);
 			}
 			else
 			{
-				// Unsaved collection updates need confirmation before the route is finished;
+				// Jobs still pending need confirmation before the route is finished;
 				// otherwise the run starts with odometer 0.
-				if (this.Session.CollectionUpdated == true)
+				if (this.Session.Statistics.Jobs.PendingCount > 0)
 				{
 					AlertDialogPresenter.Confirm(
 						"Unfinished job",
 						"There are still jobs left unfinished. Are you sure you want to end these jobs and end route?",
 						() =>
 						{
-							Session.Finish(null);
+							AppDelegateCommon.SharedInstance.Session.FinishRun(null);
 							UpdateView();
 						}, null, null);
 				}
@@ -602,18 +629,18 @@ namespace WasteOnBoard.Home
 		private void ConfirmAndStartRun(int odometer)
 		{
 			var saveRouteEnabled = Session != null && Session.AllowSaveRouteData;
-			var saveRoute = Config.Instance.SaveRoute;
+			var saveRoute = Device.Configuration.SaveRoute;
 
-			// With defect collection on, the run is ended and the screen stays here so defects can
+			// With an inspection at the end of the run, the run is ended and the screen stays here so defects can
 			// be completed, whatever the odometer.
-			if (Config.Instance.CollectVehicleDefect == true)
+			if (Device.Configuration.VIRProcess == VIRProcess.BasicStartAndEnd || Device.Configuration.VIRProcess == VIRProcess.EnhancedStartAndEnd)
 			{
-				LogHelper.Info(LogSource, "Stay for vehicle defect completion");
-				Session.EndRun();
-				this.Session = Session.LoggedSession;
+				Logger.Info(LogSource, "Stay for vehicle defect completion");
+				AppDelegateCommon.SharedInstance.Session.EndRun();
+				this.Session = AppDelegateCommon.SharedInstance.Session;
 				UpdateView();
 			}
-			else if (Config.Instance.CollectRunStartODO == true && this.ConfirmInputViewController.IsOdoInValid(odometer))
+			else if (Device.Configuration.DisableStartOdoMeter == false && this.ConfirmInputViewController.IsOdoInValid(odometer))
 			{
 				new UIAlertView(
 					null,
@@ -628,35 +655,37 @@ namespace WasteOnBoard.Home
 			}
 			else if (saveRouteEnabled && !saveRoute.HasValue)
 			{
-				new UIAlertView(
+				AlertDialogPresenter.ChooseSingle(
 					"Save Route",
 					"Do you wish to save the instructions produced during the shift?", 
-					new UIAlertViewDelegate(
-						() =>
-						{
-							SaveRouteData(odometer);
-						}, 
-						() =>
-						{
-							this.btnStart.Hidden = false;
-						}),
+					new[] {
 					"Cancel",
 					"Save",
-					"Save Always")
-					.Show();
+					"Save Always" },
+					b =>
+					{
+						if (b != "Cancel")
+						{
+							SaveRouteData(odometer, b == "Save Always");
+						}
+						else
+						{
+							this.btnStart.Hidden = false;
+						}
+					});
 			}
 			else
 			{
-				if (Config.Instance.CollectRunStartODO == true)
+				if (Device.Configuration.DisableStartOdoMeter == false)
 				{
-					Session.StartRun(Convert.ToInt32(odometer), startTime: DateTime.Now);
+					AppDelegateCommon.SharedInstance.Session.StartRun(Convert.ToInt32(odometer), startTime: DateTime.Now);
 				}
 				else
 				{
-					Session.StartRun(null, startTime: DateTime.Now);
+					AppDelegateCommon.SharedInstance.Session.StartRun(null, startTime: DateTime.Now);
 				}
 
-				this.Session = Session.LoggedSession;
+				this.Session = AppDelegateCommon.SharedInstance.Session;
 
 				this.btnLogOff.Hidden = false;
 				this.btnStart.Hidden = false;
@@ -671,7 +700,7 @@ namespace WasteOnBoard.Home
 				{
 					// we don't need a return value here, we just want the side-effect of putting the instructions in the
 					// driver folder
-					SessionAccess.GetCollectionUpdatesSinceFolder(Global.CurrentDatabase.Driver.FolderPath);
+					SessionManager.Instance.SaveSession(this.Session);
 				}
 			}
 		}
@@ -682,37 +711,35 @@ namespace WasteOnBoard.Home
 		/// </summary>
 		private void SetBtnStartBreakTitle()
 		{
-			this.btnStart.SetTitle(this.Session != null && this.Session.DriversTeam.IsDriverOnBreak ? ActionEndBreak : ActionStartBreak, UIControlState.Disabled);
-			this.btnStart.SetTitle(this.Session != null && this.Session.DriversTeam.IsDriverOnBreak ? ActionEndBreak : ActionStartBreak, UIControlState.Normal);
-			this.btnStart.SetTitle(this.Session != null && this.Session.DriversTeam.IsDriverOnBreak ? ActionEndBreak : ActionStartBreak, UIControlState.Selected);
-			this.btnStart.SetTitle(this.Session != null && this.Session.DriversTeam.IsDriverOnBreak ? ActionEndBreak : ActionStartBreak, UIControlState.Application);
-			this.btnStart.SetTitle(this.Session != null && this.Session.DriversTeam.IsDriverOnBreak ? ActionEndBreak : ActionStartBreak, UIControlState.Highlighted);
-			this.btnStart.SetTitle(this.Session != null && this.Session.DriversTeam.IsDriverOnBreak ? ActionEndBreak : ActionStartBreak, UIControlState.Reserved);
+			this.btnStart.SetTitle(this.Session != null && this.Session.DriversTeam.DriverInBreak ? ActionEndBreak : ActionStartBreak, UIControlState.Disabled);
+			this.btnStart.SetTitle(this.Session != null && this.Session.DriversTeam.DriverInBreak ? ActionEndBreak : ActionStartBreak, UIControlState.Normal);
+			this.btnStart.SetTitle(this.Session != null && this.Session.DriversTeam.DriverInBreak ? ActionEndBreak : ActionStartBreak, UIControlState.Selected);
+			this.btnStart.SetTitle(this.Session != null && this.Session.DriversTeam.DriverInBreak ? ActionEndBreak : ActionStartBreak, UIControlState.Application);
+			this.btnStart.SetTitle(this.Session != null && this.Session.DriversTeam.DriverInBreak ? ActionEndBreak : ActionStartBreak, UIControlState.Highlighted);
+			this.btnStart.SetTitle(this.Session != null && this.Session.DriversTeam.DriverInBreak ? ActionEndBreak : ActionStartBreak, UIControlState.Reserved);
 		}
 
 		private void StartBreak()
 		{
 			// A team break takes priority; the individual driver break message is sent only when
 			// no shift break has started.
-			if (Session.LoggedSession.DriversTeam.ReadShiftBreakState() == ShiftBreakState.Started)
+			if (AppDelegateCommon.SharedInstance.Session.DriversTeam.CurrentBreakStartTime.HasValue)
 			{
 				//Send a JSON message to Central
-				var jsonManager = new JSONManager();
-				var connectToServer = jsonManager.Send(JSONManager.MessageType.TeamBreakStart, JSONManager.MessagePriority.Urgent);
-				LogHelper.Info(LogSource, "JSONManager connectToServer function returned {0}", connectToServer);
+				AppDelegateCommon.SharedInstance.Session.DriversTeam.BreakRegistration(AppDelegateCommon.SharedInstance.Session.DriversTeam.CurrentBreakIsAtHomeBase);
+				Logger.Info(LogSource, "Break message {0} sent to Central", "TeamBreakStart");
 			}
 			else
 			{
-				if (Session.LoggedSession.DriversTeam.ReadDriverIndividualBreakState() == ShiftBreakState.Started)
+				if (AppDelegateCommon.SharedInstance.Session.DriversTeam.DriverInBreak)
 				{
 					//Send a JSON message to Central
-					var jsonManager = new JSONManager();
-					var connectToServer = jsonManager.Send(JSONManager.MessageType.DriverBreakStart, JSONManager.MessagePriority.Urgent);
-					LogHelper.Info(LogSource, "JSONManager connectToServer function returned {0}", connectToServer);
+					AppDelegateCommon.SharedInstance.Session.DriversTeam.StartBreakForSelectedDrivers(AppDelegateCommon.SharedInstance.Session.DriversTeam.CurrentBreakIsAtHomeBase);
+					Logger.Info(LogSource, "Break message {0} sent to Central", "DriverBreakStart");
 				}
 			}
 
-			LogHelper.Info(LogSource, "StartBreak ended");
+			Logger.Info(LogSource, "StartBreak ended");
 
 			this.SetBtnStartBreakTitle();
 		}
@@ -723,9 +750,9 @@ namespace WasteOnBoard.Home
 				{
 					// Ending a team break with more than one active driver asks first, because it
 					// ends the break for everyone.
-					if (Session.LoggedSession.DriversTeam.ReadShiftBreakState() == ShiftBreakState.Finished)
+					if (AppDelegateCommon.SharedInstance.Session.DriversTeam.CurrentBreakStartTime.HasValue == false)
 					{
-						if (showConfirmation && Session.LoggedSession.DriversTeam.ActiveDriverCount > 1)
+						if (showConfirmation && AppDelegateCommon.SharedInstance.Session.DriversTeam.QuantityValidDrivers > 1)
 						{
 							AlertDialogPresenter.Confirm(
 								"Ending Team Break",
@@ -733,27 +760,24 @@ namespace WasteOnBoard.Home
 								() =>
 								{
 									//Send a JSON message to Central
-									var jsonManager = new JSONManager();
-									var connectToServer = jsonManager.Send(JSONManager.MessageType.TeamBreakEnd, JSONManager.MessagePriority.Urgent);
-									LogHelper.Info(LogSource, "JSONManager connectToServer function returned {0}", connectToServer);
+									AppDelegateCommon.SharedInstance.Session.DriversTeam.EndAllBreaks();
+									Logger.Info(LogSource, "Break message {0} sent to Central", "TeamBreakEnd");
 								});
 						}
 						else
 						{
 							//Send a JSON message to Central
-							var jsonManager = new JSONManager();
-							var connectToServer = jsonManager.Send(JSONManager.MessageType.TeamBreakEnd, JSONManager.MessagePriority.Urgent);
-							LogHelper.Info(LogSource, "JSONManager connectToServer function returned {0}", connectToServer);
+							AppDelegateCommon.SharedInstance.Session.DriversTeam.EndAllBreaks();
+							Logger.Info(LogSource, "Break message {0} sent to Central", "TeamBreakEnd");
 						}
 					}
 					else
 					{
-						if (Session.LoggedSession.DriversTeam.ReadDriverIndividualBreakState() == ShiftBreakState.Finished)
+						if (AppDelegateCommon.SharedInstance.Session.DriversTeam.DriverInBreak == false)
 						{
 							//Send a JSON message to Central
-							var jsonManager = new JSONManager();
-							var connectToServer = jsonManager.Send(JSONManager.MessageType.DriverBreakEnd, JSONManager.MessagePriority.Urgent);
-							LogHelper.Info(LogSource, "JSONManager connectToServer function returned {0}", connectToServer);
+							AppDelegateCommon.SharedInstance.Session.DriversTeam.EndBreaks(new List<Driver> { AppDelegateCommon.SharedInstance.Session.DriversTeam.CurrentDriver });
+							Logger.Info(LogSource, "Break message {0} sent to Central", "DriverBreakEnd");
 						}
 					}
 				};
@@ -770,40 +794,40 @@ namespace WasteOnBoard.Home
 				AlertDialogPresenter.Confirm("Breaking Supervisor", driverNamesHavingABreak, endBreakAction, () => this._endBreakErrorMessageShown = true);
 			}
 
-			LogHelper.Info(LogSource, "EndTeamBreak ended");
+			Logger.Info(LogSource, "EndTeamBreak ended");
 
 			this.SetBtnStartBreakTitle();
 		}
 
 		void DriversTeam_TeamBreakEnded(object sender, Dalvaria.WasteOnBoard.Model.DriversTeam.TeamBreakResultEventArgs e)
 		{
-			LogHelper.Info(LogSource, "DriversTeam_TeamBreakEnded - {0}, {1}", e.Success, e.Message);
+			Logger.Info(LogSource, "DriversTeam_TeamBreakEnded - {0}, {1}", e.IsSucces, e.AtHomeBase);
 
 			// Each handler detaches itself, so it fires only once per subscription.
-			Session.LoggedSession.DriversTeam.TeamBreakEnded -= this.DriversTeam_TeamBreakEnded;
+			AppDelegateCommon.SharedInstance.Session.DriversTeam.TeamBreakEnded -= this.DriversTeam_TeamBreakEnded;
 
 			// Event results can arrive off the main thread, so alerts are shown through the main
 			// loop.
 			BeginInvokeOnMainThread(() =>
 			{
-				if (e.Success == false)
+				if (e.IsSucces == false)
 				{
-					AlertDialogPresenter.ShowMessage("Team Break End failed", e.Message);
+					AlertDialogPresenter.ShowMessage("Team Break End failed", DriversTeamModel.NoInternetConnection);
 				}
 			});
 		}
 
 		void DriversTeam_DriverBreakEnded(object sender, Dalvaria.WasteOnBoard.Model.DriversTeam.DriverBreakResultEventArgs e)
 		{
-			LogHelper.Info(LogSource, "DriversTeam_DriverBreakEnded - {0}, {1}", e.Success, e.Message);
+			Logger.Info(LogSource, "DriversTeam_DriverBreakEnded - {0}, {1}", e.IsSucces, e.AtHomeBase);
 
-			Session.LoggedSession.DriversTeam.DriverBreakEnded -= this.DriversTeam_DriverBreakEnded;
+			AppDelegateCommon.SharedInstance.Session.DriversTeam.DriverBreakEnded -= this.DriversTeam_DriverBreakEnded;
 
 			BeginInvokeOnMainThread(() =>
 			{
-                if (e.Success == false)
+                if (e.IsSucces == false)
 				{
-					AlertDialogPresenter.ShowMessage("Driver Break End failed", e.Message);
+					AlertDialogPresenter.ShowMessage("Driver Break End failed", DriversTeamModel.NoInternetConnection);
 				}
 			});
 		}
@@ -823,7 +847,7 @@ namespace WasteOnBoard.Home
 						this.PresentViewController(alertController2, animated: true, completionHandler: null);
 				});
 
-				var confirmInputViewController = Global.MainStoryboard.InstantiateViewController("ConfirmInput") as ConfirmInputViewController;
+				var confirmInputViewController = this.ConfirmInputViewController;
 
 				confirmInputViewController.ConfirmAndContinue = () =>
 					{
@@ -855,21 +879,21 @@ namespace WasteOnBoard.Home
 	
 		private void ConfirmAndLogOff(int odometer)
 		{
-			UIActionSheetDelegate onActionAction = new UIActionSheetDelegate(
+			ActionSheetDelegate onActionAction = new ActionSheetDelegate(
 				null,
 				confirmOption => this.viewLogOff.UserInteractionEnabled = true,
 				() =>
 				{
-					if (Config.Instance.CollectRunEndODO == true)
+					if (Device.Configuration.EndOdoMeterOnRoute == EndRouteProcess.ManualOdometer)
 					{
-						Session.FinishRun(odometer);
+						AppDelegateCommon.SharedInstance.Session.FinishRun(odometer);
 					}
 					else
 					{
-						Session.FinishRun(null);
+						AppDelegateCommon.SharedInstance.Session.FinishRun(null);
 					}
 
-					Driver.Current.LogOff(Driver.LogOffType.OBO);
+					AppDelegateCommon.SharedInstance.Session.LogOff(false, true);
 
 					this.activityLoading.StopAnimating();
 
@@ -880,15 +904,15 @@ namespace WasteOnBoard.Home
 
 					// Error logs are offered after log-off using the configured day window; that
 					// value must be set or this throws.
-					ReportErrorAndlogs(Config.Instance.AutoSendErrorLogDays.Value);
+					ReportErrorAndlogs(Device.Configuration.AutoSendErrorLogDays.Value);
 
                     UpdateFilesOfMobile();
 
-					var driverLoginController = Global.MainStoryboard.InstantiateViewController("DriverLogin") as DriverLoginController;
+					var driverLoginController = new LoginView();
 					NavigationController.SetViewControllers(new UIViewController[] { driverLoginController }, true);
 				});
 
-			UIActionSheetDelegate onCancelAction = new UIActionSheetDelegate(
+			ActionSheetDelegate onCancelAction = new ActionSheetDelegate(
 				null,
 				null,
 				() => LogOffAndOnAction(odometer, onActionAction),
@@ -898,29 +922,29 @@ namespace WasteOnBoard.Home
 					this.activityLoading.StopAnimating();
 					this.btnStart.Hidden = false;
 
-					LogHelper.Info(LogSource, "<Loggoff Cancel Button> has been pressed!!");
+					Logger.Info(LogSource, "<Loggoff Cancel Button> has been pressed!!");
 				});
 
-			// With no session, a chat-only board that is disabled, or no exit confirmation, the
-			// app goes straight to driver login.
+			// With no session, a run not started, or no exit confirmation, the app goes straight to
+			// driver login.
 			if (Session == null)
 			{
-				var driverLoginController = Global.MainStoryboard.InstantiateViewController("DriverLogin") as DriverLoginController;
+				var driverLoginController = new LoginView();
 				NavigationController.SetViewControllers(new UIViewController[] { driverLoginController }, true);
 			}
-			else if (Config.Instance.RoutePointBoardAccess.Value == RoutePointBoardAccess.ChatOnly && Session.Daily.Enabled == false)
+			else if (Session.IsRunStarted == false)
 			{
-				var driverLoginController = Global.MainStoryboard.InstantiateViewController("DriverLogin") as DriverLoginController;
+				var driverLoginController = new LoginView();
 				NavigationController.SetViewControllers(new UIViewController[] { driverLoginController }, true);
 			}
-			else if (Config.Instance.AskBeforeExit == false)
+			else if (Device.Configuration.AskBeforeExit == false)
 			{
 				// The end odometer is recorded only when end-of-run odometer collection is on.
-				Session.FinishRun(Config.Instance.CollectRunEndODO == true ? (int?)odometer : null);
+				AppDelegateCommon.SharedInstance.Session.FinishRun(Device.Configuration.EndOdoMeterOnRoute == EndRouteProcess.ManualOdometer ? (int?)odometer : null);
 
-				Driver.Current.LogOff(Driver.LogOffType.OBO);
+				AppDelegateCommon.SharedInstance.Session.LogOff(false, true);
 
-				var driverLoginController = Global.MainStoryboard.InstantiateViewController("DriverLogin") as DriverLoginController;
+				var driverLoginController = new LoginView();
 				NavigationController.SetViewControllers(new UIViewController[] { driverLoginController }, true);
 			}
 			else
@@ -934,12 +958,11 @@ namespace WasteOnBoard.Home
 						}
 						else
 						{
-							LogHelper.Info(LogSource, "<Loggoff Cancel Button - No?> has been pressed!!");
+							Logger.Info(LogSource, "<Loggoff Cancel Button - No?> has been pressed!!");
 							// Answering No shows a further sheet, and its action still logs off.
 							onCancelAction.ShowItInCurrentView(this.viewLogOff);
 						}
-					},
-					developer: LogHelper.Developer.Unlabeled);
+					});
 			}
 		}
 

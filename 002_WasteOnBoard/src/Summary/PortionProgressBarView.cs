@@ -46,6 +46,22 @@ namespace WasteOnBoard.Summary
 				SetNeedsDisplay();
 			}
 		}
+		nfloat? m_portionWidth;
+
+		/// <summary>
+		/// The width the portions share; the bar is uninitiated until it is set.
+		/// </summary>
+		public nfloat PortionWidth
+		{
+			get { return m_portionWidth ?? Frame.Width; }
+			set { m_portionWidth = value; SetNeedsDisplay(); }
+		}
+
+		public bool IfUninitiated
+		{
+			get { return m_portionWidth == null; }
+		}
+
         public override void Draw (CGRect rect)
 		{
 			Tool.EntryPoint();

@@ -181,6 +181,14 @@ namespace Dalvaria.WasteOnBoard.Model.Config
         public LocationHelper.MileageMeasure DistanceUnit { get;  }
         public bool EnableExtraWaste { get;  }
         public bool EnableVirtualOdoMeter { get;  }
+        public bool ShowBoardId { get;  }
+        public bool AskBeforeExit { get;  }
+        public int? AutoSendErrorLogDays { get;  }
+
+        /// <summary>
+        /// Whether the instructions of a run are saved: null until the driver chooses "Save Always".
+        /// </summary>
+        public bool? SaveRoute { get; set; }
 
         /// <summary>
         /// Retention period, in days, before stored instructions are deleted.

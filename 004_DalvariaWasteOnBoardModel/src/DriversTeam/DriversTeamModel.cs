@@ -48,6 +48,7 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 
         public DateTime? CurrentBreakStartTime
         {
+            get { return currentBreakStartTime; }
             set
             {
 				currentBreakStartTime = value;
