@@ -64,10 +64,10 @@ namespace Dalvaria.WasteOnBoard.Util
         }
 
         /// <summary>
-        /// Deletes the files under the working directory that the filter takes; when any were
-        /// found, afterDeleting runs next.
+        /// Deletes the files under the working directory that the filter takes. When onFound is
+        /// given, it runs instead once any such file is found, and deletes what it needs itself.
         /// </summary>
-        public static DeleteSummary DeleteAllFiles(Predicate<FileInfo> filter, Action afterDeleting = null)
+        public static DeleteSummary DeleteAllFiles(Predicate<FileInfo> filter, Action onFound = null)
         {
             var summary = new DeleteSummary();
             if (!Directory.Exists(WorkingDirectory))
@@ -79,11 +79,12 @@ namespace Dalvaria.WasteOnBoard.Util
                     continue;
                 summary.AmoutOfFiles++;
                 summary.BytesOfDeletedFiles += file.Length;
-                file.Delete();
+                if (onFound == null)
+                    file.Delete();
             }
 
-            if (summary.AmoutOfFiles > 0 && afterDeleting != null)
-                afterDeleting();
+            if (summary.AmoutOfFiles > 0 && onFound != null)
+                onFound();
             return summary;
         }
 

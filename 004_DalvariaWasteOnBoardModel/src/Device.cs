@@ -63,11 +63,14 @@ namespace Dalvaria.WasteOnBoard.Model
 		{
 		}
 
+		/// <summary>
+		/// The app's configuration: the defaults until one is loaded.
+		/// </summary>
 		public static Configuration Configuration
 		{
 			get;
 			set;
-		}
+		} = new Configuration();
 
 		public static string GpsRecorderActivity
 		{

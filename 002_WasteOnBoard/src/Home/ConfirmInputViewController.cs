@@ -20,7 +20,7 @@ namespace WasteOnBoard.Home
 		/// </summary>
 		public bool ConfirmInputViewController_KM
 		{
-			get { return Dalvaria.WasteOnBoard.Model.Device.Configuration?.EnableManualOdometer == true; }
+			get { return Dalvaria.WasteOnBoard.Model.Device.Configuration.EnableManualOdometer; }
 		}
 
 		public int ConfirmedKM { get; private set; }
