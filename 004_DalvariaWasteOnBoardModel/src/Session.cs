@@ -206,6 +206,15 @@ namespace Dalvaria.WasteOnBoard.Model
             HookUpEvents();
         }
 
+        /// <summary>
+        /// A session for a driver already known (driver, PIN, truck and run date stored earlier).
+        /// </summary>
+        public Session(ISessionDal dal, DeviceLoginInfo loginInfo)
+            : this(dal)
+        {
+            LoginInfo = loginInfo;
+        }
+
         #endregion Constructors
 
         #region Public Properties
@@ -386,6 +395,63 @@ namespace Dalvaria.WasteOnBoard.Model
                 strRemarks.AppendLine(s);
             }
         }
+
+        /// <summary>
+        /// Starts the driver's run at startTime; the start odometer, when one is given, goes to
+        /// the back office with the start.
+        /// </summary>
+        public void StartRun(int? odometer, DateTime startTime)
+        {
+            RunStartTime = startTime;
+            if (odometer.HasValue)
+            {
+                StartOdometer = odometer.Value;
+                m_sessionDal.StartRun(odometer.Value);
+            }
+            else
+            {
+                m_sessionDal.StartRun();
+            }
+            m_isRunStarted = true;
+        }
+
+        /// <summary>
+        /// Ends the run; the driver stays logged in.
+        /// </summary>
+        public void EndRun()
+        {
+            m_isRunStarted = false;
+        }
+
+        /// <summary>
+        /// Ends the run with its end odometer, when one is given, before the driver logs off.
+        /// </summary>
+        public void FinishRun(int? odometer)
+        {
+            if (odometer.HasValue)
+                EndOdometer = odometer.Value;
+            EndRun();
+        }
+
+        public DateTime? RunStartTime { get; private set; }
+
+        /// <summary>
+        /// The route driven may be saved for driving it again (pre-driven routes).
+        /// </summary>
+        public bool AllowSaveRouteData
+        {
+            get { return Configuration != null && Configuration.AllowPreDrivenRoute; }
+        }
+
+        /// <summary>
+        /// The driver's holiday, when the back office reports one.
+        /// </summary>
+        public Holiday Holiday { get; set; }
+
+        /// <summary>
+        /// The day from which the vehicle defects are asked; null when they are not.
+        /// </summary>
+        public DateTime? VehicleDefectsFrom { get; set; }
 
         public void UpdateRouteInfo()
         {
@@ -631,6 +697,11 @@ namespace Dalvaria.WasteOnBoard.Model
         #region Login
 
         public DeviceLoginInfo LoginInfo { get; internal set; }
+
+        /// <summary>
+        /// Set while the session is brought back from the stored credentials instead of a new login.
+        /// </summary>
+        public bool Restoring { get; set; }
 
         public string DriverId
         {
@@ -1941,7 +2012,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         #region Vir
 
-        public bool VirCompleted { set { this._virCompleted = value; } }
+        public bool VirCompleted { get { return this._virCompleted; } set { this._virCompleted = value; } }
 
         public bool TeamChecked { set { this._teamChecked = value; } }
 

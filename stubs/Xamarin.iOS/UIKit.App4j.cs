@@ -12,7 +12,6 @@ namespace UIKit
 	public partial class UINavigationItem
 	{
 		public void SetLeftBarButtonItem(UIBarButtonItem item, bool animated) => LeftBarButtonItem = item;
-		public void SetRightBarButtonItem(UIBarButtonItem item, bool animated) => RightBarButtonItem = item;
 	}
 
 	public partial class UITableViewCell
