@@ -34,9 +34,16 @@ namespace UIKit
 			}
 		}
 
-		/// <summary>Makes the calling thread the main thread and runs what is posted until the token is cancelled.</summary>
+		CancellationTokenSource stop = new CancellationTokenSource();
+
+		/// <summary>Ends Run (a test ends a started app this way).</summary>
+		public void Stop() => stop.Cancel();
+
+		/// <summary>Makes the calling thread the main thread and runs what is posted until the token is cancelled or Stop is called.</summary>
 		public void Run(CancellationToken token = default(CancellationToken))
 		{
+			if (stop.IsCancellationRequested) stop = new CancellationTokenSource();
+			token = CancellationTokenSource.CreateLinkedTokenSource(token, stop.Token).Token;
 			mainThreadId = Thread.CurrentThread.ManagedThreadId;
 			try {
 				while (!token.IsCancellationRequested) {
