@@ -12,10 +12,22 @@ namespace Dalvaria.WasteOnBoard.Model
 
 		public Code(string id, string desc)
 		{
+			Id = id;
+			Description = desc;
 		}
 
 		public bool IsCustom;
 		public string Id;
 		public string Description;
+
+		/// <summary>
+		/// More about the code from its list, e.g. a bin type's "Standard".
+		/// </summary>
+		public System.Collections.Generic.Dictionary<string, string> ExtraInfo = new System.Collections.Generic.Dictionary<string, string>();
+
+		public override string ToString()
+		{
+			return Description;
+		}
 	}
 }

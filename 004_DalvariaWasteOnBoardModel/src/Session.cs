@@ -199,6 +199,7 @@ namespace Dalvaria.WasteOnBoard.Model
             m_invalidJobOperations = new JobOperationCollection();
             m_tipRecords = new TipRecordCollection();
             m_fuelStopRecords = new FuelStopRecordCollection();
+            m_binManager = new BinManager(this);
             m_driverMessages = new DriverMessageCollection();
             m_statistics = new SessionStatistics(this);
             m_status = SessionStatus.Init;
@@ -740,6 +741,49 @@ namespace Dalvaria.WasteOnBoard.Model
             {
                 return m_binManager;
             }
+        }
+
+        [NonSerialized]
+        private BinItemCollection m_bins = new BinItemCollection();
+
+        /// <summary>
+        /// Every bin of the bin manager, those on board first, as RenderBinsFromMovements last
+        /// laid them out, plus the temporary bins of scans added since.
+        /// </summary>
+        public BinItemCollection Bins
+        {
+            get { return m_bins ?? (m_bins = new BinItemCollection()); }
+        }
+
+        /// <summary>
+        /// Length and pattern a scanned bin serial number must have (0 and null: any).
+        /// </summary>
+        public int BinSerialNumLength { get; set; }
+
+        public string BinSerialNumPattern { get; set; }
+
+        /// <summary>
+        /// Sorts the manager's bins into on board and off loaded from their last movements and
+        /// rebuilds Bins from them; temporary bins are dropped.
+        /// </summary>
+        public void RenderBinsFromMovements()
+        {
+            var all = m_binManager.BinsOnBoard.Concat(m_binManager.BinsOffLoaded).ToList();
+            m_binManager.BinsOnBoard.Clear();
+            m_binManager.BinsOffLoaded.Clear();
+            m_binManager.BinsOnBoard.AddRange(all.Where(b => b.IsOnBoard));
+            m_binManager.BinsOffLoaded.AddRange(all.Where(b => !b.IsOnBoard));
+            Bins.Clear();
+            Bins.AddRange(m_binManager.BinsOnBoard);
+            Bins.AddRange(m_binManager.BinsOffLoaded);
+        }
+
+        /// <summary>
+        /// The bin manager's bin with this serial number, or null.
+        /// </summary>
+        public BinItem FindBinBySerialNumber(string serialNum)
+        {
+            return m_binManager.BinsOnBoard.Concat(m_binManager.BinsOffLoaded).FirstOrDefault(b => b.SerialNum == serialNum);
         }
 
         #endregion

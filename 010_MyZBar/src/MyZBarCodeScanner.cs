@@ -78,12 +78,29 @@ namespace MyZBar
             (Controller as UIViewController)?.PresentViewController(m_reader, true, null);
         }
 
+        private int m_length;
+        private string m_pattern;
+
         /// <summary>
-        /// The camera reads a code: the reader closes and ScanSucc is raised.
+        /// Shows the reader for codes of this length (0: any) matching this pattern (null: any).
+        /// </summary>
+        public void Scan(int length, string pattern)
+        {
+            m_length = length;
+            m_pattern = pattern;
+            ShowScanner();
+        }
+
+        /// <summary>
+        /// The camera reads a code: the reader closes and ScanSucc is raised. A code of another
+        /// length or pattern than Scan asked for is passed over and the reader stays open.
         /// </summary>
         public void Decode(string text)
         {
             if (!Enabled)
+                return;
+            if ((m_length > 0 && text.Length != m_length)
+                || (!string.IsNullOrEmpty(m_pattern) && !System.Text.RegularExpressions.Regex.IsMatch(text, m_pattern)))
                 return;
             CloseReader();
             scanSucc?.Invoke(this, new MyZBarCodeScannerScanSuccEventArgs { Text = text });

@@ -44,9 +44,9 @@ namespace WasteOnBoard.BinSerialTracking
 				// find the location of the cell
 				var cgPoint = ((UIButton)sender).Superview.Superview.ConvertPointToView(CGPoint.Empty, m_controller.tableView);
 				var indexPath = m_controller.tableView.IndexPathForRowAtPoint(cgPoint);
-				// Section 0 maps row N to bin N, any other section to bin N+1, the same offset
-				// RowSelected uses; the two must stay in step.
-				var selectedBin = m_controller.Session.Bins.ItemsArray[indexPath.Section != 0? indexPath.Row : indexPath.Row + 1];
+				// Section 0 maps row N to on-board bin N, any other section to off-loaded bin N, as
+				// RowSelected does; the two must stay in step.
+				var selectedBin = BinAt(indexPath);
 				if (selectedBin.isTemp)
 				{
 					m_controller.ShowAddBinItemEditor(selectedBin.SerialNum);
@@ -57,10 +57,38 @@ namespace WasteOnBoard.BinSerialTracking
 				}
 			}
 			
+			/// <summary>
+			/// Bins lists the on-board bins first, so an off-loaded row comes after all of them.
+			/// </summary>
+			private BinItem BinAt (NSIndexPath indexPath)
+			{
+				var bins = m_controller.Session.Bins.ItemsArray;
+				return bins[indexPath.Section == (int)Sections.BinsOnBoard? indexPath.Row : bins.Count (i => i.IsOnBoard) + indexPath.Row];
+			}
+
+			public override nint NumberOfSections (UITableView tableView)
+			{
+				return (int)Sections.SectionCount;
+			}
+
+			public override nint RowsInSection (UITableView tableview, nint section)
+			{
+				return m_controller.Session.Bins.ItemsArray.Count (i => i.IsOnBoard == (section == (int)Sections.BinsOnBoard));
+			}
+
+			public override UITableViewCell GetCell (UITableView tableView, NSIndexPath indexPath)
+			{
+				var bin = BinAt (indexPath);
+				var cell = tableView.DequeueReusableCell ("BinItem") ?? new UITableViewCell (UITableViewCellStyle.Subtitle, "BinItem");
+				cell.TextLabel.Text = bin.SerialNum;
+				cell.DetailTextLabel.Text = bin.BinTypeId;
+				return cell;
+			}
+
 			public override void RowSelected (UITableView tableView, NSIndexPath indexPath)
 			{
 				// invoke the editor powerpanel                
-				var selectedBin = m_controller.Session.Bins.ItemsArray[indexPath.Section == (int)Sections.BinsOnBoard? indexPath.Row : indexPath.Row + 1];
+				var selectedBin = BinAt(indexPath);
 				// Temp bins came from a scan with no matching saved bin, so they open the add
 				// editor keyed by serial number rather than the move editor.
 				if (selectedBin.isTemp)
@@ -130,13 +158,30 @@ namespace WasteOnBoard.BinSerialTracking
             
 			// Recounted on every layout pass so the button titles follow the current bin list,
 			// e.g. 3 on board and 2 off gives "Bin on Board (3)" and "Bin off Board (2)".
-			int onBoardCount = Session.Bins.ItemsArray.Count (i => i.OnBoard);
-			int offboardCount = Session.Bins.ItemsArray.Count (i => !i.OnBoard);
+			int onBoardCount = Session.Bins.ItemsArray.Count (i => i.IsOnBoard);
+			int offboardCount = Session.Bins.ItemsArray.Count (i => !i.IsOnBoard);
 
 
 			btnBinOn.SetTitle (String.Format("Bin on Board ({0})", onBoardCount), UIControlState.Normal);
 			btnBinOff.SetTitle (String.Format("Bin off Board ({0})", offboardCount), UIControlState.Normal);
         }
+
+		/// <summary>
+		/// The scanned serial is new: its temporary bin joins the list and the add editor opens.
+		/// </summary>
+		private void TriggerAddBinEditor (BinItem bin)
+		{
+			Session.Bins.Add (bin);
+			ShowAddBinItemEditor (bin.SerialNum);
+		}
+
+		/// <summary>
+		/// The scanned bin is known: the editor opens to move it.
+		/// </summary>
+		private void TriggerEdit (object sender)
+		{
+			ShowBinItemEditor (m_editingBin, RecordEditorViewController.EditingMode.MovingBin);
+		}
 
 		private void HandleBtnBinOnTouchUpInside (object sender, EventArgs e)
 		{
@@ -149,6 +194,7 @@ namespace WasteOnBoard.BinSerialTracking
 			recordEditor.Session = this.Session;
 			recordEditor.Saved += HandleEditorSaved;
             recordEditor.InitBinSerialNum = initBinSerialNum;
+            recordEditor.Bin = Session.Bins.ItemsArray.FirstOrDefault (b => b.isTemp && b.SerialNum == initBinSerialNum) ?? BinItem.Create (initBinSerialNum);
             NavigationController.PushViewController(recordEditor, true);
 		}
 		

@@ -59,7 +59,7 @@ namespace WasteOnBoard.BinSerialTracking
 					m_editingMovement = controller.m_binMovement;
 				} else
 				if (m_editingBin.LastMovement != null)
-					m_editingMovement = BinMovement.FromExisting (m_editingBin.LastMovement.Value);
+					m_editingMovement = BinMovement.FromExisting (m_editingBin.LastMovement);
 				else
 					m_editingMovement = BinMovement.Create (m_editingBin);
 			}
@@ -71,11 +71,39 @@ namespace WasteOnBoard.BinSerialTracking
 				}
 			}
             
+			public override nint NumberOfSections (UITableView tableView)
+			{
+				return (int)Sections.SectionCount;
+			}
+
+			public override nint RowsInSection (UITableView tableview, nint section)
+			{
+				return 1;
+			}
+
+			/// <summary>
+			/// The general info cell of the view shows the bin type, the location cell where the
+			/// bin is moved.
+			/// </summary>
+			public override UITableViewCell GetCell (UITableView tableView, NSIndexPath indexPath)
+			{
+				UITableViewCell cell;
+				if (indexPath.Section == (int)Sections.GeneralInfo) {
+					cell = GeneralInfoCell = m_controller.cellGeneralInfo ?? new UITableViewCell (UITableViewCellStyle.Value1, null);
+					cell.TextLabel.Text = m_editingMovement.Code == null ? null : m_editingMovement.Code.ToString ();
+				} else {
+					cell = new UITableViewCell (UITableViewCellStyle.Value1, null);
+					var place = m_editingMovement.Action == BinMovementAction.EmptyAtTipSite ? m_editingMovement.Code : m_editingMovement.Depot;
+					cell.TextLabel.Text = place == null ? null : place.ToString ();
+				}
+				return cell;
+			}
+
 			public override void RowSelected (UITableView tableView, NSIndexPath indexPath)
 			{
 				if (indexPath.Section == (int)Sections.Location) {
 					// Dump movements are located by tip site and every other action by depot.
-					if (m_editingMovement.Action == BinMovementAction.Dump) {
+					if (m_editingMovement.Action == BinMovementAction.EmptyAtTipSite) {
 						SelectFromTipSiteList ();
 					} else {
 						SelectFromDepotList ();
@@ -91,11 +119,11 @@ namespace WasteOnBoard.BinSerialTracking
 			{
 				Action<BinMovementAction> SetupListForBinTypes = delegate(BinMovementAction action)
 				{
-					var header = new RootElement(action == BinMovementAction.Off ? "Bin Offloaded" : "Bin Onboard", new RadioGroup(0));
+					var header = new RootElement(action == BinMovementAction.PutOffTheTruck ? "Bin Offloaded" : "Bin Onboard", new RadioGroup(0));
 
 					// Only bin types whose "Standard" extra info is "true" are offered; indexing
 					// ExtraInfo throws if a type lacks that key.
-					var binTypes = (from binType in m_controller.Session.EffectiveBinTypes
+					var binTypes = (from binType in m_controller.Session.BinTypes
 						  where binType.ExtraInfo ["Standard"] == "true"
 						  select binType).ToList ();
 					var elementList = binTypes.Select (binType => new RadioElement (binType.ToString ())).ToList ();
@@ -123,6 +151,7 @@ namespace WasteOnBoard.BinSerialTracking
 						{
 							// figure out the selected element
 							m_editingMovement.Code = binTypes[header.RadioSelected];
+							m_editingMovement.Action = action;
 							m_controller.NavigationController.PopViewControllerAnimated(false);
 						};
 					}
@@ -135,9 +164,9 @@ namespace WasteOnBoard.BinSerialTracking
 					m_controller.NavigationController.PushViewController(frmDetailsViewController, true);
 				};
 
-				bool noBinMovement = m_editingBin.LastMovement == null || m_editingBin.LastMovement.Value.CheckIfNoMeaningMovement; // no information
-				bool onBoard = m_editingBin.LastMovement != null && m_editingBin.LastMovement.Value.Action == BinMovementAction.Off;
-				bool offload = m_editingBin.LastMovement != null && m_editingBin.LastMovement.Value.Action == BinMovementAction.On;
+				bool noBinMovement = m_editingBin.LastMovement == null || m_editingBin.LastMovement.CheckIfNoMeaningMovement; // no information
+				bool onBoard = m_editingBin.LastMovement != null && m_editingBin.LastMovement.Action == BinMovementAction.PutOffTheTruck;
+				bool offload = m_editingBin.LastMovement != null && m_editingBin.LastMovement.Action == BinMovementAction.PutOnTheTruck;
 				// In MovingBin mode a bin last taken off cannot be loaded again, and in modify
 				// mode a bin last loaded cannot be edited, until an off-load is recorded; a bin
 				// with no meaningful history skips this check.
@@ -148,14 +177,14 @@ namespace WasteOnBoard.BinSerialTracking
 				else
 				{
 					// MovingBin records a load and the other mode an off-load.
-					SetupListForBinTypes(m_controller.Mode == EditingMode.MovingBin ? BinMovementAction.On : BinMovementAction.Off);
+					SetupListForBinTypes(m_controller.Mode == EditingMode.MovingBin ? BinMovementAction.PutOnTheTruck : BinMovementAction.PutOffTheTruck);
 				}
 			}
 			
 			// pick from list of Tip Site
 			private void SelectFromTipSiteList ()
 			{
-				var list = new SimpleListViewController ("Tip Sites", m_controller.Session.Refcodes.TipSiteLists [0].Items.ToList (), (item)=> {
+				var list = new SimpleListViewController ("Tip Sites", m_controller.Session.GetRouteOnlyTipSites.Select (t => new Code (t.VendorNumber, t.Description)).ToList (), (item)=> {
 					m_editingMovement.Code = (Code)item;
 				});
 				list.ItemSelected += delegate(object a, EventArgs c) {
@@ -167,7 +196,7 @@ namespace WasteOnBoard.BinSerialTracking
 			// pick from list of Depot/Location
 			private void SelectFromDepotList ()
 			{
-				var list = new SimpleListViewController ("Locations", m_controller.Session.Refcodes.DepotNameLists [0].Items.ToList (), (item) => {
+				var list = new SimpleListViewController ("Locations", m_controller.Session.Depots.Select (d => new Code (d.Id, d.Name)).ToList (), (item) => {
 					m_editingMovement.Depot = (Code)item;
 				});
 				list.ItemSelected += delegate(object a, EventArgs c) {
@@ -202,6 +231,12 @@ namespace WasteOnBoard.BinSerialTracking
 			m_scanner.ScanSucc += HandleBarCodeScanSucc;
 			btnScan.TouchUpInside += HandleScanTouchUpInside;
 
+			m_btnSave = new UIBarButtonItem (UIBarButtonSystemItem.Save, HandleBtnSaveClicked);
+			m_btnCancel = new UIBarButtonItem (UIBarButtonSystemItem.Cancel, (a, c) => { if (Canceled != null) Canceled (this, EventArgs.Empty); });
+			NavigationItem.RightBarButtonItem = m_btnSave;
+			NavigationItem.LeftBarButtonItem = m_btnCancel;
+			txtSerialNum.Text = m_initBinSerialNum ?? m_editingBin.SerialNum;
+
 			txtSerialNum.Enabled = m_binInfoEditable;
 			txtSerialNum.TouchDown += (object a, EventArgs c) => {
 				// Once the serial number differs from the one passed in, the movement handed in is
@@ -234,11 +269,11 @@ namespace WasteOnBoard.BinSerialTracking
 		private void HandleBtnSaveClicked (object sender, EventArgs e)
 		{            
 			// An update needs an existing movement that means something and has an Id; anything
-			// else is added as a new movement. LastMovement.Value throws if the bin has no
+			// else is added as a new movement. reading LastMovement throws if the bin has no
 			// movement at all.
 			if (Mode == EditingMode.ModifyExistingRecord
-				&& !m_editingBin.LastMovement.Value.CheckIfNoMeaningMovement
-				&& m_editingBin.LastMovement.Value.Id != null)
+				&& !m_editingBin.LastMovement.CheckIfNoMeaningMovement
+				&& m_editingBin.LastMovement.Id != null)
 			{
 				IAuditProvider.SharedInstance.UpdateBinMovement (m_editingBin, m_dataSource.EditingMovement);
 			}else{

@@ -127,6 +127,22 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
 			m_movements.Add(record);
 		}
 
+		BinItem()
+		{
+			m_movements = new BinMovementCollection();
+		}
+
+		/// <summary>
+		/// A temporary bin for a scanned serial number that no saved bin has; it has no movements
+		/// until one is recorded.
+		/// </summary>
+		public static BinItem Create(string serialNum)
+		{
+			return new BinItem { SerialNum = serialNum, isTemp = true };
+		}
+
+		public bool isTemp { get; set; }
+
 		///<summary>
 		///Update this BinItem with another one
 		///</summary>

@@ -50,6 +50,17 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
 			}
 		}
 
+		public BinItem[] ItemsArray
+		{
+			get
+			{
+				var items = new BinItem[Count];
+				for (int i = 0; i < Count; i++)
+					items[i] = base[i];
+				return items;
+			}
+		}
+
 		public new BinItem this[int index]
 		{
 			get

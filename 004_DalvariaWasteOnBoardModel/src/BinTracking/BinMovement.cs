@@ -30,6 +30,7 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
 
 		public BinMovementAction Action
 		{
+			get { return m_action; }
 			set { m_action = value; }
 		}
 
@@ -53,6 +54,45 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
 		{
 			get { return m_locationId; }
 			set { m_locationId = value; }
+		}
+
+		/// <summary>
+		/// The back office's id of a recorded movement; null until it is recorded.
+		/// </summary>
+		public string Id { get; set; }
+
+		/// <summary>
+		/// The bin type the bin is moved as, or the tip site it is dumped at.
+		/// </summary>
+		public Code Code { get; set; }
+
+		/// <summary>
+		/// The depot the bin is moved at.
+		/// </summary>
+		public Code Depot { get; set; }
+
+		/// <summary>
+		/// The movement says nothing yet: no bin type, tip site, depot or location.
+		/// </summary>
+		public bool CheckIfNoMeaningMovement
+		{
+			get { return Code == null && Depot == null && string.IsNullOrEmpty(m_locationId); }
+		}
+
+		/// <summary>
+		/// A copy of a movement, to edit without changing the bin's history.
+		/// </summary>
+		public static BinMovement FromExisting(BinMovement movement)
+		{
+			return (BinMovement)movement.MemberwiseClone();
+		}
+
+		/// <summary>
+		/// The first movement of a bin with no history: it is put on the truck now.
+		/// </summary>
+		public static BinMovement Create(BinItem bin)
+		{
+			return new BinMovement(BinMovementAction.PutOnTheTruck) { m_time = DateTime.Now, m_notes = bin.Notes };
 		}
 
 		/// <summary>
