@@ -443,6 +443,11 @@ namespace Dalvaria.WasteOnBoard.Util
 		{
 			NullRefence(source, exception, "");
 		}
+		public static void Error(string source, string msg, params object[] args)
+		{
+			LogOutput("Error", source, String.Format(msg, args), null);
+		}
+
 		public static void Error(string source, Exception ex)
 		{
 			Error(source, ex, "");

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Dalvaria.WasteOnBoard.Model
 {
@@ -32,5 +34,13 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// -1 when the change was reported with new and old items.
 		/// </summary>
 		public int Index { get; private set; }
+
+		/// <summary>
+		/// The items the change names: the new one, else the old one; none for a clearing or reload.
+		/// </summary>
+		public IReadOnlyCollection<object> Items
+		{
+			get { return new[] { NewItem ?? OldItem }.Where(i => i != null).ToList(); }
+		}
 	}
 }

@@ -532,6 +532,14 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// The latitude of the job location.
 		/// </summary>
 		public double GeoLatitude;
+
+		/// <summary>
+		/// Whether the job has a location to show: coordinates other than 0, 0.
+		/// </summary>
+		public bool HasValidAddress()
+		{
+			return GeoLatitude != 0 || GeoLongitude != 0;
+		}
 		#endregion
 
         #region PayMethodOnSite
@@ -1086,6 +1094,7 @@ namespace Dalvaria.WasteOnBoard.Model
             // ScheduledDate, the start and end times and the window setters all replace the same
             // single calendar event. Setting one discards the others, and assigning null clears
             // the event.
+            get { return _calEvt == null ? (DateTime?)null : _calEvt.StartTime; }
             set { IPropEqualCheckUpdateExt(ref _calEvt, value is null ? null : new CalendarEvent(CalendarEventType.Date, value.Value), "Calendar"); }
         }
         #endregion

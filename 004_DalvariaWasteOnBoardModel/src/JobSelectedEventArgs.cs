@@ -9,6 +9,19 @@ namespace Dalvaria.WasteOnBoard.Model
 	{
 		public JobSelectedEventArgs(Job selectedJob)
 		{
+			SelectedJob = selectedJob;
 		}
+
+		/// <summary>
+		/// The job and the view it was selected in (the map, a list...).
+		/// </summary>
+		public JobSelectedEventArgs(Job selectedJob, object source) : this(selectedJob)
+		{
+			Source = source;
+		}
+
+		public Job SelectedJob { get; private set; }
+
+		public object Source { get; private set; }
 	}
 }

@@ -733,6 +733,14 @@ namespace Dalvaria.WasteOnBoard.Model
             get { return m_routes; }
         }
 
+        /// <summary>
+        /// The tip sites of all routes, each once; null without routes.
+        /// </summary>
+        public List<TipSite> TipSites
+        {
+            get { return m_routes == null ? null : m_routes.Where(r => r.TipSites != null).SelectMany(r => r.TipSites).Distinct().ToList(); }
+        }
+
 
         public BinManager BinManager
         {
@@ -797,6 +805,16 @@ namespace Dalvaria.WasteOnBoard.Model
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Selects the job as SelectedJob does, then tells the callback whether it is now the
+        /// selected job.
+        /// </summary>
+        public void SelectJob(Job job, Action<bool> selected)
+        {
+            SelectedJob = job;
+            selected(m_selectedJob == job);
         }
 
         private void MarkLastOperationAsRead(Job job)

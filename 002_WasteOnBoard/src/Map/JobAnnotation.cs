@@ -42,5 +42,22 @@ namespace WasteOnBoard.Map
 		{
 			get { return ""; }
 		}
+
+		/// <summary>
+		/// The pin view of any annotation on the map: a job, depot, tip site or fuel station pin by
+		/// its type; null (the map's own view) for the user's location and the others.
+		/// </summary>
+		public static MKAnnotationView GetViewForAnnotation (MKMapView mapView, IMKAnnotation annotation)
+		{
+			if (annotation is JobAnnotation)
+				return new JobAnnotationView { Annotation = annotation, Job = ((JobAnnotation) annotation).Job };
+			if (annotation is DepotAnnotation)
+				return new DepotAnnotationView { Annotation = annotation };
+			if (annotation is TipSiteAnnotation)
+				return new TipSiteAnnotationView { Annotation = annotation };
+			if (annotation is FuelStationAnnotation)
+				return new FuelStationAnnotationView { Annotation = annotation };
+			return null;
+		}
 	}
 }

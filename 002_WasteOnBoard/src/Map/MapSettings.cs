@@ -1,4 +1,5 @@
 using System;
+using Foundation;
 
 namespace WasteOnBoard.Map
 {
@@ -23,9 +24,75 @@ namespace WasteOnBoard.Map
 		bool m_showMyGpsTrack;
 		bool m_myGpsTrackRecordingSelected;
 		string m_myGpsTrackSelectedId;
+		bool m_showPreDrivenRoutes;
+		bool m_showWeightOfLoad;
+		string m_userId;
 
 		public MapSettings ()
 		{
+		}
+
+		/// <summary>
+		/// Settings of one user: Retrieve reads that user's stored flags.
+		/// </summary>
+		public MapSettings (string userId)
+		{
+			m_userId = userId;
+		}
+
+		/// <summary>True once Retrieve has read the stored flags.</summary>
+		public bool Retrieved { get; set; }
+
+		/// <summary>
+		/// Reads the user's flags from the user defaults ("MapSettings.{user}.{flag}"); a flag never
+		/// stored keeps its value. Then marks the settings retrieved and calls back.
+		/// </summary>
+		public void Retrieve (Action retrieved)
+		{
+			var defaults = NSUserDefaults.StandardUserDefaults;
+			Func<string, bool, bool> read = (name, current) =>
+				defaults.StringForKey ("MapSettings." + m_userId + "." + name) == null ? current : defaults.BoolForKey ("MapSettings." + m_userId + "." + name);
+			m_showTipSites = read ("ShowTipSites", m_showTipSites);
+			m_showDepots = read ("ShowDepots", m_showDepots);
+			m_showFuelStops = read ("ShowFuelStops", m_showFuelStops);
+			m_showPreDrivenRoutes = read ("ShowPreDrivenRoutes", m_showPreDrivenRoutes);
+			m_showWeightOfLoad = read ("ShowWeightOfLoad", m_showWeightOfLoad);
+			Retrieved = true;
+			retrieved ();
+		}
+
+		public bool ShowPreDrivenRoutes
+		{
+			get
+			{
+				return m_showPreDrivenRoutes;
+			}
+			set
+			{
+				if (m_showPreDrivenRoutes != value)
+				{
+					m_showPreDrivenRoutes = value;
+
+					OnUpdated ();
+				}
+			}
+		}
+
+		public bool ShowWeightOfLoad
+		{
+			get
+			{
+				return m_showWeightOfLoad;
+			}
+			set
+			{
+				if (m_showWeightOfLoad != value)
+				{
+					m_showWeightOfLoad = value;
+
+					OnUpdated ();
+				}
+			}
 		}
 
 		public event EventHandler Updated;
@@ -57,6 +124,10 @@ namespace WasteOnBoard.Map
 
 		public bool ShowTipSites
 		{
+			get
+			{
+				return m_showTipSites;
+			}
 			set
 			{
 				if (m_showTipSites != value)
@@ -70,6 +141,10 @@ namespace WasteOnBoard.Map
 
 		public bool ShowDepots
 		{
+			get
+			{
+				return m_showDepots;
+			}
 			set
 			{
 				if (m_showDepots != value)
@@ -83,6 +158,10 @@ namespace WasteOnBoard.Map
 
 		public bool ShowFuelStops
 		{
+			get
+			{
+				return m_showFuelStops;
+			}
 			set
 			{
 				if (m_showFuelStops != value)

@@ -10,6 +10,8 @@ using WasteOnBoard.Map.Wrappers;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.GpsTrack;
 using Dalvaria.WasteOnBoard.UILib.GpsTrail;
+using Dalvaria.WasteOnBoard.Util;
+using BigTed;
 using Color = UIKit.UIColor;
 using Point = MapKit.MKMapPoint;
 using Rect = MapKit.MKMapRect;
@@ -76,7 +78,7 @@ namespace WasteOnBoard.Map
             }
         }
 
-        private static bool IsPhone { get { return UI.Instance.IsPhoneApp; } }
+        private static bool IsPhone { get { return UIDevice.CurrentDevice.UserInterfaceIdiom == UIUserInterfaceIdiom.Phone; } }
 
         private string TotalWeightLabel
         {
@@ -91,20 +93,20 @@ namespace WasteOnBoard.Map
         public Session Session { set { _session = value; } }
         /// <summary>
         /// Must be set, or Session provided, before ViewDidLoad. With null settings ViewDidLoad
-        /// creates them from _session.Server.UserId.
+        /// creates them from _session.DriverId.
         /// </summary>
         public MapSettings MapSettings { get { return _mapSettings; } set { _mapSettings = value; } }
 
         public override void ViewDidLoad()
         {
-            Log.Info(LogSource, "ViewDidLoad", "MapViewController ViewDidLoad()");
+            Logger.Info(LogSource + ".ViewDidLoad", "MapViewController ViewDidLoad()");
 
             map.DidFailToLocateUser += delegate (object sender, NSErrorEventArgs e) {
-                Log.Debug(LogSource, "ViewDidLoad", "Locate user was failed");
-                UI.Hud(string.Format("Cannot locate current location: {0}", e.Error));
+                Logger.Debug(LogSource + ".ViewDidLoad", "Locate user was failed");
+                BTProgressHUD.ShowToast(string.Format("Cannot locate current location: {0}", e.Error));
             };
             map.DidStopLocatingUser += delegate {
-                Log.Debug(LogSource, "ViewDidLoad", "Locate user was stopped");
+                Logger.Debug(LogSource + ".ViewDidLoad", "Locate user was stopped");
             };
             map.ZoomEnabled = true;
             map.ScrollEnabled = true;
@@ -121,11 +123,11 @@ namespace WasteOnBoard.Map
             // Only JobAnnotation selections open the job popover, and only after the session
             // confirms the selection. Other annotation types are ignored.
             map.DidSelectAnnotationView += (o, args) => {
-                Log.Debug(LogSource, "OnSelectAnnotationView", "Annotations view was selected");
+                Logger.Debug(LogSource + ".OnSelectAnnotationView", "Annotations view was selected");
                 var annotation = args.View.Annotation as JobAnnotation;
                 if (annotation == null)
                 {
-                    Log.Debug(LogSource, "OnSelectAnnotationView", "Selected annotation is null");
+                    Logger.Debug(LogSource + ".OnSelectAnnotationView", "Selected annotation is null");
                     return;
                 }
 
@@ -138,20 +140,20 @@ namespace WasteOnBoard.Map
 			// controller's settings and then applies them to the map.
 			if (_mapSettings == null)
 			{
-				_mapSettings = new MapSettings(_session.Server.UserId);
+				_mapSettings = new MapSettings(_session.DriverId);
 				_mapSettings.Retrieve(() => {
-					UI.Instance.MapController.MapSettings.ShowFuelStation = _mapSettings.ShowFuelStation;
-					UI.Instance.MapController.MapSettings.ShowPreDrivenRoutes = _mapSettings.ShowPreDrivenRoutes;
-					UI.Instance.MapController.MapSettings.ShowTipSite = _mapSettings.ShowTipSite;
-					UI.Instance.MapController.MapSettings.ShowWeightOfLoad = _mapSettings.ShowWeightOfLoad;
-					UI.Instance.MapController.MapSettings.Retrieved = true;
+					this.MapSettings.ShowFuelStops = _mapSettings.ShowFuelStops;
+					this.MapSettings.ShowPreDrivenRoutes = _mapSettings.ShowPreDrivenRoutes;
+					this.MapSettings.ShowTipSites = _mapSettings.ShowTipSites;
+					this.MapSettings.ShowWeightOfLoad = _mapSettings.ShowWeightOfLoad;
+					this.MapSettings.Retrieved = true;
 					UpdateMapSettings();
 				});
 			}
 			
 			// Keeps a reference to the shared settings object, not a copy, so ViewDidDisappear
 			// restores from that same object.
-			_oldMapSettings = UI.Instance.MapController.MapSettings;
+			_oldMapSettings = this.MapSettings;
 
 			// Subscribed here and removed in ViewDidDisappear. The session and device handlers
 			// added below are never removed.
@@ -159,7 +161,7 @@ namespace WasteOnBoard.Map
 			
 			ShowGpsTrail(_gpsTrack != null);
 			
-            _session.Device.CurrentGpsTrackChanged += DeviceOnCurrentGpsTrackChanged;
+            Device.CurrentGpsTrackChanged += DeviceOnCurrentGpsTrackChanged;
 
 			if (!IsPhone) {
 				CreateNavigationButtons();
@@ -168,7 +170,6 @@ namespace WasteOnBoard.Map
 			_session.SelectedJobChanged += SessionOnSelectedJobChanged;
 			_session.TotalWeightInKgChanged += SessionOnTotalWeightInKgChanged;
 			_session.JobSequenceChanged += SessionOnJobSequenceChanged;
-			_session.JobGeoLocationChanged += SessionOnJobGeoLocationChanged;
 
 			// Map setup order: first the view is fitted to the jobs, then centred on the
 			// annotations, then overlays and annotations are added.
@@ -192,8 +193,6 @@ namespace WasteOnBoard.Map
 			ReloadAllJobAnnotations();
 			UpdateResJobListOverlay();
 					
-			CurrentSegmentPolyline.CurrentSegmentPolylineUpdated += HighlightingCurrentJobLine;
-			
 			UpdateTotalWeightInKg();
 			
 			// This lambda is added every time the view loads and is never removed.
@@ -217,14 +216,14 @@ namespace WasteOnBoard.Map
 
         public override void ViewDidDisappear(bool animated)
         {
-			// Only weight, pre-driven routes and tip site flags are restored; ShowFuelStation
+			// Only weight, pre-driven routes and tip site flags are restored; ShowFuelStops
 			// keeps whatever was last set.
 			_mapSettings.Updated -= MapSettingsOnUpdated;
 			
 			// Try to restore map setting 
-			UI.Instance.MapController.MapSettings.ShowWeightOfLoad = _oldMapSettings.ShowWeightOfLoad;
-			UI.Instance.MapController.MapSettings.ShowPreDrivenRoutes = _oldMapSettings.ShowPreDrivenRoutes;		
-			UI.Instance.MapController.MapSettings.ShowTipSite = _oldMapSettings.ShowTipSite;
+			this.MapSettings.ShowWeightOfLoad = _oldMapSettings.ShowWeightOfLoad;
+			this.MapSettings.ShowPreDrivenRoutes = _oldMapSettings.ShowPreDrivenRoutes;		
+			this.MapSettings.ShowTipSites = _oldMapSettings.ShowTipSites;
         }
 
         /// <summary>
@@ -249,14 +248,14 @@ namespace WasteOnBoard.Map
 
             foreach (var depot in _session.Depots)
             {
-                var depotseAnnot = new DepotsAnnotation(depot);
+                var depotseAnnot = new DepotAnnotation(depot);
                 depotAnnotations.Add(depotseAnnot);
             }
             map.AddAnnotations(depotAnnotations.ToArray());
         }
 
         /// <summary>
-        /// Replaces all fuel station annotations. With ShowFuelStation off, count stays 0 and this
+        /// Replaces all fuel station annotations. With ShowFuelStops off, count stays 0 and this
         /// only removes the existing ones.
         /// </summary>
         private void ReloadFuelStationAnnotations()
@@ -265,7 +264,7 @@ namespace WasteOnBoard.Map
             var annotations = new List<IMKAnnotation>();
             int count = 0;
 
-            if (_mapSettings.ShowFuelStation) {
+            if (_mapSettings.ShowFuelStops) {
                 count = _session.FuelStations.Count;
             }
             
@@ -292,24 +291,24 @@ namespace WasteOnBoard.Map
         /// </summary>
         private void UpdateJobAnnotation(Job job)
         {
-            var annotation = map.Annotations.OfType<JobAnnotation>().FirstOrDefault(anno => anno.Job.Id == job.Id);
+            var annotation = map.Annotations.OfType<JobAnnotation>().FirstOrDefault(anno => anno.Job.JobNumber == job.JobNumber);
             if (annotation != null)
             {
-                Log.Debug(LogSource + "updateJobAnnotation", "Annotation exists");
+                Logger.Debug(LogSource + "updateJobAnnotation", "Annotation exists");
                 RemoveJobAnnotation(job);
             }
             else
             {
-                Log.Debug(LogSource + "updateJobAnnotation", "Annotation doesn't exist");
+                Logger.Debug(LogSource + "updateJobAnnotation", "Annotation doesn't exist");
             }
             
-            Log.Debug(LogSource + "UpdateMapJob", "Job #" + job.PublicId + ", state: " + job.JobState + ", address: " + job.Address);
-            if (job.JobState != JobState.Done && job.JobState != JobState.Cancelled && job.HasValidAddress())
+            Logger.Debug(LogSource + "UpdateMapJob", "Job #" + job.JobNumber + ", state: " + job.JobStatus + ", address: " + job.CustAddress1);
+            if (job.JobStatus != JobStatus.Completed && job.JobStatus != JobStatus.RemovedByDispatcher && job.HasValidAddress())
             {
-                Log.Debug(LogSource + "UpdateMapJob", String.Format("Job #{0} need to add to map", job.PublicId));
+                Logger.Debug(LogSource + "UpdateMapJob", String.Format("Job #{0} need to add to map", job.JobNumber));
                 var newAnnotation = new JobAnnotation(job);
                 map.AddAnnotation(newAnnotation);
-                if (job.Id == _session.SelectedJobId) {
+                if (job == _session.SelectedJob) {
                     map.SelectAnnotation(newAnnotation, false);
                     SetNeedsFocusUpdate();
                 }
@@ -321,32 +320,32 @@ namespace WasteOnBoard.Map
             // Matches by Job.Id and removes only the first match, on the main thread. When nothing
             // matches, an error is logged with the job's model position.
             var oldAnnotations = from IMKAnnotation mapItem in map.Annotations.ToArray()
-                where mapItem is JobAnnotation && (((JobAnnotation)mapItem).Job.Id == job.Id) select mapItem;
+                where mapItem is JobAnnotation && (((JobAnnotation)mapItem).Job.JobNumber == job.JobNumber) select mapItem;
             if (oldAnnotations.Count() > 0)
             {
                 var old = oldAnnotations.First();
-                Log.Debug(LogSource + "RemoveJobAnnotation", "Old annotation " + job.PublicId);
+                Logger.Debug(LogSource + "RemoveJobAnnotation", "Old annotation " + job.JobNumber);
                 InvokeOnMainThread(delegate {
                     map.RemoveAnnotation(old);
                 });
             } else {
-				var updateInfo = job.UploadResult == null ? "No result" : job.UploadResult.UpdateInfo;
-				Log.Error(LogSource, "RemoveJobAnnotation", "Fail to remove job annotation #{0} in data model: {1}" +
-					"; Update Info={2}", job.PublicId, job.DataModelExt.Position, updateInfo);
+				var updateInfo = job.HasPendingOperation ? "Upload pending" : "No result";
+				Logger.Error(LogSource + ".RemoveJobAnnotation", "Fail to remove job annotation #{0} in data model: {1}" +
+					"; Update Info={2}", job.JobNumber, _session.Jobs.IndexOf(job), updateInfo);
 			}
         }
         
         private void HighlightSelectedJobAnnotation()
         {
-            var jobId = _session.SelectedJobId;
+            var job = _session.SelectedJob;
             var annotations = map.Annotations.ToList();
             foreach (var ann in annotations)
             {
                 var jobAnnotation = ann as JobAnnotation;
                 if (jobAnnotation != null)
                 {
-                    if (jobAnnotation.Job.Id == jobId) {
-                        Log.Debug(LogSource + "HighlightSelectedJobAnnotation", "found job annotation #" + jobAnnotation.Job.PublicId + " selected, job id is "+jobId);
+                    if (jobAnnotation.Job == job) {
+                        Logger.Debug(LogSource + "HighlightSelectedJobAnnotation", "found job annotation #" + jobAnnotation.Job.JobNumber + " selected, job id is "+job.JobNumber);
                         map.SelectAnnotation(jobAnnotation, false);
                     } else {
                         map.DeselectAnnotation(jobAnnotation, false);
@@ -377,7 +376,7 @@ namespace WasteOnBoard.Map
             
             // Done and cancelled jobs get no pin. Unlike UpdateJobAnnotation, jobs without a valid
             // address are not filtered out here.
-            var jobs = _session.Jobs.Where(j => j.JobState != JobState.Done && j.JobState != JobState.Cancelled).ToList();
+            var jobs = _session.Jobs.Where(j => j.JobStatus != JobStatus.Completed && j.JobStatus != JobStatus.RemovedByDispatcher).ToList();
             
             var annotations = jobs.Select(job => new JobAnnotation(job)).ToList();
             InvokeOnMainThread(delegate {
@@ -401,37 +400,30 @@ namespace WasteOnBoard.Map
             if (_resJobListOverlay != null)
                 map.RemoveOverlay(_resJobListOverlay);
 
-            RemoveOverlays<PolylineOverlay>();
-            RemoveOverlays<RegionOverlay>();
-            RemoveOverlays<JobLinesOverlay>();
+            RemoveOverlays<MKPolyline>();
+            RemoveOverlays<WasteOnBoard.Map.Residential.JobListOverlay>();
             
             List<Job> jobs;
-            // Prepare mode draws every job with a public id; collection mode draws only jobs that
-            // are still open. Both need a valid address.
-            if (_session.PrepareOrCollectionMode == PrepareOrCollectionMode.Prepare)
+            // Only jobs that are still open and have a valid address are drawn.
             {
-                jobs = _session.Jobs.Where(j => j.PublicId.HasValue && j.HasValidAddress()).ToList();
-            }
-            else
-            {
-                jobs = _session.Jobs.Where(j => j.JobState != JobState.Done && j.JobState != JobState.Cancelled && j.HasValidAddress()).ToList();
+                jobs = _session.Jobs.Where(j => j.JobStatus != JobStatus.Completed && j.JobStatus != JobStatus.RemovedByDispatcher && j.HasValidAddress()).ToList();
             }
 
             // Sort jobs by date and time to make sure the polylines are drawn in chronological order
-            jobs.Sort((x, y) => x.ScheduledDate.Value.CompareTo(y.ScheduledDate.Value));
+            jobs.Sort((x, y) => Nullable.Compare(x.ScheduledDate, y.ScheduledDate));
 
             // A line needs at least two jobs, and is drawn only when its polyline has more than
             // one point and pre-driven routes are switched on.
             if (jobs.Count() > 1)
             {
                 _resJobListOverlay = new WasteOnBoard.Map.Residential.JobListOverlay(jobs);
-                if (_resJobListOverlay.JobPolyline.Points.Count() > 1 && _mapSettings.ShowPreDrivenRoutes)
+                if (_resJobListOverlay.JobPolyline.PointCount > 1 && _mapSettings.ShowPreDrivenRoutes)
                 {
                     map.AddOverlay(_resJobListOverlay);
                 }
             }
-            UI.Instance.MapViewController.ReloadPreDrivenRoutes();
-            UI.Instance.MapViewController.ReloadPredefinedRoute();
+            this.ReloadPreDrivenRoutes();
+            this.ReloadPredefinedRoute();
         }
 
         private void UpdateJobListOverlay(bool ensureAllJobsVisible)
@@ -452,12 +444,12 @@ namespace WasteOnBoard.Map
             double latitude = 0.0, longitude = 0.0;   
 
             var annotationCoordinates = from IMKAnnotation mapItem in map.Annotations.ToArray() 
-                where !(mapItem is MapKit.MKUserLocation) && !(mapItem is Dalvaria.WasteOnBoard.Model.GpsTrack.GpsCoordinate)
-                    && !(mapItem is CountDownAnnotation) && !(mapItem is TipSiteAnnotation)
+                where !(mapItem is MapKit.MKUserLocation) && !(mapItem is GpsPointAnnotation)
+                    && !(mapItem is WasteOnBoard.Map.Annotation.FinishAnnotation) && !(mapItem is TipSiteAnnotation)
                 select mapItem.Coordinate;
             foreach (var coordinate in annotationCoordinates)
             {
-                Log.Info("OUTER FOREACH", "Latitude " + coordinate.Latitude + ", Longitude " + coordinate.Longitude);
+                Logger.Info("OUTER FOREACH", "Latitude " + coordinate.Latitude + ", Longitude " + coordinate.Longitude);
 
                 latitude += coordinate.Latitude;
                 longitude += coordinate.Longitude; 
@@ -470,13 +462,13 @@ namespace WasteOnBoard.Map
             foreach (var coordinate in annotationCoordinates)
             {
                 var dist = Math.Sqrt(Math.Pow(coordinate.Latitude - latitude, 2) + Math.Pow(coordinate.Longitude - longitude,2));
-                Log.Info("AllAnnotationRegion", "Millimeters "+dist);
+                Logger.Info("AllAnnotationRegion", "Millimeters "+dist);
                 if (dist > maxDistance) {
                     maxDistance = dist;
                 }
             }
-            Log.Info("AllAnnotationRegion", "Calculated the maximum distance in millimeters");
-            Log.Info("AllAnnotationRegion", "Got latitude and longitude");
+            Logger.Info("AllAnnotationRegion", "Calculated the maximum distance in millimeters");
+            Logger.Info("AllAnnotationRegion", "Got latitude and longitude");
             var span = new Span(new CLLocationCoordinate2D(latitude, longitude), new MKCoordinateSpan(1.0, 1.0));
             if (maxDistance > 0.1) {
                 map.Region = span;
@@ -492,7 +484,7 @@ namespace WasteOnBoard.Map
         }
 
         /// <summary>
-        /// Same replace-all pattern as the fuel stations. A null TipSites list or ShowTipSite off
+        /// Same replace-all pattern as the fuel stations. A null TipSites list or ShowTipSites off
         /// leaves the map with no tip site pins.
         /// </summary>
         private void ReloadTipSiteAnnotations()
@@ -501,7 +493,7 @@ namespace WasteOnBoard.Map
             var annotations = new List<IMKAnnotation>();
             int count = 0;
 
-            if (_session.TipSites != null && _mapSettings.ShowTipSite)
+            if (_session.TipSites != null && _mapSettings.ShowTipSites)
             {
                 count = _session.TipSites.Count;
             }
@@ -509,7 +501,7 @@ namespace WasteOnBoard.Map
             for (int i = 0; i < count; i++)
             {
                 var tipsite = _session.TipSites[i];
-                Log.Debug("TipSites", "Added Job "+tipsite.DisplayText);
+                Logger.Debug("TipSites", "Added Job "+tipsite.Name);
                 annotations.Add(new TipSiteAnnotation(tipsite));
             }
             
@@ -528,25 +520,26 @@ namespace WasteOnBoard.Map
             HighlightSelectedJobAnnotation();
             TryToShowAllJobs();
             
-            Log.Debug("SelectedJobChanged", "SelectedJobChanged");
-            var selected = (from Job job in _session.Jobs where job.Id == _session.SelectedJobId select job).ToList();
+            Logger.Debug("SelectedJobChanged", "SelectedJobChanged");
+            var selected = (from Job job in _session.Jobs where job == _session.SelectedJob select job).ToList();
             // The GPS trail is shown only while no job in the session matches the selected id.
             ShowGpsTrail(!selected.Any());
         }
         
         private void JobsOnItemPropertyUpdated(object o, ItemPropertyUpdatedEventArgs itemPropertyUpdatedEventArgs)
         {
-            var updateInfo = itemPropertyUpdatedEventArgs.Item.UploadResult == null ? "No result" : itemPropertyUpdatedEventArgs.Item.UploadResult.UpdateInfo;
-            Log.Debug(LogSource, "JobsOnItemPropertyUpdated", "Update job annotation #{0} in data model: {1}; Update Info:{2}", 
-                itemPropertyUpdatedEventArgs.Item.PublicId, itemPropertyUpdatedEventArgs.Item.DataModelExt.ToJson(), updateInfo);
+            var job = (Job) itemPropertyUpdatedEventArgs.Item;
+            var updateInfo = job.HasPendingOperation ? "Upload pending" : "No result";
+            Logger.Debug(LogSource + ".JobsOnItemPropertyUpdated", "Update job annotation #{0} in data model: {1}; Update Info:{2}", 
+                job.JobNumber, _session.Jobs.IndexOf(job), updateInfo);
 
             UpdateJobListOverlay(false);
-            UpdateMapJobAnnotation(itemPropertyUpdatedEventArgs.Item);
+            UpdateMapJobAnnotation(job);
         }
         
         private void JobsOnCollectionUpdated(object o, CollectionUpdatedArgs collectionUpdatedArgs)
         {
-            BatchUpdateMapJobAnnotation(collectionUpdatedArgs.Items);
+            BatchUpdateMapJobAnnotation(collectionUpdatedArgs.Items.OfType<Job>().ToList());
             UpdateTotalWeightInKg();
             UpdateJobListOverlay(false);
         }
@@ -571,9 +564,9 @@ namespace WasteOnBoard.Map
 
         private void TryToShowAllJobs()
         {
-            // Requires that loading has both started and finished. _defaultSet makes the fit run
-            // at most once.
-            if (_session.StartedLoadingAll && _session.LoadedAllJobs && _defaultSet == false)
+            // Requires that the session's jobs have loaded. _defaultSet makes the fit run at most
+            // once.
+            if (_session.Jobs.Count > 0 && _defaultSet == false)
             {
                 _defaultSet = true;
 				ShowAllJobs();
@@ -605,7 +598,7 @@ namespace WasteOnBoard.Map
             _btnJobDetail.Title = TotalWeightLabel;
             _btnJobDetail.Tag = i++;
             _btnJobDetail.Clicked += (sender, args) => {
-				JobUtil.ShowJobList(_session, _btnJobDetail.CustomView, new System.Drawing.RectangleF(0f, 0f, 100f, 30f), true);
+				JobUtil.ShowJobList(_session, _btnJobDetail.CustomView, new CoreGraphics.CGRect(0f, 0f, 100f, 30f), true);
 			};
 
 
@@ -615,7 +608,7 @@ namespace WasteOnBoard.Map
             _btnTotalWeight.Tag = i++;
             _btnTotalWeight.Clicked += (sender, args) => { OnTapMap(); };
 
-            var searchBtn = MapSearchViewController.CreateNavigationBarButton(_session, this);
+            var searchBtn = new UIBarButtonItem(UIBarButtonSystemItem.Search, (sender, args) => PresentViewController(new LocateOnMapController(false), true, null));
             
             var list = new List<UIBarButtonItem> { searchBtn, _btnTotalWeight, _btnJobDetail, btnPos };
             
@@ -630,9 +623,9 @@ namespace WasteOnBoard.Map
             for (int i = 0; i < (allRoutes == null ? 0 : allRoutes.Count()); i++)
             {
                 var route = allRoutes.ElementAt(i);
-                if (_preDrivenRoutesDrawn.ContainsKey(route.Id)) continue;
+                if (_preDrivenRoutesDrawn.ContainsKey(route.RouteUniqueId)) continue;
                 
-                _preDrivenRoutesDrawn.Add(route.Id, true);
+                _preDrivenRoutesDrawn.Add(route.RouteUniqueId, true);
                 var routeLine = new RoutePolyLineWrapper(route);
                 
                 // A route is also skipped when an existing overlay has exactly the same centre
@@ -642,14 +635,14 @@ namespace WasteOnBoard.Map
                     continue;
                 }
 
-                if (routeLine.PolylineLayer.GetNumberOfPoints() > 1)
+                if (routeLine.Coordinates.Count > 1)
                 {
                     // Because of the await, later routes are handled after the navigation result
                     // comes back, and the setting is read at that point.
-                    var points = await map.CalculateNavigationAsync(route.navigationData.DrivingDirections);
+                    var points = await System.Threading.Tasks.Task.Run(() => route.WayPoints == null ? new List<string>() : route.WayPoints.Values.Where(w => w != null).SelectMany(w => w.Steps).Select(step => step.HtmlInstructions).ToList());
                 	foreach (var s in points)
                 	{
-						Log.Debug("drivingDirection", "CalculateRouteAndAddToMap, Address = " + s);
+						Logger.Debug("drivingDirection", "CalculateRouteAndAddToMap, Address = " + s);
                     }
 
                 	if (_mapSettings.ShowPreDrivenRoutes)
@@ -668,8 +661,8 @@ namespace WasteOnBoard.Map
                     routeOverlays.ForEach((itm) => {
                         if (map.Overlays.Contains(itm)) {
                             var itmRoute = (RoutePolyLineWrapper) itm;
-                            if (_preDrivenRoutesDrawn.ContainsKey(itmRoute.Route.Id))
-                                _preDrivenRoutesDrawn.Remove(itmRoute.Route.Id);
+                            if (_preDrivenRoutesDrawn.ContainsKey(itmRoute.Route.RouteUniqueId))
+                                _preDrivenRoutesDrawn.Remove(itmRoute.Route.RouteUniqueId);
                             map.RemoveOverlay(itm);
                         }
                     });
@@ -679,14 +672,14 @@ namespace WasteOnBoard.Map
         
         private void ReloadPredefinedRoute()
         {
-            var lines = _session.Lines;
+            var lines = DrawLocationLines.Lines(_session);
             // This is a pre-defined key to see if the jobs have already been re-sequenced.
             // If they have, there is no need to overlay the predefined route.
             var key = DrawLocationLines.JobIdsKey(_session.Jobs);
 
             foreach (var geoLine in _geoLines)
             {
-                Log.Debug("RoutePolyLineWrapper", "Remove " + geoLine);
+                Logger.Debug("RoutePolyLineWrapper", "Remove " + geoLine);
                 map.RemoveOverlay(geoLine);
             }
             
@@ -696,7 +689,7 @@ namespace WasteOnBoard.Map
                 // the jobs are re-sequenced the predefined route disappears.
                 foreach (var line in lines.Where(line => line.JobIds == key))
                 {
-                    Log.Debug("RoutePolyLineWrapper", "Add " + line.Description);
+                    Logger.Debug("RoutePolyLineWrapper", "Add " + line.Description);
                     _geoLines.Add(line.GeoLine);
                     map.AddOverlay(line.GeoLine);
                 }
@@ -722,9 +715,9 @@ namespace WasteOnBoard.Map
         /// </summary>
         private void UpdateMapSettings()
         {
-            if (_mapSettings.ShowFuelStation == false) {
+            if (_mapSettings.ShowFuelStops == false) {
                 if (_fuelStationAnnotations.Count > 0) {
-                    Log.Debug(LogSource + "UpdateMapSettings>>", _fuelStationAnnotations.Count.ToString());
+                    Logger.Debug(LogSource + "UpdateMapSettings>>", _fuelStationAnnotations.Count.ToString());
                     var fuelStations = map.Annotations.Where(ann => ann is FuelStationAnnotation).ToList();
                     map.RemoveAnnotations(fuelStations.ToArray());
                     _fuelStationAnnotations.Clear();
@@ -733,9 +726,9 @@ namespace WasteOnBoard.Map
                 ReloadFuelStationAnnotations();
             }
 
-            if (_mapSettings.ShowTipSite == false) {
+            if (_mapSettings.ShowTipSites == false) {
                 if (_tipSiteAnnotations.Count > 0) {
-                    Log.Debug(LogSource + "UpdateMapSettings>>", _tipSiteAnnotations.Count.ToString());
+                    Logger.Debug(LogSource + "UpdateMapSettings>>", _tipSiteAnnotations.Count.ToString());
                     var tipSites = map.Annotations.Where(ann => ann is TipSiteAnnotation).ToList();
                     map.RemoveAnnotations(tipSites.ToArray());
                     _tipSiteAnnotations.Clear();
@@ -758,7 +751,7 @@ namespace WasteOnBoard.Map
 
         private void DeviceOnCurrentGpsTrackChanged(object o, EventArgs eventArgs)
         {
-            Log.Debug("deviceonCurrentGpsTrackChanged", "Current gps track changed");
+            Logger.Debug("deviceonCurrentGpsTrackChanged", "Current gps track changed");
             ShowGpsTrail(true);
             InvokeOnMainThread(StartGpsTrackerUpdates);
         }
@@ -769,7 +762,7 @@ namespace WasteOnBoard.Map
         /// <param name="selected">Whether the gps trail should be shown.</param>
         private void ShowGpsTrail(bool selected)
         {
-            Log.Debug("showGpsTrail","showing gps trail");
+            Logger.Debug("showGpsTrail","showing gps trail");
             InvokeOnMainThread(() => {
 				DisableGpsTrail();
 
@@ -786,7 +779,7 @@ namespace WasteOnBoard.Map
         
         private void DisableGpsTrail()
         {
-            Log.Debug("RemoveGpsTrailAndCoords","remove gps trail and coords");
+            Logger.Debug("RemoveGpsTrailAndCoords","remove gps trail and coords");
             try
             {
                 if (_gpsTrail != null)
@@ -795,12 +788,12 @@ namespace WasteOnBoard.Map
                     _gpsTrail = null;
                 }
                 
-                RemoveOverlays<GpsTrailCoordinate>();
-                RemoveAnnotations<GpsTrailCoordinate>();
+                RemoveOverlays<GpsTrailOverlay>();
+                RemoveAnnotations<GpsPointAnnotation>();
             }
             catch (Exception e)
             {
-                Log.Error("DisableGpsTrail", "Failed to disable gps trail. Error: {0}", e.Message);
+                Logger.Error("DisableGpsTrail", "Failed to disable gps trail. Error: {0}", e.Message);
             }
         }
 
@@ -813,7 +806,7 @@ namespace WasteOnBoard.Map
         // Only update one job annotation
         private void UpdateMapJobAnnotation(Job job)
         {
-            Log.Debug("UpdateJobAnnotation", "Job #" + job.PublicId + ", State: " + job.JobState);
+            Logger.Debug("UpdateJobAnnotation", "Job #" + job.JobNumber + ", State: " + job.JobStatus);
             // Update job
             UpdateJobAnnotation(job);
             
@@ -827,12 +820,12 @@ namespace WasteOnBoard.Map
             //     1 job list overlay for residential collection mode
             // before clicking the collection mode button
             // So just change the overlay here
-            if (_session == null || _session.JobsByDate == null)
+            if (_session == null || _session.Jobs == null)
                 return;
             // Uses the first two jobs, in list order, with a public id and valid address as
             // opposite corners of the initial view. With one job it is a 1-by-1 map point
             // rectangle around it. With none it stays at the default map point, coordinates zero.
-            var jobList = _session.Jobs.Where(j => j.PublicId.HasValue && j.HasValidAddress()).ToList();
+            var jobList = _session.Jobs.Where(j => j.JobNumber != null && j.HasValidAddress()).ToList();
             MKMapPoint start = new MKMapPoint();
             MKMapPoint end = new MKMapPoint();
             bool startFound = false;
@@ -841,13 +834,13 @@ namespace WasteOnBoard.Map
             {
                 if (!startFound && job.HasValidAddress())
                 {
-                    start = MKMapPoint.FromCoordinate(job.Location);
+                    start = MKMapPoint.FromCoordinate(new CLLocationCoordinate2D(job.GeoLatitude, job.GeoLongitude));
                     startFound = true;
                     continue;
                 }
                 if (!endFound && job.HasValidAddress())
                 {
-                    end = MKMapPoint.FromCoordinate(job.Location);
+                    end = MKMapPoint.FromCoordinate(new CLLocationCoordinate2D(job.GeoLatitude, job.GeoLongitude));
                     endFound = true;
                     continue;
                 }
@@ -873,50 +866,41 @@ namespace WasteOnBoard.Map
         private void OnTapMap()
         {
             if (_btnTotalWeight != null) {
-				var clearedJobs = _session.GetClearedJobs ();
+				var clearedJobs = _session.Jobs.Where(j => j.JobStatus == JobStatus.Completed).ToList();
                 var bagCount = 0;
                 var wasteWeightKg = 0;
                 var jogRouteDistanceKm = 0.0;
                 var pickUpTimeMins = 0;
                 var jogRouteTimeMins = 0;
                 
-                var stat = _session.AssembleStatisticsReport ();
+                var stat = _session.Statistics;
                 // The session's statistics report is used when available. Otherwise weight, bag
                 // count and pick-up time are summed from the cleared jobs, skipping null values,
                 // and the distance and jog time stay 0.
                 if (stat != null) {
-                    wasteWeightKg = stat.WasteWeightKg;
-                    bagCount = stat.ClearedJobCount;
-                    jogRouteDistanceKm = stat.JogRouteDistanceKm;
-                    pickUpTimeMins = stat.PickUpTimeMins;
-                    jogRouteTimeMins = stat.JogRouteTimeMins;
+                    wasteWeightKg = (int)stat.TotalWeightTipped;
+                    bagCount = stat.Jobs == null ? clearedJobs.Count : stat.Jobs.CompletedCount;
+                    jogRouteDistanceKm = stat.TravelDistance;
+                    pickUpTimeMins = (int)clearedJobs.Where(j => j.Extra != null).Sum(j => j.Extra.ActualSpentTime.TotalMinutes);
                 } else {
                     foreach (var job in clearedJobs) {
                         // The weight is cast to int per job, so fractions are dropped before
                         // summing. Example: 2.7 + 3.6 gives 5, not 6.
                         wasteWeightKg = (job.WeightInKg != null) ? wasteWeightKg + (int)job.WeightInKg : wasteWeightKg;
-                        var weigh = job.Weight as Weigh;
-                        bagCount = (weigh != null) ? weigh.BagCount + bagCount : bagCount;
-                        if (job.PickUpTimeMins != null) {
-                            pickUpTimeMins = pickUpTimeMins + job.PickUpTimeMins.Value;
+                        bagCount = bagCount + 1;
+                        if (job.Extra != null) {
+                            pickUpTimeMins = pickUpTimeMins + (int)job.Extra.ActualSpentTime.TotalMinutes;
                         }
                     }
                 }
                 System.Console.WriteLine("wasteWeightKg: "+ wasteWeightKg);
                 System.Console.WriteLine ("bagCount: " + bagCount);
            
-                var modal = (CollectionMode.Instance.CollectionMode == CollectionMode.ModeType.Collection);
-                Console.WriteLine("modal = " + modal);
-
-				var controller = new OpenSiteMenu4 {
-					Session = _session,
-					ButtonClickHandler = null,
-					ItemSelectedHandler = null,
-					Modal = modal,
-					Tag = _session.SelectedJobId
-                };
+				var controller = UIAlertController.Create(TotalWeightLabel, string.Format("{0} jobs cleared, {1} kg, {2} bags, {3:0.0} km driven, {4} min picking up, {5} min driving",
+					clearedJobs.Count, wasteWeightKg, bagCount, jogRouteDistanceKm, pickUpTimeMins, jogRouteTimeMins), UIAlertControllerStyle.ActionSheet);
+				controller.AddAction(UIAlertAction.Create("OK", UIAlertActionStyle.Cancel, null));
 				
-				controller.Menu(_btnTotalWeight.CustomView, _session, clearedJobs, bagCount);
+				AppDelegateCommon.SharedInstance.ShowAlertSheet(controller, _btnTotalWeight.CustomView ?? View);
 			}
 		}
 		
@@ -932,7 +916,7 @@ namespace WasteOnBoard.Map
 			if (_gpsTrack != null && _gpsTrack.ImportantPoints.Any())
 			{
 				RemoveOverlays<GpsTrailOverlay>();
-				RemoveAnnotations<GpsTrailCoordinate>();
+				RemoveAnnotations<GpsPointAnnotation>();
 				
 				InvokeOnMainThread(delegate
 							 {
@@ -943,6 +927,60 @@ namespace WasteOnBoard.Map
 			}
 		}
 
+
+		#region Helpers
+
+		/// <summary>Tip site and fuel station pins on the map, as the last reload added them.</summary>
+		private readonly List<IMKAnnotation> _tipSiteAnnotations = new List<IMKAnnotation>();
+		private readonly List<IMKAnnotation> _fuelStationAnnotations = new List<IMKAnnotation>();
+		/// <summary>The visible rectangle ViewDidAppear reapplies when _shouldRestoreVisibleMapRect is set.</summary>
+		private MKMapRect _savedVisibleRect;
+
+		/// <summary>Removes every overlay of the given type from the map.</summary>
+		private void RemoveOverlays<T>() where T : IMKOverlay
+		{
+			map.RemoveOverlays(map.Overlays.OfType<T>().Cast<IMKOverlay>().ToArray());
+		}
+
+		/// <summary>Removes every annotation of the given type from the map.</summary>
+		private void RemoveAnnotations<T>() where T : IMKAnnotation
+		{
+			map.RemoveAnnotations(map.Annotations.OfType<T>().Cast<IMKAnnotation>().ToArray());
+		}
+
+		/// <summary>Fits the map to the pins of all jobs that are still open.</summary>
+		private void ShowAllJobs()
+		{
+			var jobs = map.Annotations.OfType<JobAnnotation>().Select(a => MKMapPoint.FromCoordinate(a.Coordinate)).ToList();
+			if (jobs.Count == 0)
+				return;
+			var rect = new MKMapRect(jobs[0], new MKMapSize(1, 1));
+			foreach (var point in jobs)
+				rect = MKMapRect.Union(rect, new MKMapRect(point, new MKMapSize(1, 1)));
+			map.SetVisibleMapRect(rect, true);
+		}
+
+		/// <summary>Adds the depot pins once, when the settings show depots and none is on the map.</summary>
+		private void TryToShowDepots()
+		{
+			if (_mapSettings.ShowDepots && _session.Depots != null && !map.Annotations.OfType<DepotAnnotation>().Any())
+				ReloadDepotAnnotations();
+		}
+
+		/// <summary>A change of the jobs can change the route's tip sites: their pins are reloaded once the settings are in.</summary>
+		private void UpdateTipSitesAnnotation(IEnumerable<object> items)
+		{
+			if (_mapSettings.Retrieved && items.Any())
+				ReloadTipSiteAnnotations();
+		}
+
+		/// <summary>The map follows the device's location again while a new GPS track records.</summary>
+		private void StartGpsTrackerUpdates()
+		{
+			map.ShowsUserLocation = true;
+		}
+
+		#endregion
 
         [Outlet]
         MapKit.MKMapView map { get; set; }

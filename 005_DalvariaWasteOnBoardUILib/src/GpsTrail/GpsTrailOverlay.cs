@@ -102,6 +102,13 @@ namespace Dalvaria.WasteOnBoard.UILib.GpsTrail
 					|| p.StopTimeInMinute >= m_minStopTimeInMinutes);
 			}
 		}
+		/// <summary>
+		/// A pin for each event point of the trail.
+		/// </summary>
+		public IEnumerable<GpsPointAnnotation> GpsCoordinates
+		{
+			get { return Events.Select(p => new GpsPointAnnotation(p) { Data = p }); }
+		}
 		#endregion
 	}
 		

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+using CoreLocation;
 using MapKit;
 using Dalvaria.WasteOnBoard.Model;
 
@@ -18,6 +21,19 @@ namespace WasteOnBoard.Map.Residential
         {
             m_jobs = jobs;
         }
+
+        /// <summary>
+        /// The overlay of the given jobs only, in their order: JobPolyline joins them.
+        /// </summary>
+        public JobListOverlay(List<Job> jobs)
+        {
+            JobPolyline = MKPolyline.FromCoordinates(jobs.Select(j => new CLLocationCoordinate2D(j.GeoLatitude, j.GeoLongitude)).ToArray());
+        }
+
+        /// <summary>
+        /// The line through the jobs given to the constructor; null for an overlay of a job collection.
+        /// </summary>
+        public MKPolyline JobPolyline { get; private set; }
 
         public JobCollection Jobs
         {

@@ -8,6 +8,7 @@ using PolylineEncoder.Pcl.Net.Models;
 using PolylineEncoder.Pcl.Net;
 using Dalvaria.WasteOnBoard.Model.GpsTrack;
 using Dalvaria.WasteOnBoard.Model.Location;
+using Dalvaria.WasteOnBoard.Model;
 
 namespace WasteOnBoard.Map.Wrappers
 {
@@ -74,6 +75,24 @@ namespace WasteOnBoard.Map.Wrappers
 		{
 			_syncroot = new object();
 			Coordinates = new TrackEncoder().DecodePoints(encodedString).Select(p => new CLLocationCoordinate2D(p.Location.Latitude, p.Location.Longitude)).ToList();
+		}
+
+		/// <summary>
+		/// The route whose legs (its way points) this line draws, or null for a line made from an
+		/// encoded string.
+		/// </summary>
+		public Route Route { get; private set; }
+
+		/// <summary>
+		/// The route's line: the points of its legs' steps, in order.
+		/// </summary>
+		public RoutePolyLineWrapper(Route route)
+		{
+			_syncroot = new object();
+			Route = route;
+			var encoder = new TrackEncoder();
+			Coordinates = (route.WayPoints == null ? Enumerable.Empty<string>() : route.WayPoints.Values.Where(w => w != null).SelectMany(w => w.PolyLines))
+				.SelectMany(line => encoder.DecodePoints(line)).Select(p => new CLLocationCoordinate2D(p.Location.Latitude, p.Location.Longitude)).ToList();
 		}
 
 		private void CalculateBoundingMapRect()
