@@ -733,14 +733,6 @@ namespace Dalvaria.WasteOnBoard.Model
             get { return m_routes; }
         }
 
-        /// <summary>
-        /// The tip sites of all routes, each once; null without routes.
-        /// </summary>
-        public List<TipSite> TipSites
-        {
-            get { return m_routes == null ? null : m_routes.Where(r => r.TipSites != null).SelectMany(r => r.TipSites).Distinct().ToList(); }
-        }
-
 
         public BinManager BinManager
         {

@@ -493,14 +493,14 @@ namespace WasteOnBoard.Map
             var annotations = new List<IMKAnnotation>();
             int count = 0;
 
-            if (_session.TipSites != null && _mapSettings.ShowTipSites)
+            if (_session.Routes != null && _mapSettings.ShowTipSites)
             {
-                count = _session.TipSites.Count;
+                count = _session.GetRouteOnlyTipSites.Count;
             }
             
             for (int i = 0; i < count; i++)
             {
-                var tipsite = _session.TipSites[i];
+                var tipsite = _session.GetRouteOnlyTipSites[i];
                 Logger.Debug("TipSites", "Added Job "+tipsite.Name);
                 annotations.Add(new TipSiteAnnotation(tipsite));
             }
