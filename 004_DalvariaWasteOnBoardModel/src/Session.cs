@@ -914,6 +914,16 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        /// <summary>
+        /// Selects the job as SelectedJob does, then tells the callback whether it is now the
+        /// selected job.
+        /// </summary>
+        public void SelectJob(Job job, Action<bool> selected)
+        {
+            SelectedJob = job;
+            selected(m_selectedJob == job);
+        }
+
         private void MarkLastOperationAsRead(Job job)
         {
             if (job == null)
