@@ -1,47 +1,25 @@
-using Dalvaria.WasteOnBoard.Common;
 using Dalvaria.WasteOnBoard.Util;
 using WasteOnBoard.DORBENO.CKControllers;
 using WasteOnBoard.DORBENO.Login;
-using WasteOnBoard.Customer;
-using MonoTouch.GoogleAnalytics;
 using System;
 using System.ComponentModel;
 using UIKit;
 using Foundation;
-using WasteOnBoard.Experimental;
 using WasteOnBoard.BinSerialTracking;
-using WasteOnBoard.BintTracking2;
 using WasteOnBoard.DORBENO.Activity;
 using Dalvaria.WasteOnBoard.UILib;
-using WasteOnBoard.Notifications;
 using WasteOnBoard.GpsTrack;
 using WasteOnBoard.Helper;
 using WasteOnBoard.Home;
-using WasteOnBoard.Job;
 using WasteOnBoard.JobList;
-using WasteOnBoard.CustomPropertyButtons;
-using WasteOnBoard.ClientBadGrounds;
-using WasteOnBoard.Session;
-using WasteOnBoard.Enhanced;
 using WasteOnBoard.Util;
 using WasteOnBoard.JobDetail;
 using WasteOnBoard.DORBENO.Home;
-using WasteOnBoard.JobFeedback;
 using WasteOnBoard.UIViewControllers;
 using WasteOnBoard.Map;
-using WasteOnBoard.TipFuel;
-using WasteOnBoard.Vehicle;
-using WasteOnBoard.WasteDisposal;
-using WasteOnBoard.ViewControllers;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib.SideTab;
-using WasteOnBoard.Common.MySnapScanEngine;
-using WasteOnBoard.DORBENO.Views;
 using Dalvaria.WasteOnBoard.UILib.CKSidebar;
-using WasteOnBoard.MapItem;
-using WasteOnBoard.Location;
-using WasteOnBoard.Locations;
-using WasteOnBoard.Progress;
 using CoreGraphics;
 
 namespace WasteOnBoard
@@ -150,6 +128,111 @@ namespace WasteOnBoard
 
         #endregion
 
+        #region launch
+        /// <summary>
+        /// The window holds the split view: its master is a tab bar of navigation controllers,
+        /// its detail the panel with the map. The login screen then comes over it.
+        /// </summary>
+        public override bool FinishedLaunching(UIApplication application, NSDictionary launchOptions)
+        {
+            // AppDelegateCommon.SharedInstance was set by the constructor.
+            LogSource = GetType().Name;
+            window = new UIWindow(UIScreen.MainScreen.Bounds);
+            Window = __mt_window;
+
+            m_homeViewController = new HomeViewController();
+            m_jobListViewController = new JobListViewController();
+            m_tipFuelViewController = new TipFuelRecordListViewController();
+            m_binListViewController = new BinListViewController();
+            m_binInventoryController = new BinInventoryController();
+            m_mapSettingViewController = new MapSettingsViewController();
+            m_listActivity = UIStoryboard.FromName("WasteOnBoard", null).InstantiateViewController("ActivityRecorderListViewController") as ActivityRecorderListViewController;
+            m_listActivity.ActivitySelected = ba => ShowActivityDetailController(ba, m_listActivity.EnableClick);
+            m_wasteDisposalDetailViewController = new WasteOnBoard.WasteDisposalDetail.WasteDisposalDetailViewController();
+
+            m_mapSettingNavigationController = CreateTab(m_mapSettingViewController, LocalizableString.tabBarMapSettings);
+            m_homeNavigationController = CreateTab(m_homeViewController, LocalizableString.tabBarHome);
+            m_jobNavigationController = CreateTab(m_jobListViewController, LocalizableString.tabBarJobs);
+            m_tipFuelNavigationController = CreateTab(m_tipFuelViewController, LocalizableString.tabBarTipFuel);
+            m_binsNavigationController = CreateTab(m_binListViewController, LocalizableString.tabBarBins);
+            m_activyListNavigationController = CreateTab(m_listActivity, LocalizableString.tabBarActivity);
+            m_wasteDisposalNavigationController = CreateTab(m_wasteDisposalDetailViewController, LocalizableString.tabBarWasteDisposal);
+            m_feedbackNavController = CreateTab(new WasteOnBoard.DORBENO.Feedback.AppFeedbackViewController(), LocalizableString.tabBarFeedback);
+
+            // Home and jobs stand at their tab indexes.
+            m_masterController = new UITabBarController();
+            m_masterController.ViewControllers = new UIViewController[] {
+                m_mapSettingNavigationController, m_homeNavigationController, m_jobNavigationController,
+                m_tipFuelNavigationController, m_binsNavigationController, m_activyListNavigationController,
+                m_wasteDisposalNavigationController, m_feedbackNavController };
+            m_masterController.SelectedIndex = IndexHomeViewController;
+            navigationController = m_homeNavigationController;
+
+            m_detailPanel = new DetailPanelView();
+            m_detailPanel.Parent = m_masterController;
+            m_detailPanel.RefreshJobList = () => SessionInformJobList(this, EventArgs.Empty);
+            m_mapViewController = m_detailPanel.Map;
+            if (m_mapViewController == null)
+            {
+                m_mapViewController = new MapViewController();
+                m_detailPanel.PushViewController(m_mapViewController, false);
+            }
+
+            m_splitViewController = new UISplitViewController();
+            m_splitViewController.ViewControllers = new UIViewController[] { m_masterController, m_detailPanel };
+            mySplit = m_splitViewController;
+
+            m_loginViewController = new LoginView();
+            loginView = m_loginViewController;
+
+            // The login sets the session; its handlers are wired then.
+            m_gmtloginViewController = new LoginViewController();
+            m_gmtloginViewController.Success += (sender, args) => OnSessionChanged();
+            Device.CurrentGpsTrackChanged += (sender, args) => OnCurrentGpsTrackChanged();
+
+            __mt_window.RootViewController = m_splitViewController;
+            __mt_window.MakeKeyAndVisible();
+
+            ShowLoginScreen(null);
+            return true;
+        }
+
+        static UINavigationController CreateTab(UIViewController controller, string title)
+        {
+            controller.Title = title;
+            var nav = new UINavigationController(controller);
+            nav.TabBarItem.Title = title;
+            return nav;
+        }
+
+        Dalvaria.WasteOnBoard.Model.Session m_wiredSession;
+
+        /// <summary>
+        /// Moves the handlers from the last session to the current one and gives the screens the
+        /// session.
+        /// </summary>
+        void WireSession()
+        {
+            if (m_wiredSession == session)
+                return;
+            if (m_wiredSession != null)
+            {
+                m_wiredSession.InformJobList -= SessionInformJobList;
+                m_wiredSession.UpdateUnreadChat -= HandleUpdateUnreadChat;
+                m_wiredSession.RemoteUpdateUnreadCountChanged -= HandleRemoteUpdateUnreadCountChanged;
+            }
+            m_wiredSession = session;
+            if (session == null)
+                return;
+            session.InformJobList += SessionInformJobList;
+            session.UpdateUnreadChat += HandleUpdateUnreadChat;
+            session.RemoteUpdateUnreadCountChanged += HandleRemoteUpdateUnreadCountChanged;
+            m_jobListViewController.Session = session;
+            m_mapSettingViewController.Session = session;
+            m_detailPanel.Session = session;
+        }
+        #endregion
+
         void HandleDoneRestoreSession(object sender, EventArgs e)
 		{
 		}
@@ -163,6 +246,7 @@ namespace WasteOnBoard
 		#region session events
 		protected override void OnSessionChanged()
 		{
+			WireSession();
 		}
 
 		/// <summary>
@@ -243,22 +327,22 @@ namespace WasteOnBoard
 		/// </summary>
 		public override void ShowJobDetail(Dalvaria.WasteOnBoard.Model.Job job)
 		{
-		    InvokeOnMainThread(() => Job.JobDetail.JobDetailHelper.ShowJobDetail(job, m_detailPanel, session));
+		    InvokeOnMainThread(() => JobDetail.JobDetailHelper.ShowJobDetail(job, m_detailPanel, session));
 		}
 
 		public void ShowActivityDetailController(Dalvaria.WasteOnBoard.Model.Activity.BaseActivity ba, Action<Dalvaria.WasteOnBoard.Model.Activity.BaseActivity, bool> enableClick)
 		{
-            InvokeOnMainThread(() => Job.JobDetail.JobDetailHelper.ShowActivityDetail(ba, enableClick, m_detailPanel, session));
+            InvokeOnMainThread(() => JobDetail.JobDetailHelper.ShowActivityDetail(ba, enableClick, m_detailPanel, session));
 		}
 
 		public override void ShowWasteDisposalDetailController(Dalvaria.WasteOnBoard.Model.WasteDisposal.WasteDisposalInformation information)
 		{
-            InvokeOnMainThread(() => Job.JobDetail.JobDetailHelper.ShowWasteDisposalDetail(information, m_detailPanel, session));
+            InvokeOnMainThread(() => JobDetail.JobDetailHelper.ShowWasteDisposalDetail(information, m_detailPanel, session));
 		}
 
         public override void ShowWasteDisposalDetailController(Dalvaria.WasteOnBoard.Model.WasteDisposal.WasteDisposalInformation information, Action back)
         {
-            InvokeOnMainThread(() => Job.JobDetail.JobDetailHelper.ShowWasteDisposalDetail(information, m_detailPanel, session, back));
+            InvokeOnMainThread(() => JobDetail.JobDetailHelper.ShowWasteDisposalDetail(information, m_detailPanel, session, back));
         }
 
         public void EnableOrDisableRightScreen(bool enable)

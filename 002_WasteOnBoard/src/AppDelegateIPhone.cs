@@ -2,41 +2,25 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.IO;
-using MonoTouch.GoogleAnalytics;
 using UIKit;
 using Foundation;
 using CoreGraphics;
-using WasteOnBoard.Notifications;
-using Dalvaria.WasteOnBoard.Common;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Util;
 using WasteOnBoard.BinSerialTracking;
-using WasteOnBoard.BintTracking2;
-using WasteOnBoard.ClientBadGrounds;
-using WasteOnBoard.Enhanced;
 using WasteOnBoard.DORBENO.Activity;
 using WasteOnBoard.DORBENO.Home;
 using WasteOnBoard.DORBENO.Login;
 using WasteOnBoard.GpsTrack;
-using WasteOnBoard.JobFeedback;
 using WasteOnBoard.Helper;
 using WasteOnBoard.Home;
 using WasteOnBoard.JobList;
 using WasteOnBoard.Map;
-using WasteOnBoard.MapItem;
-using WasteOnBoard.Progress;
-using WasteOnBoard.Resources;
-using WasteOnBoard.Session;
-using WasteOnBoard.TipFuel;
 using WasteOnBoard.UIViewControllers;
 using WasteOnBoard.Util;
-using WasteOnBoard.Vehicle;
-using WasteOnBoard.ViewControllers;
 using WasteOnBoard.WasteDisposalDetail;
 using WasteOnBoard.JobDetail;
-using WasteOnBoard.Feedback;
 using Dalvaria.WasteOnBoard.DataAccess;
-using Dalvaria.WasteOnBoard.Logging;
 
 
 namespace WasteOnBoard
@@ -95,6 +79,102 @@ namespace WasteOnBoard
 		{
             window = win;
 		}
+
+        #region launch
+        bool loggedIn;
+
+        /// <summary>
+        /// The window shows the login screen first; on success the tab bar takes its place.
+        /// </summary>
+        public override bool FinishedLaunching(UIApplication application, NSDictionary launchOptions)
+        {
+            // AppDelegateCommon.SharedInstance was set by the constructor.
+            SetWindow(new UIWindow(UIScreen.MainScreen.Bounds));
+            Window = window;
+
+            m_homeViewController = new HomeViewController();
+            m_mapViewController = new MapViewController();
+            m_jobListViewController = new JobListViewController();
+            m_tipFuelViewController = new TipFuelRecordListViewController();
+            m_binListViewController = new BinListViewController();
+            m_binInventoryController = new BinInventoryController();
+            m_trackViewController = new TrackListViewController();
+            CreateTabActivityViewController();
+
+            m_homeNavigationController = CreateTab(m_homeViewController, LocalizableString.tabBarHome);
+            m_mapNavigationController = CreateTab(m_mapViewController, LocalizableString.tabBarMap);
+            m_jobNavigationController = CreateTab(m_jobListViewController, LocalizableString.tabBarJobs);
+            m_tipFuelNavigationController = CreateTab(m_tipFuelViewController, LocalizableString.tabBarTipFuel);
+            m_binsNavigationController = CreateTab(m_binListViewController, LocalizableString.tabBarBins);
+            m_activityListNavigationController.TabBarItem.Title = m_activityListController.Title;
+
+            m_mainController = new UITabBarController();
+            m_mainController.ViewControllers = new UIViewController[] {
+                m_homeNavigationController, m_mapNavigationController, m_jobNavigationController,
+                m_tipFuelNavigationController, m_binsNavigationController, m_activityListNavigationController };
+            tabController = m_mainController;
+
+            // The login sets the session; its handlers are wired then.
+            m_dorbenoLoginViewController = new DORBENO.Login.LoginViewController();
+            m_dorbenoLoginViewController.Success += (sender, args) =>
+            {
+                loggedIn = true;
+                OnSessionChanged();
+            };
+            Device.CurrentGpsTrackChanged += (sender, args) => OnCurrentGpsTrackChanged();
+
+            ShowLoginScreen(null);
+            window.MakeKeyAndVisible();
+            return true;
+        }
+
+        static UINavigationController CreateTab(UIViewController controller, string title)
+        {
+            controller.Title = title;
+            var nav = new UINavigationController(controller);
+            nav.TabBarItem.Title = title;
+            return nav;
+        }
+
+        /// <summary>
+        /// The badge of the jobs tab; none for 0.
+        /// </summary>
+        void UpdateJobBadge(int count)
+        {
+            m_jobNavigationController.TabBarItem.BadgeValue = count > 0 ? count.ToString() : null;
+        }
+
+        Session m_wiredSession;
+
+        void HandleRemoteUpdateUnreadCountChanged(object sender, EventArgs e)
+        {
+            HandleRemoteUpdateUnreadCountChanged();
+        }
+
+        /// <summary>
+        /// Moves the handlers from the last session to the current one and gives the screens the
+        /// session.
+        /// </summary>
+        void WireSession()
+        {
+            if (m_wiredSession == session)
+                return;
+            if (m_wiredSession != null)
+            {
+                m_wiredSession.InformJobList -= InformJobList;
+                m_wiredSession.UpdateUnreadChat -= HandleUpdateUnreadChat;
+                m_wiredSession.RemoteUpdateUnreadCountChanged -= HandleRemoteUpdateUnreadCountChanged;
+            }
+            m_wiredSession = session;
+            if (session == null)
+                return;
+            session.InformJobList += InformJobList;
+            session.UpdateUnreadChat += HandleUpdateUnreadChat;
+            session.RemoteUpdateUnreadCountChanged += HandleRemoteUpdateUnreadCountChanged;
+            m_jobListViewController.Session = session;
+            m_trackViewController.Session = session;
+        }
+        #endregion
 
         /// <summary>
         /// Builds the login controller once, drops the tab controller if logged in and tears down
@@ -179,6 +259,7 @@ namespace WasteOnBoard
         #region session events
         protected override void OnSessionChanged()
 		{
+			WireSession();
 		}
 
 		/// <summary>

@@ -11,7 +11,7 @@ namespace WasteOnBoard.UIViewControllers
     /// top view controller.
     /// </summary>
     [Register("UICardsDetailViewController")]
-    public class UICardsDetailViewController : UICardsViewController
+    public partial class UICardsDetailViewController : UICardsViewController
     {
         /// <summary>
         /// This is a public delegate field rather than an event, so assigning it replaces the
