@@ -259,7 +259,7 @@ namespace WasteOnBoard
 			if (session == null)
 				return;
 
-			var jobChecked = session.Jobs.FindAll(i => i.Checked == false && i.Reordering == false);
+			var jobChecked = session.Jobs.FindAll(i => i.LastOperation?.IsUnread == true && i.Reordering == false);
 
 			foreach (var rootViewController in m_masterController.ViewControllers)
 			{

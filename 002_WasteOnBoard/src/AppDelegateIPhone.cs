@@ -272,7 +272,7 @@ namespace WasteOnBoard
 
             if (session.Jobs != null && session.Jobs.Count > 0)
             {
-                UpdateJobBadge(session.Jobs.FindAll(i => i.Checked == false && i.Reordering == false).Count);
+                UpdateJobBadge(session.Jobs.FindAll(i => i.LastOperation?.IsUnread == true && i.Reordering == false).Count);
             }
             else
             {

@@ -83,6 +83,19 @@ namespace WasteOnBoard.GpsTrack
 			}
 		}
 		
+		/// <summary>
+		/// The track being recorded now; a shown list is refilled to show it.
+		/// </summary>
+		public Track CurrentGpsTrack {
+			get { return m_currentGpsTrack; }
+			set {
+				m_currentGpsTrack = value;
+				if (IsViewLoaded)
+					UpdateList ();
+			}
+		}
+		Track m_currentGpsTrack;
+
 		public void UpdateList()
 		{
 			var source = this.m_dataSource;

@@ -43,6 +43,11 @@ namespace WasteOnBoard.GpsTrack
 			View.AddSubview (m_list);
 		}
 
+		/// <summary>
+		/// The track being recorded now; the list shows it the next time it appears.
+		/// </summary>
+		public Track CurrentGpsTrack { get; set; }
+
 		public override void ViewWillAppear (bool animated)
 		{
 			base.ViewWillAppear (animated);
