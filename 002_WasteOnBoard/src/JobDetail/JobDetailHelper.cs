@@ -29,7 +29,7 @@ namespace WasteOnBoard.JobDetail
 		}
 
 		/// <summary>
-		/// back runs when the disposal's screen is left.
+		/// The disposal screen shown runs back from its Done button.
 		/// </summary>
 		public static void ShowWasteDisposalDetail (WasteDisposalInformation information, DetailPanelView panel, Session session, Action back)
 		{
