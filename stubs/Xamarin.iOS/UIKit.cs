@@ -44,13 +44,18 @@ namespace UIKit
 		{
 			if (stop.IsCancellationRequested) stop = new CancellationTokenSource();
 			token = CancellationTokenSource.CreateLinkedTokenSource(token, stop.Token).Token;
+			int previous = mainThreadId;
 			mainThreadId = Thread.CurrentThread.ManagedThreadId;
 			try {
 				while (!token.IsCancellationRequested) {
 					if (queue.TryTake(out var action, Timeout.Infinite, token))
 						action();
 				}
-			} catch (OperationCanceledException) { }
+			} catch (OperationCanceledException) {
+			} finally {
+				// the thread that was the main thread before the loop ran is the main thread again
+				mainThreadId = previous;
+			}
 		}
 
 		/// <summary>Runs what is queued now, on the calling thread (for a caller that owns the main thread).</summary>
