@@ -2366,6 +2366,12 @@ namespace Dalvaria.WasteOnBoard.Model
 		#endregion
 
 		/// <summary>
+		/// The depot the driver works from.
+		/// </summary>
+		[XmlIgnore]
+		public Depot ActiveHomebase;
+
+		/// <summary>
 		/// The driver's name, and the event (date, id, route batch) and odometer time the login
 		/// was for.
 		/// </summary>

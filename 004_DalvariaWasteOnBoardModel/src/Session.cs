@@ -1833,6 +1833,9 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public Route CurrentRoute { get { return null; } }
 
+        /// <summary>The job a team member is assigned to; the team screen clears the co-drivers' ones.</summary>
+        public Job ActiveAssignment { get; set; }
+
         #region Serious
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace WasteOnBoard.DORBENO.Team
     /// Codriver card.
     /// </summary>
     [Register("CoDriverCard")]
-    public class CoDriverCard : UIViewController, ICardItem
+    public partial class CoDriverCard : UIViewController, ICardItem
     {
         #region Constants
 
@@ -38,7 +38,7 @@ namespace WasteOnBoard.DORBENO.Team
 
         private int _numberOfAddErrorsOccured;
         private readonly int _driverSequenceNumber;
-        private readonly string _label;
+        private string _label;
         private Driver _driver;
         private Action _clicked;
 

@@ -11,7 +11,7 @@ namespace WasteOnBoard.DORBENO.Team
     /// Cell for teams
     /// </summary>
     [Register("DriverCard")]
-    public class DriverCard : UIViewController, ICardItem
+    public partial class DriverCard : UIViewController, ICardItem
     {
         #region Constants	
 

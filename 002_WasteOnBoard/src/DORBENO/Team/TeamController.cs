@@ -32,17 +32,21 @@ namespace WasteOnBoard.DORBENO.Team
 		/// The constructor only stores the model and title; cards are built by InitCards and the
 		/// model handlers are attached outside this constructor.
 		/// </summary>
-		TeamController (DriversTeamModel model)
+		public TeamController (DriversTeamModel model)
 		{
 			Model = model;
 		
 			// view
-			Title = Cbp.GetTranslation ("U00220"); //team";
+			Title = Resources.GetString ("U00220"); //team";
 		
 			// controls
 			_teamCards = new List<UIView> ();
 
 		}
+
+		public DriversTeamModel Model { get; private set; }
+
+		static Session Session { get { return AppDelegateCommon.SharedInstance.Session; } }
 
 		#endregion
 
@@ -57,7 +61,7 @@ namespace WasteOnBoard.DORBENO.Team
 			EdgesForExtendedLayout = UIRectEdge.None;
 		
 			// background image	
-			ViewImageProperty = "backgrounds/IOS-DriversTeam-background.png";
+			View.BackgroundColor = UIColor.FromPatternImage (UIImage.FromFile ("backgrounds/IOS-DriversTeam-background.png"));
 		
 			// Clean all possible CoDriver CAs only the drivers CA will be there.
 			Session.ActiveAssignment = null;
@@ -89,7 +93,7 @@ namespace WasteOnBoard.DORBENO.Team
 		/// </summary>
 		void RemoveEventHandlerFromModel ()
 		{
-			Model.DriverTeamChanged -= OnDriverChanged;
+			Model.DriverChanged -= OnDriverChanged;
 			Model.CoDriverRemoved -= CoDriverRemoved;
 			Model.CoDriverAdded -= OnCoDriverAdded;
 			Model.BackEndActionStarted -= OnBackEndActionStarted;
@@ -119,7 +123,7 @@ namespace WasteOnBoard.DORBENO.Team
 		void UpdateView ()
 		{
 			// update title
-			Title = Cbp.GetTranslation ("U00220"); // "team";
+			Title = Resources.GetString ("U00220"); // "team";
 		}
 		
 		#endregion
@@ -131,7 +135,7 @@ namespace WasteOnBoard.DORBENO.Team
 		{	// setup team containers
 		
 			// drivers card
-			_driverCard = new DriverCard (Model);
+			_driverCard = new DriverCard (this, Model, Session.DriverName, Model.CurrentDriver);
 			_driverCard.RemoveEventHandlerFromCard = RemoveEventHandlerFromModel;
 			_driverCard.CloseTeamController = CloseTeamController;
 			_teamCards.Add (_driverCard.View);
@@ -140,21 +144,21 @@ namespace WasteOnBoard.DORBENO.Team
 			_codriverCards = new SortedList<int, CoDriverCard> ();
 			// Without an active user no codriver cards are created at all, and the homebase name
 			// stays empty.
-			var user = Session.ActiveUser;
+			var user = Session.LoginInfo;
 			string homebaseName = "";
 			if (user != null) {
 			
 				if (user.ActiveHomebase != null)
 					homebaseName = user.ActiveHomebase.Name;
-				foreach (var coil in Model.CoDrivers) {
+				foreach (var coil in Model.ValidCoDrivers) {
 				
 					// Cards are keyed by the model's codriver key, so a duplicate key in the model
 					// makes SortedList.Add throw.
-					CoDriverCard coDriverCard = new CoDriverCard (coil.Key, Model, homebaseName);
+					CoDriverCard coDriverCard = new CoDriverCard (Model, coil.DriverSequenceNumber, homebaseName, coil);
 					coDriverCard.RemoveEventHandlerFromCard = RemoveEventHandlerFromModel;
 					coDriverCard.CloseTeamController = CloseTeamController;
 					
-					_codriverCards.Add (coil.Key, coDriverCard);
+					_codriverCards.Add (coil.DriverSequenceNumber, coDriverCard);
 				}
 			}
 		}
@@ -162,7 +166,7 @@ namespace WasteOnBoard.DORBENO.Team
 		void OnCoDriverAdded (object sender, CoDriverAddedEventArgs e)
 		{
 			InvokeOnMainThread (() => {
-				var user = Session.ActiveUser;
+				var user = Session.LoginInfo;
 				string homebaseName = "";
 				if (user != null && user.ActiveHomebase != null) { homebaseName = user.ActiveHomebase.Name; }
 			});
@@ -187,15 +191,15 @@ namespace WasteOnBoard.DORBENO.Team
 				}
 
 				// update codriver cards
-				var user = Session.ActiveUser;
+				var user = Session.LoginInfo;
 				string homebaseName = "";
 				if (user != null && user.ActiveHomebase != null) { homebaseName = user.ActiveHomebase.Name; }
-				foreach (var coil in Model.CoDrivers) {
+				foreach (var coil in Model.ValidCoDrivers) {
 					// Only codrivers that already have a card are refreshed; a codriver without a
 					// card is skipped here.
-					if (_codriverCards.ContainsKey (coil.Key)) {
+					if (_codriverCards.ContainsKey (coil.DriverSequenceNumber)) {
 					
-						var coDriverCard = _codriverCards [coil.Key];
+						var coDriverCard = _codriverCards [coil.DriverSequenceNumber];
 						coDriverCard.ClearView ();
 						coDriverCard.UpdateAvailableCoDrivers (homebaseName);
 						coDriverCard.UpdateView ();
@@ -211,7 +215,7 @@ namespace WasteOnBoard.DORBENO.Team
 			// Unlike the other handlers this one touches views directly, so it must be raised on
 			// the main thread.
 			viewBusy.Hidden = false;
-			lblBusyTitle.Text = e.ActionDisplayName;
+			lblBusyTitle.Text = e.Title;
 			// Bringing the busy view to front keeps it above cards added after it.
 			viewBusy.Superview.BringSubviewToFront (viewBusy);
 		}
