@@ -1822,6 +1822,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public double Mileage
         {
+            get { return this.MileAge; }
             set
             {
                 this.MileAge = value;
@@ -1832,6 +1833,9 @@ namespace Dalvaria.WasteOnBoard.Model
         public int CurrentRouteId { get { return 0; } }
 
         public Route CurrentRoute { get { return null; } }
+
+        /// <summary>The figures the session keeps itself: tipped weight, fuel stops and tip visits.</summary>
+        public AdditionalStatsInformation AdditionalStatsInformation { get { return new AdditionalStatsInformation(this); } }
 
         /// <summary>The job a team member is assigned to; the team screen clears the co-drivers' ones.</summary>
         public Job ActiveAssignment { get; set; }
@@ -2007,7 +2011,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         #region Offline/run in background maintaining
 
-        internal OnlineState IsOnline
+        public OnlineState IsOnline
         {
             get
             {

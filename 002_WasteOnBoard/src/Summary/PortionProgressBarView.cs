@@ -8,7 +8,7 @@ using Dalvaria.WasteOnBoard.UILib;
 
 namespace WasteOnBoard.Summary
 {
-    public class PortionProgressBarView : UIView
+    public partial class PortionProgressBarView : UIView
     {
 		/// <summary>
 		/// Segments are drawn in list order from left to right; each Percent is a share of the full

@@ -105,7 +105,7 @@ namespace WasteOnBoard.DORBENO.Home.Cards.Stats
         public void UpdateView()
         {
             // Without day statistics every counter shows zero and the progress bar is not created.
-            if (Session == null || Session.Statistics == null || Session.Statistics.DayStats == null)
+            if (Session == null || Session.Statistics == null || Session.Statistics.Jobs == null)
             {
                 labSiteCompleted.Text = "0 of 0";
                 labSiteFailed.Text = "0 of 0";
@@ -125,17 +125,17 @@ namespace WasteOnBoard.DORBENO.Home.Cards.Stats
             // so this was done the place where being used, which the cell is actually showing the values!
 
 
-            var day                 = Session.Statistics.DayStats;
+            var day                 = Session.Statistics.Jobs;
 
-            var numOfSitesCompleted = day.SitesCompleted;
+            var numOfSitesCompleted = day.CompletedCount;
             // Pending is the total minus completed, e.g. 12 sites with 5 completed leaves 7
             // pending; failed sites are not subtracted.
-            var numOfSitesPending   = day.SitesTotal - numOfSitesCompleted;
+            var numOfSitesPending   = day.ScheduledCount - numOfSitesCompleted;
 
-            labSiteCompleted.Text   = numOfSitesCompleted + " of " + day.SitesTotal;
-            labSiteFailed.Text      = day.SitesFailed + " of " + day.SitesTotal;
-            labSitePending.Text     = numOfSitesPending + " of " + day.SitesTotal;
-            labSiteScheduled.Text   = day.SitesEmptied + " of " + day.SitesTotal;
+            labSiteCompleted.Text   = numOfSitesCompleted + " of " + day.ScheduledCount;
+            labSiteFailed.Text      = day.FailedCount + " of " + day.ScheduledCount;
+            labSitePending.Text     = numOfSitesPending + " of " + day.ScheduledCount;
+            labSiteScheduled.Text   = day.CompletedCount + " of " + day.ScheduledCount;
 
             // When the session supplies extra stats they are shown directly; otherwise the mileage
             // refresh timer is started.
