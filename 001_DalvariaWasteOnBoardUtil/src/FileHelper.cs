@@ -7,7 +7,7 @@ namespace Dalvaria.WasteOnBoard.Util
     /// <summary>
     /// File and directory cleanup helpers.
     /// </summary>
-    public static class FileHelper
+    public static partial class FileHelper
     {
         private const string LogSource = "FileHelper";
         /// <summary>
@@ -71,6 +71,13 @@ namespace Dalvaria.WasteOnBoard.Util
             {
                 set { _bytesOfDeletedFiles = value;}
             }
+
+            public int FoundFile { get; set; }
+            public int FoundFolder { get; set; }
+            public int DeletedFile { get; set; }
+            public int DeletedFolder { get; set; }
+            public int NotDeletedFile { get; set; }
+            public int NotDeletedFolder { get; set; }
         }
 
         /// <summary>

@@ -1837,6 +1837,21 @@ namespace Dalvaria.WasteOnBoard.Model
         /// <summary>The figures the session keeps itself: tipped weight, fuel stops and tip visits.</summary>
         public AdditionalStatsInformation AdditionalStatsInformation { get { return new AdditionalStatsInformation(this); } }
 
+        /// <summary>True while the log-off runs from the end checklist.</summary>
+        public bool LogingOutFowChecklist { get; set; }
+
+        /// <summary>The vehicle's odometer is read at the start when manual readings are on and the start reading is not switched off.</summary>
+        public bool VehicleHasStartOdoMeter()
+        {
+            return Configuration != null && Configuration.EnableManualOdometer && !Configuration.DisableStartOdoMeter;
+        }
+
+        /// <summary>The vehicle's odometer is read at the end when manual readings are on.</summary>
+        public bool VehicleHasEndOdoMeter()
+        {
+            return Configuration != null && Configuration.EnableManualOdometer;
+        }
+
         /// <summary>The job a team member is assigned to; the team screen clears the co-drivers' ones.</summary>
         public Job ActiveAssignment { get; set; }
 

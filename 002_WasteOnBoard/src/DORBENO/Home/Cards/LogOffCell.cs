@@ -95,7 +95,7 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 
             try
             {
-                session.UpdateOdoMeter(odoMeter);
+                session.CurrentOdoMeter = odoMeter;
                 UIViewController logOffController;
                 // With an end odometer the controller is created with 1, otherwise with 4; both
                 // then run PerformLastCheck and log off with the matching flag.
@@ -120,7 +120,7 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 
         void HandleBtnLogoffClicked(object sender, EventArgs e)
         {
-            StartLogOff(AppDelegateCommon.SharedInstance.Session.LastOdoMeter);
+            StartLogOff(AppDelegateCommon.SharedInstance.Session.CurrentOdoMeter);
         }
 
         void ShowLogOffController()
@@ -129,7 +129,7 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 
         void PerformLogoff(bool anyFinishedJobs)
         {
-            ConfirmAndLogOff(this.Session.LastOdoMeter);
+            ConfirmAndLogOff(this.Session.CurrentOdoMeter);
         }
 
         void ConfirmAndLogOff(int odometer)
@@ -145,7 +145,7 @@ namespace WasteOnBoard.DORBENO.Home.Cards
         {
             new VIRController(AppDelegateCommon.SharedInstance.Session.Jobs, odometer =>
               {
-                  AppDelegateCommon.SharedInstance.Session.UpdateOdoMeter(odometer);
+                  AppDelegateCommon.SharedInstance.Session.CurrentOdoMeter = odometer;
 
                   var checklist = new LoginChecklistController(vir => { }, onValid);
                   ShowLogOff(checklist);
