@@ -32,5 +32,11 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
     	{ 
       		get; private set;
     	}
+
+    	/// <summary>The break the driver is picked for.</summary>
+    	public DriverBreak DriverBreak { get; set; }
+
+    	/// <summary>Where the picked driver accepts the break.</summary>
+    	public Uri UriAcceptDriver { get; set; }
 	}
 }

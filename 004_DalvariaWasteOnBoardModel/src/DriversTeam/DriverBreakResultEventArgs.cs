@@ -25,5 +25,8 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
     	{
       		get; private set;
     	}
+
+    	/// <summary>The break as registered, with the back office's error if it was refused.</summary>
+    	public DriverBreak DriverBreak { get; set; }
 	}
 }

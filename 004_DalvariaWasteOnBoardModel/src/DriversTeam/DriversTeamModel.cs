@@ -7,7 +7,7 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
     #region Drivers Team
 
     [Serializable]
-    public class DriversTeamModel
+    public partial class DriversTeamModel
 	{
 		/// <summary>
 		/// The team has at most this many co-drivers beside the current driver.

@@ -20,5 +20,8 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
     	{
       		get; private set;
     	}
+
+    	/// <summary>The team break, with the back office's error if it was refused.</summary>
+    	public TeamBreak TeamBreak { get; set; }
 	}
 }

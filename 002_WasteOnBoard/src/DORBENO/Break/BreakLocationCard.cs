@@ -74,7 +74,7 @@ public UIView CardView
 }
 
         #endregion
-        private void UpdateView()
+        internal void UpdateView()
         {
         }
         #pragma warning disable 169

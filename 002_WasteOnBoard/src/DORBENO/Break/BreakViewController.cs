@@ -5,6 +5,7 @@ using System.Linq;
 using System.Resources;
 using BigTed;
 using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Util;
 using Dalvaria.WasteOnBoard.Model.DriversTeam;
 using Dalvaria.WasteOnBoard.UILib;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
@@ -41,6 +42,7 @@ namespace WasteOnBoard.DORBENO.Break
         private Action<bool> _enableList;
         private readonly Object _syncRoot;
         public int NumberOfResponsesReceived { get; private set; }
+        private DriversTeamModel DriversTeamModel { get; set; }
         private readonly bool _centered;
         private NSTimer _timer;
 
@@ -61,6 +63,7 @@ namespace WasteOnBoard.DORBENO.Break
         /// </summary>
         private BreakViewController(DriversTeamModel model, bool center = false)
         {
+            DriversTeamModel = model;
             //Initialise
             _centered = center;
             _syncRoot = new Object();
@@ -204,16 +207,16 @@ namespace WasteOnBoard.DORBENO.Break
             if (started)
             {
                 DriverBreakCard card;
-                if (driver != null && _driverBreakCards.TryGetValue(driver.Position, out card))
-                    card.SelectCard();
+                if (driver != null && _driverBreakCards.TryGetValue(driver.DriverSequenceNumber, out card))
+                    card.UpdateSelected(Driver.DriverActivity.InBreak);
             }
             else
             {
                 if (driver != null)
                 {
                     DriverBreakCard card;
-                    if (_driverBreakCards.TryGetValue(driver.Position, out card))
-                        card.UnSelectCard();
+                    if (_driverBreakCards.TryGetValue(driver.DriverSequenceNumber, out card))
+                        card.UpdateSelected(Driver.DriverActivity.Working);
                 }
 
             }
@@ -228,7 +231,7 @@ namespace WasteOnBoard.DORBENO.Break
             if (_cardViews != null)
             {
                 foreach (var view in _cardViews)
-                    RemoveCard(view);
+                    RemoveCardSafely(view);
                 _cardViews = null;
             }
         }
@@ -300,17 +303,17 @@ namespace WasteOnBoard.DORBENO.Break
             {
                 CleanDriverCards();
 
-                foreach (var driver in DriversTeamModel.Team.Drivers.OrderBy(driver => driver.Position))
+                foreach (var driver in DriversTeamModel.ValidDrivers.OrderBy(driver => driver.DriverSequenceNumber))
                 {
                     // A driver with no register entry gets a card with a null break result.
-                    var breakResult = DriversTeamModel.DriverBreaksRegister.ContainsKey(driver.Position)
-                                          ? DriversTeamModel.DriverBreaksRegister[driver.Position]
+                    var breakResult = DriversTeamModel.DriverBreaksRegister.ContainsKey(driver.DriverSequenceNumber)
+                                          ? DriversTeamModel.DriverBreaksRegister[driver.DriverSequenceNumber]
                                           : null;
 
-                    var card = new DriverBreakCard(breakResult, DriversTeamModel,driver.Position.ToString(), driver.Name, driver.EmployeeId, driver.BreakId);
+                    var card = new DriverBreakCard(driver, DriversTeamModel) { BreakResult = breakResult };
 
                     AddCardSafely(card.View);
-                    _driverBreakCards.Add(driver.Position, card);
+                    _driverBreakCards.Add(driver.DriverSequenceNumber, card);
                 }
 
                 _locationCard = new BreakLocationCard(DriversTeamModel);
@@ -327,9 +330,9 @@ namespace WasteOnBoard.DORBENO.Break
                     BTProgressHUD.ShowSuccessWithStatus("Success!", 2);
                 }
 
-                if (DriversTeamModel.Team != null)
+                if (DriversTeamModel != null)
                 {
-                    DriversTeamModel.Team.CurrentDriverSelected += OnCurrentDriverSelected;
+                    DriversTeamModel.DriverBreakStarting += OnCurrentDriverSelected;
                 }
 
                 UpdateEnableList();
@@ -351,7 +354,7 @@ namespace WasteOnBoard.DORBENO.Break
                 case TeamRoleId.Vehicle:
                 case TeamRoleId.Scanner:
                 case null:
-                    if ((DriversTeamModel.DriverBreaksRegister.Count == DriversTeamModel.Team.Drivers.Count)
+                    if ((DriversTeamModel.DriverBreaksRegister.Count == DriversTeamModel.ValidDrivers.Count)
                     &&(DriversTeamModel.DriverBreaksRegister.Values.All(
                                 x => x != null && x.State == DriverBreakState.Finished)))
                     {
@@ -384,8 +387,8 @@ namespace WasteOnBoard.DORBENO.Break
         private void UpdateView(bool fromDidload)
         {
             if (_locationCard != null)
-                _locationCard.UpdateView(fromDidload);
-            base.UpdateView();
+                _locationCard.UpdateView();
+            View.SetNeedsLayout();
         }
 
         #endregion
@@ -403,7 +406,7 @@ namespace WasteOnBoard.DORBENO.Break
             {
                 var pe = e as PropertyChangedEventArgs;
                 if (pe.PropertyName.Equals("CurrentLocation"))
-                    _locationCard.UpdateView(true);
+                    _locationCard.UpdateView();
             }
         }
 
@@ -413,22 +416,22 @@ namespace WasteOnBoard.DORBENO.Break
         /// </summary>
         private void OnCurrentDriverSelected(object sender, DriverBreakEventArgs e)
         {
-            var driverCar4 = this.DriversTeamModel.GetDriverCard(4);
+            var driverCar4 = this.DriversTeamModel.ValidDrivers.FirstOrDefault(d => d.DriverSequenceNumber == 4);
             DriverBreakCard driverBreakCard;
             if (e != null && e.DriverBreak != null && e.DriverBreak.Driver != null)
             {
-                Log.Write(driverCar4, "InitCards PCD new AS " + DateTime.UtcNow.ToString(),0);
-                _driverBreakCards.TryGetValue(e.DriverBreak.Driver.Position, out driverBreakCard);
+                Logger.Debug("StartBreakViewController", "InitCards PCD new AS " + DateTime.UtcNow.ToString() + " " + (driverCar4 != null ? driverCar4.Name : string.Empty));
+                _driverBreakCards.TryGetValue(e.DriverBreak.Driver.DriverSequenceNumber, out driverBreakCard);
                 if (driverBreakCard != null)
                 {
-                    Log.Write(driverCar4, "InitCards PCD new AS Driver Break Card UriAcceptDriver assign " + DateTime.UtcNow.ToString(), 0);
+                    Logger.Debug("StartBreakViewController", "InitCards PCD new AS Driver Break Card UriAcceptDriver assign " + DateTime.UtcNow.ToString() + " " + (driverCar4 != null ? driverCar4.Name : string.Empty));
                     driverBreakCard.UriAcceptDriver = e.UriAcceptDriver;
                 }
-                _driverBreakCards.TryGetValue(DriversTeamModel.DriverBreaksCurrent.First().Driver.Position, out driverBreakCard);
+                _driverBreakCards.TryGetValue(DriversTeamModel.DriverBreaksCurrent.First().Driver.DriverSequenceNumber, out driverBreakCard);
                 if (driverBreakCard != null)
                 {
-                    Log.Write(driverCar4, "InitCards remove queue host " + DateTime.UtcNow.ToString(), 0);
-                    driverBreakCard.UpdateView();
+                    Logger.Debug("StartBreakViewController", "InitCards remove queue host " + DateTime.UtcNow.ToString() + " " + (driverCar4 != null ? driverCar4.Name : string.Empty));
+                    driverBreakCard.UpdateDuration();
                 }
 
             }
@@ -473,7 +476,7 @@ namespace WasteOnBoard.DORBENO.Break
         private void UpdateDriverCardsForDuration()
         {
             foreach (var driverCard in _driverBreakCards.Select(c => c.Value))
-                driverCard.UpdateView();
+                driverCard.UpdateDuration();
         }
 
         /// <summary>

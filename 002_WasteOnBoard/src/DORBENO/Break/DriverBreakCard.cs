@@ -10,7 +10,7 @@ using CoreGraphics;
 namespace WasteOnBoard.DORBENO.Break
 {
     [Register("DriverBreakCard")]
-    public class DriverBreakCard : UIViewController, ICardItem
+    public partial class DriverBreakCard : UIViewController, ICardItem
     {
         private readonly Driver _driver;
         private EventHandler<DriverBreakEventArgs> _onDriverChange;
