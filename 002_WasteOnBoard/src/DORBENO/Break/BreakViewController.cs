@@ -22,7 +22,7 @@ namespace WasteOnBoard.DORBENO.Break
     /// second while the screen is visible.
     /// </summary>
     [Register("StartBreakViewController")]
-    public class BreakViewController : UICardsDetailViewController
+    public partial class BreakViewController : UICardsDetailViewController
     {
 
         /// <summary>
