@@ -555,7 +555,7 @@ namespace WasteOnBoard.DORBENO.Home
         #region LogOff
 
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity")]
-        void alert_Clicked(object sender, UIButtonEventArgs e, FileHelper fh)
+        void alert_Clicked(object sender, UIButtonEventArgs e, FileHelper.LogFiles fh)
         {
             if (e == null || e.ButtonIndex != -69)
                 return;
