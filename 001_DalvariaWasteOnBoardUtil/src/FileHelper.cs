@@ -8,7 +8,7 @@ namespace Dalvaria.WasteOnBoard.Util
     /// <summary>
     /// File and directory cleanup helpers.
     /// </summary>
-    public static class FileHelper
+    public static partial class FileHelper
     {
         private const string LogSource = "FileHelper";
         /// <summary>
@@ -116,6 +116,13 @@ namespace Dalvaria.WasteOnBoard.Util
                 get { return _bytesOfDeletedFiles; }
                 set { _bytesOfDeletedFiles = value;}
             }
+
+            public int FoundFile { get; set; }
+            public int FoundFolder { get; set; }
+            public int DeletedFile { get; set; }
+            public int DeletedFolder { get; set; }
+            public int NotDeletedFile { get; set; }
+            public int NotDeletedFolder { get; set; }
         }
 
         /// <summary>
