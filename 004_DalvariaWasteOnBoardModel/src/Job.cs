@@ -1683,6 +1683,11 @@ namespace Dalvaria.WasteOnBoard.Model
         #endregion
 
         #region Instructions
+        /// <summary>
+        /// The answers to the job's compliance instructions; null until one is set.
+        /// </summary>
+        public Dalvaria.WasteOnBoard.Model.Instruction.InstructionResultSummaryTicket InstructionResultSummaryTicket { get; set; }
+
         Dalvaria.WasteOnBoard.Model.Instruction.InstructionCollection _instructions;
         [XmlIgnore]
         public Dalvaria.WasteOnBoard.Model.Instruction.InstructionCollection Instructions

@@ -178,15 +178,9 @@ namespace WasteOnBoard.JobDetail
 			var tableView = view as UITableView;
 			// Expects the table's delegate to be a UIViewController, so that its navigation
 			// controller can be reached.
-			var nav = ((UIViewController)tableView.Delegate).NavigationController;
+			var nav = ((UIViewController)(object)tableView.Delegate).NavigationController;
 			
-			ServiceLocator
-					.Current
-					.LightTask<List<TruckGroup>>
-					.CreateTask(() => ServiceLocator.Current.Get<FleetManager>().GetTrucksInGroups())
-					.LogTaskCancellationAs(LogSource)
-					.LogTaskFaultAs(LogSource)
-					.ContinueInUIThread(x => OnGetTrucksInGroupsCompleted(x.Result, x.IsFaulted ? x.Exception.Flatten().ToString() : null));
+			AppDelegateCommon.SharedInstance.Session.GetTrucksInGroupsAsync(true, OnGetTrucksInGroupsCompleted);
 		}
 
 		private void OnGetTrucksInGroupsCompleted(List<TruckGroup> trucks, string error)

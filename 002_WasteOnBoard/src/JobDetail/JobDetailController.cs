@@ -10,6 +10,7 @@ using Dalvaria.WasteOnBoard.Model.Bulk;
 using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
 using Dalvaria.WasteOnBoard.Model.EBA;
 using Dalvaria.WasteOnBoard.Model.Gully;
+using Dalvaria.WasteOnBoard.Model.Instruction;
 using Dalvaria.WasteOnBoard.Util.WeighingDevice;
 using Dalvaria.WasteOnBoard.Model.WasteDisposal;
 using Dalvaria.WasteOnBoard.Util;

@@ -71,6 +71,19 @@ namespace Dalvaria.WasteOnBoard.Model.Instruction
 		public int InstructionId {get {return _instructionId;} set {_instructionId = value;}}
 
 		/// <summary>
+		/// A compliance instruction's bin, compliance id, directions of use and whether it may be answered.
+		/// </summary>
+		public int BinId { get; set; }
+
+		public int ComplianceId { get; set; }
+
+		public string DirectionOfUse { get; set; }
+
+		public string InitialDirectionOfUse { get; set; }
+
+		public bool IsReadOnly { get; set; }
+
+		/// <summary>
 		/// The instruction file this instruction was read from; it identifies the instruction.
 		/// </summary>
 		public string FileName { get; set; }

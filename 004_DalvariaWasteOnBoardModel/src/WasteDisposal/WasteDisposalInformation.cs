@@ -149,6 +149,11 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
         }
 
         /// <summary>
+        /// The job whose waste this record is about, when tipping at job level.
+        /// </summary>
+        public Job Job { get; set; }
+
+        /// <summary>
         /// Read-only and nullable, so the weight may be absent; it should be treated as unknown
         /// when no weight has been recorded.
         /// </summary>
