@@ -111,7 +111,16 @@ namespace WasteOnBoard
 			get { return _session; }
 			set
 			{
+				if (_session != null) {
+					_session.StatusUpdated -= SessionStatusUpdated;
+					_session.JobRemoteUpdateRequested -= HandleSessionJobRemoteUpdateRequested;
+				}
 				_session = value;
+				if (_session != null) {
+					_session.StatusUpdated += SessionStatusUpdated;
+					_session.JobRemoteUpdateRequested += HandleSessionJobRemoteUpdateRequested;
+				}
+				OnSessionChanged ();
 			}
 		}
 

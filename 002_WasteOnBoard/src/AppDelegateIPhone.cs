@@ -312,12 +312,12 @@ namespace WasteOnBoard
             {
                 m_wasteDisposalDetailViewController.PopViewControllerAnimated(true);
                 ShowReorderBinsForContainerExchange(
-                     Repository.GetJobById(information.BinLists.Job.Id).LastExcPosition, information);
+                     DisposalJob(information).LastExcPosition, information);
 
                 // The disposal goes one place after the job's last exchange position, e.g. last 4
                 // gives 5.
-                information.WasteDisposal.JobPosition = information.BinLists.Job.LastExcPosition + 1;
-                ReportService.LogContainerExchangeCode(information.WasteDisposal);
+                information.JobPosition = DisposalJob(information).LastExcPosition + 1;
+                LogContainerExchangeCode(information);
                 if (back != null)
                 {
                     back();
@@ -335,7 +335,7 @@ namespace WasteOnBoard
                 
                 // Reads m_jobDetailViewController, which this class does not set here; if it is
                 // still null this throws before the pop.
-                Console.Write(m_jobDetailViewController.Controllers.ToString());
+                Console.Write(m_jobDetailViewController.ChildViewControllers.ToString());
                 m_wasteDisposalDetailViewController.NavigationController.PopViewControllerAnimated(true);
                 var alert = UIAlertController.Create("Reorder positions?",
                                                      "Do you want to reorder the bins and probe exchange positions?",
@@ -344,13 +344,12 @@ namespace WasteOnBoard
                 alert.AddAction(UIAlertAction.Create("No", UIAlertActionStyle.Cancel, null));
                 alert.AddAction(UIAlertAction.Create("Yes", UIAlertActionStyle.Destructive, _ =>
                 {
-					// The information dialog is given 45 and false as shown.
-					InformationDialog.PopupInformationDialog(" ...reordering steps", "Just a quick rearrange of the bins and probe exchange positions... \n Press OK when finished", 45, false);
+					ShowAlert(" ...reordering steps", "Just a quick rearrange of the bins and probe exchange positions... \n Press OK when finished", AlertViewModel.DefaultOkText);
                     ShowReorderBinsForContainerExchange(
-                        Repository.GetJobById(information.BinLists.Job.Id).LastExcPosition, information);
+                        DisposalJob(information).LastExcPosition, information);
 
-                    information.WasteDisposal.JobPosition = information.BinLists.Job.LastExcPosition + 1;
-                    ReportService.LogContainerExchangeCode(information.WasteDisposal);
+                    information.JobPosition = DisposalJob(information).LastExcPosition + 1;
+                    LogContainerExchangeCode(information);
 					if (back != null)
 					{
 						back();
@@ -360,7 +359,32 @@ namespace WasteOnBoard
                 PresentViewController(alert, true, null);
             };
 			m_wasteDisposalDetailViewController.NavigationItem.LeftBarButtonItem = new UIBarButtonItem(backButton);
-            m_wasteDisposalDetailViewController.Load(information.WasteDisposal);
+            m_wasteDisposalDetailViewController.Load(information);
+        }
+
+        /// <summary>
+        /// The job the disposal was made for, the first selected one of its list, as the session
+        /// holds it now.
+        /// </summary>
+        Dalvaria.WasteOnBoard.Model.Job DisposalJob(Dalvaria.WasteOnBoard.Model.WasteDisposal.WasteDisposalInformation information)
+        {
+            var jobNumber = information.WasteDisposalJobList.First(j => j.IsSelected).Job.JobNumber;
+            return session.Jobs.First(j => j.JobNumber == jobNumber);
+        }
+
+        /// <summary>
+        /// Opens the bins tab, where the driver rearranges the bins after the job's last exchange.
+        /// </summary>
+        void ShowReorderBinsForContainerExchange(int lastExcPosition, Dalvaria.WasteOnBoard.Model.WasteDisposal.WasteDisposalInformation information)
+        {
+            Logger.Info(LogSource, "Reorder bins after exchange position {0} at {1}", lastExcPosition, information.WasteDisposalLocation?.Name);
+            m_binsNavigationController.PopToRootViewController(false);
+            m_mainController.SelectedViewController = m_binsNavigationController;
+        }
+
+        void LogContainerExchangeCode(Dalvaria.WasteOnBoard.Model.WasteDisposal.WasteDisposalInformation information)
+        {
+            Logger.Info(LogSource, "Disposal at {0} takes exchange position {1}", information.WasteDisposalLocation?.Name, information.JobPosition);
         }
 
 

@@ -127,6 +127,13 @@ namespace WasteOnBoard
         void HandleTouchUpInsideBtnRecoverData (object sender, EventArgs args) { }
 
         /// <summary>
+        /// The saved session is gone, so the button that recovers it is hidden.
+        /// </summary>
+        public void DisableRecover () {
+            this.btnRecoverData.Hidden = true;
+        }
+
+        /// <summary>
         /// Only the checklist panel stays visible; the content and status panels are hidden.
         /// </summary>
         void HandleTouchUpInsideBtnChecklist (object sender, EventArgs args) {

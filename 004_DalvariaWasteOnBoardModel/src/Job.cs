@@ -1591,6 +1591,15 @@ namespace Dalvaria.WasteOnBoard.Model
         {
             set { IPropEqualCheckUpdateExt(ref m_containerExchanges, value, "ContainerExchanges"); }
         }
+
+        /// <summary>
+        /// Position of the job's last container exchange, counted from 1; 0 when it has none.
+        /// </summary>
+        [XmlIgnore]
+        public int LastExcPosition
+        {
+            get { return m_containerExchanges?.Count ?? 0; }
+        }
         #endregion
 
         #region JobAddress

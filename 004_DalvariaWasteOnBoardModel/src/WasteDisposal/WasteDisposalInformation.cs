@@ -192,10 +192,20 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
         /// </summary>
         public List<WasteDisposalJob> WasteDisposalJobList
         {
+            get
+            {
+                return _wasteDisposalJobList;
+            }
             set
             {
+                _wasteDisposalJobList = value;
             }
         }
+
+        /// <summary>
+        /// Position of this disposal among the container exchanges of its job
+        /// </summary>
+        public int JobPosition { get; set; }
 
         /// <summary>
         /// list of routes accompanied with this disposal during a Route Disposal operation
