@@ -100,6 +100,15 @@ namespace Dalvaria.WasteOnBoard.Model
         {
             get; set;
         }
+        /// <summary>
+        /// When the driver started and finished the route; null until then.
+        /// </summary>
+        public DateTime? StartTime { get; set; }
+        public DateTime? EndTime { get; set; }
+        /// <summary>
+        /// The tip site the route shows, looked up from its tip sites.
+        /// </summary>
+        public TipSite TipSite { get; set; }
         public DateTime? StartTimeEvacuation
         {
             get; set;

@@ -805,6 +805,11 @@ namespace Dalvaria.WasteOnBoard.Model
             get { return m_routes; }
         }
 
+        /// <summary>
+        /// The day's trip; its RouteType tells normal ("N"), self-service ("S") and household ("H") routes apart.
+        /// </summary>
+        public Trip Trip { get; } = new Trip();
+
 
         public BinManager BinManager
         {

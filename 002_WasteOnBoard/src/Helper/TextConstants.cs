@@ -14,11 +14,15 @@ namespace WasteOnBoard
 		{
 			public const string Cancel = "Cancel";
 			public const string Done = "Done";
+			public const string GpsAlreadyMove = "The truck is moving. Continue anyway?";
 			public const string New = "New";
+			public const string No = "No";
 			public const string No_ClientNumber = "No client number";
 			public const string No_Name = "No name";
 			public const string Pending = "Pending";
 			public const string Truck = "Truck";
+			public const string Warning = "Warning";
+			public const string Yes = "Yes";
 		}
 
 		public static string GetText(string key)

@@ -96,14 +96,14 @@ namespace WasteOnBoard.RouteDetail
 			}
 			// Same split rule as the home card: "12 - North" gives "12" and "North". Throws if
 			// Description is null.
-			if (Route.Description.Length > 0)
+			if (Route.DisplayName.Length > 0)
 			{
-				var parts = Route.Description.Split(new[] { '-' }, 2);
+				var parts = Route.DisplayName.Split(new[] { '-' }, 2);
 
 				if (parts.Length == 1 || parts[0].Trim().Length == 0)
 				{
 					lblRouteNumber.Text = string.Empty;
-					lblRouteDescription.Text = Route.Description;
+					lblRouteDescription.Text = Route.DisplayName;
 				}
 				else
 				{
@@ -276,12 +276,11 @@ namespace WasteOnBoard.RouteDetail
 			else 
 			{
 
-				if (AppData.Current != null
-					&& AppData.Current.GPS != null && AppData.Current.GPS.IsMoving == true)
+				if (Device.LocationProvider != null && !Device.LocationProvider.IsStopped)
 				{
-					this.Confirm(Mrl.Warning, Mrl.GpsAlreadyMove, title =>
+					this.Confirm(TextConstants.Label.Warning, TextConstants.Label.GpsAlreadyMove, title =>
 					{
-						if (title == Mrl.Yes)
+						if (title == TextConstants.Label.Yes)
 						{
 							GotoPreview();
 						}

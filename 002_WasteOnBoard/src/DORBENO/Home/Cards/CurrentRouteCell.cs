@@ -63,11 +63,11 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 	    {
 			// While the GPS reports movement, the driver has to confirm before the screen is
 			// opened; any answer other than Yes leaves things as they are.
-			if (AppData.Current.GPS.IsMoving == true) 
+			if (Device.LocationProvider != null && !Device.LocationProvider.IsStopped) 
 			{
-				this.Confirm (Mrl.Warning, Mrl.GpsAlreadyMove , title =>
+				this.Confirm (TextConstants.Label.Warning, TextConstants.Label.GpsAlreadyMove , title =>
 					{
-						if (title == Mrl.Yes)
+						if (title == TextConstants.Label.Yes)
 						{
 							// For route type "N" the first route is preselected. For any other
 							// type no route is passed and the detail screen decides.
@@ -120,7 +120,7 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 				_lblRouteNr.Text = string.Empty;
 				_lblRouteDescription.Text = string.Empty;
 				_lblTitle.Text =  session.Routes.FirstOrDefault(r => r.StartTime.HasValue && !r.EndTime.HasValue)
-						.Do(r => r.SelfService.Title) ?? session.Routes.Count + " sites";
+						?.DisplayName ?? session.Routes.Count + " sites";
 				return;
 			}
 

@@ -1,0 +1,13 @@
+namespace Dalvaria.WasteOnBoard.Model
+{
+	/// <summary>
+	/// The driver's trip of the day.
+	/// </summary>
+	public class Trip
+	{
+		/// <summary>
+		/// "N" normal, "S" self-service or "H" household routes.
+		/// </summary>
+		public string RouteType { get; set; }
+	}
+}
