@@ -2090,6 +2090,24 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public bool VirCompleted { get { return this._virCompleted; } set { this._virCompleted = value; } }
 
+        /// <summary>The vehicle inspection is done with the given odometer reading.</summary>
+        public void CompleteVehicleInspection(int odometer)
+        {
+            CurrentOdoMeter = odometer;
+            _virCompleted = true;
+        }
+
+        /// <summary>The start odometer takes the reading while no job has been completed or failed yet.</summary>
+        public void UpdateStartOdometerOnZeroStops(int odometer)
+        {
+            if (!m_jobs.Any(j => j.JobStatus == JobStatus.Completed || j.JobStatus == JobStatus.Failed))
+                StartOdometer = odometer;
+        }
+
+        /// <summary>True while the home screen is to open the chat message box.</summary>
+        [XmlIgnore]
+        public bool DisplayMsgBox { get; set; }
+
         public bool TeamChecked { set { this._teamChecked = value; } }
 
         public bool FirstTippingEnabled { get; set; }

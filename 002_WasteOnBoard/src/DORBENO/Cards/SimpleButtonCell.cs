@@ -32,6 +32,24 @@ namespace WasteOnBoard.DORBENO.Cards
 		{
 			
 		}
+
+		public SimpleButtonCell ()
+		{
+		}
+
+		public Dalvaria.WasteOnBoard.Model.Session Session { get; set; }
+
+		/// <summary>The button's frame in the card's superview, or the card's own frame while no button is connected.</summary>
+		public CoreGraphics.CGRect ButtonFrame {
+			get { return btn != null ? btn.ConvertRectToView (btn.Bounds, Superview) : Frame; }
+		}
+
+		/// <summary>Taps reach the card only while it is enabled.</summary>
+		public void EnableCell (bool enable)
+		{
+			UserInteractionEnabled = enable;
+			ButtonEnabled = enable;
+		}
 		
 		
 		[Outlet]

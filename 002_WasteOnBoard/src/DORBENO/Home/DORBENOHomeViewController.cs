@@ -157,10 +157,10 @@ namespace WasteOnBoard.DORBENO.Home
         {
             // Only the text before the first space is kept; a name with no space is left as it is,
             // and a null name throws.
-            string road = s.LastActivityInfo.Snapshot.LoginContact;
+            string road = s.LoginInfo.DriverName;
             var spaceIndex = road.IndexOf(" ");
             if (spaceIndex >= 0)
-                s.LastActivityInfo.Snapshot.LoginContact = road.Remove(spaceIndex);
+                s.LoginInfo.DriverName = road.Remove(spaceIndex);
         }
 
         void UpdateNavBarWithConnectionState(UIColor color)
@@ -201,7 +201,7 @@ namespace WasteOnBoard.DORBENO.Home
                 catch (Exception ex)
                 {
                     InstructionActions.ShowGenericExceptionError();
-                    Logger.WriteError("Downloading document on Home screen", ex.StackTrace);
+                    Logger.Error("Downloading document on Home screen", ex.StackTrace);
                 }
             }
         }
@@ -217,7 +217,7 @@ namespace WasteOnBoard.DORBENO.Home
             
             // When the session asks for the chat message box, the chat view opens and the document
             // download is skipped.
-            if (ApplicationContext.Current.Session.DisplayMsgBox ==ChatController.DisplayMessageBox )
+            if (ApplicationContext.Current.Session.DisplayMsgBox)
                 this.OnChatCellClick();
             else
             {
@@ -263,7 +263,7 @@ namespace WasteOnBoard.DORBENO.Home
                         // reading is saved once more.
                         if (Session.VehicleHasStartOdoMeter())
                         {
-                            new VirStartOdometerController(x => RemoveViewController(), odo)
+                            new VirStartOdometerController(x => DismissViewController(true, null), odo)
                             { 
                                 OnCompleted_NavigateToNextPage = x => 
                                 {
@@ -315,7 +315,7 @@ namespace WasteOnBoard.DORBENO.Home
             EnableAutoLock(false);
             // No null check here, unlike DispositHandler, so a selected controller must exist.
             ControllerExtensions.SelectedController.EnableAutoLock(false);
-            if (!ApplicationContext.Current.Session.LastJob.VehicleInspection)
+            if (!ApplicationContext.Current.Session.VirCompleted)
                 VirHandler();
             else
                 StartBreak();
@@ -325,8 +325,8 @@ namespace WasteOnBoard.DORBENO.Home
         {
             ApplicationContext.Current.Logger.WriteVerbose("Clicked on the MSG CELL", LogSource);
 
-            var chatVC = new ChatController(this.Session, HandleDriverMessageCollectionUpdated, Pop_Back_To_Previous_VC);
-            this.ChangeDetails(chatVC.ChatView);
+            var chatVC = new Chat.ChatViewController { Session = this.Session };
+            this.ChangeDetails(chatVC);
             BackPress = this.OnChatCellClick;
         }
 
@@ -471,13 +471,13 @@ namespace WasteOnBoard.DORBENO.Home
         void HandleDriverMessageCollectionUpdated(object sender, CollectionUpdatedArgs e)
         {
 
-            if (sender is ChatController)
+            if (sender is Chat.ChatViewController)
                 this.InvokeOnMainThread(() => _chatcell.UpdateView());
         }
 
         void HandleRouteInfo(object sender, EventArgs e)
         {
-            Session.CheckForRouteInfo();
+            Session.UpdateRouteInfo();
             UpdateView();
         }
 
@@ -498,7 +498,7 @@ namespace WasteOnBoard.DORBENO.Home
                 return;
             
             // The path goes up one level from the current directory into Documents.
-            var fileDirPath = Path.Combine(Directory.GetCurrentDirectory(), "..", "Documents", session.DataPath);
+            var fileDirPath = Path.Combine(Directory.GetCurrentDirectory(), "..", "Documents", session.Key);
             if (!Directory.Exists(fileDirPath))
             {
                 ApplicationContext.Current.Logger.Write("Removing a session folder, but it does not exist: " + fileDirPath, DORBENOMachine.LogUploaderSource);

@@ -51,7 +51,7 @@ namespace WasteOnBoard.DORBENO
 			NavigationItem.RightBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Done, (sender, e) => Complete ());
 		}
 
-		public void Complete ()
+		public virtual void Complete ()
 		{
 			if (PresentingViewController != null)
 				DismissViewController (true, null);

@@ -50,6 +50,12 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 		{
 		}
 
+		public ShiftInformationCell ()
+		{
+		}
+
+		public Session Session { get; set; }
+
 
 		public override void AwakeFromNib ()
 		{

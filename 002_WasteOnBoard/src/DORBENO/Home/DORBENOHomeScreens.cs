@@ -1,0 +1,120 @@
+using System;
+using System.Linq;
+using UIKit;
+using Dalvaria.WasteOnBoard.Model;
+using WasteOnBoard.DORBENO.Team;
+using WasteOnBoard.UIViewControllers;
+
+namespace WasteOnBoard.DORBENO.Home
+{
+	/// <summary>
+	/// The team of the current session, shown in the home screen's popover.
+	/// </summary>
+	public class TeamInfoPopUp : TeamController
+	{
+		public TeamInfoPopUp () : base (AppDelegateCommon.SharedInstance.Session.DriversTeam)
+		{
+		}
+
+		public Session Session { get; set; }
+
+		/// <summary>The screen that opened the popover.</summary>
+		public UIViewController Controller { get; set; }
+	}
+
+	/// <summary>
+	/// The waste disposal of the route: the disposal detail of the current session.
+	/// </summary>
+	public class DispositionController : WasteDisposalDetail.WasteDisposalDetailViewController
+	{
+		public DispositionController (Route route)
+		{
+			Route = route;
+			Load (new Dalvaria.WasteOnBoard.Model.WasteDisposal.WasteDisposalInformation (AppDelegateCommon.SharedInstance.Session));
+		}
+
+		public Route Route { get; private set; }
+	}
+
+	/// <summary>
+	/// The odometer entry of the vehicle inspection; once it is done the next page is opened.
+	/// </summary>
+	public class VirOdometerController : MyBaseControllerViewController<int>
+	{
+		const int OdometerEntry = 1;
+
+		public VirOdometerController (Action<int> onCompleted) : this (OdometerEntry, onCompleted)
+		{
+		}
+
+		protected VirOdometerController (int controllerType, Action<int> onCompleted) : base (controllerType, onCompleted)
+		{
+		}
+
+		public Action<int> OnCompleted_NavigateToNextPage;
+
+		public override void Complete ()
+		{
+			base.Complete ();
+			if (OnCompleted_NavigateToNextPage != null)
+				OnCompleted_NavigateToNextPage (Value);
+		}
+
+		public void ShowOnController (UIViewController host)
+		{
+			host.PresentViewController (this, true, null);
+		}
+	}
+
+	/// <summary>The start odometer entry, filled with the reading given.</summary>
+	public class VirStartOdometerController : VirOdometerController
+	{
+		const int StartOdometerEntry = 2;
+
+		public VirStartOdometerController (Action<int> onCompleted, int odometer) : base (StartOdometerEntry, onCompleted)
+		{
+			Value = odometer;
+		}
+	}
+
+	/// <summary>The inspection report (e.g. "VIR/TPR"); it is closed with the odometer reading it was filled with.</summary>
+	public class ReportController : MyBaseControllerViewController<int>
+	{
+		const int ReportEntry = 3;
+
+		public ReportController (string reportName, Session session, Action<int> onCompleted) : base (ReportEntry, onCompleted)
+		{
+			Title = reportName;
+			Value = session.CurrentOdoMeter;
+		}
+	}
+
+	/// <summary>
+	/// Shows the session's inspection items and the odometer reading; Done finishes, Back goes back.
+	/// </summary>
+	public class VisibleInspectionController : UICardsDetailViewController
+	{
+		readonly Session _session;
+		readonly int _odometer;
+
+		public VisibleInspectionController (Session session, int odometer) : base (DefaultCardSpace, "VisibleInspection")
+		{
+			_session = session;
+			_odometer = odometer;
+		}
+
+		public Action Finished;
+		public Action BackButtonPressed;
+
+		public override void ViewDidLoad ()
+		{
+			base.ViewDidLoad ();
+			AddCard (new UILabel { Text = "Odometer: " + _odometer });
+			if (_session.VirReport != null)
+				foreach (var vir in _session.VirReport)
+					AddCard (new UILabel { Text = vir.ToString () });
+			NavigationItem.LeftBarButtonItem = new UIBarButtonItem ("Back", UIBarButtonItemStyle.Plain, (sender, e) => BackButtonPressed ());
+			NavigationItem.RightBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Done, (sender, e) => Finished ());
+		}
+	}
+}

@@ -1,0 +1,15 @@
+// Stands in for Xamarin.iOS UIKit members used by the DORBENO home screen: the idle timer switch
+// and the modal presentation of a view controller. Nothing is drawn.
+namespace UIKit
+{
+	public partial class UIApplication
+	{
+		/// <summary>True keeps the screen from locking; the stand-in keeps what is set.</summary>
+		public bool IdleTimerDisabled { get; set; }
+	}
+
+	public partial class UIViewController
+	{
+		public void PresentModalViewController(UIViewController modalViewController, bool animated) => PresentViewController(modalViewController, animated, null);
+	}
+}
