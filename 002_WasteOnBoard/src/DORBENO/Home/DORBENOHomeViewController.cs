@@ -47,7 +47,7 @@ namespace WasteOnBoard.DORBENO.Home
 
         public DORBENOHomeViewController(Session session)
         {
-            
+            Session = session;
         }
 
         public Action<UIViewController> ChangeDetail;
