@@ -408,6 +408,13 @@ namespace Dalvaria.WasteOnBoard.Model
         /// </summary>
         public string CallInPhone2;
 		#endregion
+
+		#region CallInMobile
+		/// <summary>
+		/// The call-in mobile phone, the number dialled and texted first.
+		/// </summary>
+		public string CallInMobile;
+		#endregion
         public string Dispatched;
 
 		#region CallInPhoneIsValid
@@ -1119,6 +1126,7 @@ namespace Dalvaria.WasteOnBoard.Model
             // The end time is combined with the start time already stored in _calEvt. That means
             // _calEvt must be set first, through ScheduledStartTime, or this throws. An existing
             // EndTime event keeps its type, and any other type becomes Time.
+            get { return _calEvt == null || _calEvt.EndTime == default ? (DateTime?)null : _calEvt.EndTime; }
             set { IPropEqualCheckUpdateExt(ref _calEvt, value is null ? null : new CalendarEvent(_calEvt.Type == CalendarEventType.EndTime ? _calEvt.Type : CalendarEventType.Time, _calEvt.StartTime, value.Value, default), "Calendar"); }
         }
         #endregion

@@ -1,16 +1,20 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
 
 using MonoTouch.Dialog;
 using Foundation;
 using UIKit;
 using CoreGraphics;
 using MessageUI;
+using Artem.Google.Net;
 
 using Dalvaria.WasteOnBoard.UILib;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
 using Dalvaria.WasteOnBoard.Model.Config;
 using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Util;
 
 namespace WasteOnBoard.JobDetail
 {
@@ -187,6 +191,26 @@ namespace WasteOnBoard.JobDetail
 		public GeneralInfoStyle Style { get; set; }
 		#endregion
 
+		// The job shown; its call-in contact fills the contact labels.
+		private Job ContactInfo {
+			get { return m_job; }
+			set {
+				m_job = value;
+				labContactName.Text = value.CallInContact;
+				labContactPhone2.Text = value.CallInPhone2;
+			}
+		}
+		private Job m_job;
+
+		private string Direction { set { labDirection.Text = value; } }
+		private string DocketNum { set { labDocketNum.Text = value; } }
+		private string JobNum { set { labJobNum.Text = value; } }
+		private string AddressLine1 { set { labAddrLine1.Text = value; } }
+		private string LineInfo1 { set { labInfoLine1.Text = value; } }
+		private string LineInfo2 { set { labInfoLine2.Text = value; } }
+		private string LineInfo3 { set { labInfoLine3.Text = value; } }
+		private string LineInfo4 { set { labInfoLine4.Text = value; } }
+
 		private void WireUpEvents()
 		{
 			btnCall.TouchUpInside += BtnCall_TouchUpInside;
@@ -196,11 +220,11 @@ namespace WasteOnBoard.JobDetail
 		{
 			// Numbers are tried in order Mobile, Phone2, Phone1; an empty string counts the same
 			// as null, so the first non-empty one is dialled.
-			var contactNumber = ContactInfo.Mobile;
+			var contactNumber = ContactInfo.CallInMobile;
 			if (string.IsNullOrEmpty(contactNumber)) {
-				contactNumber = ContactInfo.Phone2;
+				contactNumber = ContactInfo.CallInPhone2;
 				if (string.IsNullOrEmpty(contactNumber)) {
-					contactNumber = ContactInfo.Phone1;
+					contactNumber = ContactInfo.CallInPhone;
 				}
 			}
 
@@ -213,21 +237,21 @@ namespace WasteOnBoard.JobDetail
 
 		public Job Job {
 			set {
-				ContactInfo = value.ContactInfo;
-				Direction = value.Geocode.Bearing;
+				ContactInfo = value;
+				Direction = value.Directions;
 				DocketNum = value.DocketNumber;
-				JobNum = value.Number;
-				AddressLine1 = value.Address.Address1;
-				Session = value.Session;
+				JobNum = value.JobNumber;
+				AddressLine1 = value.CustAddress1;
+				Session = AppDelegateCommon.SharedInstance.Session;
 
-				var info = asSession_JobInformation();
+				var info = value;
 
-				LineInfo1 = info.Line1;
-				LineInfo2 = info.Line2;
-				LineInfo3 = info.Line3;
-				LineInfo4 = info.Line4;
+				LineInfo1 = info.InfoLine1;
+				LineInfo2 = info.InfoLine2;
+				LineInfo3 = info.InfoLine3;
+				LineInfo4 = info.InfoLine4;
 
-				double lat=value.Address.Position.Latitude, lng=value.Address.Position.Longitude;
+				double lat=value.GeoLatitude, lng=value.GeoLongitude;
 				// A new handler is added every time Job is set, so setting it again on a reused
 				// cell adds another handler and one tap runs navigation once per assignment.
 				this.btnStartNavigation.TouchUpInside += (s, e) => {
@@ -236,24 +260,32 @@ namespace WasteOnBoard.JobDetail
 					if(lng == 0 || lat == 0) {
 						// The label text is read at tap time, not when the handler is attached.
 						var address = labAddrLine1.Text;
-						ServiceLocator.Current.LightTask<(double Latitude, double Longitude)>
-							.CreateTask(() => ServiceLocator.Current.Get<ActiveData>().GetPosition(address))
-							.LogTaskCancellationAs("GeneralInfoCell.GetPosition")
-							.LogTaskFaultAs("GeneralInfoCell.GetPosition")
-							.ContinueInUIThread(t => {
+						Task.Run(() => GetPosition(address))
+							.ContinueWith(t => InvokeOnMainThread(() => {
+								if (t.IsFaulted) {
+									Logger.Error("GeneralInfoCell.GetPosition", t.Exception);
+									return;
+								}
 								// A default (0, 0) result means the lookup found nothing, so
 								// navigation is skipped.
 								if (t.Result != default((double, double)))
-									Navigation.NavigateToAddress(t.Result.Latitude, t.Result.Longitude, address);
-							});
+									NavigationAppDorbeno.Start(t.Result.Latitude, t.Result.Longitude, address);
+							}));
 					} else
-						Navigation.NavigateToAddress(lat, lng, labAddrLine1.Text);
+						NavigationAppDorbeno.Start(lat, lng, labAddrLine1.Text);
 				};
 
-				// An empty string is shown when the session, its availability or the waste type
-				// name is missing.
-				labWasteType.Text = value.Session?.Availability?.WasteType.Name ?? string.Empty;
+				// An empty string is shown when the waste type is missing.
+				labWasteType.Text = value.WasteType ?? string.Empty;
 			}
+		}
+
+		// The first geocoder match of the address, or (0, 0) when there is none.
+		static (double Latitude, double Longitude) GetPosition(string address)
+		{
+			var response = new GeoClient().GetGeoResponse(new ForwardGeoRequest(address, null, null));
+			var result = response?.Status == GeoStatus.Ok ? response.Results.FirstOrDefault() : null;
+			return result == null ? default((double, double)) : (result.Location.Latitude, result.Location.Longitude);
 		}
 
 		public Session Session {
@@ -262,36 +294,36 @@ namespace WasteOnBoard.JobDetail
 					return;
 				
 				// make sure these are initialized and aren't empty strings, or else ServiceId will throw an exception
-				if (value.JobRoute == null)
-					value.JobRoute = new JobRoute ();
-				if (value.Job == null) {
-					value.Job = new Job();
+				var job = m_job ?? value.SelectedJob;
+				if (job == null) {
+					job = new Job();
 				}
 				
 				// Stays empty unless one of the route conditions below holds, so the route label
 				// is then blanked.
 				string info = string.Empty;
 
-				var jobRoute = value.Job.DependentJobRoute;
+				var jobRoute = value.Routes?.Find(r => r.RouteUniqueId == job.RouteId);
 
 				if (jobRoute != null) {
 					// A completed job with no next job shows the route found by job id, but only
 					// while the session's route has been started.
-					if (value.Job.Status == JobStatus.Complete && ServiceLocator.Current.Get<JobListManager>().GetNextJob(value.Job) == null) {
-						var routeByJob = ServiceLocator.Current.Get<JobRouteManager>().GetByJobId(value.Job.SequentialId);
-						if (value.JobRoute.IsRouteStarted)
-							info = "Route " + routeByJob.Route.Name;
-					} else if (value.JobRoute != null &&
-					           value.JobRoute.ActualTimespan != null &&
-					           value.JobRoute.ActualTimespan.Start.Year != 1)
-						info = "Route " + value.JobRoute.Route.Name;
+					if (job.JobStatus == JobStatus.Completed && value.Jobs.NextJobOf(job) == null) {
+						var routeByJob = value.Routes.Find(r => r.RouteUniqueId == job.RouteId);
+						if (jobRoute.CurrentState == Route.RouteState.Started)
+							info = "Route " + routeByJob.DisplayName;
+					} else if (jobRoute != null &&
+					           jobRoute.StartTimeEvacuation != null &&
+					           jobRoute.StartTimeEvacuation.Value.Year != 1)
+						info = "Route " + jobRoute.DisplayName;
 				}
 
-				string date = value.Timespan.Start.ToLocalTimeZone().ToDateString();
-				string serviceTime = value.Timespan.ToTimeString();
-				// This line relies on JobRoute having been replaced with a new instance above when
+				string date = (job.ScheduledStartTime ?? job.ScheduledDate)?.ToLocalTime().ToShortDateString() ?? string.Empty;
+				string serviceTime = job.ScheduledStartTime == null ? string.Empty : job.ScheduledStartTime.Value.ToLocalTime().ToShortTimeString()
+					+ (job.ScheduledEndTime == null ? string.Empty : " - " + job.ScheduledEndTime.Value.ToLocalTime().ToShortTimeString());
+				// This line relies on job having been replaced with a new instance above when
 				// it was null.
-				string serviceId = value.JobRoute.ServiceId.Value;
+				string serviceId = job.ServiceDescription;
 
 				if (string.IsNullOrEmpty(serviceId)) {
 					serviceId = "SERVICE ID NOT SPECIFIED";
@@ -326,7 +358,7 @@ namespace WasteOnBoard.JobDetail
 		{
 			// Reads the static field, not the instance Style property, so the style is shared by
 			// every cell.
-			if (_generalInfoStyle == GeneralInfoStyle.Standard) {
+			if (_generalInfoStyle == GeneralInfoStyle.Slim) {
 				tvInfoLines.Hidden = true;
 				return;
 			}
@@ -365,18 +397,18 @@ namespace WasteOnBoard.JobDetail
 		
 		void HandleTouchUpInsideStartNavigation(object sender, EventArgs e)
 		{
-			Navigation.NavigateToAddress(labAddrLine1.Text);
+			NavigationAppDorbeno.Start(0, 0, labAddrLine1.Text);
 		}
 
 		void HandleSendSmsTouchUpInside (object sender, EventArgs e)
 		{
 			var messageController = new MFMessageComposeViewController();
 			messageController.Finished += HandleMessageComposeFinished;
-			var mobile = ContactInfo.Mobile;
+			var mobile = ContactInfo.CallInMobile;
 			// The current job's mobile number takes precedence over this cell's contact.
-			var jobInfo = ServiceLocator.Current.Get<JobListManager>().GetCurrentJob();
+			var jobInfo = AppDelegateCommon.SharedInstance.Session?.SelectedJob;
 			if (jobInfo != null)
-				mobile = jobInfo.ContactInfo.Mobile;
+				mobile = jobInfo.CallInMobile;
 			// The controller is disposed on each early return, since it is never presented in
 			// those cases.
 			if (!MFMessageComposeViewController.CanSendText) {
