@@ -16,6 +16,8 @@ namespace WasteOnBoard.JobDetail
 		public static readonly UINib Nib;
 
 		bool m_inited;
+		Session Session;
+		Job Job;
 		
 
 
@@ -40,62 +42,59 @@ namespace WasteOnBoard.JobDetail
 
 		void HandleTouchUpInsideStartTime(object sender, EventArgs e)
 		{
-			var picker = new SimplePickerView();
-			picker.WatchKeyboardFrame = true;
+			var picker = new SimplePickerView(UIDatePickerMode.Time, new System.Drawing.RectangleF (0, 0, 320, 216));
 			// Only the time of day is edited. It is placed on today's date for the picker, and the
 			// stored date is kept when the value is written back.
-			picker.CurrentDate = DateTime.Today.Add(this.Session.Timespan.ActualTimespan.Start.TimeOfDay);
+			picker.SelectedDate = DateTime.Today.Add(this.Job.Extra.ActualStartTime.TimeOfDay);
 			// The picker is placed 140 pt above the bottom of the main screen.
-			picker.Frame = new System.Drawing.RectangleF (0, ApplicationHelper.MainScreenBounds.Height - 140, (float)picker.Frame.Width, (float)picker.Frame.Height);
-			picker.UpdateValues += delegate {
-				this.Session.Timespan.ActualTimespan.Start = this.Session.Timespan.ActualTimespan.Start.Date.Add(picker.CurrentDate.TimeOfDay);
-				this.Job.UpdateSessions(this.Session);
+			picker.View.Frame = new CoreGraphics.CGRect (0, UIScreen.MainScreen.Bounds.Height - 140, picker.View.Frame.Width, picker.View.Frame.Height);
+			picker.ValueChanged += delegate {
+				this.Job.Extra.ActualStartTime = this.Job.Extra.ActualStartTime.Date.Add(picker.SelectedDate.TimeOfDay);
+				this.Session.Jobs.SaveJob(this.Job);
 				this.SetNeedsDisplay();				
 			};
-			NavigationController.View.AddSubview(picker);
-			NavigationController.View.AddSubview(picker.AccessoryView);
+			Window.RootViewController.View.AddSubview(picker.View);
+			picker.Done += delegate { picker.View.RemoveFromSuperview(); };
 
 		}
 
 
 		void HandleTouchUpInsideEndTime(object sender, EventArgs e)
 		{
-			var picker = new SimplePickerView();
-			picker.WatchKeyboardFrame = true;
-			picker.CurrentDate = DateTime.Today.Add(this.Session.Timespan.ActualTimespan.End.TimeOfDay);
-			picker.Frame = new System.Drawing.RectangleF (0, ApplicationHelper.MainScreenBounds.Height - 140, (float)picker.Frame.Width, (float)picker.Frame.Height);
-			picker.UpdateValues += delegate {
+			var picker = new SimplePickerView(UIDatePickerMode.Time, new System.Drawing.RectangleF (0, 0, 320, 216));
+			picker.SelectedDate = DateTime.Today.Add(this.Job.Extra.ActualEndTime.TimeOfDay);
+			picker.View.Frame = new CoreGraphics.CGRect (0, UIScreen.MainScreen.Bounds.Height - 140, picker.View.Frame.Width, picker.View.Frame.Height);
+			picker.ValueChanged += delegate {
 				// As with start, the date part of End is kept and only its time of day changes, so
 				// End can end up earlier than Start.
-				this.Session.Timespan.ActualTimespan.End = this.Session.Timespan.ActualTimespan.End.Date.Add(picker.CurrentDate.TimeOfDay);
-				this.Job.UpdateSessions(this.Session);
+				this.Job.Extra.ActualEndTime = this.Job.Extra.ActualEndTime.Date.Add(picker.SelectedDate.TimeOfDay);
+				this.Session.Jobs.SaveJob(this.Job);
 				this.SetNeedsDisplay();	
 			};
 
-			NavigationController.View.AddSubview(picker);
-			NavigationController.View.AddSubview(picker.AccessoryView);					
+			Window.RootViewController.View.AddSubview(picker.View);
+			picker.Done += delegate { picker.View.RemoveFromSuperview(); };					
 		}
 
 
 		void HandleTouchUpInsideSpentTime(object sender, EventArgs e)
 		{
-			var picker = new SimplePickerView();
-			picker.WatchKeyboardFrame = true;
+			var picker = new SimplePickerView(UIDatePickerMode.Time, new System.Drawing.RectangleF (0, 0, 320, 216));
 			// Minutes are shown as a clock time, e.g. 135 minutes becomes 02:15. This throws once
 			// the value reaches 1440 minutes (24 h), because the hour would be 24.
-			picker.CurrentDate = new DateTime(DateTime.Today.Year, DateTime.Today.Month, DateTime.Today.Day, (int)(this.Session.TimeMinutes / 60), (int)(this.Session.TimeMinutes % 60), 0);
-			picker.Frame = new System.Drawing.RectangleF (0, ApplicationHelper.MainScreenBounds.Height - 140, (float)picker.Frame.Width, (float)picker.Frame.Height);
-			picker.UpdateValues += delegate {
+			picker.SelectedDate = new DateTime(DateTime.Today.Year, DateTime.Today.Month, DateTime.Today.Day, (int)(this.Job.Extra.ActualSpentTime.TotalMinutes / 60), (int)(this.Job.Extra.ActualSpentTime.TotalMinutes % 60), 0);
+			picker.View.Frame = new CoreGraphics.CGRect (0, UIScreen.MainScreen.Bounds.Height - 140, picker.View.Frame.Width, picker.View.Frame.Height);
+			picker.ValueChanged += delegate {
 				// The picked time of day is converted back to minutes, so spent time is capped
 				// below 24 hours.
-				this.Session.TimeMinutes = (long)picker.CurrentDate.TimeOfDay.TotalMinutes;
+				this.Job.Extra.ActualSpentTime = TimeSpan.FromMinutes((long)picker.SelectedDate.TimeOfDay.TotalMinutes);
 				
-				this.Job.UpdateSessions(this.Session);
+				this.Session.Jobs.SaveJob(this.Job);
 				
 				this.SetNeedsDisplay();
 			};
-			NavigationController.View.AddSubview(picker);
-			NavigationController.View.AddSubview(picker.AccessoryView);
+			Window.RootViewController.View.AddSubview(picker.View);
+			picker.Done += delegate { picker.View.RemoveFromSuperview(); };
 					
 		}
 
@@ -117,23 +116,23 @@ namespace WasteOnBoard.JobDetail
 
 				// Year 1 is the DateTime default, meaning the time is unset, so "00:00" is shown
 				// in its place.
-				if (session.Timespan.ActualTimespan.Start.Year == 1) {
+				if (job.Extra.ActualStartTime.Year == 1) {
 					this.labStartTime.Text = "00:00";
 				}
 				else 
 				{
-					this.labStartTime.Text = session.Timespan.ActualTimespan.Start.ToLocalTimeZone().ToTimeString();
+					this.labStartTime.Text = job.Extra.ActualStartTime.ToString("HH:mm");
 				}
 				
-				if (session.Timespan.ActualTimespan.End.Year == 1) {
+				if (job.Extra.ActualEndTime.Year == 1) {
 					this.labEndTime.Text = "00:00";
 				}
 				else 
 				{
-					this.labEndTime.Text = session.Timespan.ActualTimespan.End.ToLocalTimeZone().ToTimeString();
+					this.labEndTime.Text = job.Extra.ActualEndTime.ToString("HH:mm");
 				}
 
-                labSpentTime.Text = session.TimeSpent;
+                labSpentTime.Text = job.Extra.ActualSpentTime.ToString(@"hh\:mm");
 
 				// Session and Job are only stored when session is non-null, so the edit handlers
 				// use whatever was stored from the last non-null update.
