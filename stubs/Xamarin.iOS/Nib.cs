@@ -111,7 +111,9 @@ namespace UIKit
 			object obj = null;
 			if (type != null) {
 				var ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-				obj = ctor != null ? ctor.Invoke(null) : Activator.CreateInstance(type, true);
+				// a class with only the (IntPtr handle) constructor is made through it, as the runtime does for nib objects
+				var handleCtor = ctor == null ? type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(IntPtr) }, null) : null;
+				obj = ctor != null ? ctor.Invoke(null) : handleCtor != null ? handleCtor.Invoke(new object[] { IntPtr.Zero }) : Activator.CreateInstance(type, true);
 			}
 			var id = (string)e.Attribute("id");
 			if (id != null && obj != null) byId[id] = obj;

@@ -49,7 +49,7 @@ namespace WasteOnBoard.JobDetail
 			// The picker is placed 140 pt above the bottom of the main screen.
 			picker.View.Frame = new CoreGraphics.CGRect (0, UIScreen.MainScreen.Bounds.Height - 140, picker.View.Frame.Width, picker.View.Frame.Height);
 			picker.ValueChanged += delegate {
-				this.Job.Extra.ActualStartTime = this.Job.Extra.ActualStartTime.Date.Add(picker.SelectedDate.TimeOfDay);
+				this.Job.Extra.ActualStartTime = this.Job.Extra.ActualStartTime.Date.Add(picker.SelectedDate.ToLocalTime().TimeOfDay);
 				this.Session.Jobs.SaveJob(this.Job);
 				this.SetNeedsDisplay();				
 			};
@@ -67,7 +67,7 @@ namespace WasteOnBoard.JobDetail
 			picker.ValueChanged += delegate {
 				// As with start, the date part of End is kept and only its time of day changes, so
 				// End can end up earlier than Start.
-				this.Job.Extra.ActualEndTime = this.Job.Extra.ActualEndTime.Date.Add(picker.SelectedDate.TimeOfDay);
+				this.Job.Extra.ActualEndTime = this.Job.Extra.ActualEndTime.Date.Add(picker.SelectedDate.ToLocalTime().TimeOfDay);
 				this.Session.Jobs.SaveJob(this.Job);
 				this.SetNeedsDisplay();	
 			};
@@ -87,7 +87,7 @@ namespace WasteOnBoard.JobDetail
 			picker.ValueChanged += delegate {
 				// The picked time of day is converted back to minutes, so spent time is capped
 				// below 24 hours.
-				this.Job.Extra.ActualSpentTime = TimeSpan.FromMinutes((long)picker.SelectedDate.TimeOfDay.TotalMinutes);
+				this.Job.Extra.ActualSpentTime = TimeSpan.FromMinutes((long)picker.SelectedDate.ToLocalTime().TimeOfDay.TotalMinutes);
 				
 				this.Session.Jobs.SaveJob(this.Job);
 				

@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
+using Dalvaria.WasteOnBoard.Model.EBA;
+using Dalvaria.WasteOnBoard.Model.WasteDisposal;
+using Foundation;
+using UIKit;
+using WasteOnBoard.JobDetail;
+using WasteOnBoard.Tests.Model;
+using Xunit;
+
+namespace WasteOnBoard.Tests.App
+{
+	public class SpentTimeCellTests
+	{
+		class Extra : IJobExtra
+		{
+			public int JobSiteSequence { get; set; }
+			public int JobUniqueId { get; set; }
+			public int JobSiteUniqueId { get; set; }
+			public int? AddresId { get; set; }
+			public List<TipSite> TipSites { get; } = new List<TipSite>();
+			public List<Container> Containers { get; } = new List<Container>();
+			public EbaInfo EbaDocument { get; set; }
+			public LocationType InternalDisposal { get; set; }
+			public int? NumberOrOrders { get; set; }
+			public DateTime ActualStartTime { get; set; }
+			public DateTime ActualEndTime { get; set; }
+			public TimeSpan ActualSpentTime { get; set; }
+			public void SetCollection(IObservableCollection collection) { }
+		}
+
+		[Fact]
+		public void TheCellShowsTheJobsActualTimesAndAPickedStartTimeIsStored()
+		{
+			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+			var session = new Session(FakeSessionDal.Create());
+			var job = new Job { RouteId = 1, Extra = new Extra { ActualStartTime = new DateTime(2026, 3, 2, 7, 15, 0), ActualSpentTime = TimeSpan.FromMinutes(135) } };
+			session.Jobs.Add(job);
+
+			var cell = UINib.FromName("SpentTimeCell", null).Instantiate(null, null).OfType<SpentTimeCell>().Single();
+			cell.Update(session, job);
+			Assert.Equal(new[] { "07:15", "00:00", "02:15" }, cell.Subviews.OfType<UILabel>().Select(l => l.Text));
+
+			var window = new UIWindow(UIScreen.MainScreen.Bounds) { RootViewController = new UIViewController() };
+			window.AddSubview(cell);
+			cell.Subviews.OfType<UIButton>().First().SendActionForControlEvents(UIControlEvent.TouchUpInside);
+			var pickerView = window.RootViewController.View.Subviews.Last();
+			var datePicker = Descendants(pickerView).OfType<UIDatePicker>().Single();
+			Assert.Equal(UIDatePickerMode.Time, datePicker.Mode);
+
+			datePicker.Date = (NSDate)DateTime.Today.AddHours(8).AddMinutes(40);
+			datePicker.SendActionForControlEvents(UIControlEvent.ValueChanged);
+			Assert.Equal(new DateTime(2026, 3, 2, 8, 40, 0), job.Extra.ActualStartTime);
+		}
+
+		static IEnumerable<UIView> Descendants(UIView view)
+		{
+			return view.Subviews.SelectMany(v => new[] { v }.Concat(Descendants(v)));
+		}
+	}
+}
