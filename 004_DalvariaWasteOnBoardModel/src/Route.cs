@@ -79,6 +79,11 @@ namespace Dalvaria.WasteOnBoard.Model
 
         private List<JobSection> m_jobSections;
         public List<JobSection> JobSections => m_jobSections;
+        /// <summary>
+        /// The route's jobs, in route order.
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public List<Job> Jobs { get; } = new List<Job>();
         public int? EndOdoMeter { get; set; }
         public int? PreDrivenRouteId { get; set; }
         public int Sequence { get; set; }

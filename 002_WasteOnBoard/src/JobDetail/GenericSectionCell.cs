@@ -23,6 +23,12 @@ namespace WasteOnBoard.JobDetail
 		{
 		}
 
+		public GenericSectionCell (string title)
+		{
+			Title = title;
+			_cardHelper = new HierarchyCardHelper ();
+		}
+
 		#region Outlets
 
 		[Outlet]
@@ -49,9 +55,16 @@ namespace WasteOnBoard.JobDetail
 		
 		public string Detail { get; set; }
 		
+		/// <summary>
+		/// The job cards the section lists.
+		/// </summary>
+		public System.Collections.Generic.List<ICardItem> JobList { get; set; } = new System.Collections.Generic.List<ICardItem> ();
+
+		public event EventHandler OnFilterChanged;
+
 		private void RightItem_TouchUpInside(object s, EventArgs e)
 		{
-			
+			OnFilterChanged?.Invoke (this, e);
 		}
 		#endregion
 		

@@ -21,7 +21,7 @@ namespace WasteOnBoard.RouteDetail
 	/// Card screen listing a route's jobs, with header, progress and job section cards.
 	/// </summary>
 	[Register("RouteDetailViewController")]
-	public class RouteDetailViewController : UICardsDetailViewController
+	public partial class RouteDetailViewController : UICardsDetailViewController
 	{
 		#region Fields
 		private readonly bool _allowBack;
@@ -77,7 +77,7 @@ namespace WasteOnBoard.RouteDetail
 
 		private void OnRouteFinished(object sender, EventArgs e)
 		{
-			var progressBar = (ProgressCell)CardManager.GetFirstCard(typeof(ProgressCell));
+			var progressBar = (ProgressCell)GetFirstCard(typeof(ProgressCell));
 			progressBar.SetProgress(100);
 
 			//hide the top bar
@@ -109,7 +109,7 @@ namespace WasteOnBoard.RouteDetail
                         {
                             if (material.Material != null && material.Material.Description != "N/A")
                             {
-                                if (SelectedRoute.Jobs.Count(j => j.Customer.AccountNumber == job.Customer.AccountNumber) == 1)
+                                if (SelectedRoute.Jobs.Count(j => j.CustId == job.CustId) == 1)
                                 {
                                     job.IsCombinedJob = false;
                                 }
@@ -140,7 +140,7 @@ namespace WasteOnBoard.RouteDetail
                 if (Session != null && SelectedRoute != null && Session.Routes != null)
                 {
                     //allow moving back/forward, otherwise user could get stuck in this screen when selected route is marked as finished
-                    int routeIndex = Session.Routes.FindIndex(x => x.Id == SelectedRoute.Id);
+                    int routeIndex = Session.Routes.FindIndex(x => x.RouteUniqueId == SelectedRoute.RouteUniqueId);
                     // If the route is not found, FindIndex returns -1, so Next checks index 0 and
                     // Prev checks index -2, which gives null.
                     _btnNext.Enabled = Session.Routes.ElementAtOrDefault(routeIndex + 1) != null;
@@ -149,7 +149,7 @@ namespace WasteOnBoard.RouteDetail
             }
 
 
-            var jobCards = new List<ICardItem>();
+            var jobCards = new List<ISortableCardItem>();
 
             //Headway will not be added for HouseHold Waste route.
             if (Session.Trip.RouteType == "H")
@@ -165,7 +165,7 @@ namespace WasteOnBoard.RouteDetail
 
             // Cards are cleared before they are added again, because this runs on every appearance
             // and every session update.
-            cleanCards();
+            RebuildView(new UIView[0]);
 
             UpdateCard(_headwayHeader);
             UpdateCard(_progressBar);
@@ -173,7 +173,7 @@ namespace WasteOnBoard.RouteDetail
 
 			try
 			{
-				_checkInItem = new InstructionSendCheckInCell(SelectedRoute.Jobs.ToList(j => (ICheckInJob)j));
+				_checkInItem = new InstructionSendCheckInCell(SelectedRoute.Jobs.Select(j => (ICheckInJob)j).ToList());
 
 			}
 			catch (Exception e)
@@ -197,7 +197,7 @@ namespace WasteOnBoard.RouteDetail
                     // Route type "S" is passed to each instruction card as its self-service flag.
                     var instruCard = new InstructionCell(job, Session.Trip.RouteType == "S");
 
-                    if (job.ScheduledTimeStr.IsNotEmptyOrNull())
+                    if (!string.IsNullOrEmpty(job.ScheduledTimeDesc))
                     {
                         // Jobs with a scheduled time become scheduled-job cards, the rest
                         // instruction cards; the sent or finished variants are used once the route
@@ -262,25 +262,25 @@ namespace WasteOnBoard.RouteDetail
 				case ControllerView.Awaiting:
 					// Awaiting replaces the list, while Arrived and Left add to the current list.
 					_jobsSection.JobList =
-						SelectedRoute.Jobs.Where(j => j.ArrivalTime == null)
+						SelectedRoute.Jobs.Where(j => j.Extra.ActualStartTime == default(DateTime))
 						.Select(j => new InstructionCell(j, Session.Trip.RouteType == "S")
 						{
-							InstructionType = j.ScheduledTimeStr.IsNotEmptyOrNull() ? InstructionType.ScheduledJob : InstructionType.ScheduledInstruction
+							InstructionType = !string.IsNullOrEmpty(j.ScheduledTimeDesc) ? InstructionType.ScheduledJob : InstructionType.ScheduledInstruction
 						})
 						.Cast<ICardItem>()
 						.ToList();
 					break;
 				case ControllerView.Arrived:
 					_jobsSection.JobList.AddRange(
-						SelectedRoute.Jobs.Where(j => j.ArrivalTime != null && j.EndTime == null)
-						.Select(j => new JobSendCheckInCell((Job)j, false))
+						SelectedRoute.Jobs.Where(j => j.Extra.ActualStartTime != default(DateTime) && j.Extra.ActualEndTime == default(DateTime))
+						.Select(j => new JobSendCheckInCell((Dalvaria.WasteOnBoard.Model.Job)j, false))
 						.Cast<ICardItem>()
 						.ToList());
 					break;
 				case ControllerView.Left:
 					_jobsSection.JobList.AddRange(
-						SelectedRoute.Jobs.Where(j => j.EndTime != null)
-						.Select(j => new WasteSectionCell((Job)j))
+						SelectedRoute.Jobs.Where(j => j.Extra.ActualEndTime != default(DateTime))
+						.Select(j => new WasteSectionCell((Dalvaria.WasteOnBoard.Model.Job)j))
 						.Cast<ICardItem>().ToList());
 					break;
 			}
@@ -326,7 +326,7 @@ namespace WasteOnBoard.RouteDetail
 			UpdateNav();
 			if (Session != null && SelectedRoute != null)
 			{
-				LocalNotification.CurrentTopBar.Title = Session.Truck + " - " + SelectedRoute.Description;
+				LocalNotification.CurrentTopBar.Title = Session.TruckNr + " - " + SelectedRoute.DisplayName;
 			}
 
 			// The session event is removed and added again so each appearance leaves exactly one

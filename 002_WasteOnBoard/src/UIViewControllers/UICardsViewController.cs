@@ -278,6 +278,42 @@ namespace WasteOnBoard.UIViewControllers
 			view.LayoutSubviews();
 		}
 
+		/// <summary>
+		/// The view of the card at the index.
+		/// </summary>
+		protected UIView GetCell(int index)
+		{
+			return _cardsView.Items[index].CardView;
+		}
+
+		/// <summary>
+		/// The first card whose view is of the type, or null.
+		/// </summary>
+		protected UIView GetFirstCard(Type type)
+		{
+			return _cardsView.Items.Select(c => c.CardView).FirstOrDefault(type.IsInstanceOfType);
+		}
+
+		/// <summary>
+		/// Adds the card unless it is already shown.
+		/// </summary>
+		protected void UpdateCard(UIView item)
+		{
+			if (item != null && !_cardsView.Items.Any(c => c.CardView == item))
+				AddCard(item);
+		}
+
+		/// <summary>
+		/// Cards here carry no title of their own; with once set a card already shown is not added again.
+		/// </summary>
+		protected void AddCard(string title, UIView item, bool once)
+		{
+			if (once)
+				UpdateCard(item);
+			else
+				AddCard(item);
+		}
+
 		public virtual void RemoveCardSafely(UIView item)
 		{
 			var card = _cardsView.Items.FirstOrDefault(c => c.CardView == item);
