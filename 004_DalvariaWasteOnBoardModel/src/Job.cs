@@ -1225,7 +1225,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
 		#region Pictures
 
-		List<Picture> m_pictures;
+		List<Picture> m_pictures = new List<Picture>();
 
 
 		/// <summary>

@@ -1673,6 +1673,14 @@ namespace Dalvaria.WasteOnBoard.Model
             get { return m_statistics; }
         }
 
+        /// <summary>
+        /// Pictures are kept under the session's attachment folder, so they can be added once it is set.
+        /// </summary>
+        public bool AllowAddPictures
+        {
+            get { return m_attachmentDataPath != null; }
+        }
+
         public void AddPictureAttachmentTo(Job job, string filename, out Exception error, bool fromDevice = true)
         {
             error = null;

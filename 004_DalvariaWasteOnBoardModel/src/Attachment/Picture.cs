@@ -13,6 +13,18 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
 		/// </summary>
 		public string LocalFilename;
 
+		/// <summary>
+		/// Title the driver gave the picture, its content type and the image itself.
+		/// </summary>
+		public string FileName;
+		public string MimeType;
+		public byte[] Data;
+
+		/// <summary>
+		/// Identifies the picture within its job: the time it was made, in ticks.
+		/// </summary>
+		public long? Id = DateTime.UtcNow.Ticks;
+
 		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
 		private double _latitude;
 

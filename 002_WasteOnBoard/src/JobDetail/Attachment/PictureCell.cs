@@ -20,7 +20,9 @@ namespace WasteOnBoard.JobDetail.Attachment
         {
         }
 
-        public Picture Picture { set; private get; }
+        public static readonly NSString Key = new NSString("PictureCell");
+
+        public Picture Picture { set; get; }
 
         public string AttachmentDataPath { set; private get; }
 

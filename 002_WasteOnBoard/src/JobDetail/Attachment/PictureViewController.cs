@@ -47,7 +47,7 @@ namespace WasteOnBoard.JobDetail.Attachment
         {
             base.ViewDidLoad ();
 
-            View.BackgroundColor = Util.UIUtils.StandardViewBackgroundcolor;
+            View.BackgroundColor = Util.MyUIUtil.StandardViewBackgroundcolor;
 
             pictureCollectionView.AllowsMultipleSelection = false;
             pictureCollectionView.Source = new MyCollectionViewSource(this);
@@ -96,16 +96,24 @@ namespace WasteOnBoard.JobDetail.Attachment
         [Outlet]
         UIButton btnAdd { get; set; }
 
+        /// <summary>
+        /// The device-wide setting: pictures may be taken unless the DisablePictures feature is on.
+        /// </summary>
+        static bool PicturesEnabled
+        {
+            get { return Dalvaria.WasteOnBoard.Model.Device.Features == null || !Dalvaria.WasteOnBoard.Model.Device.Features.Contains(Dalvaria.WasteOnBoard.Model.Feature.DisablePictures); }
+        }
+
         void UpdateAddButton ()
         {
             // The button is hidden when there is no job or the job is read-only; otherwise it
             // stays visible and only its enabled state changes below.
-            btnAdd.Hidden = m_job == null || m_job.IsReadOnly;
+            btnAdd.Hidden = m_job == null || !m_job.AllowEdit;
                         
             // Pictures need the global setting on; a missing session counts as allowing them, so
             // only an explicit session denial blocks adding.
-            var canAddPicture = MyAppDelegateHelper.Instance.Settings.AllowTakePictures && (m_session == null || m_session.AllowAddPictures);
-            bool ableToAdd = canAddPicture && m_job != null && m_job.Status.CanAddPhotos;
+            var canAddPicture = PicturesEnabled && (m_session == null || m_session.AllowAddPictures);
+            bool ableToAdd = canAddPicture && m_job != null && m_job.AllowCompleteOrFail;
             SetButtonImage("imgPaperclip26");
             if (ableToAdd)
             {
@@ -113,7 +121,7 @@ namespace WasteOnBoard.JobDetail.Attachment
                 
                 // The tinted highlight is applied only while the job has no attachments yet, to
                 // draw attention to the empty list.
-                if (m_job.Attachments.Count == 0)
+                if (m_job.Pictures.Count == 0)
                 {
                     SetButtonHighlighted(btnAdd.State);
                 }
@@ -175,10 +183,10 @@ namespace WasteOnBoard.JobDetail.Attachment
             // Retrieve the original jpeg image
             using (var image = (UIImage)pictureDict["UIImagePickerControllerOriginalImage"]){
 
-                finalPicture = image.Resize(800, 800, false);
+                finalPicture = image.Scale(new CoreGraphics.CGSize(800, 800));
 
                 using (NSData imageData = finalPicture.AsJPEG(.5f))
-                    bytes = imageData.ToByteArray();
+                    bytes = imageData.ToArray();
 
                 finalPicture.Dispose();
             }
@@ -200,21 +208,22 @@ namespace WasteOnBoard.JobDetail.Attachment
                     string name = textField.Text;
                     // The job is reloaded by id so the attachment is added to the stored copy, not
                     // to the instance this controller was given.
-                    var job = Dalvaria.WasteOnBoard.Model.Job.GetById(m_job.Id.Value);
+                    var jobs = AppDelegateCommon.SharedInstance.Session.Jobs;
+                    var job = jobs.First(j => j.JobNumber == m_job.JobNumber);
                     char[] trimChars = {'\t','\r','\n',' '}; //trim tabs etc
                     // A title that is empty or only whitespace is replaced by the current time,
                     // e.g. "05-03-24-14:07:09".
                     if (String.IsNullOrEmpty(name.TrimEnd(trimChars)))
                         name = DateTime.Now.ToString("dd-MM-yy-HH:mm:ss");
-                    var att = new Dalvaria.WasteOnBoard.Model.Attachment
+                    var att = new Dalvaria.WasteOnBoard.Model.Attachment.Picture
                     {
                         FileName = name,
                         MimeType = "image/jpeg",
                         Data = bytes,
                     };
 
-                    job.Attachments.Add(att);
-                    job.Save();
+                    job.Pictures.Add(att);
+                    jobs.SaveJob(job);
 
                     // UpdateView already marshals to the main thread itself, so this extra wrap
                     // changes nothing.
@@ -251,7 +260,7 @@ namespace WasteOnBoard.JobDetail.Attachment
             
             // MOVIE
             // Copy to cached directory's temporary folder path
-            var path = Path.Combine(Util.Path.TempPath, "movie.mov");
+            var path = Path.Combine(Dalvaria.WasteOnBoard.Model.Device.TmpDir, "movie.mov");
             NSError error;
             var res = NSFileManager.DefaultManager.Copy(e.MediaUrl, NSUrl.FromFilename(path), out error);
             if (!res)
@@ -298,8 +307,8 @@ namespace WasteOnBoard.JobDetail.Attachment
             /// </summary>
             public MyCollectionViewSource(PictureViewController controller) {
                 m_controller = controller;
-                UINib viewcell = UINib.FromName ("PictureItemView", null);
-                m_controller.pictureCollectionView.RegisterNibForCell(viewcell, PictureItemView.Key);
+                UINib viewcell = UINib.FromName ("PictureCell", null);
+                m_controller.pictureCollectionView.RegisterNibForCell(viewcell, PictureCell.Key);
             }
 
             public override nint NumberOfSections (UICollectionView collectionView)
@@ -312,32 +321,35 @@ namespace WasteOnBoard.JobDetail.Attachment
                 // With no job assigned the list shows no items.
                 if (m_controller.m_job == null)
                     return 0;
-                return m_controller.m_job.Attachments.Count;
+                return m_controller.m_job.Pictures.Count;
             }
 
             public override UICollectionViewCell GetCell (UICollectionView collectionView, NSIndexPath indexPath)
             {
-                var view = (PictureItemView) collectionView.DequeueReusableCell(PictureItemView.Key, indexPath);
-                var att = m_controller.m_job.Attachments[(int)indexPath.Row];
+                var view = (PictureCell) collectionView.DequeueReusableCell(PictureCell.Key, indexPath);
+                var att = m_controller.m_job.Pictures[(int)indexPath.Row];
                 // Uses the same rule as UpdateAddButton, so delete is offered exactly when adding
                 // is allowed.
-                var canAddPicture = MyAppDelegateHelper.Instance.Settings.AllowTakePictures && (m_controller.m_session == null || m_controller.m_session.AllowAddPictures);
-                bool allowDelete = canAddPicture && m_controller.m_job.Status.CanAddPhotos;
-                view.Setup(att, allowDelete);
+                var canAddPicture = PicturesEnabled && (m_controller.m_session == null || m_controller.m_session.AllowAddPictures);
+                bool allowDelete = canAddPicture && m_controller.m_job.AllowCompleteOrFail;
+                view.Picture = att;
+                view.Index = (int)indexPath.Row;
+                view.ShowDeleteButton = allowDelete;
+                view.UpdateView();
                 // Cells are reused; removing the handler first keeps one subscription per cell, so
                 // a tap triggers only one delete prompt.
-                view.Deleted -= HandleDeleteMe;
-                view.Deleted += HandleDeleteMe;
+                view.DeleteMe -= HandleDeleteMe;
+                view.DeleteMe += HandleDeleteMe;
 
                 return view;
             }
 
             void HandleDeleteMe (object sender, EventArgs e)
             {
-                var view = (PictureItemView) sender;
-                if (view.Attachment != null)
+                var view = (PictureCell) sender;
+                if (view.Picture != null)
                 {
-                    OnDeleteAttachment (view.Attachment.Id.Value);
+                    OnDeleteAttachment (view.Picture.Id.Value);
                     // This refresh runs as soon as the prompt is shown, before the user answers;
                     // the job save after Yes is what changes the data.
                     m_controller.UpdateView();
@@ -359,12 +371,13 @@ namespace WasteOnBoard.JobDetail.Attachment
 					{
                         // The job is reloaded by id and the attachment looked up again, so an
                         // already removed id is ignored.
-                        var job = Dalvaria.WasteOnBoard.Model.Job.GetById(m_controller.m_job.Id.Value);
-						var att = job.Attachments.FirstOrDefault(a => a.Id == id);
+                        var jobs = AppDelegateCommon.SharedInstance.Session.Jobs;
+                        var job = jobs.First(j => j.JobNumber == m_controller.m_job.JobNumber);
+						var att = job.Pictures.FirstOrDefault(a => a.Id == id);
 						if (att != null)
 						{
-	                        job.Attachments.Remove(att);
-                            job.Save();
+	                        job.Pictures.Remove(att);
+                            jobs.SaveJob(job);
                         	m_controller.OnCardItemUpdated();
 						}
                         
