@@ -1233,7 +1233,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
 		#region Pictures
 
-		List<Picture> m_pictures;
+		List<Picture> m_pictures = new List<Picture>();
 
 
 		/// <summary>
