@@ -740,6 +740,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		public bool AllowEdit
 		{
 			get { return allowEdit; }
+			set { allowEdit = value; }
 		}
 		#endregion
 
@@ -1254,7 +1255,7 @@ namespace Dalvaria.WasteOnBoard.Model
         /// <summary>
         /// Represents extra service associated with the job when it was completed (serviced).
         /// </summary>
-        List<Job> m_extraServices;
+        List<Job> m_extraServices = new List<Job>();
 
         /// <summary>
         /// Gets or sets the collection of extra services done by the driver. 

@@ -25,6 +25,20 @@ namespace WasteOnBoard
 			public const string Yes = "Yes";
 		}
 
+		/// <summary>
+		/// Texts of the route detail; each is its own key, like the labels.
+		/// </summary>
+		public static class Route
+		{
+			public const string CurrentJobError = "Finish the current job first";
+			public const string FinishRoute = "Finish route";
+			public const string NotStarted = "not started";
+			public const string SelfServiceComplete = "Self service route completed";
+			public const string SelfServiceDoNotStop = "Self service route: do not stop";
+			public const string Started = "started";
+			public const string Updated = "Updated {0}";
+		}
+
 		public static string GetText(string key)
 		{
 			return R.SouceGet(key);

@@ -4,6 +4,7 @@ using System.Globalization;
 using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.DataAccess;
 using Dalvaria.WasteOnBoard.UILib;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
 using WasteOnBoard.DORBENO.Break;
@@ -43,6 +44,8 @@ namespace WasteOnBoard.RouteDetail
         #region Events
 
 		public event EventHandler OnRouteFinished;
+		/// <summary>Raised when the driver leaves the route for the preview before it starts.</summary>
+		public event EventHandler OnGotoPreview;
 		#endregion
 
 		#region Properties
@@ -66,6 +69,9 @@ namespace WasteOnBoard.RouteDetail
 		}
 
 		public Route Route { set; private get; }
+
+		/// <summary>The session's jobs on this route.</summary>
+		private System.Collections.Generic.List<Dalvaria.WasteOnBoard.Model.Job> RouteJobs => Session.Jobs.Where(j => j.RouteId == Route.RouteUniqueId).ToList();
 
 		#endregion
 
@@ -122,40 +128,40 @@ namespace WasteOnBoard.RouteDetail
 
 		private void ProcessRegularRoute()
 		{
-			if (Route.EndTime != null || Route.Jobs == null) return;
+			if (Route.EndTime != null || RouteJobs == null) return;
 
 			if (Route.StartTime == null)
 			{
-				lblRouteState.Text = StatusStr.FormatInvariant(Texts.WoB_Regular_NotStarted);
+				lblRouteState.Text = StatusStr.FormatInvariant(TextConstants.Route.NotStarted);
 			}
 			else
 			{
 				// The route can be finished only when every job has left and every job with break
 				// waste has a weight.
-				var allLeftDumped = Route.Jobs.All(j => j.EndTime != null && (j.BreakWaste == null || (j.BreakWaste != null && j.BreakWaste.Weight.HasValue)));
+				var allLeftDumped = RouteJobs.All(j => j.LeftTime != null && (j.ExtraWaste == 0 || (j.ExtraWaste != 0 && j.WeightInKg > 0)));
 
 				if (allLeftDumped)
 				{
-					btnStartStop.SetTitle(Texts.WoB_Route_FinishRoute, UIControlState.Normal);
+					btnStartStop.SetTitle(TextConstants.Route.FinishRoute, UIControlState.Normal);
 					btnStartStop.TouchUpInside -= HandleBtnStartStopRoute;
 					// An anonymous handler is added and cannot be removed by the -= above, so each
 					// update can add one more finish handler.
 					btnStartStop.TouchUpInside += (sender, e) =>
 					{
 						Route.EndTime = DateTime.Now;
-						Session.SaveDownload();
+						SessionManager.Instance.SaveSession(Session);
 						HandleBtnStartStopRoute(sender, e);
 					};
 					btnCancel.Enabled = false;
 				}
 				else
 				{
-					btnStartStop.SetTitle(Texts.WoB_Route_CurrentJobError, UIControlState.Normal);
+					btnStartStop.SetTitle(TextConstants.Route.CurrentJobError, UIControlState.Normal);
 					btnStartStop.Enabled = false;
 					btnCancel.Enabled = false;
 				}
 
-				lblRouteState.Text = StatusStr.FormatInvariant(Texts.WoB_Route_StatusTextStarted + " - " + Route.StartTime.DateTimeToTimeStr(CultureInfo.InvariantCulture, "hh:mm tt"));
+				lblRouteState.Text = StatusStr.FormatInvariant(TextConstants.Route.Started + " - " + Route.StartTime.DateTimeToTimeStr(CultureInfo.InvariantCulture, "hh:mm tt"));
 			}
 		}
 
@@ -165,51 +171,51 @@ namespace WasteOnBoard.RouteDetail
 
 			if (Route.StartTime == null)
 			{
-				lblRouteState.Text = StatusStr.FormatInvariant(Texts.WoB_Regular_NotStarted);
+				lblRouteState.Text = StatusStr.FormatInvariant(TextConstants.Route.NotStarted);
 			}
 			else
 			{
 				// The household route is taken to have one house job, at index 0.
-				var house = Route.Jobs[0];
-				var hasContact = house.ContactName.IsNotEmptyOrNull();
-				var hasConstraints = house.GeneralNumber.IsNotEmptyOrNull();
-				var hasAddressDetails = house.Customer.Address.IsNotEmptyOrNull();
+				var house = RouteJobs[0];
+				var hasContact = house.CallInContact.IsNotEmptyOrNull();
+				var hasConstraints = house.CustId.IsNotEmptyOrNull();
+				var hasAddressDetails = house.CustAddress1.IsNotEmptyOrNull();
 				var hasWste = false;
 
-				if (house.CustomerMaterials != null && house.CustomerMaterials.Count > 0)
+				if (house.WasteType.IsNotEmptyOrNull())
 				{
-					hasWste = house.CustomerWaste != null && house.CustomerWaste.Quantity.HasValue;
+					hasWste = house.ContainersServiced > 0;
 				}
 
 				// To finish, a contact is required, plus at least one of constraints, address
 				// details or waste quantity.
 				if (hasContact && (hasConstraints || hasAddressDetails || hasWste))
 				{
-					btnStartStop.SetTitle(Texts.WoB_Route_FinishRoute, UIControlState.Normal);
+					btnStartStop.SetTitle(TextConstants.Route.FinishRoute, UIControlState.Normal);
 					btnStartStop.TouchUpInside -= HandleBtnStartStopRoute;
 					btnStartStop.TouchUpInside += (sender, e) =>
 					{
 						Route.EndTime = DateTime.Now;
-						Session.SaveDownload();
+						SessionManager.Instance.SaveSession(Session);
 						HandleBtnStartStopRoute(sender, e);
 					};
 					btnCancel.Enabled = false;
 				}
 				else
 				{
-					btnStartStop.SetTitle(Texts.WoB_Route_CurrentJobError, UIControlState.Normal);
+					btnStartStop.SetTitle(TextConstants.Route.CurrentJobError, UIControlState.Normal);
 					btnStartStop.Enabled = false;
 					btnCancel.Enabled = false;
 				}
 
-				lblRouteState.Text = StatusStr.FormatInvariant(Texts.WoB_Route_StatusTextStarted + " - " + Route.StartTime.DateTimeToTimeStr(CultureInfo.InvariantCulture, "hh:mm tt"));
+				lblRouteState.Text = StatusStr.FormatInvariant(TextConstants.Route.Started + " - " + Route.StartTime.DateTimeToTimeStr(CultureInfo.InvariantCulture, "hh:mm tt"));
 			}
 		}
 
 		private void HandleBtnStartStopRoute(object sender, EventArgs e)
 		{
 			if (Session.Trip.RouteType == "S")
-				Session.SaveDownload();
+				SessionManager.Instance.SaveSession(Session);
 
 			var currentDate = DateTime.Now;
 
@@ -217,18 +223,18 @@ namespace WasteOnBoard.RouteDetail
 			if (Route.StartTime == null)
 			{
 				//always save progress prior to start route
-				Session.SaveDownload();
+				SessionManager.Instance.SaveSession(Session);
 
 				//set start
 				Route.StartTime = currentDate;
 				Route.EndTime = null;
 
-				if(Route.Jobs != null)
+				if(RouteJobs != null)
 				{
 					//remove the progress data for jobs
-					for (var i = 0; i < Route.Jobs.Count; i++)
+					for (var i = 0; i < RouteJobs.Count; i++)
 					{
-						var job = Route.Jobs[i];
+						var job = RouteJobs[i];
 
 						//reset
 						job.ClearSetupDetail();			
@@ -237,7 +243,7 @@ namespace WasteOnBoard.RouteDetail
 
 
 				//save always
-				Session.Save();
+				SessionManager.Instance.SaveSession(Session);
 			}
 			else
 			{
@@ -248,12 +254,12 @@ namespace WasteOnBoard.RouteDetail
 				// editable again.
 				if (Session.Trip.RouteType.Equals("H"))
 				{	
-					var house = Route.Jobs[0];
+					var house = RouteJobs[0];
 					house.LeftTime = null;
-					house.IsViewOnly = false;
+					house.AllowEdit = true;
 				}
 
-				Session.Save();
+				SessionManager.Instance.SaveSession(Session);
 
 
 				//notify the progress bar way its supposed to be
@@ -270,8 +276,8 @@ namespace WasteOnBoard.RouteDetail
 		{
 			if (Session.Trip.RouteType == "H")
 			{
-				var houseJob = Route.Jobs[0];
-				ShowJobDetail(Session, Route, houseJob);
+				var houseJob = RouteJobs[0];
+				AppDelegateCommon.SharedInstance.ShowJobDetail(houseJob);
 			}
 			else 
 			{
@@ -298,6 +304,11 @@ namespace WasteOnBoard.RouteDetail
 
 		}
 
+		private void GotoPreview()
+		{
+			OnGotoPreview?.Invoke(this, EventArgs.Empty);
+		}
+
 		#endregion
 
 		#region Public methods
@@ -307,13 +318,13 @@ namespace WasteOnBoard.RouteDetail
 		
 			if (Route != null
 				&& Session != null
-				&& Session.TipSites != null)
+				&& Session.GetRouteOnlyTipSites != null)
 			{
 				TipSite tipsite;
 
 				// Only the first tip site reference is used to look up the tip site; throws if
 				// there are no references.
-				if (Session.TipSites.TryGetValue(Route.TipSiteRefs.Keys[0], out tipsite))
+				if ((tipsite = Route.TipSites?.FirstOrDefault()) != null)
 				{
 					Route.TipSite = tipsite;
 				}
@@ -322,7 +333,7 @@ namespace WasteOnBoard.RouteDetail
 
 				if (Session.Trip.RouteType == "S")
 				{
-					lblRouteState.Text = Route.EndTime == null ? Texts.WoB_Route_SelfService_DoNotStop : Texts.WoB_Route_SelfService_Complete;
+					lblRouteState.Text = Route.EndTime == null ? TextConstants.Route.SelfServiceDoNotStop : TextConstants.Route.SelfServiceComplete;
 					lblUpdate.Text = UnknowStr;
 				}
 				else if (Session.Trip.RouteType == "H")
@@ -335,14 +346,14 @@ namespace WasteOnBoard.RouteDetail
 					ProcessRegularRoute();
 					// Shows the latest service-stop end time from today, or UnknowStr when there
 					// is none.
-					lblUpdate.Text = (Route.Jobs.Count(j => j.ServiceStops.Any(s => s.EndTime != null
-					     && s.EndTime.Value.Date == DateTime.Now.Date)) == 0) ?
-					 UnknowStr : Route.Jobs
-					.SelectMany(j => j.ServiceStops)
-					.Where(s => s.EndTime != null && s.EndTime.Value.Date == DateTime.Now.Date)
-					.Select(s => s.EndTime)
+					lblUpdate.Text = (RouteJobs.Count(j => j.ExtraServices.Any(s => s.LeftTime != null
+					     && s.LeftTime.Value.Date == DateTime.Now.Date)) == 0) ?
+					 UnknowStr : RouteJobs
+					.SelectMany(j => j.ExtraServices)
+					.Where(s => s.LeftTime != null && s.LeftTime.Value.Date == DateTime.Now.Date)
+					.Select(s => s.LeftTime)
 					.Max()
-					.DateTimeToTimeStr(CultureInfo.InvariantCulture, "hh:mm tt").FormatInvariant(Texts.WoB_Route_Updated);
+					.DateTimeToTimeStr(CultureInfo.InvariantCulture, "hh:mm tt").FormatInvariant(TextConstants.Route.Updated);
 				}
 
 			}
