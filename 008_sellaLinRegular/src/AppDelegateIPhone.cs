@@ -1,5 +1,4 @@
 using Foundation;
-using WasteOnBoard.UI;
 
 namespace sellaLinRegular
 {

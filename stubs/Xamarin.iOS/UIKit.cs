@@ -34,15 +34,15 @@ namespace UIKit
 			}
 		}
 
-		CancellationTokenSource stop = new CancellationTokenSource();
+		CancellationTokenSource running;
 
-		/// <summary>Ends Run (a test ends a started app this way).</summary>
-		public void Stop() => stop.Cancel();
+		/// <summary>Ends the Run that is going on (a test ends a started app this way).</summary>
+		public void Stop() => running?.Cancel();
 
 		/// <summary>Makes the calling thread the main thread and runs what is posted until the token is cancelled or Stop is called.</summary>
 		public void Run(CancellationToken token = default(CancellationToken))
 		{
-			if (stop.IsCancellationRequested) stop = new CancellationTokenSource();
+			var stop = running = new CancellationTokenSource();
 			token = CancellationTokenSource.CreateLinkedTokenSource(token, stop.Token).Token;
 			int previous = mainThreadId;
 			mainThreadId = Thread.CurrentThread.ManagedThreadId;
@@ -367,10 +367,11 @@ namespace UIKit
 		public UIWindow(CGRect frame) : base(frame) { }
 		public virtual UIViewController RootViewController { get; set; }
 
-		/// <summary>Prints one line: the window's root view controller's type and title.</summary>
+		/// <summary>Shows the root view controller (its view is made) and prints one line: its type and title.</summary>
 		public void MakeKeyAndVisible()
 		{
 			UIApplication.SharedApplication.KeyWindow = this;
+			var _ = RootViewController?.View;
 			Console.WriteLine("[window] " + UIViewController.Describe(RootViewController));
 		}
 	}

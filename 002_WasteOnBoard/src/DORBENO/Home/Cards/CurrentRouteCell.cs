@@ -41,6 +41,26 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 			Nib = UINib.FromName ("CurrentRouteCell", NSBundle.MainBundle);
 		}
 
+		public CurrentRouteCell ()
+		{
+		}
+
+		/// <summary>
+		/// The card's height: the height of its frame.
+		/// </summary>
+		public nfloat Height
+		{
+			get { return Frame.Height; }
+			set { Frame = new CoreGraphics.CGRect (Frame.X, Frame.Y, Frame.Width, value); }
+		}
+
+		public Session Session { get; set; }
+
+		/// <summary>
+		/// The route the card shows; null when it shows no route.
+		/// </summary>
+		public Route Route { get; private set; }
+
 		public CurrentRouteCell (IntPtr handle) : base (handle)
 		{
 		}
@@ -128,6 +148,7 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 			// list shows the scheduled-jobs state.
 			var route = session.Routes.FirstOrDefault (r => r.StartTime.HasValue && !r.EndTime.HasValue)
 			                   ?? session.Routes.FirstOrDefault ();
+			Route = route;
 
 	        if(route != null)
 				 UpdateForRoute(route);

@@ -1,0 +1,52 @@
+using System;
+using System.Reflection;
+using System.Threading;
+using UIKit;
+using WasteOnBoard.DORBENO.Login;
+using Xunit;
+
+namespace WasteOnBoard.Tests.App
+{
+	public class AppStartTests
+	{
+
+		/// <summary>
+		/// Main picks the delegate for the device idiom; the stand-in makes 008's registered class, launches it
+		/// and the login screen comes up with its outlets from LoginViewController.xib.
+		/// </summary>
+		[Theory]
+		[InlineData("pad", "AppDelegateIPad")]
+		[InlineData("phone", "AppDelegateIPhone")]
+		public void MainStartsTheAppOnTheLoginScreen(string idiom, string delegateName)
+		{
+			Environment.SetEnvironmentVariable("WOB_IDIOM", idiom);
+			var main = typeof(sellaLinRegular.Application).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
+			Exception failure = null;
+			var app = new Thread(() => {
+				try { main.Invoke(null, new object[] { new string[0] }); } catch (Exception e) { failure = e; }
+			}) { IsBackground = true };
+			app.Start();
+
+			LoginViewController login = null;
+			for (int i = 0; i < 400 && login == null && failure == null; i++) {
+				Thread.Sleep(50);
+				// the window this start made: its delegate is the one Main asked for
+				var started = UIApplication.SharedApplication.Delegate as UIApplicationDelegate;
+				var window = started?.GetType().Name == delegateName && started.Window == UIApplication.SharedApplication.KeyWindow ? started.Window : null;
+				for (var vc = window?.RootViewController; vc != null && login == null; vc = vc.PresentedViewController)
+					login = vc as LoginViewController;
+			}
+			UIApplication.MainLoop.Stop();
+			Assert.True(app.Join(5000));
+			Environment.SetEnvironmentVariable("WOB_IDIOM", null);
+
+			Assert.Null(failure);
+			Assert.NotNull(login);
+			var appDelegate = UIApplication.SharedApplication.Delegate;
+			Assert.Equal(delegateName, appDelegate.GetType().Name);
+			Assert.Equal("sellaLinRegular", appDelegate.GetType().Assembly.GetName().Name);
+			foreach (var outlet in new[] { "txtDriverID", "txtTruckID", "btnAction", "tvStatus" })
+				Assert.NotNull(typeof(LoginViewController).GetProperty(outlet, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(login));
+		}
+	}
+}
