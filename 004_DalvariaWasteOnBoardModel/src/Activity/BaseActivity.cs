@@ -31,6 +31,7 @@ namespace Dalvaria.WasteOnBoard.Model.Activity
 
         public ActivityState CurrentState
         {
+            get { return m_cstate; }
             set { m_cstate = value; }
         }
 

@@ -179,6 +179,40 @@ namespace Dalvaria.WasteOnBoard.Model.Activity
         }
 
 		/// <summary>
+		/// One field of the activity as a card shows it: its text, the chosen choice (for the
+		/// filling degree) and whether it may no longer be edited.
+		/// </summary>
+		[Serializable]
+		public class EntityField
+		{
+			public string Value { get; set; }
+			public int? ChoosenEnityEnum { get; set; }
+			public bool IsLocked { get; set; }
+		}
+
+		/// <summary>
+		/// The fields keyed by entity id: 1 liters, 2 payment, 3 price, 4 vendor, 5 AdBlue, 6 fuel
+		/// type, 7 filled complete (1) or not (0). All are locked once the activity has ended.
+		/// </summary>
+		public System.Collections.Generic.Dictionary<int, EntityField> ActivityEntity
+		{
+			get
+			{
+				var locked = CurrentState == ActivityState.Ended;
+				Func<string, EntityField> entry = v => new EntityField { Value = v, IsLocked = locked };
+				return new System.Collections.Generic.Dictionary<int, EntityField> {
+					{ 1, entry(m_liters.ToString()) },
+					{ 2, entry(m_paymentMethod) },
+					{ 3, entry(m_cost.ToString()) },
+					{ 4, entry(m_vendor) },
+					{ 5, entry(m_adBlueLitres.ToString()) },
+					{ 6, entry(m_fuelType) },
+					{ 7, new EntityField { ChoosenEnityEnum = m_filledComplete ? 1 : 0, IsLocked = locked } }
+				};
+			}
+		}
+
+		/// <summary>
 		/// Gets the title.
 		/// </summary>
 		/// <value>The title.</value>

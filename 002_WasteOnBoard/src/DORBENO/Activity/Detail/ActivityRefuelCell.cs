@@ -163,7 +163,7 @@ namespace WasteOnBoard.DORBENO.Activity.Detail
 				
 				// Values are applied from the main dispatch queue even though the outer call
 				// already targets the main thread.
-				Util.InvokeOnMainDispatch (() => {
+				CoreFoundation.DispatchQueue.MainQueue.DispatchAsync (() => {
 					// Setup common attributes for all text fields.
 					
 					foreach (var key in this.RefuellingActivity.ActivityEntity.Keys) {
