@@ -111,7 +111,7 @@ namespace WasteOnBoard.DORBENO.Container
 
             // If registration fails, the exchange keeps its previous values, and only the error
             // display changes.
-            if (!await containerReg.TryRegisterContainerExchange(Session.ClientID, txtContainerDeposited.Text, txtContainerSetUp.Text))
+            if (!await containerReg.TryRegisterContainerExchange(Session, txtContainerDeposited.Text, txtContainerSetUp.Text))
             {
                 OnError();
                 return;
@@ -202,7 +202,7 @@ namespace WasteOnBoard.DORBENO.Container
         public override void AwakeFromNib()
         {
             SetupTextFields();
-            btnExchange.SetTitle(ObjLanguage.GetString("btn_exchange"), UIControlState.Normal);
+            btnExchange.SetTitle(Resources.GetString("btn_exchange"), UIControlState.Normal);
             btnExchange.TouchUpInside += BtnExchangeTouchUpInside;
 
             var blueButtonImage = UIImage.FromFile("Images/button/lb-blue.png");
@@ -215,8 +215,8 @@ namespace WasteOnBoard.DORBENO.Container
 
             granted = () =>
                           {
-                              UIActionSheet actionSheet = new UIActionSheet(ObjLanguage.GetString("invalid_input"));
-                              actionSheet.AddButton(ObjLanguage.GetString("try_again_button"));
+                              UIActionSheet actionSheet = new UIActionSheet(Resources.GetString("invalid_input"));
+                              actionSheet.AddButton(Resources.GetString("try_again_button"));
                               actionSheet.ShowFrom(CGRect.Empty, this, false);
                           };
 
