@@ -329,6 +329,14 @@ namespace Dalvaria.WasteOnBoard.Model
 		public string Directions;
 		#endregion
 
+		#region IsSelected
+		/// <summary>
+		/// Whether the job is chosen for the waste disposal being recorded.
+		/// </summary>
+		[System.Xml.Serialization.XmlIgnore]
+		public bool IsSelected;
+		#endregion
+
 		#region InfoLine1
 		/// <summary>
 		/// The stop info.
@@ -1628,6 +1636,7 @@ namespace Dalvaria.WasteOnBoard.Model
         [XmlIgnore]
         public string Description
         {
+            get { return m_description; }
             set { IPropEqualCheckExt(ref m_description, value, "Description"); }
         }
         #endregion

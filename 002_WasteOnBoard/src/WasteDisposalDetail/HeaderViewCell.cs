@@ -45,7 +45,7 @@ namespace WasteOnBoard.WasteDisposalDetail
             base.AwakeFromNib();
 
             // init segment type
-            int type = Information.WasteDisposalType ?? 0;
+            int type = (int)Information.WasteDisposalType;
             segmentWasteDisposalType.SelectedSegment = 1 == type ? 0 : 1;
             segmentWasteDisposalType.ValueChanged += SegmentWasteDisposalTypeValueChanged;
 
@@ -56,7 +56,7 @@ namespace WasteOnBoard.WasteDisposalDetail
         private void SegmentWasteDisposalTypeValueChanged(object sender, EventArgs e)
         {
             // Segment 0 means a detour, any other segment means waste.
-            var wasteType = 0 == segmentWasteDisposalType.SelectedSegment ? WasteDisposalType.Detour : WasteDisposalType.Waste;
+            var wasteType = 0 == segmentWasteDisposalType.SelectedSegment ? WasteDisposalType.Homebase : WasteDisposalType.External;
 
             if (WasteDisposalTypeChanged != null)
             {
@@ -71,10 +71,10 @@ namespace WasteOnBoard.WasteDisposalDetail
         private void BtnStartCompleteTouchUpInside(object sender, EventArgs e)
         {
             // get management state
-            var managementState = Information.Route.GetManagementState();
+            var managementState = Information.Route.CurrentState;
             switch(managementState)
             {
-                case EnumManagementState.Planning: 
+                case Route.RouteState.NotStarted: 
                 {                    
                     if (WasteDisposalStartClicked != null)
                     {
@@ -84,7 +84,7 @@ namespace WasteOnBoard.WasteDisposalDetail
                     }
                     break;
                 }
-                case EnumManagementState.Managing: 
+                case Route.RouteState.Started: 
                 {
                     if (WasteDisposalEndClicked != null)
                     {
@@ -92,7 +92,7 @@ namespace WasteOnBoard.WasteDisposalDetail
                     }
                     break;
                 }
-                case EnumManagementState.Completed:
+                case Route.RouteState.Finished:
                     break;
             }
         }
@@ -113,7 +113,7 @@ namespace WasteOnBoard.WasteDisposalDetail
             int showDuringRoute = 2;
 
             // WasteDisposalType is null if there where no waste associated with the route
-            int wasteDisposalType = Information.WasteDisposalType ?? 0;
+            int wasteDisposalType = (int)Information.WasteDisposalType;
 
             // Type 2 shows the type selector; any other type shows the location label instead.
             ShowHideTypeOrLocation(showDuringRoute == wasteDisposalType);
@@ -142,11 +142,11 @@ namespace WasteOnBoard.WasteDisposalDetail
         {
             if (Information == null) return;
             // Route must not be null here, only Information is checked.
-            var managementState = Information.Route.GetManagementState();
+            var managementState = Information.Route.CurrentState;
 
             // enable start/finish waste disposal button baset on the management state
             btnStartComplete.UserInteractionEnabled = !(
-                managementState == EnumManagementState.Planning && Information.Route.Status != RouteStatus.Stopped);
+                managementState == Route.RouteState.NotStarted && !Information.Route.IsFinished);
         }
 
         #region Outlets

@@ -84,8 +84,8 @@ namespace WasteOnBoard.WasteDisposalDetail
         /// </summary>
         void SwitchIsSelected_ValueChanged(object sender, EventArgs e)
         {
-            _information.OriginalJob.IsSelected = switchIsSelected.On;
-            foreach (var item in _information.Jobs)
+            _information.Job.IsSelected = switchIsSelected.On;
+            foreach (var item in _information.WasteDisposalJobList)
             {
                 item.IsSelected = switchIsSelected.On;                
             }
@@ -98,15 +98,15 @@ namespace WasteOnBoard.WasteDisposalDetail
         /// </summary>
         public void UpdateView()
         {
-            lblJobDescription.Text = _information.OriginalJob.Description;
-            lblJobAdress.Text = _information.OriginalJob.ManAddress1 + "\n" + _information.OriginalJob.ManAddress2 + "\n" + _information.OriginalJob.ManAddress3;
-            lblJobCity.Text = _information.OriginalJob.ManAddress4;
-            lblExtraInformation1.Text = _information.ShortInformation.ExtraInformation1;
-            lblExtraInformation2.Text = _information.ShortInformation.ExtraInformation2;
-            lblExtraInformation3.Text = _information.LongInformation.ExtraInfoTitle;
+            lblJobDescription.Text = _information.Job.Description;
+            lblJobAdress.Text = _information.Job.CustAddress1 + "\n" + _information.Job.CustAddress2 + "\n" + _information.Job.CustAddressSiteName;
+            lblJobCity.Text = _information.Job.CustCity;
+            lblExtraInformation1.Text = _information.Job.InfoLine1;
+            lblExtraInformation2.Text = _information.Job.InfoLine2;
+            lblExtraInformation3.Text = _information.Job.InfoLine3;
             // Setting On in code does not raise ValueChanged, so refreshing the view does not mark
             // the card as updated.
-            switchIsSelected.On = _information.OriginalJob.IsSelected;
+            switchIsSelected.On = _information.Job.IsSelected;
         }
 
         #endregion

@@ -75,10 +75,25 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
         /// </summary>
         public WasteDisposalType WasteDisposalType
         {
+            get
+            {
+                return _wasteDisposalType;
+            }
             set
             {
+                _wasteDisposalType = value;
             }
         }
+
+        /// <summary>
+        /// The route whose waste is dumped.
+        /// </summary>
+        public Route Route { get; set; }
+
+        /// <summary>
+        /// Id of the route's home base disposal location; null when it has none.
+        /// </summary>
+        public int? WasteDisposalLocationAtHomeBaseId { get; set; }
 
         /// <summary>
         /// WasteTip Site information of this waste disposal
