@@ -337,6 +337,13 @@ namespace Dalvaria.WasteOnBoard.Model
 		public bool IsSelected;
 		#endregion
 
+		#region WasteFlowNumber
+		/// <summary>
+		/// The waste flow number under which the job's waste is dumped.
+		/// </summary>
+		public string WasteFlowNumber;
+		#endregion
+
 		#region InfoLine1
 		/// <summary>
 		/// The stop info.

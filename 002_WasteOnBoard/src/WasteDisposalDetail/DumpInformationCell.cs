@@ -18,7 +18,7 @@ namespace WasteOnBoard.WasteDisposalDetail
         /// <summary>
         /// Translated once when the class first loads, so a later language change is not reflected.
         /// </summary>
-        private static readonly string Unknown = Cbp.GetTranslation("U00190");
+        private static readonly string Unknown = TextConstants.GetText("U00190");
         private List<string> _actionSheetWasteTypeButtonTexts;
         private bool _enabled;
 
@@ -59,14 +59,14 @@ namespace WasteOnBoard.WasteDisposalDetail
 
         void CalculateNetWeight(object sender, EventArgs e)
         {
-            var data = Information.GetData();
+            var data = Information.TipRecords;
 
             // Uses the first data row whose unit matches this text; if none matches wasteType is
             // null and the next line throws.
-            var wasteType = data.FirstOrDefault(w => w.Uom == UiText.GetText(ReplicaVocabulary.UiStolen));
+            var wasteType = data.FirstOrDefault(w => w.Uom == TextConstants.GetText("Stolen"));
             // Input weight is truncated to an integer, while output weight keeps its fraction.
-            var weightIn = wasteType.CombineAmountInForCalculation == null ? 0 : (int)wasteType.CombineAmountInForCalculation;
-            var weightOut = wasteType.CombineAmountOut == null ? (double)0 : (double)wasteType.CombineAmountOut;
+            var weightIn = (int)wasteType.WeightInFloat;
+            var weightOut = (double)wasteType.WeightOutFloat;
 
             var result = weightOut - weightIn;
             // The absolute difference is shown, so swapping in and out gives the same net weight;
@@ -74,7 +74,7 @@ namespace WasteOnBoard.WasteDisposalDetail
             result = result < 0 ? -result : result;
 
             txtWeightNetto.Text = result.ToString();
-            lblWeightNettoUom.Text = UiText.GetText(ReplicaVocabulary.UiKg);
+            lblWeightNettoUom.Text = TextConstants.GetText("kg");
         }
 
         void BtnSelectWasteDisposalNumber_TouchUpInside(object sender, EventArgs e)
@@ -85,16 +85,16 @@ namespace WasteOnBoard.WasteDisposalDetail
             // iterate all waste orders and load it in the action sheet
             var jobs = Information.Route.Jobs;
             // One entry per job, in route order, so an entry's index equals its job index.
-            for (int index = 0; index < jobs.Length; index++)
+            for (int index = 0; index < jobs.Count; index++)
             {
                 var job = jobs [index];
-                var text = string.Format("{0} - {1} - {2}{3}", job.Wastetype.Number, job.Wastetype.Desc,
-                    job.Wastetype.DescriptiveText, Information.GetJobStatus(job));
+                var text = string.Format("{0} - {1} - {2}{3}", job.WasteType, job.Description,
+                    job.InfoLine1, Information.GetJobStatus(job));
                 _actionSheetWasteTypeButtonTexts.Add(text);
             }
 
             // add cancel button
-            _actionSheetWasteTypeButtonTexts.Add(UiText.GetText(ReplicaVocabulary.UiCancel));
+            _actionSheetWasteTypeButtonTexts.Add(TextConstants.GetText(TextConstants.Label.Cancel));
             
             // Create and show action sheet
             UIActionSheet actionSheet = new UIActionSheet(
@@ -106,7 +106,7 @@ namespace WasteOnBoard.WasteDisposalDetail
             );
 
             // set cancel button
-            actionSheet.CancelButtonIndex = _actionSheetWasteTypeButtonTexts.IndexOf(UiText.GetText(ReplicaVocabulary.UiCancel));
+            actionSheet.CancelButtonIndex = _actionSheetWasteTypeButtonTexts.IndexOf(TextConstants.GetText(TextConstants.Label.Cancel));
 
             // wire up event handler
             actionSheet.Clicked += ActionSheet_Clicked;
@@ -151,8 +151,8 @@ namespace WasteOnBoard.WasteDisposalDetail
             var jobs = Information.Route.Jobs;
             foreach (var job in jobs)
             {
-                var text = string.Format("{0} - {1} - {2}{3}", job.Wastetype.Number, job.Wastetype.Desc, 
-                    job.Wastetype.DescriptiveText, Information.GetJobStatus(job));
+                var text = string.Format("{0} - {1} - {2}{3}", job.WasteType, job.Description, 
+                    job.InfoLine1, Information.GetJobStatus(job));
                 _actionSheetWasteTypeButtonTexts.Add(text);
                 
             }                        
@@ -205,6 +205,9 @@ namespace WasteOnBoard.WasteDisposalDetail
 
         [Outlet]
         UITextField txtWeightIn { get; set; }
+
+        [Outlet]
+        UITextField txtWeightNetto { get; set; }
 
         [Outlet]
         UITextField txtWeightOut { get; set; }

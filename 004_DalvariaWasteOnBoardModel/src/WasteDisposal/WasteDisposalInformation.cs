@@ -91,6 +91,11 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
         public Route Route { get; set; }
 
         /// <summary>
+        /// The weighings of this disposal, one per waste type and unit.
+        /// </summary>
+        public List<TipRecord> TipRecords { get; } = new List<TipRecord>();
+
+        /// <summary>
         /// Id of the route's home base disposal location; null when it has none.
         /// </summary>
         public int? WasteDisposalLocationAtHomeBaseId { get; set; }
@@ -260,6 +265,14 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
         #endregion
 
         #region Public Methods
+
+        /// <summary>
+        /// Status suffix shown after a job in the waste type list: empty for a completed job.
+        /// </summary>
+        public string GetJobStatus(Job job)
+        {
+            return job.JobStatus == JobStatus.Completed ? string.Empty : " (" + job.JobStatus + ")";
+        }
 
         /// <summary>
         /// change selection status of a job
