@@ -75,10 +75,30 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
         /// </summary>
         public WasteDisposalType WasteDisposalType
         {
+            get
+            {
+                return _wasteDisposalType;
+            }
             set
             {
+                _wasteDisposalType = value;
             }
         }
+
+        /// <summary>
+        /// The route whose waste is dumped.
+        /// </summary>
+        public Route Route { get; set; }
+
+        /// <summary>
+        /// The weighings of this disposal, one per waste type and unit.
+        /// </summary>
+        public List<TipRecord> TipRecords { get; } = new List<TipRecord>();
+
+        /// <summary>
+        /// Id of the route's home base disposal location; null when it has none.
+        /// </summary>
+        public int? WasteDisposalLocationAtHomeBaseId { get; set; }
 
         /// <summary>
         /// WasteTip Site information of this waste disposal
@@ -245,6 +265,14 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
         #endregion
 
         #region Public Methods
+
+        /// <summary>
+        /// Status suffix shown after a job in the waste type list: empty for a completed job.
+        /// </summary>
+        public string GetJobStatus(Job job)
+        {
+            return job.JobStatus == JobStatus.Completed ? string.Empty : " (" + job.JobStatus + ")";
+        }
 
         /// <summary>
         /// change selection status of a job
