@@ -3,12 +3,8 @@ using System.CodeDom.Compiler;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib;
-using Dalvaria.WasteOnBoard.UILib.Integrations;
-using Dalvaria.WasteOnBoard.UILib.MyTables;
-using Dalvaria.WasteOnBoard.UILib.Styles;
 using WasteOnBoard.DORBENO.JobDetail;
 using WasteOnBoard.Helper;
-using WasteOnBoard.UIReusableLib;
 
 namespace WasteOnBoard.FeedbackList
 {
