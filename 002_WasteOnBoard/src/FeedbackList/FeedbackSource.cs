@@ -3,7 +3,6 @@ using System.Linq;
 using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Model.WasteFeedback;
 using Dalvaria.WasteOnBoard.UILib;
 using WasteOnBoard.DORBENO.Feedback;
 using WasteOnBoard.DORBENO.JobFeedbackList;
@@ -38,13 +37,13 @@ namespace WasteOnBoard.FeedbackList
 				case 0:
 					// Job feedback is only opened when at least one job has customer waste;
 					// otherwise the tap does nothing.
-					if(_session.Jobs.Any (j => j.CustomerWaste != null))
+					if(_session.Jobs.Any (j => j.WasteType != null))
 					{
 						Navigate(new JobFeedbackListController(_session));
 					}
 					break;
 				case 1:
-					Navigate(new DriverFeedbackController());
+					Navigate(new AppFeedbackViewController(_session));
 					break;
 			}
 		}
