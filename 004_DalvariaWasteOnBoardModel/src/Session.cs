@@ -2315,11 +2315,17 @@ namespace Dalvaria.WasteOnBoard.Model
 
         #endregion Update Route Trail
 
-        public void ReportGully(Gully.Gully gully)
+        /// <summary>
+        /// The gully reported last.
+        /// </summary>
+        public Dalvaria.WasteOnBoard.Model.Gully.Gully Gully { get; private set; }
+
+        public void ReportGully(Dalvaria.WasteOnBoard.Model.Gully.Gully gully)
         {
             if (gully == null)
                 throw new ArgumentNullException("gully");
 
+            Gully = gully;
           
         }
     }

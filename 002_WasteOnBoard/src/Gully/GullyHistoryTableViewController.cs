@@ -25,7 +25,7 @@ namespace WasteOnBoard.Gully
 
             TableView.CellLayoutMarginsFollowReadableWidth = false;
 
-            Title = Localization.Gully.cap_SegmentName;
+            Title = TextConstants.GetText("Gully");
 
             var table = new I18n.MyTable( "Gully" );
             var section = new MyTableSection( table );
@@ -36,16 +36,16 @@ namespace WasteOnBoard.Gully
             Dalvaria.WasteOnBoard.Model.Gully.Gully  _gully = Session.Gully;
             var source = new HistoryTableSource( Job, table, TableView );
             
-            // Seven reasons sort after every other name because their keys are long "Z" strings;
-            // Flooding and Occupied share a key, so their order between them is not fixed.
+            // Six reasons sort after every other name because their keys are long "Z" strings;
+            // Flooding and a car on the gully share a key, so their order between them is not fixed.
             var reasons = _gully.ReasonCounts.ToList()
-                .OrderBy( rc => rc.Key == GullyReason.Blocked ? "ZZZZZZZZZZZZZZZZZZZZ"
-                    : rc.Key == GullyReason.Broken ? "ZZZZZZZZZZZZZZZZZZZZZ" 
-                    : rc.Key == GullyReason.Flooding ? "ZZZZZZZZZZZZZZZZZZZZZZ"
-                    : rc.Key == GullyReason.Occupied ? "ZZZZZZZZZZZZZZZZZZZZZZ"
-                    : rc.Key == GullyReason.OtherCarGully ? "ZZZZZZZZZZZZZZZZZZZZZZZ"
-                    : rc.Key == GullyReason.OtherTreeRoot ? "ZZZZZZZZZZZZZZZZZZZZZZZZ"
-                    : rc.Key == GullyReason.PatrolCheck ? "ZZZZZZZZZZZZZZZZZZZZZZZZZ"  
+                .OrderBy( rc => rc.Key == GullyReasonType.DefectiveOrBlockedConnection ? "ZZZZZZZZZZZZZZZZZZZZ"
+                    : rc.Key == GullyReasonType.BrokenCover ? "ZZZZZZZZZZZZZZZZZZZZZ" 
+                    : rc.Key == GullyReasonType.Flooding ? "ZZZZZZZZZZZZZZZZZZZZZZ"
+                    : rc.Key == GullyReasonType.CarOnGully ? "ZZZZZZZZZZZZZZZZZZZZZZ"
+                    : rc.Key == GullyReasonType.CarOnGully ? "ZZZZZZZZZZZZZZZZZZZZZZZ"
+                    : rc.Key == GullyReasonType.RootGrowth ? "ZZZZZZZZZZZZZZZZZZZZZZZZ"
+                    : rc.Key == GullyReasonType.PatrolCheck ? "ZZZZZZZZZZZZZZZZZZZZZZZZZ"  
                     : rc.Key.ToString() )
                 .Select( pair => new { Reason = pair } );
             // Groups by reason name and count together, so each source pair gives one row.

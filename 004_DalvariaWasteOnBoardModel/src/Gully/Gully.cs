@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Dalvaria.WasteOnBoard.Model.Gully
 {
@@ -81,6 +82,14 @@ namespace Dalvaria.WasteOnBoard.Model.Gully
 		{
 			get;
 			set;
+		}
+
+		/// <summary>
+		/// How often each reason was given.
+		/// </summary>
+		public System.Collections.Generic.Dictionary<GullyReasonType, int> ReasonCounts
+		{
+			get { return Reasons.GroupBy(r => r.Reason).ToDictionary(g => g.Key, g => g.Count()); }
 		}
 
 		public CustomGullyReason CustomReason

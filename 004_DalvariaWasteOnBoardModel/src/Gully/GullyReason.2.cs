@@ -23,6 +23,10 @@ namespace Dalvaria.WasteOnBoard.Model.Gully
 		DefectiveOrBlockedConnection = 7,
     [SREnumDescription("Subsidence around gully")]
 		SubsidenceAroundGully =8,
+    [SREnumDescription("Flooding")]
+		Flooding = 9,
+    [SREnumDescription("Patrol check")]
+		PatrolCheck = 10,
     [SREnumDescription("Other")]
 		Other = 99
 	}
