@@ -67,7 +67,7 @@ namespace WasteOnBoard.Gully
         /// Syncs the car-gully switch from the model, then shows the reason rows only when the
         /// gully is not a car gully.
         /// </summary>
-        private void SwitchCarGully_TouchUpInside(object sender, GullyReason carGully)
+        private void SwitchCarGully_TouchUpInside(object sender, GullyReasonType carGully)
         {
             switchCarGully.On = _gully.IsCarGully; 
             switchReason1.Enabled = switchReason2.Enabled = switchReason3.Enabled =
@@ -76,8 +76,8 @@ namespace WasteOnBoard.Gully
             // The car-gully switch is enabled only when the model holds no reason other than
             // OtherCarGully and at least MaxSelectedReason (5) reasons are selected; both must
             // hold.
-            var count = _gully.Reasons.Count(r => r != GullyReason.OtherCarGully) == 0 &&
-                        SelectedReasons.Count(r => r != GullyReason.OtherCarGully && r != GullyReason.None) >= MaxSelectedReason;
+            var count = _gully.Reasons.Count(r => r.Reason != GullyReasonType.CarOnGully) == 0 &&
+                        SelectedReasons.Count(r => r != GullyReasonType.CarOnGully && r != GullyReasonType.None) >= MaxSelectedReason;
             switchCarGully.Enabled = count &&  _enable;
 
             if (_gully.IsCarGully)
@@ -107,10 +107,10 @@ namespace WasteOnBoard.Gully
             {
                 // Where is lazy and RemoveReason changes _gully.Reasons inside the foreach, so the
                 // enumeration runs over a collection that is being changed.
-                var unselectedReasons = _gully.Reasons.Where(r => !SelectedReasons.Any(s => s == r));
+                var unselectedReasons = _gully.Reasons.Where(r => !SelectedReasons.Any(s => s == r.Reason));
                 foreach (var unselectedReason in unselectedReasons)
                 {
-                    _gully.RemoveReason(unselectedReason);
+                    _gully.RemoveReason(unselectedReason.Reason);
                 }
 
                 ShowCarGully(true);
@@ -122,7 +122,7 @@ namespace WasteOnBoard.Gully
         /// Applies one reason switch to the model before counting, so the count already includes
         /// this change.
         /// </summary>
-        private void OnReasonChange(object sender, GullyReason reason)
+        private void OnReasonChange(object sender, GullyReasonType reason)
         {
             UISwitch @switch = (UISwitch)sender;
             if (@switch.On)
@@ -135,7 +135,7 @@ namespace WasteOnBoard.Gully
 
                 // Turning off OtherTreeRoot clears the free text and blocks further editing of
                 // txtOther.
-                if (reason == GullyReason.OtherTreeRoot)
+                if (reason == GullyReasonType.Other)
                 {
                     txtOther.Text = null;
                     txtOther.ShouldBeginEditing = x => false;
@@ -144,7 +144,7 @@ namespace WasteOnBoard.Gully
             // Model reasons and selected reasons are added together, so a reason in both is
             // counted twice; for example 3 in the model and the same 3 selected gives 6, which is
             // over 5.
-            var count = _gully.Reasons.Count(r => r != GullyReason.OtherCarGully) + SelectedReasons.Count(r => r != GullyReason.OtherCarGully && r != GullyReason.None);
+            var count = _gully.Reasons.Count(r => r.Reason != GullyReasonType.CarOnGully) + SelectedReasons.Count(r => r != GullyReasonType.CarOnGully && r != GullyReasonType.None);
             // Only a switch turned on can push the count over the cap; a count of 0 also shows the
             // error and returns before EnableForm and CardItemUpdated.
             if ((@switch.On && count > MaxSelectedReason) || count == 0)
@@ -165,7 +165,7 @@ namespace WasteOnBoard.Gully
 
         private static void ShowErrorForMaxReason()
         {
-            ToastAlertManager.Instance.DisplayAlertWhiteOnRed(string.Format(Localization.Gully.cap_ErrorOnExceedMaxReason, MaxSelectedReason));
+            AppDelegateCommon.SharedInstance.ShowAlert(TextConstants.Label.Warning, TextConstants.GetFormattedText("At most {0} reasons can be selected", new object[] { MaxSelectedReason }), TextConstants.Label.Done);
         }
 
         /// <summary>
@@ -174,15 +174,15 @@ namespace WasteOnBoard.Gully
         /// </summary>
         private void EnableForm()
         {
-            btnCommit.Enabled = ( _gully.Reasons.Count(r => r != GullyReason.OtherCarGully) + SelectedReasons.Count(r => r != GullyReason.OtherCarGully && r != GullyReason.None) ) > 0;
-            var count = _gully.Reasons.Count(r => r != GullyReason.OtherCarGully) + SelectedReasons.Count(r => r != GullyReason.OtherCarGully && r != GullyReason.None);
+            btnCommit.Enabled = ( _gully.Reasons.Count(r => r.Reason != GullyReasonType.CarOnGully) + SelectedReasons.Count(r => r != GullyReasonType.CarOnGully && r != GullyReasonType.None) ) > 0;
+            var count = _gully.Reasons.Count(r => r.Reason != GullyReasonType.CarOnGully) + SelectedReasons.Count(r => r != GullyReasonType.CarOnGully && r != GullyReasonType.None);
             if (count == 0)
             {
                 switchReason1.Enabled = switchReason2.Enabled = switchReason3.Enabled =
                     switchReason4.Enabled = switchReason5.Enabled = switchReason6.Enabled = switchReason7.Enabled =  _enable;
 
-                switchCarGully.Enabled = _gully.Reasons.Count(r => r != GullyReason.OtherCarGully) == 0 &&
-                                         SelectedReasons.Count(r => r != GullyReason.OtherCarGully && r != GullyReason.None) >= MaxSelectedReason;
+                switchCarGully.Enabled = _gully.Reasons.Count(r => r.Reason != GullyReasonType.CarOnGully) == 0 &&
+                                         SelectedReasons.Count(r => r != GullyReasonType.CarOnGully && r != GullyReasonType.None) >= MaxSelectedReason;
                 return;
             }
             switchReason1.Enabled = (count < MaxSelectedReason || switchReason1.On) && _enable;
@@ -222,7 +222,20 @@ namespace WasteOnBoard.Gully
         private void OnCleanedChange(object sender, EventArgs e)
         {
             UISwitch @switch = (UISwitch)sender;
-            _gully.Cleaned = @switch.On ? this.ChangeTimezoneToLocalTime( DateTime.Now) : (DateTime?)null;
+            _gully.IsCleaned = @switch.On;
+            _gully.ProcessTime = @switch.On ? DateTime.Now : (DateTime?)null;
+        }
+
+        /// <summary>
+        /// The reason of each switch that is on, None for each one that is off; switch n stands for reason n.
+        /// </summary>
+        private GullyReasonType[] SelectedReasons
+        {
+            get
+            {
+                return new[] { switchReason1, switchReason2, switchReason3, switchReason4, switchReason5, switchReason6, switchReason7 }
+                    .Select((s, i) => s.On ? (GullyReasonType)(i + 1) : GullyReasonType.None).ToArray();
+            }
         }
 
         [Outlet]

@@ -44,7 +44,7 @@ namespace WasteOnBoard.Gully
                     : rc.Key == GullyReasonType.Flooding ? "ZZZZZZZZZZZZZZZZZZZZZZ"
                     : rc.Key == GullyReasonType.CarOnGully ? "ZZZZZZZZZZZZZZZZZZZZZZ"
                     : rc.Key == GullyReasonType.CarOnGully ? "ZZZZZZZZZZZZZZZZZZZZZZZ"
-                    : rc.Key == GullyReasonType.RootGrowth ? "ZZZZZZZZZZZZZZZZZZZZZZZZ"
+                    : rc.Key == GullyReasonType.Other ? "ZZZZZZZZZZZZZZZZZZZZZZZZ"
                     : rc.Key == GullyReasonType.PatrolCheck ? "ZZZZZZZZZZZZZZZZZZZZZZZZZ"  
                     : rc.Key.ToString() )
                 .Select( pair => new { Reason = pair } );

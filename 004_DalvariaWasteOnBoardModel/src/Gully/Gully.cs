@@ -34,9 +34,8 @@ namespace Dalvaria.WasteOnBoard.Model.Gully
 
 		public System.DateTime? ProcessTime
 		{
-			set
-			{
-			}
+			get;
+			set;
 		}
 
 		public int Id
@@ -90,6 +89,24 @@ namespace Dalvaria.WasteOnBoard.Model.Gully
 		public System.Collections.Generic.Dictionary<GullyReasonType, int> ReasonCounts
 		{
 			get { return Reasons.GroupBy(r => r.Reason).ToDictionary(g => g.Key, g => g.Count()); }
+		}
+
+		/// <summary>
+		/// A car on the gully is one of its reasons.
+		/// </summary>
+		public bool IsCarGully
+		{
+			get { return Reasons.Any(r => r.Reason == GullyReasonType.CarOnGully); }
+		}
+
+		public void AddReason(GullyReasonType reason)
+		{
+			Reasons.Add(new GullyReason { Reason = reason, IsSelected = true });
+		}
+
+		public void RemoveReason(GullyReasonType reason)
+		{
+			Reasons.RemoveAll(r => r.Reason == reason);
 		}
 
 		public CustomGullyReason CustomReason

@@ -7,6 +7,8 @@ namespace Dalvaria.WasteOnBoard.Model.Gully
 	/// </summary>
 	public enum GullyReasonType
 	{
+    [SREnumDescription("None")]
+		None = 0,
     [SREnumDescription("Broken cover")]
    	BrokenCover = 1,
     [SREnumDescription("Car on gully")]

@@ -17,7 +17,7 @@ namespace WasteOnBoard.Tests.App
 			session.ReportGully(new Dalvaria.WasteOnBoard.Model.Gully.Gully {
 				Reasons = new List<GullyReason> {
 					new GullyReason { Reason = GullyReasonType.BrokenCover },
-					new GullyReason { Reason = GullyReasonType.Other },
+					new GullyReason { Reason = GullyReasonType.RootGrowth },
 					new GullyReason { Reason = GullyReasonType.BrokenCover }
 				}
 			});
@@ -30,7 +30,7 @@ namespace WasteOnBoard.Tests.App
 			Assert.Equal(2, (int)table.Source.RowsInSection(table, 0));
 			var first = table.Source.GetCell(table, NSIndexPath.FromRowSection(0, 0));
 			var second = table.Source.GetCell(table, NSIndexPath.FromRowSection(1, 0));
-			Assert.Equal("Other", first.TextLabel.Text);
+			Assert.Equal("RootGrowth", first.TextLabel.Text);
 			Assert.Equal("1", first.DetailTextLabel.Text);
 			Assert.Equal("BrokenCover", second.TextLabel.Text);
 			Assert.Equal("2", second.DetailTextLabel.Text);
