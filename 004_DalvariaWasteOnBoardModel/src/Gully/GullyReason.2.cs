@@ -7,6 +7,8 @@ namespace Dalvaria.WasteOnBoard.Model.Gully
 	/// </summary>
 	public enum GullyReasonType
 	{
+    [SREnumDescription("None")]
+		None = 0,
     [SREnumDescription("Broken cover")]
    	BrokenCover = 1,
     [SREnumDescription("Car on gully")]
@@ -23,6 +25,10 @@ namespace Dalvaria.WasteOnBoard.Model.Gully
 		DefectiveOrBlockedConnection = 7,
     [SREnumDescription("Subsidence around gully")]
 		SubsidenceAroundGully =8,
+    [SREnumDescription("Flooding")]
+		Flooding = 9,
+    [SREnumDescription("Patrol check")]
+		PatrolCheck = 10,
     [SREnumDescription("Other")]
 		Other = 99
 	}
