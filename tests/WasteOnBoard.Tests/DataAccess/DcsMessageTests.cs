@@ -41,18 +41,10 @@ namespace WasteOnBoard.Tests.DataAccess
 		public void OrderMessageRoundTripsThroughXml()
 		{
 			var order = NewOrder();
-			var text = new StringWriter();
-			using (var writer = XmlWriter.Create(text))
-			{
-				writer.WriteStartElement("DCS_MESSAGE");
-				((IXmlSerializable)order).WriteXml(writer);
-				writer.WriteEndElement();
-			}
-			Assert.Contains("CUSTOMER_NAME=\"Bakery &amp; Sons\"", text.ToString());
+			var text = DcsSerialization.ToXml(order);
+			Assert.Contains("CUSTOMER_NAME=\"Bakery &amp; Sons\"", text);
 
-			var copy = new OrderMessage();
-			using (var reader = XmlReader.Create(new StringReader(text.ToString())))
-				((IXmlSerializable)copy).ReadXml(reader);
+			var copy = DcsSerialization.FromXml<OrderMessage>(text);
 			AssertSame(order, copy);
 		}
 
@@ -60,18 +52,10 @@ namespace WasteOnBoard.Tests.DataAccess
 		public void OrderMessageRoundTripsThroughJson()
 		{
 			var order = NewOrder();
-			var text = new StringWriter();
-			using (var writer = new JsonTextWriter(text))
-			{
-				writer.WriteStartObject();
-				((IJsonSerializable)order).WriteJson(writer);
-				writer.WriteEndObject();
-			}
-			Assert.Contains("\"TRUCK_SCHEDULE_UNIQUEID_REFERENCE\":\"TS-9\"", text.ToString());
+			var text = DcsSerialization.ToJson(order);
+			Assert.Contains("\"TRUCK_SCHEDULE_UNIQUEID_REFERENCE\":\"TS-9\"", text);
 
-			var copy = new OrderMessage();
-			using (var reader = new JsonTextReader(new StringReader(text.ToString())))
-				((IJsonSerializable)copy).ReadJson(reader);
+			var copy = DcsSerialization.FromJson<OrderMessage>(text);
 			AssertSame(order, copy);
 		}
 	}

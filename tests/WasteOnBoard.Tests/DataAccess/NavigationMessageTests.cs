@@ -34,21 +34,10 @@ namespace WasteOnBoard.Tests.DataAccess
 		public void NavigationMessageRoundTripsThroughXml()
 		{
 			var message = NewNavigation();
-			var text = new StringWriter();
-			using (var writer = XmlWriter.Create(text))
-			{
-				writer.WriteStartElement("DCS_MESSAGE");
-				((IXmlSerializable)message).WriteXml(writer);
-				writer.WriteEndElement();
-			}
-			Assert.Contains("<DRIVE_STARTED>true</DRIVE_STARTED>", text.ToString());
+			var text = DcsSerialization.ToXml(message);
+			Assert.Contains("<DRIVE_STARTED>true</DRIVE_STARTED>", text);
 
-			var copy = new NavigationMessage();
-			using (var reader = XmlReader.Create(new StringReader(text.ToString())))
-			{
-				reader.MoveToContent();
-				((IXmlSerializable)copy).ReadXml(reader);
-			}
+			var copy = DcsSerialization.FromXml<NavigationMessage>(text);
 			AssertSame(message, copy);
 		}
 
@@ -56,18 +45,10 @@ namespace WasteOnBoard.Tests.DataAccess
 		public void NavigationMessageRoundTripsThroughJson()
 		{
 			var message = NewNavigation();
-			var text = new StringWriter();
-			using (var writer = new JsonTextWriter(text))
-			{
-				writer.WriteStartObject();
-				((IJsonSerializable)message).WriteJson(writer);
-				writer.WriteEndObject();
-			}
-			Assert.Contains("\"DRIVE_STARTED\":1", text.ToString());
+			var text = DcsSerialization.ToJson(message);
+			Assert.Contains("\"DRIVE_STARTED\":1", text);
 
-			var copy = new NavigationMessage();
-			using (var reader = new JsonTextReader(new StringReader(text.ToString())))
-				((IJsonSerializable)copy).ReadJson(reader);
+			var copy = DcsSerialization.FromJson<NavigationMessage>(text);
 			AssertSame(message, copy);
 		}
 	}
