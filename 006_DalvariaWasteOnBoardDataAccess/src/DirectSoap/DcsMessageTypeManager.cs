@@ -26,5 +26,14 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 					s_messageTypes[attribute.MessageId] = type;
 			}
 		}
+
+		/// <summary>
+		/// A new message of the class that implements this number, or null when none does.
+		/// </summary>
+		public static DcsMessage CreateMessage(int messageId)
+		{
+			Type type;
+			return s_messageTypes.TryGetValue(messageId, out type) ? (DcsMessage)Activator.CreateInstance(type, true) : null;
+		}
 	}
 }

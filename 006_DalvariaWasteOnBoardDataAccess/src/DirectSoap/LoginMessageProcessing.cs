@@ -1,4 +1,5 @@
 using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
+using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Transport;
 using Dalvaria.WasteOnBoard.Model;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
@@ -10,6 +11,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 	{
 		public static void AcceptStartShiftMessage(LoginResult result, AcceptStartShiftMessage message)
 		{
+			result.Success = true;
+			result.PlateNum = message.PlateNum;
+			result.OwnerId = message.OwnerId;
 		}
 
 		/// <summary>
@@ -18,6 +22,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		/// </summary>
 		public static void RejectStartShift(LoginResult result, RejectStartShiftMessage rejectStartShiftMessage)
 		{
+			result.Success = false;
+			result.Error = new TransportException(rejectStartShiftMessage.RejectReason ?? rejectStartShiftMessage.Remarks, null);
 		}
 	}
 }

@@ -20,6 +20,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.MomServer
 
 		public MomApiService(string url)
 		{
+			this.Url = url;
 		}
 
 		/// <remarks/>
@@ -46,6 +47,14 @@ namespace Dalvaria.WasteOnBoard.DataAccess.MomServer
 
 		/// <remarks/>
 		public event RetrieveStickyAlertsCompletedEventHandler RetrieveStickyAlertsCompleted;
+
+		/// <remarks/>
+		[System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.example/mobile/service/MomApi/AuthenticateIosDevice", RequestNamespace = "http://schemas.example/mobile/service", ResponseNamespace = "http://schemas.example/mobile/service", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+		public IosSessionInformation AuthenticateIosDevice(IosDeviceInformation deviceInformation)
+		{
+			object[] results = this.Invoke("AuthenticateIosDevice", new object[] { deviceInformation });
+			return ((IosSessionInformation)(results[0]));
+		}
 
 		/// <remarks/>
 		// ReSharper disable InconsistentNaming
@@ -149,6 +158,15 @@ namespace Dalvaria.WasteOnBoard.DataAccess.MomServer
 
 		private void OnRegisterFeedbackCompleted(object arg)
 		{
+		}
+
+		/// <remarks/>
+		[System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.example/mobile/service/MomApi/RetrieveStickyAlerts", RequestNamespace = "http://schemas.example/mobile/service", ResponseNamespace = "http://schemas.example/mobile/service", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+		[return: System.Xml.Serialization.XmlElementAttribute("alerts")]
+		public StickyAlert[] RetrieveStickyAlerts(string deviceId)
+		{
+			object[] results = this.Invoke("RetrieveStickyAlerts", new object[] { deviceId });
+			return ((StickyAlert[])(results[0]));
 		}
 
 		/// <remarks/>

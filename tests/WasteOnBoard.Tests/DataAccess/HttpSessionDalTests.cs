@@ -18,7 +18,7 @@ namespace WasteOnBoard.Tests.DataAccess
 		/// A back office on 127.0.0.1: it keeps each posted request document and answers what
 		/// the given function makes of it.
 		/// </summary>
-		private sealed class LocalBackOffice : IDisposable
+		internal sealed class LocalBackOffice : IDisposable
 		{
 			private readonly HttpListener m_listener = new HttpListener();
 			public readonly List<XElement> Received = new List<XElement>();

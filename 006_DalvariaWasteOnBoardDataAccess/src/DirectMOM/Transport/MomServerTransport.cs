@@ -1,6 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 using Dalvaria.WasteOnBoard.DataAccess.DirectMOM;
 using Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport;
@@ -23,7 +28,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 		const int DefaultLogSize = 100;
 
 		// ReSharper disable once InconsistentNaming
-		private static readonly object m_syncRoot = null;
+		private static readonly object m_syncRoot = new object();
 
 		public const string DefaultServerUrl = "https://mom.example/";
 
@@ -87,6 +92,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 			ServerUrl = serverUrl;
 			WsUrl = serverUrl + "/service/MomApi";
 			PollCount = pollCount;
+			m_sendQueue = new SendQueue();
+			m_queue = new List<DcsMessage>();
 
 			Initialize();
 		}
@@ -104,8 +111,23 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 		[NonSerialized]
 		MomConnection m_connection;
 
+		/// <summary>
+		/// Opens the websocket of this session on the server (http becomes ws, https wss); the
+		/// messages queued meanwhile go out once it is open.
+		/// </summary>
 		public void Connect(string sessionKey)
 		{
+			lock (m_syncRoot)
+			{
+				if (m_connection != null)
+					return;
+				m_connection = new MomConnection("ws" + ServerUrl.Substring(ServerUrl.IndexOf(':')) + "?session=" + Uri.EscapeDataString(sessionKey));
+				m_connection.DataError += Connection_DataError;
+				m_connection.ConnectionStateChanged += Connection_ConnectionStateChanged;
+				m_connection.MessagesReceived += Connection_MessagesReceived;
+				IsOnline = Model.OnlineState.Connecting;
+			}
+			m_connection.Open();
 		}
 
 		private void CloseConnection()
@@ -124,14 +146,91 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 
 		private async void Connection_DataError(object sender, EventArgs e)
 		{
+			Logger.Connection(LogSource, ((ErrorEventArgs)e).GetException(), "websocket");
+			await Task.Yield();
+			CloseConnection();
+			IsOnline = Model.OnlineState.Offline;
+			OnConnectionStateChanged(e);
 		}
 
 		private void Connection_ConnectionStateChanged(object sender, EventArgs e)
 		{
+			var connection = (MomConnection)sender;
+			IsOnline = connection.IsConnected ? Model.OnlineState.Online : Model.OnlineState.Offline;
+			OnConnectionStateChanged(e);
+			if (connection.IsConnected)
+				SendQueued();
 		}
 
+		/// <summary>
+		/// Each text is one DCS message as a JSON object; a number no class implements is logged and dropped.
+		/// </summary>
 		private void Connection_MessagesReceived(object sender, MessagesEventArgs e)
 		{
+			foreach (var text in e.Messages)
+			{
+				var message = DcsMessageTypeManager.CreateMessage((int?)JObject.Parse(text)["MESSAGE_TYPE"] ?? 0) as DirectSoap.Messages.IJsonSerializable;
+				if (message == null)
+				{
+					Logger.DataError(LogSource, "unknown message: " + text);
+					continue;
+				}
+				using (var reader = new JsonTextReader(new StringReader(text)))
+					message.ReadJson(reader);
+				lock (m_syncRoot)
+					m_queue.Add((DcsMessage)message);
+			}
+			m_messageEvent.Set();
+			OnMessageAvailable(EventArgs.Empty);
+		}
+
+		private void SendQueued()
+		{
+			DcsMessage message;
+			while (m_connection != null && m_connection.IsConnected && m_sendQueue.TryDequeue(out message))
+			{
+				var text = new StringWriter();
+				using (var writer = new JsonTextWriter(text))
+				{
+					writer.WriteStartObject();
+					((DirectSoap.Messages.IJsonSerializable)message).WriteJson(writer);
+					writer.WriteEndObject();
+				}
+				m_connection.Send(text.ToString());
+			}
+		}
+
+		public IosSessionInformation AuthenticateIosDevice(IosDeviceInformation deviceInformation, DeviceInformation extraDeviceInformation)
+		{
+			return DirectSoap.Transport.Transport.AuthenticateIosDevice(WsUrl, deviceInformation);
+		}
+
+		/// <summary>
+		/// Waits up to PollCount seconds for an answer of one of the expected numbers; returns
+		/// every message received meanwhile.
+		/// </summary>
+		public List<DcsMessage> SendAndWait(string sessionKey, IList<DcsMessage> inMessages, IList<int> expectedResponse)
+		{
+			foreach (var message in inMessages)
+				m_sendQueue.Enqueue(message);
+			Connect(sessionKey);
+			SendQueued();
+			var received = new List<DcsMessage>();
+			for (int poll = 0; poll < PollCount && !received.Any(m => expectedResponse.Contains(m.MessageType)); poll++)
+			{
+				m_messageEvent.WaitOne(1000);
+				lock (m_syncRoot)
+				{
+					received.AddRange(m_queue);
+					m_queue.Clear();
+				}
+			}
+			return received;
+		}
+
+		public Task<List<StickyNote>> ReceiveStickyNotes(string deviceId)
+		{
+			return DirectSoap.Transport.Transport.ReceiveStickyNotes(WsUrl, deviceId);
 		}
 
 		private readonly SendQueue m_sendQueue;
@@ -140,6 +239,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 
 		private void Initialize()
 		{
+			m_messageEvent = new AutoResetEvent(false);
+			IsOnline = Model.OnlineState.Offline;
 		}
 
 		public void ReportErrorsAndLog(string deviceId, DateTime startTime, DateTime endTime)
@@ -160,6 +261,11 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 
 		public void Dispose()
 		{
+			if (m_disposed)
+				return;
+			m_disposed = true;
+			CloseConnection();
+			m_messageEvent.Dispose();
 		}
 	}
 }

@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
+using Dalvaria.WasteOnBoard.DataAccess.DirectMOM;
+using Dalvaria.WasteOnBoard.Model.Login;
 using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
 using Dalvaria.WasteOnBoard.DataAccess.MomServer;
 
@@ -46,6 +49,25 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Transport
 		}
 
 		public int PollCount { get; set; }
+
+		public IosSessionInformation AuthenticateIosDevice(IosDeviceInformation deviceInformation, DeviceInformation extraDeviceInformation)
+		{
+			return Transport.PostObject<IosSessionInformation>(m_authenticateUrl, deviceInformation);
+		}
+
+		public List<DcsMessage> SendAndWait(String sessionKey, IList<DcsMessage> inMessages, IList<int> expectedResponse)
+		{
+			return Transport.SendAndWait(m_requestUrl, sessionKey, inMessages, expectedResponse, PollCount);
+		}
+
+		/// <summary>
+		/// Asked of the same REST adapter as the log-on, under the adapter method for sticky alerts.
+		/// </summary>
+		public Task<List<StickyNote>> ReceiveStickyNotes(string deviceId)
+		{
+			var url = new UriBuilder(new Uri(m_authenticateUrl)) { Query = "p=cmom.retrievestickyalerts" }.Uri.ToString();
+			return Transport.ReceiveStickyNotes(() => Transport.PostObject<StickyAlert[]>(url, deviceId));
+		}
 
 		public void ReportLog(String deviceId, DateTime startTime, DateTime endTime)
 		{

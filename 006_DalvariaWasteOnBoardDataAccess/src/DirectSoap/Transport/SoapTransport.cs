@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Dalvaria.WasteOnBoard.DataAccess.DirectMOM;
+using Dalvaria.WasteOnBoard.Model.Login;
 using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
 using Dalvaria.WasteOnBoard.DataAccess.MomServer;
 
@@ -29,6 +33,24 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Transport
 		#endregion
 
 		#region ITransport Members
+
+		public IosSessionInformation AuthenticateIosDevice(IosDeviceInformation deviceInformation, DeviceInformation extraDeviceInformation)
+		{
+			return Transport.AuthenticateIosDevice(m_serverUrl, deviceInformation);
+		}
+
+		/// <summary>
+		/// Without a second request each answer comes with the next exchange.
+		/// </summary>
+		public List<DcsMessage> SendAndWait(String sessionKey, IList<DcsMessage> inMessages, IList<int> expectedResponse)
+		{
+			return Transport.SendAndWait(m_serverUrl, sessionKey, inMessages, expectedResponse, RestTransport.PollCountDefault);
+		}
+
+		public Task<List<StickyNote>> ReceiveStickyNotes(string deviceId)
+		{
+			return Transport.ReceiveStickyNotes(m_serverUrl, deviceId);
+		}
 
 		public void ReportLog(String deviceId, DateTime startTime, DateTime endTime)
 		{
