@@ -44,7 +44,7 @@ namespace WasteOnBoard.Gully
 	/// <summary>
 	/// One field of a row: the item property Name shows in the cell label fn ("title" or "subtitle").
 	/// </summary>
-	public class MyTableRow
+	public partial class MyTableRow
 	{
 		public string Name;
 		public string Fn;
@@ -53,7 +53,7 @@ namespace WasteOnBoard.Gully
 		public MyTableViewType ViewType;
 	}
 
-	public class MyTableSection
+	public partial class MyTableSection
 	{
 		public MyTableSection (I18n.MyTable table)
 		{

@@ -39,6 +39,16 @@ namespace WasteOnBoard
 			public const string Updated = "Updated {0}";
 		}
 
+		/// <summary>
+		/// Texts of the waste disposal list; each is its own key, like the labels.
+		/// </summary>
+		public static class WasteDisposal
+		{
+			public const string Confirm = "Confirm";
+			public const string DoYouWannaEdit = "Do you want to edit the waste disposals?";
+			public const string Title = "Waste disposal";
+		}
+
 		public static string GetText(string key)
 		{
 			return R.SouceGet(key);

@@ -5,6 +5,7 @@ using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.WasteDisposal;
 using Dalvaria.WasteOnBoard.UILib;
+using WasteOnBoard.Gully;
 
 namespace WasteOnBoard.WasteDisposalList
 {
@@ -52,7 +53,7 @@ namespace WasteOnBoard.WasteDisposalList
             var groupedWasteDisposal = Session.WasteDisposalModel.GroupedWasteDisposal;
 
             // source
-            var source = new AnnotatedRowTableSource(table);
+            var source = new AnnotatedRowTableSource(table, TableView);
             source.Add(0, new NSArray());// for TableCaption
             source.Add(1, groupedWasteDisposal); // for WasteDisposal List
             source.EnableSelection = true;
@@ -66,6 +67,7 @@ namespace WasteOnBoard.WasteDisposalList
         public override void ViewDidLoad()
         {
             base.ViewDidLoad();
+            CreateSource();
         }
 
         public override void ViewWillAppear( bool animated )
@@ -108,7 +110,7 @@ namespace WasteOnBoard.WasteDisposalList
         /// </summary>
         void LeftBarButtonItemClicked(object sender, EventArgs e)
         {
-            UIAlertView confirmAlert = new UIAlertView(Localization.WasteFisposal.cap_Title, Localization.WasteFisposal.msg_DoYouWannaEdit, null, Localization.General.cap_Cancel, Localization.General.cap_Confirm);
+            UIAlertView confirmAlert = new UIAlertView(TextConstants.WasteDisposal.Title, TextConstants.WasteDisposal.DoYouWannaEdit, null, TextConstants.Label.Cancel, TextConstants.WasteDisposal.Confirm);
             confirmAlert.Clicked += delegate(object s, UIButtonEventArgs clickEvt)
             {
                 // Index 0 is Cancel; any other button confirms.

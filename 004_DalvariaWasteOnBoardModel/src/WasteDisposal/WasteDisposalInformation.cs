@@ -267,6 +267,14 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
         #region Public Methods
 
         /// <summary>
+        /// The disposal as the list shows it: its location and its kind.
+        /// </summary>
+        public override string ToString()
+        {
+            return (WasteDisposalType + " " + (WasteDisposalLocation?.Name ?? string.Empty)).Trim();
+        }
+
+        /// <summary>
         /// Status suffix shown after a job in the waste type list: empty for a completed job.
         /// </summary>
         public string GetJobStatus(Job job)

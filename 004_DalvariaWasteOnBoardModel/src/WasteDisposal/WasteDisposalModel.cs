@@ -45,12 +45,21 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
             System.Diagnostics.DebuggerBrowsableState.Never)]
         private System.EventHandler<Dalvaria.WasteOnBoard.Model.WasteDisposal.WasteDisposalEventArgs>
             _wasteDisposalEnded;
+        [NonSerialized]
+        [System.Diagnostics.DebuggerBrowsableAttribute(
+            System.Diagnostics.DebuggerBrowsableState.Never)]
+        private EventHandler _wasteDisposalListChanged;
+        /// <summary>
+        /// While detached, list changes are not told to listeners (the list is being edited).
+        /// </summary>
+        [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)] private bool _detached;
         #endregion
 
         #region Constructors
 
         public WasteDisposalModel()
         {
+            _wasteDisposals = new List<WasteDisposalInformation>();
         }
 
         #endregion
@@ -91,8 +100,8 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
         }
         public event EventHandler WasteDisposalListChanged
         {
-            add { }
-            remove { }
+            add { _wasteDisposalListChanged += value; }
+            remove { _wasteDisposalListChanged -= value; }
         }
         #endregion
         #region Properties
@@ -102,8 +111,18 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
         /// </summary>
         public WasteDisposalInformation Last
         {
-            get { return null; }
+            get { return _wasteDisposals.Count == 0 ? null : _wasteDisposals[_wasteDisposals.Count - 1]; }
         }
+
+        /// <summary>
+        /// The disposals in time order (the order they were added), the default grouping of the list.
+        /// </summary>
+        public List<WasteDisposalInformation> GroupedWasteDisposal
+        {
+            get { return new List<WasteDisposalInformation>(_wasteDisposals); }
+        }
+
+        public bool WasteDisposalListEditMode { get; set; }
 
         public bool WasteDisposalInProgress
         {
@@ -122,6 +141,20 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
 
         public void AddInformation(WasteDisposalInformation info)
         {
+            _wasteDisposals.Add(info);
+            OnWasteDisposalChanged();
+        }
+
+        /// <summary>
+        /// Detaching stops list-changed events until the next Update without detach, which attaches
+        /// again and tells listeners the list may have changed meanwhile.
+        /// </summary>
+        public void Update(bool detach = true)
+        {
+            var reattach = _detached && !detach;
+            _detached = detach;
+            if (reattach)
+                OnWasteDisposalChanged();
         }
 
         public void OnWasteDisposalStarted(WasteDisposalInformation information)
@@ -156,6 +189,8 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
         /// </summary>
         public void OnWasteDisposalChanged()
         {
+            if (!_detached)
+                _wasteDisposalListChanged?.Invoke(this, EventArgs.Empty);
         }
         #endregion
     }
