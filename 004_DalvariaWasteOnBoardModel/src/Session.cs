@@ -2245,6 +2245,15 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public void ActivatedEba(bool activated, string documentId, int routeId, string wasteFlowNumber, int order = 0, int orderline = 0)
         {
+            m_sessionDal.ActivatedEBA(activated, documentId, routeId, wasteFlowNumber, order, orderline);
+        }
+
+        /// <summary>The transport document of the waste flow, from the routes or the jobs; null when none holds it.</summary>
+        public EBA.EbaInfo GetEbaInfoByWfn(string wasteFlowNumber)
+        {
+            return m_routes.Where(r => r.EbaDocuments != null).SelectMany(r => r.EbaDocuments.Values)
+                .Concat(m_jobs.Where(j => j.Extra != null && j.Extra.EbaDocument != null).Select(j => j.Extra.EbaDocument))
+                .FirstOrDefault(e => e.WfnNr == wasteFlowNumber);
         }
 
         public void ReportContainerLocation(JobAddress address)

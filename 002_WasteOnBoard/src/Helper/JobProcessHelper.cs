@@ -7,6 +7,7 @@ using Dalvaria.WasteOnBoard.Model.EBA;
 using Dalvaria.WasteOnBoard.Model.Questionnaire;
 using Dalvaria.WasteOnBoard.Model.WasteDisposal;
 using Dalvaria.WasteOnBoard.Util;
+using WasteOnBoard.JobDetail;
 using WasteOnBoard.RouteDetail;
 using WasteOnBoard.JobDetail.Transport;
 using WasteOnBoard.UIViewControllers;
@@ -16,6 +17,7 @@ namespace WasteOnBoard.Helper
 	public static partial class JobProcessHelper
     {
 		private const string ErrorRouteNotSet = "Route not set headerview";
+		private const string LogSource = "JobProcessHelper";
 
         /// <summary>
         /// A request barcode opens the request screen and skips every completion path below.
@@ -23,10 +25,10 @@ namespace WasteOnBoard.Helper
         private static void ShowHouseHoldJob(Job job, Session session, WasteDisposalInformation wasteInformation, Action onValid)
         {
 			// is request ?
-			if (WasteRequestOnBoardService.IsRequest (job.BarCode))
+			if (job.IsRingIn)
 			{
 				UIViewController wrOnBoardController = 
-					ebaActions.StoryboardManager.InstantiateViewController<WrOnBoardViewController>();
+					new JobDetailController { Job = job };
 
 				UINavigationController navigation = new UINavigationController (wrOnBoardController);
 
@@ -34,9 +36,9 @@ namespace WasteOnBoard.Helper
 			} else {
 				// Materials take precedence over containers; when there are materials nothing
 				// happens here, and only containers call onValid.
-				if (job.MaterialCount > 0) {
+				if (job.MiscCharges.Count > 0) {
 					//we have materials
-				} else if (job.ContainerCount > 0) {
+				} else if (job.ContainersToService > 0) {
 					//we have containers
 					onValid ();
 				} else
@@ -50,15 +52,15 @@ namespace WasteOnBoard.Helper
         /// </summary>
         private static void TryToCompleteJobBasedOnType(Job job, Session session, WasteDisposalInformation wasteInformation)
         {
-			switch(job.JobType)
+			switch(job.ServiceType?.ServiceTypeType)
 			{
-				case JobType.Normal:
+				case ServiceTypeType.Pickup:
 					CompleteJobWithConfirm(job, session, wasteInformation);
 					break;
-				case JobType.Control:
+				case ServiceTypeType.Delivery:
 					CompleteJob (job, session, wasteInformation);
 					break;
-				case JobType.Certificate:
+				case ServiceTypeType.Relocate:
 					CompleteJob (job, session, wasteInformation);
 					break;
 				default:
@@ -78,7 +80,7 @@ namespace WasteOnBoard.Helper
 		/// </summary>
 		public static void TryToCompleteJob(Job job, Session session, WasteDisposalInformation wasteInformation, string jobTitle)
         {
-			if (job.Status != JobStatus.Started || (job.TreatmentType == TreatmentType.HouseHold && !(wasteInformation is WasteOnHouseholdInformation)))
+			if (job.JobStatus != JobStatus.Processing || (job.RouteId > 0 && wasteInformation?.WasteDisposalType != WasteDisposalType.Route))
             {
 				ShowConfirmJob(jobTitle, () => ShowHouseHoldJob(job, session, wasteInformation, () => CompleteJob(job, session, wasteInformation)));
                 return;
@@ -93,34 +95,34 @@ namespace WasteOnBoard.Helper
         {
 			if (session == null)
 				throw new ArgumentNullException(nameof(session));
-			var workFlow = new WorkFlow();
-
-			var nav = ebaActions.StoryboardManager.InstantiateViewController<LastJobViewController>();
+			var nav = new JobDetailController();
 
 			// Not-started jobs and requests first ask for the odometer, then start, then collect,
 			// and only then show the last-job screen; this order means the screen never opens
 			// before the start is done.
-			if (job.Status == JobStatus.NotStarted || job.IsRequest)
+			if (job.JobStatus == JobStatus.NotStarted || job.IsRingIn)
 			{
 				ManualOdoMeterInput
 				(
 					() => 
 					{
-						workFlow.StartJob (job, (sStart) => 
+						session.StartJob (job);
 						{
 							// Without waste information the collect step is skipped and the screen
 							// opens straight after the start.
 							if (wasteInformation != null)
-								workFlow.CollectJob(job, new List <SellaLinDisposalInformation> () { wasteInformation }, (sColl) => 
+							{
+								session.CompleteJob(job, wasteInformation);
 								{
 									nav.Job = job;
 									session.PushViewController (nav);
-								});
+								}
+							}
 							else {
 								nav.Job = job;
 								session.PushViewController (nav);
 							}
-						});
+						}
 					},
 					true, 
 					session, 
@@ -130,11 +132,13 @@ namespace WasteOnBoard.Helper
 			}
 			// Jobs that are already started skip the odometer and start steps.
 			if (wasteInformation != null)
-				workFlow.CollectJob(job, new List <SellaLinDisposalInformation> () { wasteInformation }, (sColl) => 
+			{
+				session.CompleteJob(job, wasteInformation);
 				{
 					nav.Job = job;
 					session.PushViewController (nav);
-				});
+				}
+			}
 			else {
 				nav.Job = job;
 				session.PushViewController (nav);
@@ -155,11 +159,11 @@ namespace WasteOnBoard.Helper
 			try
 			{
 				// Shown from the interactable controller, so it also appears over a pushed screen.
-				ebaActions.StoryboardManager.InvokeOnMainThread(()=>ebaActions.SessionInitializer().InteractableViewController.PresentViewController(alert, true, null));
+				AppDelegateCommon.SharedInstance.ShowAlert(alert);
 			}
 			catch(Exception e)
 			{
-				LoggerHelper.LogException(e);
+				Logger.Error(LogSource, e);
 			}
         }
 
@@ -167,14 +171,14 @@ namespace WasteOnBoard.Helper
         {
             try
             {
-                var tabController = ebaActions.StoryboardManager.InstantiateViewController<FailedWasteDisposalController>();
+                var tabController = new FailedWasteDisposalController(session);
                 tabController.job = job;
                 tabController.OnFailedComplete = onComplete;
                 ShowFailedScreen(tabController, button);
             }
             catch (Exception exception)
             {
-                LoggerHelper.LogException(exception);
+                Logger.Error(LogSource, exception);
             }
         }
 
@@ -196,17 +200,17 @@ namespace WasteOnBoard.Helper
 
                 if (presentationController != null)
                 {
-                    presentationController.Delegate = new UIWindowViewHelper.PopoverDelegate();
+                    presentationController.Delegate = new UIPopoverControllerDelegate();
                     presentationController.PermittedArrowDirections = UIPopoverArrowDirection.Any;
-                    presentationController.SourceView = AppDelegateHelper.CurrentView;
+                    presentationController.SourceView = AppDelegateCommon.SharedInstance.Window;
 					presentationController.SourceRect =((UIButton)button).Frame;
                 }
 
-                (AppDelegateHelper.CurrentViewController).PresentViewController(nav, true, null);
+                AppDelegateCommon.SharedInstance.ShowAlert(nav);
             }
             catch (Exception exception)
             {
-                LoggerHelper.LogException(exception);
+                Logger.Error(LogSource, exception);
             }
 		}
 
@@ -214,14 +218,14 @@ namespace WasteOnBoard.Helper
 		{
 			try
 			{
-				var failedWasteDisposalController = ebaActions.StoryboardManager.InstantiateViewController<FailedWasteDisposalController>();
+				var failedWasteDisposalController = new FailedWasteDisposalController(session);
 				failedWasteDisposalController.job = job;
 				failedWasteDisposalController.OnFailedComplete = onComplete;
 				ShowFailedScreen(failedWasteDisposalController, button);
 			}
 			catch (Exception exception)
 			{
-				LoggerHelper.LogException(exception);
+				Logger.Error(LogSource, exception);
 			}
 		}
 
@@ -254,14 +258,42 @@ namespace WasteOnBoard.Helper
 				   {
 					   // The position is tracked before the pause, so the pause follows the latest
 					   // fix.
-					   session.TrackPos();
-					   session.WorkFlow.PauseJob(job, onCompleted, Convert.ToInt32(speed));
+					   job.AddLog(string.Format("Paused at {0}", Device.LocationProvider?.Location));
+					   session.CurrentOdoMeter = Convert.ToInt32(speed);
+					   session.PauseJob(job);
+					   onCompleted?.Invoke();
 				   }
 			   }));
 
 			endOdoAlert.AddAction(UIAlertAction.Create("Annuleren", UIAlertActionStyle.Cancel, null));
 
-            AppDelegateHelper.CurrentViewController.PresentViewController(endOdoAlert, true, null);
+            AppDelegateCommon.SharedInstance.ShowAlert(endOdoAlert);
+		}
+
+		/// <summary>
+		/// With a manual start odometer the driver enters the reading first (the job's start, when
+		/// isStart); the action runs after it is saved, or at once when no reading is asked.
+		/// </summary>
+		private static void ManualOdoMeterInput(Action onDone, bool isStart, Session session, Job job)
+		{
+			if (!isStart || !session.VehicleHasStartOdoMeter())
+			{
+				onDone();
+				return;
+			}
+
+			var odoAlert = UIAlertController.Create("Beginstand odometer", "Voer het huidige klaverblad in:", UIAlertControllerStyle.Alert);
+			odoAlert.AddTextField(field => field.KeyboardType = UIKeyboardType.NumberPad);
+			odoAlert.AddAction(UIAlertAction.Create("Opslaan", UIAlertActionStyle.Default, a =>
+			{
+				if (int.TryParse(odoAlert.TextFields[0].Text, out int odometer))
+				{
+					session.CurrentOdoMeter = odometer;
+					onDone();
+				}
+			}));
+			odoAlert.AddAction(UIAlertAction.Create("Annuleren", UIAlertActionStyle.Cancel, null));
+			AppDelegateCommon.SharedInstance.ShowAlert(odoAlert);
 		}
 
         #region -- Show transport document --
@@ -277,8 +309,7 @@ namespace WasteOnBoard.Helper
 
 		private static void ShowTransportDocument(EbaInfo document, UIButton button, Job job, Session session)
         {
-			var docController = ebaActions.StoryboardManager.InstantiateViewController<TransportDocumentPresentController>();
-			docController.EbaInfo = document;
+			var docController = new TransportDocumentPresentController(document);
 			if (job != null)
 				docController.CurrentJob = job;
 
@@ -302,16 +333,16 @@ namespace WasteOnBoard.Helper
 				if (presentationController != null)
 				{
 					presentationController.PermittedArrowDirections = (UIPopoverArrowDirection.Right);
-					presentationController.SourceView = AppDelegateHelper.CurrentView;
+					presentationController.SourceView = AppDelegateCommon.SharedInstance.Window;
 
 					// With no button the popover keeps its default source rectangle.
 					if (button != null)
 						presentationController.SourceRect = button.Frame;
 
-					presentationController.Delegate = new UIWindowViewHelper.PopoverDelegate();
+					presentationController.Delegate = new UIPopoverControllerDelegate();
 				}
 
-                (AppDelegateHelper.CurrentViewController).PresentViewController(navController, true, null);
+                AppDelegateCommon.SharedInstance.ShowAlert(navController);
 			}
 			
         }
@@ -322,8 +353,7 @@ namespace WasteOnBoard.Helper
 		/// </summary>
 		public static void ShowTransportDocument(Job job, Session session, UIButton button)
 		{
-			TransportDocumentService transportDocumentService = new TransportDocumentService();
-			EbaInfo document = transportDocumentService.Get(job.TransportDocumentId);
+			EbaInfo document = job.Extra?.EbaDocument;
 
 			if (document != null)
 			{
@@ -331,18 +361,25 @@ namespace WasteOnBoard.Helper
 					ShowTransportDocument(document, button, job, session);
 				else
 				{
-					var startWasteController = ebaActions.StoryboardManager.InstantiateViewController<StartWasteDisposalController>();
-					startWasteController.ShowTransportDocument(document, button, job, session);
+					ShowTransportDocument(document, button, job, session);
 				}
 			}
 			else
 			{
                 var alert = UIAlertController.Create("Geen transportbescheid beschikbaar", "Er is geen transportbescheid beschikbaar voor deze afvalstroom.", UIAlertControllerStyle.Alert);
                 alert.AddAction(UIAlertAction.Create("Ok", UIAlertActionStyle.Default, null));
-                AppDelegateHelper.CurrentViewController.PresentViewController(alert, true, null);
+                AppDelegateCommon.SharedInstance.ShowAlert(alert);
 			}
 		}
        #endregion
+
+		/// <summary>
+		/// Screens a job opens go over the app's top screen, as the session's navigation stack.
+		/// </summary>
+		internal static void PushViewController(this Session session, UIViewController controller, bool animated = true)
+		{
+			AppDelegateCommon.SharedInstance.ShowAlert(controller);
+		}
 
         #region -- MyDocumentInteractionControllerDelegate -- 
 

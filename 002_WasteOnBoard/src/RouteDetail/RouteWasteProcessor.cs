@@ -1,4 +1,5 @@
 using System;
+using CoreLocation;
 using Foundation;
 using MonoTouch.Dialog;
 using UIKit;
@@ -8,6 +9,7 @@ using WasteOnBoard.Helper;
 using WasteOnBoard.JobDetail.Transport;
 using WasteOnBoard.UIViewControllers;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
+using Dalvaria.WasteOnBoard.Util;
 
 namespace WasteOnBoard.RouteDetail
 {
@@ -93,8 +95,8 @@ namespace WasteOnBoard.RouteDetail
             {
                 _info = value;
                 if (value != null)
-                    btnActivated.Activated = !value.Deactivated;
-                else btnActivated.Activated = true;
+                    btnActivated.Selected = !value.Deactivated;
+                else btnActivated.Selected = true;
             }
         }
 
@@ -119,28 +121,28 @@ namespace WasteOnBoard.RouteDetail
         {
             // With no document, or no real change, the tap is undone so the switch keeps its
             // previous look.
-            if (_info != null && btnActivated.Activated != !_info.Deactivated)
+            if (_info != null && btnActivated.Selected != !_info.Deactivated)
             {
-                int status = btnActivated.Activated ? 1 : 0;
+                int status = btnActivated.Selected ? 1 : 0;
 
-                var lastJob = new WorkFlow().FetchLastJob();
+                var lastJob = AppDelegateCommon.SharedInstance.Session?.SelectedJob;
 
                 // A document may not be switched off while the last job is still started; the
                 // toggle is reverted and nothing is sent.
-                if (status == 0 && lastJob != null && lastJob.Status == JobStatus.Started)
-                    btnActivated.Activated = !btnActivated.Activated;
+                if (status == 0 && lastJob != null && lastJob.JobStatus == JobStatus.Processing)
+                    btnActivated.Selected = !btnActivated.Selected;
 
                 else
                 {
                     // The document is updated before it is sent, so the protocol call carries the
                     // new state.
                     _info.Deactivated = status == 0;
-                    Session.Instance.Protocol.ActivateDeActivateTransportDocument(_info);
+                    AppDelegateCommon.SharedInstance.Session.ActivatedEba(!_info.Deactivated, _info.DocumentNr, _info.RouteId, _info.WfnNr);
                 }
             }
             else
             {
-                btnActivated.Activated = !btnActivated.Activated;
+                btnActivated.Selected = !btnActivated.Selected;
             }
         }
 
@@ -148,36 +150,35 @@ namespace WasteOnBoard.RouteDetail
         {
             try
             {
-				var ebaDetail = ebaActions.StoryboardManager.InstantiateViewController<TransportDocumentPresentController>();
-				ebaDetail.EbaInfo = _info;
+				var ebaDetail = new TransportDocumentPresentController(_info);
 				
 				ebaDetail.IsWasteProcessor = true;
 				// The processor pin is built from the stored coordinates, which stay 0,0 until
 				// Latitude and Longitude are set.
 				ebaDetail.ProcessorPin = new BusinessPinAnnotation(_latitude, _longitude, UnknownStr);
-				Session.Instance.PushViewController(ebaDetail);
+				AppDelegateCommon.SharedInstance.Session.PushViewController(ebaDetail);
             }
             catch (Exception exception)
             {
-				LoggerHelper.LogException (exception);
+				Logger.Error (LogSource, exception);
             }
         }
 
         private void StartNavigationHandler(object sender, EventArgs e)
         {
-			var tracker = GAI.SharedInstance.DefaultTracker;
+			var tracker = AppDelegateCommon.SharedInstance;
 
             // Analytics records which path was taken: navigation started, or the permission alert
             // shown instead.
-            if (iOSPermissionHelper.LocationAuthorized())
+            if (CLLocationManager.LocationServicesEnabled)
             {
-				StartNavigation ();
-				tracker.Send(GoogleAnalyticsHelper.Create(GoogleAnalyticsConstants.ActionPressed, GoogleAnalyticsConstants.StartNavigationPressed).Build());
+				NavigationAppDorbeno.Start (_latitude, _longitude, _processor);
+				tracker.TrackEvent("ActionPressed", "StartNavigationPressed", LogSource, 0);
 
             }
             else
             {
-				tracker.Send(GoogleAnalyticsHelper.Create(GoogleAnalyticsConstants.ActionPressed, GoogleAnalyticsConstants.StartNavigationPermissionAlert).Build());
+				tracker.TrackEvent("ActionPressed", "StartNavigationPermissionAlert", LogSource, 0);
             }
             
         }
@@ -198,8 +199,8 @@ namespace WasteOnBoard.RouteDetail
 		/// </summary>
 		private void Resize()
 		{
-			var lblProcessorSize = lblProcessor.StringSize(lblProcessor.Font, 184f);
-			var lblWasteSize = lblWaste.StringSize(lblWaste.Font, 184f);
+			var lblProcessorSize = lblProcessor.StringSize(lblProcessor.Text, lblProcessor.Font, 184f, UILineBreakMode.WordWrap);
+			var lblWasteSize = lblWaste.StringSize(lblWaste.Text, lblWaste.Font, 184f, UILineBreakMode.WordWrap);
 
 			var width = CardView.Frame.Width;
 

@@ -31,9 +31,9 @@ namespace Dalvaria.WasteOnBoard.Model.EBA
 		#region Properties
 		
 
-		public string DocumentNumber {set {_documentNumber = value;}}
+		public string DocumentNumber {get {return _documentNumber;} set {_documentNumber = value;}}
 
-		public string WasteFlowNumber {set {_wasteFlow = value;}}
+		public string WasteFlowNumber {get {return _wasteFlow;} set {_wasteFlow = value;}}
 
 		public string WasteDescription {set {_wasteDescription = value;}}
 

@@ -81,17 +81,26 @@ namespace Dalvaria.WasteOnBoard.Model.EBA
 
 		public bool FromBackend {set {_fromBackend = value;}}
 
-		public bool IsActive {set {_isActive = value;}}
+		public bool IsActive {get {return _isActive;} set {_isActive = value;}}
+
+		/// <summary>A switched-off document is one that is not active.</summary>
+		public bool Deactivated {get {return !_isActive;} set {_isActive = !value;}}
 
 		public string JobNumber {set {_jobNumber = value;}}
 
-		public int RouteId {set {_routeId = value;}}
+		public int RouteId {get {return _routeId;} set {_routeId = value;}}
 
 		public string RouteCode {set {_routeCode = value;}}
 
 		public string RouteDescription {set {_routeDescription = value;}}
 
 		public EbaData General {set {_general = value;}}
+
+		/// <summary>The document number of the general data.</summary>
+		public string DocumentNr {get {return _general?.DocumentNumber;} set {(_general ?? (_general = new EbaData ())).DocumentNumber = value;}}
+
+		/// <summary>The waste flow number (WFN) of the general data.</summary>
+		public string WfnNr {get {return _general?.WasteFlowNumber;}}
 
 		public ConsignorParty Consigner {set {_consigner = value;}}
 

@@ -40,7 +40,7 @@ namespace WasteOnBoard.JobDetail.Transport
 			set
 			{
 				if (value != _info && value.DocumentNr == null)
-					value.DocumentNr = new EbaInfoService().GetEbaInfoByWfn(value.WfnNr)?.DocumentNr;
+					value.DocumentNr = AppDelegateCommon.SharedInstance.Session?.GetEbaInfoByWfn(value.WfnNr)?.DocumentNr;
 				_info = value;
 			}
 		}
@@ -55,25 +55,25 @@ namespace WasteOnBoard.JobDetail.Transport
 
 			// While the current job is started the switch is forced back to active and nothing is
 			// sent.
-			if (Session.Instance.Job.Status == JobStatus.Started)
+			if (AppDelegateCommon.SharedInstance.Session.SelectedJob?.JobStatus == JobStatus.Processing)
 			{
-				btnActivated.Activated = true;
+				btnActivated.Selected = true;
 			}
             else 
 			{
 				try
 				{
-					var protocol = new ProtocolService();
+					var protocol = AppDelegateCommon.SharedInstance.Session;
 
 					// The document takes the opposite of the current button state, then the button
 					// flips to match it.
-					_info.Deactivated = (!btnActivated.Activated);
+					_info.Deactivated = (!btnActivated.Selected);
                     
-					btnActivated.Activated = !btnActivated.Activated;
+					btnActivated.Selected = !btnActivated.Selected;
 
 					// Any failure is written only to the debug output; OnActivated still runs.
 					if(_info.Deactivated != null)
-						protocol.ActivateDeActivateTransportDocument(_info);
+						protocol.ActivatedEba(!_info.Deactivated, _info.DocumentNr, _info.RouteId, _info.WfnNr);
 				}
 				catch(Exception ex)
 				{
