@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using CoreGraphics;
 using Foundation;
 using UIKit;
@@ -23,6 +24,8 @@ namespace WasteOnBoard.DORBENO.Viewmodels
         const int Dots = 3;
 
         const Char Padding = '.';
+
+        const int CollapsedLines = 2;
         #endregion
 
         #region Fields
@@ -103,6 +106,58 @@ namespace WasteOnBoard.DORBENO.Viewmodels
         public Dictionary<string, Picture> Pictures
         {
             set; private get;
+        }
+
+        /// <summary>
+        /// The full description, as a cell shows it once expanded.
+        /// </summary>
+        public string InstructionText
+        {
+            get { return _description; }
+        }
+
+        /// <summary>
+        /// The first picture's bytes, or null when the instruction has none.
+        /// </summary>
+        public byte[] ImageData
+        {
+            get { return Pictures == null ? null : Pictures.Values.Select(p => p.Data).FirstOrDefault(d => d != null); }
+        }
+
+        /// <summary>
+        /// The cell's state: shown inline in a list, expanded, expanded by the driver, with speech.
+        /// </summary>
+        public bool Inline { get; set; }
+        public bool ShowExpanded { get; set; }
+        public bool UserSetExpandedState { get; set; }
+        public bool ShowSpeechControls { get; set; }
+
+        /// <summary>
+        /// Lines of the full description, a line holding as many characters as the shortened
+        /// description for the orientation; collapsed, at most CollapsedLines show.
+        /// </summary>
+        public int LineCountAfter
+        {
+            get
+            {
+                int size = _landscape ? DescSizeLandscape : DescSizePortrait;
+                return Math.Max(1, (_description ?? string.Empty).Split('\n').Sum(l => Math.Max(1, (l.Length + size - 1) / size)));
+            }
+        }
+
+        public int LineCountBefore
+        {
+            get { return Math.Min(CollapsedLines, LineCountAfter); }
+        }
+
+        public bool HasMore
+        {
+            get { return LineCountAfter > LineCountBefore; }
+        }
+
+        public UIColor InstructionTitleBackgroundColor
+        {
+            get { return Inline ? UIColor.Clear : UIColor.DarkGray; }
         }
         #endregion
 

@@ -64,7 +64,7 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
         private void UpdateView()
         {
             if (_vm.ImageData != null)
-                imgInstuction.Image = UIImage.LoadFromData(_vm.ImageData);
+                imgInstuction.Image = UIImage.LoadFromData(NSData.FromArray(_vm.ImageData));
             else
                 imgInstuction.Hidden = true;
 
