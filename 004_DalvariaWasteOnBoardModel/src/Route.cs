@@ -140,6 +140,10 @@ namespace Dalvaria.WasteOnBoard.Model
         /// </summary>
         public ContainerExchange CurrentContainerExchange => ContainerExchanges?.LastOrDefault(x => x.StartMeter != null);
         /// <summary>
+        /// The truck is at the route's end point once the route's last job is the selected one.
+        /// </summary>
+        public bool IsEndPoint => Jobs.Count > 0 && Jobs[Jobs.Count - 1].IsSelected;
+        /// <summary>
         /// Each value is one computed leg keyed by a string; values may be null.
         /// </summary>
         public Dictionary<string, GoogleRoute> WayPoints

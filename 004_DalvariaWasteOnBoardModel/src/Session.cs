@@ -1924,6 +1924,16 @@ namespace Dalvaria.WasteOnBoard.Model
             return m_sessionDal.RegisterContainer(job, containerNumber, containerPickupType, afterReject);
         }
 
+        /// <summary>
+        /// The container exchanges of the session's routes in route order, those the filter
+        /// passes when one is given.
+        /// </summary>
+        public List<ContainerExchange> GetContainerExchanges(Func<ContainerExchange, bool> filter = null)
+        {
+            return (Routes ?? new List<Route>()).Where(r => r.ContainerExchanges != null)
+                .SelectMany(r => r.ContainerExchanges).Where(x => filter == null || filter(x)).ToList();
+        }
+
         public void RegisterStartTimeForExchange(ContainerExchange exchange)
         {
         }

@@ -150,6 +150,11 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 
     public bool NoEnhancedStateChange { get; set; }
 
+    /// <summary>
+    /// Where the exchange stands; a new exchange is ready to report.
+    /// </summary>
+    public ContainerRegistrationHeader.VesselStatus Status { get; set; }
+
     public DateTime? EndTime
     {
       get { return mEndTime; }
@@ -177,7 +182,7 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 
     public DateTime? StartTime
     {
-
+      get { return mStartTime; }
       set
       {
         mStartTime = value;

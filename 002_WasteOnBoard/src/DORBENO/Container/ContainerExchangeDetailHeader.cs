@@ -3,6 +3,7 @@ using System.CodeDom.Compiler;
 using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.Config;
 using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
 
@@ -57,6 +58,7 @@ namespace WasteOnBoard.DORBENO.Container
 
         public Session Session
         {
+            get { return _session; }
             set { _session = value; }
         }
 
@@ -72,7 +74,7 @@ namespace WasteOnBoard.DORBENO.Container
 
         private void ExchangeHandler(object sender, EventArgs e)
         {
-            if (Settings.Instance.IsCsp)
+            if (_session.Configuration.ContainerExchange == ContainerExchangeMethod.RouteOnly)
             {
                 _onExchangeChanged();
                 return;
@@ -99,10 +101,10 @@ namespace WasteOnBoard.DORBENO.Container
         {
             string title;
 
-            if (Settings.Instance.IsCsp)
+            if (_session.Configuration.ContainerExchange == ContainerExchangeMethod.RouteOnly)
             {
                 title = "SWITCH CLIENT";
-                btnExchange.Hidden = !_session.Job.Route.IsEndPoint;
+                btnExchange.Hidden = !_session.Routes.Exists(r => r.IsEndPoint);
             }
             else
             {
@@ -122,8 +124,8 @@ namespace WasteOnBoard.DORBENO.Container
                         throw new ArgumentOutOfRangeException();
                 }
 
-                lblStartTime.Text = _exchange.RemovalTime.HasValue ? _exchange.RemovalTime.Value.LocalDateTime.ToString("dd/MM/yyyy HH:mm") : string.Empty;
-                lblEndTime.Text = _exchange.ReceptionTime.HasValue ? _exchange.ReceptionTime.Value.LocalDateTime.ToString("dd/MM/yyyy HH:mm") : string.Empty;
+                lblStartTime.Text = _exchange.StartTime.HasValue ? _exchange.StartTime.Value.ToLocalTime().ToString("dd/MM/yyyy HH:mm") : string.Empty;
+                lblEndTime.Text = _exchange.EndTime.HasValue ? _exchange.EndTime.Value.ToLocalTime().ToString("dd/MM/yyyy HH:mm") : string.Empty;
                 lblStartTimeTitle.Hidden = lblStartTime.Hidden = string.IsNullOrEmpty(lblStartTime.Text);
                 lblEndTimeTitle.Hidden = lblEndTime.Hidden = string.IsNullOrEmpty(lblEndTime.Text);
             }

@@ -1,5 +1,6 @@
 using System.CodeDom.Compiler;
 using Foundation;
+using Dalvaria.WasteOnBoard.Model.Config;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
@@ -17,6 +18,8 @@ namespace WasteOnBoard.DORBENO.Container
             KocAgentMessager.Instance.Register<Route>(this, OnRouteChange);
         }
 
+        public Session Session { get; private set; }
+
         ContainerExchange _exchange;
         public ContainerExchange Exchange
         {
@@ -29,7 +32,7 @@ namespace WasteOnBoard.DORBENO.Container
 
         public override void ViewDidAppear(bool animated)
         {
-            DetailTableView.ReloadData();
+            View.LayoutSubviews();
             base.ViewDidAppear(animated);
         }
 
@@ -49,17 +52,17 @@ namespace WasteOnBoard.DORBENO.Container
                     {
                         // Cards are cleared before reload, so the table is emptied on every
                         // refresh, including the CSP path.
-                        Cards.Clear();
+                        RebuildView(new UIView[0]);
                         var placements =
                             Session.GetContainerExchanges(item => item.Status == ContainerRegistrationHeader.VesselStatus.OffBoard);
 
-                        if (Settings.Instance.IsCsp)
+                        if (Session.Configuration.ContainerExchange == ContainerExchangeMethod.RouteOnly)
                         {
-                            DetailTableView.ReloadData();
+                            View.LayoutSubviews();
                             return;
                         }
 
-                        DetailTableView.ReloadData();
+                        View.LayoutSubviews();
                     });
         }
 
