@@ -10,4 +10,19 @@ namespace UIKit
 		/// <summary>A picture made from image bytes: none without bytes; nothing is decoded.</summary>
 		public static UIImage LoadFromData(NSData data) => data == null || data.Length == 0 ? null : new UIImage(CGSize.Empty);
 	}
+
+	public partial class UIBarButtonItem
+	{
+		public UIBarButtonItem(UIBarButtonSystemItem systemItem) { SystemItem = systemItem; }
+	}
+
+	public partial class UITextField
+	{
+		/// <summary>Deletes the last character, as the keyboard's delete key would.</summary>
+		public void DeleteBackward()
+		{
+			if (!string.IsNullOrEmpty(Text))
+				Text = Text.Substring(0, Text.Length - 1);
+		}
+	}
 }

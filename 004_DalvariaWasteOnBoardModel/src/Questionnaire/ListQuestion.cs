@@ -25,6 +25,24 @@ namespace Dalvaria.WasteOnBoard.Model.Questionnaire
 		}
 
 		/// <summary>
+		/// Explains the question under its title; null when it has none.
+		/// </summary>
+		public string Description
+		{
+			get;
+			set;
+		}
+
+		/// <summary>
+		/// The questionnaire the question belongs to.
+		/// </summary>
+		public Questionnaire Questionnaire
+		{
+			get;
+			set;
+		}
+
+		/// <summary>
 		/// Holds the answer picked from Answers; null means no answer yet.
 		/// </summary>
 		public Answer CurrentAnswer

@@ -21,6 +21,24 @@ namespace Dalvaria.WasteOnBoard.Model.Questionnaire
 		}
 
 		/// <summary>
+		/// Whether a value may be typed instead of picked from a question's answers.
+		/// </summary>
+		public bool AllowCustomValue
+		{
+			get;
+			set;
+		}
+
+		/// <summary>
+		/// The state of the job the questionnaire is answered for.
+		/// </summary>
+		public JobStatus JobStatus
+		{
+			get;
+			set;
+		}
+
+		/// <summary>
 		/// Typed as IQuestion, so one questionnaire can mix question kinds.
 		/// </summary>
 		public System.Collections.Generic.List<IQuestion> Questions

@@ -75,7 +75,7 @@ namespace WasteOnBoard.DORBENO.Questionnaire
 			// Button Order: right to left
 
 
-			NavigationItem.RightBarButtonItems = question.QuestionnaireItem.OptionListId == null ? 
+			NavigationItem.RightBarButtonItems = question.Answers == null ? 
 				new[] { _saveButtonItem, closeButtonItem } : 
 				new[] { _saveButtonItem };
 		}
@@ -83,9 +83,8 @@ namespace WasteOnBoard.DORBENO.Questionnaire
 		public override void ViewDidLoad()
 		{
 			// There can be predefined values'
-			Title = _question.QuestionnaireItem.Title;
-			// Falls back to no description text when the item has no description element.
-			lvlPredefined.Text = _question.QuestionnaireItem.DescriptionXElement != null ? _question.QuestionnaireItem.DescriptionXElement.Value : null;
+			Title = _question.Question;
+			lvlPredefined.Text = _question.Description;
 			imgCheck.Hidden = true;
 
 			// Always allow predefined value
@@ -104,7 +103,7 @@ namespace WasteOnBoard.DORBENO.Questionnaire
 				{
 					// Items backed by an option list never accept typed text, so every edit is
 					// rejected.
-					if (_question.QuestionnaireItem.OptionListId != null)
+					if (_question.Answers != null)
 					{
 						return false;
 					}
@@ -157,9 +156,9 @@ namespace WasteOnBoard.DORBENO.Questionnaire
 
 		private void UpdateButtonStatus()
 		{
-			// Save is enabled only when an answer exists and parses to a string for this item.
+			// Save is enabled only when an answer exists and holds a value.
 			_saveButtonItem.Enabled = _question.CurrentAnswer != null &&
-									  _question.CurrentAnswer.TryParse<string>(_question.QuestionnaireItem) != null;
+									  _question.CurrentAnswer.Value != null;
 		}
 
 		#endregion
@@ -171,27 +170,33 @@ namespace WasteOnBoard.DORBENO.Questionnaire
 			base.ViewDidAppear(animated);
 
 			// Free text input gets the keyboard straight away; option list items do not.
-			if (_question.QuestionnaireItem.OptionListId == null)
+			if (_question.Answers == null)
 			{
 				txtCustom.BecomeFirstResponder();
 			}
 
 			// Only a confirmed job with a non-empty first answer value prefills the text field.
 			if (_question.CurrentAnswer == null ||
-			    _question.CurrentAnswer.Answers.First().DalvariaValue == null ||
-			    _question.CurrentAnswer.Answers.First().DalvariaValue.Value == null ||
-			    _question.CurrentAnswer.Answers.First().DalvariaValue.Value.Length <= 0 ||
-			    _question.Questionnaire.Jobstatus != JobStatusType.Confirmed)
+			    _question.CurrentAnswer.Value == null ||
+			    _question.CurrentAnswer.Value.Length <= 0 ||
+			    _question.Questionnaire.JobStatus != JobStatus.Completed)
 			{
 				return;
 			}
 
 			if (_question.Questionnaire.AllowCustomValue)
 			{
-				// Single throws if the answer holds more than one entry, unlike the First calls
-				// above.
-				txtCustom.Text = _question.CurrentAnswer.Answers.Single().DalvariaValue.Value;
+				txtCustom.Text = _question.CurrentAnswer.Value;
 			}
+		}
+
+		/// <summary>
+		/// A typed value becomes the answer.
+		/// </summary>
+		internal void SetCustomAnswer(string value)
+		{
+			_question.CurrentAnswer = new Answer { Description = value, Value = value };
+			UpdateButtonStatus();
 		}
 
 		private void Save()
