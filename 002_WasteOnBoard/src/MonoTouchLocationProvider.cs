@@ -3,15 +3,18 @@ using CoreLocation;
 using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model.Location;
+using Dalvaria.WasteOnBoard.Model.Settings;
 namespace WasteOnBoard
 {
     /// <summary>
     /// Location provider backed by a single CLLocationManager; updates flow only while the base
-    /// class reports Enabled.
+    /// class reports Enabled. Each fix is published through the base class's Location, as
+    /// LocationProvideriOS does.
     /// </summary>
     public class MonoTouchLocationProvider : LocationProvider
     {
         private CLLocationManager m_locationManager;
+        private double m_compassHeading = Double.NaN;
 
         public MonoTouchLocationProvider()
         {
@@ -20,7 +23,7 @@ namespace WasteOnBoard
             m_locationManager = new CLLocationManager();
             // Distance filter and best accuracy are set before any Start call so the first fix
             // already honours them.
-            m_locationManager.DistanceFilter = OnBoardGpsSettings.DistanceFilter;
+            m_locationManager.DistanceFilter = WobConfigFactory.Config.GpsTrack.StationaryDistanceThreshold;
             m_locationManager.DesiredAccuracy = CLLocation.AccuracyBest;
             m_locationManager.LocationsUpdated += LocationsUpdated;
             m_locationManager.UpdatedLocation += LocationUpdated;
@@ -47,12 +50,18 @@ namespace WasteOnBoard
                 return;
             // Coordinates are narrowed to float, which keeps roughly six to seven significant
             // digits, e.g. 51.5073509 becomes about 51.50735.
-            Latitude = (float)location.Coordinate.Latitude;
-            Longitude = (float)location.Coordinate.Longitude;
-            Accuracy = location.HorizontalAccuracy;
+            Location = new LocationData
+            {
+                Latitude = (float)location.Coordinate.Latitude,
+                Longitude = (float)location.Coordinate.Longitude,
+                HorizontalAccuracy = location.HorizontalAccuracy,
 
-            Altitude = location.Altitude;
-            AltitudeAccuracy = location.VerticalAccuracy;
+                Altitude = location.Altitude,
+                VerticalAccuracy = location.VerticalAccuracy,
+                Heading = m_compassHeading,
+                Speed = location.Speed,
+                Time = (DateTime)location.Timestamp
+            };
         }
 
         /// <summary>
@@ -89,14 +98,14 @@ namespace WasteOnBoard
 
         /// <summary>
         /// A true heading of exactly zero is treated as unavailable and falls back to magnetic, so
-        /// due north reports the magnetic value.
+        /// due north reports the magnetic value. The heading goes with the next fix.
         /// </summary>
         private void HeadingUpdated(object sender, CLHeadingUpdatedEventArgs e)
         {
             if (e.NewHeading.TrueHeading > 0)
-                CompassHeading = e.NewHeading.TrueHeading;
+                m_compassHeading = e.NewHeading.TrueHeading;
             else
-                CompassHeading = e.NewHeading.MagneticHeading;
+                m_compassHeading = e.NewHeading.MagneticHeading;
         }
 
         private void Failed(object sender, NSErrorEventArgs e)

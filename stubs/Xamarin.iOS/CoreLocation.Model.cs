@@ -83,8 +83,10 @@ namespace CoreLocation
 		{
 			if (!IsUpdatingLocation)
 				return;
+			var oldLocation = Location;
 			Location = location;
 			Delegate?.LocationsUpdated(this, new[] { location });
+			RaiseLocationEvents(location, oldLocation);
 		}
 	}
 }
