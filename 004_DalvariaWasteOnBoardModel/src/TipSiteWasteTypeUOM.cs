@@ -43,6 +43,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
 		public string WasteTypeDesc
 		{
+			get { return _wasteTypeDesc; }
 			set { _wasteTypeDesc = value; _hashCode = null; }
 		}
 

@@ -19,6 +19,7 @@ namespace WasteOnBoard
 			public const string No = "No";
 			public const string No_ClientNumber = "No client number";
 			public const string No_Name = "No name";
+			public const string NotApplicable = "N/A";
 			public const string Pending = "Pending";
 			public const string Truck = "Truck";
 			public const string Warning = "Warning";

@@ -41,19 +41,20 @@ namespace WasteOnBoard.JobDetail
 		/// </summary>
 		public void UpdateView()
 		{
-			if (_weightInfo.TipSite != null)
+			if (_weightInfo.WasteDisposalLocation != null)
 			{
-				lblSiteName.Text = _weightInfo.TipSite.Name;
-				lblFullAddress.Text = _weightInfo.TipSite.Address != null ? _weightInfo.TipSite.Address.FormatAddress() : null;
+				lblSiteName.Text = _weightInfo.WasteDisposalLocation.Name;
+				lblFullAddress.Text = _weightInfo.WasteDisposalLocation.Address;
 			}
 
 			//show Wfn
-			if (_weightInfo.WfnList != null)
+			if (_weightInfo.TipRecords != null)
 			{
-				var wfnList = _weightInfo.WfnList;
+				// The waste flows of a disposal are its weighings, one per waste type.
+				var wfnList = _weightInfo.TipRecords;
 				// Only the first waste flow is shown; " ..." is added when there are more. With no
 				// entries the label is empty and centred.
-				lblWfnDescription.Text = wfnList.Count > 0 ? wfnList.First().Description : string.Empty;
+				lblWfnDescription.Text = wfnList.Count > 0 && wfnList.First().WasteTypeUom != null ? wfnList.First().WasteTypeUom.WasteTypeDesc : string.Empty;
 
 				//update Wfn text
 				if (wfnList.Count == 0)
@@ -75,18 +76,18 @@ namespace WasteOnBoard.JobDetail
 				// en-GB is fixed so the decimal separator does not follow device settings, e.g.
 				// 1234.567 is shown as "1234.57kg".
 				var cultureInfo = new CultureInfo("en-GB");
-				lblWeightAndWfn.Text = Math.Round(_weightInfo.Weight.Value, 2).ToString(cultureInfo) + "kg";
-				lblWeightTime.Text = _weightInfo.WeightCapturedDateTime.EmptyIfNull();
+				lblWeightAndWfn.Text = Math.Round((double)_weightInfo.Weight.Value, 2).ToString(cultureInfo) + "kg";
+				lblWeightTime.Text = _weightInfo.WeightCapturedDateTime ?? string.Empty;
 			}
 			else
 			{
-				lblWeightAndWfn.Text = Texts.WoB_Regular_NotApplicable;
+				lblWeightAndWfn.Text = TextConstants.GetText(TextConstants.Label.NotApplicable);
 				lblWeightTime.Text = string.Empty;
 			}
 
-			if (!string.IsNullOrWhiteSpace(_weightInfo.WeightTicket))
+			if (!string.IsNullOrWhiteSpace(_weightInfo.WeighTicketNumber))
 			{
-				lblTicket.Text = _weightInfo.WeightTicket;
+				lblTicket.Text = _weightInfo.WeighTicketNumber;
 			}
 			else
 			{

@@ -117,8 +117,13 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
 
         public String WeighTicketNumber
         {
+            get
+            {
+                return _weighTicketNumber;
+            }
             set
             {
+                _weighTicketNumber = value;
             }
         }
 
@@ -184,6 +189,11 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
                 return null;
             }
         }
+
+        /// <summary>
+        /// When the weight was taken, as shown to the driver; null while there is no weight.
+        /// </summary>
+        public string WeightCapturedDateTime { get; set; }
 
         /// <summary>
         /// optional Waste Flow Number information
