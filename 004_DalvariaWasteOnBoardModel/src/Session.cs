@@ -531,6 +531,15 @@ namespace Dalvaria.WasteOnBoard.Model
             get { return m_companyInfo; }
         }
 
+        /// <summary>
+        /// The company works in the Australian Capital Territory, where licence numbers are shown
+        /// as EPA numbers.
+        /// </summary>
+        public bool IsAct
+        {
+            get { return m_companyInfo != null && m_companyInfo.State == "ACT"; }
+        }
+
         public bool IsRunStarted { get { return m_isRunStarted; } }
         
         /// <summary>
@@ -683,6 +692,15 @@ namespace Dalvaria.WasteOnBoard.Model
             // screen.
             if (m_selectedJob == job)
                 OnSelectedJobChanged();
+        }
+
+        /// <summary>
+        /// Saves a job whose details were changed on screen, e.g. a signature.
+        /// </summary>
+        public void SaveModifiedJob(Job job)
+        {
+            CheckJobParameter(job);
+            SaveJob(job);
         }
 
         public void AppendJob(Job job)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using CoreGraphics;
 using Foundation;
 using UIKit;
+using Dalvaria.WasteOnBoard.Model.Attachment;
 
 namespace WasteOnBoard.JobDetail
 {
@@ -10,6 +11,8 @@ namespace WasteOnBoard.JobDetail
 	internal class DrawingView : UIView {
 		// Path of current drawing
 		private CGPath path;
+		// The strokes of the path, in view coordinates, so the drawing can be kept as a Signature.
+		private List<List<CGPoint>> lines = new List<List<CGPoint>>();
 
 		private UIColor m_lineColor;
 
@@ -40,6 +43,7 @@ namespace WasteOnBoard.JobDetail
 				for (int i = 1; i < arrayPoints.Count; i++) {
 					path.AddLineToPoint(arrayPoints[i]);
 				}
+				this.lines.Add(new List<CGPoint>(arrayPoints));
 			}			
 			this.SetNeedsDisplay();						
 		}
@@ -63,7 +67,37 @@ namespace WasteOnBoard.JobDetail
 		public void ClearLines() {
 			// A new path replaces the old one, so cleared strokes cannot reappear on redraw.
 			path = new CGPath();
+			lines = new List<List<CGPoint>>();
             this.SetNeedsDisplay();
+		}
+
+		/// <summary>
+		/// The drawing as a Signature (strokes as fractions of the view size, like SetLinesData
+		/// reads them); null while nothing is drawn. Setting one replaces the drawing, and null
+		/// clears it.
+		/// </summary>
+		public Signature Signature
+		{
+			get
+			{
+				if (IsEmpty)
+					return null;
+				var width = Frame.Width > 0 ? Frame.Width : 1;
+				var height = Frame.Height > 0 ? Frame.Height : 1;
+				var relative = new List<List<CGPoint>>();
+				foreach (var stroke in lines)
+					relative.Add(stroke.ConvertAll(p => new CGPoint(p.X / width, p.Y / height)));
+				return new Signature { Lines = relative, Width = Frame.Width, Height = Frame.Height };
+			}
+			set
+			{
+				ClearLines();
+				if (value == null || value.Lines == null)
+					return;
+				OriginalWidth = Frame.Width;
+				OriginalHeight = Frame.Height;
+				SetLinesData(value.Lines);
+			}
 		}
 
 		#region "Loading Drawing from server"
@@ -81,10 +115,13 @@ namespace WasteOnBoard.JobDetail
 					var startPoint = arrayPoints[0]; 
 					startPoint = new CGPoint(startPoint.X * OriginalWidth, startPoint.Y * OriginalHeight);
 					path.MoveToPoint(startPoint);
+					var stroke = new List<CGPoint> { startPoint };
+					this.lines.Add(stroke);
 					
 					for (int i = 1; i < arrayPoints.Count; i++) {
 						var nextPoint = new CGPoint(arrayPoints[i].X * OriginalWidth, arrayPoints[i].Y * OriginalHeight);
 						path.AddLineToPoint(nextPoint);
+						stroke.Add(nextPoint);
 					}
 				}
 			}
@@ -128,6 +165,7 @@ namespace WasteOnBoard.JobDetail
 			path = new CGPath(); //create a new path
 			var point = touch.LocationInView (this);
 			path.MoveToPoint (point);
+			lines = new List<List<CGPoint>> { new List<CGPoint> { point } };
 			SetNeedsDisplay ();
 			
 			// raise the Touched event:
@@ -141,6 +179,7 @@ namespace WasteOnBoard.JobDetail
 			var touch = (UITouch) touches.AnyObject; 
 			var point = touch.LocationInView (this);
 			path.AddLineToPoint (point);
+			lines[lines.Count - 1].Add(point);
 			
 			//Now tell the view to redraw what we just added
 			SetNeedsDisplay ();

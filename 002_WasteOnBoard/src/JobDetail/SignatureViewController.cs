@@ -91,6 +91,12 @@ namespace WasteOnBoard.JobDetail
 		public string PrintName { get; set; }
 
 		public string ContentHtmlString { get; set; }
+
+		/// <summary>The canvas the signature is drawn on.</summary>
+		internal DrawingView DrawCanvas
+		{
+			get { return signature; }
+		}
 		#endregion
 
 		#region Methods

@@ -24,6 +24,8 @@ namespace Dalvaria.WasteOnBoard.Model.Liquid
 
         public string HazWasteClass { get; set; }
 
+        public string HazWasteSubsidiaryRisk { get; set; }
+
         public string HazWasteType { get; set; }
 
         public string HazWasteUNNumber { get; set; }
@@ -118,6 +120,10 @@ namespace Dalvaria.WasteOnBoard.Model.Liquid
         public string RegulatedWasteCode { get; set; }
 
         public string TransporterCompanyName { get; set; }
+
+        public string TransporterAddress { get; set; }
+
+        public string TransportType { get; set; }
 
         public string TransporterWasteCarrierNum { get; set; }
 

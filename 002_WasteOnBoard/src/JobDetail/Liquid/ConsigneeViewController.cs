@@ -5,7 +5,9 @@ using UIKit;
 using System.Drawing;
 using Dalvaria.WasteOnBoard;
 using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.Liquid;
 using Dalvaria.WasteOnBoard.UILib;
+using static WasteOnBoard.JobDetail.Liquid.LiquidOutlets;
 
 namespace WasteOnBoard.JobDetail.Liquid
 {
@@ -44,8 +46,8 @@ namespace WasteOnBoard.JobDetail.Liquid
 		public override void ViewDidLoad()
 		{
             base.ViewDidLoad();
-		    // The consignee layout is built by ViewUILoader after the base load has run.
-		    ViewUILoader.LoadLiquidConsigneeView(this);
+		    // The consignee layout is loaded from its nib after the base load has run.
+		    NSBundle.MainBundle.LoadNib(ViewName, this, null);
 		}
 
 		public event EventHandler Updated;
@@ -61,7 +63,7 @@ namespace WasteOnBoard.JobDetail.Liquid
         
 		public void SignOrModify()
 		{
-			var drawViewCtl = new DrawViewController();
+			var drawViewCtl = new SignatureViewController();
 			drawViewCtl.Saved += HandleSaved;
 			drawViewCtl.Cancelled += HandleCancelled;
 			PresentModalViewController(drawViewCtl, true);
@@ -83,19 +85,18 @@ namespace WasteOnBoard.JobDetail.Liquid
 		/// </summary>
 		private void HandleSaved(object sender, EventArgs e)
 		{
-		    var view = (DrawViewController) sender;
-		    var session = SessionSingleton.Current.Session;
+		    var view = (SignatureViewController) sender;
+		    var session = AppDelegateCommon.SharedInstance.Session;
 
 		    //need to get bitmap from view
-            if (view.DrawCanvas.Bitmap != null)
+            if (view.DrawCanvas.Signature != null)
             {
-                var bitmap = view.DrawCanvas.Bitmap;
-                var signatureBytes = bitmap.GetBytes();
+                var signatureBytes = view.DrawCanvas.Signature;
 
-                var job = session.Job;
+                var job = (LiquidJob)session.SelectedJob;
                 job.ConsigneeSignature = signatureBytes;
 
-                session.ModifyStatus = ModifyStatus.Modified;
+                session.SaveModifiedJob(job);
 
 				// After a signature is saved, the button offers to change it instead of to sign.
 				btnSignOrModify.SetTitle(TextConstants.GetText("LABEL_JOB_CHANGE_SIGN"), UIControlState.Normal);
@@ -116,23 +117,24 @@ namespace WasteOnBoard.JobDetail.Liquid
 		/// </summary>
 		public void Update(Session session, Job job)
 		{
-            if (job.ConsigneeSignature != null)
+			var liquidJob = (LiquidJob)job;
+            if (liquidJob.ConsigneeSignature != null)
             {
-                signature.Image = job.ConsigneeSignature.ToImage();
+                signature.Signature = liquidJob.ConsigneeSignature;
             }
-            labCompanyName.Text = job.JobSite.AttnTransSiteExitTo ?? string.Empty;
-			labAddr.Text = job.JobSite.TransAddress ?? string.Empty;
-			labLicenseNum.Text = session.IsAct ? (string.IsNullOrEmpty(job.JobSite.TransLicenceNumber) ? TextConstants.GetText("STRING_NO_EPA_NUMBER") : String.Format(TextConstants.GetText("STRING_EPA_NUMBER"), job.JobSite.TransLicenceNumber)) : job.JobSite.TransLicenceNumber ?? string.Empty;
-			labContactNum.Text = job.JobSite.TransPhoneNumber ?? string.Empty;
-			// The amount received is filled from the amount collected.
-			txtQtyReceived.Text = job.Treatment.AmountCollected.ToString();
-			txtTreatmentReceived.Text = job.Treatment.Stockout.TreatmentReceived ?? string.Empty;
+            labCompanyName.Text = liquidJob.ConsigneeName ?? string.Empty;
+			labAddr.Text = liquidJob.ConsigneeAddress ?? string.Empty;
+			labLicenseNum.Text = session.IsAct ? (string.IsNullOrEmpty(liquidJob.ConsigneeLicenseNum) ? TextConstants.GetText("STRING_NO_EPA_NUMBER") : String.Format(TextConstants.GetText("STRING_EPA_NUMBER"), liquidJob.ConsigneeLicenseNum)) : liquidJob.ConsigneeLicenseNum ?? string.Empty;
+			labContactNum.Text = liquidJob.ConsigneeContactNum ?? string.Empty;
+			// The amount received is filled from the quantity received.
+			txtQtyReceived.Text = liquidJob.QuantityReceived.ToString();
+			txtTreatmentReceived.Text = liquidJob.TreatmentGiven ?? string.Empty;
 			// The received date is always today in the device's short date format, not a stored
 			// value.
 			txtDateReceived.Text = DateTime.Now.ToString("d");
-			txtRepresentativeName.Text = job.JobSite.FacilityContactName ?? string.Empty;
+			txtRepresentativeName.Text = liquidJob.ConsigneeRepresentativeName ?? string.Empty;
 
-			if (job.ConsigneeSignature != null)
+			if (liquidJob.ConsigneeSignature != null)
 			{
 			    btnSignOrModify.SetTitle(TextConstants.GetText("LABEL_JOB_CHANGE_SIGN"), UIControlState.Normal);
 			}

@@ -3,7 +3,9 @@ using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard;
 using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.Liquid;
 using Dalvaria.WasteOnBoard.UILib;
+using static WasteOnBoard.JobDetail.Liquid.LiquidOutlets;
 
 
 namespace WasteOnBoard.JobDetail.Liquid
@@ -52,23 +54,21 @@ namespace WasteOnBoard.JobDetail.Liquid
 		}
 
 		/// <summary>
-		/// Treatment and Stockout must not be null; any missing text field is shown empty.
+		/// The job must be a liquid job; any missing text field is shown empty.
 		/// </summary>
 		public void Update(Session session, Job job)
 		{
-			var stockout = job.Treatment.Stockout;
-			labProperShippingName.Text = stockout.DgProperShippingName ?? string.Empty;
-			labClass.Text = stockout.DgClass ?? string.Empty;
-			labSubsidiaryRisk.Text = stockout.DgSubsidiaryRisk ?? string.Empty;
-			labUnNumber.Text = stockout.DgUnNumber ?? string.Empty;
-			labPackingGroup.Text = stockout.DgPackingGroup ?? string.Empty;
-			labPackingType.Text = stockout.DgPackingType ?? string.Empty;
-			// A quantity is formatted only when it has a value; a null quantity leaves the field
-			// blank rather than showing zero.
-			labPackageNumber.Text = stockout.DgPackageQuantity != null ? stockout.DgPackageQuantity.Value.ToCollectionString() : string.Empty;
+			var stockout = (LiquidJob)job;
+			labProperShippingName.Text = stockout.ProperShippingName ?? string.Empty;
+			labClass.Text = stockout.HazWasteClass ?? string.Empty;
+			labSubsidiaryRisk.Text = stockout.HazWasteSubsidiaryRisk ?? string.Empty;
+			labUnNumber.Text = stockout.HazWasteUNNumber ?? string.Empty;
+			labPackingGroup.Text = stockout.HazWastePackCode ?? string.Empty;
+			labPackingType.Text = stockout.PackingType ?? string.Empty;
+			labPackageNumber.Text = stockout.HazWasteNumOfPacks.ToString();
 			// The aggregate net quantity is shown in a text field rather than a label, unlike the
 			// other dangerous goods values.
-			txtAggregateNetQty.Text = stockout.DgAggregateNetQuantity != null ? stockout.DgAggregateNetQuantity.Value.ToCollectionString() : string.Empty;
+			txtAggregateNetQty.Text = stockout.AggregateNetQuantity.ToString();
             UpdateView();
 		}
 

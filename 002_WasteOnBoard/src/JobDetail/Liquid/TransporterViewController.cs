@@ -5,7 +5,9 @@ using UIKit;
 using System.Drawing;
 using Dalvaria.WasteOnBoard;
 using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.Liquid;
 using Dalvaria.WasteOnBoard.UILib;
+using static WasteOnBoard.JobDetail.Liquid.LiquidOutlets;
 
 namespace WasteOnBoard.JobDetail.Liquid
 {
@@ -64,29 +66,30 @@ namespace WasteOnBoard.JobDetail.Liquid
 		}
 
 		/// <summary>
-		/// An alternative transporter takes its details from Stockout, and otherwise from
-		/// Transport, Fleet and TransportType. A null signature leaves any earlier image in place.
+		/// The transporter's details come from the liquid job, the vehicle and driver from the
+		/// session. A null signature leaves any earlier image in place.
 		/// </summary>
 		public void Update(Session session, Job job)
 		{
-			if (job.TransportSignature != null)
+			var liquidJob = (LiquidJob)job;
+			if (liquidJob.DriverSignature != null)
 			{
-				signature.Image = job.TransportSignature.ToImage();
+				signature.Signature = liquidJob.DriverSignature;
 			}
-		    labCompanyName.Text = job.Treatment.IsAlternativeTransporter ? job.Treatment.Stockout.AlternativeTransportName ?? string.Empty : job.Transport.TransportName;
-			labAddr.Text = job.JobSite.TransAddress ?? string.Empty;
-		    var transportLicenseNumber = job.Treatment.IsAlternativeTransporter ? job.Treatment.Stockout.AlternativeTransportLicenseNumber : job.Transport.LicenceNumber;
+		    labCompanyName.Text = liquidJob.TransporterCompanyName ?? string.Empty;
+			labAddr.Text = liquidJob.TransporterAddress ?? string.Empty;
+		    var transportLicenseNumber = liquidJob.TransporterWasteCarrierNum;
 		    // For an ACT session, the licence is shown as an EPA number string, with a fixed text
 		    // when there is none; other sessions show the raw number.
 		    labLicenseNum.Text = session.IsAct ? (string.IsNullOrEmpty(transportLicenseNumber) ? TextConstants.GetText("STRING_NO_EPA_NUMBER") : String.Format(TextConstants.GetText("STRING_EPA_NUMBER"), transportLicenseNumber)) : transportLicenseNumber ?? string.Empty;
-		    labVehicleRegoNum.Text = job.Treatment.IsAlternativeTransporter ? job.Treatment.Stockout.AlternativeVehicleRego ?? string.Empty : job.Fleet.VehicleRego ?? string.Empty;
+		    labVehicleRegoNum.Text = session.TruckPlateNumber ?? string.Empty;
 		    // The raw type is put on the label first, then replaced by its translated text when it
 		    // is not null.
-		    var transType = labTransportType.Text = job.Treatment.IsAlternativeTransporter ? job.Treatment.Stockout.AlternativeTransportType : job.TransportType.TransportTypeName;
+		    var transType = labTransportType.Text = liquidJob.TransportType;
 		    if (transType != null)
 		        labTransportType.Text = TextConstants.GetText(transType);
-            labContactNum.Text = job.Treatment.IsAlternativeTransporter ? job.Treatment.Stockout.AlternativeTransportContactNumber ?? string.Empty : job.Fleet.ContactNumber ?? string.Empty;
-			labDriverName.Text = job.Driver.DriverName ?? string.Empty;
+            labContactNum.Text = liquidJob.TransporterCompanyPhone ?? string.Empty;
+			labDriverName.Text = session.DriverName ?? string.Empty;
 			UpdateView();
 		}
 
@@ -96,7 +99,7 @@ namespace WasteOnBoard.JobDetail.Liquid
         
 		public void SignOrModify()
 		{
-			var drawViewCtl = new DrawViewController();
+			var drawViewCtl = new SignatureViewController();
 			drawViewCtl.Saved += HandleSaved;
 			drawViewCtl.Cancelled += HandleCancelled;
 			PresentModalViewController(drawViewCtl, true);
@@ -118,22 +121,21 @@ namespace WasteOnBoard.JobDetail.Liquid
 		/// </summary>
 		private void HandleSaved(object sender, EventArgs e)
 		{
-		    var view = (DrawViewController) sender;
-		    var session = SessionSingleton.Current.Session;
+		    var view = (SignatureViewController) sender;
+		    var session = AppDelegateCommon.SharedInstance.Session;
 
 		    //need to get bitmap from view
 		    signature.BackgroundColor = view.DrawCanvas.BackgroundColor;
 		    // The preview image is set before the null check, so it runs even when no bitmap was
 		    // drawn.
-		    signature.Image = view.DrawCanvas.Bitmap.ToImage();
-		    if (view.DrawCanvas.Bitmap != null)
+		    signature.Signature = view.DrawCanvas.Signature;
+		    if (view.DrawCanvas.Signature != null)
 		    {
-		        var bitmap = view.DrawCanvas.Bitmap;
-		        var signatureBytes = bitmap.GetBytes();
+		        var signatureBytes = view.DrawCanvas.Signature;
 
-		        var job = session.Job;
-		        job.TransportSignature = signatureBytes;
-		        session.ModifyStatus = ModifyStatus.Modified;
+		        var job = (LiquidJob)session.SelectedJob;
+		        job.DriverSignature = signatureBytes;
+		        session.SaveModifiedJob(job);
             }
 
 		    // The editor is always dismissed and Updated always raised, even when nothing was

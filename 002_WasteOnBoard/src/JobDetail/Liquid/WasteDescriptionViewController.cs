@@ -3,7 +3,9 @@ using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard;
 using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.Liquid;
 using Dalvaria.WasteOnBoard.UILib;
+using static WasteOnBoard.JobDetail.Liquid.LiquidOutlets;
 
 namespace WasteOnBoard.JobDetail.Liquid
 {
@@ -51,25 +53,23 @@ namespace WasteOnBoard.JobDetail.Liquid
 		}
 
 		/// <summary>
-		/// Treatment, Stockout, TreatmentUom, WasteClass and TreatmentStyle must be present; only
-		/// JobSite and its WasteCode may be null.
+		/// The job must be a liquid job; a missing waste code gives a blank field.
 		/// </summary>
 		public void Update(Session session, Job job)
 		{
-			var stockout = job.Treatment.Stockout;
-			labWasteName.Text = stockout.WasteName ?? string.Empty;
-			labOriginCode.Text = stockout.PrimaryActivityCode ?? string.Empty;
-			// A missing job site or waste code gives a blank field rather than an error.
-			labWasteCode.Text = job.JobSite != null && job.JobSite.WasteCode != null ? job.JobSite.WasteCode.Name : string.Empty;
-			// A null ticket quantity formats as empty, which leaves just the unit, for example "
-			// L".
-			labAmount.Text = string.Format("{0} {1}", stockout.TicketQuantity, TextConstants.GetText(job.TreatmentUom.UomName));
-			// Class and style names are used as text keys and are passed through TextConstants for
+			var stockout = (LiquidJob)job;
+			labWasteName.Text = job.WasteType ?? string.Empty;
+			labOriginCode.Text = stockout.WasteOriginCode ?? string.Empty;
+			// A missing waste code gives a blank field rather than an error.
+			labWasteCode.Text = stockout.WasteCode ?? string.Empty;
+			// The booked quantity with its unit, for example "1200 L".
+			labAmount.Text = string.Format("{0} {1}", stockout.WasteQtyBookded, TextConstants.GetText(stockout.WasteQtyBookdedUom ?? string.Empty));
+			// Appearance and waste type are used as text keys and are passed through TextConstants for
 			// display.
-			labPhysicalNature.Text = TextConstants.GetText(job.Treatment.WasteClass.WasteClassName);
-			labWasteType.Text = TextConstants.GetText(job.Treatment.TreatmentStyle.TreatmentStyleName);
-			labTreatmentProposed.Text = job.Treatment.Treatment.TreatmentName;
-			labContaminants.Text = job.Treatment.Contaminants ?? string.Empty;
+			labPhysicalNature.Text = TextConstants.GetText(stockout.WasteAppearance ?? string.Empty);
+			labWasteType.Text = TextConstants.GetText(stockout.HazWasteType ?? string.Empty);
+			labTreatmentProposed.Text = stockout.TreatmentProposed;
+			labContaminants.Text = stockout.ContaminateCodes != null ? string.Join(", ", stockout.ContaminateCodes) : string.Empty;
 
             UpdateView();
 		}
