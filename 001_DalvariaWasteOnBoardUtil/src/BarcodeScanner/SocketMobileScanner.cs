@@ -16,6 +16,16 @@ namespace Dalvaria.WasteOnBoard.Util.BarcodeScanner
 		{
 		}
 
+		private static SocketMobileScanner s_instance;
+
+		/// <summary>
+		/// The one scanner the screens share: there is a single Bluetooth scanner per device.
+		/// </summary>
+		public static SocketMobileScanner GetInstance()
+		{
+			return s_instance ?? (s_instance = new SocketMobileScanner());
+		}
+
 		public void Dispose()
 		{
 		}

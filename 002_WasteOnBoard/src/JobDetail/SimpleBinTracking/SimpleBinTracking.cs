@@ -29,7 +29,7 @@ namespace WasteOnBoard.JobDetail.SimpleBinTracking
 		public override void ViewDidLoad ()
 		{
 			base.ViewDidLoad();
-			View.BackgroundColor = Util.UIUtils.StandardViewBackgroundcolor;
+			View.BackgroundColor = Util.MyUIUtil.StandardViewBackgroundcolor;
 
 		}
 
@@ -61,8 +61,8 @@ namespace WasteOnBoard.JobDetail.SimpleBinTracking
         // On gray mode
         bool m_grayMode;
 
-        // Scanner Helper (Binding)
-        MyScanApiHelperBinding.MyScanApiHelper m_scanHelper;
+        // Scanner Helper (the Socket Mobile scanner over its binding)
+        Dalvaria.WasteOnBoard.Util.BarcodeScanner.SocketMobileScanner m_scanHelper;
         bool m_scannerInited;
 
         #endregion
@@ -83,15 +83,15 @@ namespace WasteOnBoard.JobDetail.SimpleBinTracking
             base.ViewDidLoad();
             
             labIndex.Text = m_index.ToString();
-            btnDelete.SetBackgroundImage(Util.ImageUtils.ImageFromColor(btnDelete.BackgroundColor),UIControlState.Normal);
-            btnDelete.SetBackgroundImage(Util.ImageUtils.ImageFromColor(btnDelete.BackgroundColor),UIControlState.Disabled);
-            btnDelete.SetBackgroundImage(Util.ImageUtils.ImageFromColor(btnDelete.BackgroundColor),UIControlState.Highlighted);
-            btnDelete.SetBackgroundImage(Util.ImageUtils.ImageFromColor(btnDelete.BackgroundColor),UIControlState.Selected);
+            btnDelete.SetBackgroundImage(Util.MyUIUtil.ImageFromColor(btnDelete.BackgroundColor),UIControlState.Normal);
+            btnDelete.SetBackgroundImage(Util.MyUIUtil.ImageFromColor(btnDelete.BackgroundColor),UIControlState.Disabled);
+            btnDelete.SetBackgroundImage(Util.MyUIUtil.ImageFromColor(btnDelete.BackgroundColor),UIControlState.Highlighted);
+            btnDelete.SetBackgroundImage(Util.MyUIUtil.ImageFromColor(btnDelete.BackgroundColor),UIControlState.Selected);
             
-            btnSave.SetBackgroundImage(Util.ImageUtils.ImageFromColor(btnSave.BackgroundColor),UIControlState.Normal);
-            btnSave.SetBackgroundImage(Util.ImageUtils.ImageFromColor(btnSave.BackgroundColor),UIControlState.Disabled);
-            btnSave.SetBackgroundImage(Util.ImageUtils.ImageFromColor(btnSave.BackgroundColor),UIControlState.Highlighted);
-            btnSave.SetBackgroundImage(Util.ImageUtils.ImageFromColor(btnSave.BackgroundColor),UIControlState.Selected);
+            btnSave.SetBackgroundImage(Util.MyUIUtil.ImageFromColor(btnSave.BackgroundColor),UIControlState.Normal);
+            btnSave.SetBackgroundImage(Util.MyUIUtil.ImageFromColor(btnSave.BackgroundColor),UIControlState.Disabled);
+            btnSave.SetBackgroundImage(Util.MyUIUtil.ImageFromColor(btnSave.BackgroundColor),UIControlState.Highlighted);
+            btnSave.SetBackgroundImage(Util.MyUIUtil.ImageFromColor(btnSave.BackgroundColor),UIControlState.Selected);
             
             // External Barcode Scanner related
             m_scannerInited = false;
@@ -120,12 +120,8 @@ namespace WasteOnBoard.JobDetail.SimpleBinTracking
         void OnScanClicked (NSObject sender)
         {
             try {        
-                // Any result other than executed, and any exception, is shown in the scanner
-                // status instead of being thrown.
-                MyScanApiHelperBinding.MyScanApiResult result = m_scanHelper.StartSoftwareTrigger ();
-                if (result != MyScanApiHelperBinding.MyScanApiResult.MyScanApiResultExcuted) {
-                    UpdateScannerErrorStatus (result.ToString ());
-                }
+                // Any exception is shown in the scanner status instead of being thrown.
+                m_scanHelper.Scan ();
             } catch (AccessViolationException ) {
                 UpdateScannerErrorStatus ("AccessViolationException");
             } catch (Exception ex) {
@@ -182,8 +178,8 @@ namespace WasteOnBoard.JobDetail.SimpleBinTracking
         public bool Enabled
         {
             set { 
-                Util.UIUtils.SetButtonEnabled(btnDelete, value);
-                Util.UIUtils.SetButtonEnabled(btnSave, value);
+                btnDelete.Enabled = value;
+                btnSave.Enabled = value;
             }
         }
         
@@ -193,15 +189,15 @@ namespace WasteOnBoard.JobDetail.SimpleBinTracking
         {        
             // The helper is a shared instance; the init flag stops events from being subscribed
             // twice on this controller.
-            m_scanHelper = MyScanApiHelperBinding.MyScanApiHelper.GetInstance ();
+            m_scanHelper = Dalvaria.WasteOnBoard.Util.BarcodeScanner.SocketMobileScanner.GetInstance ();
             
             if (m_scannerInited)
                 return;
             
-            m_scanHelper.ErrorOccurred += OnScannerErrorOccured;
-            m_scanHelper.Connected += OnScannerConnected;
-            m_scanHelper.Disconnected += OnScannerDisconnected;
-            m_scanHelper.ScanSucceeded += OnScannerScanSucceed;
+            m_scanHelper.ErrorOccured += OnScannerErrorOccured;
+            m_scanHelper.DeviceConnected += OnScannerConnected;
+            m_scanHelper.DeviceDisconnected += OnScannerDisconnected;
+            m_scanHelper.ScanSucceed += OnScannerScanSucceed;
 
             m_scannerInited = true;
                     
@@ -211,6 +207,14 @@ namespace WasteOnBoard.JobDetail.SimpleBinTracking
         void OnScannerErrorOccured (object sender, Dalvaria.WasteOnBoard.Util.BarcodeScanner.ScannerErrorEventArgs e)
         {
             UpdateScannerErrorStatus (e.Error);
+        }
+
+        /// <summary>
+        /// Shows a scanner error in place of the scanner status.
+        /// </summary>
+        void UpdateScannerErrorStatus (string error)
+        {
+            labExternalScannerStatus.Text = error;
         }
         
         void UpdateScannerStatus ()
@@ -222,23 +226,19 @@ namespace WasteOnBoard.JobDetail.SimpleBinTracking
             // An unknown state leaves the label empty.
             string statusMsg = string.Empty;    
             
-            switch (m_scanHelper.State) {
-            case MyScanApiHelperBinding.MyScanApiHelperState.NotSupport:
-                statusMsg = NSBundle.MainBundle.LocalizedString ("SCANSTATUSNOSUPPORT", "SCANSTATUSNOSUPPORT");
-                break;
-            case MyScanApiHelperBinding.MyScanApiHelperState.Connected:
+            switch (m_scanHelper.Connected) {
+            case true:
                 statusMsg = NSBundle.MainBundle.LocalizedString ("SCANSTATUSCONNECTED", "SCANSTATUSCONNECTED");
                 break;
-            case MyScanApiHelperBinding.MyScanApiHelperState.Disconnected:
+            case false:
                 statusMsg = NSBundle.MainBundle.LocalizedString ("SCANSTATUSDISCONNECTED", "SCANSTATUSDISCONNECTED");
                 break;
             }
             
             labExternalScannerStatus.Text = statusMsg;
             
-            // Any state other than Connected, including NotSupport, switches to gray mode and
-            // blocks manual entry.
-            m_grayMode = m_scanHelper.State != MyScanApiHelperBinding.MyScanApiHelperState.Connected;
+            // Any state other than connected switches to gray mode and blocks manual entry.
+            m_grayMode = !m_scanHelper.Connected;
            
             if (m_grayMode)
             {
@@ -264,12 +264,9 @@ namespace WasteOnBoard.JobDetail.SimpleBinTracking
            
         void OnScannerScanSucceed (object sender, Dalvaria.WasteOnBoard.Util.BarcodeScanner.ScanEventArgs args)
         {
-            // Only the first barcode of each row is used; each one overwrites the field and saves
-            // immediately, so with several rows the last one is shown.
-            foreach (var row in args.Rows) {
-                string barcode = row.Barcodes [0];
-                AppendLog (barcode);
-            }
+            // The barcode overwrites the field and is saved immediately.
+            string barcode = args.BarCode;
+            AppendLog (barcode);
         }
 
         #endregion       
