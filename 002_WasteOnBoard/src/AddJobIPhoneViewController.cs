@@ -13,7 +13,7 @@ namespace WasteOnBoard
     public partial class AddJobIPhoneViewController : UINavigationController
     {
 		private const string ViewName = "Iphone-AddJob";
-        private static ServiceType _lastSelectedServiceTypeId = ServiceType.Undefined;
+        private static ServiceType _lastSelectedServiceTypeId = null;
 		private static string _lastSelectedWasteTypeId = null;
 		private static string _lastSelectedBinTypeId = null;
         private static int _lastSelectedBinCount = 1;
@@ -37,7 +37,7 @@ namespace WasteOnBoard
         private TimeElement elemScheduledTime;
         private EntryElement elemInstruction;
         
-        public AddJobIPhoneViewController ():base (new UINavigationBar (), null)
+        public AddJobIPhoneViewController ():base ()
         {
             Initialize();
         }
@@ -129,27 +129,25 @@ namespace WasteOnBoard
             set
             {   
                 m_session = value;
-                // Bin & Waste offers the session's effective bin types, and every other service
-                // type offers the first service list; UpdateView must choose the same list so
-                // indexes line up.
-                IEnumerable<Code> codes = _lastSelectedServiceTypeId == ServiceType.BinAndWaste ? value.EffectiveBinTypes : value.Refcodes.ServiceLists[0].Items;
+                // The bin choices are the session's bin types; UpdateView indexes the same list.
+                IEnumerable<Code> codes = value.BinTypes;
 
-                ((RadioGroup)((RootElement)elemServiceType).Group).Selected = Session.Refcodes.ServiceLists[0].ItemsArray.ToList().FindIndex (x => x.Code == _lastSelectedServiceTypeId);
-                ((RootElement)elemServiceType).Summary = ()=>_lastSelectedServiceTypeId.ToString();
+                ((RadioGroup)((RootElement)elemServiceType).Group).Selected = Session.ServiceTypes.FindIndex (x => x == _lastSelectedServiceTypeId);
+                ((RootElement)elemServiceType).Summary = ()=>_lastSelectedServiceTypeId == null ? "" : _lastSelectedServiceTypeId.Description;
 
                 ((RootElement)elemWasteType).Section.Clear();
                 ((RootElement)elemWasteType).Group = new RadioGroup(0);
                 // Waste choices are rebuilt from the first waste list, and the choice is later
                 // read back by index into that same list.
-                value.Refcodes.WasteLists[0].Items.ForEach(x => ((RootElement)elemWasteType).Section.Add(new RadioElement(x.Description)));
-                ((RadioGroup)((RootElement)elemWasteType).Group).Selected = Session.Refcodes.WasteLists[0].ItemsArray.ToList().FindIndex (x => x.Code == _lastSelectedWasteTypeId);
-                ((RootElement)elemWasteType).Summary = ()=>RefCodeHelper.FindCodeAsString(Session.Refcodes.WasteLists[0].Items, _lastSelectedWasteTypeId);
+                value.WasteTypes.ForEach(x => ((RootElement)elemWasteType).Section.Add(new RadioElement(x.Description)));
+                ((RadioGroup)((RootElement)elemWasteType).Group).Selected = Session.WasteTypes.FindIndex (x => x.Id == _lastSelectedWasteTypeId);
+                ((RootElement)elemWasteType).Summary = ()=>RefCodeHelper.FindCodeAsString(Session.WasteTypes, _lastSelectedWasteTypeId);
 
                 ((RootElement)elemBinType).Section.Clear();
                 ((RootElement)elemBinType).Group = new RadioGroup(0);
                 codes.ToList().ForEach(x => ((RootElement)elemBinType).Section.Add(new RadioElement(x.Description)));
-                ((RadioGroup)((RootElement)elemBinType).Group).Selected = codes.ToList().FindIndex (x => x.Code == _lastSelectedBinTypeId);
-                ((RootElement)elemBinType).Summary = ()=>RefCodeHelper.FindCodeAsString (Session.Refcodes.ServiceLists [0].Items, _lastSelectedBinTypeId);
+                ((RadioGroup)((RootElement)elemBinType).Group).Selected = codes.ToList().FindIndex (x => x.Id == _lastSelectedBinTypeId);
+                ((RootElement)elemBinType).Summary = ()=>RefCodeHelper.FindCodeAsString (Session.BinTypes, _lastSelectedBinTypeId);
 
                 ((RootElement)elemBinCount).Section.Clear();
                 ((RootElement)elemBinCount).Group = new RadioGroup(0);
@@ -157,7 +155,7 @@ namespace WasteOnBoard
                 
                 // Bin counts are the distinct counts of 1 or more found in the service list,
                 // sorted ascending; for counts 2, 1, 2 the picker shows 1 and 2.
-                value.Refcodes.ServiceLists[0].Items.ToList().ForEach(x => { if(x.BinCount >= 1) availableBinCounts[x.BinCount] = true;});
+                value.ServiceTypes.ForEach(x => { if(x.BinCount >= 1) availableBinCounts[x.BinCount] = true;});
                 
                 foreach(KeyValuePair<int, bool> k in availableBinCounts)
                 {
@@ -173,16 +171,16 @@ namespace WasteOnBoard
         {
             set
             {
-                eleCustName.Value = value.Location.CustomerName;
-                elemContact.Value = value.Location.ContactName;
-                elemAddress.Value = value.Location.Address;
-                elemSuburb.Value = value.Location.Place;
-                elemPostCode.Value = value.Location.PostCode;
-                elemState.Value = value.Location.State;
-                elemPhone.Value = value.Location.PhoneNum;
-                elemInstruction.Value = value.Remarks;
-                elemScheduledDate.DateValue = value.Date;
-                elemScheduledTime.DateValue = value.Date;
+                eleCustName.Value = value.CustName;
+                elemContact.Value = value.CallInContact;
+                elemAddress.Value = value.CustAddress1;
+                elemSuburb.Value = value.CustCity;
+                elemPostCode.Value = value.CustZip;
+                elemState.Value = value.CustState;
+                elemPhone.Value = value.CallInPhone;
+                elemInstruction.Value = value.Description;
+                elemScheduledDate.DateValue = value.ScheduledDate.GetValueOrDefault(DateTime.Now);
+                elemScheduledTime.DateValue = value.ScheduledDate.GetValueOrDefault(DateTime.Now);
                 UpdateView ();
             }
         }
@@ -196,31 +194,31 @@ namespace WasteOnBoard
             if (((RadioGroup)((RootElement)elemServiceType).Group).Selected != -1)
             {
                 // Session statics carry the last choices over to the next form.
-                _lastSelectedServiceTypeId = Session.Refcodes.ServiceLists[0].Items[((RadioGroup)((RootElement)elemServiceType).Group).Selected].Code;
-                ((RootElement)elemServiceType).Summary = ()=>Session.Refcodes.ServiceLists[0].Items[((RadioGroup)((RootElement)elemServiceType).Group).Selected].ToString();
+                _lastSelectedServiceTypeId = Session.ServiceTypes[((RadioGroup)((RootElement)elemServiceType).Group).Selected];
+                ((RootElement)elemServiceType).Summary = ()=>Session.ServiceTypes[((RadioGroup)((RootElement)elemServiceType).Group).Selected].Description;
             }
 
             if (((RadioGroup)((RootElement)elemWasteType).Group).Selected != -1)
             {
-                _lastSelectedWasteTypeId = Session.Refcodes.WasteLists[0].Items[((RadioGroup)((RootElement)elemWasteType).Group).Selected].Code;
-                ((RootElement)elemWasteType).Summary = ()=>Session.Refcodes.WasteLists[0].Items[((RadioGroup)((RootElement)elemWasteType).Group).Selected].ToString();
+                _lastSelectedWasteTypeId = Session.WasteTypes[((RadioGroup)((RootElement)elemWasteType).Group).Selected].Id;
+                ((RootElement)elemWasteType).Summary = ()=>Session.WasteTypes[((RadioGroup)((RootElement)elemWasteType).Group).Selected].ToString();
             }
 
             if (((RadioGroup)((RootElement)elemBinType).Group).Selected != -1)
             {
-                IEnumerable<Code> codes = _lastSelectedServiceTypeId == ServiceType.BinAndWaste ? Session.EffectiveBinTypes : Session.Refcodes.ServiceLists[0].Items;
+                IEnumerable<Code> codes = Session.BinTypes;
 
                 // Indexes the same list the radio elements were built from, so the service type
                 // has to be settled first.
-                _lastSelectedBinTypeId = codes.ToList()[((RadioGroup)((RootElement)elemBinType).Group).Selected].Code;
-                ((RootElement)elemBinType).Summary = ()=>Session.Refcodes.ServiceLists[0].Items[((RadioGroup)((RootElement)elemBinType).Group).Selected].ToString();
+                _lastSelectedBinTypeId = codes.ToList()[((RadioGroup)((RootElement)elemBinType).Group).Selected].Id;
+                ((RootElement)elemBinType).Summary = ()=>Session.BinTypes[((RadioGroup)((RootElement)elemBinType).Group).Selected].ToString();
             }
 
             if (((RadioGroup)((RootElement)elemBinCount).Group).Selected != -1)
             {
                 SortedDictionary<int, bool> availableBinCounts = new SortedDictionary<int, bool>();
                 
-                Session.Refcodes.ServiceLists[0].Items.ToList().ForEach(x => 
+                Session.ServiceTypes.ForEach(x => 
                     { if(x.BinCount >= 1) availableBinCounts[x.BinCount] = true;});
                 // The selected radio index maps back to a count through the same sorted key list
                 // that built the radio elements.
@@ -236,12 +234,12 @@ namespace WasteOnBoard
             // to 23 and minutes in 0 to 59.
             if (elemScheduledTime.DateValue.Hour > 23 || elemScheduledTime.DateValue.Hour < 00)
             {
-                AppDelegateCommon.SharedInstance.ShowAlert (new Dalvaria.WasteOnBoard.Model.AlertViewModel() { Title = "Error", Message = "Please enter hours in the range '0' to '23'", OK = "OK" });
+                AppDelegateCommon.SharedInstance.ShowAlert (new Dalvaria.WasteOnBoard.Model.AlertViewModel("OK") { Title = "Error", Message = "Please enter hours in the range '0' to '23'" });
                 return;
             }
             if (elemScheduledTime.DateValue.Minute > 59 || elemScheduledTime.DateValue.Minute < 00)
             {
-                AppDelegateCommon.SharedInstance.ShowAlert (new Dalvaria.WasteOnBoard.Model.AlertViewModel() { Title = "Error", Message = "Please enter minutes in the range '0' to '59'", OK = "OK" });
+                AppDelegateCommon.SharedInstance.ShowAlert (new Dalvaria.WasteOnBoard.Model.AlertViewModel("OK") { Title = "Error", Message = "Please enter minutes in the range '0' to '59'" });
                 return;
             }
             
@@ -270,35 +268,31 @@ namespace WasteOnBoard
             {
                 alertViewModel.Title = "Warning";
                 alertViewModel.Message = "Scheduled date should be after Today";
-                alertViewModel.OK = "OK";
+                alertViewModel.CancelButton.Title = "OK";
                 AppDelegateCommon.SharedInstance.ShowAlert(alertViewModel);
                 return;
             }
 
-            NewJob newJob = new NewJob ();
+            Job newJob = new Job ();
 			
-			newJob.CustomerName = eleCustName.Value;
-			newJob.Address = elemAddress.Value;
-			newJob.Suburb = elemSuburb.Value;
-			newJob.PostCode = elemPostCode.Value;
-			newJob.PhoneNum = elemPhone.Value;
-            newJob.ContactName = elemContact.Value;
-			newJob.State = elemState.Value;
+			newJob.CustName = eleCustName.Value;
+			newJob.CustAddress1 = elemAddress.Value;
+			newJob.CustCity = elemSuburb.Value;
+			newJob.CustZip = elemPostCode.Value;
+			newJob.CallInPhone = elemPhone.Value;
+            newJob.CallInContact = elemContact.Value;
+			newJob.CustState = elemState.Value;
 			newJob.ScheduledDate = dt;
-			newJob.Remarks = elemInstruction.Value;
+			newJob.Description = elemInstruction.Value;
             
-            var wasteCodes = (Session.Refcodes == null || Session.Refcodes.WasteLists == null) ? 
-                    null : Session.Refcodes.WasteLists[0];
+            var wasteCodes = Session.WasteTypes;
             // A waste index of -1 throws here, because an item must be selected in each list
             // before saving.
-            newJob.WasteCode = (wasteCodes == null ? null : wasteCodes.Items [((RadioGroup)((RootElement)elemWasteType).Group).Selected]);
+            newJob.WasteType = (wasteCodes == null ? null : wasteCodes [((RadioGroup)((RootElement)elemWasteType).Group).Selected].Id);
             
-            var codes = (Session.Refcodes == null || Session.Refcodes.ServiceLists == null) ?
-                                null : Session.Refcodes.ServiceLists[0];
-            // The bin type is read by index from the first service list, even when it was picked
-            // from the effective bin types.
-            newJob.BinType = (codes == null ? null : codes.Items [((RadioGroup)((RootElement)elemBinType).Group).Selected]);
-            newJob.BinCount = _lastSelectedBinCount;
+            var codes = Session.BinTypes;
+            newJob.ContainerType = (codes == null ? null : codes [((RadioGroup)((RootElement)elemBinType).Group).Selected].Id);
+            newJob.ContainersToService = _lastSelectedBinCount;
             
             newJob.ServiceType = _lastSelectedServiceTypeId;
 

@@ -5,6 +5,9 @@ using BigTed;
 using MonoTouch.Dialog;
 using Foundation;
 using UIKit;
+using MapKit;
+using CoreLocation;
+using WasteOnBoard.Map;
 using Dalvaria.WasteOnBoard.Model;
 
 namespace WasteOnBoard
@@ -68,8 +71,63 @@ namespace WasteOnBoard
 			Initialize();
 		}
 		
+		/// <summary>
+		/// The form for a new job, or (copy) for a copy of the given job; the job's pin is kept on
+		/// the given map, which may be null.
+		/// </summary>
+		public AddJobView(Session session, bool copy, Job job, MKMapView map) : this()
+		{
+			m_session = session;
+			m_map = map;
+			CopyFromJob = copy ? job : null;
+		}
+
 		void Initialize()
 		{
+		}
+
+		static bool UserInterfaceIdiomIsPhone
+		{
+			get { return UIDevice.CurrentDevice.UserInterfaceIdiom == UIUserInterfaceIdiom.Phone; }
+		}
+
+		/// <summary>
+		/// "Today 14:30" for today, else the day and date with the time, e.g. "Tue 15 Dec 2026 09:00".
+		/// </summary>
+		static string ToFriendlyDateTimeString(DateTime dateTime)
+		{
+			return dateTime.Date == DateTime.Today ? "Today " + dateTime.ToString("HH:mm") : dateTime.ToString("ddd d MMM yyyy HH:mm");
+		}
+
+		MKMapView m_map;
+		JobAnnotation m_jobPin;
+
+		void centerMap(MKMapView map, CLLocationCoordinate2D location)
+		{
+			if (map != null)
+				map.SetCenterCoordinate(location, true);
+		}
+
+		/// <summary>
+		/// Moves the form's one pin to the job; a job without coordinates has no pin.
+		/// </summary>
+		void updateJobPin(MKMapView map, Job job)
+		{
+			if (map == null)
+				return;
+			if (m_jobPin != null)
+				map.RemoveAnnotation(m_jobPin);
+			m_jobPin = Double.IsNaN(job.GeoLatitude) ? null : new JobAnnotation(job);
+			if (m_jobPin != null)
+				map.AddAnnotation(m_jobPin);
+		}
+
+		/// <summary>
+		/// The phone nib holds the same outlets as the iPad one, so its form is filled the same way.
+		/// </summary>
+		void InitializeForTable()
+		{
+			UpdateViewIPad();
 		}
 
 		
@@ -106,7 +164,7 @@ namespace WasteOnBoard
 		/// </summary>
 		public override void ViewDidAppear(bool animated)
 		{
-            TrackViewStart(ViewName);
+            AppDelegateCommon.SharedInstance.TrackView(ViewName);
 
 			if (UserInterfaceIdiomIsPhone) {
                 InitializeForTable();
@@ -118,7 +176,7 @@ namespace WasteOnBoard
 
 		public override void ViewDidDisappear(bool animated)
 		{
-            TrackViewEnd(ViewName);
+            AppDelegateCommon.SharedInstance.TrackEvent(ViewName, "ViewEnd", null, 0);
 		}
 		
 		Session m_session;
@@ -153,56 +211,44 @@ namespace WasteOnBoard
 				var job = value;
                 m_job = new Job();
                 if (job != null) {
-                    m_job.Id = job.Id;
-                    m_job.ActiveModel = true;
+                    m_job.JobNumber = job.JobNumber;
+                    m_job.CreatedOnDevice = true;
 
-                    m_job.CustomerName = "";
-                    m_job.CustomerAddress = "";
-                    m_job.CustomerSuburb = "";
-                    m_job.CustomerZipCode = "";
-                    m_job.CustomerState = "AU";
-                    m_job.LocationLatitude = job.LocationLatitude;
-                    m_job.LocationLongitude = job.LocationLongitude;
-                    m_job.ContactName = job.ContactName;
-                    m_job.ContactPhone = job.ContactPhone;
-                    m_job.BinType = job.BinType;
-                    m_job.Waste = job.Waste;
-                    m_job.Service = job.Service;
-                    m_job.BinNumber = job.BinNumber;
-                    m_job.Instructions = job.Instructions;
+                    m_job.CustName = "";
+                    m_job.CustAddress1 = "";
+                    m_job.CustCity = "";
+                    m_job.CustZip = "";
+                    m_job.CustState = "AU";
+                    m_job.GeoLatitude = job.GeoLatitude;
+                    m_job.GeoLongitude = job.GeoLongitude;
+                    m_job.CallInContact = job.CallInContact;
+                    m_job.CallInPhone = job.CallInPhone;
+                    m_job.ContainerType = job.ContainerType;
+                    m_job.WasteType = job.WasteType;
+                    m_job.ServiceType = job.ServiceType;
+                    m_job.ContainerNumber = job.ContainerNumber;
+                    foreach (var instruction in job.Instructions)
+                        m_job.Instructions.Add(instruction);
 				}
 				// A NaN latitude means no location, so the map is only re-centred when the job has
 				// coordinates; the pin is updated either way.
-				if (!Double.IsNaN(m_job.LocationLatitude))
-					centerMap(m_session.Map, m_job.Location);
-				updateJobPin(m_session.Map, m_job);
+				if (!Double.IsNaN(m_job.GeoLatitude))
+					centerMap(m_map, new CLLocationCoordinate2D(m_job.GeoLatitude, m_job.GeoLongitude));
+				updateJobPin(m_map, m_job);
 			}
 		}
 
 
 		/// <summary>
-		/// The picker model is built from the code lists before the null checks below. At most one
-		/// missing list is fetched per call, in service, waste, bin order.
+		/// The picker model is built from the session's code lists, which the login brings.
 		/// </summary>
 		void UpdateViewIPad()
 		{
 			m_jobDetailPickerModel = new JobDetailPickerModel(m_job,
-			               m_session.Codes[Code.TypeCodes.ServiceCode].ConvertAll(x => x.Text),
-			               m_session.Codes[Code.TypeCodes.WasteCode].ConvertAll(x => x.Text),
-			               m_session.Codes[Code.TypeCodes.BinCode].ConvertAll(x => x.Text));
+			               m_session.ServiceTypes.ConvertAll(x => x.Description),
+			               m_session.WasteTypes.ConvertAll(x => x.Description),
+			               m_session.BinTypes.ConvertAll(x => x.Description));
 			picker.Model = m_jobDetailPickerModel;
-			if (m_session.Codes[Code.TypeCodes.ServiceCode] == null)
-			{
-				m_session.RetrieveCodes(GotServiceCodes);
-			}
-			else if (m_session.Codes[Code.TypeCodes.WasteCode] == null)
-			{
-				m_session.RetrieveCodes(GotWasteCodes);
-			}
-			else if (m_session.Codes[Code.TypeCodes.BinCode] == null)
-			{
-				m_session.RetrieveCodes(GotBinCodes);
-			}
 		}
 
         // Select the given code id from the given list of codes, for the corresponding column of the
@@ -219,7 +265,7 @@ namespace WasteOnBoard
                 picker.Select(0, (int)col, false);
                 for (int index = 0; index < codeList.Count; index++)
                 {
-                    if (selectedId == codeList[index].Id)
+                    if (selectedId == codeList[index].Code)
                     {
                         pickerItem.Selected(picker, index, (int)col);
                         picker.ReloadAllComponents();
@@ -259,19 +305,19 @@ namespace WasteOnBoard
             // missing address is added to that message. Example: no service and no address gives
             // "No Service Type selected, and no Job Address specified."
             String message = "";
-            if (m_job.Service == null)
+            if (m_job.ServiceType == null)
             {
                 message = "No Service Type selected";
             }
-            else if (m_job.BinType == null)
+            else if (m_job.ContainerType == null)
             {
                 message = "No Bin Type selected";
             }
-            else if (m_job.Waste == null)
+            else if (m_job.WasteType == null)
             {
                 message = "No Waste Type selected";
             }
-            if (m_job.CustomerAddress == null || m_job.CustomerAddress.Length == 0)
+            if (m_job.CustAddress1 == null || m_job.CustAddress1.Length == 0)
             {
                 if (message.Length == 0) {
                     message = "No Job Address specified";
@@ -317,7 +363,7 @@ namespace WasteOnBoard
 		[Action ("findAddrOnGoogleMap:")]
 		void findAddrOnGoogleMap(UIButton sender)
 		{
-			var geoView = UiStoryboard.Storyboard.InstantiateViewController("GeocoderView") as GeocoderView;
+			var geoView = new GeocoderView();
 			
 			// On Done, the popover is closed before reading the result. A null SelectedResult only
 			// closes it. Otherwise the address fields, coordinates, map centre and pin are all
@@ -334,10 +380,10 @@ namespace WasteOnBoard
 					SetTextForView(InputViewTag.CustSuberb, suburb);
 					SetTextForView(InputViewTag.CustState, state);
 					SetTextForView(InputViewTag.CustZipCode, zip);
-					m_job.LocationLatitude = geoRes.Geometry.Location.Lat;
-					m_job.LocationLongitude = geoRes.Geometry.Location.Lng;
-					centerMap(m_session.Map, m_job.Location);
-					updateJobPin(m_session.Map, m_job);
+					m_job.GeoLatitude = geoRes.Location.Latitude;
+					m_job.GeoLongitude = geoRes.Location.Longitude;
+					centerMap(m_map, new CLLocationCoordinate2D(m_job.GeoLatitude, m_job.GeoLongitude));
+					updateJobPin(m_map, m_job);
 				}
 			};
 			EventHandler cancelHandler = (a, c) => m_popOver.Dismiss(true);
@@ -346,7 +392,7 @@ namespace WasteOnBoard
 			geoView.Cancelled += cancelHandler;
 			// The geocoder query is "address, suburb, state". Empty fields still leave their comma
 			// separators in the string.
-			geoView.Address = m_job.CustomerAddress + ", " + m_job.CustomerSuburb + ", " + m_job.CustomerState;
+			geoView.Address = m_job.CustAddress1 + ", " + m_job.CustCity + ", " + m_job.CustState;
 			
 			ShowPopOver(sender, geoView);
 		}
@@ -368,7 +414,7 @@ namespace WasteOnBoard
 	        var picker = new SimplePickerView();
 			if (sender.Tag == (int)InputViewTag.CustState)
 			{
-				picker.SetStringItems(m_session.Codes[Code.TypeCodes.StateCode].ConvertAll(x => x.Text), sender.Title(UIControlState.Normal));
+				picker.SetStringItems(m_session.States.ConvertAll(x => x.Description), sender.Title(UIControlState.Normal));
 			}
 			else if (sender.Tag == (int)InputViewTag.DateAndTime)
 			{
@@ -386,7 +432,7 @@ namespace WasteOnBoard
                 {
                     // The state title is looked up by index in a fresh copy of the state code
                     // texts, so that list must keep the same order as the one given to the picker.
-                    var stateCode = m_session.Codes[Code.TypeCodes.StateCode].ConvertAll(x => x.Text);
+                    var stateCode = m_session.States.ConvertAll(x => x.Description);
                     sender.SetTitle(stateCode[picker.SelectedStringIndex], UIControlState.Normal);
                 }
 				else if (sender.Tag == (int)InputViewTag.BinCount)

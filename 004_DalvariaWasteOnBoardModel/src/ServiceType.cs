@@ -10,6 +10,9 @@ namespace Dalvaria.WasteOnBoard.Model {
     [Serializable]
     public class ServiceType {
         public ServiceType (string code, string description, ServiceTypeType typeOfType) {
+            _code = code;
+            _description = description;
+            _serviceTypeType = typeOfType;
         }
 
         [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
@@ -28,5 +31,10 @@ namespace Dalvaria.WasteOnBoard.Model {
         public string Code { get { return _code; } private set {} }
 
         public string Description { get { return _description; } private set {} }
+
+        /// <summary>
+        /// How many bins one job of this service handles; 0 when the list does not say.
+        /// </summary>
+        public int BinCount { get; set; }
     }
 }

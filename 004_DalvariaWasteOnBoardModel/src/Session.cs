@@ -689,6 +689,23 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
+        /// <summary>
+        /// A job made on the device: the back office creates it, then it joins the session's jobs.
+        /// done gets false when the back office refuses it.
+        /// </summary>
+        public void AddJob(Job job, Action<bool> done)
+        {
+            if (job == null)
+                throw new ArgumentNullException("job");
+            Exception error;
+            m_sessionDal.CreateNewJob(job, out error);
+            if (error == null)
+                m_jobs.Add(job);
+            else
+                Logger.Error("Session", "AddJob: " + error.Message);
+            done(error == null);
+        }
+
         public void CheckNewJobs()
         {
         }

@@ -35,6 +35,17 @@ namespace WasteOnBoard
 		}
 
 		/// <summary>
+		/// A job the driver made on the device joins the current session; a refusal is shown.
+		/// </summary>
+		public void AddJob(Dalvaria.WasteOnBoard.Model.Job job)
+		{
+			AppDelegateCommon.SharedInstance.Session.AddJob(job, added => {
+				if (!added)
+					AppDelegateCommon.SharedInstance.ShowAlert("Unable to Add Job", "Please try again later", "OK");
+			});
+		}
+
+		/// <summary>
 		/// The edited movement replaces the bin's last one.
 		/// </summary>
 		public void UpdateBinMovement(BinItem bin, BinMovement movement)
