@@ -63,3 +63,27 @@ namespace MonoTouch.Dialog
 		public TimeElement(string caption, DateTime time) : base(caption, time) { }
 	}
 }
+
+namespace MonoTouch.Dialog
+{
+	// What the bin content editor (002 ContentItemEditorViewController) builds and calls.
+	public partial class RootElement
+	{
+		public RootElement(string caption, Section section) : this(caption) { Add(section); }
+
+		/// <summary>Loose elements join the root as one more section.</summary>
+		public void Add(IEnumerable<Element> elements)
+		{
+			var section = new Section();
+			section.AddAll(elements);
+			Add(section);
+		}
+	}
+
+	public partial class DialogViewController
+	{
+		public bool Autoresize { get; set; }
+
+		public void ReloadData() => TableView.ReloadData();
+	}
+}

@@ -42,26 +42,26 @@ namespace WasteOnBoard.JobDetail.BinContent
 		/// </summary>
 		void UpdateView(ContentItem data)
 		{
-			labMaterial.Text = data.MaterialType.ToString();
-            labMaterial.Font = sellaLinAppDelegate.Current.ThemeProvider.Font;
+			labMaterial.Text = data.MaterialId;
+            labMaterial.Font = ThemeProvider.Current.Font;
 			if (labMaterial.Text.Length == 0) {
 				labMaterial.Text = "-";
 			}
 
-			if (data.Quantity.HasValue) {
+			if (!String.IsNullOrEmpty (data.Quantity)) {
 				// A present Quantity wins; only when it has no value are QuantityText and
 				// QuantityUnit joined. For example "" and "kg" give "kg" after Trim.
-				labQuantity.Text = data.Quantity.ToString ();
+				labQuantity.Text = data.Quantity;
 			} else {
 				labQuantity.Text = String.Format ("{0} {1}", data.QuantityText, data.QuantityUnit).Trim();
 			}
-			labQuantity.Font = sellaLinAppDelegate.Current.ThemeProvider.Font;
+			labQuantity.Font = ThemeProvider.Current.Font;
 			if (labQuantity.Text.Length == 0) {
 				labQuantity.Text = "-";
 			}
 
 			labNote.Text = data.Description;
-			labNote.Font = sellaLinAppDelegate.Current.ThemeProvider.Font;
+			labNote.Font = ThemeProvider.Current.Font;
 			if (labNote.Text.Length == 0) {
 				labNote.Text = "-";
 			}
@@ -209,7 +209,7 @@ namespace WasteOnBoard.JobDetail.BinContent
 			{
 				m_dataViewModel = new DataViewModel
 				{
-					MaterialId=(FakeMaterialTypes)value.MaterialId,
+					MaterialId=(FakeMaterialTypes)Enum.Parse (typeof (FakeMaterialTypes), value.MaterialId),
 					Quantity=value.IsValidQuantity ? (value.Quantity + " " + value.QuantityUnit).Trim () : value.QuantityText,
 					Description=value.Description
 				};
