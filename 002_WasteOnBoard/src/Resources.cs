@@ -12,11 +12,24 @@ namespace WasteOnBoard
 			return R.SouceGet(id);
 		}
 
+		public static string GetString(string id, params object[] args)
+		{
+			return string.Format(GetString(id), args);
+		}
+
 		public static class Ids
 		{
 			public static class Common
 			{
 				public const string Details = "Details";
+				public const string Updating24 = "Updating...";
+			}
+
+			public static class HouseHoldHeaderView
+			{
+				public const string SlowerBarrelsSelected = "Evacuated: {0}";
+				public const string SlowerBarrels = "Slower barrels";
+				public const string StoredEnclosedBin = "Stored enclosed bin";
 			}
 		}
 	}

@@ -702,6 +702,7 @@ namespace Dalvaria.WasteOnBoard.Model
         [XmlIgnore]
         public string SequenceDisplay
         {
+            get { return m_sequenceDisplay; }
             set { IPropEqualCheckExt(ref m_sequenceDisplay, value, "SequenceDisplay"); }
         }
         #endregion
@@ -1804,6 +1805,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		#region SetAsCompleteForHouseHold
 		public void SetAsCompleteForHouseHold()
 		{
+			SetAsCompleted();
 		}
         #endregion
 

@@ -2306,6 +2306,26 @@ namespace Dalvaria.WasteOnBoard.Model
                 throw new InvalidOperationException("This route doesn't have any job.");
         }
 
+        JobUndoDetail m_undoJobDetail = new JobUndoDetail();
+        JobSequenceList m_jobSequence;
+
+        /// <summary>
+        /// The evacuations and failures of household jobs, kept for undo.
+        /// </summary>
+        public JobUndoDetail UndoJobDetail { get { return m_undoJobDetail; } }
+
+        /// <summary>
+        /// Sequence changes of the session's jobs.
+        /// </summary>
+        public JobSequenceList JobSequence { get { return m_jobSequence ?? (m_jobSequence = new JobSequenceList(this)); } }
+
+        public DriverType CollectionDriver { get; set; }
+
+        internal void SaveJobSequence()
+        {
+            m_sessionDal.UpdateSequences(m_jobs.Where(j => JobSequence.Any(t => t.Item1 == j.JobNumber)).ToList());
+        }
+
         public void ReportFirstEvacuation(Job job)
         {
             if (job == null)

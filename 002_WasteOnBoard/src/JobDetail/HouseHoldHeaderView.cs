@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using BigTed;
 using Foundation;
 using UIKit;
@@ -72,19 +73,19 @@ namespace WasteOnBoard.JobDetail
 
 			    // The first current job gets a tick and every other job gets the "last" icon; the
 			    // icon is left unchanged when the list is empty.
-			    if (Session.CurrentJobs.Count > 0)
-                    imgJobStatusIcon2.Image = (Session.CurrentJobs[0] == value) ? UIImage.FromFile("Images/icon_tick.png") : UIImage.FromFile("Images/icon_seqlast.png");
+			    if (Session.Jobs.Count > 0)
+                    imgJobStatusIcon2.Image = (Session.Jobs[0] == value) ? UIImage.FromFile("Images/icon_tick.png") : UIImage.FromFile("Images/icon_seqlast.png");
 
                 // Every job except the last in the list shows the "next" arrow; the last shows a
                 // blank icon.
-                imgJobStatusIcon.Image = (Session.CurrentJobs.Count == 0 || Session.CurrentJobs[Session.CurrentJobs.Count - 1] != value) ? UIImage.FromFile("Images/icon_next.png") : UIImage.FromFile("Images/icon_blank.png");
+                imgJobStatusIcon.Image = (Session.Jobs.Count == 0 || Session.Jobs[Session.Jobs.Count - 1] != value) ? UIImage.FromFile("Images/icon_next.png") : UIImage.FromFile("Images/icon_blank.png");
 
                 // Both action buttons hide once the job is evacuated or complete.
-                btnEvacuation.Hidden = Job.Status == JobStatusType.Evacuated || Job.Status == JobStatusType.Complete;
+                btnEvacuation.Hidden = Job.JobStatus == JobStatus.Completed;
                 btnFail.Hidden = btnEvacuation.Hidden;
-			    lblJobTitle.Text = value.Title;
+			    lblJobTitle.Text = value.CustName;
 
-                if(Job.Status == JobStatusType.Evacuated)
+                if(Job.JobStatus == JobStatus.Completed)
                     lblUpdateTime.Text = Resources.GetString(
                             Resources.Ids.HouseHoldHeaderView.SlowerBarrelsSelected,
                             (value is VacuumCardoboardEnclosedCollection)
@@ -103,7 +104,7 @@ namespace WasteOnBoard.JobDetail
 
 			    btnFail.HeightAnchor.ConstraintEqualTo(27);
 
-				lblSequence.Text = value.Identifier;
+				lblSequence.Text = value.SequenceDisplay;
 
                 foreach (var view in ContentView.Subviews)
                     view.TranslatesAutoresizingMaskIntoConstraints = false;
@@ -116,7 +117,7 @@ namespace WasteOnBoard.JobDetail
 				btnFail.TouchUpInside -= BtnFailOnTouchUpInside;
 				btnFail.TouchUpInside += BtnFailOnTouchUpInside;
 
-                ButtonState(btnEvacuation, Job.Status != JobStatusType.Evacuated);
+                ButtonState(btnEvacuation, Job.JobStatus != JobStatus.Completed);
             }
 		}
 
@@ -135,15 +136,13 @@ namespace WasteOnBoard.JobDetail
 				-1,
 				ProgressHUD.MaskType.Black);
 
-			DataAccess.Job.EvacuateAsync(Job, 
-                Session.CurrentJobs, 
-                Session.CurrentPhoto.JobFilename.Invoke(Job))
+			Task.Run(() => Session.ReportLastEvacuation(Job))
 			          .ContinueWith(t =>
 								BeginInvokeOnMainThread(() =>
 				{
 					// The task result is not checked; the UI updates the same way whether the call
 					// succeeded or failed.
-					if(Session.CurrentJobs[Session.CurrentJobs.Count - 1] == Job)
+					if(Session.Jobs[Session.Jobs.Count - 1] == Job)
 					{
 						imgJobStatusIcon.Image = UIImage.FromFile("Images/icon_blank.png");
 						UpdateView();
@@ -158,18 +157,18 @@ namespace WasteOnBoard.JobDetail
 					    lblSequence.Enabled = false;
 					    // The local status is changed after the call returns and before the undo
 					    // entry is recorded.
-					    job.Status = JobStatusType.Evacuated;
+					    job.SetAsCompleteForHouseHold();
 						lblJobState.Text = btnFail.Hidden ? "None" : "Fail";
 
-						var index = Session.CurrentJobs.IndexOf(Job);
+						var index = Session.Jobs.IndexOf(Job);
 
 					    // IndexOf gives -1 when the undo job is not in the list.
-					    var firstIndex = Session.CurrentJobs.IndexOf(Session.UndoJobDetail.Job);
-						var lastIndex = Session.CurrentJobs.IndexOf(Job);
+					    var firstIndex = Session.Jobs.IndexOf(Session.UndoJobDetail.Job);
+						var lastIndex = Session.Jobs.IndexOf(Job);
 
 						if(Session.UndoJobDetail.Job != null)
 						{
-							firstIndex = Session.CurrentJobs.IndexOf(Session.UndoJobDetail.Job);
+							firstIndex = Session.Jobs.IndexOf(Session.UndoJobDetail.Job);
 						}
 
 						// The undo anchor job is replaced only when the current anchor is the
@@ -178,19 +177,19 @@ namespace WasteOnBoard.JobDetail
 							Session.UndoJobDetail.Job = job;
 
 						// Stores a one-based position, e.g. the job at index 2 is recorded as 3.
-						Session.UndoJobDetail.JobIndex.Add(new Tuple<string, int>(Job.SequenceNumber, lastIndex + 1));
+						Session.UndoJobDetail.JobIndex.Add(new Tuple<string, int>(Job.SequenceDisplay, lastIndex + 1));
 						Session.UndoJobDetail.Timestamp.Add(DateTime.UtcNow);
-						Session.UndoJobDetail.StatusType.Add(job.Status);
+						Session.UndoJobDetail.StatusType.Add(job.JobStatus);
 
 						// Every later job gets its list index as its sequence and is saved, e.g.
 						// jobs at 3, 4 and 5 get sequences 3, 4 and 5.
-						while (++index < Session.CurrentJobs.Count)
+						while (++index < Session.Jobs.Count)
 						{
-						    job = Session.CurrentJobs[index];
+						    job = Session.Jobs[index];
 							job.Sequence = index;
-							job.Save();
+							Session.Jobs.SaveJob(job);
 
-							var tuple = new Tuple<string,int>(job.Id, index);
+							var tuple = new Tuple<string,int>(job.JobNumber, index);
 							Session.JobSequence.Add(tuple);
 
 							if(Session.CollectionDriver == DriverType.Normal)
@@ -217,13 +216,12 @@ namespace WasteOnBoard.JobDetail
 				-1,
 				ProgressHUD.MaskType.Black);
 
-            // Fails the job with no reason and no extra data, passing on the profile's forced COD
-            // check setting.
-            DataAccess.Job.FailWithReasonAsync(Job, Session.Profile.ForceCodChecks, null, null)
+            // Fails the job with no reason code and no text.
+            Task.Run(() => Session.FailJob(Job, null, null))
 					  .ContinueWith(t => 
 			              BeginInvokeOnMainThread(() =>
 				{
-					if(Session.CurrentJobs[Session.CurrentJobs.Count - 1] == Job)
+					if(Session.Jobs[Session.Jobs.Count - 1] == Job)
 					{
 						imgJobStatusIcon.Image = UIImage.FromFile("Images/icon_blank.png");
 						UpdateView();
@@ -239,35 +237,35 @@ namespace WasteOnBoard.JobDetail
                         lblSequence.Enabled = false;
                         // A failed job is recorded with the Evacuated status, the same as an
                         // evacuation.
-                        job.Status = JobStatusType.Evacuated;
+                        job.SetAsCompleteForHouseHold();
 						lblJobState.Text = btnFail.Hidden ? "None" : "Fail";
 
-						var index = Session.CurrentJobs.IndexOf(Job);
+						var index = Session.Jobs.IndexOf(Job);
 
-					    var firstIndex = Session.CurrentJobs.IndexOf(Session.UndoJobDetail.Job);
-						var lastIndex = Session.CurrentJobs.IndexOf(Job);
+					    var firstIndex = Session.Jobs.IndexOf(Session.UndoJobDetail.Job);
+						var lastIndex = Session.Jobs.IndexOf(Job);
 
 						if(Session.UndoJobDetail.Job != null)
 						{
-							firstIndex = Session.CurrentJobs.IndexOf(Session.UndoJobDetail.Job);
+							firstIndex = Session.Jobs.IndexOf(Session.UndoJobDetail.Job);
 						}
 
 						if (firstIndex == 0)
 							Session.UndoJobDetail.Job = job;
 
-						Session.UndoJobDetail.JobIndex.Add(new Tuple<string, int>(Job.SequenceNumber, lastIndex + 1));
+						Session.UndoJobDetail.JobIndex.Add(new Tuple<string, int>(Job.SequenceDisplay, lastIndex + 1));
 						Session.UndoJobDetail.Timestamp.Add(DateTime.UtcNow);
                         // The undo history also records Evacuated for a failure.
-                        Session.UndoJobDetail.StatusType.Add(JobStatusType.Evacuated);
+                        Session.UndoJobDetail.StatusType.Add(JobStatus.Completed);
 
-                        while (++index < Session.CurrentJobs.Count)
+                        while (++index < Session.Jobs.Count)
 						{
-							job = Session.CurrentJobs[index];
+							job = Session.Jobs[index];
 							job.Sequence = index;
 
-							job.Save();
+							Session.Jobs.SaveJob(job);
 
-							var tuple = new Tuple<string,int>(job.Id, index);
+							var tuple = new Tuple<string,int>(job.JobNumber, index);
 							Session.JobSequence.Add(tuple);
 
 							if(Session.CollectionDriver == DriverType.Normal)
@@ -297,13 +295,13 @@ namespace WasteOnBoard.JobDetail
             UIImage icon;
 		    var iconView2 = imgJobStatusIcon2;
 
-            if (Session.CurrentJobs.Count < 1)
+            if (Session.Jobs.Count < 1)
 			{
 			    iconView2.Hidden = true;
 				return;
 			}
 
-			var job = Session.CurrentJobs[0];
+			var job = Session.Jobs[0];
             
             iconView2.Hidden = false;
 
@@ -316,13 +314,13 @@ namespace WasteOnBoard.JobDetail
 				ButtonState(btnFail, false);
 				lblJobState.Text = "Last";
 			}
-			else if (job.IsComplete)
+			else if (job.JobStatus == JobStatus.Completed)
 			{
                 icon = UIImage.FromFile("Images/icon_report.png");
 				ButtonState(btnEvacuation, false);
 				ButtonState(btnFail, false);
 				// For a completed first job the label shows its status text instead.
-				lblJobState.Text = job.Status.FromFlag(true);
+				lblJobState.Text = job.JobStatus.ToString();
 			}
 			else
 			{
@@ -334,6 +332,15 @@ namespace WasteOnBoard.JobDetail
 
 
 		    iconView2.Image = icon;
+		}
+
+		/// <summary>
+		/// An action the job cannot take now is shown dimmed and does not react.
+		/// </summary>
+		private static void ButtonState(UIButton button, bool enabled)
+		{
+			button.Enabled = enabled;
+			button.Alpha = enabled ? 1f : 0.5f;
 		}
 
 		private void OnSessionUpdate(object sender, EventArgs args)
