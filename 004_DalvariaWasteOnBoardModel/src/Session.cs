@@ -707,6 +707,23 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
+        /// <summary>
+        /// A job made on the device: the back office creates it, then it joins the session's jobs.
+        /// done gets false when the back office refuses it.
+        /// </summary>
+        public void AddJob(Job job, Action<bool> done)
+        {
+            if (job == null)
+                throw new ArgumentNullException("job");
+            Exception error;
+            m_sessionDal.CreateNewJob(job, out error);
+            if (error == null)
+                m_jobs.Add(job);
+            else
+                Logger.Error("Session", "AddJob: " + error.Message);
+            done(error == null);
+        }
+
         public void CheckNewJobs()
         {
         }
@@ -2324,6 +2341,26 @@ namespace Dalvaria.WasteOnBoard.Model
 
             if (!m_jobs.Any(j => j.RouteId == route.RouteUniqueId))
                 throw new InvalidOperationException("This route doesn't have any job.");
+        }
+
+        JobUndoDetail m_undoJobDetail = new JobUndoDetail();
+        JobSequenceList m_jobSequence;
+
+        /// <summary>
+        /// The evacuations and failures of household jobs, kept for undo.
+        /// </summary>
+        public JobUndoDetail UndoJobDetail { get { return m_undoJobDetail; } }
+
+        /// <summary>
+        /// Sequence changes of the session's jobs.
+        /// </summary>
+        public JobSequenceList JobSequence { get { return m_jobSequence ?? (m_jobSequence = new JobSequenceList(this)); } }
+
+        public DriverType CollectionDriver { get; set; }
+
+        internal void SaveJobSequence()
+        {
+            m_sessionDal.UpdateSequences(m_jobs.Where(j => JobSequence.Any(t => t.Item1 == j.JobNumber)).ToList());
         }
 
         public void ReportFirstEvacuation(Job job)
