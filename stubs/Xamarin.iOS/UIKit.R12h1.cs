@@ -11,11 +11,6 @@ namespace UIKit
 		public static UIImage LoadFromData(NSData data) => data == null || data.Length == 0 ? null : new UIImage(CGSize.Empty);
 	}
 
-	public partial class UIBarButtonItem
-	{
-		public UIBarButtonItem(UIBarButtonSystemItem systemItem) { SystemItem = systemItem; }
-	}
-
 	public partial class UITextField
 	{
 		/// <summary>Deletes the last character, as the keyboard's delete key would.</summary>
