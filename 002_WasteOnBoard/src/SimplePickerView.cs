@@ -280,6 +280,7 @@ namespace WasteOnBoard
 			{
 				Done(a, c);
 			}
+			OnClicked(Enum.Done, a, c);
 		}
 
 		void cancel(object a, EventArgs c)
@@ -288,6 +289,7 @@ namespace WasteOnBoard
 			{
 				Cancelled(a, c);
 			}
+			OnClicked(Enum.Cancel, a, c);
 		}
 	}
 }

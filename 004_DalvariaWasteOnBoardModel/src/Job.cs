@@ -1193,6 +1193,24 @@ namespace Dalvaria.WasteOnBoard.Model
             // Extra must be set before this is assigned.
             set { m_extra.ActualSpentTime = value; }
         }
+
+		/// <summary>
+		/// The time between the job's own start and end timestamps; null while either is unset.
+		/// </summary>
+		[XmlIgnore]
+		public TimeSpan? JobTimeSpentLocal
+		{
+			get { return m_extra.ActualStartTime.Year == 1 || m_extra.ActualEndTime.Year == 1 ? (TimeSpan?)null : m_extra.ActualEndTime - m_extra.ActualStartTime; }
+		}
+
+		/// <summary>
+		/// Whether the job's spent time is the one its start and end timestamps give.
+		/// </summary>
+		[XmlIgnore]
+		public bool TimeSpentByTimestamps
+		{
+			get { return JobTimeSpentLocal == m_extra.ActualSpentTime; }
+		}
         #endregion
 
         #region Alerts

@@ -17,7 +17,11 @@ namespace WasteOnBoard.JobDetail
 		#region Private Variables
 
 		const string ViewName = "TimespentView";
+		// The pickers step by 5 minutes, as the spent time picker does, and reach a day back.
+		const int MinuteInterval = 5;
+		const int MaxEarlyHours = 24;
 		bool m_hookUpEventsDone;
+		Job m_job;
 
 		UIPopoverController m_popOver;
 		UITableViewCell m_tableViewCell;
@@ -43,6 +47,7 @@ namespace WasteOnBoard.JobDetail
 		#region Constructors
 
 		public TimeSpentViewController ()
+			: base (ViewName, null)
 		{
 		}
 
@@ -87,9 +92,9 @@ namespace WasteOnBoard.JobDetail
 
 			// The cancel button appears only when the job started today. StartTime must have a
 			// value, or .Value throws.
-			var picker = new SimplePickerView {
-				MinuteInterval = ODIApp.MinuteInterval,
-				ShowCancelButton = DateTime.Today == Current.Job.StartTime.Value.ToLocalTime ().Date
+			var picker = new SimplePickerView (UIDatePickerMode.Time, new System.Drawing.RectangleF (0, 0, 320, 216)) {
+				MinuteInterval = MinuteInterval,
+				ShowCancelButton = DateTime.Today == m_job.Extra.ActualStartTime.Date
 			};
 			picker.Clicked += (a, c) => {
 				HidePopOver ();
@@ -103,14 +108,14 @@ namespace WasteOnBoard.JobDetail
 				// The label must contain a space. The text before the first space is kept, and
 				// everything after it is replaced by the picked time in short-time ("t") format.
 				var dateString = labStartTime.Text.Substring (0, labStartTime.Text.IndexOf (' '));
-				var timeString = picker.DateElement.DateValue.ToString ("t");
+				var timeString = picker.SelectedDate.ToLocalTime ().ToString ("t");
 				labStartTime.Text = dateString + " " + timeString;
 
 				// Spent time follows the labels only when the job derives it from timestamps;
 				// otherwise it keeps its own value.
-				if (Current.Job.TimeSpentByTimestamps) {
-					var spentTime = UI.GetTimeSpentBetween (DateTime.Parse (labStartTime.Text), DateTime.Parse (labEndTime.Text));
-					labSpentTime.Text = LocalizableString.GetString (spentTime);
+				if (m_job.TimeSpentByTimestamps) {
+					var spentTime = DateTime.Parse (labEndTime.Text) - DateTime.Parse (labStartTime.Text);
+					labSpentTime.Text = spentTime.ToString ();
 				}
 			};
 			picker.SetTimeMode (true);
@@ -123,8 +128,8 @@ namespace WasteOnBoard.JobDetail
 			var button = sender as UIButton;
 
 			// Adjust picker show time only if end time is not empty
-			var endTimeRange = ODIApp.MaxEarlyHours;
-			// An empty end label keeps the default range of ODIApp.MaxEarlyHours.
+			var endTimeRange = MaxEarlyHours;
+			// An empty end label keeps the default range of MaxEarlyHours.
 			if (labEndTime.Text.Length > 0) {
 				var dateString = labEndTime.Text.Substring (0, labEndTime.Text.IndexOf (' '));
 				var date = DateTime.Parse (dateString);
@@ -140,9 +145,9 @@ namespace WasteOnBoard.JobDetail
 				}
 			}
 
-			var picker = new SimplePickerView {
-				MinuteInterval = ODIApp.MinuteInterval,
-				ShowCancelButton = DateTime.Today == Current.Job.EndTime.Value.ToLocalTime ().Date,
+			var picker = new SimplePickerView (UIDatePickerMode.Time, new System.Drawing.RectangleF (0, 0, 320, 216)) {
+				MinuteInterval = MinuteInterval,
+				ShowCancelButton = DateTime.Today == m_job.Extra.ActualEndTime.Date,
 				HourInterval = endTimeRange,
 				UseMinTimeNoLimit = true
 			};
@@ -155,12 +160,12 @@ namespace WasteOnBoard.JobDetail
 					return;
 
 				var dateString = labEndTime.Text.Substring (0, labEndTime.Text.IndexOf (' '));
-				var timeString = picker.DateElement.DateValue.ToString ("t");
+				var timeString = picker.SelectedDate.ToLocalTime ().ToString ("t");
 				labEndTime.Text = dateString + " " + timeString;
 
-				if (Current.Job.TimeSpentByTimestamps) {
-					var spentTime = UI.GetTimeSpentBetween (DateTime.Parse (labStartTime.Text), DateTime.Parse (labEndTime.Text));
-					labSpentTime.Text = LocalizableString.GetString (spentTime);
+				if (m_job.TimeSpentByTimestamps) {
+					var spentTime = DateTime.Parse (labEndTime.Text) - DateTime.Parse (labStartTime.Text);
+					labSpentTime.Text = spentTime.ToString ();
 				}
 			};
 			picker.SetTimeMode (true);
@@ -172,31 +177,32 @@ namespace WasteOnBoard.JobDetail
 		{
 			var button = sender as UIButton;
 
-			var picker = new TimePickerView ();
+			var picker = new SimplePickerView (UIDatePickerMode.CountDownTimer, new System.Drawing.RectangleF (0, 0, 320, 216));
 			picker.Clicked += (a, c) => {
 				HidePopOver ();
 
 				// if canceled then do nothing
-				if (picker.Tag == (int)TimePickerView.Enum.Cancel)
+				if (picker.Tag == (int)SimplePickerView.Enum.Cancel)
 					return;
 
 				// Done takes the picked time. ResetByJobTiming restores the locally tracked job
 				// time, or alerts when there is none.
-				if (picker.Tag == (int)TimePickerView.Enum.Done)
-					labSpentTime.Text = picker.TimeElement.TimeValue.ToString ();
-				else if (picker.Tag == (int)TimePickerView.Enum.ResetByJobTiming) {
-					var time = ODIApp.JobTimeSpentLocal;
+				if (picker.Tag == (int)SimplePickerView.Enum.Done)
+					labSpentTime.Text = picker.SelectedTimeSpan.ToString ();
+				else if (picker.Tag == (int)SimplePickerView.Enum.ResetByJobTiming) {
+					var time = m_job.JobTimeSpentLocal;
 					if (time == null) {
-						Alert.Show (
-							ODIApp.UiLib.GetMessageFor ("header.Timing"),
-							ODIApp.UiLib.GetMessageFor ("message.SpentTimeNotFound")
+						AppDelegateCommon.SharedInstance.ShowAlert (
+							TextConstants.GetText ("Timing"),
+							TextConstants.GetText ("No spent time found"),
+							TextConstants.GetText ("OK")
 						);
 					} else
-						labSpentTime.Text = LocalizableString.GetString (time.Value);
+						labSpentTime.Text = time.Value.ToString ();
 				}
 			};
 			// The picker starts from the spent time currently shown in the label.
-			picker.SetTime (labSpentTime.Text);
+			picker.SetTimeSpan (TimeSpan.Parse (labSpentTime.Text));
 			ShowPopOver (button, picker);
 		}
 
@@ -242,13 +248,14 @@ namespace WasteOnBoard.JobDetail
 		/// </summary>
 		public void Update (Session session, Job job)
 		{
+			m_job = job;
 			HookUpEvents ();
 
 			// The labels use the local "f" format, which the edit handlers split at the first
 			// space.
-			labStartTime.Text = job.StartTime.Value.ToLocalTime ().ToString ("f");
-			labEndTime.Text = job.EndTime.Value.ToLocalTime ().ToString ("f");
-			labSpentTime.Text = job.SpentTime.Value.ToString ();
+			labStartTime.Text = job.Extra.ActualStartTime.ToString ("f");
+			labEndTime.Text = job.Extra.ActualEndTime.ToString ("f");
+			labSpentTime.Text = job.Extra.ActualSpentTime.ToString ();
 
 			UpdateView ();
 		}
