@@ -382,6 +382,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		[XmlIgnore]
 		public List<AlternateReference> AlternateRef
 		{
+			get { return m_alternateRef; }
 			set
 			{
 				IPropEqualCheckUpdateExt(ref m_alternateRef, value, "AlternateRef");
@@ -934,6 +935,30 @@ namespace Dalvaria.WasteOnBoard.Model
 			// status change can read it.
 			m_reassignedToTruckNum = toTruckNum;
 			JobStatus = JobStatus.Uncompleted;
+		}
+		#endregion
+
+		#region Category
+		/// <summary>
+		/// The kind of work, from the job's own type: regular pickups, bulk (mixed) pickups and
+		/// liquid waste; any other job is General.
+		/// </summary>
+		[XmlIgnore]
+		public JobCategory Category
+		{
+			get { return this is Liquid.LiquidJob ? JobCategory.Liquid : this is Regular.RegularJob ? JobCategory.PickupBin : this is Bulk.BulkJob ? JobCategory.MixedPickupBin : JobCategory.General; }
+		}
+		#endregion
+
+		#region CompletedBy
+		string m_completedBy;
+		/// <summary>
+		/// The truck number of the truck that completed or failed the job.
+		/// </summary>
+		public string CompletedBy
+		{
+			get { return m_completedBy; }
+			internal set { IPropEqualCheck(ref m_completedBy, value); }
 		}
 		#endregion
 
@@ -1916,6 +1941,15 @@ namespace Dalvaria.WasteOnBoard.Model
 		{
 			if (Contains(job))
 				OnCollectionUpdated(CollectionUpdateType.Updated, job, job);
+		}
+
+		/// <summary>
+		/// Adds a weight (negative to take it off) to the job and stores it.
+		/// </summary>
+		public void AddWeight(float weightInKg, Job job)
+		{
+			job.WeightInKg += weightInKg;
+			SaveJob(job);
 		}
 
 		static bool IsFinished(Job job)

@@ -622,6 +622,7 @@ namespace Dalvaria.WasteOnBoard.Model
         {
             CheckJobParameter(job);
             job.SetAsCompleted();
+            job.CompletedBy = TruckNr;
             SaveJob(job);
         }
 
@@ -653,6 +654,7 @@ namespace Dalvaria.WasteOnBoard.Model
         {
             CheckJobParameter(job);
             job.SetAsFailed(failureCode, failureText);
+            job.CompletedBy = TruckNr;
             SaveJob(job);
         }
 
@@ -939,6 +941,26 @@ namespace Dalvaria.WasteOnBoard.Model
         }
 
         public event EventHandler SelectedJobChanged;
+
+        /// <summary>Whether the job detail screen is shown now.</summary>
+        public bool IsViewingJobDetail { get; set; }
+
+        Dalvaria.WasteOnBoard.iPhone.JobDetailControllerAction m_jobDetailAction;
+
+        /// <summary>The job the pending job detail action is for.</summary>
+        public Job ActionJob { get; private set; }
+
+        public Dalvaria.WasteOnBoard.iPhone.JobDetailControllerAction GetActionJob()
+        {
+            return m_jobDetailAction;
+        }
+
+        /// <summary>Sets the action the job detail screen runs next, for the selected job.</summary>
+        public void SetActionJob(Dalvaria.WasteOnBoard.iPhone.JobDetailControllerAction action)
+        {
+            m_jobDetailAction = action;
+            ActionJob = action == Dalvaria.WasteOnBoard.iPhone.JobDetailControllerAction.None ? null : SelectedJob;
+        }
 
         private void OnSelectedJobChanged()
         {
@@ -1825,6 +1847,37 @@ namespace Dalvaria.WasteOnBoard.Model
         }
 
         public event EventHandler TotalWeightInKgChanged;
+
+        /// <summary>The total weight as shown on screen, e.g. "1250.5 kg".</summary>
+        public string TotalWeightInKgFormatted
+        {
+            get { return TotalWeightInKg.ToString("0.##") + " kg"; }
+        }
+
+        // The weighing scale's events, passed on to the scale the device has (none without one).
+        public event EventHandler ScaleDeviceProxyStatusChanged
+        {
+            add { if (Device.ScaleDevice != null) Device.ScaleDevice.StatusChanged += value; }
+            remove { if (Device.ScaleDevice != null) Device.ScaleDevice.StatusChanged -= value; }
+        }
+
+        public event EventHandler<Dalvaria.WasteOnBoard.Util.WeighingDevice.WeightUpdatedEventArgs> ScaleDeviceProxyWeightUpdated
+        {
+            add { if (Device.ScaleDevice != null) Device.ScaleDevice.WeightUpdated += value; }
+            remove { if (Device.ScaleDevice != null) Device.ScaleDevice.WeightUpdated -= value; }
+        }
+
+        public event EventHandler<Dalvaria.WasteOnBoard.Util.WeighingDevice.WeightUpdatedEventArgs> ScaleDeviceProxyWeightAdded
+        {
+            add { if (Device.ScaleDevice != null) Device.ScaleDevice.WeightAdded += value; }
+            remove { if (Device.ScaleDevice != null) Device.ScaleDevice.WeightAdded -= value; }
+        }
+
+        public event EventHandler<Dalvaria.WasteOnBoard.Util.WeighingDevice.WeightUpdatedEventArgs> ScaleDeviceProxyWeightSubtraced
+        {
+            add { if (Device.ScaleDevice != null) Device.ScaleDevice.WeightSubtracted += value; }
+            remove { if (Device.ScaleDevice != null) Device.ScaleDevice.WeightSubtracted -= value; }
+        }
 
         private void OnTotalWeightInKgChanged()
         {

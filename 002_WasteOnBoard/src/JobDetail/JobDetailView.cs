@@ -18,8 +18,12 @@ using WasteOnBoard.JobDetail.Liquid;
 using WasteOnBoard.JobDetail.MessageBox;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Fleet;
+using Dalvaria.WasteOnBoard.UILib.TruckList;
+using Dalvaria.WasteOnBoard.Model.Liquid;
+using Dalvaria.WasteOnBoard.Model.Config;
 using WasteOnBoard.Tip;
 using Dalvaria.WasteOnBoard.Util;
+using WeighingDevice = Dalvaria.WasteOnBoard.Util.WeighingDevice;
 using UIImage = UIKit.UIImage;
 using UILabel = UIKit.UILabel;
 using System.Runtime.CompilerServices;
@@ -93,6 +97,8 @@ namespace WasteOnBoard.JobDetail
         [Outlet] private UIBarButtonItem btnCopy { get; set; }
 	    [Outlet] private UIButton btnReassign { get; set; }
         [Outlet] private UIButton btnTest { get; set; }
+        [Outlet] private UIBarButtonItem btnRoute { get; set; }
+        [Outlet] private UIBarButtonItem btnCalendar { get; set; }
 
 		#endregion        
         
@@ -126,21 +132,21 @@ namespace WasteOnBoard.JobDetail
 			    // job that is no longer shown cannot keep reloading this table.
 			    if (m_job != null)
 			    {
-		            m_job.RelatedJobs.UpdateStatusChanged -= HandleRelatedJobsStatusChanged;
-		            m_job.OnlineAttachments.UpdateStatusChanged -= HandleOnlineAttachmentListStatusChanged;
-				    m_job.Log.ContainerCreated -= HandleJobLogUpdated;
-				    m_job.Log.ContainerRemoved -= HandleJobLogUpdated;
+		            m_job.RelatedJobsStatusChanged -= HandleRelatedJobsStatusChanged;
+		            m_job.OnlineAttachments.StatusChanged -= HandleOnlineAttachmentListStatusChanged;
+				    m_job.Logs.CollectionUpdated -= HandleJobLogUpdated;
+				    m_job.Logs.ItemPropertyUpdated -= HandleJobLogUpdated;
 			    }
 
 			    m_job = value;
 
 			    if (m_job != null)
 			    {
-			        m_job.RelatedJobs.UpdateStatusChanged += HandleRelatedJobsStatusChanged;
-			        m_job.OnlineAttachments.UpdateStatusChanged += HandleOnlineAttachmentListStatusChanged;
+			        m_job.RelatedJobsStatusChanged += HandleRelatedJobsStatusChanged;
+			        m_job.OnlineAttachments.StatusChanged += HandleOnlineAttachmentListStatusChanged;
 
-                    m_job.Log.ContainerCreated += HandleJobLogUpdated;
-                    m_job.Log.ContainerRemoved += HandleJobLogUpdated;
+                    m_job.Logs.CollectionUpdated += HandleJobLogUpdated;
+                    m_job.Logs.ItemPropertyUpdated += HandleJobLogUpdated;
                 }
 			}
 		}
@@ -184,19 +190,19 @@ namespace WasteOnBoard.JobDetail
 			    if (m_session != null)
 			    {
                     m_session.Jobs.ItemPropertyUpdated -= HandleSessionJobsItemPropertyUpdated;
-                    m_session.Jobs.JobRemoteUpdateRequested -= HandleSessionJobRemoteUpdateRequested;
+                    m_session.JobRemoteUpdateRequested -= HandleSessionJobRemoteUpdateRequested;
                     m_session.TotalWeightInKgChanged -= HandleSessionTotalWeightInKgChanged;
-                    m_session.TipRecordsCollectionUpdated -= HandleSessionTipRecordsCollectionUpdated;
+                    m_session.TipRecords.CollectionUpdated -= HandleSessionTipRecordsCollectionUpdated;
 			    }
 
 			    m_session = value;
 
 			    if (m_session != null)
 			    {
-                    m_session.Jobs.JobRemoteUpdateRequested += HandleSessionJobRemoteUpdateRequested;
+                    m_session.JobRemoteUpdateRequested += HandleSessionJobRemoteUpdateRequested;
                     m_session.Jobs.ItemPropertyUpdated += HandleSessionJobsItemPropertyUpdated;
                     m_session.TotalWeightInKgChanged += HandleSessionTotalWeightInKgChanged;
-                    m_session.TipRecordsCollectionUpdated += HandleSessionTipRecordsCollectionUpdated;
+                    m_session.TipRecords.CollectionUpdated += HandleSessionTipRecordsCollectionUpdated;
 
                     // The weight title and tip record row are refreshed at once, so the screen
                     // reflects the new session without waiting for its next change event. The
@@ -242,25 +248,25 @@ namespace WasteOnBoard.JobDetail
         /// </summary>
         private bool ShowTipRecord => m_session.TipRecords.Count > 0;
 
-        private bool ShowContentMaterial => m_session.CommonConfig.BoardConfig.EnableBinContent && m_session.BinContentItems.Count > 0;
+        private bool ShowContentMaterial => m_session.MaterialCodes.Count > 0;
 
-        private bool ShowCheckList => m_job.IsRiskAssessmentVisible;
+        private bool ShowCheckList => m_job.CheckList.Count > 0;
 
         private bool ShowPickupBin => m_job.Category == JobCategory.PickupBin;
 
         private bool ShowPickupBinExtra => m_job.Category == JobCategory.PickupBinExtra;
 
-        private bool ShowBinSerialTracking => m_session.CommonConfig.CompanyConfig.EnableBinSerialTrackingSerialRecord;
+        private bool ShowBinSerialTracking => m_session.BinSerialNumLength > 0;
 
-        private bool ShowBinTrackingDelivery => m_session.CommonConfig.CompanyConfig.EnableBinTracking;
+        private bool ShowBinTrackingDelivery => m_session.BulkBinTrackingMode != BulkBinTrackingMode.Disabled;
 
-        private bool ShowBinTrackingRemoval => m_session.CommonConfig.CompanyConfig.EnableBinTracking;
+        private bool ShowBinTrackingRemoval => m_session.BulkBinTrackingMode != BulkBinTrackingMode.Disabled;
 
         /// <summary>
         /// Weight is shown for kg picking jobs of any category, and for mixed pickup bin jobs
         /// whatever their collection type.
         /// </summary>
-        private bool ShowWeight => m_job.CollectionType == CollectionType.KgPicking || m_job.Category == JobCategory.MixedPickupBin;
+        private bool ShowWeight => m_job.WeightInKg > 0 || m_job.Category == JobCategory.MixedPickupBin;
 
         private bool ShowPaymentDetails => m_job.Category == JobCategory.PickupBin ||
                                             m_job.Category == JobCategory.PickupBinExtra ||
@@ -271,33 +277,33 @@ namespace WasteOnBoard.JobDetail
         /// </summary>
         private bool ShowCustomerSignature => this.ShowPaymentDetails;
         
-        private bool ShowPictures => m_job.HasPicture;
+        private bool ShowPictures => m_job.Pictures.Count > 0;
 
-        private bool ShowAlternateRef => !string.IsNullOrEmpty(m_job.AlternateRef);
+        private bool ShowAlternateRef => m_job.AlternateRef != null && m_job.AlternateRef.Count > 0;
 
-        private bool ShowSpentTime => !string.IsNullOrEmpty(m_job.SpentTime);
+        private bool ShowSpentTime => m_job.Extra.ActualSpentTime > TimeSpan.Zero;
 
         /// <summary>
         /// Liquid-only sections also need their own data present; a liquid job with an empty value
         /// shows no such section.
         /// </summary>
         private bool ShowDangerousGoods => m_job.Category == JobCategory.Liquid &&
-                                            !string.IsNullOrEmpty(m_job.DangerousGoods);
+                                            ((LiquidJob)m_job).IsDangerousGoods;
 
         private bool ShowWasteDescription => m_job.Category == JobCategory.Liquid &&
-                                            !string.IsNullOrEmpty(m_job.WasteDescription);
+                                            !string.IsNullOrEmpty(((LiquidJob)m_job).WasteAppearance);
 
-        private bool ShowTransporter => m_job.Category == JobCategory.Liquid && m_job.Transporter!=null;
+        private bool ShowTransporter => m_job.Category == JobCategory.Liquid && !string.IsNullOrEmpty(((LiquidJob)m_job).TransporterCompanyName);
         
-        private bool ShowConsignee => m_job.Category == JobCategory.Liquid && m_job.Consignee!=null;
+        private bool ShowConsignee => m_job.Category == JobCategory.Liquid && !string.IsNullOrEmpty(((LiquidJob)m_job).ConsigneeName);
 
-        private bool ShowSpecialEquiptments => m_job.Category == JobCategory.Liquid && m_job.HasSpecialEquiptments;
+        private bool ShowSpecialEquiptments => m_job.Category == JobCategory.Liquid && ((LiquidJob)m_job).HasSpecialEquiptments;
 
-        private bool ShowAdditionalHelpers => m_job.Category == JobCategory.Liquid && m_job.HasAdditionalHelpers;
+        private bool ShowAdditionalHelpers => m_job.Category == JobCategory.Liquid && ((LiquidJob)m_job).HasAdditionalHelpers;
 
-        private bool ShowRelatedJobs => m_job.HasRelatedJobStatus;
+        private bool ShowRelatedJobs => m_job.RelatedJobsStatus != RemoteDataStatus.NotReady;
 
-        private bool ShowOnlineAttachments => m_job.HasOnlineAttachments;
+        private bool ShowOnlineAttachments => m_job.OnlineAttachments.Items.Count > 0;
         #endregion
 
         void HandleSessionJobsItemPropertyUpdated(object sender, ItemPropertyUpdatedEventArgs e)
@@ -363,30 +369,8 @@ namespace WasteOnBoard.JobDetail
         [Action("startNavigation:")]
         private void startNavigation(UIButton sender)
         {
-            var site = m_job.Site;
-            var lat = site.Latitude;
-            var lng = site.Longitude;
-
-            // When the parent handles navigation itself, the method returns before the Apple Maps
-            // link is opened.
-            var parent = this.ParentViewController;
-            if (parent is NsuLoginView)
-            {
-                ((NsuLoginView)parent).StartNavOutSideWasteOnboardApp(lat, lng);
-                return;
-            }
-
-            // Under this parent, the app's own navigation starts and the Apple Maps link below is
-            // still opened afterwards. Index 1 of the parent's view controllers is cast to a
-            // navigation controller, so that position must hold one.
-            var wasteOnboardViewController = parent as WasteOnboardViewController;
-            if (wasteOnboardViewController != null)
-            {
-                WasteOnboardViewController root = wasteOnboardViewController;
-                UINavigationController currentSignInNC = (UINavigationController)root.ViewControllers[1];
-                currentSignInNC.DismissViewController(true, null);
-                root.StartNavOutSideWasteOnboardApp(lat, lng);
-            }
+            var lat = m_job.GeoLatitude;
+            var lng = m_job.GeoLongitude;
 
             Console.WriteLine("Navigation - button pressed");
 
@@ -456,11 +440,11 @@ namespace WasteOnBoard.JobDetail
 
             bool isUpdateMode = false;
             Truck completedByTruck = null;
-            if (m_job.Status == JobStatus.Completed || m_job.Status == JobStatus.Failed)
+            if (m_job.JobStatus == JobStatus.Completed || m_job.JobStatus == JobStatus.Failed)
             {
                 // A completed or failed job is updated in place when this truck completed it; a
                 // null CompletedBy is compared as an empty string.
-                if (m_session.Truck == ((m_job.CompletedBy != null) ? m_job.CompletedBy : ""))
+                if (m_session.TruckNr == ((m_job.CompletedBy != null) ? m_job.CompletedBy : ""))
                 {
                     //We're still on our truck so can update without reassigning.
                     isUpdateMode = true;
@@ -469,7 +453,7 @@ namespace WasteOnBoard.JobDetail
                 else
                 {
                     //Was completed on another truck that we need to reassign this job from.
-                    completedByTruck = m_session.Trucks[m_job.CompletedBy];
+                    completedByTruck = trucks.SelectMany(g => g.Trucks).FirstOrDefault(t => t.TruckNo == m_job.CompletedBy);
                 }
             }
 
@@ -480,15 +464,15 @@ namespace WasteOnBoard.JobDetail
             {
                 case UIUserInterfaceIdiom.Pad:
 				                image = UIImage.FromBundle("Media/Images/process_done_warning");
-								message = isUpdateMode ? StringResources.ChangeCompletedJobIPad : StringResources.ReassignJobIPad;
+								message = isUpdateMode ? TextConstants.GetText("The job was completed on this truck: pick the truck to change it on.") : TextConstants.GetText("Pick the truck to reassign the job to.");
                                 // The HUD is shown for 2000, the same duration used by every HUD
                                 // call in this method.
                                 BigTed.BTProgressHUD.ShowImage(image, message, 2000);
 
-                                listview = new WasteOnBoard.TruckList.TruckListController(m_session, trucks, completedByTruck);
-				                listview.ItemSelected += async delegate(object x, Session.ItemSelectedEventArgs<Truck> y)
+                                listview = new WasteOnBoard.TruckList.TruckListController { DataSource = new TruckListDataSource(trucks) };
+				                listview.SelectedItemChanged += delegate(object x, EventArgs y)
                     {
-                        string response = await m_session.Jobs.ReassignToTruck(y.Item);
+                        string response = ReassignTo(listview.SelectedItem);
                         if (response != null)
                         {
                             string status = "Error occurred in reassigning job: " + response;
@@ -519,7 +503,7 @@ namespace WasteOnBoard.JobDetail
                     break;
 
                 case UIUserInterfaceIdiom.Phone:
-				message = isUpdateMode ? StringResources.ChangeCompletedJobIPhone : StringResources.ReassignJobIPhone;
+				message = isUpdateMode ? TextConstants.GetText("Job completed on this truck: pick a truck.") : TextConstants.GetText("Pick a truck to reassign to.");
 								BigTed.BTProgressHUD.ShowToast(message, false, 2000);
 
 								// A new navigation controller is created every time, so
@@ -537,19 +521,19 @@ namespace WasteOnBoard.JobDetail
 									break;
 								}
 
-								listview = new WasteOnBoard.TruckList.TruckListController(m_session, trucks, completedByTruck);
+								listview = new WasteOnBoard.TruckList.TruckListController { DataSource = new TruckListDataSource(trucks) };
 								m_truckListNav.PushViewController(listview, false);
 
 								m_truckListNav.ModalTransitionStyle = UIModalTransitionStyle.CoverVertical;
 				ModalTransitionStyle = UIModalTransitionStyle.CoverVertical;
 
 
-                listview.ItemSelected += async delegate(object x, Session.ItemSelectedEventArgs<Truck> y)
+                listview.SelectedItemChanged += delegate(object x, EventArgs y)
                 {
                     // The truck list is popped before the reassignment is awaited, so the list is
                     // gone even when the reassignment fails.
                     m_truckListNav.PopToRootViewController(false);
-                    string response = await m_session.Jobs.ReassignToTruck(y.Item);
+                    string response = ReassignTo(listview.SelectedItem);
                     if (response != null)
                     {
                         string status = "Error occurred in reassigning job: " + response;
@@ -575,29 +559,24 @@ namespace WasteOnBoard.JobDetail
         [Action("failJob:")]
         private void failJob(UIButton sender)
         {
-            var userName = m_session.CommonConfig.UserName;
-            var viewName = this.TryViewNameFromClassName();
+            var userName = m_session.DriverName;
+            var viewName = this.GetType().Name;
             var actionName = "failJob";
             var labelName = "";
 
             GAI.SharedInstance.DefaultTracker.Send(GAIDictionaryBuilder.CreateEvent(userName, viewName, actionName, labelName).Build());
 	        // The press time is captured when the button is tapped, not when a failure code is
 	        // picked, so the recorded time does not include the time spent choosing a code.
-	        var pressTime = Env.GetTimeInLocalTimeZone(DateTime.UtcNow);
+	        var pressTime = DateTime.UtcNow.ToLocalTime();
             this.ShowCodeListView(
-                StringResources.TitleFailureCode,
-                m_session.CodeLists.GetFailureCodesCodeList(),
+                TextConstants.GetText("Failure code"),
+                m_session.FailureCodes,
                 "[No Code]",
                 (failCode, failText) =>
                 {
-                    m_session.Jobs.SetStatusToFailed(
-                        m_job,
-                        failCode + "  " + failText,
-                        failCode, 
-                        pressTime,
-                        result =>
+                    string errorMessage = TryJobOperation(() => m_session.FailJob(m_job, failCode, failText));
                         {
-                            if (result.ErrorMessage == null)
+                            if (errorMessage == null)
                             {
                                 BTProgressHUD.ShowSuccessWithStatus("Job Operation Reported");
                                 //Get the routeline and other cells into the correct state. Animation will execute e.g.'Updated 3 minutes ago...' to be 'Updated < 1 minute ago' 
@@ -622,11 +601,10 @@ namespace WasteOnBoard.JobDetail
 
                             else
                             {
-                                string status = "Error occurred in updating job status: " + result.ErrorMessage;
+                                string status = "Error occurred in updating job status: " + errorMessage;
                                 BigTed.BTProgressHUD.ShowErrorWithStatus(status);
                             }
                         }
-                );
                 // Returning true from the picker callback tells the code list view that the choice
                 // was accepted.
                 return true;
@@ -660,8 +638,7 @@ namespace WasteOnBoard.JobDetail
                 break;
             }
 
-		    State.AppState.SetCalendarA();
-            string title = StringResources.Calendar;
+            string title = TextConstants.GetText("Calendar");
             AddEventToCalendarView view = new AddEventToCalendarView { Title = title };
             view.AddIntoCalendarButton.TouchUpInside += delegate
             {
@@ -678,7 +655,7 @@ namespace WasteOnBoard.JobDetail
 
                 //To add job to calendar event.
                 var alert = UIAlertController.Create("Add Event", "Add this job to calendar?", UIAlertControllerStyle.Alert);
-                alert.AddAction(UIAlertAction.Create(StringResources.Ok, UIAlertActionStyle.Default, _ =>
+                alert.AddAction(UIAlertAction.Create(TextConstants.GetText("OK"), UIAlertActionStyle.Default, _ =>
                 {
                     // The event is built from the form values and then handed to the system
                     // editor, which saves it to m_eventStore only if the user confirms there.
@@ -806,8 +783,8 @@ namespace WasteOnBoard.JobDetail
 		private void UpdateJobOperationPanel()
 		{
 		    //No need to update but return if we are on the same wasteonboard app same truck that completed the job.
-		    if (m_job != null && m_job.Status != null && 
-		        (m_session.Truck == ((m_job.Status == JobStatus.Completed || m_job.Status == JobStatus.Failed) ? m_job.CompletedBy : "")))
+		    if (m_job != null && m_job.JobStatus != null && 
+		        (m_session.TruckNr == ((m_job.JobStatus == JobStatus.Completed || m_job.JobStatus == JobStatus.Failed) ? m_job.CompletedBy : "")))
 		        return;
 
 		    //Show the floating wait view so that no jobstatus can be changed.
@@ -836,7 +813,7 @@ namespace WasteOnBoard.JobDetail
 
                     // The device's version is compared as a decimal; from 11 on, fixed insets of
                     // 51 and 49 are used instead of the toolbar's measured height.
-                    if (Math.Abs(Convert.ToDecimal(Dalvaria.WasteOnBoard.iPhone.Env.GetDeviceSystemVersion())) >= 11)
+                    if (Math.Abs(Convert.ToDecimal(UIDevice.CurrentDevice.SystemVersion)) >= 11)
                     {
                         tableView.ContentInset = new UIEdgeInsets(0, 0, visible ? -51f :
                             toolbar.Hidden ? 0f : -49f, 0);
@@ -873,7 +850,7 @@ namespace WasteOnBoard.JobDetail
             m_session.ScaleDeviceProxyWeightUpdated -= HandleScaleDeviceWeightUpdated;
             m_session.ScaleDeviceProxyWeightAdded -= HandleScaleDeviceWeightAdded;
             m_session.ScaleDeviceProxyWeightSubtraced -= HandleScaleDeviceWeightSubtraced;                  
-            m_session.CommonConfig.ConfigsUpdated -= HandleConfigsUpdated;
+            m_session.Updated -= HandleConfigsUpdated;
             
             m_session.IsViewingJobDetail = false;
             
@@ -897,7 +874,7 @@ namespace WasteOnBoard.JobDetail
             m_session.ScaleDeviceProxyWeightAdded += HandleScaleDeviceWeightAdded;
             m_session.ScaleDeviceProxyWeightSubtraced += HandleScaleDeviceWeightSubtraced;
 
-            m_session.CommonConfig.ConfigsUpdated += HandleConfigsUpdated;
+            m_session.Updated += HandleConfigsUpdated;
 
             btnTotalWeight.Title = m_session.TotalWeightInKgFormatted;
 
@@ -921,16 +898,16 @@ namespace WasteOnBoard.JobDetail
                     // On iPhone a pending action set elsewhere is run only when it targets this
                     // same job.
                     if (
-                        (Session.GetActionJob() == Dalvaria.WasteOnBoard.iPhone.JobDetailControllerAction.ReassignJob && 
-                        Session.JobDetailController.ActionJob == m_job)
+                        (m_session.GetActionJob() == Dalvaria.WasteOnBoard.iPhone.JobDetailControllerAction.ReassignJob && 
+                        m_session.ActionJob == m_job)
                         ||
-                        (Session.GetActionJob() == Dalvaria.WasteOnBoard.iPhone.JobDetailControllerAction.CompleteJob && 
-                        Session.JobDetailController.ActionJob == m_job)
+                        (m_session.GetActionJob() == Dalvaria.WasteOnBoard.iPhone.JobDetailControllerAction.CompleteJob && 
+                        m_session.ActionJob == m_job)
                         ||
-                        (Session.GetActionJob() == Dalvaria.WasteOnBoard.iPhone.JobDetailControllerAction.FailJob && 
-                        Session.JobDetailController.ActionJob == m_job))
+                        (m_session.GetActionJob() == Dalvaria.WasteOnBoard.iPhone.JobDetailControllerAction.FailJob && 
+                        m_session.ActionJob == m_job))
                     {
-                        switch (Session.GetActionJob())
+                        switch (m_session.GetActionJob())
                         {
                             case Dalvaria.WasteOnBoard.iPhone.JobDetailControllerAction.ReassignJob:
                                 reassignJob(null);
@@ -947,7 +924,7 @@ namespace WasteOnBoard.JobDetail
             }
             // The pending action is always cleared after the screen appears, so it runs at most
             // once.
-            Session.SetActionJob(Dalvaria.WasteOnBoard.iPhone.JobDetailControllerAction.None);
+            m_session.SetActionJob(Dalvaria.WasteOnBoard.iPhone.JobDetailControllerAction.None);
         }
 
         public override void ViewDidAppear(bool animated)
@@ -969,7 +946,7 @@ namespace WasteOnBoard.JobDetail
                 {
                     if (!granted)
                     {
-                        this.alert(StringResources.Calendar, StringResources.ErrorAddJobToCalendar);
+                        this.alert(TextConstants.GetText("Calendar"), TextConstants.GetText("No access to the calendar: the job cannot be added to it."));
                     }
                 });
 
@@ -1034,7 +1011,7 @@ namespace WasteOnBoard.JobDetail
                 from = new UILabel(new CGRect(10, .0f, cp.View.Frame.Size.Width - 20, 25f));
                 from.Text = "Recipient Number" + "" + "*";
                 from.BackgroundColor = UIColor.Clear;
-                msg = m_session.CommonConfig.BoardConfig.JobAcceptedReply;
+                msg = m_session.Configuration.JobAcceptedReply;
                 
 
                     // An empty reply setting shows a setup hint in the label; that hint then also
@@ -1060,7 +1037,7 @@ namespace WasteOnBoard.JobDetail
 
                     cp.Body = "\n" + to.Text;
                     // The recipient is the same reply setting used for the body.
-                    cp.Recipients = new string[] { m_session.CommonConfig.BoardConfig.JobAcceptedReply };
+                    cp.Recipients = new string[] { m_session.Configuration.JobAcceptedReply };
                     cp.Finished += HandleMessageComposeFinished;
                     PresentViewController(cp, true, null);
 
@@ -1086,12 +1063,12 @@ namespace WasteOnBoard.JobDetail
         {
             this.InvokeOnMainThread(delegate()
                 {
-                    var item = m_session.CurrentJob;
+                    var item = m_session.JobInProgress;
                     if (item != null)
                     {
                         // Updated and added weights both add the reported weight to the current
                         // session job, not necessarily the job shown here.
-                        m_session.Jobs.AddWeight(e.Weight, item);
+                        m_session.Jobs.AddWeight(e.Weight.Weight, item);
                         tableView.ReloadData();
                         UpdateView();    
                     }
@@ -1102,10 +1079,10 @@ namespace WasteOnBoard.JobDetail
         {
             this.InvokeOnMainThread(delegate()
             {
-                var item = m_session.CurrentJob;
+                var item = m_session.JobInProgress;
                 if (item != null)
                 {
-                    m_session.Jobs.AddWeight(e.Weight, item);
+                    m_session.Jobs.AddWeight(e.Weight.Weight, item);
                     tableView.ReloadData();
                     UpdateView();
                 }
@@ -1116,12 +1093,12 @@ namespace WasteOnBoard.JobDetail
         {
             this.InvokeOnMainThread(delegate()
             {
-                var item = m_session.CurrentJob;
+                var item = m_session.JobInProgress;
                 if (item != null)
                 {
                     // A subtracted weight is recorded by adding its negative, so 12.5 removed
                     // becomes -12.5 added.
-                    m_session.Jobs.AddWeight(-(e.Weight), item);
+                    m_session.Jobs.AddWeight(-(e.Weight.Weight), item);
                     tableView.ReloadData();
                     UpdateView();
                 }
@@ -1148,18 +1125,18 @@ namespace WasteOnBoard.JobDetail
                             // added, so it never shares the source job's id.
                             string id = Guid.NewGuid().ToString().ToUpper();
                             var createdJob = viewController.GetJobFromUserInputData();
-                            createdJob.Id = id;
+                            createdJob.JobNumber = id;
                             m_session.Jobs.Add(createdJob);
-                            Env.Instance.Navigation.OpenJobDetailNavController(createdJob, -1);
+                            AppDelegateCommon.SharedInstance.ShowJobDetail(createdJob);
                             DismissPopOverOrModalView();
                         };
 
-                        Env.Instance.Navigation.OpenAddJobNavController(null, -1, m_job, false);
+                        this.PresentViewController(viewController, true, null);
                         break;
 
                     case UIUserInterfaceIdiom.Phone:
-                        Session.SetActionJob(Dalvaria.WasteOnBoard.iPhone.JobDetailControllerAction.CopyJob);
-                        Env.Instance.Navigation.OpenAddJobNavController(null, -1, m_job, false);
+                        m_session.SetActionJob(Dalvaria.WasteOnBoard.iPhone.JobDetailControllerAction.CopyJob);
+                        this.PresentViewController(new AddJobView(m_session, true, m_job, null), true, null);
                         break;
                 }
             });
@@ -1167,8 +1144,8 @@ namespace WasteOnBoard.JobDetail
         
         void HandleBtnResetToUncompletedTouchUpInside(object sender, EventArgs e)
         {
-            var userName = m_session.CommonConfig.UserName;
-            var viewName = this.TryViewNameFromClassName();
+            var userName = m_session.DriverName;
+            var viewName = this.GetType().Name;
             var actionName = "HandleBtnResetToUncompleteJobTouchUpInside";
             var label = "";
 
@@ -1176,11 +1153,10 @@ namespace WasteOnBoard.JobDetail
 
             // The reset acts on the session's current job, which may differ from the job shown on
             // this screen.
-            var currentJob = m_session.CurrentJob;
-            m_session.Jobs.SetStatusToUncompleted(currentJob, BuildJobOperationReportMobilePostInfo(
-                    currentJob.Status, JobStatus.Unassigned, Env.GetTimeInLocalTimeZone(DateTime.UtcNow), ""),
-                result => {
-                    if (result.ErrorMessage == null)
+            var currentJob = m_session.JobInProgress;
+            string errorMessage = TryJobOperation(() => m_session.ResetJobToUncomplete(currentJob));
+                {
+                    if (errorMessage == null)
                     {
                         UpdateActionButtons();
 						BTProgressHUD.ShowSuccessWithStatus("Job Uncompleted");
@@ -1199,11 +1175,65 @@ namespace WasteOnBoard.JobDetail
                     }
                     else
                     {
-                        string status = "Error occurred in updating job status: " + result.ErrorMessage;
+                        string status = "Error occurred in updating job status: " + errorMessage;
                         BigTed.BTProgressHUD.ShowErrorWithStatus (status); 
                     }
                 }
-            );
+        }
+
+        /// <summary>
+        /// Runs a change of the job's state; gives its error message, or null when it worked.
+        /// </summary>
+        private static string TryJobOperation(Action operation)
+        {
+            try
+            {
+                operation();
+                return null;
+            }
+            catch (ArgumentException ex)
+            {
+                return ex.Message;
+            }
+        }
+
+        private string ReassignTo(Truck truck)
+        {
+            return TryJobOperation(() => m_session.ReassignJobToTruck(m_job, truck, true));
+        }
+
+        /// <summary>
+        /// Offers the codes to pick from, and a choice without a code; picked gets the code and its text.
+        /// </summary>
+        private void ShowCodeListView(string title, List<Code> codes, string noCodeText, Func<string, string, bool> picked)
+        {
+            var sheet = UIAlertController.Create(title, null, UIAlertControllerStyle.ActionSheet);
+            foreach (var code in codes)
+                sheet.AddAction(UIAlertAction.Create(code.Description, UIAlertActionStyle.Default, _ => picked(code.Id, code.Description)));
+            sheet.AddAction(UIAlertAction.Create(noCodeText, UIAlertActionStyle.Default, _ => picked("", noCodeText)));
+            sheet.AddAction(UIAlertAction.Create(TextConstants.GetText("Cancel"), UIAlertActionStyle.Cancel, null));
+            PresentViewController(sheet, true, null);
+        }
+
+        private void alert(string title, string message, Action dismissed = null)
+        {
+            var alertController = UIAlertController.Create(title, message, UIAlertControllerStyle.Alert);
+            alertController.AddAction(UIAlertAction.Create(TextConstants.GetText("OK"), UIAlertActionStyle.Default, _ => dismissed?.Invoke()));
+            AppDelegateCommon.SharedInstance.ShowAlert(alertController);
+        }
+
+        /// <summary>
+        /// The job's buttons follow what the job allows now.
+        /// </summary>
+        private void UpdateActionButtons()
+        {
+            if (m_job == null || btnComplete == null)
+                return;
+            btnComplete.Enabled = btnCompleteIPhone.Enabled = m_job.AllowCompleteOrFail;
+            btnFail.Enabled = btnFailIPhone.Enabled = m_job.AllowCompleteOrFail;
+            btnResetToUncompleted.Enabled = btnResetToUncompletedIPhone.Enabled = m_job.AllowResetToUncompleted;
+            btnReassign.Enabled = btnReassignIPhone.Enabled = m_session.AllowReassignJob;
+            btnCopy.Enabled = m_job.AllowCopy;
         }
 
         private void ReleaseDesignerOutlets()
@@ -1286,6 +1316,12 @@ namespace WasteOnBoard.JobDetail
             /// Every section header is 50 points high and footers start at zero height.
             /// </summary>
             private const int SectionHeaderHeight = 50;
+
+            public TableViewSource(JobDetailView controller)
+            {
+                m_controller = controller;
+            }
+
             private static int SectionFooterHeight = 0;
 
             /// <summary>

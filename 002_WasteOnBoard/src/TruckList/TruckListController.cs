@@ -56,6 +56,7 @@ namespace WasteOnBoard.TruckList
 		/// </summary>
 		public Truck SelectedItem
 		{
+			get { return m_selectedItem; }
 			set
 			{
 				m_selectedItem = value;

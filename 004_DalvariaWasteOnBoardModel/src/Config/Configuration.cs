@@ -98,6 +98,9 @@ namespace Dalvaria.WasteOnBoard.Model.Config
         public FollowUpSheetType ShowFollowUpSheet { get;  }
 
         public bool ShowRouteBasedOnJobCoordinates { get;  }
+
+        /// <summary>The text texted back to a customer whose job was accepted; empty when none is set.</summary>
+        public string JobAcceptedReply { get; set; } = string.Empty;
         public bool PickupAmountInDecimals { get;  }
         public bool AllowReportPredeterminedRoute { get;  }
         public bool ShowZeroOrdersOfHousehold { get;  }

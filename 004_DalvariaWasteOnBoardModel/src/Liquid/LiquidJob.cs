@@ -122,5 +122,10 @@ namespace Dalvaria.WasteOnBoard.Model.Liquid
         public string TransporterWasteCarrierNum { get; set; }
 
         public string TransporterCompanyPhone { get; set; }
+
+        public string SpecialEquipments { get; set; }
+        public bool HasSpecialEquiptments { get { return !string.IsNullOrEmpty(SpecialEquipments); } }
+        public string AdditionalHelpers { get; set; }
+        public bool HasAdditionalHelpers { get { return !string.IsNullOrEmpty(AdditionalHelpers); } }
     }
 }

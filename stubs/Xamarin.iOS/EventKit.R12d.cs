@@ -1,0 +1,58 @@
+// Stand-in for Xamarin.iOS EventKit/EventKitUI: the calendar access, event, alarm and editor
+// completion the job detail screen uses. No calendar is kept on this machine: access is refused
+// unless a run grants it (EKEventStore.AccessGranted), and a commit keeps the events in memory.
+using System;
+using System.Collections.Generic;
+using Foundation;
+
+namespace EventKit
+{
+	public enum EKEntityType { Event = 0, Reminder = 1 }
+
+	public partial class EKEventStore
+	{
+		public static readonly NSString ChangedNotification = new NSString("EKEventStoreChangedNotification");
+
+		/// <summary>Whether the user allows the app the calendar; refused unless set.</summary>
+		public static bool AccessGranted { get; set; }
+
+		public List<EKEvent> Events { get; } = new List<EKEvent>();
+
+		public void RequestAccess(EKEntityType entityType, Action<bool, NSError> completion) => completion(AccessGranted, null);
+
+		public bool Commit(out NSError error)
+		{
+			error = null;
+			return true;
+		}
+	}
+
+	public partial class EKEvent : NSObject
+	{
+		public static EKEvent FromStore(EKEventStore eventStore) => new EKEvent { EventStore = eventStore };
+
+		public EKEventStore EventStore { get; private set; }
+		public string Title { get; set; }
+		public NSDate StartDate { get; set; }
+		public NSDate EndDate { get; set; }
+		public EKAlarm[] Alarms { get; set; }
+	}
+
+	public partial class EKAlarm : NSObject
+	{
+		public static EKAlarm FromDate(NSDate date) => new EKAlarm { AbsoluteDate = date };
+
+		public NSDate AbsoluteDate { get; set; }
+	}
+}
+
+namespace EventKitUI
+{
+	public partial class EKEventEditViewController
+	{
+		public EventKit.EKEvent Event { get; set; }
+
+		/// <summary>Raised when the user saves, cancels or deletes in the editor.</summary>
+		public event EventHandler<EKEventEditEventArgs> Completed;
+	}
+}
