@@ -622,7 +622,7 @@ namespace Dalvaria.WasteOnBoard.Model
         {
             CheckJobParameter(job);
             job.SetAsCompleted();
-            job.CompletedBy = TruckNr;
+            job.CompletedBy = LoginInfo?.TruckNo;
             SaveJob(job);
         }
 
@@ -654,7 +654,7 @@ namespace Dalvaria.WasteOnBoard.Model
         {
             CheckJobParameter(job);
             job.SetAsFailed(failureCode, failureText);
-            job.CompletedBy = TruckNr;
+            job.CompletedBy = LoginInfo?.TruckNo;
             SaveJob(job);
         }
 

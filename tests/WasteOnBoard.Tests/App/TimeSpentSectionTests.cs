@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
+using Dalvaria.WasteOnBoard.Model.EBA;
+using Dalvaria.WasteOnBoard.Model.WasteDisposal;
+using UIKit;
+using WasteOnBoard.JobDetail;
+using WasteOnBoard.Tests.Model;
+using Xunit;
+
+namespace WasteOnBoard.Tests.App
+{
+	public class TimeSpentSectionTests
+	{
+		class Extra : IJobExtra
+		{
+			public int JobSiteSequence { get; set; }
+			public int JobUniqueId { get; set; }
+			public int JobSiteUniqueId { get; set; }
+			public int? AddresId { get; set; }
+			public List<TipSite> TipSites { get; } = new List<TipSite>();
+			public List<Container> Containers { get; } = new List<Container>();
+			public EbaInfo EbaDocument { get; set; }
+			public LocationType InternalDisposal { get; set; }
+			public int? NumberOrOrders { get; set; }
+			public DateTime ActualStartTime { get; set; }
+			public DateTime ActualEndTime { get; set; }
+			public TimeSpan ActualSpentTime { get; set; }
+			public void SetCollection(IObservableCollection collection) { }
+		}
+
+		[Fact]
+		public void TheSectionShowsTheJobsSpentTimeAndDonePutsThePickedTimeInIt()
+		{
+			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+			var session = new Session(FakeSessionDal.Create());
+			var job = new Job { RouteId = 1, Extra = new Extra { ActualStartTime = new DateTime(2026, 3, 2, 7, 15, 0), ActualEndTime = new DateTime(2026, 3, 2, 9, 30, 0), ActualSpentTime = TimeSpan.FromMinutes(135) } };
+			session.Jobs.Add(job);
+			Assert.True(job.TimeSpentByTimestamps);
+
+			var section = new TimeSpentViewController();
+			Assert.Contains(section.View, section.GetCell().ContentView.Subviews);
+			section.Update(session, job);
+			var labels = section.View.Subviews.OfType<UILabel>().ToList();
+			Assert.Equal("02:15:00", labels[2].Text);
+
+			section.View.Subviews.OfType<UIButton>().Last().SendActionForControlEvents(UIControlEvent.TouchUpInside);
+			var popover = (UIPopoverController)typeof(TimeSpentViewController).GetField("m_popOver", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(section);
+			var picker = (WasteOnBoard.SimplePickerView)popover.ContentViewController;
+			var datePicker = picker.View.Subviews.OfType<UIDatePicker>().Single();
+			Assert.Equal(TimeSpan.FromMinutes(135).TotalSeconds, datePicker.CountDownDuration);
+
+			datePicker.CountDownDuration = TimeSpan.FromMinutes(165).TotalSeconds;
+			picker.View.Subviews.OfType<UIToolbar>().Single().Items.Last().SendClicked();
+			Assert.Equal("02:45:00", labels[2].Text);
+			Assert.False(popover.PopoverVisible);
+		}
+	}
+}
