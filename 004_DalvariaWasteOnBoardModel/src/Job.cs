@@ -382,6 +382,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		[XmlIgnore]
 		public List<AlternateReference> AlternateRef
 		{
+			get { return m_alternateRef; }
 			set
 			{
 				IPropEqualCheckUpdateExt(ref m_alternateRef, value, "AlternateRef");
@@ -938,6 +939,30 @@ namespace Dalvaria.WasteOnBoard.Model
 		}
 		#endregion
 
+		#region Category
+		/// <summary>
+		/// The kind of work, from the job's own type: regular pickups, bulk (mixed) pickups and
+		/// liquid waste; any other job is General.
+		/// </summary>
+		[XmlIgnore]
+		public JobCategory Category
+		{
+			get { return this is Liquid.LiquidJob ? JobCategory.Liquid : this is Regular.RegularJob ? JobCategory.PickupBin : this is Bulk.BulkJob ? JobCategory.MixedPickupBin : JobCategory.General; }
+		}
+		#endregion
+
+		#region CompletedBy
+		string m_completedBy;
+		/// <summary>
+		/// The truck number of the truck that completed or failed the job.
+		/// </summary>
+		public string CompletedBy
+		{
+			get { return m_completedBy; }
+			internal set { IPropEqualCheck(ref m_completedBy, value); }
+		}
+		#endregion
+
 		#region ReassignedToTruckNum
 		string m_reassignedToTruckNum;
 		/// <summary>
@@ -1194,6 +1219,24 @@ namespace Dalvaria.WasteOnBoard.Model
             // Extra must be set before this is assigned.
             set { m_extra.ActualSpentTime = value; }
         }
+
+		/// <summary>
+		/// The time between the job's own start and end timestamps; null while either is unset.
+		/// </summary>
+		[XmlIgnore]
+		public TimeSpan? JobTimeSpentLocal
+		{
+			get { return m_extra.ActualStartTime.Year == 1 || m_extra.ActualEndTime.Year == 1 ? (TimeSpan?)null : m_extra.ActualEndTime - m_extra.ActualStartTime; }
+		}
+
+		/// <summary>
+		/// Whether the job's spent time is the one its start and end timestamps give.
+		/// </summary>
+		[XmlIgnore]
+		public bool TimeSpentByTimestamps
+		{
+			get { return JobTimeSpentLocal == m_extra.ActualSpentTime; }
+		}
         #endregion
 
         #region Alerts
@@ -1900,6 +1943,15 @@ namespace Dalvaria.WasteOnBoard.Model
 		{
 			if (Contains(job))
 				OnCollectionUpdated(CollectionUpdateType.Updated, job, job);
+		}
+
+		/// <summary>
+		/// Adds a weight (negative to take it off) to the job and stores it.
+		/// </summary>
+		public void AddWeight(float weightInKg, Job job)
+		{
+			job.WeightInKg += weightInKg;
+			SaveJob(job);
 		}
 
 		static bool IsFinished(Job job)
