@@ -5,6 +5,7 @@ using Dalvaria.WasteOnBoard.Model;
 
 using Dalvaria.WasteOnBoard.UILib;
 using WasteOnBoard.Helper;
+using WasteOnBoard.DORBENO.Login;
 
 
 namespace WasteOnBoard.Helper
@@ -25,7 +26,7 @@ namespace WasteOnBoard.Helper
             if (rootNavController.VisibleViewController is LoginViewController)
                 return;
 
-            var splitVC = rootNavController.VisibleViewController as SplitViewController;
+            var splitVC = rootNavController.VisibleViewController as UISplitViewController;
             // Index 1 is the detail side of the split view; this expects the visible controller to
             // be a split view with two children.
             var detailNavController = splitVC.ViewControllers[1] as UINavigationController;
