@@ -157,7 +157,7 @@ namespace WasteOnBoard
 		/// <summary>
 		/// The controller on top of the window's root, which presents the app's alerts and popups.
 		/// </summary>
-		private UIViewController TopController
+		internal UIViewController TopController
 		{
 			get {
 				var top = Window?.RootViewController;

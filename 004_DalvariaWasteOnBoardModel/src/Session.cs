@@ -147,6 +147,52 @@ namespace Dalvaria.WasteOnBoard.Model
         // Logging info
         private LocationData m_lastLocation;
 
+        /// <summary>
+        /// The last position the session took from the device (or was given).
+        /// </summary>
+        public LocationData LastLocation
+        {
+            get { return m_lastLocation; }
+            set { m_lastLocation = value; }
+        }
+
+        /// <summary>
+        /// Switches the device's location provider on, so fresh fixes arrive.
+        /// </summary>
+        public void TrackPos()
+        {
+            if (Device.LocationProvider != null)
+                Device.LocationProvider.Enabled = true;
+        }
+
+        /// <summary>
+        /// Takes the location provider's current fix, when it has one, as the last location and
+        /// hands the last location (null when there never was one) to onPosition.
+        /// </summary>
+        public void UpdatePosition(Action<LocationData> onPosition)
+        {
+            var fix = Device.LocationProvider?.Location;
+            if (fix != null && fix.IsValid)
+                m_lastLocation = fix;
+            onPosition(m_lastLocation);
+        }
+
+        /// <summary>
+        /// Sends the position to the back office.
+        /// </summary>
+        public void UpdateLocation(LocationData position)
+        {
+            m_sessionDal.UpdateLocation(position);
+        }
+
+        /// <summary>
+        /// True while messages for the back office still wait to be sent.
+        /// </summary>
+        public bool ProtocolWaiting
+        {
+            get { return m_sessionDal.UnsentMessageCount > 0; }
+        }
+
         [NonSerialized]
         private JobFinder m_jobFinder;
 
@@ -1970,7 +2016,50 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public int CurrentRouteId { get { return 0; } }
 
-        public Route CurrentRoute { get { return null; } }
+        /// <summary>
+        /// The route being driven; null while none runs.
+        /// </summary>
+        public Route CurrentRoute { get; set; }
+
+        /// <summary>
+        /// Starts the route unless another one is being driven: it becomes the current route and
+        /// the back office is told. False when another route runs.
+        /// </summary>
+        public bool TryStartRoute(Route route)
+        {
+            if (CurrentRoute != null)
+                return CurrentRoute == route;
+            route.CurrentState = Route.RouteState.Started;
+            route.StartTime = DateTime.Now;
+            CurrentRoute = route;
+            m_sessionDal.StartRoute(route);
+            return true;
+        }
+
+        /// <summary>
+        /// Starts the first of the day's routes not started yet; false when there is none or
+        /// another route runs.
+        /// </summary>
+        public bool TryStartNextRoute()
+        {
+            var next = Routes?.FirstOrDefault(r => r.CurrentState == Route.RouteState.NotStarted);
+            return next != null && TryStartRoute(next);
+        }
+
+        /// <summary>
+        /// Finishes the route with its end odometer, tells the back office, and then calls
+        /// onCompleted.
+        /// </summary>
+        public void EndRoute(Route route, Action onCompleted)
+        {
+            route.CurrentState = Route.RouteState.Finished;
+            route.EndTime = DateTime.Now;
+            EndRouteOdoMeter = route.EndOdoMeter;
+            m_sessionDal.EndRoute(route);
+            if (CurrentRoute == route)
+                CurrentRoute = null;
+            onCompleted?.Invoke();
+        }
 
         /// <summary>The figures the session keeps itself: tipped weight, fuel stops and tip visits.</summary>
         public AdditionalStatsInformation AdditionalStatsInformation { get { return new AdditionalStatsInformation(this); } }

@@ -19,6 +19,19 @@ namespace Dalvaria.WasteOnBoard.UILib
 			new UIAlertView (title, message, null, "OK", null).Show ();
 		}
 
+		/// <summary>
+		/// An alert with an OK button, for the caller to present.
+		/// </summary>
+		public static UIAlertController CreateAlert(string title, string message) {
+			var alert = UIAlertController.Create (title, message, UIAlertControllerStyle.Alert);
+			alert.AddAction (UIAlertAction.Create ("OK", UIAlertActionStyle.Default, null));
+			return alert;
+		}
+
+		public static UIAlertController CreateAlert(string message) {
+			return CreateAlert (null, message);
+		}
+
 		public static void ShowAlertView(AlertViewModel avm) {
 			if (avm == null) {
 				return;

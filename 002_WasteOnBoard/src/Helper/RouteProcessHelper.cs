@@ -1,7 +1,12 @@
 using System;
+using System.Linq;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.UILib;
+using Dalvaria.WasteOnBoard.Util;
+using WasteOnBoard.DORBENO.Home;
 using WasteOnBoard.RouteDetail;
+using MonoTouch.Dialog;
 
 namespace WasteOnBoard.Helper
 {
@@ -19,9 +24,9 @@ namespace WasteOnBoard.Helper
 			{
 				var controller = UIAlertController.Create("Huidige route", "Kan huidige route status niet wijzigen zolang er nog informatie verzonden moet worden.", UIAlertControllerStyle.Alert);
 				controller.AddAction(UIAlertAction.Create("Ok", UIAlertActionStyle.Cancel, null));
-                AppDelegateHelper.CurrentViewController.PresentViewController(controller, true, null);
+                AppDelegateCommon.SharedInstance.TopController.PresentViewController(controller, true, null);
 				if(showDetail)
-					session.UpdatePosition(position => session.DataAccess.UpdatePosition(position.Latitude, position.Longitude, position.Timestamp));
+					session.UpdatePosition(position => session.UpdateLocation(position));
 				return;
 			}
 
@@ -34,7 +39,7 @@ namespace WasteOnBoard.Helper
 					// used, and with neither the change is refused.
 					if (GpsHelper.Instance.IsLocationAvailable)
                     {
-						session.LocationCache.Position = GpsHelper.Instance.Position;
+						session.LastLocation = GpsHelper.Instance.Position;
                     } 
 					else 
 					{
@@ -43,7 +48,7 @@ namespace WasteOnBoard.Helper
 
 						if (position1 != null)
 						{
-							session.LocationCache.Position = position1.ToLocation();
+							session.LastLocation = position1.ToLocation();
 							logMessage = $"{logMessage} - reading last known position {position1}";
 						} 
 						else 
@@ -51,22 +56,22 @@ namespace WasteOnBoard.Helper
 							logMessage += "No last known position available";
 						}
 
-						LogHelper.Trace(logMessage);
+						Logger.Debug("RouteProcessHelper", logMessage, "");
 						// The position is checked after the fallback, so an older cached position
 						// still lets the route change go ahead.
-						if (session.LocationCache.Position == null)
+						if (session.LastLocation == null)
 						{
 							logMessage = $"[RouteProcessHelper.ChangeRouteState] {string.Format("Route status wijziging niet mogelijk, geen huidige positie mogelijk. Als er een wifi verbinding beschikbaar is kan Google helpen uw positie te bepalen. U hoeft er niet mee te connecteren.\nLast error: {0}", GpsHelper.Instance.Error)}";
-							LogHelper.Trace(logMessage);
-							ebaActions.SessionInitializer().PresentViewController(AlertHelper.CreateAlert("Route status wijzigen mislukt", $"Route status wijziging niet mogelijk, geen huidige positie mogelijk. Als er een Wi-Fi verbinding beschikbaar is kan Google helpen uw positie te bepalen. U hoeft er niet mee te connecteren.\nLast error: {GpsHelper.Instance.Error}"), true, null);
+							Logger.Debug("RouteProcessHelper", logMessage, "");
+							AppDelegateCommon.SharedInstance.TopController.PresentViewController(UIAlertHelper.CreateAlert("Route status wijzigen mislukt", $"Route status wijziging niet mogelijk, geen huidige positie mogelijk. Als er een Wi-Fi verbinding beschikbaar is kan Google helpen uw positie te bepalen. U hoeft er niet mee te connecteren.\nLast error: {GpsHelper.Instance.Error}"), true, null);
 
 							return;
 						}
 						else
 						{
-							var position2 = session.LocationCache.Position;
-							logMessage = $"location to latitude {position2.Latitude}, longitude: {position2.Longitude}, timestamp: {position2.Timestamp}, horiz accuracy {position2.HorizontalAccuracy}, speed: {position2.Speed}";
-							LogHelper.Trace(logMessage);
+							var position2 = session.LastLocation;
+							logMessage = $"location to latitude {position2.Latitude}, longitude: {position2.Longitude}, timestamp: {position2.Time}, horiz accuracy {position2.HorizontalAccuracy}, speed: {position2.Speed}";
+							Logger.Debug("RouteProcessHelper", logMessage, "");
 						}
 					}
 					// The route is always passed as null, so StartRoute's null check throws on
@@ -101,7 +106,7 @@ namespace WasteOnBoard.Helper
 			if(session == null)
 				throw new ArgumentNullException(nameof(session));
 
-			if (session.Route != null && session.Route.Id == route.Id)
+			if (session.CurrentRoute != null && session.CurrentRoute.RouteUniqueId == route.RouteUniqueId)
 			{
 			}
 			else
@@ -114,7 +119,7 @@ namespace WasteOnBoard.Helper
         {
 			var alert = new UIAlertController { Title = "Route in behandeling" };
             alert.AddAction(UIAlertAction.Create("Weet ik", UIAlertActionStyle.Default, null));
-			ebaActions.SessionInitializer().PresentViewController(alert, true, null);
+			AppDelegateCommon.SharedInstance.TopController.PresentViewController(alert, true, null);
         }
 
 		/// <summary>
@@ -129,9 +134,9 @@ namespace WasteOnBoard.Helper
 			} 
 			else
 			{
-				if(session.Route != null)
+				if(session.CurrentRoute != null)
 				{
-					if(route != null || session.Route.Id == routeId)
+					if(route != null || session.CurrentRoute.RouteUniqueId == routeId)
 					{
 						StartRoute(session, route, complete);
 					}
@@ -147,17 +152,18 @@ namespace WasteOnBoard.Helper
 
 		internal static void NavigateToRouteDetail(Session session, Route route)
         {
-            var headerView = new RouteDetailHeaderView(GeneralHelper.WidthRouteView, RouteDetail.RouteDetailHeaderView.HeaderHeight)
+            var headerView = new RouteDetailHeader(IntPtr.Zero)
             {
+                Session = session,
                 Route = route
             };
 
-            var rootElement = new RouteRootElement(route.Id, string.Empty, headerView)
+            var rootElement = new RootElement(string.Empty)
             {
                 UnevenRows = true
             };
 
-            PositionTrackerHelper.WriteRousteMarker();
+            Device.GpsRecorder?.RecordActivity(route.DisplayName);
         }
 
 		public static void CancelRoute(Route route, Session session, Action onComplete)
@@ -194,16 +200,16 @@ namespace WasteOnBoard.Helper
 
                    // An empty entry, or no current route, closes the alert without ending
                    // anything.
-                   if (!string.IsNullOrEmpty(endOdo) && session.Route != null)
+                   if (!string.IsNullOrEmpty(endOdo) && session.CurrentRoute != null)
                    {
-                       session.Route.EndOdoMeter = Convert.ToInt32(endOdo);
-                       session.EndRoute(session.Route, onCompleted);
+                       session.CurrentRoute.EndOdoMeter = Convert.ToInt32(endOdo);
+                       session.EndRoute(session.CurrentRoute, onCompleted);
                    }
                }));
 
 			endOdoAlert.AddAction(UIAlertAction.Create("Annuleren", UIAlertActionStyle.Cancel, null));
 
-            AppDelegateHelper.CurrentViewController.PresentViewController(endOdoAlert, true, null);
+            AppDelegateCommon.SharedInstance.TopController.PresentViewController(endOdoAlert, true, null);
         }
 
 		public static void EndHouseHoldRoute(Route route, Session session, Job job, System.Action onCompleted)
@@ -231,7 +237,7 @@ namespace WasteOnBoard.Helper
 				   string error = "";
 				   // Failed jobs skip processor and material validation, so they can end the route
 				   // without complete data.
-				   if (job.Status != JobStatus.Failed)
+				   if (job.JobStatus != JobStatus.Failed)
 				   {
 					   error = ValidationHelper.ValidateProcessor(job) + ValidationHelper.ValidateMaterial(job);
 				   }
@@ -240,22 +246,22 @@ namespace WasteOnBoard.Helper
 				   {
 					   var endOdo = endOdoAlert.TextFields[0].Text;
 
-					   if (!string.IsNullOrEmpty(endOdo) && session?.Route != null)
+					   if (!string.IsNullOrEmpty(endOdo) && session?.CurrentRoute != null)
 					   {
 						   // A completed job is ended before the route so it is not left open.
-						   if (job.Status == JobStatus.Completed)
+						   if (job.JobStatus == JobStatus.Completed)
 						   {
-							   new WorkFlow().EndJob(job, completed: null);
+							   session.CompleteJob(job);
 						   }
 
-						   session.Route.EndOdoMeter = Convert.ToInt32(endOdo);
-						   session?.WorkFlow.EndRoute(session.Route, (sessionEnd) =>
+						   session.CurrentRoute.EndOdoMeter = Convert.ToInt32(endOdo);
+						   session?.EndRoute(session.CurrentRoute, () =>
 							{
 								// The route is cleared and its jobs reset only after the end-route
 								// callback, so a failed end keeps them.
-								AppDelegateHelper.AppDelegate.TrackPos();
-								session.Route = null; 
-								session.WorkFlow.DataAccess.ResetJobs(route.Id); 
+								session.TrackPos();
+								session.CurrentRoute = null; 
+								foreach (var routeJob in session.Jobs.Where(j => j.RouteId == route.RouteUniqueId).ToList()) session.ResetJobToUncomplete(routeJob);
 								onCompleted();
 							});
 					   }
@@ -264,7 +270,7 @@ namespace WasteOnBoard.Helper
 				   {
 						// After the validation alert the odometer prompt is shown again, so the
 						// user can retry once the data is fixed.
-						ebaActions.SessionInitializer().PresentViewController(AlertHelper.CreateAlert(error), true, (() =>
+						AppDelegateCommon.SharedInstance.TopController.PresentViewController(UIAlertHelper.CreateAlert(error), true, (() =>
 						{
 							EndHouseHoldRoute(route, session, job, onCompleted);
 						}));
@@ -273,7 +279,7 @@ namespace WasteOnBoard.Helper
 
 			endOdoAlert.AddAction(UIAlertAction.Create("Annuleren", UIAlertActionStyle.Cancel, null));
 
-            AppDelegateHelper.CurrentViewController.PresentViewController(endOdoAlert, true, null);
+            AppDelegateCommon.SharedInstance.TopController.PresentViewController(endOdoAlert, true, null);
 		}
 
 		private static void EndRouteAndStartNew(Route oldRoute, Route newRoute, Session session, Action onComplete)
@@ -296,7 +302,7 @@ namespace WasteOnBoard.Helper
 			if (session == null)
 				throw new ArgumentNullException(nameof(session));
 
-            if (route == null || session.Route.Id == route.Id)
+            if (route == null || session.CurrentRoute.RouteUniqueId == route.RouteUniqueId)
             {
                 UIAlertController endOdoAlert = UIAlertController.Create("Eindstand odometer",
                                                                      "Voer het huidige klaverblad in:",
@@ -317,13 +323,13 @@ namespace WasteOnBoard.Helper
                        {
 						   // The current route is validated, not the argument; on an error the
 						   // user is taken back to the root and the next route is tried.
-						   var error = ValidationHelper.ValidateRoute(session?.Route);
+						   var error = ValidationHelper.ValidateRoute(session?.CurrentRoute);
 						   if (string.IsNullOrEmpty(error))
 						   {
-							   if (session?.Route != null)
+							   if (session?.CurrentRoute != null)
 							   {
-								   session.Route.EndOdoMeter = Convert.ToInt32(endOdo);
-								   session?.EndRoute(session.Route, onCompleted);
+								   session.CurrentRoute.EndOdoMeter = Convert.ToInt32(endOdo);
+								   session?.EndRoute(session.CurrentRoute, onCompleted);
 							   }
 						   }
                            else
@@ -332,11 +338,11 @@ namespace WasteOnBoard.Helper
 								alert.AddAction(UIAlertAction.Create("Begrepen", UIAlertActionStyle.Cancel,
 									(obj) =>
 								   	{
-									    session?.PopToRoot(true);
+									    (ControllerExtensions.SelectedController as UINavigationController)?.PopToRootViewController(true);
 									    session?.TryStartNextRoute();
 								   	}));
 
-							    ebaActions.SessionInitializer()?.PresentViewController(alert, true, null);
+							    AppDelegateCommon.SharedInstance.TopController?.PresentViewController(alert, true, null);
 						   }
                        }
                    }));
@@ -344,13 +350,13 @@ namespace WasteOnBoard.Helper
 				endOdoAlert.AddAction(UIAlertAction.Create("Annuleren", UIAlertActionStyle.Cancel, null));
 
 
-                AppDelegateHelper.CurrentViewController.PresentViewController(endOdoAlert, true, null);
+                AppDelegateCommon.SharedInstance.TopController.PresentViewController(endOdoAlert, true, null);
 
 			}
             else
             {
                 var tripAlert = UIAlertController.Create("Route Afronden",
-                                                         string.Format("Er loopt een andere route: {0}", session?.Route.Description),
+                                                         string.Format("Er loopt een andere route: {0}", session?.CurrentRoute.DisplayName),
                                                          UIAlertControllerStyle.Alert);
 
 
@@ -358,7 +364,7 @@ namespace WasteOnBoard.Helper
                 tripAlert.AddAction(UIAlertAction.Create("Ok", UIAlertActionStyle.Default, 
                     (obj) => 
                     { 
-                        session?.PopToRoot(true); 
+                        (ControllerExtensions.SelectedController as UINavigationController)?.PopToRootViewController(true); 
                         // Ok returns to the root and offers the requested route through the
                         // session.
                         session?.TryStartRoute(route); 
@@ -366,7 +372,7 @@ namespace WasteOnBoard.Helper
 
 				tripAlert.AddAction(UIAlertAction.Create("Annuleren", UIAlertActionStyle.Cancel, null));
 
-				AppDelegateHelper.CurrentViewController.PresentViewController(tripAlert, true, null);
+				AppDelegateCommon.SharedInstance.TopController.PresentViewController(tripAlert, true, null);
             }
         }
 
@@ -378,7 +384,7 @@ namespace WasteOnBoard.Helper
 			alert.AddAction(UIAlertAction.Create("Annuleren", UIAlertActionStyle.Cancel, null));
 
 
-            AppDelegateHelper.CurrentViewController.PresentViewController(alert, true, null);
+            AppDelegateCommon.SharedInstance.TopController.PresentViewController(alert, true, null);
         }
 	}
 }
