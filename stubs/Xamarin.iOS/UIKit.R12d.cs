@@ -18,13 +18,6 @@ namespace UIKit
 	using System.Linq;
 	using Foundation;
 
-	public enum UIModalTransitionStyle { CoverVertical = 0, FlipHorizontal, CrossDissolve, PartialCurl }
-
-	public partial class UIViewController
-	{
-		public UIModalTransitionStyle ModalTransitionStyle { get; set; }
-	}
-
 	public partial class UITableView
 	{
 		/// <summary>Asks the source again for the cells at these index paths (rows it does not have are skipped).</summary>
