@@ -13,7 +13,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 	/// being stored.
 	/// </summary>
 	[Serializable]
-	public abstract class DcsMessage : IDcsMessage
+	public abstract partial class DcsMessage : IDcsMessage
 	{
 		/// <summary>
 		/// The session is excluded from serialization, so it must be set again after a message is

@@ -1,5 +1,43 @@
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 {
+    // The members of the five enums below are told by no file (only their type names are used):
+    // chosen, to check against the DCS lists.
+    public enum Antenna
+    {
+        Left,
+        Right,
+    }
+
+    public enum BinNo
+    {
+        Left,
+        Right,
+    }
+
+    public enum ChipRecognitionActive
+    {
+        Active,
+        Inactive,
+    }
+
+    public enum CompanyCode
+    {
+        OwnCompany,
+        OtherCompany,
+    }
+
+    public enum Currency
+    {
+        Euro,
+        Pound,
+    }
+
+    public enum EmptyStatus
+    {
+        NotEmptied,
+        Emptied,
+    }
+
     public enum Filled
     {
         /// <summary>

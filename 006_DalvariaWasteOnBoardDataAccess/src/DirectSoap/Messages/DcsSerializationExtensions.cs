@@ -45,6 +45,15 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 			return value == null ? (T?)null : JsonExtensions.ParseEnum<T>(value);
 		}
 
+		/// <summary>
+		/// Ends a message written as attributes: the start tag StartWrite began is written out; the
+		/// element itself is closed by whoever opened it.
+		/// </summary>
+		public static void WriteFooter(this XmlWriter writer)
+		{
+			writer.Flush();
+		}
+
 		public static void WriteAttribute(this XmlWriter writer, string name, string value)
 		{
 			if (value != null)

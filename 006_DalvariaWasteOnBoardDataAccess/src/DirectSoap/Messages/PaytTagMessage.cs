@@ -264,7 +264,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         }
 
         /// <summary>
-        /// Writes the same attributes that ReadXml reads, in the same order, and then closes the
+        /// Writes the same attributes that ReadXml reads, in the same order, and then ends the
         /// message with WriteFooter.
         /// </summary>
         void IXmlSerializable.WriteXml(XmlWriter writer)
@@ -301,8 +301,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
             writer.WriteAttribute("TIME", time);
             writer.WriteAttribute("MEMORYINDEX", memoryindex);
 
-            // Closes what StartWrite opened. It must come after the last attribute, since nothing
-            // can be added to the start tag once the footer is written.
+            // Writes out the start tag StartWrite began. It must come after the last attribute,
+            // since nothing can be added to the start tag once the footer is written.
             writer.WriteFooter();
         }
 
