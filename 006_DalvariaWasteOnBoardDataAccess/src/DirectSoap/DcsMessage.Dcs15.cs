@@ -125,22 +125,22 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		/// </summary>
 		protected string SCoordinate
 		{
-			set { SetRecordField(m_coordinatesRead++ == 0 ? "XCoord" : "YCoord", value); }
+			set { SetRecordText(m_coordinatesRead++ == 0 ? "XCoord" : "YCoord", value); }
 		}
 
-		protected string SOdoMeter { set { SetRecordField("OdoMeter", value); } }
-		protected string SShift { set { SetRecordField("Shift", value); } }
-		protected string SRouteUniqueIdReference { set { SetRecordField("RouteUniqueIdReference", value); } }
-		protected string SOrderUniqueIdReference { set { SetRecordField("OrderUniqueIdReference", value); } }
-		protected string SShiftSequence { set { SetRecordField("ShiftSequence", value); } }
-		protected string SCostDept { set { SetRecordField("CostDept", value); } }
-		protected string SBreakType { set { SetRecordField("BreakType", value); } }
-		protected string SLocation { set { SetRecordField("Location", value); } }
-		protected string SDriverSequence { set { SetRecordField("DriverSequence", value); } }
-		protected string SDriverName { set { SetRecordField("DriverName", value); } }
-		protected string SRemarks { set { SetRecordField("Remarks", value); } }
-		protected string SReason { set { SetRecordField("Reason", value); } }
-		protected string SOtherReason { set { SetRecordField("OtherReason", value); } }
+		protected string SOdoMeter { set { SetRecordText("OdoMeter", value); } }
+		protected string SShift { set { SetRecordText("Shift", value); } }
+		protected string SRouteUniqueIdReference { set { SetRecordText("RouteUniqueIdReference", value); } }
+		protected string SOrderUniqueIdReference { set { SetRecordText("OrderUniqueIdReference", value); } }
+		protected string SShiftSequence { set { SetRecordText("ShiftSequence", value); } }
+		protected string SCostDept { set { SetRecordText("CostDept", value); } }
+		protected string SBreakType { set { SetRecordText("BreakType", value); } }
+		protected string SLocation { set { SetRecordText("Location", value); } }
+		protected string SDriverSequence { set { SetRecordText("DriverSequence", value); } }
+		protected string SDriverName { set { SetRecordText("DriverName", value); } }
+		protected string SRemarks { set { SetRecordText("Remarks", value); } }
+		protected string SReason { set { SetRecordText("Reason", value); } }
+		protected string SOtherReason { set { SetRecordText("OtherReason", value); } }
 
 		/// <summary>
 		/// The record's day, month, year, hour and minute joined ("ddMMyyHHmm"); blank is no time.
@@ -153,7 +153,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			}
 		}
 
-		private void SetRecordField(string name, string text)
+		private void SetRecordText(string name, string text)
 		{
 			text = text == null ? null : text.Trim();
 			SetRecordField(name, string.IsNullOrEmpty(text) ? null : text);
