@@ -2488,6 +2488,10 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// The current odometer reading.
 		/// </summary>
 		public string Odometer;
+		/// <summary>
+		/// The current hour meter reading.
+		/// </summary>
+		public string HourMeter;
 		#endregion
 
 		#region PinNumber

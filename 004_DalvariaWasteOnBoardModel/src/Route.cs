@@ -85,6 +85,10 @@ namespace Dalvaria.WasteOnBoard.Model
         [System.Xml.Serialization.XmlIgnore]
         public List<Job> Jobs { get; } = new List<Job>();
         public int? EndOdoMeter { get; set; }
+        /// <summary>The odometer and hour meter of the vehicle when this run was last used, and its registration.</summary>
+        public int? OdoMeter { get; set; }
+        public int? HourMeter { get; set; }
+        public string Registration { get; set; }
         public int? PreDrivenRouteId { get; set; }
         public int Sequence { get; set; }
         public bool IsFinished { get; }

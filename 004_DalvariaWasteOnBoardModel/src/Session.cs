@@ -2290,6 +2290,35 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public bool VirCompleted { get { return this._virCompleted; } set { this._virCompleted = value; } }
 
+        /// <summary>The screen the app is in (the vehicle inspection or home) and how the driver logged in.</summary>
+        public AppState AppState { get; set; }
+        public LoginMode LoginMode { get; set; }
+
+        /// <summary>The vehicle logged in with; made from the login's truck and odometer when first read.</summary>
+        public Truck LoginVehicle
+        {
+            get
+            {
+                if (_loginVehicle == null && LoginInfo?.TruckNo != null)
+                    _loginVehicle = new Truck { TruckNo = LoginInfo.TruckNo, Kilometreage = CurrentOdoMeter };
+                return _loginVehicle;
+            }
+            set { _loginVehicle = value; }
+        }
+        private Truck _loginVehicle;
+
+        /// <summary>The driver logged in with, the run chosen at login and the checklist filled in at login (status 1: in use).</summary>
+        public Driver LoginDriver { get; set; }
+        public Route LoginSchedule { get { return CurrentRoute; } }
+        public List<CheckItemGroup> LoginChecklist { get; set; }
+        public int LoginChecklistStatus { get; set; }
+
+        /// <summary>Stores the session with its current run.</summary>
+        public void SaveSession()
+        {
+            m_sessionDal.SaveSession();
+        }
+
         /// <summary>The vehicle inspection is done with the given odometer reading.</summary>
         public void CompleteVehicleInspection(int odometer)
         {

@@ -18,12 +18,7 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
-        public DateTime TimeUTC
-        {
-            set
-            {
-            }
-        }
+        public DateTime TimeUTC { get; set; }
         
         public bool Delivered
         {
@@ -35,6 +30,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public Code Code
         {
+            get { return _code; }
             set
             {
                 _code = value;

@@ -17,5 +17,31 @@ namespace WasteOnBoard.Helper
             get { return NSUserDefaults.StandardUserDefaults.BoolForKey("IsStartRun"); }
             set { NSUserDefaults.StandardUserDefaults.SetBool(value, "IsStartRun"); }
         }
+
+        /// <summary>
+        /// True once the ignition is reported on; cleared before a vehicle inspection when the
+        /// vehicle settings reset between logins.
+        /// </summary>
+        public bool IsIgnitionPressed
+        {
+            get { return NSUserDefaults.StandardUserDefaults.BoolForKey("IsIgnitionPressed"); }
+            set { NSUserDefaults.StandardUserDefaults.SetBool(value, "IsIgnitionPressed"); }
+        }
+
+        /// <summary>
+        /// Vehicle settings of the settings bundle: reset the vehicle between logins, hide the
+        /// driver field, choose the driver from those endorsed for the vehicle.
+        /// </summary>
+        public bool ResetBetweenLogins => NSUserDefaults.StandardUserDefaults.BoolForKey("ResetBetweenLogins");
+
+        public bool HideDriver => NSUserDefaults.StandardUserDefaults.BoolForKey("HideDriver");
+
+        public bool EndorsementDriversAsDriverList => NSUserDefaults.StandardUserDefaults.BoolForKey("EndorsementDriversAsDriverList");
+
+        /// <summary>
+        /// The transport class ids (comma separated in the settings) whose vehicles skip the
+        /// safety check; null when none is set.
+        /// </summary>
+        public string[] SafetyCheckSkippedForTransportClasses => NSUserDefaults.StandardUserDefaults.StringForKey("SafetyCheckSkippedForTransportClasses")?.Split(',');
     }
 }

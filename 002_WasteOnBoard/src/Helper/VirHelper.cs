@@ -1,5 +1,6 @@
 using System;
 using CoreGraphics;
+using CoreLocation;
 using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.DataAccess;
@@ -13,7 +14,7 @@ namespace WasteOnBoard.Helper
         /// <summary>
         /// Tracking is allowed only while the app has location access.
         /// </summary>
-        static bool AllowTracking => Location.LocationService.HasLocationAcessPermission;
+        static bool AllowTracking => CLLocationManager.LocationServicesEnabled;
         /// <summary>
         /// Shows the vehicle inspection with no back or close handlers.
         /// </summary>
@@ -29,11 +30,11 @@ namespace WasteOnBoard.Helper
         /// </summary>
         public static void ShowVir(Dalvaria.WasteOnBoard.Model.Session session, Action<UIViewController> show, Action<int> onComplete, Action backPressed, Action close, bool resetVir = false)
         {
-            var preferences = Application.DefaultSettingsProvider.TabVehicle;
+            var preferences = Settings.Instance;
 
             if (preferences.ResetBetweenLogins)
             {
-                Application.IsIgnitionPressed = false;
+                Settings.Instance.IsIgnitionPressed = false;
             }
 
             // This is our new Enhanced Version
@@ -51,7 +52,7 @@ namespace WasteOnBoard.Helper
         private static void ShowEnhancedVir(Dalvaria.WasteOnBoard.Model.Session session, Action<int> onCompleted, Action backPressed, Action<UIViewController> show, Action close, bool resetVir)
         {
             // Moves the session into the vehicle state before any screen is built.
-            session.AppState = AppState.Instance.Vehicle;
+            session.AppState = AppState.Vehicle;
 
             // Logs the active vehicle once for the login mode in use; Schedule and Asap also pass
             // the schedule. Nothing is logged without a vehicle.
@@ -113,10 +114,10 @@ namespace WasteOnBoard.Helper
                 vehicleDetailController.KmReadingLabel.Text = session.LoginVehicle?.Kilometreage.ToString();
                 vehicleDetailController.HourMeterReadingLabel.Text = session.LoginVehicle?.HourReading.ToString();
             }
-            else if (session.LoginTransport?.Variables != null)
+            else if (session.LoginInfo?.Odometer != null)
             {
-                vehicleDetailController.KmReadingLabel.Text = session.LoginTransport.Variables.Distance.ToString();
-                vehicleDetailController.HourMeterReadingLabel.Text = session.LoginTransport.Variables.Hourmeter.ToString();
+                vehicleDetailController.KmReadingLabel.Text = session.LoginInfo.Odometer;
+                vehicleDetailController.HourMeterReadingLabel.Text = session.LoginInfo.HourMeter;
             }
 
             // Earlier schedule readings default to 0 when no schedule is set.
@@ -126,7 +127,7 @@ namespace WasteOnBoard.Helper
                 Popup = vehiclePopup,
                 ModalPresentationStyle = UIModalPresentationStyle.FullScreen,
                 PreviouslyUsedHours = session.LoginSchedule?.HourMeter ?? 0,
-                PreviouslyUsedKms = session.LoginSchedule?.OdoMeter ?? 0
+                Odometer = session.LoginSchedule?.OdoMeter ?? 0
             };
 
             // Copies edited readings back to the vehicle. If either field does not parse, such as
@@ -153,21 +154,21 @@ namespace WasteOnBoard.Helper
                 vehiclePopup.View = checklist.View;
             };
 
-            checklist.BackRequested += delegate (object s, System.EventArgs e)
+            checklist.Cancelled += delegate (object s, System.EventArgs e)
             {
                 vehiclePopup.View = vehicleDetailController.View;
             };
 
             // A bucket counts as unanswered only if it has questions; empty buckets never block
             // submission.
-            checklist.Completed += delegate (object s, EventArgs e)
+            checklist.Done += delegate (object s, EventArgs e)
             {
                 bool allQuestionsAnswered = true;
-                session.LoginChecklist = checklist.Checklist;
+                session.LoginChecklist = checklist.CheckItemGroups;
 
-                foreach (var bucket in session.LoginChecklist.Buckets)
+                foreach (var bucket in session.LoginChecklist)
                 {
-                    if (bucket.Questions.Count > 0 && bucket.Answered == false)
+                    if (bucket.Items.Count > 0 && bucket.UncheckedCount > 0)
                         allQuestionsAnswered = false;
                 }
 
@@ -182,7 +183,7 @@ namespace WasteOnBoard.Helper
                 }
 
                 // active
-                session.LoginChecklist.StatusWhenUsed = 1;
+                session.LoginChecklistStatus = 1;
                 vehiclePopup.View = vehicleDetailController.View;
                 vehiclePopup.RemoveInformLeft();
 
@@ -195,7 +196,7 @@ namespace WasteOnBoard.Helper
                     {
                         OnCompleted = () =>
                         {
-                            QuestionnaireService.CheckIfQuestionnaireExistsAndProceed(checklist.Checklist, isChecklist: false, backPressed: backPressed, close: close, show: show, doneAction: doneAction);
+                            QuestionnaireService.CheckIfQuestionnaireExistsAndProceed(checklist.CheckItemGroups, isChecklist: false, backPressed: backPressed, close: close, show: show, doneAction: doneAction);
                         }
                     };
 
@@ -204,7 +205,7 @@ namespace WasteOnBoard.Helper
                 }
                 else
                 {
-                    ComplianceService.ShowPopupMsgForCompliantVehicle(vehiclePopup, checklist.Checklist, show, doneAction);
+                    ComplianceService.ShowPopupMsgForCompliantVehicle(vehiclePopup, checklist.CheckItemGroups, show, doneAction);
                 }
             };
 
@@ -233,7 +234,7 @@ namespace WasteOnBoard.Helper
             // A driver is required only if none is logged in and the settings do not hide the
             // driver field.
             vehicleDetailController.NeedDriver =
-                !Application.DefaultSettingsProvider.TabVehicle.HideDriver && session.LoginDriver == null;
+                !Settings.Instance.HideDriver && session.LoginDriver == null;
             vehicleDetailController.NeedVehicle = session.LoginVehicle == null;
             var driverMustBeFilled = false;
             var vehicleMustBeFilled = false;
@@ -247,13 +248,13 @@ namespace WasteOnBoard.Helper
             if (session.LoginDriver == null)
             {
                 vehicleDetailController.DriverBtnClick(vehicleDetailController, new EventArgs());
-                vehicleDetailController.DriverTxt.Text = Application.DefaultSettingsProvider.TabJobs.DriverName;
+                vehicleDetailController.DriverTxt.Text = session.DriverName;
             }
             else
             {
                 vehicleDetailController.DriverBtnClick(vehicleDetailController, new EventArgs());
 
-                vehicleDetailController.DriverTxt.Text = Application.DefaultSettingsProvider.TabJobs.DriverName;
+                vehicleDetailController.DriverTxt.Text = session.DriverName;
                 vehicleDetailController.Driver = session.LoginDriver;
             }
 
@@ -263,7 +264,7 @@ namespace WasteOnBoard.Helper
             {
                 if (session.LoginVehicle != null)
                 {
-                    vehicleDetailController.VehicleTxt.Text = session.LoginVehicle.Registration;
+                    vehicleDetailController.VehicleTxt.Text = session.LoginVehicle.TruckNo;
                 }
                 else if (session.LoginSchedule != null)
                 {
@@ -271,7 +272,7 @@ namespace WasteOnBoard.Helper
                 }
 
                 vehicleDetailController.TransportClassCodeLbl.Text = session.LoginVehicle != null && session.LoginVehicle.TransportClass != null
-                    ? session.LoginVehicle.TransportClass.Code
+                    ? session.LoginVehicle.TransportClass.Id
                     : "";
                 vehicleDetailController.Vehicle = session.LoginVehicle;
             }
@@ -289,11 +290,11 @@ namespace WasteOnBoard.Helper
             // Vehicles whose transport class id is listed in the skip setting finish straight
             // away, after the popup is shown, and the login mode step is not run. Each entry is
             // parsed with Convert.ToInt32, so a non-numeric entry throws.
-            if (!resetVir && session.LoginVehicle?.TransportClass?.Id != null && Application.DefaultSettingsProvider.TabSafetyCheck.SafetyCheckSkippedForTransportClasses != null)
+            if (!resetVir && session.LoginVehicle?.TransportClass?.Id != null && Settings.Instance.SafetyCheckSkippedForTransportClasses != null)
             {
-                foreach (string SkippedForTransportClass in Application.DefaultSettingsProvider.TabSafetyCheck.SafetyCheckSkippedForTransportClasses)
+                foreach (string SkippedForTransportClass in Settings.Instance.SafetyCheckSkippedForTransportClasses)
                 {
-                    if (session.LoginVehicle.TransportClass.Id == Convert.ToInt32(SkippedForTransportClass))
+                    if (Convert.ToInt32(session.LoginVehicle.TransportClass.Id) == Convert.ToInt32(SkippedForTransportClass))
                     {
                         doneAction();
                         return;
@@ -330,18 +331,18 @@ namespace WasteOnBoard.Helper
         /// </summary>
         private static void ShowBasicVIR(Dalvaria.WasteOnBoard.Model.Session session, Action<UIViewController> show, Action<int> onComplete)
         {
-            session.AppState = AppState.Instance.Vehicle;
+            session.AppState = AppState.Vehicle;
 
             var vehiclePopup = new Popup();
             vehiclePopup.ModalPresentationStyle = UIModalPresentationStyle.FullScreen;
 
             var doneAction = new Action(delegate
             {
-                session.AppState = AppState.Instance.Home;
+                session.AppState = AppState.Home;
                 if (session.LoginSchedule != null)
                 {
                     session.LoginSchedule.StartTime = DateTime.Now;
-                    Repository.UpdateSchedule(session.LoginSchedule);
+                    session.SaveSession();
                 }
                 ShowHealthCheck(session, show, onComplete, true);
             });
@@ -370,7 +371,7 @@ namespace WasteOnBoard.Helper
                 Popup = vehiclePopup,
                 ModalPresentationStyle = UIModalPresentationStyle.FullScreen,
                 PreviouslyUsedHours = session.LoginSchedule?.HourMeter ?? 0,
-                PreviouslyUsedKms = session.LoginSchedule?.OdoMeter ?? 0
+                Odometer = session.LoginSchedule?.OdoMeter ?? 0
             };
 
             vehicleDetailController.TextChanged += delegate (object s, EventArgs e)
@@ -394,14 +395,14 @@ namespace WasteOnBoard.Helper
                 vehiclePopup.View = checklist.View;
             };
 
-            checklist.Completed += delegate (object s, EventArgs e)
+            checklist.Done += delegate (object s, EventArgs e)
             {
                 bool allQuestionsAnswered = true;
-                session.LoginChecklist = checklist.Checklist;
+                session.LoginChecklist = checklist.CheckItemGroups;
 
-                foreach (var bucket in session.LoginChecklist.Buckets)
+                foreach (var bucket in session.LoginChecklist)
                 {
-                    if (bucket.Questions.Count > 0 && bucket.Answered == false)
+                    if (bucket.Items.Count > 0 && bucket.UncheckedCount > 0)
                         allQuestionsAnswered = false;
                 }
 
@@ -415,18 +416,18 @@ namespace WasteOnBoard.Helper
                 }
 
                 // active
-                session.LoginChecklist.StatusWhenUsed = 1;
+                session.LoginChecklistStatus = 1;
 
                 vehiclePopup.View = vehicleDetailController.View;
                 vehiclePopup.RemoveInformLeft();
-                ComplianceService.ShowPopupMsgForCompliantVehicle(vehiclePopup, checklist.Checklist, show, doneAction);
+                ComplianceService.ShowPopupMsgForCompliantVehicle(vehiclePopup, checklist.CheckItemGroups, show, doneAction);
             };
 
             if (session.LoginDriver != null)
-                vehicleDetailController.EmployeeId = session.LoginDriver.ExternalId;
+                vehicleDetailController.EmployeeId = session.LoginDriver.Number;
 
             // If the driver list comes from the drivers endorsed for the vehicle, the driver has to be selected again.
-            if (session.Settings.EndorsementDriversAsDriverList && session.LoginVehicle != null)
+            if (Settings.Instance.EndorsementDriversAsDriverList && session.LoginVehicle != null)
             {
                 // Always clear out the driver when they log in
                 session.LoginDriver = null;
@@ -443,11 +444,11 @@ namespace WasteOnBoard.Helper
             else
             {
                 // With endorsed driver lists and no vehicle, the view is not forced to be filled.
-                if (session.Settings.EndorsementDriversAsDriverList != true)
+                if (Settings.Instance.EndorsementDriversAsDriverList != true)
                     vehicleDetailController.ViewMustBeFilled = true;
             }
 
-            vehicleDetailController.NeedDriver = !Application.DefaultSettingsProvider.TabVehicle.HideDriver && session.LoginDriver == null;
+            vehicleDetailController.NeedDriver = !Settings.Instance.HideDriver && session.LoginDriver == null;
             vehicleDetailController.NeedVehicle = session.LoginVehicle == null;
 
             var driverMustBeFilled = false;
@@ -458,13 +459,13 @@ namespace WasteOnBoard.Helper
             if (session.LoginDriver == null)
             {
                 vehicleDetailController.DriverBtnClick(vehicleDetailController, new EventArgs());
-                vehicleDetailController.DriverTxt.Text = Application.DefaultSettingsProvider.TabJobs.DriverName;
+                vehicleDetailController.DriverTxt.Text = session.DriverName;
             }
             else
             {
                 vehicleDetailController.DriverBtnClick(vehicleDetailController, new EventArgs());
 
-                vehicleDetailController.DriverTxt.Text = Application.DefaultSettingsProvider.TabJobs.DriverName;
+                vehicleDetailController.DriverTxt.Text = session.DriverName;
                 vehicleDetailController.Driver = session.LoginDriver;
             }
 
@@ -473,7 +474,7 @@ namespace WasteOnBoard.Helper
             {
                 if (session.LoginVehicle != null)
                 {
-                    vehicleDetailController.VehicleTxt.Text = session.LoginVehicle.Registration;
+                    vehicleDetailController.VehicleTxt.Text = session.LoginVehicle.TruckNo;
                 }
                 else if (session.LoginSchedule != null)
                 {
@@ -481,7 +482,7 @@ namespace WasteOnBoard.Helper
                 }
 
                 vehicleDetailController.TransportClassCodeLbl.Text = session.LoginVehicle != null && session.LoginVehicle.TransportClass != null
-                    ? session.LoginVehicle.TransportClass.Code
+                    ? session.LoginVehicle.TransportClass.Id
                     : "";
                 vehicleDetailController.Vehicle = session.LoginVehicle;
                 vehicleDetailController.EndorsedDrivers = session.LoginVehicle?.EndorsedDrivers;
@@ -489,7 +490,7 @@ namespace WasteOnBoard.Helper
             vehicleDetailController.VehicleTxt.Enabled = false;
 
             // The driver field stays editable only when drivers come from the endorsed list.
-            if (session.Settings.EndorsementDriversAsDriverList != true)
+            if (Settings.Instance.EndorsementDriversAsDriverList != true)
                 vehicleDetailController.DriverTxt.Enabled = false;
 
             show(vehiclePopup);
@@ -497,11 +498,11 @@ namespace WasteOnBoard.Helper
 
             // Same transport class skip as the enhanced flow, checked before keyboard observers
             // and the login mode step, so a skipped vehicle registers neither.
-            if ((session.LoginVehicle != null) && (session.LoginVehicle.TransportClass != null) && (session.LoginVehicle.TransportClass.Id != null) && (Application.DefaultSettingsProvider.TabSafetyCheck.SafetyCheckSkippedForTransportClasses != null))
+            if ((session.LoginVehicle != null) && (session.LoginVehicle.TransportClass != null) && (session.LoginVehicle.TransportClass.Id != null) && (Settings.Instance.SafetyCheckSkippedForTransportClasses != null))
             {
-                foreach (string SkippedForTransportClass in Application.DefaultSettingsProvider.TabSafetyCheck.SafetyCheckSkippedForTransportClasses)
+                foreach (string SkippedForTransportClass in Settings.Instance.SafetyCheckSkippedForTransportClasses)
                 {
-                    if (session.LoginVehicle.TransportClass.Id == Convert.ToInt32(SkippedForTransportClass))
+                    if (Convert.ToInt32(session.LoginVehicle.TransportClass.Id) == Convert.ToInt32(SkippedForTransportClass))
                     {
                         doneAction();
                         return;

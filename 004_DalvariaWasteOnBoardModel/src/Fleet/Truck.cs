@@ -130,6 +130,12 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
         {
             set { m_driverNo = value; }
         }
+        /// <summary>The vehicle's odometer (km) and hour meter readings.</summary>
+        public int Kilometreage { get; set; }
+        public int HourReading { get; set; }
+        /// <summary>The vehicle's transport class (Id and code) and the drivers endorsed to drive it.</summary>
+        public Code TransportClass { get; set; }
+        public List<DriversTeam.Driver> EndorsedDrivers { get; set; }
         public DateTime UTCDateTime
         {
             get { return m_utcDateTime; }
