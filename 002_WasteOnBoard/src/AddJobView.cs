@@ -296,11 +296,56 @@ namespace WasteOnBoard
             }
 		}
 		
+		/// <summary>
+		/// Writes the form's fields into the form's job and returns it: customer, address, contact,
+		/// state, the picker's service/waste/bin type, bin count, date and instructions. A field
+		/// left empty (or a picker column on its placeholder row) keeps the job's value, so a copy
+		/// keeps what it took from its source.
+		/// </summary>
+		public Job GetJobFromUserInputData()
+		{
+			m_job.CustName = GetTextOfView(InputViewTag.CustName, m_job.CustName);
+			m_job.CustAddress1 = GetTextOfView(InputViewTag.CustAddress, m_job.CustAddress1);
+			m_job.CustCity = GetTextOfView(InputViewTag.CustSuberb, m_job.CustCity);
+			m_job.CustZip = GetTextOfView(InputViewTag.CustZipCode, m_job.CustZip);
+			m_job.CallInContact = GetTextOfView(InputViewTag.ContactName, m_job.CallInContact);
+			m_job.CallInPhone = GetTextOfView(InputViewTag.ContactPhone, m_job.CallInPhone);
+			var state = m_session.States?.Find(x => x.Description == GetTextOfView(InputViewTag.CustState, null));
+			if (state != null)
+				m_job.CustState = state.Id;
+			if (m_jobDetailPickerModel != null)
+			{
+				if (m_jobDetailPickerModel.SelectedServiceType > 0)
+					m_job.ServiceType = m_session.ServiceTypes[m_jobDetailPickerModel.SelectedServiceType];
+				if (m_jobDetailPickerModel.SelectedWasteType > 0)
+					m_job.WasteType = m_session.WasteTypes[m_jobDetailPickerModel.SelectedWasteType].Id;
+				if (m_jobDetailPickerModel.SelectedBinType > 0)
+					m_job.ContainerType = m_session.BinTypes[m_jobDetailPickerModel.SelectedBinType].Id;
+			}
+			m_job.BulkBinCount = GetTextOfView(InputViewTag.BinCount, m_job.BulkBinCount);
+			m_job.ScheduledStartTime = DateAndTime;
+			if (!String.IsNullOrEmpty(instructions.Text))
+				m_job.AddOrUpdateInstruction("Instructions", instructions.Text, null, 0, 0, 0, DateAndTime, ViewName);
+			return m_job;
+		}
+
+		/// <summary>
+		/// The text of the tagged text field, or the title of the tagged button; empty gives the
+		/// given default.
+		/// </summary>
+		string GetTextOfView(InputViewTag viewTag, string defaultValue)
+		{
+			var view = View.ViewWithTag((int)viewTag);
+			var text = view is UITextField ? ((UITextField)view).Text : view is UIButton ? ((UIButton)view).Title(UIControlState.Normal) : null;
+			return String.IsNullOrEmpty(text) ? defaultValue : text;
+		}
+
 		public event EventHandler JobSaved;
 		
 		[Action ("saveJob:")]
 		void saveJob(UIBarButtonItem sender)
 		{
+            GetJobFromUserInputData();
             // Checks service, then bin type, then waste, and reports only the first one missing. A
             // missing address is added to that message. Example: no service and no address gives
             // "No Service Type selected, and no Job Address specified."
@@ -477,6 +522,16 @@ namespace WasteOnBoard
 		[Outlet]
 		UIButton btnDateAndTime { get; set; }
 
+		/// <summary>
+		/// Back and copy buttons, hidden in the nib; the job detail screen shows the copy button
+		/// and handles both when it opens the form to copy a job.
+		/// </summary>
+		[Outlet]
+		public UIButton BackBtn { get; set; }
+
+		[Outlet]
+		public UIButton CopyButton { get; set; }
+
 		[Outlet]
 		UIButton btnFindAddrOnGoogle { get; set; }
 
@@ -504,6 +559,14 @@ namespace WasteOnBoard
 			if (btnDateAndTime != null) {
 				btnDateAndTime.Dispose();
 				btnDateAndTime = null;
+			}
+			if (BackBtn != null) {
+				BackBtn.Dispose();
+				BackBtn = null;
+			}
+			if (CopyButton != null) {
+				CopyButton.Dispose();
+				CopyButton = null;
 			}
 			if (btnFindAddrOnGoogle != null) {
 				btnFindAddrOnGoogle.Dispose();

@@ -1616,6 +1616,12 @@ namespace Dalvaria.WasteOnBoard.Model
         public event EventHandler<StatusChangedEventArgs> StatusUpdated;
 
         /// <summary>
+        /// Raised when the session's login is no longer valid (its status turns Expired), so the
+        /// screens can send the driver back to the login screen.
+        /// </summary>
+        public event EventHandler AuthorizationRequired;
+
+        /// <summary>
         /// The last status message shown to the driver (login screen status list).
         /// </summary>
         public string StatusText { get; set; }
@@ -1747,6 +1753,8 @@ namespace Dalvaria.WasteOnBoard.Model
         {
             if (StatusUpdated != null)
                 StatusUpdated(this, new StatusChangedEventArgs(old, m_status) { Message = message });
+            if (m_status == SessionStatus.Expired && old != SessionStatus.Expired)
+                AuthorizationRequired?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>
