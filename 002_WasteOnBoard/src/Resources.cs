@@ -1,3 +1,4 @@
+using System.Linq;
 using Dalvaria.WasteOnBoard.Util;
 
 namespace WasteOnBoard
@@ -15,6 +16,12 @@ namespace WasteOnBoard
 		public static string GetString(string id, params object[] args)
 		{
 			return string.Format(GetString(id), args);
+		}
+
+		/// <summary>A comma separated setting as its trimmed, non-empty items.</summary>
+		public static System.Collections.Generic.List<string> StringToList(string value)
+		{
+			return (value ?? "").Split(',').Select(item => item.Trim()).Where(item => item.Length > 0).ToList();
 		}
 
 		public static class Ids

@@ -9,6 +9,12 @@ namespace WasteOnBoard.Helper
     {
         public static Settings Instance { get; } = new Settings();
 
+        /// <summary>A text setting of the app (e.g. from its settings bundle), null when not set.</summary>
+        public static string GetString(string key)
+        {
+            return NSUserDefaults.StandardUserDefaults.StringForKey(key);
+        }
+
         /// <summary>
         /// True while a start of run is being handed to the server.
         /// </summary>

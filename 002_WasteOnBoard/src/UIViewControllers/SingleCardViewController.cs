@@ -27,6 +27,21 @@ namespace WasteOnBoard.UIViewControllers
 
 		public CancelEventHandler BackPressed;
 
+		private readonly System.Collections.Generic.Dictionary<string, UIView> _cards = new System.Collections.Generic.Dictionary<string, UIView>();
+
+		/// <summary>
+		/// Shows card in place of the card shown under that name, filling the view.
+		/// </summary>
+		public void ReplaceCardWithCard(string name, UIView card)
+		{
+			UIView old;
+			if (_cards.TryGetValue(name, out old))
+				old.RemoveFromSuperview();
+			_cards[name] = card;
+			card.Frame = View.Bounds;
+			View.AddSubview(card);
+		}
+
 		public override void ViewDidLoad()
 		{
 			base.ViewDidLoad();

@@ -4,6 +4,7 @@ using UIKit;
 using WasteOnBoard.Map;
 using Dalvaria.WasteOnBoard.Model;
 using WasteOnBoard.UIViewControllers;
+using WasteOnBoard.Helper;
 using Dalvaria.WasteOnBoard.UILib.CKSidebar;
 using WasteOnBoard.JobDetail;
 using Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge;
@@ -84,7 +85,7 @@ namespace WasteOnBoard.DORBENO.CKControllers
         {
             // Subscribes to the session's conventional collection changes for the lifetime of this
             // controller.
-            session.Collections.Conventional.Changed += ConventionalCollectionChanged;
+            session.Jobs.CollectionUpdated += ConventionalCollectionChanged;
 
             // Plan is the default view when it appears in the visible items setting, otherwise
             // Map.

@@ -1,0 +1,16 @@
+using Foundation;
+
+namespace WasteOnBoard.DORBENO.CKControllers
+{
+    /// <summary>
+    /// Names of the notifications the DORBENO screens post to each other.
+    /// </summary>
+    public static class ControllerEvents
+    {
+        public static class Events
+        {
+            /// <summary>Posted on log off: the collection screens let go of what they show.</summary>
+            public static readonly NSString DeleteCollect = new NSString("DeleteCollect");
+        }
+    }
+}
