@@ -1674,10 +1674,22 @@ namespace Dalvaria.WasteOnBoard.Model
         [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
         private JobAddress m_jobAddress;
         [XmlIgnore]
+        /// <summary>Where the job's container stands; an empty address until one is reported.</summary>
         public JobAddress JobAddress
         {
+            get { return m_jobAddress ?? (m_jobAddress = new JobAddress()); }
             set { IPropEqualCheckExt(ref m_jobAddress, value, "JobAddress"); }
         }
+
+        /// <summary>How far the container location of this job has been reported.</summary>
+        public enum LocationReportingState
+        {
+            NotReported,
+            ReportedOutside,
+            ReportedInside
+        }
+
+        public LocationReportingState LocationStage { get; set; }
         #endregion
 
         #region Description

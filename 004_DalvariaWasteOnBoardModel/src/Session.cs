@@ -2445,6 +2445,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public void ReportContainerLocation(JobAddress address)
         {
+            m_sessionDal.RegisterContainerPlacement(address);
         }
 
         public void ReportSignature(Job j)

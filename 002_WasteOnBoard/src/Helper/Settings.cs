@@ -1,3 +1,4 @@
+using System.Linq;
 using Foundation;
 
 namespace WasteOnBoard.Helper
@@ -13,6 +14,22 @@ namespace WasteOnBoard.Helper
         public static string GetString(string key)
         {
             return NSUserDefaults.StandardUserDefaults.StringForKey(key);
+        }
+
+        /// <summary>What reporting a container location requires ("requirement flags", comma separated).</summary>
+        public System.Collections.Generic.List<WasteOnBoard.DORBENO.Container.ReportingRequirement> RequirementFlags
+        {
+            get
+            {
+                return Resources.StringToList(GetString("requirement flags"))
+                    .Select(flag => (WasteOnBoard.DORBENO.Container.ReportingRequirement)System.Enum.Parse(typeof(WasteOnBoard.DORBENO.Container.ReportingRequirement), flag, true)).ToList();
+            }
+        }
+
+        /// <summary>The key for Google's address look-up, null when none is set.</summary>
+        public string GoogleApiKey
+        {
+            get { return GetString("google api key"); }
         }
 
         /// <summary>

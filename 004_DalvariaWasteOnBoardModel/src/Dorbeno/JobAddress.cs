@@ -39,7 +39,7 @@ namespace Dalvaria.WasteOnBoard.Model.Dorbeno
 
 		public int? AddresId {set {_addresId = value;}}
 
-		public string FullAddress {set {_fullAddress = value;}}
+		public string FullAddress {get {return _fullAddress;} set {_fullAddress = value;}}
 		#endregion
 
 		#region Public Methods

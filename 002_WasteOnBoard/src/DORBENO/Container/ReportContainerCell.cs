@@ -5,6 +5,7 @@ using UIKit;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
 using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
+using Dalvaria.WasteOnBoard.Model.Dorbeno;
 using Dalvaria.WasteOnBoard.UILib;
 using WasteOnBoard.Map;
 using WasteOnBoard.Helper;
@@ -80,13 +81,13 @@ namespace WasteOnBoard.DORBENO.Container
                 case Job.LocationReportingState.ReportedOutside:
 
                     UpdateButton(btnReport, false);
-                    btnState.SetImage(ApplicationController.ImageManager.GetImage("greenSpot"), UIControlState.Normal);
+                    btnState.SetImage(UIImage.FromBundle("greenSpot"), UIControlState.Normal);
                     break;
                 case Job.LocationReportingState.ReportedInside:
                     
                     UpdateButton(btnReport, false);
                     UpdateButton(btnState, true);
-                    btnState.SetImage(ApplicationController.ImageManager.GetImage("greenSpot"), UIControlState.Normal);
+                    btnState.SetImage(UIImage.FromBundle("greenSpot"), UIControlState.Normal);
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -101,7 +102,7 @@ namespace WasteOnBoard.DORBENO.Container
             button.Enabled = enabled;
             if (enabled)
             {
-                button.SetTitleColor(MainStyles.DarkBlue, UIControlState.Normal);
+                button.SetTitleColor(MyColorManager.FromUIColor(ColorConst.ButtonOn), UIControlState.Normal);
             }
             else
             {
@@ -114,7 +115,7 @@ namespace WasteOnBoard.DORBENO.Container
             btnOpenMap.Enabled = true;
             btnOpenMap.TouchUpInside += (s1, e1) =>
             {
-                var map = new LocateOnMapController(ClientSettings.GoogleApiKey);
+                var map = new LocateOnMapController(false) { Job = _job, Annotation = new JobAnnotation(_job) };
                 WasteOnBoard.Helper.NavHelper.PresentingJobVC.NavigationController.PushViewController(map, true);
                 map.OnProcessFinished += (sender, e) =>
                 {
@@ -124,8 +125,8 @@ namespace WasteOnBoard.DORBENO.Container
                     if (map.Result.HasValue)
                     {
                         GetAddresByLatLng(map.Result.Value.Latitude, map.Result.Value.Longitude);
-                        var parentController = NavHelper.PresentingJobVC as UIjobDetailViewController;
-                        parentController.AdjustContainerLocation(map.Result.Value.Latitude, map.Result.Value.Longitude);
+                        _job.JobAddress.Latitude = map.Result.Value.Latitude;
+                        _job.JobAddress.Longitude = map.Result.Value.Longitude;
                     }
                 };
             };
@@ -135,7 +136,7 @@ namespace WasteOnBoard.DORBENO.Container
         {
             btnReport.TouchUpInside += (s, e) =>
                                             {
-                                                var controller = new ResetContainerlocationController(_job.Container);
+                                                var controller = new ResetContainerlocationController(_job.JobAddress);
                                                 controller.Show(NavHelper.PresentingJobVC);
                                             };
         }
@@ -145,18 +146,18 @@ namespace WasteOnBoard.DORBENO.Container
             btnReport.TouchUpInside += async (s, e) =>
                 {
                     btnReport.UserInteractionEnabled = false;
-                    var locator = LocationLocatorHelper.Locator;
-                    var position = locator.GetPosition();
+                    var locator = Device.LocationProvider;
+                    var position = locator.Location;
 					
                     var appleButton = s as UIButton;
                     if (position == null)
                     {
-                        LocationLocatorHelper.OnSystemPositionRequired(this, "GPS sign cannot be found, please insert manually");
+                        AppDelegateCommon.SharedInstance.ShowAlert("GPS", "GPS sign cannot be found, please insert manually", "OK");
                         appleButton.UserInteractionEnabled = true;
                     }
                     else
                     {
-                        var last = Settings.Instance.LastDORBENOConfiguration;
+                        var last = Settings.Instance;
                         
                         if (Settings.Instance.RequirementFlags.Contains(ReportingRequirement.AddressLookup) && last.GoogleApiKey != null)
                         {
@@ -167,18 +168,17 @@ namespace WasteOnBoard.DORBENO.Container
                                     {
                                         controller.ReportContainerLocation();
                                         _job.LocationStage = Job.LocationReportingState.ReportedInside;
-                                        _job.Container.Latitude = _job.ClientAddress.Latitude;
-                                        _job.Container.Longitude = _job.ClientAddress.Longitude;
-                                        _job.Container.LocationSource = GpsData.LocationSource.Driver;
-                                        await KocAgentSender.Instance.Send(_job.Container);
+                                        _job.JobAddress.Latitude = _job.GeoLatitude;
+                                        _job.JobAddress.Longitude = _job.GeoLongitude;
+                                        _job.JobAddress.State = JobAddressState.Reported;
+                                        await Task.Run(() => _session.ReportContainerLocation(_job.JobAddress));
                                         UpdateButton(btnReport, false);
                                         UpdateButton(btnState, true);
-                                        btnState.SetImage(ApplicationController.ImageManager.GetImage("greenSpot"), UIControlState.Normal);
+                                        btnState.SetImage(UIImage.FromBundle("greenSpot"), UIControlState.Normal);
                                     }
                                     else if(t.Result == ReportingResult.Failed)
                                     {
-                                        CurrentCheckSheet.GetReportableForm(favorReponse: 
-                                            LocationReporting.GetReportableObjects(RouteReportType.ContainerLocation))?.ResetLocation();
+                                        _job.JobAddress?.ResetLocation();
                                         UpdateButton(btnReport, false);
                                     }
                                     appleButton.UserInteractionEnabled = true;
@@ -195,18 +195,18 @@ namespace WasteOnBoard.DORBENO.Container
                                                {
                                                    if (t.Result== ReportingResult.Completed)
                                                    {
-                                                       CurrentCheckSheet.GetReportableForm(favorReponse: LocationReporting.GetReportableObjects(RouteReportType.ContainerLocation))?.ReportContainer(_job);
-                                                       _job.Container.LocationSource = GpsData.LocationSource.Driver;
+                                                       _session.ReportContainerLocation(_job.JobAddress);
+                                                       _job.JobAddress.State = JobAddressState.Reported;
                                                        _job.LocationStage = Job.LocationReportingState.ReportedInside;
-                                                       _job.Container.Latitude = _job.ClientAddress.Latitude;
-                                                       _job.Container.Longitude = _job.ClientAddress.Longitude;
+                                                       _job.JobAddress.Latitude = _job.GeoLatitude;
+                                                       _job.JobAddress.Longitude = _job.GeoLongitude;
                                                        UpdateButton(btnReport, false);
                                                        UpdateButton(btnState, true);
-                                                       btnState.SetImage(ApplicationController.ImageManager.GetImage("greenSpot"), UIControlState.Normal);
+                                                       btnState.SetImage(UIImage.FromBundle("greenSpot"), UIControlState.Normal);
                                                    }
                                                    else if(t.Result== ReportingResult.Failed)
                                                    {
-                                                       CurrentCheckSheet.GetReportableForm(favorReponse: LocationReporting.GetReportableObjects(RouteReportType.ContainerLocation))?.ResetLocation();
+                                                       _job.JobAddress?.ResetLocation();
                                                        UpdateButton(btnReport, false);
                                                    }
                                                    appleButton.UserInteractionEnabled = true;
@@ -223,10 +223,9 @@ namespace WasteOnBoard.DORBENO.Container
         private async void GetAddresByLatLng(double? lat,double? lng)
         {
             var task = new GPS.CoordinateTask();
-            _job.Location = await task.GetAddressFromCoordinate(lat.Value, lng.Value);
-            UpdateAddresLabel(_job.Location);
-            CurrentCheckSheet.GetReportableForm(favorReponse: LocationReporting.GetReportableObjects(RouteReportType.ContainerLocation))
-                .ReportContainer(_job);
+            _job.JobAddress.FullAddress = await task.GetAddress(lat.Value, lng.Value);
+            UpdateAddresLabel(_job.JobAddress.FullAddress);
+            _session.ReportContainerLocation(_job.JobAddress);
         }
 
         private void UpdateAddresLabel(string text)
@@ -239,7 +238,7 @@ namespace WasteOnBoard.DORBENO.Container
 
         private void ReportContainerLocation()
         {
-            var controller = new ReportContainerLocationController(_job.Container, true);
+            var controller = new ReportContainerLocationController(_job.JobAddress, true);
             controller.Show(NavHelper.PresentingJobVC);
             controller.OnProcessFinished += (sender, e) =>
             {
