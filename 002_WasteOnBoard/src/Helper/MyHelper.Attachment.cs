@@ -33,11 +33,21 @@ namespace WasteOnBoard.Util
 
 		public event EventHandler ImageSaved;
 
+		/// <summary>Where the last picture came from: the library or the camera.</summary>
+		public UIImagePickerControllerSourceType SourceType { get; private set; } = UIImagePickerControllerSourceType.PhotoLibrary;
+
+		public void ShowInController(UIViewController controller, UIImagePickerControllerSourceType source)
+		{
+			SourceType = source;
+			ShowInController(controller);
+			m_picker.SourceType = source;
+		}
+
 		public void ShowInController(UIViewController controller)
 		{
 			if (m_picker == null)
 			{
-				m_picker = new UIImagePickerController { SourceType = UIImagePickerControllerSourceType.PhotoLibrary };
+				m_picker = new UIImagePickerController { SourceType = SourceType };
 				m_picker.FinishedPickingMedia += (s, e) =>
 				{
 					m_picker.DismissViewController(true, null);
@@ -46,6 +56,15 @@ namespace WasteOnBoard.Util
 				m_picker.Canceled += (s, e) => m_picker.DismissViewController(true, null);
 			}
 			controller.PresentViewController(m_picker, true, null);
+		}
+
+		/// <summary>Writes the picture as a JPEG into Documents; returns its file name there.</summary>
+		public string SaveToDocuments(UIImage image)
+		{
+			var name = "picture-" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".jpg";
+			using (var data = image.AsJPEG(0.5f))
+				File.WriteAllBytes(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), name), data.ToArray());
+			return name;
 		}
 
 		public void SaveImage(UIImage image)

@@ -52,7 +52,7 @@ namespace Dalvaria.WasteOnBoard.Model.Instruction
 		/// Stores the caller's dictionary reference, so later changes made by the caller are seen
 		/// here.
 		/// </summary>
-		public Dictionary <string, Picture> Pictures {set {_pictures = value;}}
+		public Dictionary <string, Picture> Pictures {get {return _pictures;} set {_pictures = value;}}
 
 		public int OrderLineUniqueIdReference {set {_orderLineUniqueIdReference = value;}}
 

@@ -34,7 +34,7 @@ namespace WasteOnBoard.DORBENO
 	/// <summary>
 	/// A yes/no question; yes runs the given action.
 	/// </summary>
-	public class MRCAlertView
+	public partial class MRCAlertView
 	{
 		readonly UIAlertController _alert;
 

@@ -7,20 +7,11 @@ namespace WasteOnBoard.DORBENO.Instruction
     /// </summary>
     public class DeleteEventArgs : EventArgs
     {
-        /// <summary>
-        /// fileName is not stored by this constructor.
-        /// </summary>
         public DeleteEventArgs(string fileName)
         {
-           
+            ImageFileName = fileName;
         }
 
-        public string ImageFileName
-        {
-            set
-            {
-               
-            }
-        }
+        public string ImageFileName { get; set; }
     }
 }

@@ -14,7 +14,7 @@ namespace WasteOnBoard.DORBENO.Instruction
 	/// back so the view always has something to load.
 	/// </summary>
 	[Register("ImageSlideShowCell")]
-	public class ImageSlideShowCell : UITableViewCell, IUpdatableView
+	public partial class ImageSlideShowCell : UITableViewCell, IUpdatableView
 	{
 		#region Fields
 
@@ -85,7 +85,7 @@ namespace WasteOnBoard.DORBENO.Instruction
 			set {  _pictures = value; UpdateView(); }
 		}
 
-		private bool Enabled
+		public bool Enabled
 		{
 			set { _enabled = value; }
 		}

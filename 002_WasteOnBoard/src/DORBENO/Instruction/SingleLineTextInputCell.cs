@@ -53,6 +53,26 @@ namespace WasteOnBoard.DORBENO.Instruction
 			}
 		}
 
+        /// <summary>Raised when the cell is selected (tapped).</summary>
+        public event EventHandler Tap;
+
+        public override bool Selected
+        {
+            get { return base.Selected; }
+            set
+            {
+                base.Selected = value;
+                if (value)
+                    Tap?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>Puts the cursor in the text field.</summary>
+        public void SelectedCell()
+        {
+            txtTitle.BecomeFirstResponder();
+        }
+
         #region IUpdatableView
         public void UpdateView()
         {

@@ -10,6 +10,9 @@ using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib;
 using WasteOnBoard.DORBENO.Instruction;
 using WasteOnBoard.UIViewControllers;
+using WasteOnBoard.Helper;
+using WasteOnBoard.Util;
+using JobInstruction = Dalvaria.WasteOnBoard.Model.Instruction.Instruction;
 
 namespace WasteOnBoard.DORBENO.JobDetail.Instruction
 {
@@ -66,16 +69,16 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
                 {
                     return ExitState.NewInstruction;
                 }
-                var job = Session.Job;
+                var job = Session.SelectedJob;
                 if (job == null || job.Instructions == null || !job.Instructions.Any()
-                    || job.Instructions[0].Id != Session.Model.MobileKeyIdInstruction)
+                    || job.Instructions[0].InstructionId != Session.MobileKeyIdInstruction)
                 {
                     return ExitState.Na;
                 }
                 // Compares against the stored title and text. With both fields empty this gives
                 // DeleteLastInstruction, otherwise ModifiedInstruction.
                 if (PositionInstruction >= 0
-                    && (_titleCell.GetTitle != job.Instructions[PositionInstruction].Title || _instructionCell.GetTitle != job.Instructions[PositionInstruction].Text))
+                    && (_titleCell.GetTitle != job.Instructions[PositionInstruction].Section || _instructionCell.GetTitle != job.Instructions[PositionInstruction].Description))
                 {
                     return _titleCell.GetTitle == string.Empty && _instructionCell.GetTitle == string.Empty ? ExitState.DeleteLastInstruction : ExitState.ModifiedInstruction;
                 }
@@ -134,15 +137,15 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
         private void ShowFullInstructionDetail()
         {
             _enabled = true;
-            _pictureCell.Enable = true;
+            _pictureCell.Enabled = true;
             _pictureCell.TapEnable = false;
             //rule out a new instruction
             if (PositionInstruction >= 0)
             {
                 var item = Job.Instructions[_positionImage];
-                foreach (var image in item.Images)
+                foreach (var image in item.Pictures.Values)
                 {
-                    _pictureCell.AddPicture(image.ImageFile, image.CreatedDate);
+                    _pictureCell.AddPicture(image.LocalFilename, image.Id);
                 }
                 _pictureCell.ShowPictures();
             }
@@ -153,7 +156,7 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
         {
             _titleCell.Enabled = false;
             _instructionCell.Enabled = false;
-            _pictureCell.Enable = false;
+            _pictureCell.Enabled = false;
             _pictureCell.ShowPictures();
             UpdateView();
         }
@@ -188,7 +191,7 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
         /// </summary>
         private void AddNewInstruction()
         {
-            var btApi = Session.BtApi;
+            var btApi = Session;
             var instructionParam = new InstructionParam
             {
                 Title = _titleCell.GetTitle,
@@ -197,20 +200,20 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
             };
             if (PositionInstruction == -1)
             {
-                Session.Model.BackEndActionStarted(ActionNewInstruction);
+                BTProgressHUD.Show(ActionNewInstruction, UiConstants.BtProgressHudOptions);
                 btApi.InstructionAsync(instructionParam, j =>
                 {
-                    Session.Model.BackEndActionFinished(ActionNewInstruction);
+                    BTProgressHUD.Dismiss();
                     if (j != null)
                     {
                         // Only a non-null result updates the local list and the parent view. A
                         // null result only shows a toast.
                         Job.Instructions.Add(new JobInstruction()
                         {
-                            Title = _titleCell.GetTitle,
-                            Text = _instructionCell.GetTitle,
-                            Images = _pictureCell.GetPictures(),
-                            Id = j.InstructionId
+                            Section = _titleCell.GetTitle,
+                            Description = _instructionCell.GetTitle,
+                            Pictures = JobInstruction.ByFileName(_pictureCell.GetPictures()),
+                            InstructionId = j.InstructionId
                         });
                         UpdateParentView();
                         BTProgressHUD.ShowToast("Instruction created", UiConstants.BtProgressHudOptions);
@@ -223,23 +226,23 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
             }
             else
             {
-                Session.Model.BackEndActionStarted(ActionNewInstruction);
+                BTProgressHUD.Show(ActionNewInstruction, UiConstants.BtProgressHudOptions);
                 btApi.UpdateInstructionAsync(new UpdateInstructionParam
                 {
-                    Id = Job.Instructions[PositionInstruction].Id,
+                    Id = Job.Instructions[PositionInstruction].InstructionId,
                     Deleted = false,
                     InstructionParam = instructionParam
                 }, j =>
                 {
-                    Session.Model.BackEndActionFinished(ActionNewInstruction);
+                    BTProgressHUD.Dismiss();
                     if (j != null)
                     {
                         Job.Instructions[PositionInstruction] = new JobInstruction
                         {
-                            Title = _titleCell.GetTitle,
-                            Text = _instructionCell.GetTitle,
-                            Images = _pictureCell.GetPictures(),
-                            Id = Job.Instructions[PositionInstruction].Id
+                            Section = _titleCell.GetTitle,
+                            Description = _instructionCell.GetTitle,
+                            Pictures = JobInstruction.ByFileName(_pictureCell.GetPictures()),
+                            InstructionId = Job.Instructions[PositionInstruction].InstructionId
                         };
                         UpdateParentView();
                         BTProgressHUD.ShowToast("Instruction updated", UiConstants.BtProgressHudOptions);
@@ -260,7 +263,7 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
             //Update the cell description
             _titleCell.InputText = (PositionInstruction == -1)
                                        ? null
-                                       : Job.Instructions[PositionInstruction].Title;
+                                       : Job.Instructions[PositionInstruction].Section;
 
             _titleCell.Enabled = _enabled;
         }
@@ -271,7 +274,7 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
             //Update the cell text
             _instructionCell.InputText = PositionInstruction == -1
                                              ? null
-                                             : Job.Instructions[PositionInstruction].Text;
+                                             : Job.Instructions[PositionInstruction].Description;
 
             _instructionCell.Enabled = _enabled;
         }
@@ -294,7 +297,7 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
             _pictureCell.OnPictureLongPress += (s, e) =>
             {
                 var deleteActionSheet = new MRCAlertView("Delete Image", "Are you sure you would like to delete this image?", () =>
-                DeleteImageFromInstruction(e.ImageFile), actionSheet =>
+                DeleteImageFromInstruction(e.ImageFileName), actionSheet =>
                 {
                 });
                 deleteActionSheet.Show();
@@ -348,23 +351,22 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
                     case 0:
                         {
                             //Capture Image code goes in here. 
-                            NSString mediaType = new NSString("public.image");
+                            MyHelper.SharedPickerController.ImageSaved -= OnPictureSelected;
+                            MyHelper.SharedPickerController.ImageSaved += OnPictureSelected;
 
-                            Session.PictureBroker = new PictureBroker(OnPictureSelected);
-
-                            Session.TopViewController.PresentViewController(
-                                 Session.PictureBroker.GetTakePictureUi(mediaType), true, null);
+                            MyHelper.SharedPickerController.ShowInController(
+                                 NavHelper.PresentingJobVC, UIImagePickerControllerSourceType.Camera);
                             break;
                         }
                     case 1:
                         {
                             //Picking from library goes here
-                            NSString mediaType = new NSString("public.image");
-                            Session.PictureBroker = new PictureBroker(OnPictureSelected);
+                            MyHelper.SharedPickerController.ImageSaved -= OnPictureSelected;
+                            MyHelper.SharedPickerController.ImageSaved += OnPictureSelected;
 
 
-                            Session.TopViewController.PresentViewController(
-                                  Session.PictureBroker.MyBrokerGetPictureFromLibraryUi(mediaType), true, null);
+                            MyHelper.SharedPickerController.ShowInController(
+                                  NavHelper.PresentingJobVC, UIImagePickerControllerSourceType.PhotoLibrary);
                             break;
                         }
                     default:
@@ -374,7 +376,7 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
                         }
                 }
             };
-            popupQuery.ShowInView(Session.TopViewController.View);
+            popupQuery.ShowInView(NavHelper.PresentingJobVC.View);
         }
 
         /// <summary>
@@ -418,11 +420,11 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
         /// </summary>
         private void DeleteImageFromInstruction(string imageFile)
         {
-            var btApi = Session.BtApi;
+            var btApi = Session;
       
             btApi.UpdateInstructionAsync(new UpdateInstructionParam
             {
-                Id = Job.Instructions[PositionInstruction].Id,
+                Id = Job.Instructions[PositionInstruction].InstructionId,
                 Deleted = false,
                 InstructionParam = new InstructionParam
                 {
@@ -432,8 +434,8 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
             {
                 if (j != null)
                 {
-                    _pictureCell.RemovePicture(imageFile);
-                    Job.Instructions[PositionInstruction].Images = _pictureCell.GetPictures();
+                    _pictureCell.DeleteImage(imageFile);
+                    Job.Instructions[PositionInstruction].Pictures = JobInstruction.ByFileName(_pictureCell.GetPictures());
                     UpdateParentView();
                     BTProgressHUD.ShowToast("Image Deleted", UiConstants.BtProgressHudOptions);
                 }
@@ -492,17 +494,17 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
         /// </summary>
         private void DeleteInstruction()
         {
-            var btApi = Session.BtApi;
+            var btApi = Session;
             Logger.Debug("Postion of Instruction", PositionInstruction.ToString());
 
-            Session.Model.BackEndActionStarted(ActionNewInstruction);
+            BTProgressHUD.Show(ActionNewInstruction, UiConstants.BtProgressHudOptions);
             btApi.UpdateInstructionAsync(new UpdateInstructionParam
             {
-                Id = Job.Instructions[PositionInstruction].Id,
+                Id = Job.Instructions[PositionInstruction].InstructionId,
                 Deleted = true,
             }, j =>
             {
-                Session.Model.BackEndActionFinished(ActionNewInstruction);
+                BTProgressHUD.Dismiss();
                 if (j != null)
                 {
                     Job.Instructions.RemoveAt(PositionInstruction);
@@ -523,16 +525,16 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
         /// Taken photos are scaled to 1024 by 768, and the transient prefix is stripped from the
         /// saved name.
         /// </summary>
-        private void OnPictureSelected(NSDictionary pictureDict)
+        private void OnPictureSelected(object sender, EventArgs e)
         {
             var picName = string.Empty;
-            var image = pictureDict.ValueForKeyPath(new NSString(PictureBroker.PictureDataKeyPath)) as NSData;
-            if (Session.PictureBroker.PhotoType == PickOrTakePhotoType.TakenPhoto)
+            var image = NSData.FromFile(MyHelper.SharedPickerController.ImagePath);
+            if (MyHelper.SharedPickerController.SourceType == UIImagePickerControllerSourceType.Camera)
             {
-                var transientImage = UIImage.LoadFromData(image).ScaleImage(new SizeF(1024, 768));
+                var transientImage = UIImage.LoadFromData(image).Scale(new CoreGraphics.CGSize(1024, 768));
                 picName =
-                  Session.PictureBroker.MyBrokerGetTransientSavedPictureUri(transientImage);
-                _pictureCell.AddPicture(picName.Replace(PictureBroker.TransientPathPrefix, ""));
+                  MyHelper.SharedPickerController.SaveToDocuments(transientImage);
+                _pictureCell.AddImage(picName);
             }
         }
 
