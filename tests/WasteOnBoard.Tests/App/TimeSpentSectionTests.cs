@@ -1,12 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
-using Dalvaria.WasteOnBoard.Model.EBA;
-using Dalvaria.WasteOnBoard.Model.WasteDisposal;
 using UIKit;
 using WasteOnBoard.JobDetail;
 using WasteOnBoard.Tests.Model;
@@ -16,29 +12,12 @@ namespace WasteOnBoard.Tests.App
 {
 	public class TimeSpentSectionTests
 	{
-		class Extra : IJobExtra
-		{
-			public int JobSiteSequence { get; set; }
-			public int JobUniqueId { get; set; }
-			public int JobSiteUniqueId { get; set; }
-			public int? AddresId { get; set; }
-			public List<TipSite> TipSites { get; } = new List<TipSite>();
-			public List<Container> Containers { get; } = new List<Container>();
-			public EbaInfo EbaDocument { get; set; }
-			public LocationType InternalDisposal { get; set; }
-			public int? NumberOrOrders { get; set; }
-			public DateTime ActualStartTime { get; set; }
-			public DateTime ActualEndTime { get; set; }
-			public TimeSpan ActualSpentTime { get; set; }
-			public void SetCollection(IObservableCollection collection) { }
-		}
-
 		[Fact]
 		public void TheSectionShowsTheJobsSpentTimeAndDonePutsThePickedTimeInIt()
 		{
 			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
 			var session = new Session(FakeSessionDal.Create());
-			var job = new Job { RouteId = 1, Extra = new Extra { ActualStartTime = new DateTime(2026, 3, 2, 7, 15, 0), ActualEndTime = new DateTime(2026, 3, 2, 9, 30, 0), ActualSpentTime = TimeSpan.FromMinutes(135) } };
+			var job = new Job { RouteId = 1, Extra = new JobExtra { ActualStartTime = new DateTime(2026, 3, 2, 7, 15, 0), ActualEndTime = new DateTime(2026, 3, 2, 9, 30, 0), ActualSpentTime = TimeSpan.FromMinutes(135) } };
 			session.Jobs.Add(job);
 			Assert.True(job.TimeSpentByTimestamps);
 
