@@ -39,6 +39,10 @@ namespace WasteOnBoard.Map
         /// jobs have loaded.
         /// </summary>
         private bool _defaultSet;
+        /// <summary>
+        /// Set when a new order screen builds its map: the next map that appears fits all jobs again.
+        /// </summary>
+        public static bool FirstTime;
 
         private WasteOnBoard.Map.Residential.JobListOverlay _resJobListOverlay;
         private GpsTrailOverlay _gpsTrail;
@@ -566,9 +570,10 @@ namespace WasteOnBoard.Map
         {
             // Requires that the session's jobs have loaded. _defaultSet makes the fit run at most
             // once.
-            if (_session.Jobs.Count > 0 && _defaultSet == false)
+            if (_session.Jobs.Count > 0 && (_defaultSet == false || FirstTime))
             {
                 _defaultSet = true;
+                FirstTime = false;
 				ShowAllJobs();
             }
         }

@@ -4,7 +4,6 @@ using Dalvaria.WasteOnBoard.UILib.CKSidebar;
 using Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge;
 using WasteOnBoard.JobList;
 using Dalvaria.WasteOnBoard.UILib.ExtensionMethods;
-using WasteOnBoard.Job;
 
 namespace WasteOnBoard.DORBENO.CKControllers
 {
@@ -27,6 +26,8 @@ namespace WasteOnBoard.DORBENO.CKControllers
         {
             var map = new Map.MapViewController();
             _master = new JobListViewController();
+            _detail = panel;
+            ViewControllers = new UIViewController[] { new UINavigationController(_master), map };
             Map.MapViewController.FirstTime = true;
         }
 
@@ -65,7 +66,7 @@ namespace WasteOnBoard.DORBENO.CKControllers
             var vc = ViewControllers;
             var nvc = vc[0] as UINavigationController;
             var jlvc = nvc.ViewControllers[0] as JobListViewController;
-            jlvc.RefreshList();
+            jlvc.ForceReload();
         }
 
     }
