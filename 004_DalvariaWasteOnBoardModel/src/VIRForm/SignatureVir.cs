@@ -17,16 +17,13 @@ namespace Dalvaria.WasteOnBoard.Model.VIRForm
 		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
 		private string _driverName;
 
-		/// <summary>
-		/// Write-only; the stored signature is not readable through this class.
-		/// </summary>
-		public Signature Signature { set { _signature = value;} }
+		public Signature Signature { get { return _signature; } set { _signature = value;} }
 
 		public override string Answer { get; }
 
 		public override BaseKind Kind { get; }
 
-		public string DriverName { set { _driverName = value; } }
+		public string DriverName { get { return _driverName; } set { _driverName = value; } }
 
 		public override string Question { get; }
 

@@ -1,7 +1,9 @@
 using System;
 using System.CodeDom.Compiler;
+using System.Linq;
 using Foundation;
 using UIKit;
+using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.VIRForm;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
 using WasteOnBoard.Helper;
@@ -33,6 +35,19 @@ namespace WasteOnBoard.DORBENO.VIR
 
         SignatureVir _signatureVir;
 
+        static Session CurrentSession
+        {
+            get { return AppDelegateCommon.SharedInstance.Session; }
+        }
+
+        /// <summary>
+        /// The signature item of the session's vehicle inspection report, if it has one.
+        /// </summary>
+        static SignatureVir SessionSignatureVir
+        {
+            get { return CurrentSession.VirReport == null ? null : CurrentSession.VirReport.OfType<SignatureVir>().FirstOrDefault(); }
+        }
+
         public UIView CardView
         {
             get { return this; }
@@ -41,35 +56,35 @@ namespace WasteOnBoard.DORBENO.VIR
 
         public void UpdateView()
         {
-            _signatureVir = CurrentSession.Job.SignatureVir;
+            _signatureVir = SessionSignatureVir;
 
 
-            if (_signatureVir != null && _signatureVir.Signatures.Count>0)
+            if (_signatureVir != null && _signatureVir.Signature != null)
             {
-                signature.SignedPoints = _signatureVir.Signatures[0].SignedPoints;
-                signature.Lines = _signatureVir.Bitmaps[0].Lines;                
-                lblPrintName.Text = _signatureVir.Signatures[0].PrintName;
+                signature.ClearLines();
+                signature.GetLinesData(_signatureVir.Signature.Lines);                
+                lblPrintName.Text = _signatureVir.DriverName;
                 btnSign.TouchUpInside += OpenSignature;
             }
         }
 
         private void OpenSignature(object sender, EventArgs e)
         {
-            signature.SignedPoints = _signatureVir.Signatures[0].SignedPoints;
-            signature.Lines = _signatureVir.Bitmaps[0].Lines;
+            signature.ClearLines();
+            signature.GetLinesData(_signatureVir.Signature.Lines);
 
-            var controller = new SignatureViewController(_signatureVir.Signatures[0]);
-            controller.SaveEvent += (s1,e1) =>
+            var controller = new SignatureViewController { PrintName = _signatureVir.DriverName };
+            controller.Saved += (s1,e1) =>
                 {
-                    _signatureVir = CurrentSession.Job.SignatureVir;
+                    _signatureVir = SessionSignatureVir;
 
-                    signature.SignedPoints = _signatureVir.Signatures[0].SignedPoints;
-                    signature.Lines = _signatureVir.Bitmaps[0].Lines;                
-                    lblPrintName.Text = _signatureVir.Signatures[0].PrintName;                
-                    CurrentSession.SendAsync(_signatureVir);
+                    signature.ClearLines();
+                    signature.GetLinesData(_signatureVir.Signature.Lines);                
+                    lblPrintName.Text = _signatureVir.DriverName;                
+                    CurrentSession.ReportVIR(CurrentSession.VirReport.ToList(), DateTime.Now, DateTime.Now, CurrentSession.VirReport.OdoMeter ?? 0);
                 };
 
-            NavHelper.PresentingVC.PresentViewController(controller, true, null);
+            AppDelegateCommon.SharedInstance.ShowAlert(controller);
 
 
         }
