@@ -177,6 +177,18 @@ namespace WasteOnBoard.UIViewControllers
 		{
 		}
 
+		UIEdgeInsets _cardMargins;
+
+		/// <summary>
+		/// Space around the cards; kept for the card view made on load.
+		/// </summary>
+		protected void SetCardMargins(nfloat top, nfloat left, nfloat bottom, nfloat right)
+		{
+			_cardMargins = new UIEdgeInsets(top, left, bottom, right);
+			if (_cardsView != null)
+				_cardsView.Insets = _cardMargins;
+		}
+
 		/// <summary>
 		/// Cards are added on the main thread because the card view is UIKit.
 		/// </summary>
@@ -204,6 +216,7 @@ namespace WasteOnBoard.UIViewControllers
 			{
 				BackgroundColor = Background,
 				ItemSpace = ItemSpace,
+				Insets = _cardMargins,
 			};
 
             // No visible space between Header and first element.

@@ -44,10 +44,10 @@ namespace WasteOnBoard.DORBENO.VIR
       // Called both before and after base.ViewDidLoad, so the inset and frame are set both before
       // the cards are built and after the base layout has run.
       PositionObjects(true);
-      CType = MyCardViewController.ControllerType.VIR;
+      ViewName = "VIR";
       // Margins are set before the form loads, so the cards added by LoadVIRForm are placed with
       // them.
-      CardsController.SetCardMargins(10, 10, 10, 10);
+      SetCardMargins(10, 10, 10, 10);
       LoadVIRForm();
       base.ViewDidLoad();
       PositionObjects(true);
@@ -91,7 +91,7 @@ namespace WasteOnBoard.DORBENO.VIR
           break;
         case IPhoneInfoHelper.iPhone_Type.iPhone5:
           this.myScrollView.SetValueForKeyPath(new NSNumber(15), new NSString("contentInset.top"));
-          this.myScrollView.Frame = new RectangleF(0, 0, (float)View.Bounds.Width, (float)View.Bounds.Height - 60);
+          this.myScrollView.Frame = new CGRect(0, 0, (float)View.Bounds.Width, (float)View.Bounds.Height - 60);
           break;
         case IPhoneInfoHelper.iPhone_Type.iPhone6:
           this.myScrollView.SetValueForKeyPath(new NSNumber(15), new NSString("contentInset.top"));
