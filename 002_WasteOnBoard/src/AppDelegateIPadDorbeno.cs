@@ -1,45 +1,26 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dalvaria.WasteOnBoard.DataModels;
 using System.Threading.Tasks;
 using System.Drawing;
 using CoreGraphics;
 using Foundation;
-using MonoTouch.GoogleAnalytics;
 using UIKit;
 using WasteOnBoard.Helper;
-using Dalvaria.WasteOnBoard.Common;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib;
 using Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge;
-using Dalvaria.WasteOnBoard.UILib.CKSidebar.DORBENO;
 using Dalvaria.WasteOnBoard.UILib.SideTab;
 using Dalvaria.WasteOnBoard.Util;
-using WasteOnBoard.Activity;
-using WasteOnBoard.Customer;
 using WasteOnBoard.DORBENO.CKControllers;
 using WasteOnBoard.DORBENO.Login;
-using WasteOnBoard.DORBENO.Views;
 using WasteOnBoard.GpsTrack;
 using WasteOnBoard.Helper;
-using WasteOnBoard.Job;
 using WasteOnBoard.JobDetail;
-using WasteOnBoard.JobFeedback;
 using WasteOnBoard.JobList;
-using WasteOnBoard.Location;
-using WasteOnBoard.Locations;
 using WasteOnBoard.Map;
-using WasteOnBoard.MapItem;
-using WasteOnBoard.Notifications;
-using WasteOnBoard.Progress;
-using WasteOnBoard.Session;
-using WasteOnBoard.TipFuel;
 using WasteOnBoard.UIViewControllers;
 using WasteOnBoard.Util;
-using WasteOnBoard.Vehicle;
-using WasteOnBoard.Message;
-using WasteOnBoard.WasteDisposal;
 using WasteOnBoard.WasteDisposalDetail;
 
 namespace WasteOnBoard
@@ -53,6 +34,7 @@ namespace WasteOnBoard
 	{
 		const int VisibleMenuSize = 7;
         private const string Logsource = "appdelegate dorbeno";
+        private const string NoMessage = null;
         private LoginViewController _gmtloginViewController;
         private CKBagdeSideBarController _mainController;
         private OverLayView _overlay;
@@ -116,7 +98,7 @@ namespace WasteOnBoard
             {
                 foreach (var rootViewController in _mainController.ChildViewControllers.OfType<UINavigationController>())
                 {
-                    var controller = rootViewController.RootViewController as ICKBadgeSidebarItem;
+                    var controller = rootViewController.ViewControllers.FirstOrDefault() as ICKBadgeSidebarItem;
                     if (controller == null)
                         continue;
                     if (controller.Name != tab)
@@ -138,7 +120,7 @@ namespace WasteOnBoard
             // CKOrderController, nothing is reloaded or reselected.
             foreach (var controller in _mainController.ChildViewControllers.OfType<UINavigationController>())
             {
-                var badgeSidebarItem = controller.RootViewController as ICKBadgeSidebarItem;
+                var badgeSidebarItem = controller.ViewControllers.FirstOrDefault() as ICKBadgeSidebarItem;
                 if (badgeSidebarItem == null)
                     continue;
                 if (!badgeSidebarItem.IsSelected)
@@ -151,18 +133,18 @@ namespace WasteOnBoard
             }
 
             // Reloads the sidebar children before looking up the target item by name.
-            _mainController.Load();
+            _mainController.Refresh();
 
             foreach (var controller in _mainController.ChildViewControllers.OfType<UINavigationController>())
             {
-                var badgeSidebarItem = controller.RootViewController as ICKBadgeSidebarItem;
+                var badgeSidebarItem = controller.ViewControllers.FirstOrDefault() as ICKBadgeSidebarItem;
                 if (badgeSidebarItem == null)
                     continue;
                 // Compares against the whole deeplink string, so a multi-segment link only matches
                 // here if an item's Name equals the full string.
                 if (badgeSidebarItem.Name == deeplink)
                 {
-                    await _mainController.Select(controller);
+                    _mainController.SelectedIndex = Array.IndexOf(_mainController.ViewControllers, controller);
                     // A single-segment link only selects the screen.
                     if (deeplinks.Count < 2) { return; }
                     // Drops the segment that chose the screen; the rest, joined again with ';',
@@ -200,7 +182,7 @@ namespace WasteOnBoard
             _detailPanel.LayoutPreview += (sender, args) => args.Size = new SizeF(DetailPanelView.Width, (float)Window.Bounds.Height - 55);
             _detailPanel.LayoutFull += (sender, args) => args.Size = new SizeF(768, (float)Window.Bounds.Height - 55); 
             _detailPanel.DisplayState = DetailPanelView.State.Preview;
-            Window.AddSubview(_detailPanel);
+            Window.AddSubview(_detailPanel.View);
         }
 
         /// <summary>
@@ -269,16 +251,25 @@ namespace WasteOnBoard
         /// </summary>
         void ShowVirBtnClick(object a, EventArgs c)
         {
-            var feedbackForm = new CKSidebarFeedbackViewController2();
+            var feedbackForm = new DORBENO.Feedback.AppFeedbackViewController(Session);
 
             var navcontroller = new UINavigationController(feedbackForm);
             navcontroller.NavigationBar.BarStyle = UIBarStyle.Black;
-            CKSidebarPopover.Present(navcontroller, CGRect.Empty, _mainController.View, UIPopoverArrowDirection.Left, true);
+            new UIPopoverController(navcontroller).PresentFromRect(CGRect.Empty, _mainController.View, UIPopoverArrowDirection.Left, true);
         }
 
         void OpenHealthCheckBtnClick(object a, EventArgs c)
         {
             OpenHealthCheck();
+        }
+
+        /// <summary>
+        /// The vehicle health check is the visible inspection, started from the last odometer reading.
+        /// </summary>
+        void OpenHealthCheck()
+        {
+            var odometer = Session.VirReport == null ? 0 : Session.VirReport.OdoMeter ?? 0;
+            ShowBlockingPopup(new DORBENO.Home.VisibleInspectionController(Session, odometer));
         }
 
         void ShowChatClick(object a, EventArgs c)
@@ -291,12 +282,23 @@ namespace WasteOnBoard
         /// </summary>
         void OverlayForward(object sender, EventArgs args)
         {
-            RouteAndProceedToNextScreen(session);
+            RouteAndProceedToNextScreen(Session);
+        }
+
+        /// <summary>
+        /// Without a session the driver logs in again; with one the sidebar screens are shown.
+        /// </summary>
+        void RouteAndProceedToNextScreen(Session current)
+        {
+            if (current == null)
+                ShowLoginScreen(NoMessage);
+            else
+                Window.RootViewController = _mainController;
         }
 
         private void ShowBintuff()
         {
-            PresentViewController(new BintuffReaderViewController(), true, null);
+            PresentViewController(new BinSerialTracking.BinListViewController(), true, null);
         }
 
         private void ShowWasteEdgeLoginView()

@@ -38,6 +38,42 @@ namespace WasteOnBoard
             get;
         }
 
+        /// <summary>
+        /// Width of the panel in preview, beside the sidebar; full display asks its size through LayoutFull.
+        /// </summary>
+        public const float Width = 320;
+
+        public enum State {
+            Preview, Full
+        }
+
+        public class LayoutEventArgs : EventArgs {
+            public System.Drawing.SizeF Size { get; set; }
+        }
+
+        /// <summary>
+        /// Asked for the panel's size when it goes to the matching display state.
+        /// </summary>
+        public event EventHandler<LayoutEventArgs> LayoutPreview;
+        public event EventHandler<LayoutEventArgs> LayoutFull;
+
+        State _displayState;
+
+        /// <summary>
+        /// Setting it sizes the panel's view from the handler of the matching layout event.
+        /// </summary>
+        public State DisplayState {
+            get { return _displayState; }
+            set {
+                _displayState = value;
+                var args = new LayoutEventArgs { Size = new System.Drawing.SizeF(Width, (float)View.Frame.Height) };
+                var handler = value == State.Preview ? LayoutPreview : LayoutFull;
+                if (handler != null)
+                    handler(this, args);
+                View.Frame = new CoreGraphics.CGRect(View.Frame.X, View.Frame.Y, args.Size.Width, args.Size.Height);
+            }
+        }
+
         // The main constructor is used when creating the controller from code
         public DetailPanelView (IntPtr handle) : base (handle)
         {

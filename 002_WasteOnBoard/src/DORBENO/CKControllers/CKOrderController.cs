@@ -58,6 +58,25 @@ namespace WasteOnBoard.DORBENO.CKControllers
         #endregion
 
         /// <summary>
+        /// "order" shows the job list at its root, "map" has the map (the detail) fit all jobs again; other segments are not handled.
+        /// </summary>
+        public bool ProcessDeeplink(string deeplink)
+        {
+            var nvc = ViewControllers[0] as UINavigationController;
+            switch (deeplink)
+            {
+                case DeeplinkOrder:
+                    nvc.PopToRootViewController(false);
+                    return true;
+                case DeeplinkMap:
+                    Map.MapViewController.FirstTime = true;
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        /// <summary>
         /// Expects the first child to be a navigation controller rooted in a JobListViewController;
         /// any other layout throws a null reference here.
         /// </summary>
