@@ -41,7 +41,7 @@ namespace UIKit
 		/// </summary>
 		public NSUrlRequest Request { get; private set; }
 
-		public void LoadRequest(NSUrlRequest request) => Request = request;
+		public void LoadRequest(NSUrlRequest request) { if (Request != null) history.Push(Request); Request = request; }
 	}
 
 	public partial class UIDatePicker

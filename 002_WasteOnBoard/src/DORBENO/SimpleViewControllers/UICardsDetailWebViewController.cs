@@ -8,6 +8,7 @@ using WasteOnBoard.DORBENO.Break;
 using WasteOnBoard.DORBENO.Home.Cards;
 using WasteOnBoard.UIViewControllers;
 using Dalvaria.WasteOnBoard.UILib;
+using WasteOnBoard.RouteDetail;
 
 namespace WasteOnBoard.DORBENO.SimpleViewControllers
 {
@@ -57,6 +58,15 @@ namespace WasteOnBoard.DORBENO.SimpleViewControllers
 		#endregion
 
 		#region Properties
+
+		/// <summary>
+		/// Shown as the navigation item's title view.
+		/// </summary>
+		private TitleBar TitleBar
+		{
+			get { return NavigationItem.TitleView as TitleBar; }
+			set { NavigationItem.TitleView = value; }
+		}
 
 		public string WebTitle
 		{
@@ -111,12 +121,12 @@ namespace WasteOnBoard.DORBENO.SimpleViewControllers
 
 			//addition of some cards...
 			var headItem = new HeadwayHeadItem(_showBackButton, false);
-			AddCard("", headItem);
+			AddCard("", headItem, false);
 			if (_showProgressBar)
 			{
 				var progressCard = new ProgressCell();
 				progressCard.SetProgress(2);
-				AddCard("", progressCard);
+				AddCard("", progressCard, false);
 			}
 		}
 
@@ -124,9 +134,9 @@ namespace WasteOnBoard.DORBENO.SimpleViewControllers
 		{
 			base.ViewDidAppear(animated);
 
-			if (WebView is UIWebViewController && ((UIWebViewController)WebView).AllowBack && CardManager != null)
+			if (WebView is UIWebViewController && ((UIWebViewController)WebView).AllowBack && IsViewLoaded)
 			{
-				var headerCard = CardManager.GetFirstCard(typeof(HeadwayHeadItem)) as HeadwayHeadItem;
+				var headerCard = GetFirstCard(typeof(HeadwayHeadItem)) as HeadwayHeadItem;
 
 				if (headerCard != null)
 				{
@@ -156,12 +166,19 @@ namespace WasteOnBoard.DORBENO.SimpleViewControllers
 				}
 			}
 		}
+		/// <summary>
+		/// A screen opened from a link of the page goes onto this screen's navigation stack.
+		/// </summary>
+		private void ChangeScreen(UIViewController controller)
+		{
+			NavigationController.PushViewController(controller, true);
+		}
 		#endregion
 
 		#region other methods
 		private void UpdateView()
 		{
-			UpdateCardData(new List<UIView> { WebView.View });
+			UpdateCards(new List<UIView> { WebView.View });
 		}
 
 		#endregion
