@@ -31,6 +31,16 @@ namespace WasteOnBoard
 
         public static NavigationAppName NavigationApp { get; private set; }
 
+        private const string NavigationStateKey = "navigation_state";
+
+        /// <summary>
+        /// Keeps the screen to come back to, as "controller type|argument", in the settings.
+        /// </summary>
+        public static void Save(string state)
+        {
+            NSUserDefaults.StandardUserDefaults.SetString(state, NavigationStateKey);
+        }
+
         /// <summary>
         /// Reads the chosen navigation app from the settings again; None when none is chosen.
         /// </summary>

@@ -16,6 +16,13 @@ namespace WasteOnBoard.WasteDisposalDetail
 
 		public WasteDisposalInformation Information { get; private set; }
 
+		/// <summary>
+		/// Shows the session's latest waste disposal.
+		/// </summary>
+		public Dalvaria.WasteOnBoard.Model.Session Session {
+			set { Load (value.WasteDisposalModel.Last); }
+		}
+
 		public void Load (WasteDisposalInformation information)
 		{
 			Information = information;

@@ -12,6 +12,8 @@ namespace Dalvaria.WasteOnBoard.Model.Activity
 		Refuel,
 		RefuelVehicle,
 		ColdEngineRefuelTruck,
-		Break
+		Break,
+		Driving,
+		End
 	}
 }

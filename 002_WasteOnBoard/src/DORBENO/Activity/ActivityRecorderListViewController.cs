@@ -31,8 +31,9 @@ namespace WasteOnBoard.DORBENO.Activity
 
 		public Action<BaseActivity> ActivitySelected { get; set; }
 
-		Session Session {
+		public Session Session {
 			get { return m_session ?? AppDelegateCommon.SharedInstance?.Session; }
+			set { m_session = value; }
 		}
 
 		/// <summary>

@@ -4,6 +4,9 @@ using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Activity;
 using Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge;
 using WasteOnBoard.DORBENO.Activity;
+using WasteOnBoard.DORBENO.Home;
+using WasteOnBoard.GpsTrack;
+using WasteOnBoard.WasteDisposalDetail;
 using Dalvaria.WasteOnBoard.UILib.CKSidebar;
 using System.Linq.Expressions;
 using System.Diagnostics.CodeAnalysis;
@@ -136,8 +139,8 @@ namespace WasteOnBoard.DORBENO.CKControllers
 
         public CKFeedbackController(Session session)
         {
-            Master = new TrackEntryMasterViewController(session);
-            Detail = new TrackEntryDetailViewController(session);
+            Master = new TrackListViewController(session);
+            Detail = new TrackListViewController2 { CurrentGpsTrack = ((TrackListViewController)Master).CurrentGpsTrack };
 
             ViewControllers = Master.Arr(Detail);
         }
@@ -150,8 +153,8 @@ namespace WasteOnBoard.DORBENO.CKControllers
         {
             set
             {
-                ((TrackEntryDetailViewController)Detail).Session = value;
-                ((TrackEntryMasterViewController)Master).Session = value;
+                ((TrackListViewController2)Detail).CurrentGpsTrack = ((TrackListViewController)Master).CurrentGpsTrack;
+                ((TrackListViewController)Master).Session = value;
             }
         }
 
@@ -193,16 +196,16 @@ namespace WasteOnBoard.DORBENO.CKControllers
 
         public CKWasteDisposal(Session session)
         {                                                     
-            if (session.WayBillRoute == null)
+            if (session.CurrentRoute == null)
             {
-                this.Master = new CurrentDisposalViewController(session);   
+                this.Master = new TipFuelRecordListViewController { Session = session };   
                 Detail = new UIViewController();
             }
             else
             {
-                Detail = new ChangeWeightDetailViewController(session);
+                Detail = new WasteDisposalDetailViewController { Session = session };
                
-                Master = new CurrentDisposalViewController(session);      
+                Master = new TipFuelRecordListViewController { Session = session };      
             }
 
             ViewControllers = Master.Arr(Detail);
@@ -218,14 +221,14 @@ namespace WasteOnBoard.DORBENO.CKControllers
         {
             set
             {
-                if (ViewControllers[1] is ChangeWeightDetailViewController)
+                if (ViewControllers[1] is WasteDisposalDetailViewController)
                 {
-                    ((ChangeWeightDetailViewController)Detail).Session = value;
+                    ((WasteDisposalDetailViewController)Detail).Session = value;
                 }                                
 
-                if ((ViewControllers[0] is CurrentDisposalViewController) && (ViewControllers[1] is ChangeWeightDetailViewController))
+                if ((ViewControllers[0] is TipFuelRecordListViewController) && (ViewControllers[1] is WasteDisposalDetailViewController))
                 {
-                    var masterController = (CurrentDisposalViewController)(ViewControllers[0]);
+                    var masterController = (TipFuelRecordListViewController)(ViewControllers[0]);
                     masterController.Session = value;
                 }
             }
@@ -252,7 +255,7 @@ namespace WasteOnBoard.DORBENO.CKControllers
         /// </summary>
         public override void ShowViewController(UIViewController vc, Foundation.NSObject sender)
         {
-            if (vc is CurrentDisposalViewController)
+            if (vc is TipFuelRecordListViewController)
                 ChangeWeightDetail(vc);
         }
     }
@@ -279,7 +282,7 @@ namespace WasteOnBoard.DORBENO.CKControllers
 
         public CKHomeController(Session session)
         {
-            var h = new TrackHomeViewController(session, ShowHomeDetail);
+            var h = new DORBENOHomeViewController(session) { BackPress = ShowHomeDetail };
 
             var DetailController = new UIViewController();
             Detail = DetailController;
@@ -291,9 +294,9 @@ namespace WasteOnBoard.DORBENO.CKControllers
         {
             set
             {
-                if (ViewControllers[0] is TrackHomeViewController)
+                if (ViewControllers[0] is DORBENOHomeViewController)
                 {
-                    ((TrackHomeViewController)ViewControllers[0]).Session = value;
+                    ((DORBENOHomeViewController)ViewControllers[0]).Session = value;
                 }
             }
         }
@@ -304,7 +307,7 @@ namespace WasteOnBoard.DORBENO.CKControllers
         /// </summary>
         static void ShowHomeDetail()
         {
-            NavigationManager.Save(typeof(TrackHomeViewController).FullName + "|");            
+            NavigationManager.Save(typeof(DORBENOHomeViewController).FullName + "|");            
         }
 
         void ChangeDetail(UIViewController controller)
@@ -337,7 +340,7 @@ namespace WasteOnBoard.DORBENO.CKControllers
         /// </summary>
         public override void ShowViewController(UIViewController vc, Foundation.NSObject sender)
         {
-            if (vc is TrackHomeViewController)
+            if (vc is DORBENOHomeViewController)
                 ChangeDetail(null);
         }
     }
