@@ -4,7 +4,6 @@ using Dalvaria.WasteOnBoard.UILib.CKSidebar;
 using Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge;
 using WasteOnBoard.JobList;
 using Dalvaria.WasteOnBoard.UILib.ExtensionMethods;
-using WasteOnBoard.Job;
 
 namespace WasteOnBoard.DORBENO.CKControllers
 {
@@ -27,6 +26,8 @@ namespace WasteOnBoard.DORBENO.CKControllers
         {
             var map = new Map.MapViewController();
             _master = new JobListViewController();
+            _detail = panel;
+            ViewControllers = new UIViewController[] { new UINavigationController(_master), map };
             Map.MapViewController.FirstTime = true;
         }
 
@@ -57,6 +58,25 @@ namespace WasteOnBoard.DORBENO.CKControllers
         #endregion
 
         /// <summary>
+        /// "order" shows the job list at its root, "map" has the map (the detail) fit all jobs again; other segments are not handled.
+        /// </summary>
+        public bool ProcessDeeplink(string deeplink)
+        {
+            var nvc = ViewControllers[0] as UINavigationController;
+            switch (deeplink)
+            {
+                case DeeplinkOrder:
+                    nvc.PopToRootViewController(false);
+                    return true;
+                case DeeplinkMap:
+                    Map.MapViewController.FirstTime = true;
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        /// <summary>
         /// Expects the first child to be a navigation controller rooted in a JobListViewController;
         /// any other layout throws a null reference here.
         /// </summary>
@@ -65,7 +85,7 @@ namespace WasteOnBoard.DORBENO.CKControllers
             var vc = ViewControllers;
             var nvc = vc[0] as UINavigationController;
             var jlvc = nvc.ViewControllers[0] as JobListViewController;
-            jlvc.RefreshList();
+            jlvc.ForceReload();
         }
 
     }
