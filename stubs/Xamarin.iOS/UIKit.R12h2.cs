@@ -21,11 +21,6 @@ namespace UIKit
 		public UIView TitleView { get; set; }
 	}
 
-	public partial class UILabel
-	{
-		public bool Enabled { get; set; } = true;
-	}
-
 	public partial class UIWebView
 	{
 		readonly Stack<NSUrlRequest> history = new Stack<NSUrlRequest>();
