@@ -38,6 +38,11 @@ namespace WasteOnBoard
 				public const string SlowerBarrels = "Slower barrels";
 				public const string StoredEnclosedBin = "Stored enclosed bin";
 			}
+
+			public static class VehicleUsageRecordLogOffController
+			{
+				public const string VehicleDetails = "Vehicle details";
+			}
 		}
 	}
 }

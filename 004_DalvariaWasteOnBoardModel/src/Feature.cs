@@ -247,6 +247,10 @@ namespace Dalvaria.WasteOnBoard.Model
 		UsePredefinedActivities,
 		UseQuickBatch,
 		UseQuickBatchForChat,
+		/// <summary>
+		/// The basic VIR tracks the whole run: the end odometer and a confirmed VIR are asked at log off.
+		/// </summary>
+		VirBasicFullTracker,
 		VirSignature,
 		VirtualEndTime,
 		/// <summary>

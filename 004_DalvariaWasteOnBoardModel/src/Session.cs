@@ -530,6 +530,7 @@ namespace Dalvaria.WasteOnBoard.Model
                 this.WasteDisposalModel.EndWasteDisposal(this.WasteDisposalModel.Last);
             }
             this.CommitVir(baseViRs.ToArray());
+            VirReport.OdoMeter = odometer;
         }
 
         private void HandleBinManagerhandleTrackingRecordRemoved(object sender, BinMovementEventArgs e)
@@ -2183,6 +2184,12 @@ namespace Dalvaria.WasteOnBoard.Model
         public bool VehicleHasEndOdoMeter()
         {
             return Configuration != null && Configuration.EnableManualOdometer;
+        }
+
+        /// <summary>The device's features hold the feature's switch.</summary>
+        public bool HasFeature(IFeature feature)
+        {
+            return Device.Features != null && Device.Features.Contains(feature.Kind);
         }
 
         /// <summary>The job a team member is assigned to; the team screen clears the co-drivers' ones.</summary>

@@ -192,6 +192,7 @@ namespace Dalvaria.WasteOnBoard.Model.Features
 
         public static readonly IFeature JobdetailOnScreenAlwaysOnTop = new SimpleFeature(Feature.JobdetailOnScreenAlwaysOnTop);
         public static readonly IFeature AllowDocumentsAfterClose = new SimpleFeature(Feature.AllowDocumentsAfterClose);
+        public static readonly IFeature VirBasicFullTracker = new SimpleFeature(Feature.VirBasicFullTracker);
         public static readonly IFeature VirSignature = new SimpleFeature(Feature.VirSignature);
         public static readonly IFeature OrderScreenLocation = new SimpleFeature(Feature.OrderScreenLocation);
         public static readonly IFeature AutoLocation = new SimpleFeature(Feature.AutoLocation);

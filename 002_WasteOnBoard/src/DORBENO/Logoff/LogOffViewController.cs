@@ -4,8 +4,10 @@ using Foundation;
 using ObjCRuntime;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.Features;
 using WasteOnBoard.UIViewControllers;
 using WasteOnBoard.DORBENO.CKControllers;
+using WasteOnBoard.DORBENO.VIR;
 
 namespace WasteOnBoard.DORBENO.Logoff
 {
@@ -16,14 +18,18 @@ namespace WasteOnBoard.DORBENO.Logoff
         private VIR.OdoMeter _odoMeterView;
         private VIR.ConfirmBasicVirCell _confirmVir;
         private VIR.VIRViewController _virViewController;
+		private readonly Session _session;
+		private readonly UIScrollView _mainScrollView = new UIScrollView(UIScreen.MainScreen.Bounds);
+		private readonly UIStackView _mainStackView = new UIStackView();
 
 		public LogOffViewController(Session session)
 		{
+			_session = session;
 			TabBarItem.Title = Resources.GetString(Resources.Ids.VehicleUsageRecordLogOffController.VehicleDetails);
 
             // The odometer card is built in its full-tracker form when the session has the full
             // tracker feature.
-            _odoMeterView = VIR.OdoMeter.CreateCardContraint(mainScrollView, this, session.HasFeature(Features.VirBasicFullTracker), "VirOdometer");
+            _odoMeterView = VIR.OdoMeter.CreateCardContraint(_mainScrollView, this, session.HasFeature(Features.VirBasicFullTracker), "VirOdometer");
 			_odoMeterView.ValueChanged += (sender, e) => 
 			{
 				// Keeps the entered reading; _odometer stays null until the user changes the
@@ -42,7 +48,7 @@ namespace WasteOnBoard.DORBENO.Logoff
 			    NSLayoutAttribute.NoAttribute, 1, 120)
 			    .Active = true;
 
-            _mainStackView.SetCustomSpacing(kmCloseWasteTruck, 16);
+            _mainStackView.SetCustomSpacing(16, kmCloseWasteTruck);
 
 
 			if (session.HasFeature(Features.VirBasicFullTracker))
@@ -63,26 +69,25 @@ namespace WasteOnBoard.DORBENO.Logoff
                     NSLayoutAttribute.NoAttribute, 1, 200)
 				.Active = true;
 
-                _mainStackView.SetCustomSpacing(_confirmVir, 32);
+                _mainStackView.SetCustomSpacing(32, _confirmVir);
             }
 
             // Odometer may have already been entered by the VIR module, pick this up here
-			if (session.CurrentVirBasicFullTracker != null && session.CurrentVirBasicFullTracker.Aborted != true)
+			if (session.VirReport != null && session.VirCompleted)
 			{
-                _odoMeterView.Odometer = session.CurrentVirBasicFullTracker.StopOdometer;
+                _odoMeterView.Odometer = session.VirReport.OdoMeter;
 			    _odoMeterView.UpdateUiControls();
 			}
 
-			// Without the full tracker, an uploader card leads to the auth screen instead.
+			// Without the full tracker, an uploader card leads to the vehicle inspection instead.
 			if (!session.HasFeature(Features.VirBasicFullTracker))
 			{
                 var uploader = new VIR.UIUploaderCardCell(session);
                 uploader.Upload += delegate
                 {
-                    // The storyboard must contain an "AuthController" scene of type
-                    // AuthController, or the cast gives null.
-                    var authController = UIStoryboard.FromName("LogOff", null).InstantiateViewController("AuthController") as AuthController;
-                    authController.User = session.Profile;
+                    // The inspection saved gives its odometer reading to the odometer card.
+                    var authController = _virViewController = new VIR.VIRViewController(session.VirReport, session, true);
+                    authController.OnSave = odo => { _odoMeterView.Odometer = odo; _odoMeterView.UpdateUiControls(); };
 
                     NavigationController.PushViewController(authController, false);
                 };
@@ -111,6 +116,17 @@ namespace WasteOnBoard.DORBENO.Logoff
             }
         }
 
+        /// <summary>
+        /// The cards are stacked in the scroll view; the right button logs off with the reading.
+        /// </summary>
+        public override void ViewDidLoad()
+        {
+            base.ViewDidLoad();
+            _mainScrollView.AddSubview(_mainStackView);
+            View.AddSubview(_mainScrollView);
+            NavigationItem.RightBarButtonItem = new UIBarButtonItem(TextConstants.GetText("Log off"), UIBarButtonItemStyle.Done, (sender, e) => StartLogOff(_odometer ?? 0));
+        }
+
         public override void ViewDidAppear(bool animated)
         {
             base.ViewDidAppear(animated);
@@ -127,7 +143,7 @@ namespace WasteOnBoard.DORBENO.Logoff
             // A missing reading counts as 0, so it passes only when the previous reading is also
             // 0.
             int currentOdo = _odoMeterView.Odometer ?? 0;
-            int previousOdo = DataAccess.Session.GetPreviousOdoMeter();
+            int previousOdo = _session.StartOdometer;
 
             if (_confirmVir != null)
                 _confirmVir.IsValid = currentOdo >= previousOdo;
@@ -144,23 +160,36 @@ namespace WasteOnBoard.DORBENO.Logoff
 		}
 
 		/// <summary>
-		/// async void, so a failure in Logoff is not seen by any caller.
+		/// async void, so a failure in Logoff is not seen by any caller. The run ends with the
+		/// reading before the session logs off.
 		/// </summary>
 		private async void StartLogOff(int odoMeter)
 		{
-			await DataAccess.Basic.Logoff(odoMeter);
+			_session.FinishRun(odoMeter);
+			await DORBENOMachine.LogoffAsync(_session.VirCompleted);
 
 			InvokeOnMainThread(()=> 
 			{
 				//tabbar and its childviewcontroller will be released.
 				//release observer hold for logoffcontroller
-				NSNotificationCenter.DefaultCenter.PostNotificationName(ControllerEvents.Events.DeleteCollect, Guid.NewGuid().ToString());
-				NSNotificationCenter.DefaultCenter.PostNotificationName(ControllerEvents.Events.DeleteLogOff, Guid.NewGuid().ToString());
+				NSNotificationCenter.DefaultCenter.PostNotificationName(ControllerEvents.Events.DeleteCollect, new NSString(Guid.NewGuid().ToString()));
+				NSNotificationCenter.DefaultCenter.PostNotificationName(ControllerEvents.Events.DeleteLogOff, new NSString(Guid.NewGuid().ToString()));
 				ReleaseDesignerOutlets();
 
 				// Set last, after the notifications have been posted.
-				DataAccess.EventResetter.Req = true;
+				ApplicationContext.Current.Settings.Logout(_session);
 			});
+		}
+
+		/// <summary>
+		/// The screens in progress are deleted: this one is dismissed and leaves the navigation.
+		/// </summary>
+		private void ReleaseLogOffController(NSNotification notification)
+		{
+			if (PresentedViewController != null)
+				DismissViewController(false, null);
+			if (NavigationController != null && NavigationController.TopViewController == this)
+				NavigationController.PopViewController(false);
 		}
 
 		#region IBouputlets

@@ -85,7 +85,7 @@ namespace WasteOnBoard.DORBENO.VIR
     private UIScrollView ImageContainer { get; set; }
 
     [Outlet]
-    private UITextField odoMeterText { get; set; }
+    protected UITextField odoMeterText { get; set; }
 
     [Outlet]
     private UISegmentedControl QuestionAnswer { get; set; }
