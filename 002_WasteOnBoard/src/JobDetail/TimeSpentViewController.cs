@@ -119,7 +119,7 @@ namespace WasteOnBoard.JobDetail
 				}
 			};
 			picker.SetTimeMode (true);
-			picker.SetDate (labStartTime.Text, "f");
+			picker.SetDate (labStartTime.Text, "g");
 			ShowPopOver (button, picker);
 		}
 
@@ -169,7 +169,7 @@ namespace WasteOnBoard.JobDetail
 				}
 			};
 			picker.SetTimeMode (true);
-			picker.SetDate (labEndTime.Text, "f");
+			picker.SetDate (labEndTime.Text, "g");
 			ShowPopOver (button, picker);
 		}
 
@@ -251,10 +251,10 @@ namespace WasteOnBoard.JobDetail
 			m_job = job;
 			HookUpEvents ();
 
-			// The labels use the local "f" format, which the edit handlers split at the first
-			// space.
-			labStartTime.Text = job.Extra.ActualStartTime.ToString ("f");
-			labEndTime.Text = job.Extra.ActualEndTime.ToString ("f");
+			// The labels use the local "g" format (short date, then time), which the edit handlers
+			// split at the first space.
+			labStartTime.Text = job.Extra.ActualStartTime.ToString ("g");
+			labEndTime.Text = job.Extra.ActualEndTime.ToString ("g");
 			labSpentTime.Text = job.Extra.ActualSpentTime.ToString ();
 
 			UpdateView ();

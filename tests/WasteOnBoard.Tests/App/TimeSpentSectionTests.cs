@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Dalvaria.WasteOnBoard.Model;
+using Foundation;
 using UIKit;
 using WasteOnBoard.JobDetail;
 using WasteOnBoard.Tests.Model;
@@ -13,7 +14,7 @@ namespace WasteOnBoard.Tests.App
 	public class TimeSpentSectionTests
 	{
 		[Fact]
-		public void TheSectionShowsTheJobsSpentTimeAndDonePutsThePickedTimeInIt()
+		public void TheSectionShowsTheJobsTimesAndDonePutsThePickedTimesInThem()
 		{
 			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
 			var session = new Session(FakeSessionDal.Create());
@@ -37,6 +38,15 @@ namespace WasteOnBoard.Tests.App
 			picker.View.Subviews.OfType<UIToolbar>().Single().Items.Last().SendClicked();
 			Assert.Equal("02:45:00", labels[2].Text);
 			Assert.False(popover.PopoverVisible);
+
+			// A new start time keeps the label's date and, for a job timed by its timestamps, sets the spent time.
+			section.View.Subviews.OfType<UIButton>().First().SendActionForControlEvents(UIControlEvent.TouchUpInside);
+			popover = (UIPopoverController)typeof(TimeSpentViewController).GetField("m_popOver", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(section);
+			picker = (WasteOnBoard.SimplePickerView)popover.ContentViewController;
+			picker.View.Subviews.OfType<UIDatePicker>().Single().Date = (NSDate)new DateTime(2026, 3, 2, 8, 0, 0, DateTimeKind.Local);
+			picker.View.Subviews.OfType<UIToolbar>().Single().Items.Last().SendClicked();
+			Assert.Equal(new DateTime(2026, 3, 2, 8, 0, 0).ToString("g"), labels[0].Text);
+			Assert.Equal("01:30:00", labels[2].Text);
 		}
 	}
 }
