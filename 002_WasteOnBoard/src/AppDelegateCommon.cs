@@ -125,6 +125,24 @@ namespace WasteOnBoard
 		}
 
 		/// <summary>
+		/// Moves a delegate's job list, chat and remote update handlers from the session it wired
+		/// last to the current one (either may be null).
+		/// </summary>
+		protected static void MoveSessionHandlers (Session from, Session to, EventHandler informJobList, EventHandler updateUnreadChat, EventHandler remoteUpdateUnreadCountChanged)
+		{
+			if (from != null) {
+				from.InformJobList -= informJobList;
+				from.UpdateUnreadChat -= updateUnreadChat;
+				from.RemoteUpdateUnreadCountChanged -= remoteUpdateUnreadCountChanged;
+			}
+			if (to != null) {
+				to.InformJobList += informJobList;
+				to.UpdateUnreadChat += updateUnreadChat;
+				to.RemoteUpdateUnreadCountChanged += remoteUpdateUnreadCountChanged;
+			}
+		}
+
+		/// <summary>
 		/// The session as the subclasses name it.
 		/// </summary>
 		protected Session session

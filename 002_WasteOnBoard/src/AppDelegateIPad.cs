@@ -215,18 +215,10 @@ namespace WasteOnBoard
         {
             if (m_wiredSession == session)
                 return;
-            if (m_wiredSession != null)
-            {
-                m_wiredSession.InformJobList -= SessionInformJobList;
-                m_wiredSession.UpdateUnreadChat -= HandleUpdateUnreadChat;
-                m_wiredSession.RemoteUpdateUnreadCountChanged -= HandleRemoteUpdateUnreadCountChanged;
-            }
+            MoveSessionHandlers(m_wiredSession, session, SessionInformJobList, HandleUpdateUnreadChat, HandleRemoteUpdateUnreadCountChanged);
             m_wiredSession = session;
             if (session == null)
                 return;
-            session.InformJobList += SessionInformJobList;
-            session.UpdateUnreadChat += HandleUpdateUnreadChat;
-            session.RemoteUpdateUnreadCountChanged += HandleRemoteUpdateUnreadCountChanged;
             m_jobListViewController.Session = session;
             m_mapSettingViewController.Session = session;
             m_detailPanel.Session = session;

@@ -159,18 +159,10 @@ namespace WasteOnBoard
         {
             if (m_wiredSession == session)
                 return;
-            if (m_wiredSession != null)
-            {
-                m_wiredSession.InformJobList -= InformJobList;
-                m_wiredSession.UpdateUnreadChat -= HandleUpdateUnreadChat;
-                m_wiredSession.RemoteUpdateUnreadCountChanged -= HandleRemoteUpdateUnreadCountChanged;
-            }
+            MoveSessionHandlers(m_wiredSession, session, InformJobList, HandleUpdateUnreadChat, HandleRemoteUpdateUnreadCountChanged);
             m_wiredSession = session;
             if (session == null)
                 return;
-            session.InformJobList += InformJobList;
-            session.UpdateUnreadChat += HandleUpdateUnreadChat;
-            session.RemoteUpdateUnreadCountChanged += HandleRemoteUpdateUnreadCountChanged;
             m_jobListViewController.Session = session;
             m_trackViewController.Session = session;
         }
