@@ -11,13 +11,24 @@ namespace Dalvaria.WasteOnBoard.UILib.CKSidebar
     /// </summary>
     public UIViewController[] ViewControllers {
       get { return _viewControllers; }
-      set {
-        foreach (var controller in _viewControllers)
-          controller.RemoveFromParentViewController ();
-        _viewControllers = value ?? new UIViewController[0];
-        foreach (var controller in _viewControllers)
-          AddChildViewController (controller);
-      }
+      set { _viewControllers = this.ReplaceChildViewControllers (_viewControllers, value); }
+    }
+  }
+
+  internal static class SideBarChildControllers
+  {
+    /// <summary>
+    /// Takes the old controllers off the sidebar and keeps the new ones (none for null) as its
+    /// child controllers, in row order.
+    /// </summary>
+    public static UIViewController[] ReplaceChildViewControllers (this UIViewController sideBar, UIViewController[] old, UIViewController[] value)
+    {
+      foreach (var controller in old)
+        controller.RemoveFromParentViewController ();
+      value = value ?? new UIViewController[0];
+      foreach (var controller in value)
+        sideBar.AddChildViewController (controller);
+      return value;
     }
   }
 }

@@ -11,13 +11,7 @@ namespace Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge
     /// </summary>
     public UIViewController[] ViewControllers {
       get { return _viewControllers; }
-      set {
-        foreach (var controller in _viewControllers)
-          controller.RemoveFromParentViewController ();
-        _viewControllers = value ?? new UIViewController[0];
-        foreach (var controller in _viewControllers)
-          AddChildViewController (controller);
-      }
+      set { _viewControllers = this.ReplaceChildViewControllers (_viewControllers, value); }
     }
   }
 }
