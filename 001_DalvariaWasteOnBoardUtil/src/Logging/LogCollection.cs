@@ -13,8 +13,7 @@ namespace Dalvaria.WasteOnBoard.Web.Data.CommonMessage
 	/// </summary>
 	public class LogCollection
 	{
-		private readonly ConditionalWeakTable<LogItem, Info> m_infos = new ConditionalWeakTable<LogItem, Info>();
-		private readonly ConditionalWeakTable<LogItem, Error> m_errors = new ConditionalWeakTable<LogItem, Error>();
+		private readonly ConditionalWeakTable<LogItem, LoggedEntry> m_entries = new ConditionalWeakTable<LogItem, LoggedEntry>();
 
 		/// <summary>
 		/// Sends the entries of one device and time range; set by the data layer that talks to the back office.
@@ -25,14 +24,14 @@ namespace Dalvaria.WasteOnBoard.Web.Data.CommonMessage
 
 		public Info[] Infos
 		{
-			get { return Logs.Where(l => l.Level == LogItem.LogLevel.Info.ToString()).Select(l => m_infos.GetValue(l, item => new Info(item))).ToArray(); }
+			get { return Logs.Where(l => l.Level == LogItem.LogLevel.Info.ToString()).Select(l => (Info)m_entries.GetValue(l, item => new Info(item))).ToArray(); }
 		}
 
 		public Error[] Errors
 		{
 			get {
 				return Logs.Where(l => l.Level == LogItem.LogLevel.Warn.ToString() || l.Level == LogItem.LogLevel.Error.ToString() || l.Level == LogItem.LogLevel.Fatal.ToString())
-					.Select(l => m_errors.GetValue(l, item => new Error(item))).ToArray();
+					.Select(l => (Error)m_entries.GetValue(l, item => new Error(item))).ToArray();
 			}
 		}
 
@@ -50,12 +49,9 @@ namespace Dalvaria.WasteOnBoard.Web.Data.CommonMessage
 			var all = new List<LogItem>();
 			foreach (LogItem log in Logs) {
 				all.Add(log);
-				Info info;
-				Error error;
-				if (m_infos.TryGetValue(log, out info))
-					all.AddRange(info.Warns.Flatten());
-				if (m_errors.TryGetValue(log, out error))
-					all.AddRange(error.Warns.Flatten());
+				LoggedEntry entry;
+				if (m_entries.TryGetValue(log, out entry))
+					all.AddRange(entry.Warns.Flatten());
 			}
 			return all;
 		}
@@ -70,11 +66,11 @@ namespace Dalvaria.WasteOnBoard.Web.Data.CommonMessage
 	}
 
 	/// <summary>
-	/// An Info entry with the entries attached to it.
+	/// An entry with the entries attached to it.
 	/// </summary>
-	public class Info
+	public abstract class LoggedEntry
 	{
-		public Info(LogItem log)
+		protected LoggedEntry(LogItem log)
 		{
 			Log = log;
 		}
@@ -90,22 +86,22 @@ namespace Dalvaria.WasteOnBoard.Web.Data.CommonMessage
 	}
 
 	/// <summary>
+	/// An Info entry with the entries attached to it.
+	/// </summary>
+	public class Info : LoggedEntry
+	{
+		public Info(LogItem log) : base(log)
+		{
+		}
+	}
+
+	/// <summary>
 	/// A Warn, Error or Fatal entry with the entries attached to it.
 	/// </summary>
-	public class Error
+	public class Error : LoggedEntry
 	{
-		public Error(LogItem log)
+		public Error(LogItem log) : base(log)
 		{
-			Log = log;
 		}
-
-		public LogItem Log { get; }
-
-		public string Source
-		{
-			get { return Log.Source; }
-		}
-
-		public LogCollection Warns { get; } = new LogCollection();
 	}
 }
