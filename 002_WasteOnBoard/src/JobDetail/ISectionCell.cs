@@ -11,4 +11,20 @@ namespace WasteOnBoard.JobDetail
         nfloat  GetCellHeight();
         UITableViewCell GetCell();
     }
+
+    public static class SectionCell
+    {
+        /// <summary>
+        /// The row that shows a section: made on first call, holding the section controller's view.
+        /// </summary>
+        public static UITableViewCell Get(UIViewController section, ref UITableViewCell cell)
+        {
+            if (cell == null)
+            {
+                cell = new UITableViewCell(UITableViewCellStyle.Default, null);
+                cell.ContentView.AddSubview(section.View);
+            }
+            return cell;
+        }
+    }
 }

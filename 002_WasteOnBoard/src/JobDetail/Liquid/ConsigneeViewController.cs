@@ -20,12 +20,7 @@ namespace WasteOnBoard.JobDetail.Liquid
 		/// <summary>The row that shows this section: made on first call, holding the section's view.</summary>
 		public UITableViewCell GetCell()
 		{
-			if (m_tableViewCell == null)
-			{
-				m_tableViewCell = new UITableViewCell(UITableViewCellStyle.Default, null);
-				m_tableViewCell.ContentView.AddSubview(View);
-			}
-			return m_tableViewCell;
+			return SectionCell.Get(this, ref m_tableViewCell);
 		}
 
 		public nfloat GetCellHeight()
