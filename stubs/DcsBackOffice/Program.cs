@@ -1,0 +1,41 @@
+// The console of the DCS back-office stand-in (see BackOffice.cs): starts it with its data file and runs the
+// commands typed on standard input until the program is stopped.
+//   DcsBackOffice.exe [DATAFILE] [--port PORT] [--version VERSION]
+// DATAFILE defaults to day.xml beside the program, PORT to 8090 (on 127.0.0.1); VERSION is the app version
+// the update check at log-on is answered with.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+
+namespace DcsBackOffice
+{
+	public static class Program
+	{
+		public static void Main(string[] args)
+		{
+			var port = BackOffice.DefaultPort;
+			var dataFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "day.xml");
+			string version = null;
+			for (int i = 0; i < args.Length; i++)
+			{
+				switch (args[i])
+				{
+					case "--port": port = int.Parse(args[++i], CultureInfo.InvariantCulture); break;
+					case "--version": version = args[++i]; break;
+					default: dataFile = args[i]; break;
+				}
+			}
+			using (var office = new BackOffice { LatestVersion = version })
+			{
+				office.Start(port, dataFile);
+				office.Print(string.Format("DCS back office at {0} (service {1}, licence server {2}), data file {3}",
+					office.Url, BackOffice.ServicePath, BackOffice.LicensePath, dataFile));
+				string line;
+				while ((line = Console.ReadLine()) != null)
+					office.Execute(line);
+				Thread.Sleep(Timeout.Infinite);
+			}
+		}
+	}
+}
