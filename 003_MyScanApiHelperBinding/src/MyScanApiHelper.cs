@@ -12,10 +12,16 @@ namespace MyScanApiHelperBinding
 	{
 		public MyScanApiHelper()
 		{
+			Current = this;
 		}
 		public void Dispose()
 		{
+			if (Current == this)
+				Current = null;
 		}
+
+		/// <summary>The helper the app made last and still has, which a scan fed in reaches.</summary>
+		public static MyScanApiHelper Current { get; private set; }
 
 		public event EventHandler<MyScanApiHelperDeviceArrivedEventArgs> OnDeviceArrived;
 		/// <summary>

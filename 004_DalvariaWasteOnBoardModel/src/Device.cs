@@ -12,6 +12,8 @@ using Dalvaria.WasteOnBoard.Model.Residential;
 using Dalvaria.WasteOnBoard.Util;
 using Dalvaria.WasteOnBoard.Util.BarcodeScanner;
 using Dalvaria.WasteOnBoard.Util.ArmLift;
+using Dalvaria.WasteOnBoard.Util.Periphery;
+using Dalvaria.WasteOnBoard.Util.SerialPort;
 using Dalvaria.WasteOnBoard.Util.WeighingDevice;
 
 namespace Dalvaria.WasteOnBoard.Model
@@ -242,32 +244,125 @@ namespace Dalvaria.WasteOnBoard.Model
 		{
 			get
 			{
+				if (_scaleDevice == null || _shouldResetScaleDevice)
+				{
+					_shouldResetScaleDevice = false;
+					_scaleDevice?.Dispose();
+					_scaleDevice = CreateScale(ConfigManager.Instance.Configs.Scale);
+				}
 				return _scaleDevice;
 			}
 		}
 
 		public static void ResetScaleDevice()
 		{
+			_shouldResetScaleDevice = true;
 		}
 
 		public static IExternalScanner ExternalScanner
 		{
 			get
 			{
+				if (_scanner == null || _shouldResetScanner)
+				{
+					_shouldResetScanner = false;
+					_scanner?.Dispose();
+					_scanner = CreateScanner(ConfigManager.Instance.Configs.Scanner);
+				}
 				return _scanner;
 			}
 		}
 
 		public static void ResetScanner()
 		{
+			_shouldResetScanner = true;
 		}
 
 		public static ArmLiftSensor ArmLiftSensor
 		{
 			get
 			{
-				return _armLiftSensor;
+				return _armLiftSensor ?? (_armLiftSensor = CreateArmLiftSensor(ConfigManager.Instance.Configs.ArmLiftSensor));
 			}
+		}
+
+		/// <summary>
+		/// The configured scale over its connection, connecting; null when none is enabled.
+		/// </summary>
+		private static Scale CreateScale(ScaleSetting setting)
+		{
+			if (setting == null || !setting.Enabled || setting.SerialConnection == null)
+				return null;
+			DataProvider provider = CreateDataProvider(setting.SerialConnection);
+			Scale scale;
+			switch (setting.ScaleType)
+			{
+				case ScaleType.LoadRite920:
+					scale = new LoadRiteLR920Scale(provider);
+					break;
+				case ScaleType.DigiSensMetiron:
+					scale = new DigiSensMetironScale(provider);
+					break;
+				case ScaleType.Elphinstone:
+					scale = new ElphinestoneScale(provider);
+					break;
+				default:
+					scale = new VwsM350SScale(provider);
+					break;
+			}
+			provider.Connect();
+			return scale;
+		}
+
+		private static IExternalScanner CreateScanner(ScannerType type)
+		{
+			switch (type)
+			{
+				case ScannerType.SocketMobileBarCode:
+					return SocketMobileScanner.GetInstance();
+				case ScannerType.GrabbaRFID:
+					return new GrabbaScanner();
+				case ScannerType.CameraZBar:
+					return new CameraZBarScanner();
+				default:
+					return null;
+			}
+		}
+
+		/// <summary>
+		/// The configured switch or GenV sensor over its connection, connecting; null when none is
+		/// enabled or the type has no sensor class.
+		/// </summary>
+		private static ArmLiftSensor CreateArmLiftSensor(ArmLiftSensorSetting setting)
+		{
+			if (setting == null || !setting.Enabled || setting.SerialConnection == null)
+				return null;
+			if (setting.SensorType != ArmLiftSensorType.Switch && setting.SensorType != ArmLiftSensorType.GenV)
+			{
+				Logger.Warn("Device", "No arm lift sensor of type " + setting.SensorType);
+				return null;
+			}
+			DataProvider provider = CreateDataProvider(setting.SerialConnection);
+			ArmLiftSensor sensor = setting.SensorType == ArmLiftSensorType.Switch
+				? new ArmLiftSensorSwitch(provider, true) { Pin = setting.Pin }
+				: (ArmLiftSensor)new ArmLiftSensorGenv(provider, true);
+			sensor.WasteType = setting.WasteType;
+			provider.Connect();
+			return sensor;
+		}
+
+		/// <summary>
+		/// The serial cable, or TCP to the WiFi adapter's host and port; a lost connection is
+		/// connected again after the scale interval of the settings.
+		/// </summary>
+		private static DataProvider CreateDataProvider(SerialConnectionSetting connection)
+		{
+			DataProvider provider = connection.ConnectionType == SerialConnectionTypes.USR_WIFI232_6XX
+				? (DataProvider)new TcpDataProvider(connection.WiFiAdapterHostName, connection.WiFiAdapterHostPort)
+				: new SerialPortDataProvider(connection.PortName, connection.BaudRate);
+			provider.AutoReconnect = true;
+			provider.AutoReconnectInterval = CommonUtilSettings.Default.ScaleRelatedTimeInterval / 1000;
+			return provider;
 		}
 	}
 }

@@ -30,7 +30,10 @@ namespace Beltetec {
 		private bool m_isOpen;
 
 		public RscMgr() {}
-		public void Init(RscMgrDelegate theDelegate) { Delegate = theDelegate; }
+		public void Init(RscMgrDelegate theDelegate) { Delegate = theDelegate; Current = this; }
+
+		/// <summary>The manager the app made, which the cable's bytes fed in reach.</summary>
+		public static RscMgr Current { get; private set; }
 		public RscMgrDelegate Delegate { get; set; }
 		public uint Baud { get; private set; } = 9600;
 		public StopBitsType StopBits { get; private set; } = StopBitsType.One;

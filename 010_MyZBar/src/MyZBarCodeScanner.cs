@@ -75,6 +75,7 @@ namespace MyZBar
         public void ShowScanner()
         {
             m_reader = new UIViewController { Title = "Scan barcode" };
+            Showing = this;
             (Controller as UIViewController)?.PresentViewController(m_reader, true, null);
         }
 
@@ -119,7 +120,15 @@ namespace MyZBar
         {
             m_reader?.DismissViewController(true, null);
             m_reader = null;
+            if (Showing == this)
+                Showing = null;
         }
+
+        /// <summary>
+        /// The scanner whose reader is on screen, which a code the camera reads reaches; null when
+        /// no reader is shown.
+        /// </summary>
+        public static MyZBarCodeScanner Showing { get; private set; }
 
 
         /// <summary>

@@ -1,4 +1,6 @@
 using System;
+using System.Threading;
+using System.Threading.Tasks;
 using Dalvaria.WasteOnBoard.Util.Periphery;
 
 namespace Dalvaria.WasteOnBoard.Util.ArmLift
@@ -33,10 +35,15 @@ namespace Dalvaria.WasteOnBoard.Util.ArmLift
 		{
 			m_device = device;
 			m_isDeviceOwner = isDeviceOwner;
+			WireUpEvents();
 		}
 
+		/// <summary>
+		/// The device's errors are logged as the sensor's.
+		/// </summary>
 		private void WireUpEvents()
 		{
+			m_device.ErrorOccured += (sender, e) => Logger.Warn(LogSource, SensorType + " sensor: " + e.Message);
 		}
 
 		/// <summary>
@@ -47,8 +54,13 @@ namespace Dalvaria.WasteOnBoard.Util.ArmLift
 
 		public event EventHandler Lift;
 		
+		/// <summary>
+		/// Counts the lift and tells Lift.
+		/// </summary>
 		protected void OnLift()
 		{
+			m_liftCount++;
+			Lift?.Invoke(this, EventArgs.Empty);
 		}
 
 		public string WasteType { get { return m_wasteType; } set { m_wasteType = value; } }
@@ -56,16 +68,23 @@ namespace Dalvaria.WasteOnBoard.Util.ArmLift
 		
 		public void ResetLiftCount()
 		{
+			m_liftCount = 0;
 		}
 
 		public string SensorType { get { return m_sensorType; } protected set { m_sensorType = value; } }
 
 		public void Dispose()
 		{
+			Dispose(true);
 		}
 
 		protected virtual void Dispose(bool explicitly)
 		{
+			if (m_isDisposed)
+				return;
+			m_isDisposed = true;
+			if (m_isDeviceOwner)
+				m_device.Dispose();
 		}
 
 		public bool IsDisposed { get { return m_isDisposed; } }
@@ -75,6 +94,7 @@ namespace Dalvaria.WasteOnBoard.Util.ArmLift
 		/// </summary>
 		public void SimulateArmLiftEventFromAnotherThread()
 		{
+			ThreadPool.QueueUserWorkItem(SimulateArmLiftTimerCallback);
 		}
 
 		/// <summary>
@@ -83,10 +103,12 @@ namespace Dalvaria.WasteOnBoard.Util.ArmLift
 		/// </summary>
 		public void SimulateArmLiftEventFromAnotherThread(int afterMilliSec)
 		{
+			Task.Delay(afterMilliSec).ContinueWith(task => SimulateArmLiftTimerCallback(null));
 		}
 
 		private void SimulateArmLiftTimerCallback(object state)
 		{
+			OnLift();
 		}
 	}
 }

@@ -32,10 +32,10 @@ namespace Dalvaria.WasteOnBoard.Util.ArmLift
 		{
 		}
 
-		public string WasteType { set { m_wasteType = value; } }
-		public bool Enabled { set { m_enabled = value; } }
-		public SerialPort.SerialConnectionSetting SerialConnection { set { m_serialConn = value; } }
-		public PinsFlag Pin { set { m_pin = value; } }
-		public ArmLiftSensorType SensorType { set { m_sensorType = value; } }
+		public string WasteType { get { return m_wasteType; } set { m_wasteType = value; } }
+		public bool Enabled { get { return m_enabled; } set { m_enabled = value; } }
+		public SerialPort.SerialConnectionSetting SerialConnection { get { return m_serialConn; } set { m_serialConn = value; } }
+		public PinsFlag Pin { get { return m_pin; } set { m_pin = value; } }
+		public ArmLiftSensorType SensorType { get { return m_sensorType; } set { m_sensorType = value; } }
 	}
 }

@@ -35,6 +35,9 @@ namespace Dalvaria.WasteOnBoard.Util.BarcodeScanner
 
         public CameraZBarScanner()
         {
+            m_scanner = new MyZBarCodeScanner();
+            m_scanner.ScanSucc += HandleBarCodeScanSucc;
+            m_scanner.Cancelled += HandleDeviceEvent;
         }
 
         #endregion
@@ -53,8 +56,12 @@ namespace Dalvaria.WasteOnBoard.Util.BarcodeScanner
 
         #region Peripheral device event handlers
 
+        /// <summary>
+        /// The reader was closed without a code.
+        /// </summary>
         private void HandleDeviceEvent(object sender, EventArgs args)
         {
+            m_scanCancelled?.Invoke(this, EventArgs.Empty);
         }
 
         #endregion
@@ -66,7 +73,12 @@ namespace Dalvaria.WasteOnBoard.Util.BarcodeScanner
         /// </summary>
         private void HandleBarCodeScanSucc(object sender2, MyZBarCodeScannerScanSuccEventArgs args)
         {
+            Logger.Debug(LogSource, "Scanned " + args.Text);
+            m_scanSucceed?.Invoke(this, new ScanEventArgs(args.Text));
         }
+
+        private EventHandler<ScanEventArgs> m_scanSucceed;
+        private EventHandler m_scanCancelled;
 
         #endregion
 
@@ -86,14 +98,14 @@ namespace Dalvaria.WasteOnBoard.Util.BarcodeScanner
 
         public event EventHandler<ScanEventArgs> ScanSucceed
         {
-            add { DebugHelper.Assert(value != null); }
-            remove { DebugHelper.Assert(value != null); }
+            add { DebugHelper.Assert(value != null); m_scanSucceed += value; }
+            remove { DebugHelper.Assert(value != null); m_scanSucceed -= value; }
         }
 
         public event EventHandler ScanCancelled
         {
-            add { DebugHelper.Assert(value != null); }
-            remove { DebugHelper.Assert(value != null); }
+            add { DebugHelper.Assert(value != null); m_scanCancelled += value; }
+            remove { DebugHelper.Assert(value != null); m_scanCancelled -= value; }
         }
 
         public event EventHandler<ScannerErrorEventArgs> ErrorOccured
@@ -102,8 +114,13 @@ namespace Dalvaria.WasteOnBoard.Util.BarcodeScanner
             remove { DebugHelper.Assert(value != null); }
         }
 
+        /// <summary>
+        /// Shows the camera reader over the view controller.
+        /// </summary>
         public void Scan()
         {
+            m_scanner.Controller = _viewController;
+            m_scanner.ShowScanner();
         }
 
         public void SimulateScan()
@@ -136,6 +153,9 @@ namespace Dalvaria.WasteOnBoard.Util.BarcodeScanner
 
         public void Dispose()
         {
+            m_scanner.ScanSucc -= HandleBarCodeScanSucc;
+            m_scanner.Cancelled -= HandleDeviceEvent;
+            m_scanner.Dispose();
         }
 
         #endregion

@@ -49,8 +49,19 @@ namespace Dalvaria.WasteOnBoard.Util.BarcodeScanner
 
         #region Constructor
 
+        /// <summary>
+        /// Opens the sled library with this scanner's delegates; a sled already attached is
+        /// connected at once.
+        /// </summary>
         public GrabbaScanner()
         {
+            HasPhysicalScanButton = true;
+            GRGrabba.SharedGrabba.Delegate = new MyGrabbaDelgate(this);
+            GRGrabba.SharedGrabba.Proxcard.Delegate = new MyGRGrabbaProxcardDelegate(this);
+            GRGrabba.SharedGrabba.Buttons.Delegate = new MyGRGrabbaButtonsDelegate(this);
+            GRGrabba.SharedGrabba.Open();
+            if (GRGrabba.SharedGrabba.Connected)
+                OnScannerDeviceArrived(GRGrabba.SharedGrabba.Model);
         }
 
         #endregion
@@ -72,12 +83,19 @@ namespace Dalvaria.WasteOnBoard.Util.BarcodeScanner
                 m_controler = controller;
             }
 
+            /// <summary>
+            /// Pressing either side button starts a read.
+            /// </summary>
             public override void ButtonsLeftDidChangeState(bool isPressed)
             {
+                if (isPressed)
+                    m_controler.Scan();
             }
 
             public override void ButtonsRightDidChangeState(bool isPressed)
             {
+                if (isPressed)
+                    m_controler.Scan();
             }
         }
 
@@ -94,12 +112,20 @@ namespace Dalvaria.WasteOnBoard.Util.BarcodeScanner
                 m_controler = controller;
             }
 
+            /// <summary>
+            /// The sled was attached or taken off.
+            /// </summary>
             public override void GrabbaConnectionEvent()
             {
+                if (GRGrabba.SharedGrabba.Connected)
+                    m_controler.OnScannerDeviceArrived(GRGrabba.SharedGrabba.Model);
+                else
+                    m_controler.OnScannerDeviceRemoved();
             }
 
             public override void GrabbaConnectionDidFailWithError(NSError error)
             {
+                m_controler.OnErrorOccured("Grabba connection failed: " + error.LocalizedDescription);
             }
         }
 
@@ -116,8 +142,14 @@ namespace Dalvaria.WasteOnBoard.Util.BarcodeScanner
                 m_controler = controller;
             }
 
+            /// <summary>
+            /// The card's serial number is the scanned code, as hex with a space between the bytes
+            /// (without when RemoveSpace is set).
+            /// </summary>
             public override void ProxcardDidReceiveData(NSData serialNumber, int tagType)
             {
+                string code = BitConverter.ToString(serialNumber.ToArray()).Replace("-", m_controler._removeSpace ? "" : " ");
+                m_controler.OnScannerDecodedData(code);
             }
 
             public override void ProxcardDidTrigger()
@@ -164,25 +196,33 @@ namespace Dalvaria.WasteOnBoard.Util.BarcodeScanner
 
         #region Public Events
 
+        private EventHandler m_deviceConnected, m_deviceDisconnected, m_scanCancelled;
+        private EventHandler<ScanEventArgs> m_scanSucceed;
+        private EventHandler<ScannerErrorEventArgs> m_errorOccured;
+
         public event EventHandler DeviceConnected 
 		{
             // Handlers must be non-null for every event of this class.
-            add { DebugHelper.Assert(value != null); }
-            remove { DebugHelper.Assert(value != null); }
+            add { DebugHelper.Assert(value != null); m_deviceConnected += value; }
+            remove { DebugHelper.Assert(value != null); m_deviceConnected -= value; }
 		}
 
 		public event EventHandler DeviceDisconnected 		
 		{
-            add { DebugHelper.Assert(value != null); }
-            remove { DebugHelper.Assert(value != null); }
+            add { DebugHelper.Assert(value != null); m_deviceDisconnected += value; }
+            remove { DebugHelper.Assert(value != null); m_deviceDisconnected -= value; }
 		}
 
 		#endregion
 
         #region Public Methods
 
+        /// <summary>
+        /// Triggers the card reader; the card's data comes back through the proxcard delegate.
+        /// </summary>
         public void Scan()
         {
+            GRGrabba.SharedGrabba.Proxcard.Trigger();
         }
 
         public void SimulateScan()
@@ -195,20 +235,20 @@ namespace Dalvaria.WasteOnBoard.Util.BarcodeScanner
 
         public event EventHandler<ScanEventArgs> ScanSucceed
         {
-            add { DebugHelper.Assert(value != null); }
-            remove { DebugHelper.Assert(value != null); }
+            add { DebugHelper.Assert(value != null); m_scanSucceed += value; }
+            remove { DebugHelper.Assert(value != null); m_scanSucceed -= value; }
         }
 
         public event EventHandler ScanCancelled
         {
-            add { DebugHelper.Assert(value != null); }
-            remove { DebugHelper.Assert(value != null); }
+            add { DebugHelper.Assert(value != null); m_scanCancelled += value; }
+            remove { DebugHelper.Assert(value != null); m_scanCancelled -= value; }
         }
 
         public event EventHandler<ScannerErrorEventArgs> ErrorOccured
         {
-            add { DebugHelper.Assert(value != null); }
-            remove { DebugHelper.Assert(value != null); }
+            add { DebugHelper.Assert(value != null); m_errorOccured += value; }
+            remove { DebugHelper.Assert(value != null); m_errorOccured -= value; }
         }
 
         #endregion
@@ -217,18 +257,29 @@ namespace Dalvaria.WasteOnBoard.Util.BarcodeScanner
 
         private void OnScannerDeviceArrived(string name)
         {
+            DeviceName = name;
+            Connected = true;
+            AppendLog("Connected " + name);
+            m_deviceConnected?.Invoke(this, EventArgs.Empty);
         }
 
         private void OnScannerDeviceRemoved()
         {
+            Connected = false;
+            AppendLog("Disconnected " + DeviceName);
+            m_deviceDisconnected?.Invoke(this, EventArgs.Empty);
         }
 
         private void OnScannerDecodedData(string data)
         {
+            AppendLog("Scanned " + data);
+            m_scanSucceed?.Invoke(this, new ScanEventArgs(data));
         }
 
         private void OnErrorOccured(string msg)
         {
+            AppendLog(msg);
+            m_errorOccured?.Invoke(this, new ScannerErrorEventArgs(msg));
         }
 
         #endregion
@@ -247,8 +298,15 @@ namespace Dalvaria.WasteOnBoard.Util.BarcodeScanner
 
         #region IDisposable Members
 
+        /// <summary>
+        /// Closes the sled library.
+        /// </summary>
         public void Dispose()
         {
+            GRGrabba.SharedGrabba.Close();
+            GRGrabba.SharedGrabba.Delegate = null;
+            GRGrabba.SharedGrabba.Proxcard.Delegate = null;
+            GRGrabba.SharedGrabba.Buttons.Delegate = null;
         }
 
         #endregion

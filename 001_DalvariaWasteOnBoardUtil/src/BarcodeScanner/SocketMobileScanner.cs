@@ -14,6 +14,7 @@ namespace Dalvaria.WasteOnBoard.Util.BarcodeScanner
 
 		public SocketMobileScanner()
 		{
+			InitSocketBluetoothScanner();
 		}
 
 		private static SocketMobileScanner s_instance;
@@ -28,6 +29,15 @@ namespace Dalvaria.WasteOnBoard.Util.BarcodeScanner
 
 		public void Dispose()
 		{
+			if (m_scanHelper == null)
+				return;
+			m_scanHelper.OnDeviceArrived -= OnScannerDeviceArrived;
+			m_scanHelper.OnDeviceRemoved -= OnScannerDeviceRemoved;
+			m_scanHelper.OnDecodedData -= OnScannerDecodedData;
+			m_scanHelper.Dispose();
+			m_scanHelper = null;
+			if (s_instance == this)
+				s_instance = null;
 		}
 
 		public string DeviceName { get { return m_DeviceName; } private set { m_DeviceName = value; } }
@@ -48,8 +58,15 @@ namespace Dalvaria.WasteOnBoard.Util.BarcodeScanner
 		/// </summary>
 		public bool HasPhysicalScanButton { get { return true; } }
 
+		/// <summary>
+		/// The scanner reads when its own button is pressed; without a scanner this is an error.
+		/// </summary>
 		public void Scan()
 		{
+			if (Connected)
+				AppendLog("Press the scanner's button to scan");
+			else
+				ErrorOccured?.Invoke(this, new ScannerErrorEventArgs("No scanner connected"));
 		}
 
 		public void SimulateScan()
@@ -58,22 +75,36 @@ namespace Dalvaria.WasteOnBoard.Util.BarcodeScanner
 
 		private void InitSocketBluetoothScanner()
 		{
+			m_scanHelper = new MyScanApiHelper();
+			m_scanHelper.OnDeviceArrived += OnScannerDeviceArrived;
+			m_scanHelper.OnDeviceRemoved += OnScannerDeviceRemoved;
+			m_scanHelper.OnDecodedData += OnScannerDecodedData;
 		}
 		
 		private void OnScannerDeviceArrived(object sender, MyScanApiHelperDeviceArrivedEventArgs args)
 		{
+			DeviceName = args.DeviceName;
+			Connected = true;
+			AppendLog("Connected " + DeviceName);
+			DeviceConnected?.Invoke(this, EventArgs.Empty);
 		}
 
 		private void OnScannerDeviceRemoved(object sender, EventArgs args)
 		{
+			Connected = false;
+			AppendLog("Disconnected " + DeviceName);
+			DeviceDisconnected?.Invoke(this, EventArgs.Empty);
 		}
 
 		private void OnScannerDecodedData(object sender, MyScanApiHelperDecodedDataEventArgs args)
 		{
+			AppendLog("Scanned " + args.Data);
+			ScanSucceed?.Invoke(this, new ScanEventArgs(args.Data));
 		}
 
 		private void AppendLog(string log)
 		{
+			Logger.Debug("SocketMobileScanner", log);
 		}
 	}
 }

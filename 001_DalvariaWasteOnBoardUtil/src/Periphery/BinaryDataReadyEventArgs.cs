@@ -16,6 +16,6 @@ namespace Dalvaria.WasteOnBoard.Util.Periphery
 
 		public byte[] Data { get; }
 		
-		public int LengthParsed { set { lengthParsed = value; } }
+		public int LengthParsed { get { return lengthParsed; } set { lengthParsed = value; } }
 	}
 }

@@ -9,6 +9,12 @@ namespace Dalvaria.WasteOnBoard.Util.Periphery
 	{
 		public ErrorOccuredEventArgs (string message, Exception ex)
 		{
+			Message = message;
+			Exception = ex;
 		}
+
+		public string Message { get; }
+
+		public Exception Exception { get; }
 	}
 }

@@ -7,12 +7,21 @@ namespace Dalvaria.WasteOnBoard.Util.Periphery
 	/// </summary>
 	public class StatusChangedEventArgs : EventArgs
 	{
-		public StatusChangedEventArgs ( PeripheryDeviceStatus from, PeripheryDeviceStatus to)
+		public StatusChangedEventArgs ( PeripheryDeviceStatus from, PeripheryDeviceStatus to) : this(from, to, null)
 		{
 		}
 		
 		public StatusChangedEventArgs ( PeripheryDeviceStatus from, PeripheryDeviceStatus to, string message)
 		{
+			From = from;
+			To = to;
+			Message = message;
 		}
+
+		public PeripheryDeviceStatus From { get; }
+
+		public PeripheryDeviceStatus To { get; }
+
+		public string Message { get; }
 	}
 }

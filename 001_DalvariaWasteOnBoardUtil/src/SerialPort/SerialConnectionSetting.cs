@@ -16,18 +16,18 @@ namespace Dalvaria.WasteOnBoard.Util.SerialPort
 		{
 		}
 
-		public SerialConnectionTypes ConnectionType { set { m_connType = value; } }
+		public SerialConnectionTypes ConnectionType { get { return m_connType; } set { m_connType = value; } }
 		/// <summary>
 		/// MonoTouch.Dialog builds an editable entry from each property marked this way.
 		/// </summary>
 		[Entry]
-		public string PortName { set { m_portName = value; } }
-		public int BaudRate { set { m_baudRate = value; } }
+		public string PortName { get { return m_portName; } set { m_portName = value; } }
+		public int BaudRate { get { return m_baudRate; } set { m_baudRate = value; } }
 
 		[Entry]
-		public string WiFiAdapterHostName { set { m_hostName = value; } }
+		public string WiFiAdapterHostName { get { return m_hostName; } set { m_hostName = value; } }
 
 		[Entry]
-		public int WiFiAdapterHostPort { set { m_port = value; } }
+		public int WiFiAdapterHostPort { get { return m_port; } set { m_port = value; } }
 	}
 }

@@ -101,6 +101,20 @@ namespace Dalvaria.WasteOnBoard.Util.SerialPort
         /// Sends count bytes of data starting at offset.
         /// </summary>
         void Send(byte[] data, int offset, int count);
+
+        /// <summary>
+        /// Bytes arrived; they are read with Read.
+        /// </summary>
+        event EventHandler DataReceived;
+
+        event EventHandler<SerialErrorReceivedEventArgs> ErrorReceived;
+
+        event EventHandler<SerialPortStatusChangedEventArgs> StatusChanged;
+
+        /// <summary>
+        /// A modem control line changed.
+        /// </summary>
+        event EventHandler<SerialPinChangedEventArgs> PinChanged;
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
 using CoreGraphics;
 using System;
+using System.Globalization;
 using System.Threading;
 using Dalvaria.WasteOnBoard.Util;
 using Dalvaria.WasteOnBoard.Util.Periphery;
@@ -20,6 +21,22 @@ namespace Dalvaria.WasteOnBoard.Util.WeighingDevice
 
 		public ElphinestoneScale(DataProvider dataProvider) : base(dataProvider)
 		{
+			ScaleType = ScaleType.Elphinstone;
+		}
+
+		/// <summary>
+		/// Each payload is PayloadSize characters: the channel digit, then the weight in six
+		/// characters with its sign, e.g. "1+01250". A line of another length or form is passed over.
+		/// </summary>
+		protected override void OnTextReceived(string text)
+		{
+			float weight;
+			if (text.Length != PayloadSize || !char.IsDigit(text[0])
+				|| !float.TryParse(text.Substring(1), NumberStyles.AllowLeadingSign | NumberStyles.AllowLeadingWhite | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out weight)) {
+				Logger.Debug("Elphinstone", "Not a payload: " + text);
+				return;
+			}
+			OnDataUpdated(weight, text[0] - '0');
 		}
 
 		private void DataProvider_StatusChanged(object sender, EventArgs e)

@@ -27,9 +27,24 @@ namespace Dalvaria.WasteOnBoard.Util.WeighingDevice
 			dataProvider.TextReceived += new EventHandler<TextReadyEventArgs>(m_dataProvider_DataReceived);
 		}
 
+		/// <summary>
+		/// While updates are paused the bytes are taken and dropped.
+		/// </summary>
 		private void HandleBinaryDataReceived (object sender, BinaryDataReadyEventArgs e)
 		{
-			
+			if (m_PauseUpdate)
+				e.LengthParsed = e.Data.Length;
+			else
+				OnBinaryDataReceived(e);
+		}
+
+		/// <summary>
+		/// Bytes from the device; a scale that talks in frames takes whole ones from the front and
+		/// says how many bytes it took (LengthParsed).
+		/// </summary>
+		protected virtual void OnBinaryDataReceived(BinaryDataReadyEventArgs e)
+		{
+			DataReceivingStarted = true;
 		}
 
 		/// <summary>
@@ -163,8 +178,15 @@ namespace Dalvaria.WasteOnBoard.Util.WeighingDevice
 			}
 		}
 
+		/// <summary>
+		/// Lets go of the data provider, which belongs to the scale.
+		/// </summary>
 		public void Dispose()
 		{
+			EnsureNotDisposed();
+			m_dataProvider.BinaryDataReceived -= HandleBinaryDataReceived;
+			m_dataProvider.TextReceived -= m_dataProvider_DataReceived;
+			m_dataProvider.Dispose();
 		}
 	}
 }

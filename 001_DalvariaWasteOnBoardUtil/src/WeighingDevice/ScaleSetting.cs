@@ -19,8 +19,8 @@ namespace Dalvaria.WasteOnBoard.Util.WeighingDevice
 		{
 		}
 
-		public bool Enabled { set { m_enabled = value; } }
-		public SerialPort.SerialConnectionSetting SerialConnection { set { m_serialConn = value; } }
-		public ScaleType ScaleType { set { m_sensorType = value; } }
+		public bool Enabled { get { return m_enabled; } set { m_enabled = value; } }
+		public SerialPort.SerialConnectionSetting SerialConnection { get { return m_serialConn; } set { m_serialConn = value; } }
+		public ScaleType ScaleType { get { return m_sensorType; } set { m_sensorType = value; } }
 	}
 }

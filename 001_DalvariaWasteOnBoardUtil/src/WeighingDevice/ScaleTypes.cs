@@ -7,7 +7,8 @@ namespace Dalvaria.WasteOnBoard.Util.WeighingDevice
     {
         LoadRite920,
         VwsM350S,
-        DigiSensMetiron
+        DigiSensMetiron,
+        Elphinstone
     }
 
     /// <summary>

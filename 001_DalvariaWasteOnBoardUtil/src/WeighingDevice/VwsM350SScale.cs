@@ -31,6 +31,7 @@ namespace Dalvaria.WasteOnBoard.Util.WeighingDevice
 		public VwsM350SScale(DataProvider dataProvider) : base(dataProvider)
 		{
 			ScaleType = ScaleType.VwsM350S;
+			dataProvider.StatusChanged += DataProvider_StatusChanged;
 		}
 
 		/// <summary>
@@ -38,6 +39,7 @@ namespace Dalvaria.WasteOnBoard.Util.WeighingDevice
 		/// </summary>
 		protected override void OnTextReceived(string text)
 		{
+			base.OnTextReceived(text);
 			foreach (string line in text.Split(s_separator, StringSplitOptions.RemoveEmptyEntries)) {
 				string[] parts = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 				float weight;
@@ -49,18 +51,53 @@ namespace Dalvaria.WasteOnBoard.Util.WeighingDevice
 				if (parts.Length < 2 || !Enum.TryParse(parts[1], true, out unit))
 					unit = UnitOfMessure.Kg;
 				Weight = new WeightData(weight, unit);
+				State = ScaleState.OK;
+				RestartNoDataTimer();
 				OnWeightUpdated(new WeightUpdatedEventArgs(Weight));
 			}
 		}
 
+		/// <summary>
+		/// The scale is OK while its provider is connected and in error once it is disconnected or
+		/// failed; in between its state is unknown.
+		/// </summary>
 		private void DataProvider_StatusChanged(object sender, EventArgs e)
 		{
+			switch (DataProvider.Status) {
+			case PeripheryDeviceStatus.Connected:
+				State = ScaleState.OK;
+				break;
+			case PeripheryDeviceStatus.Disconnected:
+			case PeripheryDeviceStatus.ErrorOccured:
+				State = ScaleState.Error;
+				break;
+			default:
+				State = ScaleState.Unknown;
+				break;
+			}
 		}
 
 		public int NoDataTimeout { set { m_noDataTimeout = value; } }
 
+		/// <summary>
+		/// With the timeout enabled, a weight starts the wait of NoDataTimeout ms for the next one.
+		/// </summary>
+		private void RestartNoDataTimer()
+		{
+			if (!NoDataTimeoutEnabled || m_noDataTimeout <= 0)
+				return;
+			if (m_noDataTimer == null)
+				m_noDataTimer = new Timer(NoDataTimerCallback);
+			m_noDataTimer.Change(m_noDataTimeout, Timeout.Infinite);
+		}
+
+		/// <summary>
+		/// No weight came in time: the scale sleeps, unless it is in error.
+		/// </summary>
 		private void NoDataTimerCallback(object state)
 		{
+			if (NoDataTimeoutEnabled && m_state != ScaleState.Error)
+				State = ScaleState.Sleeping;
 		}
 	}
 }

@@ -81,6 +81,7 @@ namespace WasteOnBoard.JobDetail
         private WasteDisposalInformation _disposalInformation;
 
         private Scale _currentScale;
+        private Session _session;
         private bool _navButtonsInited;
 
         /// <summary>
@@ -144,6 +145,7 @@ namespace WasteOnBoard.JobDetail
         {
             set
             {
+                _session = value;
             }
         }
 
@@ -207,10 +209,12 @@ namespace WasteOnBoard.JobDetail
 
         public override void ViewDidAppear(bool animated)
         {
+            WireUpScaleDevice();
         }
 
         public override void ViewDidDisappear(bool animated)
         {
+            UnwireScaleDevice();
         }
 
         public override void DidRotate(UIInterfaceOrientation fromInterfaceOrientation)
@@ -225,29 +229,78 @@ namespace WasteOnBoard.JobDetail
 
         #region Target Actions
 
+        /// <summary>
+        /// Follows the device's scale (a new one after a reset): its weights go to the job in
+        /// progress and its state changes show on the view.
+        /// </summary>
         private void WireUpScaleDevice()
         {
+            Scale scale = Device.ScaleDevice;
+            if (scale == _currentScale)
+                return;
+            UnwireScaleDevice();
+            _currentScale = scale;
+            if (scale == null)
+                return;
+            scale.StatusChanged += HandleScaleStatusChanged;
+            scale.WeightAdded += HandleScaleDeviceWeightAdded;
+            scale.WeightSubtracted += HandleScaleDeviceWeightSubtraced;
+            scale.WeightUpdated += HandleScaleDeviceWeightUpdated;
+        }
+
+        private void UnwireScaleDevice()
+        {
+            if (_currentScale == null)
+                return;
+            _currentScale.StatusChanged -= HandleScaleStatusChanged;
+            _currentScale.WeightAdded -= HandleScaleDeviceWeightAdded;
+            _currentScale.WeightSubtracted -= HandleScaleDeviceWeightSubtraced;
+            _currentScale.WeightUpdated -= HandleScaleDeviceWeightUpdated;
+            _currentScale = null;
         }
 
         protected override void Dispose(bool disposing)
         {
-         
+            UnwireScaleDevice();
+            base.Dispose(disposing);
         }
 
         private void HandleScaleStatusChanged(object sender, EventArgs e)
         {
+            InvokeOnMainThread(UpdateView);
         }
 
         private void HandleScaleDeviceWeightAdded(object sender, WeightUpdatedEventArgs e)
         {
+            AddScaleWeight(e.Weight.Weight);
         }
 
+        /// <summary>
+        /// A weight taken off is added as its negative.
+        /// </summary>
         private void HandleScaleDeviceWeightSubtraced(object sender, WeightUpdatedEventArgs e)
         {
+            AddScaleWeight(-e.Weight.Weight);
         }
 
         private void HandleScaleDeviceWeightUpdated(object sender, WeightUpdatedEventArgs e)
         {
+            AddScaleWeight(e.Weight.Weight);
+        }
+
+        /// <summary>
+        /// The weight is added to the job in progress, which is kept, and the view is refreshed.
+        /// </summary>
+        private void AddScaleWeight(float weight)
+        {
+            InvokeOnMainThread(() =>
+            {
+                Job job = _session?.JobInProgress;
+                if (job == null)
+                    return;
+                _session.Jobs.AddWeight(weight, job);
+                UpdateView();
+            });
         }
 
 

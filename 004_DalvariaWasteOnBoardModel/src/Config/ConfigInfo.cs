@@ -278,13 +278,16 @@ namespace Dalvaria.WasteOnBoard.Model.Config {
             set { } }
 
         public ArmLiftSensorSetting ArmLiftSensor {
-            set { } }
+            get { return _armLiftSensor; }
+            set { _armLiftSensor = value; } }
 
         public ScaleSetting Scale {
-            set { } }
+            get { return _scale; }
+            set { _scale = value; } }
 
         public ScannerType Scanner {
-            set { } }
+            get { return _scanner; }
+            set { _scanner = value; } }
     #endregion
     }
     #region collections of entities for retrieving
