@@ -9,6 +9,7 @@ using BigTed;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Features;
 using Dalvaria.WasteOnBoard.Model.WasteDisposal;
+using Dalvaria.WasteOnBoard.DataAccess;
 using WasteOnBoard.Interfaces;
 using WasteOnBoard.JobOperationList;
 using WasteOnBoard.UIViewControllers;
@@ -59,6 +60,10 @@ namespace WasteOnBoard
 		public AppDelegateCommon ()
 		{
 			SharedInstance = this;
+			// The sessions are kept in the app's documents; the index is read at launch, so the
+			// login screen can tell whether the last session ended without its log off.
+			SessionManager.Instance.LocalDataPath = System.IO.Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.MyDocuments), "Sessions");
+			SessionManager.Instance.Load (true);
 		}
 
 		internal static string AppStartSheme { get; }
@@ -72,6 +77,7 @@ namespace WasteOnBoard
 
 		public override void WillTerminate (UIApplication application)
 		{
+			SessionManager.Instance.FlushPendingSave ();
 		}
 
 		private static void EnableCrashReporting ()
@@ -243,8 +249,17 @@ namespace WasteOnBoard
 		{
 		}
 
+		/// <summary>
+		/// A session in use is kept on the device as it changes; a logged off one is marked
+		/// finished there.
+		/// </summary>
 		private void SessionStatusUpdated (object sender, StatusChangedEventArgs e)
 		{
+			var changed = (Session)sender;
+			if (e.NewStatus == SessionStatus.LoggedOffSucc)
+				SessionManager.Instance.LogOff (changed);
+			else if (changed.IsCrashed)
+				SessionManager.Instance.SaveSession (changed);
 		}
 
 		private void HandleSessionJobRemoteUpdateRequested (object sender, EventArgs e)

@@ -13,11 +13,13 @@ namespace Dalvaria.WasteOnBoard.Model
 	/// <summary>
 	/// A material the customer hands over on a job.
 	/// </summary>
+	[System.Serializable]
 	public class CustomerMaterial
 	{
 		public Material Material;
 	}
 
+	[System.Serializable]
 	public class Material
 	{
 		public string Description;

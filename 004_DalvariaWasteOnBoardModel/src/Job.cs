@@ -1076,6 +1076,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// <summary>
 		/// Occurs when a log is updated.
 		/// </summary>
+		[field: NonSerialized]
 		public event EventHandler LogUpdated;
 		#endregion
 		#region JobNotes
@@ -1634,6 +1635,7 @@ namespace Dalvaria.WasteOnBoard.Model
             internal set { IPropEqualCheck(ref m_relatedJobsStatus, value); }
         }
 
+        [field: NonSerialized]
         public event EventHandler RelatedJobsStatusChanged;
         #endregion
 
@@ -2133,6 +2135,7 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        [field: NonSerialized]
         public event EventHandler DecisionUpdated;
 
         void OnDecisionUpdated(OperationDecision oldValue, OperationDecision newValue)
@@ -2161,6 +2164,7 @@ namespace Dalvaria.WasteOnBoard.Model
 			}
 	    }
 
+        [field: NonSerialized]
         public event EventHandler StatusUpdated;
         #endregion
 

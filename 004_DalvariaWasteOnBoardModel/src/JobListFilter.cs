@@ -37,6 +37,7 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        [field: NonSerialized]
         public event EventHandler Changed;
         private void OnChanged()
         {

@@ -7,6 +7,7 @@ namespace Dalvaria.WasteOnBoard.Model
 	/// What the household header records of each evacuated or failed job, so the steps can be undone:
 	/// the anchor job, each job's one-based position, when and with which status.
 	/// </summary>
+	[Serializable]
 	public class JobUndoDetail
 	{
 		public Job Job { get; set; }
@@ -18,6 +19,7 @@ namespace Dalvaria.WasteOnBoard.Model
 	/// <summary>
 	/// Job numbers with their new sequence; Save sends the jobs named here to the back office.
 	/// </summary>
+	[Serializable]
 	public class JobSequenceList : List<Tuple<string, int>>
 	{
 		readonly Session m_session;

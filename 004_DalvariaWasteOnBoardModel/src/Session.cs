@@ -38,6 +38,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public bool IsStandalone;
 
+        [NonSerialized]
         private ISessionDal m_sessionDal;
 
         [NonSerialized]
@@ -550,6 +551,16 @@ namespace Dalvaria.WasteOnBoard.Model
         /// </summary>
         public void Resume(bool startDataSyncNow)
         {
+            // A session read back from the device hears its jobs and DAL again, once.
+            if (m_resumeCalled)
+                return;
+            m_resumeCalled = true;
+            if (!m_eventInited)
+            {
+                HookUpEvents();
+                m_sessionDal.SessionRestored();
+            }
+
             if (m_driversTeam != null)
             {
                 m_driversTeam.ReInitializeBreak(m_driversTeam.CurrentBreakIsAtHomeBase);
@@ -567,6 +578,9 @@ namespace Dalvaria.WasteOnBoard.Model
             }
 
             CalibrateMilage(false);
+
+            if (startDataSyncNow)
+                m_sessionDal.StartDataSync("Resume");
         }
 
         #endregion Internal Methods
@@ -623,6 +637,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public ISessionDal SessionDal
         {
+            get { return m_sessionDal; }
             set
             {
                 if (value == null)
@@ -642,8 +657,12 @@ namespace Dalvaria.WasteOnBoard.Model
             m_jobSiteGroups = null;
         }
 
+        /// <summary>
+        /// A job that changes changes the session (it is saved as it changes).
+        /// </summary>
         private void m_jobs_ItemPropertyUpdated(object sender, ItemPropertyUpdatedEventArgs e)
         {
+            OnUpdated();
         }
 
         private void m_sessionDal_StatusReport(object sender, StatusReportArgs e)
@@ -1022,6 +1041,7 @@ namespace Dalvaria.WasteOnBoard.Model
             SaveJob(job);
         }
 
+        [field: NonSerialized]
         public event EventHandler SelectedJobChanged;
 
         /// <summary>Whether the job detail screen is shown now.</summary>
@@ -1050,6 +1070,7 @@ namespace Dalvaria.WasteOnBoard.Model
                 SelectedJobChanged(this, new EventArgs());
         }
 
+        [field: NonSerialized]
         public event EventHandler UpdateRouteInfoHandler;
 
         public void ShowActivityDetail()
@@ -1098,8 +1119,10 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        [field: NonSerialized]
         public event EventHandler UpdateUnreadChat;
 
+        [field: NonSerialized]
         public event EventHandler RemoteUpdateUnreadCountChanged;
 
         /// <summary>
@@ -1248,6 +1271,7 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
+        [field: NonSerialized]
         public event EventHandler JobRemoteUpdateRequested;
 
         private void PrintAllJobOperations(string title)
@@ -1434,6 +1458,7 @@ namespace Dalvaria.WasteOnBoard.Model
             get { return m_upgradeInfo != null; }
         }
 
+        [field: NonSerialized]
         public event EventHandler<AppUpgradeEventArgs> AppUpgradeRequired;
 
         /// <summary>
@@ -1521,6 +1546,7 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
+        [field: NonSerialized]
         public event EventHandler<MultipleRouteFoundedEventArgs> MultipleRouteFounded;
 
         /// <summary>
@@ -1594,6 +1620,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         #region Status Changed
 
+        [field: NonSerialized]
         public event EventHandler Updated;
 
         private void OnUpdated()
@@ -1604,6 +1631,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public void Update()
         {
+            OnUpdated();
         }
 
         public SessionStatus Status
@@ -1614,12 +1642,14 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        [field: NonSerialized]
         public event EventHandler<StatusChangedEventArgs> StatusUpdated;
 
         /// <summary>
         /// Raised when the session's login is no longer valid (its status turns Expired), so the
         /// screens can send the driver back to the login screen.
         /// </summary>
+        [field: NonSerialized]
         public event EventHandler AuthorizationRequired;
 
         /// <summary>
@@ -1936,6 +1966,7 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        [field: NonSerialized]
         public event EventHandler TotalWeightInKgChanged;
 
         /// <summary>The total weight as shown on screen, e.g. "1250.5 kg".</summary>
@@ -2027,6 +2058,7 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
+        [field: NonSerialized]
         public event EventHandler JobSequenceChanged;
 
         #endregion Online Job Info and Attachment From Fleet Manager
@@ -2103,8 +2135,10 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public BaseActivity CurrentActivity { get; set; }
 
+        [field: NonSerialized]
         public event EventHandler InformJobList;
 
+        [field: NonSerialized]
         public event EventHandler LoginProcess;
 
         private double MileAge { get; set; }
@@ -2405,6 +2439,7 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
+        [field: NonSerialized]
         public event EventHandler NavigateToChat;
 
         public void ShowChat()
@@ -2421,6 +2456,7 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        [field: NonSerialized]
         public event EventHandler ConnectionStatusChanged;
 
         /// <summary>
@@ -2568,6 +2604,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         #region Update Route Trail
 
+        [field: NonSerialized]
         public event EventHandler OnRouteTrailUpdate;
 
         public void UpdateRouteTrail()

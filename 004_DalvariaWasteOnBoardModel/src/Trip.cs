@@ -3,6 +3,7 @@ namespace Dalvaria.WasteOnBoard.Model
 	/// <summary>
 	/// The driver's trip of the day.
 	/// </summary>
+	[System.Serializable]
 	public class Trip
 	{
 		/// <summary>

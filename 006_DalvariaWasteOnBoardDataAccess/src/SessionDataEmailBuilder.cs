@@ -31,6 +31,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess {
             /// <param name="mineType">The mime type of the attachment.</param>
             /// <param name="filename">The file name of the attachment.</param>
             public EmailAttachment(System.Byte[] data, System.String mineType, System.String filename) {
+                this.Data = data;
+                this.MimeType = mineType;
+                this.Filename = filename;
             }
         }
 
@@ -82,6 +85,37 @@ namespace Dalvaria.WasteOnBoard.DataAccess {
             get {
                 return this.m_attachments;
             }
+        }
+
+        /// <summary>
+        /// The mail tells the session's index entry; one zip file holds the session's stored files
+        /// and the pictures taken on its jobs.
+        /// </summary>
+        public void Build() {
+            var info = this.m_sessionInfo;
+            this.m_content = System.String.Format(
+                "Session: {0}\nRoute: {1}\nStatus: {2}\nServer: {3} ({4})\nUnsent messages: {5}\nArchived messages: {6}\n",
+                info.SessionKey, info.RouteNumber, info.Status, info.ServerUrl, info.DalType, info.UnsentMessageCount, info.ArchiveMessageCount);
+
+            var folder = SessionManager.Instance.SessionDataPath(info);
+            var files = new System.Collections.Generic.List<System.String>();
+            if (System.IO.Directory.Exists(folder))
+                files.AddRange(System.IO.Directory.GetFiles(folder));
+            if (info.Session != null)
+                foreach (var job in info.Session.Jobs)
+                    foreach (Picture picture in job.Pictures ?? new System.Collections.Generic.List<Picture>())
+                        if (System.IO.File.Exists(picture.LocalFilename))
+                            files.Add(picture.LocalFilename);
+
+            var data = new System.IO.MemoryStream();
+            using (var zip = new ZipArchive(data)) {
+                foreach (var file in files) {
+                    zip.PutNextEntry(new ZipEntry(System.IO.Path.GetFileName(file)));
+                    var bytes = System.IO.File.ReadAllBytes(file);
+                    zip.Write(bytes, 0, bytes.Length);
+                }
+            }
+            this.m_attachments.Add(new EmailAttachment(data.ToArray(), "application/zip", info.SessionKey + ".zip"));
         }
     }
 }

@@ -1,6 +1,7 @@
 namespace Dalvaria.WasteOnBoard.DataAccess
 {
     using System;
+    using System.Linq;
     using System.Xml.Serialization;
     using Dalvaria.WasteOnBoard.Model;
     using Dalvaria.WasteOnBoard.Model.DriversTeam;
@@ -85,6 +86,16 @@ namespace Dalvaria.WasteOnBoard.DataAccess
         /// </summary>
         public void Update()
         {
+            var dal = Session.SessionDal;
+            DalType = Device.SessionType;
+            ServerUrl = Model.Config.ConfigManager.Instance.Configs.CurrentServerUrl;
+            Status = Session.Status;
+            UnsentMessageCount = dal.UnsentMessageCount;
+            var httpDal = dal as DirectHttp.SessionDal;
+            ArchiveMessageCount = httpDal == null ? 0 : httpDal.ArchivedMessageCount;
+            var route = Session.CurrentRoute ?? (Session.Routes == null ? null : Session.Routes.FirstOrDefault());
+            RouteNumber = route == null ? null : route.Number;
+            SessionKey = Session.Key;
         }
 
         #endregion
@@ -95,6 +106,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess
         /// Tracks whether SessionManager has subscribed to this session's events, so it does not
         /// subscribe twice.
         /// </summary>
+        [XmlIgnore]
         public bool EventsHookedUp { get; set; }
 
         #endregion

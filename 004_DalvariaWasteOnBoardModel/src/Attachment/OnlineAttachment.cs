@@ -218,6 +218,7 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
 		/// <summary>
 		/// Occurs when the Status has changed, primarily of concern is for the download part
 		/// </summary>
+		[field: NonSerialized]
 		public event EventHandler StatusChanged;
 
         private static readonly string LogSource = "OnlineAttachment";

@@ -49,6 +49,7 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
             }
         }
 
+        [field: NonSerialized]
         public event EventHandler StatusChanged;
 
     }

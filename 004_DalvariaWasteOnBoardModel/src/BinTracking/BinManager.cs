@@ -268,6 +268,7 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
 
 		#region Events
 
+		[field: NonSerialized]
 		public event EventHandler<BinMovementEventArgs> BinMovementRecordAdded;
 
 		private void OnBinMovementAdded(BinItem bin)
@@ -276,6 +277,7 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
 				BinMovementRecordAdded(this, new BinMovementEventArgs(bin, bin.LastMovement));
 		}
 
+		[field: NonSerialized]
 		public event EventHandler<BinMovementEventArgs> BinMovementRecordRemoved;
 
 		private void OnBinMovementRemoved(BinItem bin, BinMovement movementRemoved)

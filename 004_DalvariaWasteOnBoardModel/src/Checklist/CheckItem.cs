@@ -48,6 +48,7 @@ namespace Dalvaria.WasteOnBoard.Model.Checklist {
       }
     }
 
+    [field: NonSerialized]
     public event EventHandler CheckStatusChanged;
   }
 }

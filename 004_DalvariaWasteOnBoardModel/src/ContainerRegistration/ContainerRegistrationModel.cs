@@ -57,13 +57,19 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
         /// The -ing events come with the delivery or pickup request, and the matching -ed events
         /// come with the outcome.
         /// </summary>
+        [field: NonSerialized]
         public event EventHandler<BackEndActionStartedEventArgs> BackEndActionStarted;
+		[field: NonSerialized]
 		public event EventHandler BackEndActionStopped;
 
+		[field: NonSerialized]
 		public event EventHandler<ContainerRegisteringEventArgs> ContainerDelivering;
+		[field: NonSerialized]
 		public event EventHandler<ContainerRegisteredEventArgs> ContainerDelivered;
 
+		[field: NonSerialized]
 		public event EventHandler<ContainerRegisteringEventArgs> ContainerPickingUp;
+		[field: NonSerialized]
 		public event EventHandler<ContainerRegisteredEventArgs> ContainerPickedUp;
 		#endregion
 

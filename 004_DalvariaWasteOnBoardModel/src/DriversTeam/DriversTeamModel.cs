@@ -71,17 +71,23 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
         /// Events come in pairs: the -ing event comes with the request and the -ed event comes with
         /// the outcome passed to the matching On... method.
         /// </summary>
+        [field: NonSerialized]
         public event EventHandler<RemoveCoDriverEventArgs> CoDriverRemoving;
+		[field: NonSerialized]
 		public event EventHandler<CoDriverRemovedEventArgs> CoDriverRemoved;
 		#endregion
 
 		#region CoDriver Adding - Added
+		[field: NonSerialized]
 		public event EventHandler<AddCoDriverEventArgs> CoDriverAdding;
+		[field: NonSerialized]
 		public event EventHandler<CoDriverAddedEventArgs> CoDriverAdded;
 		#endregion
 
 		#region DriverChanging - DriverChanged
+		[field: NonSerialized]
 		public event EventHandler<ChangeDriverEventArgs> DriverChanging;
+		[field: NonSerialized]
 		public event EventHandler<DriverTeamChangedEventArgs> DriverChanged;
 		#endregion
 
@@ -89,26 +95,36 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 		/// <summary>
 		/// Lets the UI show and hide a busy state around backend calls.
 		/// </summary>
+		[field: NonSerialized]
 		public event EventHandler<BackEndActionStartedEventArgs> BackEndActionStarted;
+		[field: NonSerialized]
 		public event EventHandler BackEndActionStopped;
         #endregion
 
         #region Driver Break Starting - Ending
 
+        [field: NonSerialized]
         public event EventHandler<DriverBreakEventArgs> DriverBreakStarting;
+        [field: NonSerialized]
         public event EventHandler<DriverBreakResultEventArgs> DriverBreakStarted;
 
+        [field: NonSerialized]
         public event EventHandler<DriverBreakEventArgs> DriverBreakEnding;
+        [field: NonSerialized]
         public event EventHandler<DriverBreakResultEventArgs> DriverBreakEnded;
 
         #endregion
 
         #region Team Break Starting - Ending
 
+        [field: NonSerialized]
         public event EventHandler<TeamBreakEventArgs> TeamBreakStarting;
+        [field: NonSerialized]
         public event EventHandler<TeamBreakResultEventArgs> TeamBreakStarted;
 
+        [field: NonSerialized]
         public event EventHandler<TeamBreakEventArgs> TeamBreakEnding;
+        [field: NonSerialized]
         public event EventHandler<TeamBreakResultEventArgs> TeamBreakEnded;
 
         #endregion

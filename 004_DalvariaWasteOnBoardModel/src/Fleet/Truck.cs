@@ -16,6 +16,7 @@ using Track = Dalvaria.WasteOnBoard.Model.GpsTrack.Track;
 
 namespace Dalvaria.WasteOnBoard.Model.Fleet
 {
+    [Serializable]
     public partial class Truck : IPropertyNotifier
     {
         //
@@ -78,6 +79,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
         // The code infrastructure for GPS trail related functions. The work is done dynamically, so we need to 
         // dynamically create the background task.
         //
+        [NonSerialized]
         private BackgroundWorker m_loadGpsTrailWorker;
 
         private bool m_gpsTrailVisible;
@@ -85,6 +87,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
         private string m_lastGpsTrailError;
 
         // The gps trail that this truck went through.
+        [NonSerialized]
         private Track m_gpsTrack;
 
 
@@ -238,6 +241,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
                 Updated(this, EventArgs.Empty);
         }
 
+        [field: NonSerialized]
         public event EventHandler Updated;
 
         #endregion
@@ -301,8 +305,10 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
             m_loadGpsTrailWorker = null;
         }
 
+        [field: NonSerialized]
         public event EventHandler GpsTrailLoadStarted;
 
+        [field: NonSerialized]
         public event EventHandler<GpsTrailLoadEndedEventArgs> GpsTrailLoadEnded;
 
         private void OnGpsTrailLoadStarted()
@@ -317,6 +323,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
                 GpsTrailLoadEnded(this, result);
         }
 
+        [field: NonSerialized]
         public event EventHandler TrackUpdated;
 
         private void OnTrackUpdated()
@@ -351,6 +358,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
             get { return m_lastGpsTrailError; }
         }
 
+        [field: NonSerialized]
         public event EventHandler GpsTrailVisibleChanged;
 
         private void OnGpsTrailVisibleChanged()
@@ -620,6 +628,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
             }
         }
 
+        [field: NonSerialized]
         public event EventHandler<StatusChangedEventArgs> StatusChanged;
 
         private void OnStatusChange(SessionStatus old)
@@ -628,8 +637,10 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
                 StatusChanged(this, new StatusChangedEventArgs(old, m_status));
         }
 
+        [field: NonSerialized]
         public event EventHandler DataSyncStarted;
 
+        [field: NonSerialized]
         public event EventHandler DataSyncEnded;
 
 	    private void OnDataSyncStarted()
@@ -671,6 +682,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
             }
         }
 
+        [field: NonSerialized]
         public event EventHandler SelectedTruckChanged;
 
         private void OnSelectedTruckChanged()
@@ -683,6 +695,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
 
         #region Error Notification
 
+        [field: NonSerialized]
         public event EventHandler ErrorOccured;
 
         private void OnErrorOccured(string error)
@@ -694,6 +707,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
 
         #region TruckList Changed
 
+        [field: NonSerialized]
         public event EventHandler TruckListUpdated;
 
         private void OnTruckListUpdated()
@@ -711,8 +725,10 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
 	    
 	    }
 
+	    [field: NonSerialized]
 	    public event EventHandler<DriverMessageEventArgs> SendMessageStarted;
 
+        [field: NonSerialized]
         public event EventHandler<DriverMessageEventArgs> SendMessageEnded;
 
         public void SendMessagesToDriver(DriverMessage message, Truck truck)

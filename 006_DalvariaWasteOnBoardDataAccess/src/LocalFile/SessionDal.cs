@@ -158,6 +158,15 @@ namespace Dalvaria.WasteOnBoard.DataAccess.LocalFile
         /// </summary>
         public void LoadSession()
         {
+            SessionDal stored;
+            using (var stream = System.IO.File.OpenRead(System.IO.Path.Combine(m_localDataPath, DataFilename)))
+                stored = (SessionDal)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(stream);
+            SessionKey = stored.SessionKey;
+            LogoffTime = stored.LogoffTime;
+            MileageCalibratedTime = stored.MileageCalibratedTime;
+            ShiftCode = stored.ShiftCode;
+            AutoDataSyncEnabled = stored.AutoDataSyncEnabled;
+            UnsentMessageCount = stored.UnsentMessageCount;
         }
 
         /// <summary>
@@ -165,6 +174,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.LocalFile
         /// </summary>
         public void SaveSession()
         {
+            Exception error;
+            SaveToFile(out error);
+            if (error != null)
+                throw error;
         }
 
         /// <summary>
@@ -217,6 +230,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.LocalFile
         /// Excluded from XML. The session is saved and loaded separately and then attached here.
         /// </summary>
         [XmlIgnore]
+        [field: NonSerialized]
         public Session Session { set; get; }
 
         /// <summary>
@@ -240,6 +254,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.LocalFile
         /// </summary>
         public void Dispose()
         {
+            IsDisposed = true;
         }
 
         #endregion
@@ -271,6 +286,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.LocalFile
         /// <summary>
         /// A field-like event, unlike the other events here, which use explicit accessors.
         /// </summary>
+        [field: NonSerialized]
         public event EventHandler<DataSyncEndedEventArgs> DataSyncEnded;
 
         #endregion

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
+using Dalvaria.WasteOnBoard.DataAccess;
 using Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request;
 using Dalvaria.WasteOnBoard.Model;
 using Xunit;
@@ -77,6 +79,94 @@ namespace WasteOnBoard.Tests.DataAccess
 			session.SetStatusUnchecked(SessionStatus.LogOffRetrying);
 			Assert.False(session.IsCrashed);
 			Assert.True(session.IsUnfinished);
+		}
+		/// <summary>A session store over a new folder, as the app has it at its next start.</summary>
+		static SessionManager NewStore(string folder)
+		{
+			var store = (SessionManager)Activator.CreateInstance(typeof(SessionManager), true);
+			store.LocalDataPath = folder;
+			store.Load(true);
+			return store;
+		}
+
+		static Session RunningSession(SessionManager store, string key)
+		{
+			var session = new Session(new LocalSessionDal()) { Key = key, CurrentRoute = new Route { Number = "R-12" } };
+			session.Jobs.Add(new Job { RouteId = 12, CustName = "Smith", CustAddress1 = "1 High St" });
+			session.Jobs.Add(new Job { RouteId = 12, CustName = "Jones", CustAddress1 = "2 High St" });
+			store.SaveSession(session);
+			// From here the session is saved by itself as it changes.
+			session.SetStatusUnchecked(SessionStatus.Running);
+			store.FlushPendingSave();
+			session.StartJob(session.Jobs[0]);
+			store.FlushPendingSave();
+			return session;
+		}
+
+		[Fact]
+		public void ASavedSessionComesBackWithItsRouteJobsAndStatusAndIsOfferedForRecovery()
+		{
+			var folder = Path.Combine(Path.GetTempPath(), "wob-store-" + Guid.NewGuid().ToString("N"));
+			try
+			{
+				var store = NewStore(folder);
+				RunningSession(store, "S-1");
+
+				var next = NewStore(folder);
+				var info = Assert.Single(next.SessionInfoList.InfoItems);
+				Assert.Equal("S-1", info.SessionKey);
+				Assert.Equal("R-12", info.RouteNumber);
+				Assert.Equal(SessionStatus.Running, info.Status);
+				var restored = info.Session;
+				Assert.Equal("R-12", restored.CurrentRoute.Number);
+				Assert.Equal(new[] { "Smith", "Jones" }, restored.Jobs.Select(j => j.CustName));
+				Assert.Equal(SessionStatus.Running, restored.Status);
+				Assert.True(next.LastSessionCrashed);
+				Assert.Same(restored, next.CrashedSession);
+
+				Assert.Equal(JobStatus.Processing, restored.Jobs[0].JobStatus);
+
+				restored.Resume(false);
+				restored.CompleteJob(restored.Jobs[0]);
+				Assert.Equal(JobStatus.Completed, restored.Jobs[0].JobStatus);
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
+
+		[Fact]
+		public void ALoggedOffSessionIsNotOfferedAndARemovedOneIsGone()
+		{
+			var folder = Path.Combine(Path.GetTempPath(), "wob-store-" + Guid.NewGuid().ToString("N"));
+			try
+			{
+				var store = NewStore(folder);
+				var finished = RunningSession(store, "S-1");
+				finished.SetStatusUnchecked(SessionStatus.LoggedOffSucc);
+				store.LogOff(finished);
+				RunningSession(store, "S-2");
+
+				var next = NewStore(folder);
+				Assert.Equal(new[] { "S-1", "S-2" }, next.SessionInfoList.InfoItems.Select(i => i.SessionKey));
+				Assert.False(next.SessionInfoList.InfoItems[0].IsCrashed);
+				Assert.Equal("S-2", next.CrashedSession.Key);
+				int removed = 0;
+				next.SessionRemoved += (s, e) => removed++;
+				next.RemoveSession(next.SessionInfoList.InfoItems[1]);
+				Assert.Equal(1, removed);
+				Assert.False(next.LastSessionCrashed);
+
+				var last = NewStore(folder);
+				Assert.Equal("S-1", Assert.Single(last.SessionInfoList.InfoItems).SessionKey);
+				Assert.False(Directory.Exists(Path.Combine(folder, "S-2")));
+				Assert.Null(last.CrashedSession);
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
 		}
 	}
 }
