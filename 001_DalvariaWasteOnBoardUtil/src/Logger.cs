@@ -45,6 +45,12 @@ namespace Dalvaria.WasteOnBoard.Util
 
 
 
+		[DllImport("/System/Library/Frameworks/Foundation.framework/Foundation", EntryPoint = "NSLog")]
+		private static extern void NSLog(IntPtr format, IntPtr arg1);
+
+		// NSLog exists only where the Foundation framework does; elsewhere the device log is the error output.
+		private static readonly bool HasNSLog = File.Exists("/System/Library/Frameworks/Foundation.framework/Foundation");
+
 		#region properties
 		public static bool ShowErrorAndFatalOnly { get; set; }
 		#endregion //properties
@@ -501,8 +507,13 @@ namespace Dalvaria.WasteOnBoard.Util
 		private static async void LogOutput(string type, string source, string msg, string stackTrace)
 		{
 			var nsstring = "LoggerUI:" + (String.Format(LogTextFormat, type, DateTime.UtcNow.ToEpoch(), source, msg, stackTrace));
-			// The device log is the process's error output here.
-			Console.Error.WriteLine(nsstring);
+			// Passing the text as the argument of a "%@" format keeps any % in a message from
+			// being read as an NSLog format specifier.
+			if (HasNSLog)
+				NSLog(NSString.CreateNative("%@"),
+					NSString.CreateNative(nsstring));
+			else
+				Console.Error.WriteLine(nsstring);
 			LogItem log = null;
 			if (!(type != "Info"
 			    || type != "Data"
