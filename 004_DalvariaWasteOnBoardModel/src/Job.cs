@@ -1111,6 +1111,7 @@ namespace Dalvaria.WasteOnBoard.Model
         [XmlIgnore]
         public bool CreatedOnDevice
         {
+            get { return m_createdOnDevice; }
             set
             {
 				// AllowDelete is notified together with this flag, because jobs created on the

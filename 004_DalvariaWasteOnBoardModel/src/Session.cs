@@ -588,6 +588,9 @@ namespace Dalvaria.WasteOnBoard.Model
         }
 
         public bool IsRunStarted { get { return m_isRunStarted; } }
+
+        /// <summary>Until the run starts the jobs are being prepared; after that they are collected.</summary>
+        public PrepareOrCollectionMode PrepareOrCollectionMode { get { return m_isRunStarted ? PrepareOrCollectionMode.Collection : PrepareOrCollectionMode.Prepare; } }
         
         /// <summary>
         /// Trip registration needs at least one job with a compulsory VIR, a positive login
@@ -640,7 +643,11 @@ namespace Dalvaria.WasteOnBoard.Model
         {
             // The site groups are built again from the jobs when next read.
             m_jobSiteGroups = null;
+            // The jobs' locations come and go with the jobs.
+            JobGeoLocationChanged?.Invoke(this, EventArgs.Empty);
         }
+
+        public event EventHandler JobGeoLocationChanged;
 
         private void m_jobs_ItemPropertyUpdated(object sender, ItemPropertyUpdatedEventArgs e)
         {
@@ -2572,6 +2579,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public void UpdateRouteTrail()
         {
+            OnRouteTrailUpdate?.Invoke(this, EventArgs.Empty);
         }
 
         #endregion Update Route Trail

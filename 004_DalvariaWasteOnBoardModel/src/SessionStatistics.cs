@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Dalvaria.WasteOnBoard.Model
 {
@@ -17,9 +18,24 @@ namespace Dalvaria.WasteOnBoard.Model
 		
 		public float TotalWeightTipped;
 
+		/// <summary>
+		/// Minutes driven so far: the run's time since it started less the time spent on its jobs.
+		/// </summary>
+		public int JogRouteTimeMins
+		{
+			get
+			{
+				if (Session.RunStartTime == null)
+					return 0;
+				var onJobs = Session.Jobs.Where(j => j.Extra != null).Sum(j => j.Extra.ActualSpentTime.TotalMinutes);
+				return Math.Max(0, (int)((DateTime.Now - Session.RunStartTime.Value).TotalMinutes - onJobs));
+			}
+		}
+
 		public SessionStatistics(Session session)
 		{
 			Session = session;
+			Jobs = new SessionStatisticsItem();
 		}
 
 		void OnUpdated()

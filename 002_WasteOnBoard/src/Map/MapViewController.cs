@@ -174,6 +174,7 @@ namespace WasteOnBoard.Map
 			_session.SelectedJobChanged += SessionOnSelectedJobChanged;
 			_session.TotalWeightInKgChanged += SessionOnTotalWeightInKgChanged;
 			_session.JobSequenceChanged += SessionOnJobSequenceChanged;
+			_session.JobGeoLocationChanged += SessionOnJobGeoLocationChanged;
 
 			// Map setup order: first the view is fitted to the jobs, then centred on the
 			// annotations, then overlays and annotations are added.
@@ -197,6 +198,8 @@ namespace WasteOnBoard.Map
 			ReloadAllJobAnnotations();
 			UpdateResJobListOverlay();
 					
+			_session.OnRouteTrailUpdate += HighlightingCurrentJobLine;
+			
 			UpdateTotalWeightInKg();
 			
 			// This lambda is added every time the view loads and is never removed.
@@ -408,7 +411,14 @@ namespace WasteOnBoard.Map
             RemoveOverlays<WasteOnBoard.Map.Residential.JobListOverlay>();
             
             List<Job> jobs;
-            // Only jobs that are still open and have a valid address are drawn.
+            // Prepare mode draws every job with a public id (one the back office sent, not one
+            // made on the device); collection mode draws only jobs that are still open. Both
+            // need a valid address.
+            if (_session.PrepareOrCollectionMode == PrepareOrCollectionMode.Prepare)
+            {
+                jobs = _session.Jobs.Where(j => !j.CreatedOnDevice && j.HasValidAddress()).ToList();
+            }
+            else
             {
                 jobs = _session.Jobs.Where(j => j.JobStatus != JobStatus.Completed && j.JobStatus != JobStatus.RemovedByDispatcher && j.HasValidAddress()).ToList();
             }
@@ -553,6 +563,22 @@ namespace WasteOnBoard.Map
             UpdateTotalWeightInKg();
         }
         
+        /// <summary>
+        /// The jobs' locations changed: their pins and the line through them are drawn again.
+        /// </summary>
+        private void SessionOnJobGeoLocationChanged(object o, EventArgs eventArgs)
+        {
+            BeginInvokeOnMainThread(() => { ReloadAllJobAnnotations(); UpdateResJobListOverlay(); });
+        }
+
+        /// <summary>
+        /// The route's trail moved on: the line through the jobs still open is drawn again.
+        /// </summary>
+        private void HighlightingCurrentJobLine(object o, EventArgs eventArgs)
+        {
+            BeginInvokeOnMainThread(UpdateResJobListOverlay);
+        }
+
         private void SessionOnJobSequenceChanged(object o, EventArgs eventArgs)
         {
             UpdateJobListOverlay(ensureAllJobsVisible: true);
@@ -887,6 +913,7 @@ namespace WasteOnBoard.Map
                     bagCount = stat.Jobs == null ? clearedJobs.Count : stat.Jobs.CompletedCount;
                     jogRouteDistanceKm = stat.TravelDistance;
                     pickUpTimeMins = (int)clearedJobs.Where(j => j.Extra != null).Sum(j => j.Extra.ActualSpentTime.TotalMinutes);
+                    jogRouteTimeMins = stat.JogRouteTimeMins;
                 } else {
                     foreach (var job in clearedJobs) {
                         // The weight is cast to int per job, so fractions are dropped before
