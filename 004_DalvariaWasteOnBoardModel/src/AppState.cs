@@ -4,6 +4,7 @@ namespace Dalvaria.WasteOnBoard.Model
 	public enum AppState
 	{
 		Home,
-		Vehicle
+		Vehicle,
+		Calendar
 	}
 }

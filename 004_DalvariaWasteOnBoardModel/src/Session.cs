@@ -713,10 +713,15 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
-        public void FailJob(Job job, string failureCode, string failureText)
+        /// <summary>
+        /// failedTime, when given, is when the driver failed the job (its end time).
+        /// </summary>
+        public void FailJob(Job job, string failureCode, string failureText, DateTime? failedTime = null)
         {
             CheckJobParameter(job);
             job.SetAsFailed(failureCode, failureText);
+            if (failedTime.HasValue && job.Extra != null)
+                job.ActualEndTimeUtc = failedTime.Value.ToUniversalTime();
             job.CompletedBy = LoginInfo?.TruckNo;
             SaveJob(job);
         }
@@ -2312,7 +2317,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public bool VirCompleted { get { return this._virCompleted; } set { this._virCompleted = value; } }
 
-        /// <summary>The screen the app is in (the vehicle inspection or home) and how the driver logged in.</summary>
+        /// <summary>The screen the app is in (the vehicle inspection, home or calendar) and how the driver logged in.</summary>
         public AppState AppState { get; set; }
         public LoginMode LoginMode { get; set; }
 

@@ -372,6 +372,27 @@ namespace WasteOnBoard.JobDetail
             var lat = m_job.GeoLatitude;
             var lng = m_job.GeoLongitude;
 
+            // When the parent handles navigation itself, the method returns before the Apple Maps
+            // link is opened.
+            var parent = this.ParentViewController;
+            if (parent is LoginView)
+            {
+                NavigationAppDorbeno.Start(lat, lng, m_job.CustAddress1);
+                return;
+            }
+
+            // Under this parent, the app's own navigation starts and the Apple Maps link below is
+            // still opened afterwards. Index 1 of the parent's view controllers is cast to a
+            // navigation controller, so that position must hold one.
+            var wasteOnboardViewController = parent as UISplitViewController;
+            if (wasteOnboardViewController != null)
+            {
+                UISplitViewController root = wasteOnboardViewController;
+                UINavigationController currentSignInNC = (UINavigationController)root.ViewControllers[1];
+                currentSignInNC.DismissViewController(true, null);
+                NavigationAppDorbeno.Start(lat, lng, m_job.CustAddress1);
+            }
+
             Console.WriteLine("Navigation - button pressed");
 
             var mapApplicationUri = "http://maps.apple.com?daddr=";
@@ -574,7 +595,7 @@ namespace WasteOnBoard.JobDetail
                 "[No Code]",
                 (failCode, failText) =>
                 {
-                    string errorMessage = TryJobOperation(() => m_session.FailJob(m_job, failCode, failText));
+                    string errorMessage = TryJobOperation(() => m_session.FailJob(m_job, failCode, failText, pressTime));
                         {
                             if (errorMessage == null)
                             {
@@ -638,6 +659,7 @@ namespace WasteOnBoard.JobDetail
                 break;
             }
 
+		    m_session.AppState = AppState.Calendar;
             string title = TextConstants.GetText("Calendar");
             AddEventToCalendarView view = new AddEventToCalendarView { Title = title };
             view.AddIntoCalendarButton.TouchUpInside += delegate

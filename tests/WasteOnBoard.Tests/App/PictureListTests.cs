@@ -29,7 +29,7 @@ namespace WasteOnBoard.Tests.App
 				var collection = controller.View.Subviews.OfType<UICollectionView>().Single();
 				Assert.Equal(1, (int)collection.Source.GetItemsCount(collection, 0));
 				var cell = (PictureCell)collection.Source.GetCell(collection, NSIndexPath.FromItemSection(0, 0));
-				Assert.Equal("bin-front.jpg", cell.Subviews.OfType<UILabel>().Last().Text);
+				Assert.Equal("Bin front", cell.Subviews.OfType<UILabel>().Last().Text);
 				Assert.False(cell.Subviews.OfType<UIButton>().Single().Hidden);
 
 				var add = controller.View.Subviews.OfType<UIButton>().Single();

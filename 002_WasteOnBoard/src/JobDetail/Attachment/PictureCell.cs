@@ -39,7 +39,7 @@ namespace WasteOnBoard.JobDetail.Attachment
         /// </summary>
         public void UpdateView()
         {
-            labTitle.Text = System.IO.Path.GetFileName(Picture.LocalFilename);
+            labTitle.Text = Picture.FileName;
             imgPicture.Image = new UIImage(Picture.LocalFilename);
         }
 
