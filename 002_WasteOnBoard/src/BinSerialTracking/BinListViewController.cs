@@ -44,9 +44,9 @@ namespace WasteOnBoard.BinSerialTracking
 				// find the location of the cell
 				var cgPoint = ((UIButton)sender).Superview.Superview.ConvertPointToView(CGPoint.Empty, m_controller.tableView);
 				var indexPath = m_controller.tableView.IndexPathForRowAtPoint(cgPoint);
-				// Section 0 maps row N to on-board bin N, any other section to off-loaded bin N, as
-				// RowSelected does; the two must stay in step.
-				var selectedBin = BinAt(indexPath);
+				// Section 0 maps row N to bin N, any other section to bin N+1, the same offset
+				// RowSelected uses; the two must stay in step.
+				var selectedBin = m_controller.Session.Bins.ItemsArray[indexPath.Section == 0? indexPath.Row : indexPath.Row + 1];
 				if (selectedBin.isTemp)
 				{
 					m_controller.ShowAddBinItemEditor(selectedBin.SerialNum);
@@ -88,7 +88,7 @@ namespace WasteOnBoard.BinSerialTracking
 			public override void RowSelected (UITableView tableView, NSIndexPath indexPath)
 			{
 				// invoke the editor powerpanel                
-				var selectedBin = BinAt(indexPath);
+				var selectedBin = m_controller.Session.Bins.ItemsArray[indexPath.Section == (int)Sections.BinsOnBoard? indexPath.Row : indexPath.Row + 1];
 				// Temp bins came from a scan with no matching saved bin, so they open the add
 				// editor keyed by serial number rather than the move editor.
 				if (selectedBin.isTemp)

@@ -258,7 +258,7 @@ namespace WasteOnBoard.Helper
 				   {
 					   // The position is tracked before the pause, so the pause follows the latest
 					   // fix.
-					   job.AddLog(string.Format("Paused at {0}", Device.LocationProvider?.Location));
+					   session.TrackPos();
 					   session.CurrentOdoMeter = Convert.ToInt32(speed);
 					   session.PauseJob(job);
 					   onCompleted?.Invoke();

@@ -182,7 +182,7 @@ namespace WasteOnBoard.RouteDetail
 				var hasAddressDetails = house.CustAddress1.IsNotEmptyOrNull();
 				var hasWste = false;
 
-				if (house.WasteType.IsNotEmptyOrNull())
+				if (house.CustomerMaterials != null && house.CustomerMaterials.Count > 0)
 				{
 					hasWste = house.ContainersServiced > 0;
 				}

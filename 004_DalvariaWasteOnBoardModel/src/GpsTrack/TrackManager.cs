@@ -64,6 +64,9 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 					{
 						var xmlSerializer = new XmlSerializer(typeof(TrackInfoIndex));
 
+						//use secondary data folder which has better crash consistency
+						// (iOS only: UtilFile.iOSSetFileDataProtection turned off file protection on it; no such protection here)
+
 						index = xmlSerializer.Deserialize(fs) as TrackInfoIndex;
 					}
 
