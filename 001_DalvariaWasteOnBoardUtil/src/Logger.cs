@@ -281,6 +281,26 @@ namespace Dalvaria.WasteOnBoard.Util
 		{
 		}
 
+		/// <summary>
+		/// The first error (or fatal) entry stored since the given day (days from now, negative
+		/// for the past), or null when none was stored.
+		/// </summary>
+		public static LogItem GetErrorIfAny(int days)
+		{
+			return LogSQLiteDatabaseHelper.Default.GetData<LogItem>(item => true, new[] { LogItem.LogLevel.Error, LogItem.LogLevel.Fatal }, DateTime.UtcNow.AddDays(days), DateTime.UtcNow).Result
+				.OrderBy(item => item.Id).FirstOrDefault();
+		}
+
+		/// <summary>
+		/// When the entry at the given line of the log store (its Id), or the first one after it,
+		/// was stored; now when there is none.
+		/// </summary>
+		public static DateTime GetLineTime(int lineNum)
+		{
+			var entries = LogSQLiteDatabaseHelper.Default.GetData<LogItem>(item => item.Id >= lineNum, (LogItem.LogLevel[])Enum.GetValues(typeof(LogItem.LogLevel))).Result;
+			return entries.Count == 0 ? DateTime.UtcNow : entries.OrderBy(item => item.Id).First().UtcTime;
+		}
+
 		public static void UpLoadAllLogs(DateTime startTimeUtc, DateTime endTimeUtc, string deviceId)
 		{
 			// Blocks the calling thread on Result and Wait() until every level in the range has

@@ -2327,7 +2327,7 @@ namespace Dalvaria.WasteOnBoard.Model
             get
             {
                 if (_loginVehicle == null && LoginInfo?.TruckNo != null)
-                    _loginVehicle = new Truck { TruckNo = LoginInfo.TruckNo, Kilometreage = CurrentOdoMeter };
+                    _loginVehicle = new Truck { TruckNo = LoginInfo.TruckNo, Kilometreage = CurrentOdoMeter, SessionDal = m_fleetManagerSessionDal };
                 return _loginVehicle;
             }
             set { _loginVehicle = value; }

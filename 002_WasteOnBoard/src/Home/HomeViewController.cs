@@ -67,6 +67,8 @@ namespace WasteOnBoard.Home
 
 		private void UpdateFilesOfMobile()
 		{
+			// iOS only: FileHelper.SetIgnoreBackupEnvironment() kept the app's files out of the device backup.
+
 			Session session;
 
 			if (AppDelegateCommon.SharedInstance.Session == null)
@@ -140,6 +142,11 @@ namespace WasteOnBoard.Home
 
 			this.labiOSVersion.Hidden = true;
 
+			// The progress bar takes the placeholder's place, as on the statistics screen.
+			this.m_progressBar = new PortionProgressBarView(new CGRect(this.labPlaceHolder.Frame.Location, this.labPlaceHolder.Frame.Size));
+			this.labPlaceHolder.Superview?.AddSubview(this.m_progressBar);
+			this.labPlaceHolder.Hidden = true;
+
 			this.btnMoreMsg.TouchUpInside += HandleTouchUpInsideMoreMsg;
 			this.btnVehicleDefectsMore.TouchUpInside += this.HandleTouchUpInsideBtnVehicleDefectsMore;
 
@@ -164,13 +171,16 @@ namespace WasteOnBoard.Home
 					"Error occurred last time. Do you want to submit this error along with log files to the server? It helps Dalvaria Support Team find the cause and resolve the problem. OK to submit, Cancel to skip. Note this message is to recover from crash, if you just uninstalled or reinstalled the App, it is likely to appear as well. In such case, please cancel.",
 					() =>
 				{
-					var errSummaryOrNull = (DateTime?)DateTime.UtcNow.AddDays(days);
+					var errSummaryOrNull = Logger.GetErrorIfAny(days);
 
 					if (errSummaryOrNull != null)
 					{
-							// The errors and logs of the day window (days is negative: that many
-							// days back) are uploaded.
-						latestSession.SendLogAndError(errSummaryOrNull.Value, DateTime.UtcNow, CommonUtilSettings.Default.deviceId);
+							// Uploading starts up to 3000 lines before the first error line,
+							// clamped at zero; an error at line 1200 starts at 0, one at line 5000
+							// starts at 2000.
+							int startLineNum = Math.Max(errSummaryOrNull.Id - 3000, 0);
+
+						latestSession.SendLogAndError(Logger.GetLineTime(startLineNum), DateTime.UtcNow, CommonUtilSettings.Default.deviceId);
 
 						// The follow-up question is asked only while the preference is still
 						// unset; any answer other than the two known labels leaves it unset, so it
@@ -361,6 +371,32 @@ namespace WasteOnBoard.Home
 				this.Session = AppDelegateCommon.SharedInstance.Session;
 
 				this.m_virAlreadyLoaded = true;
+
+				if (ConfigManager.Instance.Configs.AlertVehicle)
+				{
+					try
+					{
+						// The device's id stands for the GPRS device's IMEI, and the number of the
+						// device the vehicle has (its MDT number) for the vehicle's.
+						var imei = ConfigManager.Instance.Configs.DeviceId;
+						var vehicle = this.Session.LoginVehicle;
+						var expected = vehicle.MDTNo;
+
+						// IMEIs are compared without regard to case; choosing the second action
+						// presses log off and then logs the driver off.
+						if (!string.Equals(imei, expected, StringComparison.InvariantCultureIgnoreCase))
+						{
+							AlertDialogPresenter.Confirm("Wrong Vehicle", string.Format("You've logged in vehicle {0}, but the connected GPRS device belongs to vehicle {1}. Do you want to continue?", expected, imei), () => { }, () => { this.btnLogOff.SendActionForControlEvents(UIControlEvent.TouchUpInside); this.Session.LogOff(false, true); }, null, null);
+						}
+					}
+					catch (Exception ex)
+					{
+						var msg = string.Format("Vehicle {0}: {1}", this.Session?.LoginVehicle?.TruckNo, ex.Message);
+
+						Logger.Warn(LogSource, msg);
+						AlertDialogPresenter.ShowMessage("Check IMEI Number", msg);
+					}
+				}
 			}
 		}
 
@@ -584,6 +620,14 @@ namespace WasteOnBoard.Home
 
 							this.NavigationController.PushViewController(checklist, true);
 
+							// The vehicle is refreshed in the background while the checklist is on
+							// screen.
+							System.Threading.Tasks.Task.Run(() =>
+							{
+								var vehicle = AppDelegateCommon.SharedInstance.Session.LoginVehicle;
+								vehicle?.Refresh();
+								if (vehicle != null) vehicle.Kilometreage = AppDelegateCommon.SharedInstance.Session.CurrentOdoMeter;
+							});
 
 								
 							}

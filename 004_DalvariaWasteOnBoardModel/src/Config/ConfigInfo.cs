@@ -139,6 +139,10 @@ namespace Dalvaria.WasteOnBoard.Model.Config {
         public string DeviceId {
             get { return _deviceId; }
             set { _deviceId = value; } }
+        /// <summary>
+        /// Whether the home screen warns when this device is not the one the logged-in vehicle has.
+        /// </summary>
+        public bool AlertVehicle { get; set; }
         public string ServerUrl {
             get { return _serverUrl; }
             set { _serverUrl = value; } }

@@ -155,7 +155,7 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 
         public DriversTeamModel(string teamCode, int driverId, string driverName)
 		{
-           
+            _drivers = new List<Driver>();
         }
 
 		#endregion

@@ -175,10 +175,20 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
         {
             set { m_logoffReason = value; }
         }
+        /// <summary>
+        /// The number of the device (mobile data terminal) the truck has; the back office's
+        /// truck list tells it.
+        /// </summary>
         public string MDTNo
         {
+            get { return m_mdtNo; }
             set { m_mdtNo = value; }
         }
+
+        /// <summary>
+        /// The vehicle's model, shown beside its number; null while unknown.
+        /// </summary>
+        public string ModelNumber { get; set; }
 
         public bool IsStopped
         {
@@ -236,6 +246,25 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
         {
             if (Updated != null)
                 Updated(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Reads the truck's row again from the truck tracking service it came with: its device,
+        /// driver, route and position. Without the service, or when the service does not list
+        /// the truck, it keeps what it has.
+        /// </summary>
+        public void Refresh()
+        {
+            var trucks = new List<Truck>();
+            var row = m_sessionDal == null || m_sessionDal.GetTruckList(trucks) != null ? null : trucks.Find(t => t.m_truckNo == m_truckNo);
+            if (row == null)
+                return;
+            m_mdtNo = row.m_mdtNo;
+            m_driverNo = row.m_driverNo;
+            m_driverName = row.m_driverName;
+            m_routeNo = row.m_routeNo;
+            Location = row.m_location;
+            OnUpdated();
         }
 
         public event EventHandler Updated;

@@ -25,5 +25,26 @@ namespace WasteOnBoard.Tests.Util
 			Assert.Equal("LoggerTests", log.Source);
 			Assert.True(log.Id > 0);
 		}
+
+		/// <summary>
+		/// J25: logs are offered for upload only when an error was stored in the day window; the
+		/// upload starts up to 3000 entries before the first such error.
+		/// </summary>
+		[Fact]
+		public void TheLogUploadIsGatedByAnErrorInTheDayWindow()
+		{
+			var old = new LogItem("Error", "LoggerTests", "old " + Guid.NewGuid(), "") { UtcTime = DateTime.UtcNow.AddDays(-10) };
+			LogSQLiteDatabaseHelper.Default.Insert(old).Wait();
+			Assert.Null(Logger.GetErrorIfAny(0));
+
+			var fresh = new LogItem("Error", "LoggerTests", "fresh " + Guid.NewGuid(), "");
+			LogSQLiteDatabaseHelper.Default.Insert(fresh).Wait();
+			LogItem first = Logger.GetErrorIfAny(-7);
+
+			Assert.NotNull(first);
+			Assert.True(first.Id <= fresh.Id && first.Id != old.Id);
+			Assert.True(first.UtcTime >= DateTime.UtcNow.AddDays(-7));
+			Assert.True(Logger.GetLineTime(Math.Max(first.Id - 3000, 0)) <= first.UtcTime);
+		}
 	}
 }
