@@ -73,8 +73,11 @@ namespace WasteOnBoard.DORBENO.Home.Cards
             labDriverName.Text  = session.LoginInfo == null || string.IsNullOrEmpty(session.DriverName) ? NotApplicable : session.DriverName;
 
             var vehicleId = session.LoginInfo == null ? string.Empty : session.TruckNr;
+            var modelNumber = session.LoginVehicle == null ? string.Empty : session.LoginVehicle.ModelNumber;
 
-            labRegoNum.Text = string.IsNullOrEmpty(vehicleId) ? NotApplicable : vehicleId;
+            // Shows "reference|model"; "N/A" appears only when both are empty, so one empty part
+            // leaves a bare "|" beside the other.
+            labRegoNum.Text = string.IsNullOrEmpty(vehicleId) && string.IsNullOrEmpty(modelNumber) ? NotApplicable : vehicleId + "|" + modelNumber;
             
             // "MMMMM" gives the full month name, e.g. "Monday, 05 March 2018".
             var start               = session.ShiftInfo == null ? null : session.ShiftInfo.StartTime;
