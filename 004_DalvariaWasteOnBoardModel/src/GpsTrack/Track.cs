@@ -370,6 +370,21 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 		}
 
 		///<summary>
+		///Seconds between two points when the track is played back: the recorded time span over
+		///the gaps between its points; 0 for fewer than two points
+		///</summary>
+		public double TrackPlaybackPtIntervalSec
+		{
+			get
+			{
+				if (_points == null || _points.Count < 2)
+					return 0;
+				var stats = GetStats();
+				return (stats.EndDate - stats.StartDate).TotalSeconds / (_points.Count - 1);
+			}
+		}
+
+		///<summary>
 		///The points where a turn instruction is given
 		///</summary>
 		public List<GpsPoint> InstructionEvents

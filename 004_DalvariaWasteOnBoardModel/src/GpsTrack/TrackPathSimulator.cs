@@ -48,6 +48,22 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
             get { return m_track; }
         }
 
+        /// <summary>
+        /// Seconds between two played points (before the playback speed); 0 plays each point after
+        /// its recorded gap.
+        /// </summary>
+        public double Interval { get; set; }
+
+        /// <summary>
+        /// Plays the track again from its first point, with the current settings.
+        /// </summary>
+        public void Restart()
+        {
+            Stop();
+            if (Enabled)
+                m_timer.Change(0, Timeout.Infinite);
+        }
+
 		/// <summary>
 		/// Gets the index of the current point in the track.
 		/// </summary>
@@ -126,8 +142,8 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 		/// <param name="state">Thsi is a countdown timer each time callback is invoked</param>
 		private void TimerCallback(object state)
         {
-            // Publishes the current point and then schedules the next one after the recorded gap
-            // divided by the playback speed. Example: points 30 s apart at speed 10 give a 3000 ms
+            // Publishes the current point and then schedules the next one after the interval (when
+            // set, else the recorded gap) divided by the playback speed. Example: points 30 s apart at speed 10 give a 3000 ms
             // delay.
             var loc = m_track.Points[CurrentGpsPointIndex].Location;
 
@@ -140,7 +156,7 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
             var nextLoc = m_track.Points[CurrentGpsPointIndex].Location;
             // A speed of zero gives an infinite delta, and casting that to int below does not give
             // a usable delay.
-            var msDelta = nextLoc.Time.Subtract(loc.Time).TotalMilliseconds / m_playbackSpeed;
+            var msDelta = (Interval > 0 ? Interval * 1000 : nextLoc.Time.Subtract(loc.Time).TotalMilliseconds) / m_playbackSpeed;
 
             // Equal or backwards timestamps give a delta of zero or less, which ends playback and
             // rewinds to the start.

@@ -56,15 +56,17 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 		public event EventHandler StatusChanged;
 		private void OnStatusChanged()
 		{
-			// Going to Playing turns on the simulated location feed when the device runs on one,
-			// which plays the track's points at their recorded pace. Going to Stopped only raises
-			// the event.
+			// Going to Playing turns on the mock feed at the track's point interval and restarts
+			// the monitor so it takes the new settings. Going to Stopped only raises the event.
 			if (m_status == PlaybackStatus.Playing)
 			{
 				var mock = Device.LocationProvider as TrackPathSimulator;
 				if (mock != null)
 				{
 					mock.Enabled = true;
+					mock.Interval = m_track.TrackPlaybackPtIntervalSec;
+
+					mock.Restart();
 				}
 			}
 
