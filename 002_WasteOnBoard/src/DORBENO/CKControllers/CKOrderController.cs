@@ -54,6 +54,9 @@ namespace WasteOnBoard.DORBENO.CKControllers
 
         public string Name { get; set; } 
 
+        // Each segment is offered, as the app delegate offers them.
+        public bool TryDeeplink(System.Collections.Generic.List<string> args) => System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(args, ProcessDeeplink)).Contains(true);
+
         public string BadgeText { get; set; } 
         #endregion
 

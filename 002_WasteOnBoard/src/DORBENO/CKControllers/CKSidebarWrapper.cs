@@ -60,6 +60,8 @@ namespace WasteOnBoard.DORBENO.CKControllers
 			}
 		}
 
+		public bool TryDeeplink(System.Collections.Generic.List<string> args) => args.Count > 0 && args[0] == Name; // the link names this item
+
 		public string BadgeText
 		{
 			get { return _badgeText; }

@@ -47,6 +47,8 @@ namespace WasteOnBoard.DORBENO.CKControllers
             set { _name = value; }
         }
 
+        public bool TryDeeplink(System.Collections.Generic.List<string> args) => args.Count > 0 && args[0] == Name; // the link names this item
+
 	    /// <summary>
 	    /// Setting the session rewires the header, the list and the detail card; each set adds
 	    /// another Changed handler to the list.

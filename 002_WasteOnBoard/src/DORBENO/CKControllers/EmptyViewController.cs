@@ -60,6 +60,8 @@ namespace WasteOnBoard.DORBENO.CKControllers
 			set { _name = value; }
 		}
 
+		public bool TryDeeplink(System.Collections.Generic.List<string> args) => args.Count > 0 && args[0] == Name; // the link names this item
+
 		public CKSideBarItem BarItem
 		{
 			get { return _barItem; }

@@ -32,6 +32,8 @@ namespace WasteOnBoard.DORBENO.CKControllers
 
         public string Name { get; set; }
 
+        public bool TryDeeplink(System.Collections.Generic.List<string> args) => args.Count > 0 && args[0] == Name; // the link names this item
+
         /// <summary>
         /// Navigation key string for the break detail.
         /// </summary>
@@ -137,6 +139,8 @@ namespace WasteOnBoard.DORBENO.CKControllers
 
         public string Name { get; set; }
 
+        public bool TryDeeplink(System.Collections.Generic.List<string> args) => args.Count > 0 && args[0] == Name; // the link names this item
+
         public CKFeedbackController(Session session)
         {
             Master = new TrackListViewController(session);
@@ -191,6 +195,8 @@ namespace WasteOnBoard.DORBENO.CKControllers
         public string BadgeText { get; set; }
 
         public string Name { get; set; }
+
+        public bool TryDeeplink(System.Collections.Generic.List<string> args) => args.Count > 0 && args[0] == Name; // the link names this item
 
         public const string CurrentDisposal = "currentdisposal";
 
@@ -279,6 +285,8 @@ namespace WasteOnBoard.DORBENO.CKControllers
         public string BadgeText { get; set; }
 
         public string Name { get; set; }
+
+        public bool TryDeeplink(System.Collections.Generic.List<string> args) => args.Count > 0 && args[0] == Name; // the link names this item
 
         public CKHomeController(Session session)
         {

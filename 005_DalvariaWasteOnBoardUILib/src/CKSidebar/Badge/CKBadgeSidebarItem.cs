@@ -57,6 +57,8 @@ namespace Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge
     public bool IsSelected { get; set; }
 
     public string Name { get; set; }
+
+    public bool TryDeeplink(System.Collections.Generic.List<string> args) => args.Count > 0 && args[0] == Name; // the link names this item
     
     public string Title { get; set; }
 

@@ -96,6 +96,8 @@ namespace Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge
         /// </summary>
         /// <value>The name.</value>
         public string Name { get; set; }
+
+        public bool TryDeeplink(System.Collections.Generic.List<string> args) => args.Count > 0 && args[0] == Name; // the link names this item
         #endregion
         #region ICKBadgeSidebarItem
 

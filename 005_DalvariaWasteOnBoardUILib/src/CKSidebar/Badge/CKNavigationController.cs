@@ -59,5 +59,7 @@ namespace Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge
     public string BadgeText { get; set; }
 
     public string Name { get; set; }
+
+    public bool TryDeeplink(System.Collections.Generic.List<string> args) => args.Count > 0 && args[0] == Name; // the link names this item
   }
 }
