@@ -240,16 +240,38 @@ namespace WasteOnBoard
 
 
 		/// <summary>
-		/// The picker model is built from the session's code lists, which the login brings.
+		/// The picker model is built from the session's code lists. A missing list is fetched
+		/// first, at most one per call, in service, waste, bin order; the model is built once all
+		/// three are there.
 		/// </summary>
 		void UpdateViewIPad()
 		{
+			if (m_session.ServiceTypes == null)
+			{
+				m_session.RetrieveCodes(GotServiceCodes);
+				return;
+			}
+			else if (m_session.WasteTypes == null)
+			{
+				m_session.RetrieveCodes(GotWasteCodes);
+				return;
+			}
+			else if (m_session.BinTypes == null)
+			{
+				m_session.RetrieveCodes(GotBinCodes);
+				return;
+			}
 			m_jobDetailPickerModel = new JobDetailPickerModel(m_job,
 			               m_session.ServiceTypes.ConvertAll(x => x.Description),
 			               m_session.WasteTypes.ConvertAll(x => x.Description),
 			               m_session.BinTypes.ConvertAll(x => x.Description));
 			picker.Model = m_jobDetailPickerModel;
 		}
+
+		// A list that came builds the picker again, which fetches the next missing one.
+		void GotServiceCodes() { if (m_session.ServiceTypes != null) InvokeOnMainThread(UpdateViewIPad); }
+		void GotWasteCodes() { if (m_session.WasteTypes != null) InvokeOnMainThread(UpdateViewIPad); }
+		void GotBinCodes() { if (m_session.BinTypes != null) InvokeOnMainThread(UpdateViewIPad); }
 
         // Select the given code id from the given list of codes, for the corresponding column of the
         // picker view.

@@ -1355,6 +1355,20 @@ namespace Dalvaria.WasteOnBoard.Model
             get { return m_serviceTypes; }
         }
 
+        /// <summary>
+        /// Has the back office's session data, its code lists among it, read again in the
+        /// background; onRetrieved is called when that is done.
+        /// </summary>
+        public void RetrieveCodes(Action onRetrieved)
+        {
+            System.Threading.Tasks.Task.Run(() => m_sessionDal.LoadSession()).ContinueWith(t =>
+            {
+                if (t.IsFaulted)
+                    Logger.Error(LogSource, t.Exception.InnerException);
+                onRetrieved();
+            });
+        }
+
         public List<Code> States
         {
             get { return m_states; }
