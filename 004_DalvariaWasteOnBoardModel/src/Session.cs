@@ -800,6 +800,20 @@ namespace Dalvaria.WasteOnBoard.Model
         /// </summary>
         public bool Restoring { get; set; }
 
+        /// <summary>
+        /// The period the log-in asks the work for: from StartTime (local; StartTimeUtc in UTC)
+        /// for Duration, to EndTimeUtc.
+        /// </summary>
+        public DateTime StartTime { get; set; }
+        public DateTime StartTimeUtc { get; set; }
+        public DateTime EndTimeUtc { get; set; }
+        public TimeSpan Duration { get; set; } = TimeSpan.FromDays(1);
+
+        /// <summary>
+        /// True once a sticky note marked this device inactive.
+        /// </summary>
+        public bool DeviceBlocked { get; set; }
+
         public string DriverId
         {
             get { return LoginInfo == null ? null : LoginInfo.DriverId; }

@@ -146,6 +146,18 @@ namespace WasteOnBoard.DORBENO.Login
             tvStatus.ReloadData();
         }
 
+        /// <summary>
+        /// A blocked device keeps its log-in fields off; a message, when given, is listed.
+        /// </summary>
+        private void ProcessDeviceBlocked(bool blocked, string message)
+        {
+            if (!blocked)
+                return;
+            ChangeInputFieldsState(false);
+            if (!string.IsNullOrEmpty(message))
+                ProcessStickyNote(new StickyNote { Title = message, Status = StatusType.Inactive });
+        }
+
         private void ReceivedStickyNotes(bool received)
         {
             if (!received)

@@ -1086,12 +1086,21 @@ namespace WasteOnBoard.DORBENO.Login
 
         private void CreateSessionAndLogin()
         {
+            // Changed IDs mark the session as manually initiated (not restored).
+            if (txtTruckID.Text != Session.LoginInfo?.TruckNo || txtDriverID.Text != Session.DriverId)
+                Session.Restoring = false;
+
+            // The start is truncated to midnight, and the UTC end is start plus Duration.
+            Session.StartTime = DateTime.Now.Date;
+
+            Session.StartTimeUtc = Session.StartTime.ToUniversalTime();
+            Session.EndTimeUtc = Session.StartTimeUtc.Add(Session.Duration);
             // The run is for today: the event date is truncated to midnight.
             var user = new DeviceLoginInfo
             {
                 TruckNo = txtTruckID.Text,
                 DriverId = txtDriverID.Text,
-                EventDate = DateTime.Now.Date
+                EventDate = Session.StartTime
             };
             Session.StatusUpdated -= HandleLoginStatusUpdated;
             Session.StatusUpdated += HandleLoginStatusUpdated;
@@ -1115,6 +1124,8 @@ namespace WasteOnBoard.DORBENO.Login
             foreach (var note in notes)
             {
                 ProcessStickyNote(note);
+                Session.DeviceBlocked |= note.Status == StatusType.Inactive;
+                ProcessDeviceBlocked(Session.DeviceBlocked, "");
             }
 
             _receivedStickNotes = true;
