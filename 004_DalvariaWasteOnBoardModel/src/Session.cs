@@ -696,6 +696,16 @@ namespace Dalvaria.WasteOnBoard.Model
             SaveJob(job);
         }
 
+        /// <summary>
+        /// Completes the jobs still being worked other than the selected one (the set-ups before
+        /// a container exchange), so the selected job is the one in progress once started.
+        /// </summary>
+        public void AutoCompleteContainerJobSetups()
+        {
+            foreach (var job in m_jobs.Where(j => j.JobStatus == JobStatus.Processing && j != m_selectedJob).ToList())
+                CompleteJob(job);
+        }
+
         public void UnstartJob(Job job)
         {
             CheckJobParameter(job);

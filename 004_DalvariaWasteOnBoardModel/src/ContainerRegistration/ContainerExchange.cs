@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 
 namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 {
@@ -251,15 +252,35 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
       }
       else
       {
-        // Continues only when the exchange belongs to an order; it is registered on the
-        // selected job, which is started first.
-        Job d = session.SelectedJob;
-        if (mOrderID.HasValue && d != null)
+        // At most 20 jobs are visited; the loop stops early when Move(1) returns no job. The
+        // session's unfinished jobs are walked from the selected one on.
+        var unfinished = session.Jobs.Where(j => j.JobStatus != JobStatus.Completed && j.JobStatus != JobStatus.Failed).ToList();
+        for (int i = 0 ; i < 20 ; i++)
         {
+          // The fields are refreshed before moving, so the job that is current on entry is
+          // refreshed too.
+          if (session.SelectedJob != null)
+            session.Jobs.RaiseItemPropertyUpdatedEvent(new ItemPropertyUpdatedEventArgs(session.SelectedJob, null));
+          Job h = unfinished.ElementAtOrDefault(unfinished.IndexOf(session.SelectedJob) + 1);
+          if (h == null) break;
+          session.SelectedJob = h;
+        }
+
+        // Continues only when the exchange belongs to an order; it is registered on the job
+        // that is current after the loop.
+        if (mOrderID.HasValue && session.SelectedJob != null)
+        {
+          // Setup jobs are completed first so StartJob can start the exchange job.
+          session.AutoCompleteContainerJobSetups();
+          Job d = session.SelectedJob;
           session.StartJob(d);
+          // Starts a reload on the job list, so observers get one Reloaded notice for
+          // both registrations.
+          session.Jobs.BeginReload();
           // The pickup is registered before the delivery, both as first attempts.
           session.RegisterContainer(d ,mDepositedContainer,ContainerPickupType.Pickup,AfterReject.FirstTime);
           session.RegisterContainer(d, mSetUpContainer , ContainerPickupType.Delivery, AfterReject.FirstTime);
+          session.Jobs.EndReload();
         }
       }
     }
