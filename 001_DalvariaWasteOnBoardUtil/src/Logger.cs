@@ -45,6 +45,12 @@ namespace Dalvaria.WasteOnBoard.Util
 
 
 
+		[DllImport("/System/Library/Frameworks/Foundation.framework/Foundation", EntryPoint = "NSLog")]
+		private static extern void NSLog(IntPtr format, IntPtr arg1);
+
+		// NSLog exists only where the Foundation framework does; elsewhere the device log is the error output.
+		private static readonly bool HasNSLog = File.Exists("/System/Library/Frameworks/Foundation.framework/Foundation");
+
 		#region properties
 		public static bool ShowErrorAndFatalOnly { get; set; }
 		#endregion //properties
@@ -275,6 +281,26 @@ namespace Dalvaria.WasteOnBoard.Util
 		{
 		}
 
+		/// <summary>
+		/// The first error (or fatal) entry stored since the given day (days from now, negative
+		/// for the past), or null when none was stored.
+		/// </summary>
+		public static LogItem GetErrorIfAny(int days)
+		{
+			return LogSQLiteDatabaseHelper.Default.GetData<LogItem>(item => true, new[] { LogItem.LogLevel.Error, LogItem.LogLevel.Fatal }, DateTime.UtcNow.AddDays(days), DateTime.UtcNow).Result
+				.OrderBy(item => item.Id).FirstOrDefault();
+		}
+
+		/// <summary>
+		/// When the entry at the given line of the log store (its Id), or the first one after it,
+		/// was stored; now when there is none.
+		/// </summary>
+		public static DateTime GetLineTime(int lineNum)
+		{
+			var entries = LogSQLiteDatabaseHelper.Default.GetData<LogItem>(item => item.Id >= lineNum, (LogItem.LogLevel[])Enum.GetValues(typeof(LogItem.LogLevel))).Result;
+			return entries.Count == 0 ? DateTime.UtcNow : entries.OrderBy(item => item.Id).First().UtcTime;
+		}
+
 		public static void UpLoadAllLogs(DateTime startTimeUtc, DateTime endTimeUtc, string deviceId)
 		{
 			// Blocks the calling thread on Result and Wait() until every level in the range has
@@ -501,8 +527,13 @@ namespace Dalvaria.WasteOnBoard.Util
 		private static async void LogOutput(string type, string source, string msg, string stackTrace)
 		{
 			var nsstring = "LoggerUI:" + (String.Format(LogTextFormat, type, DateTime.UtcNow.ToEpoch(), source, msg, stackTrace));
-			// The device log is the process's error output here.
-			Console.Error.WriteLine(nsstring);
+			// Passing the text as the argument of a "%@" format keeps any % in a message from
+			// being read as an NSLog format specifier.
+			if (HasNSLog)
+				NSLog(NSString.CreateNative("%@"),
+					NSString.CreateNative(nsstring));
+			else
+				Console.Error.WriteLine(nsstring);
 			LogItem log = null;
 			if (!(type != "Info"
 			    || type != "Data"

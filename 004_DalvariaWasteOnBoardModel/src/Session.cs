@@ -602,6 +602,9 @@ namespace Dalvaria.WasteOnBoard.Model
         }
 
         public bool IsRunStarted { get { return m_isRunStarted; } }
+
+        /// <summary>Until the run starts the jobs are being prepared; after that they are collected.</summary>
+        public PrepareOrCollectionMode PrepareOrCollectionMode { get { return m_isRunStarted ? PrepareOrCollectionMode.Collection : PrepareOrCollectionMode.Prepare; } }
         
         /// <summary>
         /// Trip registration needs at least one job with a compulsory VIR, a positive login
@@ -655,7 +658,12 @@ namespace Dalvaria.WasteOnBoard.Model
         {
             // The site groups are built again from the jobs when next read.
             m_jobSiteGroups = null;
+            // The jobs' locations come and go with the jobs.
+            JobGeoLocationChanged?.Invoke(this, EventArgs.Empty);
         }
+
+        [field: NonSerialized]
+        public event EventHandler JobGeoLocationChanged;
 
         /// <summary>
         /// A job that changes changes the session (it is saved as it changes).
@@ -708,6 +716,16 @@ namespace Dalvaria.WasteOnBoard.Model
             SaveJob(job);
         }
 
+        /// <summary>
+        /// Completes the jobs still being worked other than the selected one (the set-ups before
+        /// a container exchange), so the selected job is the one in progress once started.
+        /// </summary>
+        public void AutoCompleteContainerJobSetups()
+        {
+            foreach (var job in m_jobs.Where(j => j.JobStatus == JobStatus.Processing && j != m_selectedJob).ToList())
+                CompleteJob(job);
+        }
+
         public void UnstartJob(Job job)
         {
             CheckJobParameter(job);
@@ -725,10 +743,15 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
-        public void FailJob(Job job, string failureCode, string failureText)
+        /// <summary>
+        /// failedTime, when given, is when the driver failed the job (its end time).
+        /// </summary>
+        public void FailJob(Job job, string failureCode, string failureText, DateTime? failedTime = null)
         {
             CheckJobParameter(job);
             job.SetAsFailed(failureCode, failureText);
+            if (failedTime.HasValue && job.Extra != null)
+                job.ActualEndTimeUtc = failedTime.Value.ToUniversalTime();
             job.CompletedBy = LoginInfo?.TruckNo;
             SaveJob(job);
         }
@@ -806,6 +829,20 @@ namespace Dalvaria.WasteOnBoard.Model
         /// Set while the session is brought back from the stored credentials instead of a new login.
         /// </summary>
         public bool Restoring { get; set; }
+
+        /// <summary>
+        /// The period the log-in asks the work for: from StartTime (local; StartTimeUtc in UTC)
+        /// for Duration, to EndTimeUtc.
+        /// </summary>
+        public DateTime StartTime { get; set; }
+        public DateTime StartTimeUtc { get; set; }
+        public DateTime EndTimeUtc { get; set; }
+        public TimeSpan Duration { get; set; } = TimeSpan.FromDays(1);
+
+        /// <summary>
+        /// True once a sticky note marked this device inactive.
+        /// </summary>
+        public bool DeviceBlocked { get; set; }
 
         public string DriverId
         {
@@ -1365,6 +1402,20 @@ namespace Dalvaria.WasteOnBoard.Model
         public List<ServiceType> ServiceTypes
         {
             get { return m_serviceTypes; }
+        }
+
+        /// <summary>
+        /// Has the back office's session data, its code lists among it, read again in the
+        /// background; onRetrieved is called when that is done.
+        /// </summary>
+        public void RetrieveCodes(Action onRetrieved)
+        {
+            System.Threading.Tasks.Task.Run(() => m_sessionDal.LoadSession()).ContinueWith(t =>
+            {
+                if (t.IsFaulted)
+                    Logger.Error(LogSource, t.Exception.InnerException);
+                onRetrieved();
+            });
         }
 
         public List<Code> States
@@ -2339,7 +2390,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public bool VirCompleted { get { return this._virCompleted; } set { this._virCompleted = value; } }
 
-        /// <summary>The screen the app is in (the vehicle inspection or home) and how the driver logged in.</summary>
+        /// <summary>The screen the app is in (the vehicle inspection, home or calendar) and how the driver logged in.</summary>
         public AppState AppState { get; set; }
         public LoginMode LoginMode { get; set; }
 
@@ -2349,7 +2400,7 @@ namespace Dalvaria.WasteOnBoard.Model
             get
             {
                 if (_loginVehicle == null && LoginInfo?.TruckNo != null)
-                    _loginVehicle = new Truck { TruckNo = LoginInfo.TruckNo, Kilometreage = CurrentOdoMeter };
+                    _loginVehicle = new Truck { TruckNo = LoginInfo.TruckNo, Kilometreage = CurrentOdoMeter, SessionDal = m_fleetManagerSessionDal };
                 return _loginVehicle;
             }
             set { _loginVehicle = value; }
@@ -2609,6 +2660,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public void UpdateRouteTrail()
         {
+            OnRouteTrailUpdate?.Invoke(this, EventArgs.Empty);
         }
 
         #endregion Update Route Trail
