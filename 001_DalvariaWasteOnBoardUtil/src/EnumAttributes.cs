@@ -12,6 +12,7 @@ namespace Dalvaria.WasteOnBoard.Util
 
         public EnumImageAttribute(string image) 
         {
+            _image = image;
         }
 
         public virtual string Image 
@@ -29,6 +30,7 @@ namespace Dalvaria.WasteOnBoard.Util
 
         public EnumDescriptionAttribute(string text)
         {
+            _text = text;
         }
 
         public virtual string Text

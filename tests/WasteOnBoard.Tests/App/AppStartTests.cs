@@ -42,6 +42,8 @@ namespace WasteOnBoard.Tests.App
 
 			Assert.Null(failure);
 			Assert.NotNull(login);
+			// the title is the English text of its key, from en.lproj/Localizable.strings beside the program
+			Assert.Equal("Log in", login.Title);
 			var appDelegate = UIApplication.SharedApplication.Delegate;
 			Assert.Equal(delegateName, appDelegate.GetType().Name);
 			Assert.Equal("sellaLinRegular", appDelegate.GetType().Assembly.GetName().Name);
