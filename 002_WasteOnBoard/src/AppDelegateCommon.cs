@@ -59,6 +59,14 @@ namespace WasteOnBoard
 		public AppDelegateCommon ()
 		{
 			SharedInstance = this;
+			// The settings bundle's defaults are written on the first start only (they replace
+			// what is stored), so the settings changed later are kept.
+			if (!Dalvaria.WasteOnBoard.Util.CommonUtilSettings.Default.AppStarted) {
+				Dalvaria.WasteOnBoard.Util.IOSSettings.RegisterDefaultsFromSettingsBundle ();
+				Dalvaria.WasteOnBoard.Util.CommonUtilSettings.Default.AppStarted = true;
+				Dalvaria.WasteOnBoard.Util.CommonUtilSettings.Default.Save ();
+			}
+			Dalvaria.WasteOnBoard.Model.Config.ConfigManager.Instance.GetValuesFromIosUserSettings ();
 		}
 
 		internal static string AppStartSheme { get; }
@@ -82,8 +90,12 @@ namespace WasteOnBoard
 		{
 		}
 
+		/// <summary>
+		/// The settings changed in the device's Settings app while the app was away are taken up.
+		/// </summary>
 		public override void OnActivated (UIApplication application)
 		{
+			Dalvaria.WasteOnBoard.Model.Config.ConfigManager.Instance.GetValuesFromIosUserSettings ();
 		}
 
 		private void ProcessDeeplink (string input)

@@ -133,9 +133,11 @@ namespace Dalvaria.WasteOnBoard.Model.Config {
         ScannerType _scanner;
 
         public string AlphaBeta {
-            set { } }
+            get { return _alphaBeta; }
+            set { _alphaBeta = value; } }
         public int JobFilter {
-            set { }}
+            get { return _jobFilter; }
+            set { _jobFilter = value; } }
         public string DeviceId {
             get { return _deviceId; }
             set { _deviceId = value; } }
@@ -144,7 +146,8 @@ namespace Dalvaria.WasteOnBoard.Model.Config {
             set { _serverUrl = value; } }
 
         public string SystemId{
-            set { }}
+            get { return _systemId; }
+            set { _systemId = value; } }
         public string MOMServerUrl {
             get { return _momServerUrl; }
             set { _momServerUrl = value; } }
@@ -165,52 +168,73 @@ namespace Dalvaria.WasteOnBoard.Model.Config {
             get { return SelectedServer == Config.ServerType.Mom ? _momServerUrl : _serverUrl; } }
 
         public int CacheOfSession {
-            set { } }
+            get { return _cacheOfSession; }
+            set { _cacheOfSession = value; } }
         public int CacheOfInstruction {
-            set { } }
+            get { return _cacheOfInstruction; }
+            set { _cacheOfInstruction = value; } }
         public bool ShowExceptionMessage {
-            set { } }
+            get { return _showExceptionMessage; }
+            set { _showExceptionMessage = value; } }
 
         public bool ScrollToHideHeader {
-            set{} }
+            get { return _scrollToHideHeader; }
+            set { _scrollToHideHeader = value; } }
         public GeneralInfoStyle GeneralInfoSectionStyle {
-            set{} }
+            get { return _generalInfoSectionStyle; }
+            set { _generalInfoSectionStyle = value; } }
         public bool ShowCheckListInJobDetail {
-            set{} }
+            get { return _showCheckListInJobDetail; }
+            set { _showCheckListInJobDetail = value; } }
         public bool ShowMiscCharges {
-            set{} }
+            get { return _showMiscCharges; }
+            set { _showMiscCharges = value; } }
         public bool ShowPaymentSignatureInJobDetail {
-            set { } }
+            get { return _showPaymentSignatureInJobDetail; }
+            set { _showPaymentSignatureInJobDetail = value; } }
         public bool AllowTruckRelatedActivity {
-            set { } }
+            get { return _allowTruckRelatedActivity; }
+            set { _allowTruckRelatedActivity = value; } }
         public bool ShowAdvancedVir {
-            set { } }
+            get { return _showAdvancedVir; }
+            set { _showAdvancedVir = value; } }
         public bool ShowCustomerSignature {
-            set { } }
+            get { return _showCustomerSignature; }
+            set { _showCustomerSignature = value; } }
         public bool ShowRegularPickup {
-            set { } }
+            get { return _showRegularPickup; }
+            set { _showRegularPickup = value; } }
         public bool AllowInstructions {
-            set { } }
+            get { return _allowInstructions; }
+            set { _allowInstructions = value; } }
         public bool ShowPictures {
-            set { } }
+            get { return _showPictures; }
+            set { _showPictures = value; } }
         public bool ConfirmCompleteJob {
-            set { } }
+            get { return _confirmCompleteJob; }
+            set { _confirmCompleteJob = value; } }
         public bool ShowWasteDisposal {
-            set { } }
+            get { return _showWasteDisposal; }
+            set { _showWasteDisposal = value; } }
         public bool RegularBinTrackingEnabled {
-            set { } }
+            get { return _regularBinTrackingEnabled; }
+            set { _regularBinTrackingEnabled = value; } }
         public BulkBinTrackingMode BulkBinTrackingMode {
-            set { } }
+            get { return _bulkBinTrackingMode; }
+            set { _bulkBinTrackingMode = value; } }
         public bool ShowWeightInJobDetail {
-            set { } }
+            get { return _showWeightInJobDetail; }
+            set { _showWeightInJobDetail = value; } }
         public bool ShowSpentTimeInJobDetail {
-            set { } }
+            get { return _showSpentTimeInJobDetail; }
+            set { _showSpentTimeInJobDetail = value; } }
         public int LogDays
         {
-            set { }
-        }
+            get { return _logDays; }
+            set { _logDays = value; } }
         public bool ShowContainerRegistration {
-            set{} }
+            get { return _showContainerRegistration; }
+            set { _showContainerRegistration = value; } }
         /// <summary>
         /// Yields 1 or 0, not a count of entries, and only the first entry is looked at.
         /// </summary>
@@ -226,65 +250,93 @@ namespace Dalvaria.WasteOnBoard.Model.Config {
                 return mode._mode != AlternateRefSetting.Modes.Hidden ? 1 : 0;
             } }
         public bool ConfirmToCancelRoute {
-            set { } }
+            get { return _confirmToCancelRoute; }
+            set { _confirmToCancelRoute = value; } }
         public bool ShowMultipleRoutes {
-            set { } }
+            get { return _showMultipleRoutes; }
+            set { _showMultipleRoutes = value; } }
         public bool AllowCheckForUpdates {
-            set { } }
+            get { return _allowCheckForUpdates; }
+            set { _allowCheckForUpdates = value; } }
         public bool AllowStartJobProcessOthers {
-            set { } }
+            get { return _allowStartJobProcessOthers; }
+            set { _allowStartJobProcessOthers = value; } }
         public int AllowStartJobAndNavigation {
-            set { } }
+            get { return _allowStartJobAndNavigation; }
+            set { _allowStartJobAndNavigation = value; } }
         public List<AlternateRefSetting> AlternateRef {
-            set { } }
+            get { return _alternateRef; }
+            set { _alternateRef = value; } }
         public string WasteUom {
-            set { } }
+            get { return _wasteUom; }
+            set { _wasteUom = value; } }
         public string WasteLabel {
-            set { } }
+            get { return _wasteLabel; }
+            set { _wasteLabel = value; } }
         public bool ShowRelatedJobsInJobDetail{
-            set { } }
+            get { return _showRelatedJobsInJobDetail; }
+            set { _showRelatedJobsInJobDetail = value; } }
         public bool ShowOnlineAttachmentsInJobDetail{
-            set { } }
+            get { return _showOnlineAttachmentsInJobDetail; }
+            set { _showOnlineAttachmentsInJobDetail = value; } }
         public bool ShowTipRecordInJobDetail{
-            set { } }
+            get { return _showTipRecordInJobDetail; }
+            set { _showTipRecordInJobDetail = value; } }
         public bool ShowContentMaterialInJobDetail{
-            set { } }
+            get { return _showContentMaterialInJobDetail; }
+            set { _showContentMaterialInJobDetail = value; } }
         public bool ShowDangerousGoodsInJobDetail{
-            set { } }
+            get { return _showDangerousGoodsInJobDetail; }
+            set { _showDangerousGoodsInJobDetail = value; } }
         public bool ShowWasteDescriptionInJobDetail{
-            set { } }
+            get { return _showWasteDescriptionInJobDetail; }
+            set { _showWasteDescriptionInJobDetail = value; } }
         public bool ShowTransporterInJobDetail{
-            set { } }
+            get { return _showTransporterInJobDetail; }
+            set { _showTransporterInJobDetail = value; } }
         public bool ShowConsigneeInJobDetail{
-            set { } }
+            get { return _showConsigneeInJobDetail; }
+            set { _showConsigneeInJobDetail = value; } }
         public bool ShowSpecialEquiptmentsInJobDetail{
-            set { } }
+            get { return _showSpecialEquiptmentsInJobDetail; }
+            set { _showSpecialEquiptmentsInJobDetail = value; } }
         public bool ShowAdditionalHelpersInJobDetail{
-            set { } }
+            get { return _showAdditionalHelpersInJobDetail; }
+            set { _showAdditionalHelpersInJobDetail = value; } }
         public bool AllowJobStateFilter {
-            set { } }
+            get { return _allowJobStateFilter; }
+            set { _allowJobStateFilter = value; } }
         public string NavigateAppUrl {
-            set { } }
+            get { return _navigateAppUrl; }
+            set { _navigateAppUrl = value; } }
         public string NavigateAppName {
-            set { } }
+            get { return _navigateAppName; }
+            set { _navigateAppName = value; } }
         public bool AllowDriverToRejectJob {
-            set { } }
+            get { return _allowDriverToRejectJob; }
+            set { _allowDriverToRejectJob = value; } }
         public bool AllowReOrderJobs {
-            set { } }
+            get { return _allowReOrderJobs; }
+            set { _allowReOrderJobs = value; } }
         public bool AllowAddJobs {
-            set { } }
+            get { return _allowAddJobs; }
+            set { _allowAddJobs = value; } }
 
         public string CompanyName {
-            set { } }
+            get { return _companyName; }
+            set { _companyName = value; } }
 
         public ArmLiftSensorSetting ArmLiftSensor {
-            set { } }
+            get { return _armLiftSensor; }
+            set { _armLiftSensor = value; } }
 
         public ScaleSetting Scale {
-            set { } }
+            get { return _scale; }
+            set { _scale = value; } }
 
         public ScannerType Scanner {
-            set { } }
+            get { return _scanner; }
+            set { _scanner = value; } }
     #endregion
     }
     #region collections of entities for retrieving
@@ -305,8 +357,10 @@ namespace Dalvaria.WasteOnBoard.Model.Config {
         public AlternateRefSetting() {
         }
         public enum Modes { Hidden, Visible, Compulsary};
-        public Modes Mode { set {} }
-        public string Label { set {} }
+        public Modes Mode { get { return _mode; }
+            set { _mode = value; } }
+        public string Label { get { return _label; }
+            set { _label = value; } }
     }
     #endregion
 }

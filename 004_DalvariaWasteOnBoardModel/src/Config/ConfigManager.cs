@@ -23,6 +23,9 @@ namespace Dalvaria.WasteOnBoard.Model.Config {
         static volatile ConfigManager _instance;
 
         public void UpdateSystemId(string systemId) {
+            _systemId = systemId;
+            Foundation.NSUserDefaults.StandardUserDefaults.SetString (systemId, SettingSystemId);
+            Foundation.NSUserDefaults.StandardUserDefaults.Synchronize ();
         }
 
         public string SystemId { get { return _systemId; } }
@@ -31,6 +34,7 @@ namespace Dalvaria.WasteOnBoard.Model.Config {
         /// Private so instances can only come from Instance and GetInstance.
         /// </summary>
         private ConfigManager () {
+            _systemId = Foundation.NSUserDefaults.StandardUserDefaults.StringForKey (SettingSystemId);
         }
 
         public static ConfigManager Instance { get {
@@ -78,14 +82,37 @@ namespace Dalvaria.WasteOnBoard.Model.Config {
         }
 
         /// <summary>
-        /// The bundle saved in the user defaults, or null when none was saved.
+        /// The bundle made of the values the user settings hold, or null when they hold none.
         /// </summary>
         static ConfigBundle LoadUserSettings () {
-            var xml = Foundation.NSUserDefaults.StandardUserDefaults.StringForKey ("ConfigBundle");
-            if (xml == null)
-                return null;
-            using (var reader = new System.IO.StringReader (xml))
-                return ReadBundle (reader);
+            var bundle = new ConfigBundle ();
+            return ReadUserSettings (bundle) ? bundle : null;
+        }
+
+        /// <summary>
+        /// Sets each value of the bundle that the user settings (the settings bundle's keys) hold
+        /// under its name. True when any value was set.
+        /// </summary>
+        static bool ReadUserSettings (ConfigBundle bundle) {
+            var found = false;
+            foreach (var property in typeof (ConfigBundle).GetProperties ()) {
+                var value = property.CanWrite ? Foundation.NSUserDefaults.StandardUserDefaults.StringForKey (property.Name) : null;
+                var read = value == null ? null : ReadValue (property.Name, value);
+                if (read == null)
+                    continue;
+                property.SetValue (bundle, property.GetValue (read));
+                found = true;
+            }
+            return found;
+        }
+
+        /// <summary>
+        /// A bundle holding the value, read as the bundle's own XML element so it takes the type
+        /// of the bundle's value of that name; null (logged) when the value is not valid for it.
+        /// </summary>
+        static ConfigBundle ReadValue (string name, string value) {
+            var element = string.Format ("<ConfigBundle><{0}>{1}</{0}></ConfigBundle>", name, System.Linq.Enumerable.Aggregate (MXmlEntities, value, FHandleEntity));
+            return ReadBundle (new System.IO.StringReader (element));
         }
 
         static ConfigBundle ReadBundle (System.IO.TextReader reader) {
@@ -107,11 +134,14 @@ namespace Dalvaria.WasteOnBoard.Model.Config {
             {"\"", "&quot;"},
             {"'", "&apos;"},
         };
-        static Func<string, KeyValuePair<string, string>, string> FHandleEntity;
+        static Func<string, KeyValuePair<string, string>, string> FHandleEntity = (text, entity) => text.Replace (entity.Key, entity.Value);
         /// <summary>
         /// Reads the iOS user settings.
         /// </summary>
         public void GetValuesFromIosUserSettings () {
+            ReadUserSettings (Configs);
+            Device.ServerType = Configs.SelectedServer;
+            OnConfigsUpdated ();
         }
 
         /// <summary>
@@ -121,6 +151,12 @@ namespace Dalvaria.WasteOnBoard.Model.Config {
         /// Key.
         /// </param>
         public void ModifySetting(string key, string value){
+            // A value the bundle's setting of that name can't take is logged and not kept.
+            if (typeof (ConfigBundle).GetProperty (key) != null && ReadValue (key, value) == null)
+                return;
+            Foundation.NSUserDefaults.StandardUserDefaults.SetString (value, key);
+            Foundation.NSUserDefaults.StandardUserDefaults.Synchronize ();
+            GetValuesFromIosUserSettings ();
         }
 
         /// <summary>
@@ -129,6 +165,9 @@ namespace Dalvaria.WasteOnBoard.Model.Config {
         public event EventHandler ConfigsUpdated;
 
         private void OnConfigsUpdated () {
+            var handler = ConfigsUpdated;
+            if (handler != null)
+                handler (this, EventArgs.Empty);
         }
     }
 }

@@ -37,13 +37,14 @@ namespace WasteOnBoard.DORBENO.Login
         }
     }
 
-    internal enum ActiveSettingEditableState { Enabled, Disabled }
+    public enum ActiveSettingEditableState { Enabled, Disabled }
 
     /// <summary>
     /// The server settings (server, MOM server and, when hidden settings are shown, the device
-    /// ID); edits go to the settings bundle when a field is left.
+    /// ID); an edit goes to the settings bundle's values (ConfigManager.ModifySetting, kept in the
+    /// user defaults) when its field is left.
     /// </summary>
-    internal class SettingsController : UIViewController
+    public class SettingsController : UIViewController
     {
         private readonly ConfigBundle _settings;
         private readonly bool _showDoneButton;
@@ -63,23 +64,24 @@ namespace WasteOnBoard.DORBENO.Login
         {
             base.ViewDidLoad();
             nfloat top = 20;
-            AddField(ref top, _settings.ServerUrl, v => _settings.ServerUrl = v);
-            AddField(ref top, _settings.MOMServerUrl, v => _settings.MOMServerUrl = v);
+            AddField(ref top, "settings_server_url", nameof(ConfigBundle.ServerUrl), _settings.ServerUrl);
+            AddField(ref top, "settings_mom_server_url", nameof(ConfigBundle.MOMServerUrl), _settings.MOMServerUrl);
             if (ShowHiddenSettings)
-                AddField(ref top, _settings.DeviceId, v => _settings.DeviceId = v);
+                AddField(ref top, "settings_device_id", nameof(ConfigBundle.DeviceId), _settings.DeviceId);
 
             if (_showDoneButton)
                 NavigationItem.RightBarButtonItem = new UIBarButtonItem(UIBarButtonSystemItem.Done, (s, e) => DismissViewController(true, null));
         }
 
-        private void AddField(ref nfloat top, string value, Action<string> save)
+        private void AddField(ref nfloat top, string placeholder, string key, string value)
         {
             var field = new UITextField(new CGRect(20, top, View.Bounds.Width - 40, 31))
             {
+                Placeholder = R.SouceGet(placeholder),
                 Text = value,
                 Enabled = ActiveSettingEditableState == ActiveSettingEditableState.Enabled
             };
-            field.EditingDidEnd += (s, e) => save(field.Text);
+            field.EditingDidEnd += (s, e) => ConfigManager.Instance.ModifySetting(key, field.Text);
             View.AddSubview(field);
             top += 41;
         }
