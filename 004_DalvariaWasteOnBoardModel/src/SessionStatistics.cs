@@ -20,6 +20,10 @@ namespace Dalvaria.WasteOnBoard.Model
 		public SessionStatistics(Session session)
 		{
 			Session = session;
+			Jobs = new SessionStatisticsItem();
+			// A new session's statistics follow its jobs from the start; a restored one hooks up
+			// when it resumes.
+			HookupEvent();
 		}
 
 		void OnUpdated()
@@ -41,6 +45,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		{
 			Session.Jobs.CollectionUpdated += (sender, e) => Update();
 			Session.Jobs.ItemPropertyUpdated += (sender, e) => Update();
+			Session.TipRecords.CollectionUpdated += (sender, e) => Update();
 		}
 
 		/// <summary>
@@ -99,11 +104,9 @@ namespace Dalvaria.WasteOnBoard.Model
 			SessionStatisticsItem single;
 			if (binType == null)
 			{
-				Jobs.ScheduledCount++;
-				return;
+				single = Jobs;
 			}
-
-			if (!binTypeStatis.TryGetValue(binType, out single))
+			else if (!binTypeStatis.TryGetValue(binType, out single))
 			{
 				single = new SessionStatisticsItem { Id = binType, Name = job.ContainerDesc};
 				binTypeStatis.Add(binType, single);
@@ -134,11 +137,9 @@ namespace Dalvaria.WasteOnBoard.Model
 			SessionStatisticsItem single;
 			if (binType == null)
 			{
-				Jobs.ExtraCount++;
-				return;
+				single = Jobs;
 			}
-
-			if (!binTypeStatis.TryGetValue(binType, out single))
+			else if (!binTypeStatis.TryGetValue(binType, out single))
 			{
 				single = new SessionStatisticsItem { Id = binType, Name = job.ContainerDesc };
 				binTypeStatis.Add(binType, single);

@@ -13,8 +13,7 @@ namespace Dalvaria.WasteOnBoard.Model
 	public class TipRecord
 	{
 		/// <summary>
-		/// Values are written through setters only; WeightNet is read from a backing field that
-		/// this class never assigns.
+		/// Values are written through setters only; WeightNet follows from the weights in and out.
 		/// </summary>
 		private TipSiteWasteTypeUom _wasteTypeUom;
 		public string WeightIn;
@@ -65,11 +64,15 @@ namespace Dalvaria.WasteOnBoard.Model
 			}
 		}
         
+		/// <summary>
+		/// The weight tipped: the difference between the weights in and out, as the disposal
+		/// screen shows it.
+		/// </summary>
 		public float WeightNet
 		{
 			get
 			{
-				return _weightNet;
+				return Math.Abs(WeightInFloat - WeightOutFloat);
 			}
 		}
         

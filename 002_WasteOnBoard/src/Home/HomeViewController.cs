@@ -142,6 +142,7 @@ namespace WasteOnBoard.Home
 
 			this.btnMoreMsg.TouchUpInside += HandleTouchUpInsideMoreMsg;
 			this.btnVehicleDefectsMore.TouchUpInside += this.HandleTouchUpInsideBtnVehicleDefectsMore;
+			this.btnStatisDetail.TouchUpInside += this.HandleStatisDetailTouchUpInside;
 
 			UpdateFilesOfMobile();
 		}

@@ -49,12 +49,13 @@ namespace WasteOnBoard.Summary
 		}
 		
 		/// <summary>
-		/// Setting the session reloads the table at once, so the view must already be loaded.
+		/// Setting the session reloads the table at once, and again on each statistics update.
 		/// </summary>
 		public Session Session
 		{
 			set {
 				this.m_dataSource.Session = value;
+				value.Statistics.Updated += HandleSessionStatisticsUpdated;
 				this.UpdateList ();
 			}
 		}
@@ -64,9 +65,12 @@ namespace WasteOnBoard.Summary
 			this.UpdateList ();
 		}
 		
+		/// <summary>
+		/// Before its view is loaded there is no table yet; it shows the rows when it loads.
+		/// </summary>
 		public void UpdateList()
 		{
-			this.tableView.ReloadData();
+			this.tableView?.ReloadData();
 		}
 		
 		#endregion

@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Dalvaria.WasteOnBoard.Model;
+using Foundation;
+using UIKit;
+using WasteOnBoard.Summary;
+using WasteOnBoard.Tests.Model;
+using Xunit;
+
+namespace WasteOnBoard.Tests.App
+{
+	public class SummaryScreenTests
+	{
+		static IEnumerable<string> Texts(UIView view)
+		{
+			if (view is UILabel label)
+				yield return label.Text;
+			foreach (var text in view.Subviews.SelectMany(Texts))
+				yield return text;
+		}
+
+		/// <summary>
+		/// The statistics follow the jobs worked and the tips recorded: the jobs without a container
+		/// type in the day's figures, the others a row a container type on the summary screen.
+		/// </summary>
+		[Fact]
+		public void TheSummaryShowsTheFiguresOfTheSessionsJobsAndRecords()
+		{
+			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+			var session = new Session(FakeSessionDal.Create());
+			var bin240 = new[] { new Job { ContainerType = "240", ContainerDesc = "Bin 240 l" }, new Job { ContainerType = "240", ContainerDesc = "Bin 240 l" } };
+			var bin1100 = new Job { ContainerType = "1100", ContainerDesc = "Bin 1100 l" };
+			var plain = new[] { new Job(), new Job() };
+			session.Jobs.AddRange(bin240.Concat(plain).Concat(new[] { bin1100 }).ToArray());
+			var summary = new SummaryViewController();
+			summary.Session = session;
+
+			foreach (var job in new[] { bin240[0], plain[0] }) {
+				session.StartJob(job);
+				session.CompleteJob(job);
+			}
+			session.StartJob(bin240[1]);
+			session.FailJob(bin240[1], "N", "Not out");
+			session.TipRecords.Add(new TipRecord(null) { WeightInFloat = 12000, WeightOutFloat = 8500 });
+			session.TipRecords.Add(new TipRecord(null) { WeightInFloat = 9000, WeightOutFloat = 7000 });
+			session.FuelStopRecords.Add(new FuelStopRecord());
+
+			var day = session.Statistics.Jobs;
+			Assert.Equal(new[] { 2, 1, 0, 1 }, new[] { day.ScheduledCount, day.CompletedCount, day.FailedCount, day.PendingCount });
+			Assert.Equal(5500f, session.Statistics.TotalWeightTipped);
+			Assert.Equal(new[] { "05.50 T", "1", "2" }, new[] { session.AdditionalStatsInformation.TotalWeightTipped,
+				session.AdditionalStatsInformation.FuelStops, session.AdditionalStatsInformation.TipVisits });
+
+			var table = (UITableView)summary.View.Subviews.Single();
+			Assert.Equal(2, (int)table.Source.RowsInSection(table, 0));
+			Assert.Equal(new[] { "Bin 240 l", "2", "1", "1", "0" }, Texts(table.Source.GetCell(table, NSIndexPath.FromRowSection(0, 0))).Where(t => t != null).Take(5));
+			Assert.Equal(new[] { "Bin 1100 l", "1", "0", "0", "1" }, Texts(table.Source.GetCell(table, NSIndexPath.FromRowSection(1, 0))).Where(t => t != null).Take(5));
+		}
+	}
+}
