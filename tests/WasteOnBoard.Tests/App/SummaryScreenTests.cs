@@ -52,6 +52,14 @@ namespace WasteOnBoard.Tests.App
 			Assert.Equal(new[] { "05.50 T", "1", "2" }, new[] { session.AdditionalStatsInformation.TotalWeightTipped,
 				session.AdditionalStatsInformation.FuelStops, session.AdditionalStatsInformation.TipVisits });
 
+			// the DORBENO home's statistics card
+			var card = (WasteOnBoard.DORBENO.Home.Cards.Stats.SingleStatsCell)WasteOnBoard.DORBENO.Home.Cards.Stats.SingleStatsCell.Nib.Instantiate(null, null)[0];
+			card.EndUpdateMileage();
+			card.Session = session;
+			card.UpdateView();
+			Assert.Equal(new[] { "1 of 2", "1 of 2", "0 of 2", "Pending", "1 of 2", "Weight tipped", "05.50 T", "Fuel stops", "1", "Tip visits", "2" },
+				Texts(card).Where(t => t != null).Take(11));
+
 			var table = (UITableView)summary.View.Subviews.Single();
 			Assert.Equal(2, (int)table.Source.RowsInSection(table, 0));
 			Assert.Equal(new[] { "Bin 240 l", "2", "1", "1", "0" }, Texts(table.Source.GetCell(table, NSIndexPath.FromRowSection(0, 0))).Where(t => t != null).Take(5));
