@@ -89,6 +89,7 @@ namespace WasteOnBoard
             this.m_restoreSessionWorker.WorkerReportsProgress = true;
 			
             this.btnRecoverData.Hidden = true;
+            this.btnStandaloneSettings.TouchUpInside += HandleBtnStandaloneSettingsTouchUpInside;
             // The labels are localized before the maintenance handlers run. The handlers then only
             // restyle the controls and refresh the login button state.
             this.ReloadAppSettings ();
@@ -211,15 +212,32 @@ namespace WasteOnBoard
 
         UIPopoverController m_popOver;
 
+        /// <summary>
+        /// Shows the screen in a popover pointing at the button, in place of the one shown before.
+        /// </summary>
         void ShowPopOver (UIView button, UIViewController contentViewController) {
-
+            if (m_popOver != null)
+                m_popOver.Dismiss (true);
+            m_popOver = new UIPopoverController (contentViewController);
+            m_popOver.PresentFromRect (button.Frame, this.View, UIPopoverArrowDirection.Any, true);
         }
 
         void HandleBtnStandaloneModeTouchUpInside (object senderObj, EventArgs e) {}
 
         ConfigEditor.ConfigEditorViewController m_configEditorController;
         UIKit.UINavigationController m_configEditorNavController;
-        void HandleBtnStandaloneSettingsTouchUpInside (object sender, EventArgs e) {}
+        /// <summary>
+        /// Opens the config editor (the session's code lists) in a popover; Save and Cancel close it.
+        /// </summary>
+        void HandleBtnStandaloneSettingsTouchUpInside (object sender, EventArgs e) {
+            if (m_configEditorController == null) {
+                m_configEditorController = new ConfigEditor.ConfigEditorViewController ();
+                m_configEditorNavController = new UINavigationController (m_configEditorController);
+                m_configEditorController.Saved += (s, a) => m_popOver.Dismiss (true);
+                m_configEditorController.Cancelled += (s, a) => m_popOver.Dismiss (true);
+            }
+            ShowPopOver (this.btnStandaloneSettings, m_configEditorNavController);
+        }
         #endregion
 
         #region Public Fields

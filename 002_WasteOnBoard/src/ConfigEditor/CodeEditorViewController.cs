@@ -38,10 +38,15 @@ namespace WasteOnBoard.ConfigEditor
 		}
 
 		/// <summary>
-		/// Done and Cancel both only pop the view; neither raises Saved or Cancelled.
+		/// Done keeps the id and description typed into the code; Done and Cancel both only pop
+		/// the view, neither raises Saved or Cancelled.
 		/// </summary>
 		private void HandleBtnDoneClicked (object sender, EventArgs e)
 		{
+			if (m_code != null) {
+				m_code.Id = txtId.Text;
+				m_code.Description = txtDescription.Text;
+			}
 			this.NavigationController.PopViewControllerAnimated (true);
 		}
 		
@@ -65,19 +70,29 @@ namespace WasteOnBoard.ConfigEditor
 		
 		public event EventHandler Cancelled;
 		
+		Code m_code;
+
 		/// <summary>
-		/// The value is not stored; setting it only triggers a refresh.
+		/// The code being edited; setting it shows it.
 		/// </summary>
 		public Code Code
 		{
 			set {
+				m_code = value;
 				this.UpdateView ();
 			}
 		}
 		
 		#region Private Methods
+		/// <summary>
+		/// Shows the code's id and description once the view is loaded.
+		/// </summary>
 		private void UpdateView()
 		{
+			if (txtId == null || m_code == null)
+				return;
+			txtId.Text = m_code.Id;
+			txtDescription.Text = m_code.Description;
 		}
 		#endregion
 		#endregion

@@ -243,6 +243,23 @@ namespace WasteOnBoard.ConfigEditor
 			}
 			
 			public List<Code> CodeList { get; private set; }
+
+			public override nint RowsInSection (UITableView tableview, nint section)
+			{
+				return this.CodeList.Count;
+			}
+
+			/// <summary>
+			/// A code's row: its id and its description.
+			/// </summary>
+			public override UITableViewCell GetCell (UITableView tableView, NSIndexPath indexPath)
+			{
+				var cell = tableView.DequeueReusableCell (ReusableCellID) ?? new UITableViewCell (UITableViewCellStyle.Subtitle, ReusableCellID);
+				var code = this.CodeList[(int)indexPath.Row];
+				cell.TextLabel.Text = code.Id;
+				cell.DetailTextLabel.Text = code.Description;
+				return cell;
+			}
 				
 			#region Row selection
 			

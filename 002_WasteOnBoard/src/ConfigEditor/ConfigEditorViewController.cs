@@ -36,6 +36,20 @@ namespace WasteOnBoard.ConfigEditor
 			// constructor.
 			this.configItemsTableView.Source = this.m_dataSource;
 			this.configItemsTableView.ReloadData ();
+
+			this.NavigationItem.LeftBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Cancel, HandleBtnCancelClicked);
+			this.NavigationItem.RightBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Save, HandleBtnSaveClicked);
+			// A config item opens its code list for editing.
+			this.m_dataSource.SelectedItemChanged += delegate(object a, EventArgs c) {
+				var item = this.m_dataSource.SelectedItem;
+				if (item == null)
+					return;
+				var editor = new CodeListEditorViewController { Title = item.Title };
+				this.NavigationController.PushViewController (editor, true);
+				// The list goes into the editor's table, once its view is there.
+				if (editor.View != null)
+					editor.CodeList = item.Data as System.Collections.Generic.List<Code>;
+			};
 		}
 
 		public override void ViewDidUnload ()

@@ -85,9 +85,9 @@ namespace WasteOnBoard.ConfigEditor
 			if (indexPath.Section == (int)Sections.Basic &&
 					indexPath.Row >= 0 && indexPath.Row < m_configItems.Count)
 			{
-				m_selectedItem = m_configItems[(int)indexPath.Row];
+				SelectedItem = m_configItems[(int)indexPath.Row];
 			} else {
-				m_selectedItem = null;
+				SelectedItem = null;
 			}
 		}
 				
@@ -99,12 +99,37 @@ namespace WasteOnBoard.ConfigEditor
 			}
 			private set{
 				m_selectedItem = value;
+				if (this.SelectedItemChanged != null)
+					this.SelectedItemChanged (this, EventArgs.Empty);
 			}
 		}
 		
 		public event EventHandler SelectedItemChanged;
 		
 		#endregion
+
+		public override nint NumberOfSections (UITableView tableView)
+		{
+			return (int)Sections.SectionCount;
+		}
+
+		public override nint RowsInSection (UITableView tableview, nint section)
+		{
+			return section == (int)Sections.Basic ? m_configItems.Count : 0;
+		}
+
+		/// <summary>
+		/// A config item's row: its title, and the codes of its list as the detail.
+		/// </summary>
+		public override UITableViewCell GetCell (UITableView tableView, NSIndexPath indexPath)
+		{
+			var cell = tableView.DequeueReusableCell (ReusableCellID) ?? new UITableViewCell (UITableViewCellStyle.Subtitle, ReusableCellID);
+			var item = m_configItems[(int)indexPath.Row];
+			cell.TextLabel.Text = item.Title;
+			cell.DetailTextLabel.Text = item.Detail;
+			cell.Accessory = UITableViewCellAccessory.DisclosureIndicator;
+			return cell;
+		}
 	}
 	
 	public class ConfigItem
