@@ -25,6 +25,11 @@ namespace WasteOnBoard.DORBENO.Login
         /// </summary>
         internal static bool ServerSettingsModified = true;
 
+        static LoginViewController()
+        {
+            ConfigManager.Instance.ConfigsUpdated += (s, e) => ServerSettingsModified = true;
+        }
+
         private UIBarButtonItem _settingsButton;
 
         /// <summary>
