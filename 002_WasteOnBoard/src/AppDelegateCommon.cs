@@ -60,6 +60,14 @@ namespace WasteOnBoard
 		public AppDelegateCommon ()
 		{
 			SharedInstance = this;
+			// The settings bundle's defaults are written on the first start only (they replace
+			// what is stored), so the settings changed later are kept.
+			if (!Dalvaria.WasteOnBoard.Util.CommonUtilSettings.Default.AppStarted) {
+				Dalvaria.WasteOnBoard.Util.IOSSettings.RegisterDefaultsFromSettingsBundle ();
+				Dalvaria.WasteOnBoard.Util.CommonUtilSettings.Default.AppStarted = true;
+				Dalvaria.WasteOnBoard.Util.CommonUtilSettings.Default.Save ();
+			}
+			Dalvaria.WasteOnBoard.Model.Config.ConfigManager.Instance.GetValuesFromIosUserSettings ();
 			// The sessions are kept in the app's documents; the index is read at launch, so the
 			// login screen can tell whether the last session ended without its log off.
 			SessionManager.Instance.LocalDataPath = System.IO.Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.MyDocuments), "Sessions");
@@ -88,8 +96,12 @@ namespace WasteOnBoard
 		{
 		}
 
+		/// <summary>
+		/// The settings changed in the device's Settings app while the app was away are taken up.
+		/// </summary>
 		public override void OnActivated (UIApplication application)
 		{
+			Dalvaria.WasteOnBoard.Model.Config.ConfigManager.Instance.GetValuesFromIosUserSettings ();
 		}
 
 		private void ProcessDeeplink (string input)

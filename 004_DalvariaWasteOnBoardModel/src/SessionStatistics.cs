@@ -36,6 +36,9 @@ namespace Dalvaria.WasteOnBoard.Model
 		{
 			Session = session;
 			Jobs = new SessionStatisticsItem();
+			// A new session's statistics follow its jobs from the start; a restored one hooks up
+			// when it resumes.
+			HookupEvent();
 		}
 
 		void OnUpdated()
@@ -57,6 +60,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		{
 			Session.Jobs.CollectionUpdated += (sender, e) => Update();
 			Session.Jobs.ItemPropertyUpdated += (sender, e) => Update();
+			Session.TipRecords.CollectionUpdated += (sender, e) => Update();
 		}
 
 		/// <summary>
@@ -115,11 +119,9 @@ namespace Dalvaria.WasteOnBoard.Model
 			SessionStatisticsItem single;
 			if (binType == null)
 			{
-				Jobs.ScheduledCount++;
-				return;
+				single = Jobs;
 			}
-
-			if (!binTypeStatis.TryGetValue(binType, out single))
+			else if (!binTypeStatis.TryGetValue(binType, out single))
 			{
 				single = new SessionStatisticsItem { Id = binType, Name = job.ContainerDesc};
 				binTypeStatis.Add(binType, single);
@@ -150,11 +152,9 @@ namespace Dalvaria.WasteOnBoard.Model
 			SessionStatisticsItem single;
 			if (binType == null)
 			{
-				Jobs.ExtraCount++;
-				return;
+				single = Jobs;
 			}
-
-			if (!binTypeStatis.TryGetValue(binType, out single))
+			else if (!binTypeStatis.TryGetValue(binType, out single))
 			{
 				single = new SessionStatisticsItem { Id = binType, Name = job.ContainerDesc };
 				binTypeStatis.Add(binType, single);
