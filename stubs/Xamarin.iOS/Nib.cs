@@ -27,6 +27,16 @@ namespace Foundation
 
 namespace UIKit
 {
+	public partial class UIView : IAwakeFromNib
+	{
+		public virtual void AwakeFromNib() { }
+	}
+
+	public partial class UIViewController : IAwakeFromNib
+	{
+		public virtual void AwakeFromNib() { }
+	}
+
 	public partial class UIViewController
 	{
 		/// <summary>Loads the view from the nib of the controller's NibName, when it has one.</summary>
@@ -41,41 +51,6 @@ namespace UIKit
 		}
 
 		public UIStoryboard Storyboard { get; internal set; }
-	}
-
-	public partial class UIStoryboard : NSObject
-	{
-		readonly string path;
-		UIStoryboard(string path) { this.path = path; }
-
-		public static UIStoryboard FromName(string name, NSBundle storyboardBundleOrNil)
-		{
-			var path = (storyboardBundleOrNil ?? NSBundle.MainBundle).PathForResource(name, "storyboard")
-				?? throw new FileNotFoundException("No storyboard named " + name, name + ".storyboard");
-			return new UIStoryboard(path);
-		}
-
-		/// <summary>Makes the scene's controller whose storyboardIdentifier is <paramref name="identifier"/>.</summary>
-		public UIViewController InstantiateViewController(string identifier)
-		{
-			var scene = XDocument.Load(path).Descendants("scene")
-				.Select(s => s.Element("objects"))
-				.FirstOrDefault(o => o != null && o.Elements().Any(e => (string)e.Attribute("storyboardIdentifier") == identifier))
-				?? throw new ArgumentException("No scene with identifier " + identifier, nameof(identifier));
-			var controller = NibLoader.Load(scene, null).OfType<UIViewController>().First();
-			controller.Storyboard = this;
-			return controller;
-		}
-
-		public UIViewController InstantiateInitialViewController()
-		{
-			var doc = XDocument.Load(path);
-			var id = (string)doc.Root.Attribute("initialViewController");
-			var scene = doc.Descendants("scene").Select(s => s.Element("objects")).First(o => o.Elements().Any(e => (string)e.Attribute("id") == id));
-			var controller = NibLoader.Load(scene, null).OfType<UIViewController>().First();
-			controller.Storyboard = this;
-			return controller;
-		}
 	}
 
 	/// <summary>Builds the objects of a nib's &lt;objects&gt; element.</summary>
@@ -244,16 +219,62 @@ namespace UIKit
 		}
 	}
 
+	public partial class UINib : NSObject
+	{
+		UINib(string name, NSBundle bundle) { Name = name; Bundle = bundle; }
+		public static UINib FromName(string name, NSBundle bundle) => new UINib(name, bundle);
+		public string Name { get; }
+		public NSBundle Bundle { get; }
+	}
+
+	public partial class UINib
+	{
+		/// <summary>Loads the nib (see NSBundle.LoadNib) and returns its top-level objects.</summary>
+		public Foundation.NSObject[] Instantiate(Foundation.NSObject ownerOrNil, Foundation.NSDictionary optionsOrNil)
+		{
+			var objects = (Bundle ?? Foundation.NSBundle.MainBundle).LoadNib(Name, ownerOrNil, optionsOrNil);
+			var result = new Foundation.NSObject[(int)objects.Count];
+			for (int i = 0; i < result.Length; i++)
+				result[i] = objects.GetItem<Foundation.NSObject>((nuint)i);
+			return result;
+		}
+	}
+
+	public partial class UIStoryboard : NSObject
+	{
+		readonly string path;
+		UIStoryboard(string path) { this.path = path; }
+
+		public static UIStoryboard FromName(string name, NSBundle storyboardBundleOrNil)
+		{
+			var path = (storyboardBundleOrNil ?? NSBundle.MainBundle).PathForResource(name, "storyboard")
+				?? throw new FileNotFoundException("No storyboard named " + name, name + ".storyboard");
+			return new UIStoryboard(path);
+		}
+
+		/// <summary>Makes the scene's controller whose storyboardIdentifier is <paramref name="identifier"/>.</summary>
+		public UIViewController InstantiateViewController(string identifier)
+		{
+			var scene = XDocument.Load(path).Descendants("scene")
+				.Select(s => s.Element("objects"))
+				.FirstOrDefault(o => o != null && o.Elements().Any(e => (string)e.Attribute("storyboardIdentifier") == identifier))
+				?? throw new ArgumentException("No scene with identifier " + identifier, nameof(identifier));
+			var controller = NibLoader.Load(scene, null).OfType<UIViewController>().First();
+			controller.Storyboard = this;
+			return controller;
+		}
+
+		public UIViewController InstantiateInitialViewController()
+		{
+			var doc = XDocument.Load(path);
+			var id = (string)doc.Root.Attribute("initialViewController");
+			var scene = doc.Descendants("scene").Select(s => s.Element("objects")).First(o => o.Elements().Any(e => (string)e.Attribute("id") == id));
+			var controller = NibLoader.Load(scene, null).OfType<UIViewController>().First();
+			controller.Storyboard = this;
+			return controller;
+		}
+	}
+
 	/// <summary>Objects told when their nib has been loaded.</summary>
 	interface IAwakeFromNib { void AwakeFromNib(); }
-
-	public partial class UIView : IAwakeFromNib
-	{
-		public virtual void AwakeFromNib() { }
-	}
-
-	public partial class UIViewController : IAwakeFromNib
-	{
-		public virtual void AwakeFromNib() { }
-	}
 }

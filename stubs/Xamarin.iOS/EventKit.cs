@@ -1,0 +1,74 @@
+// Stand-in for Xamarin.iOS: EventKit and EventKitUI: the calendar store, events, alarms and the event editor. No calendar is kept
+// on this machine: access is refused unless a run grants it (EKEventStore.AccessGranted), and a commit keeps the events in memory.
+using System;
+using System.Collections.Generic;
+using Foundation;
+
+namespace EventKit
+{
+	public partial class EKEventStore : Foundation.NSObject
+	{
+	}
+
+	public partial class EKEventStore
+	{
+		public static readonly NSString ChangedNotification = new NSString("EKEventStoreChangedNotification");
+
+		/// <summary>Whether the user allows the app the calendar; refused unless set.</summary>
+		public static bool AccessGranted { get; set; }
+
+		public List<EKEvent> Events { get; } = new List<EKEvent>();
+
+		public void RequestAccess(EKEntityType entityType, Action<bool, NSError> completion) => completion(AccessGranted, null);
+
+		public bool Commit(out NSError error)
+		{
+			error = null;
+			return true;
+		}
+	}
+
+	public enum EKEntityType { Event = 0, Reminder = 1 }
+
+	public partial class EKEvent : NSObject
+	{
+		public static EKEvent FromStore(EKEventStore eventStore) => new EKEvent { EventStore = eventStore };
+
+		public EKEventStore EventStore { get; private set; }
+		public string Title { get; set; }
+		public NSDate StartDate { get; set; }
+		public NSDate EndDate { get; set; }
+		public EKAlarm[] Alarms { get; set; }
+	}
+
+	public partial class EKAlarm : NSObject
+	{
+		public static EKAlarm FromDate(NSDate date) => new EKAlarm { AbsoluteDate = date };
+
+		public NSDate AbsoluteDate { get; set; }
+	}
+}
+
+namespace EventKitUI
+{
+	public enum EKEventEditViewAction { Canceled = 0, Saved = 1, Deleted = 2 }
+
+	public partial class EKEventEditViewController : UIKit.UINavigationController
+	{
+		public EventKit.EKEventStore EventStore { get; set; }
+	}
+
+	public partial class EKEventEditViewController
+	{
+		public EventKit.EKEvent Event { get; set; }
+
+		/// <summary>Raised when the user saves, cancels or deletes in the editor.</summary>
+		public event EventHandler<EKEventEditEventArgs> Completed;
+	}
+
+	public partial class EKEventEditEventArgs : EventArgs
+	{
+		public EKEventEditEventArgs(EKEventEditViewAction action) { Action = action; }
+		public EKEventEditViewAction Action { get; }
+	}
+}

@@ -1,0 +1,219 @@
+// Stand-in for Xamarin.iOS: UIKit's view controller: it makes its view on first access (LoadView, then ViewDidLoad), keeps its
+// children and presents and dismisses controllers (presenting prints one line). Nothing is drawn.
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using CoreGraphics;
+using Foundation;
+
+namespace UIKit
+{
+	public partial class UIViewController : UIResponder
+	{
+		UIView view;
+
+		public UIViewController() { }
+		public UIViewController(string nibName, NSBundle bundle) { NibName = nibName; NibBundle = bundle; }
+
+		public string NibName { get; }
+		public NSBundle NibBundle { get; }
+		public virtual string Title { get; set; }
+		public bool IsViewLoaded => view != null;
+
+		/// <summary>Made on first access: LoadView, then ViewDidLoad.</summary>
+		public virtual UIView View {
+			get {
+				if (view == null) {
+					LoadView();
+					if (view == null) view = new UIView(UIScreen.MainScreen.Bounds);
+					ViewDidLoad();
+				}
+				return view;
+			}
+			set => view = value;
+		}
+
+		public virtual void LoadView()
+		{
+			bool loaded = false;
+			LoadViewFromNib(ref loaded);
+			if (!loaded) view = new UIView(UIScreen.MainScreen.Bounds);
+		}
+
+		partial void LoadViewFromNib(ref bool loaded);
+		public virtual void ViewDidLoad() { }
+		public virtual void ViewWillAppear(bool animated) { }
+		public virtual void ViewDidAppear(bool animated) { }
+		public virtual void ViewWillDisappear(bool animated) { }
+		public virtual void ViewDidDisappear(bool animated) { }
+		public virtual void DidReceiveMemoryWarning() { }
+
+		public UIViewController PresentedViewController { get; private set; }
+		public UIViewController PresentingViewController { get; private set; }
+
+		/// <summary>Keeps the presented controller and prints one line with its type and title.</summary>
+		public virtual void PresentViewController(UIViewController controller, bool animated, Action completionHandler)
+		{
+			PresentedViewController = controller;
+			controller.PresentingViewController = this;
+			var _ = controller.View;
+			Console.WriteLine("[present] " + Describe(controller));
+			controller.ViewWillAppear(animated);
+			controller.ViewDidAppear(animated);
+			completionHandler?.Invoke();
+		}
+
+		public virtual void DismissViewController(bool animated, Action completionHandler)
+		{
+			var target = PresentedViewController != null ? this : PresentingViewController;
+			var dismissed = target?.PresentedViewController;
+			if (dismissed != null) {
+				dismissed.ViewWillDisappear(animated);
+				dismissed.PresentingViewController = null;
+				target.PresentedViewController = null;
+				dismissed.ViewDidDisappear(animated);
+			}
+			completionHandler?.Invoke();
+		}
+
+		internal static string Describe(UIViewController controller) =>
+			controller == null ? "(none)" : controller.GetType().FullName + (string.IsNullOrEmpty(controller.Title) ? "" : " \"" + controller.Title + "\"");
+	}
+
+	public partial class UIViewController
+	{
+		public UIViewController(NSCoder coder) { }
+	}
+
+	public partial class UIViewController
+	{
+		public UIViewController(IntPtr handle) { }
+	}
+
+	public partial class UIViewController
+	{
+		UITabBarItem tabBarItem;
+		UINavigationItem navigationItem;
+
+		public UITabBarItem TabBarItem { get => tabBarItem ?? (tabBarItem = new UITabBarItem()); set => tabBarItem = value; }
+		public UINavigationItem NavigationItem => navigationItem ?? (navigationItem = new UINavigationItem());
+	}
+
+	public partial class UIViewController
+	{
+		public bool ModalInPopover { get; set; }
+		public bool AutomaticallyAdjustsScrollViewInsets { get; set; } = true;
+		public bool ExtendedLayoutIncludesOpaqueBars { get; set; }
+	}
+
+	public partial class UIViewController
+	{
+		public UIBarButtonItem[] ToolbarItems { get; set; }
+
+		public void SetToolbarItems(UIBarButtonItem[] items, bool animated) => ToolbarItems = items;
+	}
+
+	public partial class UIViewController
+	{
+		/// <summary>Set by SetNeedsFocusUpdate: the focus is to be updated at the next chance.</summary>
+		public bool NeedsFocusUpdate { get; private set; }
+
+		public void SetNeedsFocusUpdate() => NeedsFocusUpdate = true;
+	}
+
+	public partial class UIViewController
+	{
+		public virtual UIModalPresentationStyle ModalPresentationStyle { get; set; }
+	}
+
+	public partial class UIViewController
+	{
+		public virtual void DidRotate(UIInterfaceOrientation fromInterfaceOrientation) { }
+	}
+
+	public partial class UIViewController
+	{
+		public void PresentModalViewController(UIViewController modalViewController, bool animated) =>
+			PresentViewController(modalViewController, animated, null);
+	}
+
+	public partial class UIViewController
+	{
+		public CGSize PreferredContentSize { get; set; }
+
+		public Task DismissViewControllerAsync(bool animated)
+		{
+			DismissViewController(animated, null);
+			return Task.CompletedTask;
+		}
+	}
+
+	public partial class UIViewController
+	{
+		public virtual void WillAnimateRotation(UIInterfaceOrientation toInterfaceOrientation, double duration) { }
+	}
+
+	public partial class UIViewController
+	{
+		UIPopoverPresentationController popoverPresentationController;
+
+		public UIModalTransitionStyle ModalTransitionStyle { get; set; }
+
+		/// <summary>Made on first access, like the view; it keeps where the popover points.</summary>
+		public UIPopoverPresentationController PopoverPresentationController =>
+			popoverPresentationController ?? (popoverPresentationController = new UIPopoverPresentationController());
+	}
+
+	public partial class UIViewController
+	{
+		readonly List<UIViewController> children = new List<UIViewController>();
+
+		public UIViewController ParentViewController { get; private set; }
+		public UIViewController[] ChildViewControllers => children.ToArray();
+		public UINavigationController NavigationController => this as UINavigationController ?? ParentViewController?.NavigationController;
+		public UISplitViewController SplitViewController => ParentViewController as UISplitViewController ?? ParentViewController?.SplitViewController;
+		public virtual UIRectEdge EdgesForExtendedLayout { get; set; } = UIRectEdge.All;
+
+		public void Add(UIView view) => View.AddSubview(view);
+		public virtual void ViewWillLayoutSubviews() { }
+		public virtual void ViewDidUnload() { }
+
+		public virtual void AddChildViewController(UIViewController childController)
+		{
+			childController.RemoveFromParentViewController();
+			children.Add(childController);
+			childController.ParentViewController = this;
+		}
+
+		public virtual void RemoveFromParentViewController()
+		{
+			ParentViewController?.children.Remove(this);
+			ParentViewController = null;
+		}
+
+		/// <summary>Pushes on the navigation controller holding this one, else presents it.</summary>
+		public virtual void ShowViewController(UIViewController vc, NSObject sender)
+		{
+			if (NavigationController != null && NavigationController != this) NavigationController.PushViewController(vc, true);
+			else PresentViewController(vc, true, null);
+		}
+
+		public void DismissModalViewController(bool animated) => DismissViewController(animated, null);
+	}
+
+	public partial class UIViewController
+	{
+		public virtual void ViewDidLayoutSubviews() { }
+	}
+
+	public enum UIModalPresentationStyle
+	{
+		FullScreen = 0, PageSheet, FormSheet, CurrentContext, Custom, OverFullScreen, OverCurrentContext, Popover, None = -1
+	}
+
+	public enum UIModalTransitionStyle { CoverVertical, FlipHorizontal, CrossDissolve, PartialCurl }
+
+	public partial class UIDocumentInteractionControllerDelegate : NSObject
+	{
+	}
+}

@@ -1,0 +1,89 @@
+// Stand-in for Xamarin.iOS: UIKit popovers (UIPopoverController and the popover presentation controller). A popover keeps its
+// content controller; presenting it prints one line. Nothing is drawn.
+using System;
+using System.Drawing;
+using CoreGraphics;
+using Foundation;
+
+namespace UIKit
+{
+	/// <summary>Keeps its content controller; presenting prints one line.</summary>
+	public partial class UIPopoverController : NSObject
+	{
+		public UIPopoverController(UIViewController viewController) { ContentViewController = viewController; }
+		public UIViewController ContentViewController { get; }
+		public CGSize PopoverContentSize { get; set; }
+		public bool PopoverVisible { get; private set; }
+
+		public void PresentFromRect(CGRect rect, UIView view, UIPopoverArrowDirection arrowDirections, bool animated)
+		{
+			PopoverVisible = true;
+			var _ = ContentViewController.View;
+			Console.WriteLine("[popover] " + UIViewController.Describe(ContentViewController));
+			ContentViewController.ViewWillAppear(animated);
+			ContentViewController.ViewDidAppear(animated);
+		}
+
+		public void Dismiss(bool animated)
+		{
+			if (!PopoverVisible) return;
+			PopoverVisible = false;
+			ContentViewController.ViewWillDisappear(animated);
+			ContentViewController.ViewDidDisappear(animated);
+		}
+	}
+
+	public partial class UIPopoverController
+	{
+		public void DismissPopover(bool animated) => Dismiss(animated);
+	}
+
+	public partial class UIPopoverController
+	{
+		public bool IsVisible => PopoverVisible;
+	}
+
+	public partial class UIPopoverController
+	{
+		public UIColor BackgroundColor { get; set; }
+	}
+
+	public partial class UIPopoverController
+	{
+		public UIPopoverControllerDelegate Delegate { get; set; }
+
+		public void PresentFromBarButtonItem(UIBarButtonItem item, UIPopoverArrowDirection arrowDirections, bool animated)
+			=> PresentFromRect(CGRect.Empty, null, arrowDirections, animated);
+	}
+
+	public partial class UIPopoverController
+	{
+		/// <summary>Raised when the user closes the popover by a tap outside it (not by Dismiss).</summary>
+		public event EventHandler DidDismiss;
+	}
+
+	public partial class UIPopoverController
+	{
+		public void SetPopoverContentSize(SizeF size, bool animated) => PopoverContentSize = new CGSize(size.Width, size.Height);
+	}
+
+	public partial class UIPopoverControllerDelegate : NSObject
+	{
+	}
+
+	/// <summary>Where a popover points: keeps what is set.</summary>
+	public partial class UIPopoverPresentationController : NSObject
+	{
+		public UIView SourceView { get; set; }
+		public CGRect SourceRect { get; set; }
+		public UIBarButtonItem BarButtonItem { get; set; }
+	}
+
+	public partial class UIPopoverPresentationController
+	{
+		public NSObject Delegate { get; set; }
+		public UIPopoverArrowDirection PermittedArrowDirections { get; set; }
+	}
+
+	[Flags] public enum UIPopoverArrowDirection : ulong { Up = 1, Down = 2, Left = 4, Right = 8, Any = 15, Unknown = ulong.MaxValue }
+}
