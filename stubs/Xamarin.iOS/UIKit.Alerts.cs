@@ -90,6 +90,7 @@ namespace UIKit
 		public void Show()
 		{
 			Visible = true;
+			DeviceConsole.Shown(this);
 			Console.WriteLine("Alert: {0}: {1}", Title, Message);
 		}
 
@@ -97,6 +98,7 @@ namespace UIKit
 		public void DismissWithClickedButtonIndex(nint index, bool animated)
 		{
 			Visible = false;
+			DeviceConsole.Hidden(this);
 			Clicked?.Invoke(this, new UIButtonEventArgs(index));
 			Dismissed?.Invoke(this, new UIButtonEventArgs(index));
 		}
@@ -140,10 +142,18 @@ namespace UIKit
 			return buttons.Count - 1;
 		}
 
-		public void ShowInView(UIView view) => Console.WriteLine("[action sheet] " + Title + ": " + string.Join(" | ", buttons));
+		public void ShowInView(UIView view)
+		{
+			DeviceConsole.Shown(this);
+			Console.WriteLine("[action sheet] " + Title + ": " + string.Join(" | ", buttons));
+		}
 
 		/// <summary>As a tap on the button: raises Clicked.</summary>
-		public void DismissWithClickedButtonIndex(nint buttonIndex, bool animated) => Clicked?.Invoke(this, new UIButtonEventArgs(buttonIndex));
+		public void DismissWithClickedButtonIndex(nint buttonIndex, bool animated)
+		{
+			DeviceConsole.Hidden(this);
+			Clicked?.Invoke(this, new UIButtonEventArgs(buttonIndex));
+		}
 	}
 
 	public partial class UIActionSheet

@@ -77,7 +77,9 @@ namespace UIKit
 		public UIWindow KeyWindow { get; internal set; }
 
 		/// <summary>Creates the delegate class registered under <paramref name="delegateClassName"/> (the most
-		/// derived one), calls FinishedLaunching, then runs the main loop.</summary>
+		/// derived one), calls FinishedLaunching, then runs the main loop. Called by the program's own Main, it reads
+		/// the screen's commands from standard input (DeviceConsole) until their end, which ends the loop.</summary>
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static void Main(string[] args, string principalClassName, string delegateClassName)
 		{
 			var candidates = AppDomain.CurrentDomain.GetAssemblies()
@@ -89,7 +91,10 @@ namespace UIKit
 				?? throw new InvalidOperationException("No application delegate is registered as " + delegateClassName);
 			var appDelegate = (UIApplicationDelegate)Activator.CreateInstance(type);
 			SharedApplication.Delegate = appDelegate;
+			DeviceConsole.Clear();
 			MainLoop.Post(() => appDelegate.FinishedLaunching(SharedApplication, new NSDictionary()));
+			if (new System.Diagnostics.StackFrame(1).GetMethod() == System.Reflection.Assembly.GetEntryAssembly()?.EntryPoint)
+				DeviceConsole.Start(Console.In, Console.Out);
 			MainLoop.Run();
 		}
 	}

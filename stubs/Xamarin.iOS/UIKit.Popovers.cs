@@ -18,6 +18,7 @@ namespace UIKit
 		public void PresentFromRect(CGRect rect, UIView view, UIPopoverArrowDirection arrowDirections, bool animated)
 		{
 			PopoverVisible = true;
+			DeviceConsole.Shown(this);
 			var _ = ContentViewController.View;
 			Console.WriteLine("[popover] " + UIViewController.Describe(ContentViewController));
 			ContentViewController.ViewWillAppear(animated);
@@ -28,6 +29,7 @@ namespace UIKit
 		{
 			if (!PopoverVisible) return;
 			PopoverVisible = false;
+			DeviceConsole.Hidden(this);
 			ContentViewController.ViewWillDisappear(animated);
 			ContentViewController.ViewDidDisappear(animated);
 		}

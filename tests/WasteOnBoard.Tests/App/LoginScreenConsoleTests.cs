@@ -1,0 +1,46 @@
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using Dalvaria.WasteOnBoard.Util;
+using UIKit;
+using WasteOnBoard.DORBENO.Login;
+using Xunit;
+
+namespace WasteOnBoard.Tests.App
+{
+	public class LoginScreenConsoleTests
+	{
+		/// <summary>
+		/// The started app's login screen driven as a user drives it, through the screen's commands: what is typed
+		/// stands in its fields, and its menu button opens the menu on top of it.
+		/// </summary>
+		[Fact]
+		public void TypingAndTheMenuButtonShowOnTheLoginScreen()
+		{
+			var previous = UIApplication.SharedApplication.Delegate;
+			var main = typeof(sellaLinRegular.Application).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
+			var app = new Thread(() => main.Invoke(null, new object[] { new string[0] })) { IsBackground = true };
+			app.Start();
+			LoginViewController login = null;
+			for (int i = 0; i < 400 && login == null; i++) {
+				Thread.Sleep(50);
+				var started = UIApplication.SharedApplication.Delegate as UIApplicationDelegate;
+				var root = started != previous ? started?.Window?.RootViewController : null;
+				login = root as LoginViewController ?? root?.PresentedViewController as LoginViewController;
+			}
+			Assert.NotNull(login);
+
+			var output = new StringWriter();
+			DeviceConsole.Run(new StringReader("type txtDriverID 7\ntype txtTruckID 12\ntap btnMenu\nscreen\n"), output);
+			Assert.True(app.Join(5000));
+
+			var screen = output.ToString();
+			Assert.Contains("[screen] " + typeof(LoginViewController).FullName, screen);
+			Assert.Contains("txtDriverID: text field \"7\"", screen);
+			Assert.Contains("txtTruckID: text field \"12\"", screen);
+			Assert.Contains("btnAction: button", screen);
+			Assert.Contains("[action sheet] \"" + R.SouceGet("dialog_menu_title") + "\"", screen);
+			Assert.Contains("button \"" + R.SouceGet("dialog_menu_option_about") + "\"", screen);
+		}
+	}
+}
