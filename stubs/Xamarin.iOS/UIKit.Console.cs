@@ -20,7 +20,7 @@ namespace UIKit
 	/// </summary>
 	public static class DeviceConsole
 	{
-		static readonly Dictionary<string, Action<string>> commands = new Dictionary<string, Action<string>>(StringComparer.OrdinalIgnoreCase);
+		static readonly Dictionary<string, Action<string>> commands = new Dictionary<string, Action<string>>();
 		static readonly List<NSObject> onTop = new List<NSObject>();
 
 		static DeviceConsole()
@@ -30,9 +30,9 @@ namespace UIKit
 			commands["type"] = args => { var name = Split(ref args); Type(name, args); };
 			commands["return"] = args => { var field = Find<UITextField>(args.Trim('"'), "return"); field?.ShouldReturn?.Invoke(field); };
 			commands["row"] = Row;
-			commands["switch"] = args => Set<UISwitch>(args, "on|off", v => v == "on" || v == "off", (s, v) => s.On = v == "on");
-			commands["segment"] = args => Set<UISegmentedControl>(args, "N", v => int.TryParse(v, out var n) && n >= 0, (s, v) => s.SelectedSegment = int.Parse(v));
-			commands["date"] = args => Set<UIDatePicker>(args, "yyyy-MM-dd HH:mm", v => DateTime.TryParseExact(v, "yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture, DateTimeStyles.None, out var _),
+			commands["switch"] = args => Set<UISwitch>("switch", args, "on|off", v => v == "on" || v == "off", (s, v) => s.On = v == "on");
+			commands["segment"] = args => Set<UISegmentedControl>("segment", args, "N", v => int.TryParse(v, out var n) && n >= 0, (s, v) => s.SelectedSegment = int.Parse(v));
+			commands["date"] = args => Set<UIDatePicker>("date", args, "yyyy-MM-dd HH:mm", v => DateTime.TryParseExact(v, "yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture, DateTimeStyles.None, out var _),
 				(d, v) => d.Date = (NSDate)DateTime.ParseExact(v, "yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture));
 			commands["pick"] = Pick;
 			commands["back"] = args => Back();
@@ -44,6 +44,9 @@ namespace UIKit
 
 		/// <summary>Adds a command (a device's input, say): the handler gets the rest of the line and runs on the main loop.</summary>
 		public static void AddCommand(string name, Action<string> handler) => commands[name] = handler;
+
+		/// <summary>What NAME (an outlet or field name, or a title) reaches on the screen now, or null; for a command's handler.</summary>
+		public static object OnScreen(string name) => Find(name, i => i.Target != null)?.Target;
 
 		/// <summary>
 		/// Reads commands until the end of input or `quit`, each carried out on the main loop (`wait N` sleeps here,
@@ -143,10 +146,12 @@ namespace UIKit
 		static void AddControllers(UIViewController root, List<Item> items)
 		{
 			var shown = Layer(root);
+			foreach (var controller in shown) { var _ = controller.View; }
 			var outlets = new List<KeyValuePair<string, object>>();
 			foreach (var controller in shown) AddOutlets(controller, outlets);
+			foreach (var controller in shown) AddFields(controller, outlets);
 			foreach (var controller in shown) {
-				if (controller is UINavigationController nav) AddNavigation(nav, items);
+				if (controller is UINavigationController nav) AddNavigation(nav, outlets, items);
 				else if (controller is UITabBarController tabs)
 					items.Add(new Item { Line = "[tabs] " + string.Join(", ", tabs.ViewControllers.Select((c, i) => string.Format("{0}{1} \"{2}\"", i == tabs.SelectedIndex ? "*" : "", i, c.TabBarItem.Title ?? c.Title))) });
 				else if (controller is UIAlertController alert) {
@@ -192,20 +197,29 @@ namespace UIKit
 				foreach (var child in controller.ChildViewControllers) AddOutlets(child, outlets);
 		}
 
-		static void AddNavigation(UINavigationController nav, List<Item> items)
+		/// <summary>For a screen built in code: the names of the controller's fields that hold its views and buttons.</summary>
+		static void AddFields(UIViewController controller, List<KeyValuePair<string, object>> names)
+		{
+			for (var type = controller.GetType(); type != typeof(UIViewController); type = type.BaseType)
+				foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if ((typeof(UIView).IsAssignableFrom(field.FieldType) || field.FieldType == typeof(UIBarButtonItem)) && field.GetValue(controller) is object value)
+						names.Add(new KeyValuePair<string, object>(field.Name, value));
+		}
+
+		static void AddNavigation(UINavigationController nav, List<KeyValuePair<string, object>> names, List<Item> items)
 		{
 			var top = nav.TopViewController;
 			if (top == null) return;
 			var item = top.NavigationItem;
 			if (!nav.NavigationBarHidden) {
-				items.Add(new Item { Line = string.Format("[navigation bar] \"{0}\"", item.Title ?? top.Title) });
+				items.Add(new Item { Line = Quote("[navigation bar]", item.Title ?? top.Title) });
 				if (nav.ViewControllers.Length > 1 && !item.HidesBackButton && item.LeftBarButtonItem == null) items.Add(new Item { Line = "  back" });
 				foreach (var bar in item.LeftBarButtonItems.Concat(item.RightBarButtonItems ?? (item.RightBarButtonItem == null ? new UIBarButtonItem[0] : new[] { item.RightBarButtonItem })))
-					AddBarButton(bar, null, items);
+					AddBarButton(bar, NameOf(names, bar), items);
 			}
 			if (!nav.ToolbarHidden && top.ToolbarItems != null) {
 				items.Add(new Item { Line = "[toolbar]" });
-				foreach (var bar in top.ToolbarItems) AddBarButton(bar, null, items);
+				foreach (var bar in top.ToolbarItems) AddBarButton(bar, NameOf(names, bar), items);
 			}
 		}
 
@@ -218,6 +232,8 @@ namespace UIKit
 			items.Add(new Item { Line = line, Name = name, Title = title, Target = bar, Tap = bar.Enabled ? tap : null });
 		}
 
+		static string NameOf(List<KeyValuePair<string, object>> names, object target) => names?.FirstOrDefault(o => ReferenceEquals(o.Value, target)).Key;
+
 		/// <summary>Subviews top to bottom, then left to right.</summary>
 		static IEnumerable<UIView> Ordered(UIView[] views) => views.OrderBy(v => (double)v.Frame.Y).ThenBy(v => (double)v.Frame.X);
 
@@ -225,7 +241,7 @@ namespace UIKit
 		static void AddView(UIView view, List<KeyValuePair<string, object>> outlets, string indent, List<Item> items)
 		{
 			if (view == null || view.Hidden || view.Alpha <= 0) return;
-			var name = outlets?.FirstOrDefault(o => ReferenceEquals(o.Value, view)).Key;
+			var name = NameOf(outlets, view);
 			var what = Describe(view);
 			string title = null;
 			Action tap = null;
@@ -238,7 +254,7 @@ namespace UIKit
 			if (what != null)
 				items.Add(new Item { Line = indent + (name == null ? "" : name + ": ") + what, Name = name, Title = title ?? (view as UITextField)?.Placeholder, Target = view, Tap = tap });
 			if (view is UITableView table) AddRows(table, indent + "  ", items);
-			else if (view is UIToolbar toolbar) foreach (var bar in toolbar.Items ?? new UIBarButtonItem[0]) AddBarButton(bar, outlets?.FirstOrDefault(o => ReferenceEquals(o.Value, bar)).Key, items);
+			else if (view is UIToolbar toolbar) foreach (var bar in toolbar.Items ?? new UIBarButtonItem[0]) AddBarButton(bar, NameOf(outlets, bar), items);
 			else if (!(view is UITextField || view is UIPickerView || view is UIDatePicker || view is UISegmentedControl))
 				foreach (var sub in Ordered(view.Subviews)) AddView(sub, outlets, indent, items);
 		}
@@ -365,9 +381,8 @@ namespace UIKit
 		}
 
 		/// <summary>Sets a control (NAME VALUE) and raises ValueChanged.</summary>
-		static void Set<T>(string args, string form, Func<string, bool> valid, Action<T, string> set) where T : UIControl
+		static void Set<T>(string command, string args, string form, Func<string, bool> valid, Action<T, string> set) where T : UIControl
 		{
-			var command = typeof(T).Name.Substring(2).ToLowerInvariant();
 			var name = Split(ref args);
 			if (!valid(args)) { Out.WriteLine("{0}: give {1} after the name, not \"{2}\"", command, form, args); return; }
 			var control = Find<T>(name, command);
