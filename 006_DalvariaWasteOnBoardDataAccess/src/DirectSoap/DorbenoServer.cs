@@ -6,6 +6,9 @@ using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
 using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Transport;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Feedback;
+using Dalvaria.WasteOnBoard.Model.Config;
+using IosDeviceInformation = Dalvaria.WasteOnBoard.DataAccess.MomServer.IosDeviceInformation;
+using IosSessionInformation = Dalvaria.WasteOnBoard.DataAccess.MomServer.IosSessionInformation;
 using System.Net;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
@@ -17,8 +20,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 	internal class DorbenoServer
 	{
 		/// <summary>
-		/// Serializes connect and disconnect operations on the shared transport.
+		/// Serializes connect and disconnect operations on the shared transport; made again after a
+		/// restore.
 		/// </summary>
+		[NonSerialized]
 		private object m_connLock;
 		private ITransport m_transport;
 		private string m_serverUrl;
@@ -49,8 +54,96 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		{
 			set
 			{
-				
+				m_requestTimeout = value;
 			}
+		}
+
+		/// <summary>
+		/// The back office the server type selects: the message server's transport for a MOM
+		/// server, else (Conventional) its REST adapter at the server URL.
+		/// </summary>
+		public ServerType ServerType { get; set; }
+
+		/// <summary>
+		/// The key of the device's session on the back office, given by the device authentication.
+		/// </summary>
+		public string SessionKey { get; set; }
+
+		private object ConnLock
+		{
+			get { return m_connLock ?? (m_connLock = new object()); }
+		}
+
+		private ITransport Transport
+		{
+			get
+			{
+				lock (ConnLock)
+				{
+					if (m_transport == null)
+						m_transport = ServerType == ServerType.Mom
+							? (ITransport)new DirectMOM.Transport.MomServerTransport(m_serverUrl, RestTransport.PollCountMomServerLogin)
+							: DirectSoap.Transport.Transport.CreateConventional(m_serverUrl, RestTransport.PollCountLogin);
+					return m_transport;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Whether the last exchange with the back office went through.
+		/// </summary>
+		public OnlineState OnlineState { get; private set; }
+
+		/// <summary>
+		/// Authenticates the device; the answer holds the session key (or why there is none) and
+		/// the upgrade the back office offers.
+		/// </summary>
+		public IosSessionInformation Authenticate(IosDeviceInformation device)
+		{
+			return Exchange(() => Transport.AuthenticateIosDevice(device, null));
+		}
+
+		/// <summary>
+		/// Sends the messages under the session key and returns what the back office answered,
+		/// waiting for one of the expected numbers when any is given.
+		/// </summary>
+		public List<DcsMessage> SendAndWait(IList<DcsMessage> messages, IList<int> expected)
+		{
+			var answer = Exchange(() => Transport.SendAndWait(SessionKey, messages, expected));
+			if (answer.Count > 0)
+				OnMessageAvailable(EventArgs.Empty);
+			return answer;
+		}
+
+		public System.Threading.Tasks.Task<List<Model.Login.StickyNote>> ReceiveStickyNotes(string deviceId)
+		{
+			return Transport.ReceiveStickyNotes(deviceId);
+		}
+
+		/// <summary>
+		/// Runs one exchange; the online state follows how it went and a change is told.
+		/// </summary>
+		private T Exchange<T>(Func<T> exchange)
+		{
+			try
+			{
+				var answer = exchange();
+				SetOnlineState(OnlineState.Online);
+				return answer;
+			}
+			catch (Exception)
+			{
+				SetOnlineState(OnlineState.Offline);
+				throw;
+			}
+		}
+
+		private void SetOnlineState(OnlineState state)
+		{
+			if (OnlineState == state)
+				return;
+			OnlineState = state;
+			OnConnectionStatusChanged(EventArgs.Empty);
 		}
 
 		#region event MessageAvailable
@@ -61,7 +154,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		protected virtual void OnMessageAvailable(EventArgs e)
 		{
-			
+			MessageAvailable?.Invoke(this, e);
 		}
 		#endregion
 
@@ -74,21 +167,36 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		protected virtual void OnConnectionStatusChanged(EventArgs e)
 		{
-			
+			ConnectionStatusChanged?.Invoke(this, e);
 		}
 		#endregion
 
+		/// <summary>
+		/// The server URL; the transport is made for it when next used.
+		/// </summary>
 		public string Url
 		{
 			set
 			{
-				
+				lock (ConnLock)
+				{
+					m_serverUrl = value;
+					m_transport = null;
+				}
 			}
 		}
 
+		/// <summary>
+		/// Closes the connection the transport holds; the next exchange opens it again.
+		/// </summary>
 		public void Disconnect()
 		{
-			
+			lock (ConnLock)
+			{
+				(m_transport as IDisposable)?.Dispose();
+				m_transport = null;
+			}
+			SetOnlineState(OnlineState.Offline);
 		}
 
 		private void AttachQueryString(HttpWebRequest req, string query)
@@ -102,7 +210,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		{
 			set
 			{
-				
+				m_maxAttachmentFileSize = value;
 			}
 		}
 
@@ -134,8 +242,13 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		{
 		}
 
+		/// <summary>
+		/// Takes the session key; a message server's transport opens its connection with it.
+		/// </summary>
 		public void StartCommunication(string sessionKey)
 		{
+			SessionKey = sessionKey;
+			(Transport as DirectMOM.Transport.MomServerTransport)?.Connect(sessionKey);
 		}
 
 		public void SendFeedbackApp(string deviceId, string comment, FeedbackRating rating)

@@ -27,11 +27,24 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		bool _disposed;
 
+		/// <summary>
+		/// A flush a minute, every five seconds in burst mode (while messages wait to be sent).
+		/// </summary>
 		public PollFlushManager()
 		{
+			_interval = 60;
+			_intervalInBurstMode = 5;
 		}
 
-		public FlushMode FlushMode { set; private get; }
+		public FlushMode FlushMode
+		{
+			set
+			{
+				_flushMode = value;
+				UpdateTimer();
+			}
+			private get { return _flushMode; }
+		}
 
 		public int AutoFlushInterval { set; private get; }
 
@@ -55,35 +68,74 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		void StartTimer()
 		{
+			if (_timer == null && !_disposed)
+				_timer = new Timer(CallbackForAutoFlush);
 		}
 
 		void StopTimer()
 		{
+			if (_timer != null)
+			{
+				_timer.Dispose();
+				_timer = null;
+			}
 		}
 
+		/// <summary>
+		/// One timed flush ends the burst; sync off, nothing is flushed on the timer.
+		/// </summary>
 		void CallbackForAutoFlush(object state)
 		{
+			_burstModeEnabled = false;
+			UpdateTimer();
+			if (AutoDataSyncEnabled)
+				OnFlushRequested(EventArgs.Empty);
 		}
 
 		void FlushAndWait()
 		{
+			OnFlushRequested(EventArgs.Empty);
 		}
 
+		/// <summary>
+		/// The timer runs only in automatic mode, at the burst interval while burst mode is on, else
+		/// at the auto flush interval (seconds; a minute when none is set).
+		/// </summary>
 		void UpdateTimer()
 		{
+			if (FlushMode != FlushMode.Automatic || _disposed)
+			{
+				StopTimer();
+				return;
+			}
+			StartTimer();
+			var seconds = _burstModeEnabled ? _intervalInBurstMode : AutoFlushInterval > 0 ? AutoFlushInterval : _interval;
+			_timer.Change(seconds * 1000, seconds * 1000);
 		}
 
-		// Signals the intent to send messages.
+		// Signals the intent to send messages: at once for 0 seconds, else within that many.
 		public void Flush(int seconds)
 		{
+			if (seconds <= 0)
+			{
+				FlushAndWait();
+				return;
+			}
+			_intervalInBurstMode = seconds;
+			_burstModeEnabled = true;
+			UpdateTimer();
 		}
 
 		public void MessageAdded(DcsMessage message)
 		{
+			_burstModeEnabled = true;
+			UpdateTimer();
 		}
 
 		public void Dispose()
 		{
+			_disposed = true;
+			StopTimer();
 		}
 	}
 }

@@ -289,8 +289,19 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// This is one static table per class, shared by all instances.
         /// </summary>
         private static Dictionary<string,int> _xmlPropertyNames;
-        void IXmlSerializable.ReadXml(XmlReader reader) {}
-        void IXmlSerializable.WriteXml(XmlWriter writer) {}
+        void IXmlSerializable.ReadXml(XmlReader reader)
+        {
+            StartRead(reader, false);
+            RejectReason = reader.ReadStringAttribute("REJECT_REASON");
+            Remarks = reader.ReadStringAttribute("REMARKS");
+        }
+
+        void IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+            StartWrite(writer);
+            writer.WriteAttribute("REJECT_REASON", RejectReason);
+            writer.WriteAttribute("REMARKS", Remarks);
+        }
         private static Dictionary<string,int> _jsonPropertyNames;
         void IJsonSerializable.ReadJson(JsonReader reader) {}
         void IJsonSerializable.WriteJson(JsonWriter writer) {}
@@ -889,8 +900,42 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// This is one static table per class, shared by all RequestStartShiftMessage instances.
         /// </summary>
         private static Dictionary<string,int> _xmlPropertyNames;
-        void IXmlSerializable.ReadXml(XmlReader reader) {}
-        void IXmlSerializable.WriteXml(XmlWriter writer) {}
+        void IXmlSerializable.ReadXml(XmlReader reader)
+        {
+            StartRead(reader, false);
+            XCoord = reader.ReadNullableIntAttribute("XCOORD");
+            YCoord = reader.ReadNullableIntAttribute("YCOORD");
+            OdoMeter = reader.ReadNullableIntAttribute("ODOMETER");
+            OdoInput = reader.ReadNullableIntAttribute("ODO_INPUT");
+            StartTime = reader.ReadDateTimeAttribute("START_TIME");
+            Driver1Number = reader.ReadStringAttribute("DRIVER1_NUMBER");
+            Driver2Number = reader.ReadStringAttribute("DRIVER2_NUMBER");
+            Driver3Number = reader.ReadStringAttribute("DRIVER3_NUMBER");
+            Driver4Number = reader.ReadStringAttribute("DRIVER4_NUMBER");
+            Trailer = reader.ReadStringAttribute("TRAILER");
+            ReplacementTruck = reader.ReadNullableEnum<Vehicle>("REPLACEMENT_TRUCK");
+            Remarks = reader.ReadStringAttribute("REMARKS");
+        }
+
+        /// <summary>
+        /// The fields travel as attributes of the message element, under the names ReadXml reads.
+        /// </summary>
+        void IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("ODO_INPUT", OdoInput);
+            writer.WriteAttribute("START_TIME", StartTime);
+            writer.WriteAttribute("DRIVER1_NUMBER", Driver1Number);
+            writer.WriteAttribute("DRIVER2_NUMBER", Driver2Number);
+            writer.WriteAttribute("DRIVER3_NUMBER", Driver3Number);
+            writer.WriteAttribute("DRIVER4_NUMBER", Driver4Number);
+            writer.WriteAttribute("TRAILER", Trailer);
+            writer.WriteAttribute("REPLACEMENT_TRUCK", ReplacementTruck);
+            writer.WriteAttribute("REMARKS", Remarks);
+        }
         private static Dictionary<string,int> _jsonPropertyNames;
         void IJsonSerializable.ReadJson(JsonReader reader) {}
         void IJsonSerializable.WriteJson(JsonWriter writer) {}

@@ -312,9 +312,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		void IXmlSerializable.ReadXml(System.Xml.XmlReader reader)
 		{
-			// A self-closing DCS_MESSAGE has no children. Skip consumes it so the caller's reader
-			// is positioned after it, and every field keeps its current value.
-			if (reader.IsEmptyElement)
+			// The header comes from the element's attributes. A self-closing DCS_MESSAGE has no
+			// children. Skip consumes it so the caller's reader is positioned after it, and every
+			// field keeps its current value.
+			if (StartRead(reader, false))
 			{
 				reader.Skip();
 				return;
@@ -459,7 +460,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		{
 			// Elements are written in a fixed sequence. ReadXml matches them by name, so each name
 			// here must stay identical to its case label there, or the value will be dropped on
-			// reading as an unknown element.
+			// reading as an unknown element. The header goes first, on the message element.
+			StartWrite(writer);
 			WriteXmlElement(writer, "SEQUENCE_NBR", _SequenceNumber);
 			WriteXmlElement(writer, "ACTION_CODE", _ActionCode);
 			WriteXmlElement(writer, "MENUSTRING1", _MenuString1);

@@ -236,12 +236,70 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		/// Explicit interface implementation, so these methods can only be called through an
 		/// IXmlSerializable reference, not on the class itself.
 		/// </summary>
+		/// <summary>
+		/// The fields travel as attributes of the message element, named as in the order message
+		/// (OrderMessage) where the two share a field.
+		/// </summary>
 		void System.Xml.Serialization.IXmlSerializable.ReadXml(System.Xml.XmlReader reader)
 		{
+			StartRead(reader, false);
+			SequenceNumber = reader.ReadNullableIntAttribute("SEQUENCE-NR");
+			ActionCode = reader.ReadNullableIntAttribute("ACTION-CODE");
+			MenuString1 = reader.ReadStringAttribute("MENU-STRING1");
+			MenuString2 = reader.ReadStringAttribute("MENU-STRING2");
+			MenuString3 = reader.ReadStringAttribute("MENU-STRING3");
+			MenuIconOption = reader.ReadNullableEnum<MenuIconOption>("MENU-ICON-OPTION");
+			RouteUniqueIdReference = reader.ReadNullableIntAttribute("ROUTE_UNIQUE_ID");
+			InfoLine1 = reader.ReadStringAttribute("INFO_LINE_1");
+			InfoLine2 = reader.ReadStringAttribute("INFO_LINE_2");
+			RouteCode = reader.ReadStringAttribute("ROUTE_CODE");
+			RouteDescription = reader.ReadStringAttribute("ROUTE_DESCRIPTION");
+			WasteFlowNumber = reader.ReadStringAttribute("WASTE_FLOW_NR");
+			WasteDescription = reader.ReadStringAttribute("WASTE_DESCRIPTION");
+			DisposalSite = reader.ReadStringAttribute("DISPOSAL_SITE");
+			DisposalSiteAddress = reader.ReadStringAttribute("DISPOSAL_SITE_ADDRESS");
+			DisposalSiteCity = reader.ReadStringAttribute("DISPOSAL_SITE_CITY");
+			NumberOfOrders = reader.ReadNullableIntAttribute("NUMBER_OF_ORDERS");
+			Layout = reader.ReadNullableEnum<Layout>("LAYOUT");
+			TruckScheduleUniqueIdReference = reader.ReadStringAttribute("truckscheduleuniqueid");
+			PreDrivenRouteUniqueIdReference = reader.ReadNullableIntAttribute("PREDRIVEN_ROUTE_UNIQUE_ID");
+			DisposalInternalExternal = reader.ReadStringAttribute("DISPOSAL_INTERNAL_EXTERNAL");
+			GuidedRouteCode = reader.ReadStringAttribute("GUIDED_ROUTE_CODE");
+			StartCoordX = reader.ReadNullableIntAttribute("START_COORD_X");
+			StartCoordY = reader.ReadNullableIntAttribute("START_COORD_Y");
+			EndCoordX = reader.ReadNullableIntAttribute("END_COORD_X");
+			EndCoordY = reader.ReadNullableIntAttribute("END_COORD_Y");
 		}
 
 		void System.Xml.Serialization.IXmlSerializable.WriteXml(System.Xml.XmlWriter writer)
 		{
+			StartWrite(writer);
+			writer.WriteAttribute("SEQUENCE-NR", SequenceNumber);
+			writer.WriteAttribute("ACTION-CODE", ActionCode);
+			writer.WriteAttribute("MENU-STRING1", MenuString1);
+			writer.WriteAttribute("MENU-STRING2", MenuString2);
+			writer.WriteAttribute("MENU-STRING3", MenuString3);
+			writer.WriteAttribute("MENU-ICON-OPTION", MenuIconOption);
+			writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+			writer.WriteAttribute("INFO_LINE_1", InfoLine1);
+			writer.WriteAttribute("INFO_LINE_2", InfoLine2);
+			writer.WriteAttribute("ROUTE_CODE", RouteCode);
+			writer.WriteAttribute("ROUTE_DESCRIPTION", RouteDescription);
+			writer.WriteAttribute("WASTE_FLOW_NR", WasteFlowNumber);
+			writer.WriteAttribute("WASTE_DESCRIPTION", WasteDescription);
+			writer.WriteAttribute("DISPOSAL_SITE", DisposalSite);
+			writer.WriteAttribute("DISPOSAL_SITE_ADDRESS", DisposalSiteAddress);
+			writer.WriteAttribute("DISPOSAL_SITE_CITY", DisposalSiteCity);
+			writer.WriteAttribute("NUMBER_OF_ORDERS", NumberOfOrders);
+			writer.WriteAttribute("LAYOUT", Layout);
+			writer.WriteAttribute("truckscheduleuniqueid", TruckScheduleUniqueIdReference);
+			writer.WriteAttribute("PREDRIVEN_ROUTE_UNIQUE_ID", PreDrivenRouteUniqueIdReference);
+			writer.WriteAttribute("DISPOSAL_INTERNAL_EXTERNAL", DisposalInternalExternal);
+			writer.WriteAttribute("GUIDED_ROUTE_CODE", GuidedRouteCode);
+			writer.WriteAttribute("START_COORD_X", StartCoordX);
+			writer.WriteAttribute("START_COORD_Y", StartCoordY);
+			writer.WriteAttribute("END_COORD_X", EndCoordX);
+			writer.WriteAttribute("END_COORD_Y", EndCoordY);
 		}
 
 		#endregion

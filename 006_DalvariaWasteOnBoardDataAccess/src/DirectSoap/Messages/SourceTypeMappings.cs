@@ -87,12 +87,33 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages {
         
         /// <summary>
         /// This is an explicit interface implementation, so it can only be called through an
-        /// IXmlSerializable reference, not on an EndRouteMessage variable directly.
+        /// IXmlSerializable reference, not on an EndRouteMessage variable directly. The fields travel
+        /// as attributes of the message element, under the names ReadXml reads.
         /// </summary>
-        void System.Xml.Serialization.IXmlSerializable.ReadXml(XmlReader reader) {
+        void System.Xml.Serialization.IXmlSerializable.ReadXml(XmlReader reader)
+        {
+            StartRead(reader, false);
+            XCoord = reader.ReadNullableIntAttribute("XCOORD");
+            YCoord = reader.ReadNullableIntAttribute("YCOORD");
+            OdoMeter = reader.ReadNullableIntAttribute("ODOMETER");
+            RouteUniqueIdReference = reader.ReadNullableIntAttribute("ROUTE_UNIQUE_ID");
+            OrderUniqueIdReference = reader.ReadNullableIntAttribute("ORDER_UNIQUE_ID");
+            EndTime = reader.ReadDateTimeAttribute("END_TIME");
+            ReasonNot = reader.ReadStringAttribute("REASON_NOT");
+            Emptying = reader.ReadNullableIntAttribute("EMPTYING");
         }
-        
-        void System.Xml.Serialization.IXmlSerializable.WriteXml(XmlWriter writer) {
+
+        void System.Xml.Serialization.IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("END_TIME", EndTime);
+            writer.WriteAttribute("REASON_NOT", ReasonNot);
+            writer.WriteAttribute("EMPTYING", Emptying);
         }
         
         /// <summary>
@@ -187,10 +208,35 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages {
             get; set;
         }
         
-        void System.Xml.Serialization.IXmlSerializable.ReadXml(XmlReader reader) {
+        /// <summary>
+        /// The fields travel as attributes of the message element, under the names ReadXml reads.
+        /// </summary>
+        void System.Xml.Serialization.IXmlSerializable.ReadXml(XmlReader reader)
+        {
+            StartRead(reader, false);
+            XCoord = reader.ReadNullableIntAttribute("XCOORD");
+            YCoord = reader.ReadNullableIntAttribute("YCOORD");
+            OdoMeter = reader.ReadNullableIntAttribute("ODOMETER");
+            OdoInput = reader.ReadNullableIntAttribute("ODO_INPUT");
+            StartTime = reader.ReadDateTimeAttribute("START_TIME");
+            EndTime = reader.ReadDateTimeAttribute("END_TIME");
+            Remarks = reader.ReadStringAttribute("REMARKS");
+            TruckFull = reader.ReadNullableEnum<TruckFull>("TRUCK_FULL");
+            StartOdoInput = reader.ReadNullableIntAttribute("START_ODO_INPUT");
         }
-        
-        void System.Xml.Serialization.IXmlSerializable.WriteXml(XmlWriter writer) {
+
+        void System.Xml.Serialization.IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("ODO_INPUT", OdoInput);
+            writer.WriteAttribute("START_TIME", StartTime);
+            writer.WriteAttribute("END_TIME", EndTime);
+            writer.WriteAttribute("REMARKS", Remarks);
+            writer.WriteAttribute("TRUCK_FULL", TruckFull);
+            writer.WriteAttribute("START_ODO_INPUT", StartOdoInput);
         }
         
         void IJsonSerializable.ReadJson(JsonReader reader) {

@@ -33,13 +33,26 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
     	/// <summary>
     	/// Explicit implementations, reachable only through the serialization interfaces.
+    	/// The fields travel as attributes of the message element, under the names ReadXml reads.
     	/// </summary>
     	void IXmlSerializable.ReadXml(XmlReader reader)
     	{
+    		StartRead(reader, false);
+    		XCoord = reader.ReadNullableIntAttribute("XCOORD");
+    		YCoord = reader.ReadNullableIntAttribute("YCOORD");
+    		OdoMeter = reader.ReadNullableIntAttribute("ODOMETER");
+    		RouteUniqueIdReference = reader.ReadNullableIntAttribute("ROUTE_UNIQUE_ID");
+    		StartTime = reader.ReadDateTimeAttribute("START_TIME");
     	}
 
     	void IXmlSerializable.WriteXml(XmlWriter writer)
     	{
+    		StartWrite(writer);
+    		writer.WriteAttribute("XCOORD", XCoord);
+    		writer.WriteAttribute("YCOORD", YCoord);
+    		writer.WriteAttribute("ODOMETER", OdoMeter);
+    		writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+    		writer.WriteAttribute("START_TIME", StartTime);
     	}
 
     	void IJsonSerializable.ReadJson(JsonReader reader)

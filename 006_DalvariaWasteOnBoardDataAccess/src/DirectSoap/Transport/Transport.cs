@@ -31,6 +31,16 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Transport
         #endregion
 
         /// <summary>
+        /// The transport of a Conventional back office: its REST adapter, whose two endpoints follow
+        /// the server URL.
+        /// </summary>
+        internal static ITransport CreateConventional(string serverUrl, int pollCount)
+        {
+            var host = serverUrl.TrimEnd('/');
+            return new RestTransport(host + RestAuthenticateUrl, host + RestRequestUrl, pollCount);
+        }
+
+        /// <summary>
         /// Posts the messages as one DCS_MESSAGES document, the session key as its SESSION attribute,
         /// and returns the DCS messages of the answer; a message number no class implements is passed over.
         /// </summary>
@@ -75,11 +85,12 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Transport
         /// <summary>
         /// Sends the messages, then asks again (with nothing to send) until an answer of one of the
         /// expected numbers came or pollCount requests went unanswered; returns everything received.
+        /// With no number expected it posts once.
         /// </summary>
         internal static List<DcsMessage> SendAndWait(string url, string sessionKey, IList<DcsMessage> inMessages, IList<int> expectedResponse, int pollCount)
         {
             var received = Post(url, sessionKey, inMessages);
-            for (int poll = 0; poll < pollCount && !received.Any(m => expectedResponse.Contains(m.MessageType)); poll++)
+            for (int poll = 0; expectedResponse.Count > 0 && poll < pollCount && !received.Any(m => expectedResponse.Contains(m.MessageType)); poll++)
                 received.AddRange(Post(url, sessionKey, new DcsMessage[0]));
             return received;
         }
