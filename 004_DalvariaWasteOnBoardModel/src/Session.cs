@@ -834,6 +834,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public int EndOdometer
         {
+            get { return m_endOdometer; }
             set { m_endOdometer = value; }
         }
 

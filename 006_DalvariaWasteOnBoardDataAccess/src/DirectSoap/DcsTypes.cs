@@ -66,7 +66,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 	/// <summary>
 	/// The DCS back office's session store, which messages point back to once restored. Its
-	/// ISessionDal part is written against the 004 model and joins it when that compiles.
+	/// ISessionDal part is in SessionDal.cs.
 	/// </summary>
 	public partial class SessionDal
 	{

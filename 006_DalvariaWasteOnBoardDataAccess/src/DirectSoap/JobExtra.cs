@@ -36,17 +36,25 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		/// </summary>
 		public int JobSiteSequence
 		{
-			get;
+			get { return OrderMessage == null ? 0 : OrderMessage.SequenceNumber ?? 0; }
 		}
 
+		/// <summary>
+		/// A job is an order line; its site is the line's order.
+		/// </summary>
 		public int JobUniqueId
 		{
-			get;
+			get { return m_orderLine == null ? 0 : m_orderLine.OrderLineUniqueIdReference ?? 0; }
 		}
 
 		public int JobSiteUniqueId
 		{
-			get;
+			get { return m_orderLine == null ? 0 : m_orderLine.OrderUniqueIdReference ?? 0; }
+		}
+
+		private OrderMessage OrderMessage
+		{
+			get { return m_order == null ? null : m_order.Order; }
 		}
 
 		/// <summary>
@@ -54,9 +62,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		/// </summary>
 		public OrderLineMessage OrderDetail
 		{
+			get { return m_orderLine; }
 			set
 			{
-				
+				m_orderLine = value;
 			}
 		}
 
@@ -65,15 +74,32 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		{
 			set
 			{
-				
+				m_order = value;
 			}
 		}
 		#endregion
 
+		/// <summary>
+		/// Gives the job what its order line and order tell: number, route, sequence, service,
+		/// customer and address.
+		/// </summary>
 		public Job Job
 		{
 			set
 			{
+				var line = m_orderLine;
+				var order = OrderMessage;
+				value.JobNumber = JobUniqueId.ToString(System.Globalization.CultureInfo.InvariantCulture);
+				value.RouteId = line.RouteUniqueIdReference ?? 0;
+				value.Sequence = line.SequenceNumber ?? 0;
+				value.ServiceDescription = line.ProductDescription ?? line.OrderDescription;
+				if (order == null)
+					return;
+				value.CustName = order.CustomerName;
+				value.CustId = order.DebtorNoCustomer;
+				value.CustAddress1 = order.NavAddressName ?? order.CustomerAddressName;
+				value.CustCity = order.NavCityName;
+				value.CustZip = order.CustomerPostalCode;
 			}
 		}
 		#region public EbaInfo EbaDocument

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Timers;
 using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
@@ -109,7 +110,106 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		/// </summary>
 		private static void AddMessageHandler<T>(Dictionary<Type, Func<SessionDal, DcsMessage, JobOperationCollection, bool>> result, Func<SessionDal, T, JobOperationCollection, bool> handler) where T : DcsMessage
 		{
-			
+			result[typeof(T)] = (dal, message, operations) => handler(dal, (T)message, operations);
+		}
+
+		static MessageProcessing()
+		{
+			AddMessageHandler<RouteMessage>(MessageHandlers, ProcessRoute);
+			AddMessageHandler<OrderMessage>(MessageHandlers, ProcessOrder);
+			AddMessageHandler<OrderLineMessage>(MessageHandlers, ProcessOrderLine);
+		}
+
+		/// <summary>
+		/// Turns what the back office sent into the DAL's routes, orders and jobs. A job the back office
+		/// adds after the log-on goes into operations (when given) for the session to take. A message
+		/// with no handler (the answers the caller reads itself) is passed over. True when any changed.
+		/// </summary>
+		internal static bool Process(SessionDal dal, IEnumerable<DcsMessage> messages, JobOperationCollection operations)
+		{
+			var changed = false;
+			foreach (var message in messages)
+			{
+				Func<SessionDal, DcsMessage, JobOperationCollection, bool> handler;
+				if (!MessageHandlers.TryGetValue(message.GetType(), out handler))
+					continue;
+				try
+				{
+					changed |= handler(dal, message, operations);
+				}
+				catch (Exception ex)
+				{
+					Dalvaria.WasteOnBoard.Util.Logger.DataError(LogSource, message.GetType().Name + ": " + ex.Message);
+				}
+			}
+			return changed;
+		}
+
+		/// <summary>
+		/// A route by its unique id, new or updated. Routes of different truck schedules are driven in
+		/// different shifts; without a schedule each route is its own.
+		/// </summary>
+		private static bool ProcessRoute(SessionDal dal, RouteMessage message, JobOperationCollection operations)
+		{
+			var id = message.RouteUniqueIdReference ?? 0;
+			var route = dal.Routes.FirstOrDefault(r => r.RouteUniqueId == id);
+			if (route == null)
+			{
+				route = new Route { RouteUniqueId = id };
+				dal.Routes.Add(route);
+			}
+			route.Number = message.RouteCode;
+			route.SessionKey = dal.SessionKey;
+			route.ShiftNumber = message.TruckScheduleUniqueIdReference ?? id.ToString(System.Globalization.CultureInfo.InvariantCulture);
+			route.Sequence = message.SequenceNumber ?? dal.Routes.Count;
+			route.PreDrivenRouteId = message.PreDrivenRouteUniqueIdReference;
+			route.InfoLines = new[] { message.InfoLine1, message.InfoLine2 }.Where(l => !string.IsNullOrEmpty(l)).ToList();
+			SetRouteDisplayName(message.RouteDescription ?? message.RouteCode, dal.Session, route);
+			return true;
+		}
+
+		private static bool ProcessOrder(SessionDal dal, OrderMessage message, JobOperationCollection operations)
+		{
+			var id = message.OrderUniqueIdReference ?? 0;
+			OrderInformation order;
+			if (!dal.Orders.TryGetValue(id, out order))
+				dal.Orders[id] = order = new OrderInformation();
+			order.Order = message;
+			order.OrderState = OrderState.Received;
+			return true;
+		}
+
+		/// <summary>
+		/// An order line is a job of its order, on its route in the line's sequence.
+		/// </summary>
+		private static bool ProcessOrderLine(SessionDal dal, OrderLineMessage message, JobOperationCollection operations)
+		{
+			OrderInformation order;
+			var orderId = message.OrderUniqueIdReference ?? 0;
+			if (!dal.Orders.TryGetValue(orderId, out order))
+				dal.Orders[orderId] = order = new OrderInformation();
+			var extra = order.Jobs.FirstOrDefault(j => j.JobUniqueId == (message.OrderLineUniqueIdReference ?? 0));
+			var added = extra == null;
+			if (added)
+			{
+				extra = new JobExtra();
+				order.Jobs.Add(extra);
+			}
+			extra.OrderDetail = message;
+			extra.Order = order;
+			var job = new Job();
+			extra.Job = job;
+			job.Extra = extra;
+			UpdateSequenceDisplayJobRouteBased(extra, job);
+			var route = dal.Routes.FirstOrDefault(r => r.RouteUniqueId == job.RouteId);
+			if (route != null && added)
+			{
+				route.Jobs.Add(job);
+				route.Jobs.Sort((a, b) => a.Sequence.CompareTo(b.Sequence));
+			}
+			if (operations != null)
+				operations.Add(new JobOperation(job, added ? OperationAction.Add : OperationAction.Modify));
+			return true;
 		}
 
 		/// <summary>
@@ -126,9 +226,12 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			
 		}
 
+		/// <summary>
+		/// The name the route is shown with (the route picker): its code before its description.
+		/// </summary>
 		private static void SetRouteDisplayName(string name, Session session, Route route)
 		{
-			
+			route.DisplayName = string.IsNullOrEmpty(route.Number) || name == route.Number ? name : route.Number + " " + name;
 		}
 
 		/// <summary>
@@ -136,7 +239,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		/// </summary>
 		private static void UpdateSequenceDisplayJobRouteBased(JobExtra jobExtra, Job job)
 		{
-			
+			job.SequenceDisplay = job.Sequence.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>

@@ -26,9 +26,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
         #region public OrderMessage Order
         public OrderMessage Order
         {
+            get { return m_order; }
             set
             {
-                
+                m_order = value;
             }
         }
         #endregion
@@ -37,21 +38,25 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
         {
             set
             {
-                
+                m_orderSate = value;
             }
         }
 
         /// <summary>
         /// The setter is private; callers add jobs to the list instead of replacing it.
         /// </summary>
+        /// <summary>
+        /// The jobs made from the order's lines.
+        /// </summary>
         public List<JobExtra> Jobs
         {
             get
             {
-                return m_jobs;
+                return m_jobs ?? (m_jobs = new List<JobExtra>());
             }
             private set
             {
+                m_jobs = value;
             }
         }
 

@@ -735,8 +735,25 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// This is one static table per class, shared by all instances.
         /// </summary>
         private static Dictionary<string,int> _xmlPropertyNames;
-        void IXmlSerializable.ReadXml(XmlReader reader) {}
-        void IXmlSerializable.WriteXml(XmlWriter writer) {}
+        void IXmlSerializable.ReadXml(XmlReader reader)
+        {
+            StartRead(reader, false);
+            XCoord = reader.ReadNullableIntAttribute("XCOORD");
+            YCoord = reader.ReadNullableIntAttribute("YCOORD");
+            OdoMeter = reader.ReadNullableIntAttribute("ODOMETER");
+            RouteUniqueIdReference = reader.ReadNullableIntAttribute("ROUTE_UNIQUE_ID");
+            OrderUniqueIdReference = reader.ReadNullableIntAttribute("ORDER_UNIQUE_ID");
+        }
+
+        void IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+        }
         private static Dictionary<string,int> _jsonPropertyNames;
         void IJsonSerializable.ReadJson(JsonReader reader) {}
         void IJsonSerializable.WriteJson(JsonWriter writer) {}

@@ -1,0 +1,716 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
+using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Transport;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.Activity;
+using Dalvaria.WasteOnBoard.Model.BinTracking;
+using Dalvaria.WasteOnBoard.Model.Config;
+using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
+using Dalvaria.WasteOnBoard.Model.DriversTeam;
+using Dalvaria.WasteOnBoard.Model.Feedback;
+using Dalvaria.WasteOnBoard.Model.Fleet;
+using Dalvaria.WasteOnBoard.Model.Location;
+using Dalvaria.WasteOnBoard.Util;
+using MomServer = Dalvaria.WasteOnBoard.DataAccess.MomServer;
+
+namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
+{
+	/// <summary>
+	/// The session's traffic with the DCS back office. Each report is the DCS message that stands for
+	/// it: queued and sent when the flush manager says, or sent at once where an answer is awaited,
+	/// through DorbenoServer and the transport the server type selects. What the back office sends
+	/// back is turned into routes and jobs by MessageProcessing.
+	/// </summary>
+	[Serializable]
+	public partial class SessionDal : ISessionDal, IDisposable
+	{
+		private const string LogSource = "DcsSessionDal";
+
+		private readonly DorbenoServer m_server = new DorbenoServer();
+		private readonly List<DcsMessage> m_queue = new List<DcsMessage>();
+		private readonly List<DcsMessage> m_archived = new List<DcsMessage>();
+		[NonSerialized]
+		private object m_lock;
+		[NonSerialized]
+		private IFlushManager m_flushManager;
+		private MomServer.IosSessionInformation m_sessionInformation;
+		private bool m_autoDataSync = true;
+		private bool m_disposed;
+
+		[field: NonSerialized]
+		public event EventHandler<StatusReportArgs> StatusReport;
+
+		/// <summary>
+		/// The routes and orders the back office sent, kept by MessageProcessing in the order they came.
+		/// </summary>
+		internal readonly List<Route> Routes = new List<Route>();
+		internal readonly Dictionary<int, OrderInformation> Orders = new Dictionary<int, OrderInformation>();
+
+		/// <summary>
+		/// Job changes the back office sent after the log-on, waiting for the session to take them.
+		/// </summary>
+		internal readonly JobOperationCollection RemoteOperations = new JobOperationCollection();
+
+		public SessionDal(ServerType serverType, string serverUrl, string deviceId)
+		{
+			m_server.ServerType = serverType;
+			m_server.Url = serverUrl;
+			ServerUrl = serverUrl;
+			DeviceId = deviceId;
+		}
+
+		public string ServerUrl { get; private set; }
+
+		public string DeviceId { get; set; }
+
+		private object Lock
+		{
+			get { return m_lock ?? (m_lock = new object()); }
+		}
+
+		private IFlushManager FlushManager
+		{
+			get
+			{
+				if (m_flushManager == null)
+				{
+					m_flushManager = new PollFlushManager { AutoDataSyncEnabled = m_autoDataSync };
+					m_flushManager.FlushRequested += (s, e) => Flush();
+				}
+				return m_flushManager;
+			}
+		}
+
+		#region Sending
+
+		/// <summary>
+		/// Queues the message for the next flush; the flush manager hears of it.
+		/// </summary>
+		private void Queue(DcsMessage message)
+		{
+			message.SessionDal = this;
+			message.MobileId = DeviceId;
+			lock (Lock)
+				m_queue.Add(message);
+			FlushManager.MessageAdded(message);
+		}
+
+		/// <summary>
+		/// Sends what is queued (or nothing, which asks the back office for what it has) and takes in
+		/// the answer. False when the back office could not be reached; the messages stay queued.
+		/// </summary>
+		public bool Flush()
+		{
+			if (SessionKey == null || m_disposed)
+				return false;
+			List<DcsMessage> batch;
+			lock (Lock)
+				batch = m_queue.ToList();
+			batch.ForEach(m => m.OnBeforeSend());
+			List<DcsMessage> answer;
+			try
+			{
+				answer = m_server.SendAndWait(batch, new int[0]);
+			}
+			catch (Exception ex)
+			{
+				batch.ForEach(m => m.OnSendFailed(ex));
+				Logger.Error(LogSource, ex);
+				OnStatusReport(ex.Message);
+				return false;
+			}
+			lock (Lock)
+			{
+				foreach (var message in batch)
+				{
+					message.OnSendSucceed();
+					m_queue.Remove(message);
+					m_archived.Add(message);
+				}
+			}
+			MessageProcessing.Process(this, answer, RemoteOperations);
+			return true;
+		}
+
+		/// <summary>
+		/// Flushes until nothing is queued or the back office cannot be reached; whether all went out.
+		/// </summary>
+		private bool FlushAndWait()
+		{
+			while (Flush() && UnsentMessageCount > 0)
+			{
+			}
+			return UnsentMessageCount == 0;
+		}
+
+		/// <summary>
+		/// Sends the messages at once; true when the back office took them.
+		/// </summary>
+		private bool SendNow(params DcsMessage[] messages)
+		{
+			foreach (var message in messages)
+			{
+				message.SessionDal = this;
+				message.MobileId = DeviceId;
+			}
+			try
+			{
+				MessageProcessing.Process(this, m_server.SendAndWait(messages, new int[0]), RemoteOperations);
+			}
+			catch (Exception ex)
+			{
+				Logger.Error(LogSource, ex);
+				return false;
+			}
+			lock (Lock)
+				m_archived.AddRange(messages);
+			return true;
+		}
+
+		private void OnStatusReport(string status)
+		{
+			StatusReport?.Invoke(this, new StatusReportArgs(status));
+		}
+
+		/// <summary>
+		/// The order and order line a job stands for, as the back office numbered them.
+		/// </summary>
+		private static OrderLineMessage OrderLineOf(Job job)
+		{
+			var extra = job.Extra as JobExtra;
+			return extra == null ? null : extra.OrderDetail;
+		}
+
+		#endregion
+
+		#region Log-on and log-off
+
+		public Session Session { get; set; }
+
+		public string SessionKey
+		{
+			get { return m_server.SessionKey; }
+			set { m_server.SessionKey = value; }
+		}
+
+		public string ShiftCode { get; set; }
+
+		/// <summary>
+		/// Authenticates the device with the driver and truck given (none before the log-on); the
+		/// answer holds the session key and the upgrade the back office offers.
+		/// </summary>
+		public MomServer.IosSessionInformation AuthenticateDevice(DeviceLoginInfo user)
+		{
+			var device = new MomServer.IosDeviceInformation
+			{
+				DeviceId = DeviceId,
+				DriverId = user == null ? null : user.DriverId,
+				TruckNumber = user == null ? null : user.TruckNo,
+				ApplicationVersion = Device.AppVersion,
+				ApplicationIdentifier = Device.ApplicationIdentifier,
+				SystemId = ConfigManager.Instance.SystemId,
+				OsVersion = Device.OsVersion,
+				DeviceModel = Device.DeviceModel,
+				RunDate = user != null && user.EventDate.HasValue ? user.EventDate.Value : DateTime.Today,
+				RunDateSpecified = true
+			};
+			return m_sessionInformation = m_server.Authenticate(device);
+		}
+
+		/// <summary>
+		/// Authenticates the device, then asks for the shift (RequestStartShift) and waits for its
+		/// acceptance or rejection; the routes, orders and order lines that come with the acceptance
+		/// are the result's routes and their jobs.
+		/// </summary>
+		public LoginResult LogIn(DeviceLoginInfo user)
+		{
+			var result = new LoginResult { Routes = new List<Route>() };
+			try
+			{
+				var session = AuthenticateDevice(user);
+				result.UploadPreviousSessionRequired = session.UploadPreviousSessionRequired;
+				if (session.RejectReasonSpecified && session.RejectReason != MomServer.IosSessionRejectReason.Success)
+				{
+					result.UpgradeRequired = session.RejectReason == MomServer.IosSessionRejectReason.UpgradeRequired;
+					result.Error = new TransportException(session.RejectReason.ToString(), null);
+					return result;
+				}
+				if (session.UpgradeRequiredSpecified && session.UpgradeRequired)
+				{
+					result.UpgradeRequired = true;
+					result.Upgrade = new UpgradeInfo(ServerUrl);
+					LoadUpgradeInfo(result.Upgrade);
+					result.Error = new TransportException(MomServer.IosSessionRejectReason.UpgradeRequired.ToString(), null);
+					return result;
+				}
+				result.SessionKey = SessionKey = session.SessionKey;
+				int odometer;
+				var request = new RequestStartShiftMessage
+				{
+					StartTime = DateTime.Now,
+					Driver1Number = user.DriverId,
+					OdoInput = int.TryParse(user.Odometer, out odometer) ? odometer : (int?)null,
+					MobileId = DeviceId,
+					SessionDal = this
+				};
+				var answer = m_server.SendAndWait(new DcsMessage[] { request }, new[] { DcsNumber<RejectStartShiftMessage>(), DcsNumber<AcceptStartShiftMessage>() });
+				lock (Lock)
+					m_archived.Add(request);
+				var reject = answer.OfType<RejectStartShiftMessage>().FirstOrDefault();
+				var accept = answer.OfType<AcceptStartShiftMessage>().FirstOrDefault();
+				if (reject != null)
+					LoginMessageProcessing.RejectStartShift(result, reject);
+				else if (accept != null)
+					LoginMessageProcessing.AcceptStartShiftMessage(result, accept);
+				else
+					result.Error = new TimeoutException("The back office did not answer the shift request.");
+				MessageProcessing.Process(this, answer, null);
+				result.Routes.AddRange(Routes);
+			}
+			catch (Exception ex)
+			{
+				result.Error = ex;
+			}
+			return result;
+		}
+
+		private static int DcsNumber<T>() where T : DcsMessage
+		{
+			return ((DcsMessageAttribute)Attribute.GetCustomAttribute(typeof(T), typeof(DcsMessageAttribute))).MessageId;
+		}
+
+		/// <summary>
+		/// Sending starts: the flush manager flushes on its own timer from now on.
+		/// </summary>
+		public void StartCommunication()
+		{
+			m_server.StartCommunication(SessionKey);
+			FlushManager.FlushMode = FlushMode.Automatic;
+		}
+
+		public void Disconnect()
+		{
+			FlushManager.FlushMode = FlushMode.Manual;
+			m_server.Disconnect();
+		}
+
+		/// <summary>
+		/// Ends the shift (EndShift, with the run's start and the end odometer); waitUntilReady
+		/// flushes until everything went out.
+		/// </summary>
+		public LogOffResult LogOff(bool isAutoLogoff, bool waitUntilReady)
+		{
+			LogoffTime = DateTime.Now;
+			Queue(new EndShiftMessage
+			{
+				StartTime = Session == null ? null : Session.RunStartTime ?? Session.LoginDate,
+				EndTime = LogoffTime,
+				OdoInput = Session == null || Session.EndOdometer == 0 ? (int?)null : Session.EndOdometer,
+				StartOdoInput = Session == null || Session.StartOdometer == 0 ? (int?)null : Session.StartOdometer,
+				Remarks = isAutoLogoff ? "Automatic log off" : null
+			});
+			if (!waitUntilReady)
+				return new LogOffResult(Flush(), null);
+			var done = FlushAndWait();
+			if (done)
+				FlushManager.FlushMode = FlushMode.Manual;
+			return new LogOffResult(done, done ? null : new Exception(UnsentMessageCount + " messages could not be sent."));
+		}
+
+		public Task<LogOffResult> LogOffAsync()
+		{
+			return Task.Run(() => LogOff(false, true));
+		}
+
+		/// <summary>
+		/// The routes and jobs come with the log-on (LoginResult); what the back office sent since is
+		/// taken in by a flush.
+		/// </summary>
+		public void LoadSession()
+		{
+			Flush();
+		}
+
+		/// <summary>
+		/// The session manager stores the session with this layer; what waits is sent first.
+		/// </summary>
+		public void SaveSession()
+		{
+			Flush();
+		}
+
+		/// <summary>
+		/// After a restore the lock and the flush manager are made again and the queue is linked back.
+		/// </summary>
+		public void SessionRestored()
+		{
+			m_lock = new object();
+			foreach (var message in m_queue)
+				message.SessionDal = this;
+			if (SessionKey != null)
+				StartCommunication();
+		}
+
+		/// <summary>
+		/// The upgrade the back office named when the device authenticated.
+		/// </summary>
+		public void LoadUpgradeInfo(UpgradeInfo info)
+		{
+			var upgrade = m_sessionInformation == null ? null : m_sessionInformation.Upgrade;
+			if (upgrade == null)
+				return;
+			info.Version = upgrade.Version;
+			info.Script = upgrade.Script;
+			info.AppBundle = Device.ApplicationIdentifier;
+			info.SetServerUrl(ServerUrl);
+			info.GetDownloadLocation();
+		}
+
+		public bool AutoDataSyncEnabled
+		{
+			get { return m_autoDataSync; }
+			set
+			{
+				m_autoDataSync = value;
+				FlushManager.AutoDataSyncEnabled = value;
+			}
+		}
+
+		public void StartDataSync(string msg)
+		{
+			OnStatusReport(msg);
+			FlushManager.Flush(0);
+		}
+
+		public void QueryJobOperations()
+		{
+			FlushManager.Flush(0);
+		}
+
+		public bool IsDisposed
+		{
+			get { return m_disposed; }
+		}
+
+		public int UnsentMessageCount
+		{
+			get
+			{
+				lock (Lock)
+					return m_queue.Count;
+			}
+		}
+
+		public OnlineState IsOnline()
+		{
+			return m_server.OnlineState;
+		}
+
+		public DateTime? MileageCalibratedTime { get; set; }
+
+		public DateTime? LogoffTime { get; set; }
+
+		public void Dispose()
+		{
+			m_disposed = true;
+			if (m_flushManager is IDisposable)
+				((IDisposable)m_flushManager).Dispose();
+		}
+
+		#endregion
+
+		#region Run and routes
+
+		/// <summary>
+		/// The run starts with the shift's first action (StartFirstAction), with its odometer.
+		/// </summary>
+		public void StartRun()
+		{
+			Queue(new StartFirstActionMessage { StartTime = DateTime.Now });
+		}
+
+		public void StartRun(int odoMeter)
+		{
+			Queue(new StartFirstActionMessage { StartTime = DateTime.Now, OdoMeter = odoMeter });
+		}
+
+		public void StartRoute(Route route)
+		{
+			Queue(new StartRouteMessage { RouteUniqueIdReference = route.RouteUniqueId, StartTime = route.StartTime ?? DateTime.Now, OdoMeter = route.OdoMeter });
+		}
+
+		public void EndRoute(Route route)
+		{
+			Queue(new EndRouteMessage { RouteUniqueIdReference = route.RouteUniqueId, EndTime = route.EndTime ?? DateTime.Now, OdoMeter = route.EndOdoMeter });
+		}
+
+		/// <summary>
+		/// A cancelled route ends with the reason it was not driven.
+		/// </summary>
+		public void CancelRoute(Route route)
+		{
+			Queue(new EndRouteMessage { RouteUniqueIdReference = route.RouteUniqueId, EndTime = DateTime.Now, ReasonNot = route.CurrentState.ToString() });
+		}
+
+		/// <summary>
+		/// The first evacuation is the route's (or the job's order's) first action; the last one tells
+		/// that its orders are done.
+		/// </summary>
+		public void FirstEvacuation(Route route)
+		{
+			Queue(new StartFirstActionMessage { RouteUniqueIdReference = route.RouteUniqueId, StartTime = route.StartTimeEvacuation ?? DateTime.Now });
+		}
+
+		public void LastEvacuation(Route route)
+		{
+			Queue(new RequestOrdersDoneMessage { RouteUniqueIdReference = route.RouteUniqueId });
+		}
+
+		public void FirstEvacuation(Job job)
+		{
+			var line = OrderLineOf(job);
+			Queue(new StartFirstActionMessage { RouteUniqueIdReference = job.RouteId, OrderUniqueIdReference = line == null ? null : line.OrderUniqueIdReference, StartTime = DateTime.Now });
+		}
+
+		public void LastEvacuation(Job job)
+		{
+			var line = OrderLineOf(job);
+			Queue(new RequestOrdersDoneMessage { RouteUniqueIdReference = job.RouteId, OrderUniqueIdReference = line == null ? null : line.OrderUniqueIdReference });
+		}
+
+		public void RequestPreDrivenRoute(Route route)
+		{
+		}
+
+		#endregion
+
+		#region Containers
+
+		/// <summary>
+		/// A container picked up is put on the truck (ContainerOn), one delivered comes off it; true
+		/// when the back office took the registration.
+		/// </summary>
+		public bool RegisterContainer(Job job, string containerNumber, ContainerPickupType containerPickupType, AfterReject afterReject)
+		{
+			var line = OrderLineOf(job);
+			return SendNow(new ContainerExchangeMessage
+			{
+				RouteUniqueIdReference = job.RouteId,
+				OrderUniqueIdReference = line == null ? null : line.OrderUniqueIdReference,
+				OrderLineUniqueIdRef = line == null ? null : line.OrderLineUniqueIdReference,
+				ContainerOn = containerPickupType == ContainerPickupType.Pickup ? containerNumber : null,
+				ContainerOff = containerPickupType == ContainerPickupType.Pickup ? null : containerNumber,
+				RejectReason = (int)afterReject,
+				Time = DateTime.Now
+			});
+		}
+
+		public bool ForceToRegisterContainer(Job job, string containerNumber, ContainerPickupType containerPickupType)
+		{
+			var line = OrderLineOf(job);
+			return SendNow(new ForceContainerExchangeMessage
+			{
+				RouteUniqueIdReference = job.RouteId,
+				OrderUniqueIdReference = line == null ? null : line.OrderUniqueIdReference,
+				OrderLineUniqueIdRef = line == null ? null : line.OrderLineUniqueIdReference,
+				ContainerOn = containerPickupType == ContainerPickupType.Pickup ? containerNumber : null,
+				ContainerOff = containerPickupType == ContainerPickupType.Pickup ? null : containerNumber,
+				Time = DateTime.Now
+			});
+		}
+
+		/// <summary>
+		/// No DCS message is written yet for an exchange the model holds, a container's placement or
+		/// the trip registration: they hold when the back office answers now.
+		/// </summary>
+		public bool ValidContainerExchange(ContainerExchange exchange)
+		{
+			return SendNow();
+		}
+
+		public bool ForceContainerExchange(ContainerExchange exchange)
+		{
+			return SendNow();
+		}
+
+		public bool RegisterContainerPlacement(Model.Dorbeno.JobAddress address)
+		{
+			return SendNow();
+		}
+
+		public bool StartTripRegistration()
+		{
+			return SendNow();
+		}
+
+		public void RegisterStartTimeOfExchange(ContainerExchange exchange)
+		{
+		}
+
+		public void RegisterEndTimeOfExchange(ContainerExchange exchange)
+		{
+		}
+
+		public void EndTripRegistration()
+		{
+		}
+
+		#endregion
+
+		#region Reports of later jobs (their DCS messages are not written yet)
+
+		public void UpdateExistingJob(Job job, out Exception error)
+		{
+			error = null;
+		}
+
+		public void ReassignJobToTruck(Job job, Truck toTruck, bool cancelOnFailure)
+		{
+		}
+
+		public void CreateNewJob(Job job, out Exception error)
+		{
+			error = null;
+		}
+
+		public void ReportSignature(Job job)
+		{
+		}
+
+		public void ResponseJobOperation(JobOperation op, out Exception error)
+		{
+			error = null;
+		}
+
+		public void UpdateLocation(LocationData newLocation)
+		{
+		}
+
+		public void AddTipRecord(TipRecord rec)
+		{
+		}
+
+		public void DeleteTipRecord(TipRecord rec)
+		{
+		}
+
+		public void AddFuelStopRecord(FuelStopRecord rec)
+		{
+		}
+
+		public void DeleteFuelStopRecord(FuelStopRecord rec)
+		{
+		}
+
+		public void AddBinTrackingRecord(BinItem bin, BinMovement record)
+		{
+		}
+
+		public void SendDriverMessageToDispatcher(DriverMessage msg)
+		{
+		}
+
+		public void AddVehicleDefect(VehicleDefectItem defect)
+		{
+		}
+
+		public void ShiftPersonOff(string driverNumber, int driverSequence)
+		{
+		}
+
+		public void ShiftPersonOn(string driverNumber, int driverSequence)
+		{
+		}
+
+		public void DriverChange(int driverSequence)
+		{
+		}
+
+		public void StartBreakDriver(bool atHomeBase, Driver driver, bool updateInitTime)
+		{
+		}
+
+		public void EndBreakDriver(bool atHomeBase, Driver driver, bool updateInitTime)
+		{
+		}
+
+		public void StartBreakCoDriver(bool atHomeBase, Driver driver, bool updateStartTimeDriver)
+		{
+		}
+
+		public void EndBreakCoDriver(bool atHomeBase, Driver driver, bool updateStartTimeDriver)
+		{
+		}
+
+		public void StartBreakTeam(bool atHomeBase, bool updateStartTime)
+		{
+		}
+
+		public void UpdateSequences(List<Job> sequenceUpdatedJobs)
+		{
+		}
+
+		public void ReportActivity(BaseActivity ba)
+		{
+		}
+
+		public void ActivatedEBA(bool activated, string documentId, int routeId, string wasteFlowNumber, int order = 0, int orderline = 0)
+		{
+		}
+
+		public void RegisterFailedHouseHoldWaste(Job job, string reason)
+		{
+		}
+
+		public void RegisterGully(Model.Gully.Gully gully)
+		{
+		}
+
+		public void DownloadDocument(int fileId, Action callback)
+		{
+		}
+
+		/// <summary>
+		/// The enum values are the back office's codes.
+		/// </summary>
+		public int ConvertActivityItemRefueledItemRefueled(RefuellingActivity.ActivityItemRefueled refueled)
+		{
+			return (int)refueled;
+		}
+
+		public int ConvertActivityReasonTypeIntoReasonType(DefaultActivity.ActivityReasonType type)
+		{
+			return (int)type;
+		}
+
+		public void ReportError(string deviceId)
+		{
+			m_server.ReportError(deviceId);
+		}
+
+		public void ReportAppFeedback(string deviceId, string comment, FeedbackRating rating)
+		{
+			m_server.SendFeedbackApp(deviceId, comment, rating);
+		}
+
+		/// <summary>
+		/// The back office's sticky notes for the device; none when it cannot be asked.
+		/// </summary>
+		public Task<List<Model.Login.StickyNote>> ReceiveStickyNotes(string deviceId)
+		{
+			return Task.Run(() => m_server.ReceiveStickyNotes(deviceId)).ContinueWith(t =>
+			{
+				if (!t.IsFaulted)
+					return t.Result;
+				Logger.Error(LogSource, t.Exception.GetBaseException());
+				return new List<Model.Login.StickyNote>();
+			});
+		}
+
+		#endregion
+	}
+}
