@@ -111,16 +111,21 @@ namespace WasteOnBoard
 			get { return _session; }
 			set
 			{
-				if (_session != null) {
-					_session.StatusUpdated -= SessionStatusUpdated;
-					_session.JobRemoteUpdateRequested -= HandleSessionJobRemoteUpdateRequested;
-				}
-				_session = value;
-				if (_session != null) {
-					_session.StatusUpdated += SessionStatusUpdated;
-					_session.JobRemoteUpdateRequested += HandleSessionJobRemoteUpdateRequested;
-				}
+				AttachSession (value);
 				OnSessionChanged ();
+			}
+		}
+
+		private void AttachSession (Session value)
+		{
+			if (_session != null) {
+				_session.StatusUpdated -= SessionStatusUpdated;
+				_session.JobRemoteUpdateRequested -= HandleSessionJobRemoteUpdateRequested;
+			}
+			_session = value;
+			if (_session != null) {
+				_session.StatusUpdated += SessionStatusUpdated;
+				_session.JobRemoteUpdateRequested += HandleSessionJobRemoteUpdateRequested;
 			}
 		}
 
@@ -227,8 +232,72 @@ namespace WasteOnBoard
 				top.DismissViewController (false, null);
 		}
 
+		/// <summary>
+		/// The licence server's refusal, kept until it answers that the licence holds.
+		/// </summary>
+		private string _licenseRefusal;
+
+		/// <summary>
+		/// The app's session, made at launch over the DCS back office the configuration names (server
+		/// type, its URL, device ID), with the features the configuration turns on: the update check,
+		/// and the licence check for the system it names. The login screen shows it; the other screens
+		/// get it when the log-on succeeds.
+		/// </summary>
+		protected void CreateSession ()
+		{
+			var configs = Dalvaria.WasteOnBoard.Model.Config.ConfigManager.Instance.Configs;
+			Device.AppVersion = typeof (AppDelegateCommon).Assembly.GetName ().Version.ToString ();
+			Device.ServerType = configs.SelectedServer;
+			Device.SessionType = SessionType.Soap;
+			AttachSession (new Session (new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal (configs.SelectedServer, configs.CurrentServerUrl, configs.DeviceId)) {
+				ServerType = configs.SelectedServer
+			});
+
+			// The update check authenticates the device with the server configured at the time.
+			if (configs.AllowCheckForUpdates && !Device.Features.Contains (Feature.UpdateCheck))
+				Device.Features.Add (new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Updates.UpdateCheckFeature (
+					() => new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal (configs.SelectedServer, configs.CurrentServerUrl, configs.DeviceId).AuthenticateDevice (null)));
+			if (!string.IsNullOrEmpty (configs.SystemId) && !Device.Features.Contains (Feature.LicenseManager))
+				Device.Features.Add (new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.LicenseManagement.LicenseManagerFeature ());
+			if (Device.Features.Contains (Feature.LicenseManager) && LicenseSession == null)
+				LicenseSession = ((LicenseManagerFeature)Device.Features [Feature.LicenseManager]).CreateSession (configs.DeviceId, configs.SystemId, Device.AppVersion,
+					e => {
+						if (e == null)
+							_licenseRefusal = null;
+						else
+							HandleLicenseVerificationFailure (e.Message);
+					});
+		}
+
+		/// <summary>
+		/// A refused licence stops the session: a log-on is refused with the licence server's answer,
+		/// a session already on is logged off and the login screen shows why.
+		/// </summary>
 		private void HandleLicenseVerificationFailure (string message)
 		{
+			_licenseRefusal = message;
+			if (_session == null)
+				return;
+			_session.StatusText = message;
+			StopRefusedSession (_session);
+		}
+
+		private void StopRefusedSession (Session session)
+		{
+			switch (session.Status) {
+			case SessionStatus.LoggingIn:
+				session.CancelLogIn ();
+				session.SetStatus (SessionStatus.Rejected, _licenseRefusal);
+				break;
+			case SessionStatus.LoggedIn:
+			case SessionStatus.LoginSuccessful:
+			case SessionStatus.NotYetKnown:
+			case SessionStatus.Running:
+			case SessionStatus.Paused:
+				session.LogOffAsync (false, true, null, null);
+				ShowLoginScreen (_licenseRefusal);
+				break;
+			}
 		}
 
 		protected virtual void HandleConnectionStatusChanged (object sender, EventArgs e)
@@ -243,8 +312,13 @@ namespace WasteOnBoard
 		{
 		}
 
+		/// <summary>
+		/// While the licence is refused no log-on goes on.
+		/// </summary>
 		private void SessionStatusUpdated (object sender, StatusChangedEventArgs e)
 		{
+			if (_licenseRefusal != null)
+				StopRefusedSession ((Session)sender);
 		}
 
 		private void HandleSessionJobRemoteUpdateRequested (object sender, EventArgs e)

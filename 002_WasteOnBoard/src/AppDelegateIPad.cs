@@ -185,9 +185,12 @@ namespace WasteOnBoard
             m_loginViewController = new LoginView();
             loginView = m_loginViewController;
 
-            // The login sets the session; its handlers are wired then.
+            // The login screen shows the session made here; the login wires its handlers.
+            CreateSession();
             m_gmtloginViewController = new LoginViewController();
             m_gmtloginViewController.Success += (sender, args) => OnSessionChanged();
+            if (LicenseSession != null)
+                m_gmtloginViewController.LicenseSession = LicenseSession;
             Device.CurrentGpsTrackChanged += (sender, args) => OnCurrentGpsTrackChanged();
 
             __mt_window.RootViewController = m_splitViewController;

@@ -114,13 +114,16 @@ namespace WasteOnBoard
                 m_tipFuelNavigationController, m_binsNavigationController, m_activityListNavigationController };
             tabController = m_mainController;
 
-            // The login sets the session; its handlers are wired then.
+            // The login screen shows the session made here; the login wires its handlers.
+            CreateSession();
             m_dorbenoLoginViewController = new DORBENO.Login.LoginViewController();
             m_dorbenoLoginViewController.Success += (sender, args) =>
             {
                 loggedIn = true;
                 OnSessionChanged();
             };
+            if (LicenseSession != null)
+                m_dorbenoLoginViewController.LicenseSession = LicenseSession;
             Device.CurrentGpsTrackChanged += (sender, args) => OnCurrentGpsTrackChanged();
 
             ShowLoginScreen(null);

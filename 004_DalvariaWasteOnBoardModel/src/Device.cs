@@ -88,12 +88,13 @@ namespace Dalvaria.WasteOnBoard.Model
 		}
 
 		/// <summary>
-		/// Features are keyed by Feature, so one IFeature is stored for each Feature value.
+		/// Features are keyed by Feature, so one IFeature is stored for each Feature value. The app
+		/// puts in the features its configuration turns on.
 		/// </summary>
 		public static KeyedCollection<Feature, IFeature> Features
 		{
 			get;
-		}
+		} = new DeviceFeatureCollection();
 
 		public static bool IsBeta
 		{

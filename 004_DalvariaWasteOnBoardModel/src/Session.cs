@@ -313,12 +313,7 @@ namespace Dalvaria.WasteOnBoard.Model
         {
             this.UpdateRemoteUpdateUnreadCount();
 
-            // The retry name is built from LogSource, so m_attachmentDataPath and m_key should be
-            // set before this runs.
-            m_loginAutoRetry = new AutoRetryOperation(this.LogSource + ": Try Login");
-            m_loginAutoRetry.DoWork += DoLogin;
-            m_loginAutoRetry.BeforeNextRetry += m_loginAutoRetry_BeforeNextRetry;
-            m_loginAutoRetry.Finished += m_loginAutoRetry_Finished;
+            CreateLoginAutoRetry();
 
             // m_jobs and m_sessionDal must be non-null here. Unlike the team, tip, fuel and bin
             // members, they are not null-checked.
@@ -347,6 +342,20 @@ namespace Dalvaria.WasteOnBoard.Model
             }
 
             this.m_eventInited = true;
+        }
+
+        /// <summary>
+        /// A retry operation runs once, so each log-on gets a new one; a try waits 5 to 15 seconds
+        /// after a failed one.
+        /// </summary>
+        private void CreateLoginAutoRetry()
+        {
+            // The retry name is built from LogSource, so m_attachmentDataPath and m_key should be
+            // set before this runs.
+            m_loginAutoRetry = new AutoRetryOperation(this.LogSource + ": Try Login") { MinInterval = 5, MaxInterval = 15 };
+            m_loginAutoRetry.DoWork += DoLogin;
+            m_loginAutoRetry.BeforeNextRetry += m_loginAutoRetry_BeforeNextRetry;
+            m_loginAutoRetry.Finished += m_loginAutoRetry_Finished;
         }
 
         /// <summary>
@@ -441,6 +450,11 @@ namespace Dalvaria.WasteOnBoard.Model
             {
                 strRemarks.AppendLine(s);
             }
+
+            // The check sentences are remarks on the start; the route starts with them.
+            if (strRemarks.Length > 0)
+                Logger.Info(LogSource, "Route {0} starts with remarks: {1}", route.Number, strRemarks);
+            TryStartRoute(route);
         }
 
         /// <summary>
@@ -500,12 +514,25 @@ namespace Dalvaria.WasteOnBoard.Model
         /// </summary>
         public DateTime? VehicleDefectsFrom { get; set; }
 
+        /// <summary>
+        /// Tells the route screens that the route information changed.
+        /// </summary>
         public void UpdateRouteInfo()
         {
+            UpdateRouteInfoHandler?.Invoke(this, EventArgs.Empty);
         }
 
+        /// <summary>
+        /// The route is not driven: it is cancelled, the back office is told, and it is no longer the
+        /// current route.
+        /// </summary>
         public void CancelRoute(Route route)
         {
+            route.CurrentState = Route.RouteState.Cancelled;
+            route.EndTime = DateTime.Now;
+            m_sessionDal.CancelRoute(route);
+            if (CurrentRoute == route)
+                CurrentRoute = null;
         }
 
         /// <summary>
@@ -646,8 +673,13 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
+        /// <summary>
+        /// The DAL's status texts are the session's status messages.
+        /// </summary>
         private void m_sessionDal_StatusReport(object sender, StatusReportArgs e)
         {
+            if (!string.IsNullOrEmpty(e.Status))
+                SetStatusMessageOnly(e.Status);
         }
 
         #endregion Private Events
@@ -1467,17 +1499,39 @@ namespace Dalvaria.WasteOnBoard.Model
             return m_sessionDal.ReceiveStickyNotes(deviceId);
         }
 
+        /// <summary>
+        /// Logs the driver on to the truck: each try (DoLogin) runs on the login retry operation, and
+        /// its Finished handler takes the result.
+        /// </summary>
         public void StartLogIn(DeviceLoginInfo user)
         {
+            LoginInfo = user;
+            _loginVehicle = null;
+            m_loginAutoRetry.DoWork -= DoLogin;
+            m_loginAutoRetry.BeforeNextRetry -= m_loginAutoRetry_BeforeNextRetry;
+            m_loginAutoRetry.Finished -= m_loginAutoRetry_Finished;
+            CreateLoginAutoRetry();
+            SetStatus(SessionStatus.LoggingIn);
+            m_loginAutoRetry.Start();
         }
 
+        /// <summary>
+        /// Stops the tries; the Finished handler tells that the log-on was cancelled.
+        /// </summary>
         public void CancelLogIn()
         {
+            SetStatus(SessionStatus.Init);
+            m_loginAutoRetry.Cancel();
         }
 
+        /// <summary>
+        /// The status list shows why the last try failed and when the next one comes.
+        /// </summary>
         void m_loginAutoRetry_BeforeNextRetry(object sender, AutoRetryOperation.StatusArgs args)
         {
-           
+            var result = args.Arg as LoginResult;
+            var reason = result == null || result.Error == null ? null : result.Error.Message + " ";
+            SetStatusMessageOnly(string.Format("{0}Next try in {1} s.", reason, args.Interval));
         }
 
         void m_loginAutoRetry_Finished(object sender, AutoRetryOperation.StatusArgs args)
@@ -1491,8 +1545,6 @@ namespace Dalvaria.WasteOnBoard.Model
                     // Cancelling after success stops any further scheduled retries from running
                     // DoLogin again.
                     m_loginAutoRetry.Cancel();
-                    
-                    SetStatus(SessionStatus.LoginSuccessful);
 
                     var progress = args.Arg as LoginResult;
 
@@ -1501,25 +1553,75 @@ namespace Dalvaria.WasteOnBoard.Model
                     if (progress != null)
                         routes = progress.Routes;
 
-
-                    // A missing route list, or routes spread over more than one distinct shift,
-                    // asks the UI to choose. A single shift, including an empty route list,
-                    // proceeds without asking.
-                    if (routes == null || routes.Select(route => route.ShiftNumber).Distinct().Count() > 1)
+                    // The listener of the route question waits for the driver's choice, which the
+                    // main thread takes, so the question is asked off it; the log-on succeeds once
+                    // the routes of the chosen shift are taken.
+                    System.Threading.Tasks.Task.Run(() =>
                     {
-                        Route selectedRoute;
+                        try
+                        {
+                            Route selectedRoute = null;
 
-                        OnMultipleRouteFounded(routes, out selectedRoute);
-                    }
-                    
+                            // A missing route list, or routes spread over more than one distinct shift,
+                            // asks the UI to choose. A single shift, including an empty route list,
+                            // proceeds without asking.
+                            if (routes == null || routes.Select(route => route.ShiftNumber).Distinct().Count() > 1)
+                            {
+                                OnMultipleRouteFounded(routes, out selectedRoute);
+                            }
+
+                            m_routes = (routes ?? new List<Route>()).Where(r => selectedRoute == null || r.ShiftNumber == selectedRoute.ShiftNumber).ToList();
+                            LoadData();
+                            SetStatus(SessionStatus.LoginSuccessful);
+                        }
+                        catch (Exception ex)
+                        {
+                            Logger.Error(LogSource, ex);
+                            SetStatus(SessionStatus.Rejected, ex.Message);
+                        }
+                    });
                     break;
                 case AutoRetryOperation.OperationState.RetryFinished:
                     break;
             }
         }
 
+        /// <summary>
+        /// One try through the DAL. Its refusal, or an upgrade the back office requires, ends the
+        /// tries; when the back office cannot be reached another try follows, unless the app stops
+        /// on server errors.
+        /// </summary>
         private void DoLogin(object param, AutoRetryOperation.OperationArgs args)
         {
+            var result = m_sessionDal.LogIn(LoginInfo);
+            args.ResultTag = result;
+            if (result.Success)
+            {
+                Key = result.SessionKey;
+                TruckPlateNumber = result.PlateNum;
+                LoginDate = DateTime.Now;
+                args.Result = AutoRetryOperation.OperationResult.Succ;
+                return;
+            }
+
+            var message = result.Error == null ? null : result.Error.Message;
+            var unreachable = result.Error is System.Net.WebException || result.Error is System.IO.IOException || result.Error is TimeoutException;
+            args.Result = AutoRetryOperation.OperationResult.FailedAndStopTrying;
+            if (result.UpgradeRequired)
+            {
+                bool ignore = false;
+                if (result.Upgrade != null)
+                {
+                    UpgradeInfo = result.Upgrade;
+                    OnAppUpgradeRequired(result.Upgrade, out ignore);
+                }
+                if (!ignore)
+                    SetStatus(SessionStatus.UpdateRequired, message);
+            }
+            else if (unreachable && !HasFeature(Features.Features.StopLoginRetryOnServerError))
+                args.Result = AutoRetryOperation.OperationResult.FailedAndRetryLater;
+            else
+                SetStatus(SessionStatus.Rejected, message);
         }
 
         public event EventHandler<MultipleRouteFoundedEventArgs> MultipleRouteFounded;
@@ -1538,8 +1640,20 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }        
 
+        /// <summary>
+        /// The jobs of the routes taken are the session's; the DAL sends in their shift from now on.
+        /// </summary>
         private void LoadData()
         {
+            var first = m_routes.OrderBy(r => r.Sequence).FirstOrDefault();
+            m_sessionDal.ShiftCode = first == null ? null : first.ShiftNumber;
+            LoginInfo.RouteNum = first == null ? null : first.Number;
+            LoginInfo.RouteShiftNum = m_sessionDal.ShiftCode;
+            m_jobs.RePopulateList(m_routes.SelectMany(r => r.Jobs));
+            foreach (var job in m_jobs)
+                job.SetCollection(m_jobs);
+            m_statistics.Update();
+            m_sessionDal.StartCommunication();
         }
         #endregion
 
@@ -1553,20 +1667,54 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        /// <summary>
+        /// Ends the shift through the DAL (waitUntilReady: until all is sent); the status tells how it
+        /// went.
+        /// </summary>
         public void LogOff(bool isAutoLogoff, bool waitUntilReady)
         {
+            SetStatus(SessionStatus.LoggingOff);
+            EndLogOff(m_sessionDal.LogOff(isAutoLogoff, waitUntilReady));
         }
 
+        /// <summary>
+        /// The log off on a worker; onCompleted when it went through, onFailedAndRetry when not.
+        /// </summary>
         public void LogOffAsync(bool isAutoLogoff, bool waitUntilReady, EventHandler onCompleted,
             EventHandler onFailedAndRetry)
         {
-           
+            SetStatus(SessionStatus.LoggingOff);
+            var worker = new BackgroundWorker();
+            worker.DoWork += (s, e) => e.Result = m_sessionDal.LogOff(isAutoLogoff, waitUntilReady);
+            worker.RunWorkerCompleted += (s, e) => WorkerRunWorkerCompleted(s, e, onFailedAndRetry, onCompleted);
+            worker.RunWorkerAsync();
         }
 
         void WorkerRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e, EventHandler onFailedAndRetry,
             EventHandler onCompleted)
         {
-        
+            var result = e.Error == null ? (LogOffResult)e.Result : new LogOffResult(false, e.Error);
+            EndLogOff(result);
+            var handler = result.Success ? onCompleted : onFailedAndRetry;
+            if (handler != null)
+                handler(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// A log off that went through ends the traffic; a failed one is retried while the retries
+        /// last.
+        /// </summary>
+        private void EndLogOff(LogOffResult result)
+        {
+            if (result.Success)
+            {
+                m_sessionDal.Disconnect();
+                SetStatus(SessionStatus.LoggedOffSucc);
+                return;
+            }
+            m_logOffFailedCount++;
+            SetStatus(m_logOffFailedCount < m_logOffFailedMaxCount ? SessionStatus.LogOffRetrying : SessionStatus.LoggedOffFail,
+                result.Error == null ? null : result.Error.Message);
         }
 
         public int LogOffFailedCount
@@ -1603,8 +1751,13 @@ namespace Dalvaria.WasteOnBoard.Model
                 Updated(this, new EventArgs());
         }
 
+        /// <summary>
+        /// The figures are counted again and the screens are told.
+        /// </summary>
         public void Update()
         {
+            m_statistics.Update();
+            OnUpdated();
         }
 
         public SessionStatus Status
@@ -2520,6 +2673,9 @@ namespace Dalvaria.WasteOnBoard.Model
 
             if (!m_jobs.Any(j => j.RouteId == route.RouteUniqueId))
                 throw new InvalidOperationException("This route doesn't have any job.");
+
+            route.StartTimeEvacuation = DateTime.Now;
+            m_sessionDal.FirstEvacuation(route);
         }
 
         public void ReportLastEvacuation(Route route)
@@ -2529,6 +2685,9 @@ namespace Dalvaria.WasteOnBoard.Model
 
             if (!m_jobs.Any(j => j.RouteId == route.RouteUniqueId))
                 throw new InvalidOperationException("This route doesn't have any job.");
+
+            route.EndTimeEvacuation = DateTime.Now;
+            m_sessionDal.LastEvacuation(route);
         }
 
         JobUndoDetail m_undoJobDetail = new JobUndoDetail();
@@ -2555,12 +2714,16 @@ namespace Dalvaria.WasteOnBoard.Model
         {
             if (job == null)
                 throw new ArgumentNullException("job");
+
+            m_sessionDal.FirstEvacuation(job);
         }
 
         public void ReportLastEvacuation(Job job)
         {
             if (job == null)
                 throw new ArgumentNullException("job");
+
+            m_sessionDal.LastEvacuation(job);
         }
 
         #endregion

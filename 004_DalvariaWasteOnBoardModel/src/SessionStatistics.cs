@@ -20,6 +20,8 @@ namespace Dalvaria.WasteOnBoard.Model
 		public SessionStatistics(Session session)
 		{
 			Session = session;
+			Jobs = new SessionStatisticsItem();
+			Bins = new List<SessionStatisticsItem>();
 		}
 
 		void OnUpdated()

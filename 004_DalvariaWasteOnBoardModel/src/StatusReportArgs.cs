@@ -9,11 +9,20 @@ namespace Dalvaria.WasteOnBoard.Model
 	{
 		public StatusReportArgs(string status)
 		{
-			
+			Status = status;
 		}
 
 		internal StatusReportArgs(string status, bool inProgress)
+			: this(status)
 		{
+			InProgress = inProgress;
 		}
+
+		/// <summary>
+		/// The status text, and whether the work it tells of still goes on.
+		/// </summary>
+		public string Status { get; private set; }
+
+		public bool InProgress { get; private set; }
 	}
 }

@@ -143,8 +143,12 @@ namespace Dalvaria.WasteOnBoard.Model.Config {
             get { return _serverUrl; }
             set { _serverUrl = value; } }
 
+        /// <summary>
+        /// The system the device's licence is for; with one set, the licence is checked.
+        /// </summary>
         public string SystemId{
-            set { }}
+            get { return _systemId; }
+            set { _systemId = value; }}
         public string MOMServerUrl {
             get { return _momServerUrl; }
             set { _momServerUrl = value; } }
@@ -229,8 +233,12 @@ namespace Dalvaria.WasteOnBoard.Model.Config {
             set { } }
         public bool ShowMultipleRoutes {
             set { } }
+        /// <summary>
+        /// The log-on first asks the back office for a newer version of the app.
+        /// </summary>
         public bool AllowCheckForUpdates {
-            set { } }
+            get { return _allowCheckForUpdates; }
+            set { _allowCheckForUpdates = value; } }
         public bool AllowStartJobProcessOthers {
             set { } }
         public int AllowStartJobAndNavigation {

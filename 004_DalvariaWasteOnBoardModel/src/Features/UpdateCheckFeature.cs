@@ -3,8 +3,7 @@ using System;
 namespace Dalvaria.WasteOnBoard.Model.Features
 {
     /// <summary>
-    /// Base for features that ask for the latest available app version. Kind is never assigned
-    /// here, so it keeps the enum default.
+    /// Base for features that ask for the latest available app version.
     /// </summary>
     public abstract class UpdateCheckFeature : IFeature
     {
@@ -19,7 +18,7 @@ namespace Dalvaria.WasteOnBoard.Model.Features
 
         #region IFeature Members
 
-        public Feature Kind { get; }
+        public Feature Kind { get { return Feature.UpdateCheck; } }
 
         #endregion
     }

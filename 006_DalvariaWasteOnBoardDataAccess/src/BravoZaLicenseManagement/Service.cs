@@ -25,23 +25,43 @@ namespace Dalvaria.WasteOnBoard.DataAccess.BravoZaLicenseManagement
 		/// <remarks/>
 		public Service(string url)
 		{
+			Url = url;
 		}
 
 		/// <remarks/>
 		public event VerifyLicenseCompletedEventHandler VerifyLicenseCompleted;
 
 		/// <remarks/>
+		[SoapDocumentMethod("http://schemas.licensing.example/portal/license-management/v1/IService/VerifyLicense", RequestNamespace = "http://schemas.licensing.example/portal/license-management/v1", ResponseNamespace = "http://schemas.licensing.example/portal/license-management/v1", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+		[return: XmlElement(IsNullable = true)]
+		public ServiceResult VerifyLicense([XmlElement(IsNullable = true)] string deviceId, [XmlElement(IsNullable = true)] string systemId, [XmlElement(IsNullable = true)] string applicationType, [XmlElement(IsNullable = true)] string applicationVersion, [XmlElement(IsNullable = true)] string extraInformation)
+		{
+			object[] results = Invoke("VerifyLicense", new object[] { deviceId, systemId, applicationType, applicationVersion, extraInformation });
+			return (ServiceResult)results[0];
+		}
+
+		/// <remarks/>
 		public void VerifyLicenseAsync(string deviceId, string systemId, string applicationType, string applicationVersion, string extraInformation)
 		{
+			VerifyLicenseAsync(deviceId, systemId, applicationType, applicationVersion, extraInformation, null);
 		}
 
 		/// <remarks/>
 		public void VerifyLicenseAsync(string deviceId, string systemId, string applicationType, string applicationVersion, string extraInformation, object userState)
 		{
+			if (VerifyLicenseOperationCompleted == null)
+				VerifyLicenseOperationCompleted = OnVerifyLicenseCompleted;
+			InvokeAsync("VerifyLicense", new object[] { deviceId, systemId, applicationType, applicationVersion, extraInformation }, VerifyLicenseOperationCompleted, userState);
 		}
 
 		private void OnVerifyLicenseCompleted(object arg)
 		{
+			var handler = VerifyLicenseCompleted;
+			if (handler != null)
+			{
+				var invokeArgs = (InvokeCompletedEventArgs)arg;
+				handler(this, new VerifyLicenseCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+			}
 		}
 	}
 

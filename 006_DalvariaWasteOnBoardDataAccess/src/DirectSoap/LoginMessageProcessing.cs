@@ -1,3 +1,4 @@
+using System;
 using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
 using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Transport;
 using Dalvaria.WasteOnBoard.Model;
@@ -18,12 +19,12 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		/// <summary>
 		/// Sets up the result for a rejected shift start, which the caller must check before
-		/// continuing.
+		/// continuing: its error tells the back office's reason.
 		/// </summary>
 		public static void RejectStartShift(LoginResult result, RejectStartShiftMessage rejectStartShiftMessage)
 		{
 			result.Success = false;
-			result.Error = new TransportException(rejectStartShiftMessage.RejectReason ?? rejectStartShiftMessage.Remarks, null);
+			result.Error = new Exception(rejectStartShiftMessage.RejectReason ?? rejectStartShiftMessage.Remarks);
 		}
 	}
 }

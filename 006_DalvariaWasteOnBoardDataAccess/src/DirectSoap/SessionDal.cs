@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
-using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Transport;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Activity;
 using Dalvaria.WasteOnBoard.Model.BinTracking;
@@ -212,7 +211,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				TruckNumber = user == null ? null : user.TruckNo,
 				ApplicationVersion = Device.AppVersion,
 				ApplicationIdentifier = Device.ApplicationIdentifier,
-				SystemId = ConfigManager.Instance.SystemId,
+				SystemId = ConfigManager.Instance.Configs.SystemId,
 				OsVersion = Device.OsVersion,
 				DeviceModel = Device.DeviceModel,
 				RunDate = user != null && user.EventDate.HasValue ? user.EventDate.Value : DateTime.Today,
@@ -236,7 +235,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				if (session.RejectReasonSpecified && session.RejectReason != MomServer.IosSessionRejectReason.Success)
 				{
 					result.UpgradeRequired = session.RejectReason == MomServer.IosSessionRejectReason.UpgradeRequired;
-					result.Error = new TransportException(session.RejectReason.ToString(), null);
+					result.Error = new Exception(session.RejectReason.ToString());
 					return result;
 				}
 				if (session.UpgradeRequiredSpecified && session.UpgradeRequired)
@@ -244,7 +243,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 					result.UpgradeRequired = true;
 					result.Upgrade = new UpgradeInfo(ServerUrl);
 					LoadUpgradeInfo(result.Upgrade);
-					result.Error = new TransportException(MomServer.IosSessionRejectReason.UpgradeRequired.ToString(), null);
+					result.Error = new Exception(MomServer.IosSessionRejectReason.UpgradeRequired.ToString());
 					return result;
 				}
 				result.SessionKey = SessionKey = session.SessionKey;

@@ -674,6 +674,8 @@ namespace WasteOnBoard.DORBENO.Login
         {
             switch (e.NewStatus)
             {
+                // Logged on, with the vehicle inspection still to do.
+                case SessionStatus.NotYetKnown:
                 case SessionStatus.LoginSuccessful:
                     Session.StatusUpdated -= HandleLoginStatusUpdated;
                     InvokeOnMainThread(() =>
