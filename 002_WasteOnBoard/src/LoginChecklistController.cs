@@ -47,8 +47,24 @@ namespace WasteOnBoard
 
 		#region Override Methods
 
+		/// <summary>
+		/// The checklist's groups in the table, the odometer field (with the reading known so far)
+		/// and the Done and Cancel buttons.
+		/// </summary>
 		public override void ViewDidLoad ()
-		{		
+		{
+			base.ViewDidLoad ();
+			labTitle.Text = IsLoggingOff ? "End of run" : "Start of run";
+			labOdometerTitle.Text = "Odometer";
+			txtOdometer.KeyboardType = UIKeyboardType.NumberPad;
+			txtOdometer.Text = Odometer > 0 ? Odometer.ToString () : null;
+			labMaintChecked.Hidden = segMaintChecked.Hidden = !ShowMaintenanceCheckPerformed;
+			btnCancel.Enabled = ShowCancelButton;
+			btnCancel.Clicked += HandleClickedBtnCancel;
+			btnDone.Clicked += HandleClickedBtnDone;
+			_tableViewSource.CheckItemGroups = CheckItemGroups;
+			tableView.Source = _tableViewSource;
+			StatusCheckChanged (null);
 		}
 
 		/// <summary>
@@ -66,24 +82,39 @@ namespace WasteOnBoard
 			return numeric != null ? numeric.Value : item.IsChecked.ToString ();
 		}
 
+		/// <summary>
+		/// The end odometer typed: a number no lower than the run's start odometer ends the checklist.
+		/// </summary>
 		void AddEndOdoMeter (string input)
 		{
-
+			int mileage;
+			if (!int.TryParse (input, out mileage))
+				CheckEndOdoMeter ("Enter the odometer reading.", -1);
+			else
+				CheckEndOdoMeter (string.Format ("The odometer reading should be at least {0}.", Session.StartOdometer), mileage);
 		}
 
 		void CheckEndOdoMeter (string msg, int mileage)
 		{
-			
+			if (mileage < 0 || mileage < Session.StartOdometer) {
+				new UIAlertView (null, msg, null, "OK", null).Show ();
+				return;
+			}
+			Odometer = mileage;
+			NavigationController?.PopViewController (true);
+			Done?.Invoke (this, EventArgs.Empty);
 		}
 
 		public override void ViewDidAppear (bool animated)
 		{
-			
+			base.ViewDidAppear (animated);
+			txtOdometer.BecomeFirstResponder ();
 		}
 
 		public override void ViewDidDisappear (bool animated)
 		{
-			
+			base.ViewDidDisappear (animated);
+			txtOdometer.ResignFirstResponder ();
 		}
 
 		#endregion
@@ -103,14 +134,29 @@ namespace WasteOnBoard
 		/// </summary>
 		public int Odometer { get; set; }
 
+		/// <summary>
+		/// A checklist that is done or cancelled leaves the screen; its listeners go on from there.
+		/// </summary>
 		void HandleClickedBtnCancel (object sender, EventArgs e)
 		{
-			
+			NavigationController?.PopViewController (true);
+			Cancelled?.Invoke (this, EventArgs.Empty);
 		}
 
+		/// <summary>
+		/// At log off the end odometer is checked; at the start the reading typed is the run's.
+		/// </summary>
 		void HandleClickedBtnDone (object sender, EventArgs e)
 		{
-			
+			if (IsLoggingOff) {
+				AddEndOdoMeter (txtOdometer.Text);
+				return;
+			}
+			int odometer;
+			if (int.TryParse (txtOdometer.Text, out odometer))
+				Odometer = odometer;
+			NavigationController?.PopViewController (true);
+			Done?.Invoke (this, EventArgs.Empty);
 		}
 
 		public event EventHandler Done;

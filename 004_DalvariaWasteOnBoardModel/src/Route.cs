@@ -77,7 +77,7 @@ namespace Dalvaria.WasteOnBoard.Model
         public List<TipSite> TipSites => m_tipSites;
         
 
-        private List<JobSection> m_jobSections;
+        private List<JobSection> m_jobSections = new List<JobSection>();
         public List<JobSection> JobSections => m_jobSections;
         /// <summary>
         /// The route's jobs, in route order.

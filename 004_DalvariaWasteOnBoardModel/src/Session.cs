@@ -1641,7 +1641,8 @@ namespace Dalvaria.WasteOnBoard.Model
         }        
 
         /// <summary>
-        /// The jobs of the routes taken are the session's; the DAL sends in their shift from now on.
+        /// The jobs of the routes taken are the session's, and the driver who logged on is the team;
+        /// the DAL sends in their shift from now on.
         /// </summary>
         private void LoadData()
         {
@@ -1649,6 +1650,9 @@ namespace Dalvaria.WasteOnBoard.Model
             m_sessionDal.ShiftCode = first == null ? null : first.ShiftNumber;
             LoginInfo.RouteNum = first == null ? null : first.Number;
             LoginInfo.RouteShiftNum = m_sessionDal.ShiftCode;
+            int driverNumber;
+            int.TryParse(LoginInfo.DriverId, out driverNumber);
+            DriversTeam = new DriversTeamModel(m_sessionDal.ShiftCode, driverNumber, LoginInfo.DriverName ?? LoginInfo.DriverId);
             m_jobs.RePopulateList(m_routes.SelectMany(r => r.Jobs));
             foreach (var job in m_jobs)
                 job.SetCollection(m_jobs);

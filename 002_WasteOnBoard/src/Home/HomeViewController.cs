@@ -140,6 +140,8 @@ namespace WasteOnBoard.Home
 
 			this.labiOSVersion.Hidden = true;
 
+			this.btnStart.TouchUpInside += this.HandleBtnStartTouchUpInside;
+			this.btnLogOff.TouchUpInside += this.HandleBtnLogoffClicked;
 			this.btnMoreMsg.TouchUpInside += HandleTouchUpInsideMoreMsg;
 			this.btnVehicleDefectsMore.TouchUpInside += this.HandleTouchUpInsideBtnVehicleDefectsMore;
 

@@ -40,6 +40,16 @@ namespace WasteOnBoard.RouteDetail
 			: base(handle)
 		{
 		}
+
+		/// <summary>
+		/// The start/stop button starts the route; the cancel button leaves it for the preview.
+		/// </summary>
+		public override void AwakeFromNib()
+		{
+			base.AwakeFromNib();
+			btnStartStop.TouchUpInside += HandleBtnStartStopRoute;
+			btnCancel.TouchUpInside += HandleCancelRoute;
+		}
         #endregion
         #region Events
 
@@ -225,9 +235,10 @@ namespace WasteOnBoard.RouteDetail
 				//always save progress prior to start route
 				SessionManager.Instance.SaveSession(Session);
 
-				//set start
+				//set start; the session starts it and tells the back office
 				Route.StartTime = currentDate;
 				Route.EndTime = null;
+				Session.TryStartRoute(Route);
 
 				if(RouteJobs != null)
 				{
@@ -247,8 +258,9 @@ namespace WasteOnBoard.RouteDetail
 			}
 			else
 			{
-				//stop route
+				//stop route; the session ends it and tells the back office
 				Route.EndTime = currentDate;
+				Session.EndRoute(Route, null);
 
 				// Stopping a household route clears the house job's left time and makes it
 				// editable again.

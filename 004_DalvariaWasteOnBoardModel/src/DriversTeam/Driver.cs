@@ -54,21 +54,28 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
         #region Constructors and Destructors
         public Driver(int driverSequenceNumber)
 		{
-          
+			DriverSequenceNumber = driverSequenceNumber;
         }
 
 		public Driver(int driverSequenceNumber, bool valid, bool isCurrentDriver)
+			: this(driverSequenceNumber)
 		{
-           
+			IsValid = valid;
+			IsCurrentDriver = isCurrentDriver;
         }
 
+		/// <summary>
+		/// A known driver (staff number and name) of the team is valid.
+		/// </summary>
 		public Driver(
 			int driverSequenceNumber,
 			int number,
 			string name,
 			bool isCurrentDriver)
+			: this(driverSequenceNumber, true, isCurrentDriver)
 		{
-			
+			Number = number;
+			Name = name;
 		}
         #endregion
 

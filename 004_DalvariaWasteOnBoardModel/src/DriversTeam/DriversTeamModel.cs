@@ -153,9 +153,13 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 
         #region Constructors and Destructors
 
+        /// <summary>
+        /// The team of a shift starts with the driver who logged on, its first driver.
+        /// </summary>
         public DriversTeamModel(string teamCode, int driverId, string driverName)
 		{
-           
+			TeamCode = teamCode;
+			_drivers = new List<Driver> { new Driver(1, driverId, driverName, true) };
         }
 
 		#endregion

@@ -227,11 +227,11 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		}
 
 		/// <summary>
-		/// The name the route is shown with (the route picker): its code before its description.
+		/// The name the route is shown with (the route picker, the route cards): "code - description".
 		/// </summary>
 		private static void SetRouteDisplayName(string name, Session session, Route route)
 		{
-			route.DisplayName = string.IsNullOrEmpty(route.Number) || name == route.Number ? name : route.Number + " " + name;
+			route.DisplayName = string.IsNullOrEmpty(route.Number) || name == route.Number ? name : route.Number + " - " + name;
 		}
 
 		/// <summary>

@@ -217,6 +217,9 @@ namespace WasteOnBoard.DORBENO.Login
             // Observer for every text field's change notification; TextChangedEvent filters for
             // 8-character entries.
             _textValueChange = NSNotificationCenter.DefaultCenter.AddObserver(new NSString("UITextFieldTextDidChangeNotification"), TextChangedEvent);
+
+            // The action button starts as what the session allows: log in, or recover a crash.
+            UpdateButtons();
         }
 
         public override void ViewDidAppear(bool animated)
