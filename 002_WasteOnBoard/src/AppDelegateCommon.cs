@@ -9,6 +9,7 @@ using BigTed;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Features;
 using Dalvaria.WasteOnBoard.Model.WasteDisposal;
+using Dalvaria.WasteOnBoard.DataAccess;
 using WasteOnBoard.Interfaces;
 using WasteOnBoard.JobOperationList;
 using WasteOnBoard.UIViewControllers;
@@ -59,6 +60,18 @@ namespace WasteOnBoard
 		public AppDelegateCommon ()
 		{
 			SharedInstance = this;
+			// The settings bundle's defaults are written on the first start only (they replace
+			// what is stored), so the settings changed later are kept.
+			if (!Dalvaria.WasteOnBoard.Util.CommonUtilSettings.Default.AppStarted) {
+				Dalvaria.WasteOnBoard.Util.IOSSettings.RegisterDefaultsFromSettingsBundle ();
+				Dalvaria.WasteOnBoard.Util.CommonUtilSettings.Default.AppStarted = true;
+				Dalvaria.WasteOnBoard.Util.CommonUtilSettings.Default.Save ();
+			}
+			Dalvaria.WasteOnBoard.Model.Config.ConfigManager.Instance.GetValuesFromIosUserSettings ();
+			// The sessions are kept in the app's documents; the index is read at launch, so the
+			// login screen can tell whether the last session ended without its log off.
+			SessionManager.Instance.LocalDataPath = System.IO.Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.MyDocuments), "Sessions");
+			SessionManager.Instance.Load (true);
 		}
 
 		internal static string AppStartSheme { get; }
@@ -72,6 +85,7 @@ namespace WasteOnBoard
 
 		public override void WillTerminate (UIApplication application)
 		{
+			SessionManager.Instance.FlushPendingSave ();
 		}
 
 		private static void EnableCrashReporting ()
@@ -82,8 +96,12 @@ namespace WasteOnBoard
 		{
 		}
 
+		/// <summary>
+		/// The settings changed in the device's Settings app while the app was away are taken up.
+		/// </summary>
 		public override void OnActivated (UIApplication application)
 		{
+			Dalvaria.WasteOnBoard.Model.Config.ConfigManager.Instance.GetValuesFromIosUserSettings ();
 		}
 
 		private void ProcessDeeplink (string input)
@@ -313,12 +331,18 @@ namespace WasteOnBoard
 		}
 
 		/// <summary>
-		/// While the licence is refused no log-on goes on.
+		/// A session in use is kept on the device as it changes; a logged off one is marked
+		/// finished there. While the licence is refused no log-on goes on.
 		/// </summary>
 		private void SessionStatusUpdated (object sender, StatusChangedEventArgs e)
 		{
+			var changed = (Session)sender;
+			if (e.NewStatus == SessionStatus.LoggedOffSucc)
+				SessionManager.Instance.LogOff (changed);
+			else if (changed.IsCrashed)
+				SessionManager.Instance.SaveSession (changed);
 			if (_licenseRefusal != null)
-				StopRefusedSession ((Session)sender);
+				StopRefusedSession (changed);
 		}
 
 		private void HandleSessionJobRemoteUpdateRequested (object sender, EventArgs e)

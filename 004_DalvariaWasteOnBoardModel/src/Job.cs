@@ -1076,6 +1076,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// <summary>
 		/// Occurs when a log is updated.
 		/// </summary>
+		[field: NonSerialized]
 		public event EventHandler LogUpdated;
 		#endregion
 		#region JobNotes
@@ -1111,6 +1112,7 @@ namespace Dalvaria.WasteOnBoard.Model
         [XmlIgnore]
         public bool CreatedOnDevice
         {
+            get { return m_createdOnDevice; }
             set
             {
 				// AllowDelete is notified together with this flag, because jobs created on the
@@ -1634,6 +1636,7 @@ namespace Dalvaria.WasteOnBoard.Model
             internal set { IPropEqualCheck(ref m_relatedJobsStatus, value); }
         }
 
+        [field: NonSerialized]
         public event EventHandler RelatedJobsStatusChanged;
         #endregion
 
@@ -2133,6 +2136,7 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        [field: NonSerialized]
         public event EventHandler DecisionUpdated;
 
         void OnDecisionUpdated(OperationDecision oldValue, OperationDecision newValue)
@@ -2161,6 +2165,7 @@ namespace Dalvaria.WasteOnBoard.Model
 			}
 	    }
 
+        [field: NonSerialized]
         public event EventHandler StatusUpdated;
         #endregion
 

@@ -38,6 +38,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public bool IsStandalone;
 
+        [NonSerialized]
         private ISessionDal m_sessionDal;
 
         [NonSerialized]
@@ -577,6 +578,16 @@ namespace Dalvaria.WasteOnBoard.Model
         /// </summary>
         public void Resume(bool startDataSyncNow)
         {
+            // A session read back from the device hears its jobs and DAL again, once.
+            if (m_resumeCalled)
+                return;
+            m_resumeCalled = true;
+            if (!m_eventInited)
+            {
+                HookUpEvents();
+                m_sessionDal.SessionRestored();
+            }
+
             if (m_driversTeam != null)
             {
                 m_driversTeam.ReInitializeBreak(m_driversTeam.CurrentBreakIsAtHomeBase);
@@ -594,6 +605,9 @@ namespace Dalvaria.WasteOnBoard.Model
             }
 
             CalibrateMilage(false);
+
+            if (startDataSyncNow)
+                m_sessionDal.StartDataSync("Resume");
         }
 
         #endregion Internal Methods
@@ -615,6 +629,9 @@ namespace Dalvaria.WasteOnBoard.Model
         }
 
         public bool IsRunStarted { get { return m_isRunStarted; } }
+
+        /// <summary>Until the run starts the jobs are being prepared; after that they are collected.</summary>
+        public PrepareOrCollectionMode PrepareOrCollectionMode { get { return m_isRunStarted ? PrepareOrCollectionMode.Collection : PrepareOrCollectionMode.Prepare; } }
         
         /// <summary>
         /// Trip registration needs at least one job with a compulsory VIR, a positive login
@@ -650,6 +667,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public ISessionDal SessionDal
         {
+            get { return m_sessionDal; }
             set
             {
                 if (value == null)
@@ -667,10 +685,19 @@ namespace Dalvaria.WasteOnBoard.Model
         {
             // The site groups are built again from the jobs when next read.
             m_jobSiteGroups = null;
+            // The jobs' locations come and go with the jobs.
+            JobGeoLocationChanged?.Invoke(this, EventArgs.Empty);
         }
 
+        [field: NonSerialized]
+        public event EventHandler JobGeoLocationChanged;
+
+        /// <summary>
+        /// A job that changes changes the session (it is saved as it changes).
+        /// </summary>
         private void m_jobs_ItemPropertyUpdated(object sender, ItemPropertyUpdatedEventArgs e)
         {
+            OnUpdated();
         }
 
         /// <summary>
@@ -721,6 +748,16 @@ namespace Dalvaria.WasteOnBoard.Model
             SaveJob(job);
         }
 
+        /// <summary>
+        /// Completes the jobs still being worked other than the selected one (the set-ups before
+        /// a container exchange), so the selected job is the one in progress once started.
+        /// </summary>
+        public void AutoCompleteContainerJobSetups()
+        {
+            foreach (var job in m_jobs.Where(j => j.JobStatus == JobStatus.Processing && j != m_selectedJob).ToList())
+                CompleteJob(job);
+        }
+
         public void UnstartJob(Job job)
         {
             CheckJobParameter(job);
@@ -738,10 +775,15 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
-        public void FailJob(Job job, string failureCode, string failureText)
+        /// <summary>
+        /// failedTime, when given, is when the driver failed the job (its end time).
+        /// </summary>
+        public void FailJob(Job job, string failureCode, string failureText, DateTime? failedTime = null)
         {
             CheckJobParameter(job);
             job.SetAsFailed(failureCode, failureText);
+            if (failedTime.HasValue && job.Extra != null)
+                job.ActualEndTimeUtc = failedTime.Value.ToUniversalTime();
             job.CompletedBy = LoginInfo?.TruckNo;
             SaveJob(job);
         }
@@ -819,6 +861,20 @@ namespace Dalvaria.WasteOnBoard.Model
         /// Set while the session is brought back from the stored credentials instead of a new login.
         /// </summary>
         public bool Restoring { get; set; }
+
+        /// <summary>
+        /// The period the log-in asks the work for: from StartTime (local; StartTimeUtc in UTC)
+        /// for Duration, to EndTimeUtc.
+        /// </summary>
+        public DateTime StartTime { get; set; }
+        public DateTime StartTimeUtc { get; set; }
+        public DateTime EndTimeUtc { get; set; }
+        public TimeSpan Duration { get; set; } = TimeSpan.FromDays(1);
+
+        /// <summary>
+        /// True once a sticky note marked this device inactive.
+        /// </summary>
+        public bool DeviceBlocked { get; set; }
 
         public string DriverId
         {
@@ -1055,6 +1111,7 @@ namespace Dalvaria.WasteOnBoard.Model
             SaveJob(job);
         }
 
+        [field: NonSerialized]
         public event EventHandler SelectedJobChanged;
 
         /// <summary>Whether the job detail screen is shown now.</summary>
@@ -1083,6 +1140,7 @@ namespace Dalvaria.WasteOnBoard.Model
                 SelectedJobChanged(this, new EventArgs());
         }
 
+        [field: NonSerialized]
         public event EventHandler UpdateRouteInfoHandler;
 
         public void ShowActivityDetail()
@@ -1131,8 +1189,10 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        [field: NonSerialized]
         public event EventHandler UpdateUnreadChat;
 
+        [field: NonSerialized]
         public event EventHandler RemoteUpdateUnreadCountChanged;
 
         /// <summary>
@@ -1281,6 +1341,7 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
+        [field: NonSerialized]
         public event EventHandler JobRemoteUpdateRequested;
 
         private void PrintAllJobOperations(string title)
@@ -1376,6 +1437,20 @@ namespace Dalvaria.WasteOnBoard.Model
             get { return m_serviceTypes; }
         }
 
+        /// <summary>
+        /// Has the back office's session data, its code lists among it, read again in the
+        /// background; onRetrieved is called when that is done.
+        /// </summary>
+        public void RetrieveCodes(Action onRetrieved)
+        {
+            System.Threading.Tasks.Task.Run(() => m_sessionDal.LoadSession()).ContinueWith(t =>
+            {
+                if (t.IsFaulted)
+                    Logger.Error(LogSource, t.Exception.InnerException);
+                onRetrieved();
+            });
+        }
+
         public List<Code> States
         {
             get { return m_states; }
@@ -1467,6 +1542,7 @@ namespace Dalvaria.WasteOnBoard.Model
             get { return m_upgradeInfo != null; }
         }
 
+        [field: NonSerialized]
         public event EventHandler<AppUpgradeEventArgs> AppUpgradeRequired;
 
         /// <summary>
@@ -1624,6 +1700,7 @@ namespace Dalvaria.WasteOnBoard.Model
                 SetStatus(SessionStatus.Rejected, message);
         }
 
+        [field: NonSerialized]
         public event EventHandler<MultipleRouteFoundedEventArgs> MultipleRouteFounded;
 
         /// <summary>
@@ -1747,6 +1824,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         #region Status Changed
 
+        [field: NonSerialized]
         public event EventHandler Updated;
 
         private void OnUpdated()
@@ -1756,11 +1834,10 @@ namespace Dalvaria.WasteOnBoard.Model
         }
 
         /// <summary>
-        /// The figures are counted again and the screens are told.
+        /// The screens are told that the session changed.
         /// </summary>
         public void Update()
         {
-            m_statistics.Update();
             OnUpdated();
         }
 
@@ -1772,12 +1849,14 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        [field: NonSerialized]
         public event EventHandler<StatusChangedEventArgs> StatusUpdated;
 
         /// <summary>
         /// Raised when the session's login is no longer valid (its status turns Expired), so the
         /// screens can send the driver back to the login screen.
         /// </summary>
+        [field: NonSerialized]
         public event EventHandler AuthorizationRequired;
 
         /// <summary>
@@ -2094,6 +2173,7 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        [field: NonSerialized]
         public event EventHandler TotalWeightInKgChanged;
 
         /// <summary>The total weight as shown on screen, e.g. "1250.5 kg".</summary>
@@ -2185,6 +2265,7 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
+        [field: NonSerialized]
         public event EventHandler JobSequenceChanged;
 
         #endregion Online Job Info and Attachment From Fleet Manager
@@ -2261,8 +2342,10 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public BaseActivity CurrentActivity { get; set; }
 
+        [field: NonSerialized]
         public event EventHandler InformJobList;
 
+        [field: NonSerialized]
         public event EventHandler LoginProcess;
 
         private double MileAge { get; set; }
@@ -2463,7 +2546,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public bool VirCompleted { get { return this._virCompleted; } set { this._virCompleted = value; } }
 
-        /// <summary>The screen the app is in (the vehicle inspection or home) and how the driver logged in.</summary>
+        /// <summary>The screen the app is in (the vehicle inspection, home or calendar) and how the driver logged in.</summary>
         public AppState AppState { get; set; }
         public LoginMode LoginMode { get; set; }
 
@@ -2473,7 +2556,7 @@ namespace Dalvaria.WasteOnBoard.Model
             get
             {
                 if (_loginVehicle == null && LoginInfo?.TruckNo != null)
-                    _loginVehicle = new Truck { TruckNo = LoginInfo.TruckNo, Kilometreage = CurrentOdoMeter };
+                    _loginVehicle = new Truck { TruckNo = LoginInfo.TruckNo, Kilometreage = CurrentOdoMeter, SessionDal = m_fleetManagerSessionDal };
                 return _loginVehicle;
             }
             set { _loginVehicle = value; }
@@ -2563,6 +2646,7 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
+        [field: NonSerialized]
         public event EventHandler NavigateToChat;
 
         public void ShowChat()
@@ -2579,6 +2663,7 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        [field: NonSerialized]
         public event EventHandler ConnectionStatusChanged;
 
         /// <summary>
@@ -2736,10 +2821,12 @@ namespace Dalvaria.WasteOnBoard.Model
 
         #region Update Route Trail
 
+        [field: NonSerialized]
         public event EventHandler OnRouteTrailUpdate;
 
         public void UpdateRouteTrail()
         {
+            OnRouteTrailUpdate?.Invoke(this, EventArgs.Empty);
         }
 
         #endregion Update Route Trail

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Dalvaria.WasteOnBoard.Model
 {
@@ -17,11 +18,27 @@ namespace Dalvaria.WasteOnBoard.Model
 		
 		public float TotalWeightTipped;
 
+		/// <summary>
+		/// Minutes driven so far: the run's time since it started less the time spent on its jobs.
+		/// </summary>
+		public int JogRouteTimeMins
+		{
+			get
+			{
+				if (Session.RunStartTime == null)
+					return 0;
+				var onJobs = Session.Jobs.Where(j => j.Extra != null).Sum(j => j.Extra.ActualSpentTime.TotalMinutes);
+				return Math.Max(0, (int)((DateTime.Now - Session.RunStartTime.Value).TotalMinutes - onJobs));
+			}
+		}
+
 		public SessionStatistics(Session session)
 		{
 			Session = session;
 			Jobs = new SessionStatisticsItem();
-			Bins = new List<SessionStatisticsItem>();
+			// A new session's statistics follow its jobs from the start; a restored one hooks up
+			// when it resumes.
+			HookupEvent();
 		}
 
 		void OnUpdated()
@@ -43,6 +60,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		{
 			Session.Jobs.CollectionUpdated += (sender, e) => Update();
 			Session.Jobs.ItemPropertyUpdated += (sender, e) => Update();
+			Session.TipRecords.CollectionUpdated += (sender, e) => Update();
 		}
 
 		/// <summary>
@@ -101,11 +119,9 @@ namespace Dalvaria.WasteOnBoard.Model
 			SessionStatisticsItem single;
 			if (binType == null)
 			{
-				Jobs.ScheduledCount++;
-				return;
+				single = Jobs;
 			}
-
-			if (!binTypeStatis.TryGetValue(binType, out single))
+			else if (!binTypeStatis.TryGetValue(binType, out single))
 			{
 				single = new SessionStatisticsItem { Id = binType, Name = job.ContainerDesc};
 				binTypeStatis.Add(binType, single);
@@ -136,11 +152,9 @@ namespace Dalvaria.WasteOnBoard.Model
 			SessionStatisticsItem single;
 			if (binType == null)
 			{
-				Jobs.ExtraCount++;
-				return;
+				single = Jobs;
 			}
-
-			if (!binTypeStatis.TryGetValue(binType, out single))
+			else if (!binTypeStatis.TryGetValue(binType, out single))
 			{
 				single = new SessionStatisticsItem { Id = binType, Name = job.ContainerDesc };
 				binTypeStatis.Add(binType, single);

@@ -25,6 +25,11 @@ namespace WasteOnBoard.DORBENO.Login
         /// </summary>
         internal static bool ServerSettingsModified = true;
 
+        static LoginViewController()
+        {
+            ConfigManager.Instance.ConfigsUpdated += (s, e) => ServerSettingsModified = true;
+        }
+
         private UIBarButtonItem _settingsButton;
 
         /// <summary>
@@ -144,6 +149,18 @@ namespace WasteOnBoard.DORBENO.Login
         {
             _statusSource.AddMessage(note.Title, note.Status);
             tvStatus.ReloadData();
+        }
+
+        /// <summary>
+        /// A blocked device keeps its log-in fields off; a message, when given, is listed.
+        /// </summary>
+        private void ProcessDeviceBlocked(bool blocked, string message)
+        {
+            if (!blocked)
+                return;
+            ChangeInputFieldsState(false);
+            if (!string.IsNullOrEmpty(message))
+                ProcessStickyNote(new StickyNote { Title = message, Status = StatusType.Inactive });
         }
 
         private void ReceivedStickyNotes(bool received)
