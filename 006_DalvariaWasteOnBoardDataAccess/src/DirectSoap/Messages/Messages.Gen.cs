@@ -289,18 +289,34 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// This is one static table per class, shared by all instances.
         /// </summary>
         private static Dictionary<string,int> _xmlPropertyNames;
+        /// <summary>
+        /// The fields travel as child elements, as in the acceptance (AcceptStartShiftMessage).
+        /// </summary>
         void IXmlSerializable.ReadXml(XmlReader reader)
         {
-            StartRead(reader, false);
-            RejectReason = reader.ReadStringAttribute("REJECT_REASON");
-            Remarks = reader.ReadStringAttribute("REMARKS");
+            if (StartRead(reader, false))
+            {
+                reader.Skip();
+                return;
+            }
+            reader.ReadStartElement();
+            while (reader.MoveToContent() == XmlNodeType.Element)
+            {
+                switch (reader.Name)
+                {
+                    case "REJECT_REASON": RejectReason = reader.ReadElementContentAsString(); break;
+                    case "REMARKS": Remarks = reader.ReadElementContentAsString(); break;
+                    default: reader.Skip(); break;
+                }
+            }
+            reader.ReadEndElement();
         }
 
         void IXmlSerializable.WriteXml(XmlWriter writer)
         {
             StartWrite(writer);
-            writer.WriteAttribute("REJECT_REASON", RejectReason);
-            writer.WriteAttribute("REMARKS", Remarks);
+            WriteXmlElement(writer, "REJECT_REASON", RejectReason);
+            WriteXmlElement(writer, "REMARKS", Remarks);
         }
         private static Dictionary<string,int> _jsonPropertyNames;
         void IJsonSerializable.ReadJson(JsonReader reader) {}
