@@ -1,0 +1,55 @@
+using System;
+using System.Threading;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.Config;
+using WasteOnBoard.Tests.DataAccess;
+using Xunit;
+
+namespace WasteOnBoard.Tests.App
+{
+	public class LicenceRefusalTests
+	{
+		class App : AppDelegateCommon
+		{
+			public void Launch() => CreateSession();
+		}
+
+		[Fact]
+		public void ALicenceRefusalStopsTheLogOnBeforeTheBackOfficeHearsOfIt()
+		{
+			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+			var configs = ConfigManager.Instance.Configs;
+			var printed = new System.IO.StringWriter();
+			var app = new App();
+			using (var office = DcsLogOnTests.StartBackOffice(printed))
+			{
+				Environment.SetEnvironmentVariable("WOB_LICENSE_URL", office.Url + "Portal/Service/LicenseManagement/V1");
+				configs.ServerUrl = office.Url;
+				configs.SystemId = "SYS-1";
+				try
+				{
+					app.Launch();
+					app.LicenseSession.ForceCheck();
+					for (int i = 0; i < 100 && app.Session.StatusText == null; i++)
+						Thread.Sleep(50);
+
+					app.Session.StartLogIn(new DeviceLoginInfo { TruckNo = "T1", DriverId = "42" });
+					Thread.Sleep(500);
+
+					Assert.Equal("InvalidDeviceId", app.Session.StatusText);
+					Assert.Equal(SessionStatus.Rejected, app.Session.Status);
+					Assert.Contains("refused, InvalidDeviceId", printed.ToString());
+					Assert.DoesNotContain("logged on", printed.ToString());
+				}
+				finally
+				{
+					app.LicenseSession.Dispose();
+					Device.Features.Remove(Feature.LicenseManager);
+					configs.SystemId = null;
+					configs.ServerUrl = null;
+					Environment.SetEnvironmentVariable("WOB_LICENSE_URL", null);
+				}
+			}
+		}
+	}
+}

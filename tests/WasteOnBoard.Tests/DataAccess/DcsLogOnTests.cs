@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.Config;
+using DcsBackOffice;
+using Xunit;
+using DcsSessionDal = Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal;
+
+namespace WasteOnBoard.Tests.DataAccess
+{
+	public class DcsLogOnTests
+	{
+		/// <summary>
+		/// The back-office stand-in on a free port with its sample day (truck 12, driver 7: two routes); what it
+		/// prints is kept.
+		/// </summary>
+		internal static BackOffice StartBackOffice(StringWriter printed)
+		{
+			var office = new BackOffice { Log = printed };
+			office.Start(0, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "day.xml"));
+			return office;
+		}
+
+		static Session LogOn(string url, string truck, Func<Session, bool> done, EventHandler<StatusChangedEventArgs> statusUpdated = null)
+		{
+			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+			var session = new Session(new DcsSessionDal(ServerType.ClearAfvalris, url, "D-1"));
+			session.StatusUpdated += statusUpdated;
+			session.MultipleRouteFounded += (s, e) => e.SelectedRoute = e.Routes.Single(r => r.Number == "PAPER-S");
+			session.StartLogIn(new DeviceLoginInfo { TruckNo = truck, DriverId = "7" });
+			for (int i = 0; i < 200 && !done(session); i++)
+				Thread.Sleep(50);
+			return session;
+		}
+
+		[Fact]
+		public void ALogOnTakesTheChosenRouteWithItsJobsAndTheLogOffEndsTheShift()
+		{
+			var printed = new StringWriter();
+			using (var office = StartBackOffice(printed))
+			{
+				var session = LogOn(office.Url, "12", s => s.Status == SessionStatus.NotYetKnown);
+
+				Assert.Equal(SessionStatus.NotYetKnown, session.Status);
+				Assert.Equal("BX-104-K", session.TruckPlateNumber);
+				Assert.Equal("PAPER-S - Paper, south", Assert.Single(session.Routes).DisplayName);
+				Assert.Equal(new[] { "9101", "9102", "9103" }, session.Jobs.Select(j => j.JobNumber));
+				Assert.Equal(new[] { "Southbridge School", "Print Shop Ink", "Town Hall Southbridge" }, session.Jobs.Select(j => j.CustName));
+				Assert.Contains("truck 12 -> 101 RequestStartShiftMessage", printed.ToString());
+
+				Assert.True(session.TryStartRoute(session.Routes[0]));
+				session.FinishRun(1300);
+				session.LogOff(false, true);
+
+				Assert.Equal(SessionStatus.LoggedOffSucc, session.Status);
+				Assert.Contains("truck 12 -> 22 StartRouteMessage ROUTE_UNIQUE_ID=5002", printed.ToString());
+				Assert.Contains("truck 12 -> 119 EndShiftMessage", printed.ToString());
+			}
+		}
+
+		[Fact]
+		public void AnUnknownTruckIsRejectedWithTheBackOfficesReason()
+		{
+			using (var office = StartBackOffice(new StringWriter()))
+			{
+				StatusChangedEventArgs rejected = null;
+				var session = LogOn(office.Url, "13", s => rejected != null, (s, e) => { if (e.NewStatus == SessionStatus.Rejected) rejected = e; });
+
+				Assert.Equal(SessionStatus.Rejected, session.Status);
+				Assert.Equal("No shift today for truck 13, driver 7", rejected.Message);
+				Assert.Empty(session.Jobs);
+			}
+		}
+	}
+}
