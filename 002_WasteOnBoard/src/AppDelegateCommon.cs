@@ -34,6 +34,7 @@ namespace WasteOnBoard
 		internal const char DeeplinkParamseparator = '/';
 		public const string SessionTimeOut = "sessiontimeout";
 		private const string LogSource = "AppDelegateCommon";
+		private const string ExpiredMessage = "Your login has expired. Please log in again.";
 
 		/// <summary>
 		/// Read-only and always false, so tracking stays off in this build.
@@ -72,6 +73,7 @@ namespace WasteOnBoard
 			// login screen can tell whether the last session ended without its log off.
 			SessionManager.Instance.LocalDataPath = System.IO.Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.MyDocuments), "Sessions");
 			SessionManager.Instance.Load (true);
+			Device.CurrentGpsTrackChanged += HandleDeviceCurrentGpsTrackChanged;
 		}
 
 		internal static string AppStartSheme { get; }
@@ -83,8 +85,13 @@ namespace WasteOnBoard
 		/// </summary>
 		internal static AppDelegateCommon SharedInstance { get; private set; }
 
+		/// <summary>
+		/// The track being recorded ends and joins the saved tracks; the session's last save is written.
+		/// </summary>
 		public override void WillTerminate (UIApplication application)
 		{
+			if (Device.GpsRecorder != null && Device.GpsRecorder.IsRecording)
+				Device.GpsRecorder.Stop ();
 			SessionManager.Instance.FlushPendingSave ();
 		}
 
@@ -104,24 +111,55 @@ namespace WasteOnBoard
 			Dalvaria.WasteOnBoard.Model.Config.ConfigManager.Instance.GetValuesFromIosUserSettings ();
 		}
 
-		private void ProcessDeeplink (string input)
+		/// <summary>
+		/// The URL the app is opened with is a link into it: what follows its scheme names the screen
+		/// ("app://orders" gives "orders").
+		/// </summary>
+		public override bool OpenUrl (UIApplication app, NSUrl url, NSDictionary options)
 		{
+			ProcessDeeplink (url.AbsoluteString);
+			return true;
 		}
 
+		private void ProcessDeeplink (string input)
+		{
+			var start = input.IndexOf ("://", StringComparison.Ordinal);
+			var deeplink = (start < 0 ? input : input.Substring (start + 3)).Trim (DeeplinkParamseparator);
+			if (deeplink.Length > 0 && deeplink != EmptyLink)
+				InvokeOnMainThread (() => ProcessInternalDeeplink (deeplink));
+		}
+
+		/// <summary>
+		/// iOS may end the app while it is away without telling it, so the session in use is written now;
+		/// the GPS recorder goes on recording.
+		/// </summary>
 		public override void DidEnterBackground (UIApplication application)
 		{
+			if (_session != null && _session.IsCrashed)
+				SessionManager.Instance.SaveSession (_session);
+			SessionManager.Instance.FlushPendingSave ();
 		}
 
 		private void HandleDeviceCurrentGpsTrackChanged (object sender, EventArgs e)
 		{
+			InvokeOnMainThread (OnCurrentGpsTrackChanged);
 		}
 
 		protected virtual void OnCurrentGpsTrackChanged ()
 		{
 		}
 
+		/// <summary>
+		/// The link's first part names the screen: the login screen here (after a session time-out with
+		/// its message), the tabs in the delegates that have them.
+		/// </summary>
 		protected internal virtual void ProcessInternalDeeplink (string deeplink)
 		{
+			var target = deeplink.Split (DeeplinkParamseparator) [0];
+			if (target == LoginScreen || target == SessionTimeOut)
+				ShowLoginScreen (target == SessionTimeOut ? TextConstants.GetText (ExpiredMessage) : null);
+			else
+				Dalvaria.WasteOnBoard.Util.Logger.Info (LogSource, "No screen for the link " + deeplink);
 		}
 
 		public Session Session
@@ -139,11 +177,13 @@ namespace WasteOnBoard
 			if (_session != null) {
 				_session.StatusUpdated -= SessionStatusUpdated;
 				_session.JobRemoteUpdateRequested -= HandleSessionJobRemoteUpdateRequested;
+				_session.ConnectionStatusChanged -= HandleConnectionStatusChanged;
 			}
 			_session = value;
 			if (_session != null) {
 				_session.StatusUpdated += SessionStatusUpdated;
 				_session.JobRemoteUpdateRequested += HandleSessionJobRemoteUpdateRequested;
+				_session.ConnectionStatusChanged += HandleConnectionStatusChanged;
 			}
 		}
 
@@ -318,8 +358,12 @@ namespace WasteOnBoard
 			}
 		}
 
+		/// <summary>
+		/// The screens show whether the session reaches the back office.
+		/// </summary>
 		protected virtual void HandleConnectionStatusChanged (object sender, EventArgs e)
 		{
+			InvokeOnMainThread (UpdateViews);
 		}
 
 		protected virtual void OnSessionChanged ()
@@ -332,7 +376,9 @@ namespace WasteOnBoard
 
 		/// <summary>
 		/// A session in use is kept on the device as it changes; a logged off one is marked
-		/// finished there. While the licence is refused no log-on goes on.
+		/// finished there. While the licence is refused no log-on goes on. A session the back office
+		/// ends (expired) or refuses once it is on sends the driver back to the login screen with why
+		/// (a log-on going on shows that itself).
 		/// </summary>
 		private void SessionStatusUpdated (object sender, StatusChangedEventArgs e)
 		{
@@ -343,6 +389,8 @@ namespace WasteOnBoard
 				SessionManager.Instance.SaveSession (changed);
 			if (_licenseRefusal != null)
 				StopRefusedSession (changed);
+			else if ((e.NewStatus == SessionStatus.Expired || e.NewStatus == SessionStatus.Rejected) && e.OldStatus != SessionStatus.LoggingIn && e.OldStatus != SessionStatus.Init)
+				ShowLoginScreen (e.Message ?? TextConstants.GetText (ExpiredMessage));
 		}
 
 		private void HandleSessionJobRemoteUpdateRequested (object sender, EventArgs e)
@@ -440,8 +488,12 @@ namespace WasteOnBoard
 			return alert;
 		}
 
+		/// <summary>
+		/// A notification that comes while the app is open shows as the app's alert.
+		/// </summary>
 		public override void ReceivedLocalNotification (UIApplication application, UILocalNotification notification)
 		{
+			ShowAlert (notification.AlertTitle, notification.AlertBody, AlertViewModel.DefaultOkText);
 		}
 
 		public void ShowAlert (UIViewController alert)

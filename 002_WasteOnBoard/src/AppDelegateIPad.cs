@@ -149,6 +149,8 @@ namespace WasteOnBoard
             m_listActivity = UIStoryboard.FromName("WasteOnBoard", null).InstantiateViewController("ActivityRecorderListViewController") as ActivityRecorderListViewController;
             m_listActivity.ActivitySelected = ba => ShowActivityDetailController(ba, m_listActivity.EnableClick);
             m_wasteDisposalDetailViewController = new WasteOnBoard.WasteDisposalDetail.WasteDisposalDetailViewController();
+            m_trackListViewController2 = new TrackListViewController2 { CurrentGpsTrack = CurrentGpsTrack };
+            m_tipFuelViewController.ChangeToDetail = ShowDetail;
 
             m_mapSettingNavigationController = CreateTab(m_mapSettingViewController, LocalizableString.tabBarMapSettings);
             m_homeNavigationController = CreateTab(m_homeViewController, LocalizableString.tabBarHome);
@@ -191,7 +193,6 @@ namespace WasteOnBoard
             m_gmtloginViewController.Success += (sender, args) => OnSessionChanged();
             if (LicenseSession != null)
                 m_gmtloginViewController.LicenseSession = LicenseSession;
-            Device.CurrentGpsTrackChanged += (sender, args) => OnCurrentGpsTrackChanged();
 
             __mt_window.RootViewController = m_splitViewController;
             __mt_window.MakeKeyAndVisible();
@@ -222,9 +223,54 @@ namespace WasteOnBoard
             m_wiredSession = session;
             if (session == null)
                 return;
+            ShowHome();
             m_jobListViewController.Session = session;
             m_mapSettingViewController.Session = session;
             m_detailPanel.Session = session;
+        }
+
+        /// <summary>
+        /// After the log-on the home tab shows the side tab: the DORBENO home's cards and the GPS
+        /// tracks (the one recording first). What a card opens goes into the detail panel.
+        /// </summary>
+        void ShowHome()
+        {
+            if (m_dorbenoHomeViewController == null)
+            {
+                m_dorbenoHomeViewController = new DORBENOHomeViewController(session) { ChangeDetail = ShowDetail };
+                m_sideTabViewController = new SideTabViewController { Title = LocalizableString.tabBarHome };
+                // Only the page of the selected tab shows.
+                m_sideTabViewController.SelectedItemChanged += (sender, e) => {
+                    if (e.OldItem != null)
+                        e.OldItem.ContentView.Hidden = true;
+                    e.NewItem.ContentView.Hidden = false;
+                };
+                AddSideTab(m_dorbenoHomeViewController, LocalizableString.tabBarHome);
+                AddSideTab(m_trackListViewController2, TextConstants.GetText("GPS tracks"));
+                Canvas.Tabs = m_sideTabViewController;
+            }
+            m_dorbenoHomeViewController.Session = session;
+            m_dorbenoHomeViewController.UpdateView();
+            if (m_homeNavigationController.TopViewController != m_sideTabViewController)
+                m_homeNavigationController.PushViewController(m_sideTabViewController, false);
+            m_masterController.SelectedViewController = m_homeNavigationController;
+        }
+
+        void AddSideTab(UIViewController page, string title)
+        {
+            var button = new UIButton { Tag = m_sideTabViewController.TabItems.Count };
+            button.SetTitle(title, UIControlState.Normal);
+            m_sideTabViewController.AddChildViewController(page);
+            page.View.Hidden = m_sideTabViewController.TabItems.Count > 0;
+            m_sideTabViewController.AddTab(new SideTabItem(button, page.View, ViewLocation.FullScreen) { Index = (int)button.Tag });
+        }
+
+        /// <summary>
+        /// A screen the home or the tip and fuel list opens comes in the detail panel.
+        /// </summary>
+        void ShowDetail(UIViewController controller)
+        {
+            m_detailPanel.PushViewController(controller, true);
         }
         #endregion
 
@@ -282,6 +328,7 @@ namespace WasteOnBoard
 
 		void HandleUpdateUnreadChat(object sender, EventArgs e)
 		{
+			InvokeOnMainThread(UpdateViews);
 		}
 
 		void HandleRemoteUpdateUnreadCountChanged(object sender, EventArgs e)
@@ -340,12 +387,42 @@ namespace WasteOnBoard
             InvokeOnMainThread(() => JobDetail.JobDetailHelper.ShowWasteDisposalDetail(information, m_detailPanel, session, back));
         }
 
+        /// <summary>
+        /// The detail panel, on the right of the split view, takes touches or not.
+        /// </summary>
         public void EnableOrDisableRightScreen(bool enable)
 		{
+			m_detailPanel.View.UserInteractionEnabled = enable;
 		}
 
+		/// <summary>
+		/// The home's cards and the tabs' badges follow the session.
+		/// </summary>
 		protected override void UpdateViews()
 		{
+			m_dorbenoHomeViewController?.UpdateView();
+			SessionInformJobList(this, EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// A link opens the tab it names; the chat opens beside the home.
+		/// </summary>
+		protected internal override void ProcessInternalDeeplink(string deeplink)
+		{
+			var target = deeplink.Split(DeeplinkParamseparator)[0];
+			var tab = target == HomeTab || target == ChatTab ? m_homeNavigationController
+				: target == OrdersTab ? m_jobNavigationController
+				: target == DisposalTab ? m_wasteDisposalNavigationController
+				: target == ActivityTab ? m_activyListNavigationController
+				: target == FeedBackTab ? m_feedbackNavController : null;
+			if (tab == null)
+			{
+				base.ProcessInternalDeeplink(deeplink);
+				return;
+			}
+			m_masterController.SelectedViewController = tab;
+			if (target == ChatTab)
+				ShowDetail(new WasteOnBoard.DORBENO.Chat.ChatViewController { Session = session });
 		}
         #endregion
 

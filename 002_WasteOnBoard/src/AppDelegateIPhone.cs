@@ -99,6 +99,7 @@ namespace WasteOnBoard
             m_binListViewController = new BinListViewController();
             m_binInventoryController = new BinInventoryController();
             m_trackViewController = new TrackListViewController();
+            m_tipFuelViewController.ChangeToDetail = controller => m_tipFuelNavigationController.PushViewController(controller, true);
             CreateTabActivityViewController();
 
             m_homeNavigationController = CreateTab(m_homeViewController, LocalizableString.tabBarHome);
@@ -124,7 +125,6 @@ namespace WasteOnBoard
             };
             if (LicenseSession != null)
                 m_dorbenoLoginViewController.LicenseSession = LicenseSession;
-            Device.CurrentGpsTrackChanged += (sender, args) => OnCurrentGpsTrackChanged();
 
             ShowLoginScreen(null);
             window.MakeKeyAndVisible();
@@ -166,8 +166,47 @@ namespace WasteOnBoard
             m_wiredSession = session;
             if (session == null)
                 return;
+            ShowHome();
             m_jobListViewController.Session = session;
             m_trackViewController.Session = session;
+        }
+
+        /// <summary>
+        /// After the log-on the home tab shows the DORBENO home; what its cards open comes over it.
+        /// </summary>
+        void ShowHome()
+        {
+            if (m_dorbenoHomeViewController == null)
+                m_dorbenoHomeViewController = new DORBENOHomeViewController(session) { ChangeDetail = ShowDetail };
+            m_dorbenoHomeViewController.Session = session;
+            m_dorbenoHomeViewController.UpdateView();
+            if (m_homeNavigationController.TopViewController != m_dorbenoHomeViewController)
+                m_homeNavigationController.PushViewController(m_dorbenoHomeViewController, false);
+            m_mainController.SelectedViewController = m_homeNavigationController;
+        }
+
+        void ShowDetail(UIViewController controller)
+        {
+            m_homeNavigationController.PushViewController(controller, true);
+        }
+
+        /// <summary>
+        /// A link opens the tab it names; the chat opens over the home.
+        /// </summary>
+        protected internal override void ProcessInternalDeeplink(string deeplink)
+        {
+            var target = deeplink.Split(DeeplinkParamseparator)[0];
+            var tab = target == HomeTab || target == ChatTab ? m_homeNavigationController
+                : target == OrdersTab ? m_jobNavigationController
+                : target == ActivityTab ? m_activityListNavigationController : null;
+            if (tab == null)
+            {
+                base.ProcessInternalDeeplink(deeplink);
+                return;
+            }
+            m_mainController.SelectedViewController = tab;
+            if (target == ChatTab)
+                ShowDetail(new WasteOnBoard.DORBENO.Chat.ChatViewController { Session = session });
         }
         #endregion
 
@@ -275,8 +314,12 @@ namespace WasteOnBoard
             }
 		}
 
+        /// <summary>
+        /// The home's cards follow the session.
+        /// </summary>
         protected override void UpdateViews()
         {
+            m_dorbenoHomeViewController?.UpdateView();
         }
 
         void HandleRemoteUpdateUnreadCountChanged()

@@ -55,6 +55,8 @@ namespace WasteOnBoard
 			// The data source is created before it is given to the table, and the Session setter
 			// depends on it.
 			m_dataSource = new TableViewDataSource(this);
+			// The editors the add buttons open go where the app shows this list's details.
+			m_dataSource.ChangeDetail = controller => ChangeToDetail(controller);
 			CopySectionHeaderViewFromStoryboard();
 			this.tableView.Source = m_dataSource;
 		}

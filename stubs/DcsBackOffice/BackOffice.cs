@@ -243,7 +243,7 @@ namespace DcsBackOffice
 			if (session == null)
 			{
 				Print(string.Format("unknown session {0}: {1} message(s) not taken", sessionKey, messages.Count));
-				return new List<XElement>();
+				throw new UnauthorizedAccessException("unknown session " + sessionKey);
 			}
 			foreach (var message in messages)
 			{
@@ -317,6 +317,10 @@ namespace DcsBackOffice
 					Print("no handler for " + context.Request.Url.PathAndQuery);
 					context.Response.StatusCode = 404;
 				}
+			}
+			catch (UnauthorizedAccessException)
+			{
+				context.Response.StatusCode = 401; // a session key it does not know (ended, or of another run)
 			}
 			catch (Exception e)
 			{

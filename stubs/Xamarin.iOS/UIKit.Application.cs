@@ -30,7 +30,7 @@ namespace UIKit
 				Exception error = null;
 				Post(() => { try { action(); } catch (Exception ex) { error = ex; } finally { done.Set(); } });
 				done.Wait();
-				if (error != null) throw error;
+				if (error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
 			}
 		}
 
@@ -68,6 +68,12 @@ namespace UIKit
 
 	public partial class UIApplication : UIResponder
 	{
+		/// <summary>iOS opens the app with a link (`open URL`): one line, as for other URLs, then the delegate's open-URL entry.</summary>
+		static UIApplication() => DeviceConsole.AddCommand("open", url => {
+			DeviceConsole.Out.WriteLine("Open URL: {0}", url);
+			(SharedApplication.Delegate as UIApplicationDelegate)?.OpenUrl(SharedApplication, new NSUrl(url), new NSDictionary());
+		});
+
 		public static MainLoop MainLoop { get; } = new MainLoop();
 
 		public static UIApplication SharedApplication { get; } = new UIApplication();
@@ -142,6 +148,7 @@ namespace UIKit
 		public virtual void DidEnterBackground(UIApplication application) { }
 		public virtual void WillTerminate(UIApplication application) { }
 		public virtual void ReceivedLocalNotification(UIApplication application, UILocalNotification notification) { }
+		public virtual bool OpenUrl(UIApplication app, NSUrl url, NSDictionary options) => false;
 	}
 
 	public partial class UIResponder : NSObject
@@ -222,6 +229,8 @@ namespace UIKit
 	/// <summary>A notification scheduled on the device.</summary>
 	public partial class UILocalNotification : NSObject
 	{
+		public string AlertTitle { get; set; }
+		public string AlertBody { get; set; }
 	}
 
 	public partial class UIEvent : NSObject

@@ -22,6 +22,7 @@ namespace UIKit
 	{
 		static readonly Dictionary<string, Action<string>> commands = new Dictionary<string, Action<string>>();
 		static readonly List<NSObject> onTop = new List<NSObject>();
+		static readonly Dictionary<UIView, UIViewController> childViews = new Dictionary<UIView, UIViewController>();
 
 		static DeviceConsole()
 		{
@@ -150,6 +151,12 @@ namespace UIKit
 			var outlets = new List<KeyValuePair<string, object>>();
 			foreach (var controller in shown) AddOutlets(controller, outlets);
 			foreach (var controller in shown) AddFields(controller, outlets);
+			// a controller that holds others (not a navigation, tab or split one) shows their views among its own
+			childViews.Clear();
+			foreach (var child in shown.Where(c => !(c is UINavigationController || c is UITabBarController || c is UISplitViewController)).SelectMany(c => c.ChildViewControllers).Where(c => c.IsViewLoaded)) {
+				childViews[child.View] = child;
+				AddFields(child, outlets);
+			}
 			foreach (var controller in shown) {
 				if (controller is UINavigationController nav) AddNavigation(nav, outlets, items);
 				else if (controller is UITabBarController tabs)
@@ -241,6 +248,7 @@ namespace UIKit
 		static void AddView(UIView view, List<KeyValuePair<string, object>> outlets, string indent, List<Item> items)
 		{
 			if (view == null || view.Hidden || view.Alpha <= 0) return;
+			if (childViews.TryGetValue(view, out var held)) items.Add(new Item { Line = indent + "[screen] " + UIViewController.Describe(held) });
 			var name = NameOf(outlets, view);
 			var what = Describe(view);
 			string title = null;

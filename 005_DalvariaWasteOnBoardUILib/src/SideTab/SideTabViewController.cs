@@ -53,6 +53,12 @@ namespace Dalvaria.WasteOnBoard.UILib.SideTab
                 if (item.ButtonView != null)
                 {
                     item.ButtonView.TouchDownRepeat += HandleTouchDownTabButton;
+                    // The buttons stand in a column along the side, from the top margin down.
+                    if (item.ButtonView.Superview == null)
+                    {
+                        item.ButtonView.Frame = new CGRect(tabBarSideMargin, tabBarTopMargin + m_tabItems.IndexOf(item) * (TabBarSize + tabBarButtonSpace), TabBarSize, TabBarSize);
+                        View.AddSubview(item.ButtonView);
+                    }
                 }
                 // Separators and items without content get no content view added.
                 if (item.IsSeperator || item.ContentView == null)

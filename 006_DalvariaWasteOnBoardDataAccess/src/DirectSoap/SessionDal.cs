@@ -115,6 +115,15 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			{
 				answer = m_server.SendAndWait(batch, new int[0]);
 			}
+			catch (Transport.SessionExpiredException)
+			{
+				// The back office ended the session key: nothing more goes out with it, and the session
+				// has expired (what is queued stays for the next log-on).
+				Disconnect();
+				if (Session != null)
+					Session.SetStatus(SessionStatus.Expired);
+				return false;
+			}
 			catch (Exception ex)
 			{
 				batch.ForEach(m => m.OnSendFailed(ex));

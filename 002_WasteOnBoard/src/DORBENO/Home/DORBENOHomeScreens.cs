@@ -103,6 +103,15 @@ namespace WasteOnBoard.DORBENO.Home
 			_odometer = odometer;
 		}
 
+		/// <summary>
+		/// The storyboard's vehicle inspection (MainStoryboard, VehicleInspectionView): the app's session at
+		/// its odometer; Done and Back go back.
+		/// </summary>
+		public VisibleInspectionController () : this (AppDelegateCommon.SharedInstance.Session, AppDelegateCommon.SharedInstance.Session.CurrentOdoMeter)
+		{
+			Finished = BackButtonPressed = () => NavigationController.PopViewController (true);
+		}
+
 		public Action Finished;
 		public Action BackButtonPressed;
 

@@ -55,7 +55,47 @@ namespace WasteOnBoard.DORBENO.Home
 
         public Session Session { set; get; }
 
-        public void UpdateView() { }
+        /// <summary>
+        /// The cards show the session as it is now.
+        /// </summary>
+        public void UpdateView()
+        {
+            if (!IsViewLoaded || _shiftInfoCell == null)
+                return;
+            _shiftInfoCell.UpdateView();
+            _currentRouteInfo.UpdateView();
+            _chatcell.UpdateView();
+            _statsCell.UpdateView();
+            _startbuttonCell.ButtonTitle = Session.VirCompleted ? ActionStartBreak : ViewName;
+        }
+
+        /// <summary>
+        /// The cards top to bottom: the shift, the current route (a tap opens the route detail), the
+        /// start (the vehicle inspection, then breaks), the inspection, the team, the disposition, the
+        /// chat, the day's figures, the report of the logs and the log-off.
+        /// </summary>
+        public override void ViewDidLoad()
+        {
+            base.ViewDidLoad();
+            CreateViews();
+            _currentRouteInfo.ChangeScreen = ChangeDetails;
+            _logoffcell.ShowLogOff = ChangeDetails;
+            _chatcell.AddGestureRecognizer(new UITapGestureRecognizer(tap => OnChatCellClick()));
+            AddButtonCard(_startbuttonCell, ViewName, StartCellHandler);
+            AddButtonCard(_virButtonCell, "VIR", VirHandler);
+            AddButtonCard(_teamCell, "Team", TeamHandler);
+            AddButtonCard(_dispositCell, "Disposition", DispositHandler);
+            AddButtonCard(_feedbackCell, "Report", () => ReportErrorAndlogs(1));
+            foreach (var card in new UIView[] { _shiftInfoCell, _currentRouteInfo, _startbuttonCell, _virButtonCell, _teamCell, _dispositCell, _chatcell, _statsCell, _feedbackCell, _logoffcell })
+                AddCard(card);
+            UpdateView();
+        }
+
+        static void AddButtonCard(DORBENO.Cards.SimpleButtonCell card, string title, Action handler)
+        {
+            card.ButtonTitle = title;
+            card.UpdateButtonHandler(handler);
+        }
 
         /// <summary>
         /// Cards are built once and each receives the same Session; assign Session before calling
@@ -63,14 +103,15 @@ namespace WasteOnBoard.DORBENO.Home
         /// </summary>
         void CreateViews()
         {
-            _shiftInfoCell          = new DORBENOCards.ShiftInformationCell();
-            _currentRouteInfo       = new DORBENOCards.CurrentRouteCell() { Height = new System.nfloat(150) };
-            _startbuttonCell        = new DORBENO.Cards.SimpleButtonCell();
-            _virButtonCell          = new DORBENO.Cards.SimpleButtonCell();
-            _teamCell               = new DORBENO.Cards.SimpleButtonCell();
-            _dispositCell           = new DORBENO.Cards.SimpleButtonCell();
-            _feedbackCell           = new DORBENO.Cards.SimpleButtonCell();
-            _releaseNotes           = new DORBENO.Cards.SimpleButtonCell();
+            _shiftInfoCell          = (DORBENOCards.ShiftInformationCell)DORBENOCards.ShiftInformationCell.Nib.Instantiate(null, null)[0];
+            _currentRouteInfo       = (DORBENOCards.CurrentRouteCell)DORBENOCards.CurrentRouteCell.Nib.Instantiate(null, null)[0];
+            _currentRouteInfo.Height = new System.nfloat(150);
+            _startbuttonCell        = (DORBENO.Cards.SimpleButtonCell)DORBENO.Cards.SimpleButtonCell.Nib.Instantiate(null, null)[0];
+            _virButtonCell          = (DORBENO.Cards.SimpleButtonCell)DORBENO.Cards.SimpleButtonCell.Nib.Instantiate(null, null)[0];
+            _teamCell               = (DORBENO.Cards.SimpleButtonCell)DORBENO.Cards.SimpleButtonCell.Nib.Instantiate(null, null)[0];
+            _dispositCell           = (DORBENO.Cards.SimpleButtonCell)DORBENO.Cards.SimpleButtonCell.Nib.Instantiate(null, null)[0];
+            _feedbackCell           = (DORBENO.Cards.SimpleButtonCell)DORBENO.Cards.SimpleButtonCell.Nib.Instantiate(null, null)[0];
+            _releaseNotes           = (DORBENO.Cards.SimpleButtonCell)DORBENO.Cards.SimpleButtonCell.Nib.Instantiate(null, null)[0];
             // The nib-backed cards are taken from the first top-level object of their nib, so that
             // object must be the cell.
             _statsCell              = (Cards.Stats.SingleStatsCell)Cards.Stats.SingleStatsCell.Nib.Instantiate(null, null)[0];

@@ -62,7 +62,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Transport
                 writer.WriteEndElement();
             }
             var answer = new List<DcsMessage>();
-            using (var response = request.GetResponse())
+            using (var response = GetResponse(request))
             using (var reader = XmlReader.Create(response.GetResponseStream()))
             {
                 reader.MoveToContent();
@@ -80,6 +80,22 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Transport
                 }
             }
             return answer;
+        }
+
+        /// <summary>
+        /// The back office refuses a session key it no longer knows (401 Unauthorized): the session
+        /// has expired.
+        /// </summary>
+        private static WebResponse GetResponse(HttpWebRequest request)
+        {
+            try
+            {
+                return request.GetResponse();
+            }
+            catch (WebException ex) when ((ex.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.Unauthorized)
+            {
+                throw new SessionExpiredException();
+            }
         }
 
         /// <summary>
