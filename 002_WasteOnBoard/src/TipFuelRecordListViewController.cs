@@ -152,6 +152,30 @@ namespace WasteOnBoard
 				return (nint)(int)Sections.SectionCount;
 			}
 
+			/// <summary>
+			/// The session's tip records, then its fuel stops.
+			/// </summary>
+			public override nint RowsInSection(UITableView tableView, nint section)
+			{
+				var session = Session ?? AppDelegateCommon.SharedInstance.Session;
+				return session == null ? 0 : section == (int)Sections.Tipping ? session.TipRecords.Count : session.FuelStopRecords.Count;
+			}
+
+			public override UITableViewCell GetCell(UITableView tableView, NSIndexPath indexPath)
+			{
+				var session = Session ?? AppDelegateCommon.SharedInstance.Session;
+				if (indexPath.Section == (int)Sections.Tipping)
+				{
+					var tipCell = new TipRecordTableViewCell();
+					tipCell.UpdateCell(session.TipRecords[(int)indexPath.Row]);
+					return tipCell;
+				}
+				var fuelCell = new FuelStopRecordTableCellView();
+				fuelCell.LayoutSubviews();
+				fuelCell.UpdateCell(session.FuelStopRecords[(int)indexPath.Row]);
+				return fuelCell;
+			}
+
 			public override UIView GetViewForHeader(UITableView tableView, nint section)
 			{
 				return m_sectionHeaders == null ? null : m_sectionHeaders[section];

@@ -30,7 +30,7 @@ namespace UIKit
 				Exception error = null;
 				Post(() => { try { action(); } catch (Exception ex) { error = ex; } finally { done.Set(); } });
 				done.Wait();
-				if (error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+				if (error != null) throw error;
 			}
 		}
 

@@ -271,7 +271,7 @@ namespace UIKit
 		{
 			switch (view) {
 			case UILabel label: return string.IsNullOrEmpty(label.Text) ? null : Quote("label", label.Text);
-			case UIButton button: return Quote("button", button.CurrentTitle) + (button.Enabled ? "" : " (disabled)") + (button.Selected ? " (selected)" : "");
+			case UIButton button: return Quote("button", button.CurrentTitle ?? (button.ButtonType == UIButtonType.ContactAdd ? "+" : null)) + (button.Enabled ? "" : " (disabled)") + (button.Selected ? " (selected)" : "");
 			case UITextField field: return Quote("text field", field.Text ?? "") + (string.IsNullOrEmpty(field.Placeholder) ? "" : " (" + field.Placeholder + ")") + (field.Enabled ? "" : " (disabled)");
 			case UITextView text: return Quote("text view", text.Text ?? "");
 			case UISwitch toggle: return "switch " + (toggle.On ? "on" : "off");
@@ -302,6 +302,13 @@ namespace UIKit
 			for (nint section = 0; section < table.NumberOfSections(); section++) {
 				var header = table.Source.TitleForHeader(table, section);
 				if (header != null) items.Add(new Item { Line = indent + "-- " + header });
+				// a header view of the section's own: one "--" line, which goes by its label and taps its button
+				if (table.Source.GetViewForHeader(table, section) is UIView headerView) {
+					var parts = new List<Item>();
+					AddView(headerView, null, "", parts);
+					var button = parts.FirstOrDefault(p => p.Tap != null);
+					items.Add(new Item { Line = indent + "-- " + string.Join(" | ", parts.Select(p => p.Line)), Name = (parts.Select(p => p.Target).OfType<UILabel>().FirstOrDefault())?.Text, Target = button?.Target, Tap = button?.Tap });
+				}
 				foreach (var path in paths.Where(p => p.Section == section)) {
 					var texts = new List<Item>();
 					AddView(table.CellAt(path), null, "", texts);
@@ -422,9 +429,10 @@ namespace UIKit
 
 		static void Back()
 		{
-			var nav = Shown().OfType<UINavigationController>().LastOrDefault();
-			var item = nav?.TopViewController?.NavigationItem;
-			if (nav == null || nav.ViewControllers.Length < 2 || nav.NavigationBarHidden || item.HidesBackButton || item.LeftBarButtonItem != null)
+			// the last navigation bar shown that has a back button (a split view shows two)
+			var nav = Shown().OfType<UINavigationController>().LastOrDefault(n => n.ViewControllers.Length > 1 && !n.NavigationBarHidden
+				&& !n.TopViewController.NavigationItem.HidesBackButton && n.TopViewController.NavigationItem.LeftBarButtonItem == null);
+			if (nav == null)
 				Out.WriteLine("back: there is no back button on the screen");
 			else nav.PopViewController(true);
 		}

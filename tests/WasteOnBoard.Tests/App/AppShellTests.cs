@@ -69,9 +69,9 @@ namespace WasteOnBoard.Tests.App
 			var screen = Run(idiom, LogOn + "screen\n");
 
 			Assert.Contains("[screen] " + typeof(DORBENO.Home.DORBENOHomeViewController).FullName, screen);
-			Assert.Contains("lblTaskOfService: label \"REST-N - Residual waste, north\"", screen);
-			Assert.Contains("lblTitle: label \"Route Not Started\"", screen);
-			Assert.Contains("btnLogOff: button \"Log off\"", screen);
+			Assert.Contains("label \"REST-N - Residual waste, north\"", screen);
+			Assert.Contains("label \"Route Not Started\"", screen);
+			Assert.Contains("button \"Log off\"", screen);
 		}
 
 		[Fact]

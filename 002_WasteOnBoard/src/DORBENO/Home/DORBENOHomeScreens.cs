@@ -97,10 +97,20 @@ namespace WasteOnBoard.DORBENO.Home
 		readonly Session _session;
 		readonly int _odometer;
 
+		/// <summary>
+		/// The base loads the view while it is made, so the cards come here, once the session and the
+		/// odometer are known.
+		/// </summary>
 		public VisibleInspectionController (Session session, int odometer) : base (DefaultCardSpace, "VisibleInspection")
 		{
 			_session = session;
 			_odometer = odometer;
+			AddCard (new UILabel { Text = "Odometer: " + _odometer });
+			if (_session.VirReport != null)
+				foreach (var vir in _session.VirReport)
+					AddCard (new UILabel { Text = vir.ToString () });
+			NavigationItem.LeftBarButtonItem = new UIBarButtonItem ("Back", UIBarButtonItemStyle.Plain, (sender, e) => BackButtonPressed ());
+			NavigationItem.RightBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Done, (sender, e) => Finished ());
 		}
 
 		/// <summary>
@@ -114,16 +124,5 @@ namespace WasteOnBoard.DORBENO.Home
 
 		public Action Finished;
 		public Action BackButtonPressed;
-
-		public override void ViewDidLoad ()
-		{
-			base.ViewDidLoad ();
-			AddCard (new UILabel { Text = "Odometer: " + _odometer });
-			if (_session.VirReport != null)
-				foreach (var vir in _session.VirReport)
-					AddCard (new UILabel { Text = vir.ToString () });
-			NavigationItem.LeftBarButtonItem = new UIBarButtonItem ("Back", UIBarButtonItemStyle.Plain, (sender, e) => BackButtonPressed ());
-			NavigationItem.RightBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Done, (sender, e) => Finished ());
-		}
 	}
 }
