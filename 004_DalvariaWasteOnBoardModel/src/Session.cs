@@ -249,6 +249,7 @@ namespace Dalvaria.WasteOnBoard.Model
             m_binManager = new BinManager(this);
             m_driverMessages = new DriverMessageCollection();
             m_statistics = new SessionStatistics(this);
+            m_vehicleDefects = new VehicleDefects(this);
             m_status = SessionStatus.Init;
 
             HookUpEvents();
@@ -296,6 +297,8 @@ namespace Dalvaria.WasteOnBoard.Model
             m_jobSitesInited = false;
             m_eventInited = false;
             m_resumeCalled = false;
+            if (m_vehicleDefects != null)
+                m_vehicleDefects.Session = this;
 
             // Upgrade from earlier version that didn't have a remoteupdatcount.
             if (m_remoteUpdateUnreadCount == default(int))
@@ -803,9 +806,14 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
+        /// <summary>
+        /// The activity started or ended goes to the back office; it is the session's current one.
+        /// </summary>
         public void ReportActivity(BaseActivity ba)
         {
             if (ba == null) throw new ArgumentNullException("ba");
+            m_sessionDal.ReportActivity(ba);
+            CurrentActivity = ba;
         }
 
         private void SaveJob(Job job)
@@ -2609,37 +2617,93 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public int CurrentOdoMeter { get; set; }
 
+        /// <summary>
+        /// A co-driver leaves the shift (ShiftPersonOff); the back office sends no answer to it.
+        /// </summary>
         void DriversTeam_CoDriverRemoving(object sender, RemoveCoDriverEventArgs e)
         {
-
+            var sent = TrySend(() => m_sessionDal.ShiftPersonOff(e.Driver, e.DriverSequenceNumber));
+            m_driversTeam.OnCoDriverRemoved(sent, e.DriverSequenceNumber, sent ? null : DriversTeamModel.NoInternetConnection);
         }
 
+        /// <summary>
+        /// A co-driver joins the shift when the back office confirms the request (ShiftPersonOn);
+        /// its answer reaches the team through the DAL.
+        /// </summary>
         void DriversTeam_CoDriverAdding(object sender, AddCoDriverEventArgs e)
         {
-          
+            if (!TrySend(() => m_sessionDal.ShiftPersonOn(e.Driver, e.DriverSequenceNumber)))
+                m_driversTeam.OnCoDriverAdded(false, new Driver(e.DriverSequenceNumber), DriversTeamModel.NoInternetConnection);
         }
 
         void DriversTeam_OnDriverChanging(object sender, ChangeDriverEventArgs e)
         {
+            var sent = TrySend(() => m_sessionDal.DriverChange(e.DriverSequenceNumber));
+            m_driversTeam.OnDriverChanged(sent, e.DriverSequenceNumber, sent ? null : DriversTeamModel.NoInternetConnection);
         }
 
+        /// <summary>
+        /// The driver's break goes out as the driver's, a co-driver's as a co-driver's.
+        /// </summary>
         void DriversTeam_DriverBreakStarting(object sender, DriverBreakEventArgs e)
         {
             if (e.Driver == null)
                 return;
+            var sent = TrySend(() =>
+            {
+                if (e.Driver.IsCurrentDriver)
+                    m_sessionDal.StartBreakDriver(e.AtHomeBase, e.Driver, e.UpdateStartTime);
+                else
+                    m_sessionDal.StartBreakCoDriver(e.AtHomeBase, e.Driver, e.UpdateStartTime);
+            });
+            m_driversTeam.OnBreakStartedForDriver(sent, e.Driver, e.AtHomeBase);
         }
 
 
         void DriversTeam_DriverBreakEnding(object sender, DriverBreakEventArgs e)
         {
+            var sent = TrySend(() => EndBreakOf(e.Driver, e.AtHomeBase, e.UpdateStartTime));
+            m_driversTeam.OnBreakEndedForDriver(sent, e.Driver, e.AtHomeBase);
         }
 
         void DriversTeam_TeamBreakStarting(object sender, TeamBreakEventArgs e)
         {
+            var sent = TrySend(() => m_sessionDal.StartBreakTeam(e.AtHomeBase, e.UpdateStartTime));
+            m_driversTeam.OnBreakStartedForTeam(sent, e.AtHomeBase);
         }
 
+        /// <summary>
+        /// The team break ends with the end of each driver's break.
+        /// </summary>
         void DriversTeam_TeamBreakEnding(object sender, TeamBreakEventArgs e)
         {
+            var sent = TrySend(() => m_driversTeam.DriverBreaksCurrent.ForEach(b => EndBreakOf(b.Driver, e.AtHomeBase, e.UpdateStartTime)));
+            m_driversTeam.OnBreakEndedForTeam(sent, e.AtHomeBase);
+        }
+
+        void EndBreakOf(Driver driver, bool atHomeBase, bool updateStartTime)
+        {
+            if (driver.IsCurrentDriver)
+                m_sessionDal.EndBreakDriver(atHomeBase, driver, updateStartTime);
+            else
+                m_sessionDal.EndBreakCoDriver(atHomeBase, driver, updateStartTime);
+        }
+
+        /// <summary>
+        /// Hands a report to the DAL; false (logged) when it could not take it.
+        /// </summary>
+        bool TrySend(Action send)
+        {
+            try
+            {
+                send();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(LogSource, ex);
+                return false;
+            }
         }
 
         public void UpdateUnreadMessage()

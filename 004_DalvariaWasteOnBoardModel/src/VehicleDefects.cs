@@ -54,9 +54,15 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        /// <summary>
+        /// The defect is the vehicle's from now on and goes to the back office through the
+        /// session's DAL.
+        /// </summary>
         public void AddDefectItem(VehicleDefectItem item)
         {
             m_defectItems.Add(item);
+            if (m_session != null)
+                m_session.SessionDal.AddVehicleDefect(item);
         }
     }
 }

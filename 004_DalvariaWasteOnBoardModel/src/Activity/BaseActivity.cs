@@ -36,15 +36,15 @@ namespace Dalvaria.WasteOnBoard.Model.Activity
         }
 
         /// <summary>
-        /// The getters are private, so only code in this class can read the times; both are null
-        /// until set.
+        /// When the activity started and ended (the back office is told both); null until set.
         /// </summary>
-        public DateTime? StartTime { private get; set; }
+        public DateTime? StartTime { get; set; }
 
-        public DateTime? EndTime { private get; set; }
+        public DateTime? EndTime { get; set; }
 
         public int OrderUniqueIdReference
         {
+            get { return m_orderUniqueIdReference; }
             set
             {
                 m_orderUniqueIdReference = value;
@@ -53,6 +53,7 @@ namespace Dalvaria.WasteOnBoard.Model.Activity
 
         public int RouteUniqueIdReference
         {
+            get { return m_routeUniqueIdReference; }
             set
             {
                 m_routeUniqueIdReference = value;

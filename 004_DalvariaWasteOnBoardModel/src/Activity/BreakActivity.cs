@@ -6,14 +6,20 @@ namespace Dalvaria.WasteOnBoard.Model.Activity
 	{
 		#region Constructors
 
+		/// <summary>
+		/// A break of the team: its texts are "Break".
+		/// </summary>
 		public BreakActivity ()
 		{
+			Title = ProgressTitle = GATitle = "Break";
+			Kind = ActivityType.Break;
 		}
 
 		/// <summary>
 		/// Subscribes the handler at construction; a null handler leaves Click without subscribers.
 		/// </summary>
 		public BreakActivity (EventHandler onClick)
+			: this ()
 		{
 			Click += onClick;
 		}

@@ -40,9 +40,8 @@ namespace Dalvaria.WasteOnBoard.Model.Activity
 		/// <param name="routId">Rout identifier.</param>
 		public DefaultActivity(ActivityReasonType rs, int routId)
         {
-            // routId is accepted but not stored, so RouteUniqueIdReference stays zero through this
-            // constructor.
             ReasonType = rs;
+            RouteUniqueIdReference = routId;
         }
 
 		/// <summary>

@@ -94,6 +94,7 @@ namespace Dalvaria.WasteOnBoard.Model.Activity
 		/// <value>The ad blue liters.</value>
 		public float AdBlueLitres
         {
+            get { return m_adBlueLitres; }
             set { m_adBlueLitres = value; }
         }
 
@@ -103,6 +104,7 @@ namespace Dalvaria.WasteOnBoard.Model.Activity
 		/// <value>The cost.</value>
 		public float Cost
         {
+            get { return m_cost; }
             set { m_cost = value; }
         }
 
@@ -130,6 +132,7 @@ namespace Dalvaria.WasteOnBoard.Model.Activity
 		/// <value>The payment method.</value>
 		public string PaymentMethod
         {
+            get { return m_paymentMethod; }
             set { m_paymentMethod = value; }
         }
 
@@ -139,6 +142,7 @@ namespace Dalvaria.WasteOnBoard.Model.Activity
 		/// <value>The liters.</value>
 		public float Liters
         {
+            get { return m_liters; }
             set { m_liters = value; }
         }
 
@@ -148,6 +152,7 @@ namespace Dalvaria.WasteOnBoard.Model.Activity
 		/// <value>The type of the fuel.</value>
 		public string FuelType
         {
+            get { return m_fuelType; }
             set { m_fuelType = value; }
         }
 
@@ -157,6 +162,7 @@ namespace Dalvaria.WasteOnBoard.Model.Activity
 		/// <value>The remarks.</value>
 		public string Remarks
         {
+            get { return m_remarks; }
             set { m_remarks = value; }
         }
 
@@ -166,6 +172,7 @@ namespace Dalvaria.WasteOnBoard.Model.Activity
 		/// <value><c>true</c> if filled complete; otherwise, <c>false</c>.</value>
 		public bool FilledComplete
         {
+            get { return m_filledComplete; }
             set { m_filledComplete = value; }
         }
 
@@ -175,6 +182,7 @@ namespace Dalvaria.WasteOnBoard.Model.Activity
 		/// <value>The vendor.</value>
 		public string Vendor
         {
+            get { return m_vendor; }
             set { m_vendor = value; }
         }
 

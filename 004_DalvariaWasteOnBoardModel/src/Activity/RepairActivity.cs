@@ -27,6 +27,7 @@ namespace Dalvaria.WasteOnBoard.Model.Activity
 		/// <param name="value">Value.</param>
 		public string Remarks
         {
+            get { return m_remarks; }
             set { m_remarks = value; }
         }
 

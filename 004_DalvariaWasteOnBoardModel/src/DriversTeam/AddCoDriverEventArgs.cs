@@ -9,6 +9,8 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 	{
     	public AddCoDriverEventArgs(string driver, int driverSequenceNumber)
     	{
+    		Driver = driver;
+    		DriverSequenceNumber = driverSequenceNumber;
     	}
 
     	public string Driver

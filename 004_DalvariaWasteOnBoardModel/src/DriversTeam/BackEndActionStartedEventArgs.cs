@@ -9,6 +9,7 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 	{
 		public BackEndActionStartedEventArgs(string title)
 		{
+			Title = title;
 		}
 
 		public string Title

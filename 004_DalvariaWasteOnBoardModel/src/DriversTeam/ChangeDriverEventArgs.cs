@@ -12,6 +12,7 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
     	/// </summary>
     	public ChangeDriverEventArgs(int driverSequenceNumber)
     	{
+    		DriverSequenceNumber = driverSequenceNumber;
     	}
     	/// <summary>
     	/// Gets the driver sequence number.

@@ -9,6 +9,9 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 	{
     	public CoDriverAddedEventArgs(bool isSuccesfullyAdded, Driver driver, string errorMessage)
     	{
+    		IsSuccesfullyAdded = isSuccesfullyAdded;
+    		Driver = driver;
+    		ErrorMessage = errorMessage;
     	}
 
 		/// <summary>

@@ -9,6 +9,9 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 	{
     	public CoDriverRemovedEventArgs(bool isSuccesfullyRemoved, Driver driver, string errorMessage)
     	{
+    		IsSuccesfullyRemoved = isSuccesfullyRemoved;
+    		Driver = driver;
+    		ErrorMessage = errorMessage;
     	}
 
 	    /// <summary>

@@ -46,9 +46,15 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 
         public bool IsValid { get; set; }
 
-        public bool IsModified { get { return false;} }
+        /// <summary>
+        /// True while the activity chosen for the driver differs from the one last registered.
+        /// </summary>
+        public bool IsModified { get { return CurrentActivity != PrevActivity; } }
 
-        public string DisplayName { get { return null;} }
+        /// <summary>
+        /// Staff number and name, e.g. "8 Ann Helper".
+        /// </summary>
+        public string DisplayName { get { return string.IsNullOrEmpty(Name) ? Number.ToString() : Number + " " + Name; } }
         #endregion
 
         #region Constructors and Destructors

@@ -8,11 +8,15 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 	public class DriverBreakEventArgs : EventArgs
 	{
     	public DriverBreakEventArgs(Driver driver, bool atHomeBase)
+    		: this(driver, atHomeBase, false)
     	{
     	}
 
     	public DriverBreakEventArgs(Driver driver, bool atHomeBase, bool updateStartTime)
     	{
+    		Driver = driver;
+    		AtHomeBase = atHomeBase;
+    		UpdateStartTime = updateStartTime;
     	}
 
     	public Driver Driver

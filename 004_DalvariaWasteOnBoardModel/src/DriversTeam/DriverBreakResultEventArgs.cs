@@ -9,6 +9,9 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 	{
     	public DriverBreakResultEventArgs(bool isSucces, Driver driver, bool atHomeBase)
     	{
+    		IsSucces = isSucces;
+    		Driver = driver;
+    		AtHomeBase = atHomeBase;
     	}
 
     	public bool IsSucces

@@ -9,6 +9,9 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 	{
     	public DriverTeamChangedEventArgs(bool isSuccesfullyChanged, int sequenceNumber, string errorMessage)
     	{
+    		IsSuccesfullyChanged = isSuccesfullyChanged;
+    		SequenceNumber = sequenceNumber;
+    		ErrorMessage = errorMessage;
     	}
 
     	public bool IsSuccesfullyChanged

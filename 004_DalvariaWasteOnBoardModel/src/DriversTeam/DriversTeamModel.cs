@@ -133,7 +133,7 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 
         #region Getters from properties collection
 
-        public Driver CurrentDriver{get{return null;}}
+        public Driver CurrentDriver { get { return _drivers.FirstOrDefault(i => i.IsValid && i.IsCurrentDriver); } }
         /// <summary>
         /// Each of these getters runs a new query over the drivers on every read; cache the result
         /// in loops.
@@ -184,34 +184,56 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 
         #region Alignment CoDriver With CurrentDriver
 
+        /// <summary>
+        /// The co-drivers chosen with the current driver take the activity chosen for it.
+        /// </summary>
         public void AlignCoDriverToCurrentDriver(Driver.DriverActivity activity, bool isSelected)
         {
+            if (!isSelected)
+                return;
+            foreach (var codriver in ValidCoDrivers)
+                codriver.CurrentActivity = activity;
         }
 
         #endregion
 
         #region ReInitializeBreak
 
+        /// <summary>
+        /// After a restore each driver's activity is the one its registered break tells.
+        /// </summary>
         public void ReInitializeBreak(bool atHomeBase)
         {
-	        return;
+            CurrentBreakIsAtHomeBase = atHomeBase;
+            foreach (var driver in ValidDrivers)
+                driver.CurrentActivity = driver.PrevActivity = DriverBreaksCurrent.Any(b => b.Driver == driver)
+                    ? Driver.DriverActivity.InBreak : Driver.DriverActivity.Working;
         }
 
         #endregion
 
         #region AddInitialCoDriver
 
+        /// <summary>
+        /// A co-driver known from the start of the shift, at its sequence number.
+        /// </summary>
         public void AddInitialCoDriver(int sequenceNumber, int id, string name)
 		{
+			_drivers.RemoveAll(d => d.DriverSequenceNumber == sequenceNumber);
+			_drivers.Add(new Driver(sequenceNumber, id, name, false));
 		}
 
 		#endregion
 
 		#region RemoveCoDriver
 
+		/// <summary>
+		/// Asks for the co-driver to leave the shift; OnCoDriverRemoved takes the outcome.
+		/// </summary>
 		public void RemoveCoDriver(Driver driver)
 		{
-			return;
+			OnBackEndActionStarted("Removing co-driver " + driver.DisplayName);
+			CoDriverRemoving?.Invoke(this, new RemoveCoDriverEventArgs(driver.Number.ToString(), driver.DriverSequenceNumber));
 		}
 
 		/// <summary>
@@ -223,16 +245,34 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 			int driverSequenceNumber,
 			string errorMessage)
 		{
-			return;
+			var driver = BySequence(driverSequenceNumber);
+			if (isSuccessfullyRemoved && driver != null)
+				_drivers.Remove(driver);
+			OnBackEndActionStopped();
+			CoDriverRemoved?.Invoke(this, new CoDriverRemovedEventArgs(isSuccessfullyRemoved, driver, errorMessage));
 		}
 
 		#endregion
 
 		#region AddCoDriver
 
+		/// <summary>
+		/// Asks for the driver to join the shift at its sequence number; it counts as a co-driver
+		/// once the back office confirms (OnCoDriverAdded).
+		/// </summary>
 		public void AddCoDriver(Driver driver)
 		{
-			return;
+			if (QuantityValidCoDrivers >= MaxNumberOfCoDrivers)
+			{
+				CoDriverAdded?.Invoke(this, new CoDriverAddedEventArgs(false, driver, "A team has at most " + MaxNumberOfCoDrivers + " co-drivers."));
+				return;
+			}
+			driver.IsValid = false;
+			driver.IsCurrentDriver = false;
+			_drivers.RemoveAll(d => d.DriverSequenceNumber == driver.DriverSequenceNumber && !d.IsValid);
+			_drivers.Add(driver);
+			OnBackEndActionStarted("Adding co-driver " + driver.Number);
+			CoDriverAdding?.Invoke(this, new AddCoDriverEventArgs(driver.Number.ToString(), driver.DriverSequenceNumber));
 		}
 
 		/// <summary>
@@ -243,15 +283,37 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 			Driver driver,
 			string errorMessage)
 		{
-			return;
+			var added = _drivers.FirstOrDefault(d => d.DriverSequenceNumber == driver.DriverSequenceNumber && !d.IsValid) ?? driver;
+			_drivers.Remove(added);
+			if (isSuccessfullyAdded)
+			{
+				added.Number = driver.Number != 0 ? driver.Number : added.Number;
+				added.Name = driver.Name ?? added.Name;
+				added.IsValid = true;
+				_drivers.Add(added);
+			}
+			OnBackEndActionStopped();
+			CoDriverAdded?.Invoke(this, new CoDriverAddedEventArgs(isSuccessfullyAdded, added, errorMessage));
 		}
 
         #endregion
 
         #region ChangeDriver
 
+        /// <summary>
+        /// The co-driver with this staff number is to become the driver.
+        /// </summary>
         public void ChangeDriver(int newDriverNumber)
         {
+            var newDriver = ValidCoDrivers.FirstOrDefault(d => d.Number == newDriverNumber);
+            if (newDriver == null)
+            {
+                DriverChanged?.Invoke(this, new DriverTeamChangedEventArgs(false, 0, newDriverNumber + " is no co-driver of the team."));
+                return;
+            }
+            DriverChangePending = true;
+            OnBackEndActionStarted("Changing driver to " + newDriver.DisplayName);
+            DriverChanging?.Invoke(this, new ChangeDriverEventArgs(newDriver.DriverSequenceNumber));
         }
 
         /// <summary>
@@ -262,7 +324,13 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 			int sequenceNumberNewDriver,
 			string errorMessage)
 		{
-			return;
+			var newDriver = BySequence(sequenceNumberNewDriver);
+			if (isSuccessfullyChanged && newDriver != null)
+				foreach (var driver in _drivers)
+					driver.IsCurrentDriver = driver == newDriver;
+			DriverChangePending = false;
+			OnBackEndActionStopped();
+			DriverChanged?.Invoke(this, new DriverTeamChangedEventArgs(isSuccessfullyChanged, sequenceNumberNewDriver, errorMessage));
 		}
 
         #endregion
@@ -275,52 +343,95 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 
         private void StartWholeTeamBreak(bool atHomeBase)
         {
-			return;
+			foreach (var driver in ValidDrivers)
+				driver.CurrentActivity = Driver.DriverActivity.InBreak;
+			StartBreakForTeam(atHomeBase, true);
         }
 
         private void EndWholeTeamBreak(bool atHomeBase, Driver currentDriver)
         {
-			return;
+			foreach (var driver in ValidDrivers)
+				driver.CurrentActivity = Driver.DriverActivity.Working;
+			EndBreakForTeam(atHomeBase, true, CurrentTeamBreak != null ? CurrentTeamBreak.Start : CurrentBreakStartTime ?? DateTime.Now);
         }
 
-
+        /// <summary>
+        /// Each co-driver whose chosen activity differs from its registered one starts or ends its
+        /// own break.
+        /// </summary>
         private void UpdateCodriversBreakRegistration(
 					bool atHomeBase,
 					IEnumerable<Driver> codrivers,
 					bool updateStartTimeDriver)
         {
-	        return;
+	        foreach (var codriver in codrivers.Where(d => d.IsModified).ToList())
+	        {
+		        if (codriver.CurrentActivity == Driver.DriverActivity.InBreak)
+			        StartBreakForDriver(codriver, atHomeBase, updateStartTimeDriver);
+		        else
+			        EndBreakForDriver(codriver, atHomeBase, updateStartTimeDriver);
+	        }
         }
         #endregion
 
         #region Driver Break registration
 
+        /// <summary>
+        /// The break of the whole team: it starts, or the one running ends.
+        /// </summary>
         public void BreakRegistration(bool atHomeBase)
         {
-	        return;
+	        if (CurrentTeamBreak == null)
+		        StartWholeTeamBreak(atHomeBase);
+	        else
+		        EndTeamBreakAndReturnCodrivesInOriginalState(atHomeBase, CurrentDriver);
         }
 
+        /// <summary>
+        /// The team break ends; co-drivers chosen to stay on a break go on with a break of their own.
+        /// </summary>
         private void EndTeamBreakAndReturnCodrivesInOriginalState(
 			bool atHomeBase, Driver currentdriver)
         {
-	        return;
+	        var staying = ValidCoDrivers.Where(d => d.CurrentActivity == Driver.DriverActivity.InBreak).ToList();
+	        EndWholeTeamBreak(atHomeBase, currentdriver);
+	        foreach (var codriver in staying)
+		        codriver.CurrentActivity = Driver.DriverActivity.InBreak;
+	        UpdateCodriversBreakRegistration(atHomeBase, staying, false);
         }
 
         #endregion
 
         #region Manual Break registration
+        /// <summary>
+        /// The drivers chosen for a break (and not on one yet) start it.
+        /// </summary>
         public void StartBreakForSelectedDrivers(bool atHomeBase)
         {
+	        UpdateCodriversBreakRegistration(atHomeBase, ValidDrivers.Where(d => d.CurrentActivity == Driver.DriverActivity.InBreak), true);
         }
 
+        /// <summary>
+        /// The breaks running of these drivers end.
+        /// </summary>
         public void EndBreaks(List<Driver> drivers)
         {
-	        return;
+	        foreach (var driver in drivers.Where(d => d != null && DriverBreaksCurrent.Any(b => b.Driver == d)).ToList())
+	        {
+		        driver.CurrentActivity = Driver.DriverActivity.Working;
+		        EndBreakForDriver(driver, CurrentBreakIsAtHomeBase, true);
+	        }
         }
 
+        /// <summary>
+        /// The team break, else every driver's break, ends.
+        /// </summary>
         public void EndAllBreaks()
         {
-	   
+	        if (CurrentTeamBreak != null)
+		        EndWholeTeamBreak(CurrentTeamBreak.AtHomeBase, CurrentDriver);
+	        else
+		        EndBreaks(DriverBreaksCurrent.Select(b => b.Driver).ToList());
         }
         #endregion
 
@@ -336,7 +447,12 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 			Driver driver,
 			bool atHomeBase)
         {
-	        return;
+	        CurrentBreakIsAtHomeBase = atHomeBase;
+	        if (breakStartedSuccessfully)
+		        driver.PrevActivity = Driver.DriverActivity.InBreak;
+	        else
+		        driver.CurrentActivity = driver.PrevActivity;
+	        RegisterDriverBreakStarted(driver, DateTime.Now, breakStartedSuccessfully ? null : new Exception(NoInternetConnection));
         }
 
         public void OnBreakEndedForDriver(
@@ -344,17 +460,57 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 			Driver driver,
 			bool atHomeBase)
         {
-	        return;
+	        if (breakEndedSuccessfully)
+		        driver.PrevActivity = Driver.DriverActivity.Working;
+	        else
+		        driver.CurrentActivity = driver.PrevActivity;
+	        RegisterDriverBreakEnded(driver, DateTime.Now, breakEndedSuccessfully ? null : new Exception(NoInternetConnection));
         }
 
+        /// <summary>
+        /// A team break registers a break for each driver, from the team break's start.
+        /// </summary>
         public void OnBreakStartedForTeam(bool breakStartedSuccessfully, bool atHomeBase)
         {
-	        return;
+	        CurrentBreakIsAtHomeBase = atHomeBase;
+	        var teamBreak = new TeamBreak(CurrentBreakStartTime ?? DateTime.Now, atHomeBase);
+	        if (breakStartedSuccessfully)
+	        {
+		        CurrentTeamBreak = teamBreak;
+		        foreach (var driver in ValidDrivers)
+		        {
+			        driver.PrevActivity = Driver.DriverActivity.InBreak;
+			        RegisterDriverBreakStarted(driver, teamBreak.Start, null);
+		        }
+	        }
+	        else
+	        {
+		        teamBreak.Error = new Exception(NoInternetConnection);
+		        RevertTeamBreak(true);
+	        }
+	        TeamBreakStarted?.Invoke(this, new TeamBreakResultEventArgs(breakStartedSuccessfully, atHomeBase) { TeamBreak = teamBreak });
         }
 
         public void OnBreakEndedForTeam(bool breakEndedSuccessfully, bool atHomeBase)
         {
-	        return;
+	        var teamBreak = CurrentTeamBreak ?? new TeamBreak(CurrentBreakStartTime ?? DateTime.Now, atHomeBase);
+	        if (breakEndedSuccessfully)
+	        {
+		        var end = DateTime.Now;
+		        CurrentTeamBreak = null;
+		        CurrentBreakStartTime = null;
+		        foreach (var driverBreak in DriverBreaksCurrent)
+		        {
+			        driverBreak.Driver.PrevActivity = Driver.DriverActivity.Working;
+			        RegisterDriverBreakEnded(driverBreak.Driver, end, null);
+		        }
+	        }
+	        else
+	        {
+		        teamBreak.Error = new Exception(NoInternetConnection);
+		        RevertTeamBreak(false);
+	        }
+	        TeamBreakEnded?.Invoke(this, new TeamBreakResultEventArgs(breakEndedSuccessfully, atHomeBase) { TeamBreak = teamBreak });
         }
         #endregion
 
@@ -363,9 +519,16 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 
         #region Revert Team Break
 
+        /// <summary>
+        /// The drivers go back to their registered activity; isBreak: a team break being started is
+        /// dropped too.
+        /// </summary>
         public void RevertTeamBreak(bool isBreak)
         {
-			return;
+			foreach (var driver in ValidDrivers)
+				driver.CurrentActivity = driver.PrevActivity;
+			if (isBreak)
+				CurrentBreakStartTime = null;
         }
 
         #endregion
@@ -376,12 +539,15 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 
         private void StartBreakForDriver(Driver driver, bool atHomeBase, bool updateStartTime)
         {
-   
+			CurrentBreakIsAtHomeBase = atHomeBase;
+			driver.CurrentActivity = Driver.DriverActivity.InBreak;
+			DriverBreakStarting?.Invoke(this, new DriverBreakEventArgs(driver, atHomeBase, updateStartTime));
 		}
 
         private void EndBreakForDriver(Driver driver, bool atHomeBase, bool updateStartTime)
         {
-   
+			driver.CurrentActivity = Driver.DriverActivity.Working;
+			DriverBreakEnding?.Invoke(this, new DriverBreakEventArgs(driver, atHomeBase, updateStartTime));
 		}
 
 		#endregion
@@ -392,6 +558,10 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 
 		private void StartBreakForTeam(bool atHomeBase, bool updateStartTime)
         {
+			CurrentBreakIsAtHomeBase = atHomeBase;
+			if (updateStartTime || CurrentBreakStartTime == null)
+				CurrentBreakStartTime = DateTime.Now;
+			TeamBreakStarting?.Invoke(this, new TeamBreakEventArgs(atHomeBase, updateStartTime, CurrentBreakStartTime.Value));
         }
 
 		/// <summary>
@@ -403,11 +573,32 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 			bool updateInitTime,
 			DateTime startTime)
         {
+			TeamBreakEnding?.Invoke(this, new TeamBreakEventArgs(atHomeBase, updateInitTime, startTime));
         }
 
 		#endregion
 
 		#endregion
+
+		Driver BySequence(int sequenceNumber)
+		{
+			return _drivers.FirstOrDefault(d => d.DriverSequenceNumber == sequenceNumber);
+		}
+
+		/// <summary>
+		/// A backend action runs from here until OnBackEndActionStopped.
+		/// </summary>
+		void OnBackEndActionStarted(string title)
+		{
+			_inProgress = true;
+			BackEndActionStarted?.Invoke(this, new BackEndActionStartedEventArgs(title));
+		}
+
+		void OnBackEndActionStopped()
+		{
+			_inProgress = false;
+			BackEndActionStopped?.Invoke(this, EventArgs.Empty);
+		}
 		#endregion
 	}
 }

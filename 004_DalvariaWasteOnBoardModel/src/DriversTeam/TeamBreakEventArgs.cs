@@ -8,15 +8,20 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 	public class TeamBreakEventArgs : EventArgs
 	{
     	public TeamBreakEventArgs(bool atHomeBase)
+    		: this(atHomeBase, false)
     	{
     	}
 
     	public TeamBreakEventArgs(bool atHomeBase, bool updateStartTime)
+    		: this(atHomeBase, updateStartTime, DateTime.Now)
     	{
     	}
 
     	public TeamBreakEventArgs(bool atHomeBase, bool updateStartTime, DateTime startTime)
     	{
+    		AtHomeBase = atHomeBase;
+    		UpdateStartTime = updateStartTime;
+    		StartTime = startTime;
     	}
 
     	public bool AtHomeBase

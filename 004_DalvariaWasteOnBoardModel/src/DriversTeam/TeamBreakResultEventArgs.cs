@@ -9,6 +9,8 @@ namespace Dalvaria.WasteOnBoard.Model.DriversTeam
 	{
     	public TeamBreakResultEventArgs(bool isSucces, bool atHomeBase)
     	{
+    		IsSucces = isSucces;
+    		AtHomeBase = atHomeBase;
     	}
 
     	public bool IsSucces

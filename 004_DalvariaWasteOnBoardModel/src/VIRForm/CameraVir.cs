@@ -56,9 +56,16 @@ namespace Dalvaria.WasteOnBoard.Model.VIRForm
                 return _imageUrlList.Count > 0;
         }
 
+        /// <summary>
+        /// The damage photos taken: their files, in place of those held so far.
+        /// </summary>
         public void SetList(List<string> obj)
         {
-            return;
+            lock (_syncRoot)
+            {
+                _imageUrlList.Clear();
+                _imageUrlList.AddRange(obj);
+            }
         }
 
         #endregion

@@ -13,6 +13,7 @@ namespace Dalvaria.WasteOnBoard.Model.VIRForm
 
         public DamageItem(DamageType type)
         {
+            Type = type;
         }
 
         #endregion

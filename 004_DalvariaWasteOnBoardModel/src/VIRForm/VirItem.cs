@@ -11,7 +11,7 @@ namespace Dalvaria.WasteOnBoard.Model.VIRForm
 
         public VirItem(VirType type)
         {
-           
+            Type = type;
         }
 
         #endregion

@@ -22,7 +22,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			foreach (var type in typeof(DcsMessage).Assembly.GetTypes())
 			{
 				var attribute = (DcsMessageAttribute)Attribute.GetCustomAttribute(type, typeof(DcsMessageAttribute));
-				if (attribute != null && typeof(DcsMessage).IsAssignableFrom(type))
+				// A number both sides use (109: ShiftPersonOn and its confirmation) is the command's: what
+				// comes in is the back office's.
+				if (attribute != null && typeof(DcsMessage).IsAssignableFrom(type)
+					&& (attribute.Type == DcsMessageType.Command || !s_messageTypes.ContainsKey(attribute.MessageId)))
 					s_messageTypes[attribute.MessageId] = type;
 			}
 		}

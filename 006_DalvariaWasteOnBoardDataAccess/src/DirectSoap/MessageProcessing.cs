@@ -13,7 +13,7 @@ using Container = Dalvaria.WasteOnBoard.Model.ContainerRegistration.Container;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 {
-	public static class MessageProcessing
+	public static partial class MessageProcessing
 	{
 		#region private class SessionSummary
 
@@ -118,6 +118,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			AddMessageHandler<RouteMessage>(MessageHandlers, ProcessRoute);
 			AddMessageHandler<OrderMessage>(MessageHandlers, ProcessOrder);
 			AddMessageHandler<OrderLineMessage>(MessageHandlers, ProcessOrderLine);
+			AddMessageHandler<ShiftPersonOnConfirmMessage>(MessageHandlers, ProcessShiftPersonOnConfirm);
+			AddMessageHandler<ShiftPersonOnRejectMessage>(MessageHandlers, ProcessShiftPersonOnReject);
 		}
 
 		/// <summary>

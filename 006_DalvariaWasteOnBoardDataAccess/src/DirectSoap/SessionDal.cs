@@ -613,47 +613,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		{
 		}
 
-		public void AddVehicleDefect(VehicleDefectItem defect)
-		{
-		}
-
-		public void ShiftPersonOff(string driverNumber, int driverSequence)
-		{
-		}
-
-		public void ShiftPersonOn(string driverNumber, int driverSequence)
-		{
-		}
-
-		public void DriverChange(int driverSequence)
-		{
-		}
-
-		public void StartBreakDriver(bool atHomeBase, Driver driver, bool updateInitTime)
-		{
-		}
-
-		public void EndBreakDriver(bool atHomeBase, Driver driver, bool updateInitTime)
-		{
-		}
-
-		public void StartBreakCoDriver(bool atHomeBase, Driver driver, bool updateStartTimeDriver)
-		{
-		}
-
-		public void EndBreakCoDriver(bool atHomeBase, Driver driver, bool updateStartTimeDriver)
-		{
-		}
-
-		public void StartBreakTeam(bool atHomeBase, bool updateStartTime)
-		{
-		}
-
 		public void UpdateSequences(List<Job> sequenceUpdatedJobs)
-		{
-		}
-
-		public void ReportActivity(BaseActivity ba)
 		{
 		}
 
@@ -671,19 +631,6 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		public void DownloadDocument(int fileId, Action callback)
 		{
-		}
-
-		/// <summary>
-		/// The enum values are the back office's codes.
-		/// </summary>
-		public int ConvertActivityItemRefueledItemRefueled(RefuellingActivity.ActivityItemRefueled refueled)
-		{
-			return (int)refueled;
-		}
-
-		public int ConvertActivityReasonTypeIntoReasonType(DefaultActivity.ActivityReasonType type)
-		{
-			return (int)type;
 		}
 
 		public void ReportError(string deviceId)

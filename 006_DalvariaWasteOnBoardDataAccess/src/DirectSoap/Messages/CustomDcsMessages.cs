@@ -185,6 +185,16 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         }
         void IXmlSerializable.WriteXml(XmlWriter writer)
         {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("SHIFT", Shift);
+            writer.WriteAttribute("ROUTE_CODE", RouteCode);
+            writer.WriteAttribute("ORDER_NUMBER", OrderNumber);
+            writer.WriteAttribute("SHIFT_SEQUENCE", ShiftSequence);
+            writer.WriteAttribute("START_TIME", StartTime);
+            writer.WriteAttribute("REMARKS", Remarks);
         }
         void IJsonSerializable.WriteJson(JsonWriter writer)
         {
@@ -338,6 +348,17 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         }
         void IXmlSerializable.WriteXml(XmlWriter writer)
         {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("SHIFT", Shift);
+            writer.WriteAttribute("ROUTE_CODE", RouteCode);
+            writer.WriteAttribute("ORDER_NUMBER", OrderNumber);
+            writer.WriteAttribute("SHIFT_SEQUENCE", ShiftSequence);
+            writer.WriteAttribute("START_TIME", StartTime);
+            writer.WriteAttribute("END_TIME", EndTime);
+            writer.WriteAttribute("REMARKS", Remarks);
         }
         void IJsonSerializable.WriteJson(JsonWriter writer)
         {

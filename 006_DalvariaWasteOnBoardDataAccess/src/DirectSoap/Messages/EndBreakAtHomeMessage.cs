@@ -121,6 +121,14 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
         void System.Xml.Serialization.IXmlSerializable.WriteXml(System.Xml.XmlWriter writer)
         {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("START_TIME", StartTime);
+            writer.WriteAttribute("END_TIME", EndTime);
         }
 
         /// <summary>
@@ -306,7 +314,18 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
         void System.Xml.Serialization.IXmlSerializable.WriteXml(System.Xml.XmlWriter writer)
         {
-           
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("SHIFT", Shift);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("SHIFT_SEQUENCE", Shift_Sequence);
+            writer.WriteAttribute("COST_DEPT", CostDept);
+            writer.WriteAttribute("START_TIME", StartTime);
+            writer.WriteAttribute("REMARKS", Remarks);
+            writer.WriteAttribute("MAINTENANCE_STATUS", Status);
         }
 
         void IJsonSerializable.ReadJson(Newtonsoft.Json.JsonReader reader)
@@ -453,7 +472,14 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
         void System.Xml.Serialization.IXmlSerializable.WriteXml(System.Xml.XmlWriter writer)
         {
-           
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("SHIFT", Shift);
+            writer.WriteAttribute("SHIFT_SEQUENCE", ShiftSequence);
+            writer.WriteAttribute("START_TIME", StartTime);
+            writer.WriteAttribute("END_TIME", EndTime);
         }
 
         void IJsonSerializable.ReadJson(Newtonsoft.Json.JsonReader reader)
@@ -829,7 +855,17 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
         void System.Xml.Serialization.IXmlSerializable.WriteXml(System.Xml.XmlWriter writer)
         {
-            
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("START_TIME", StartTime);
+            writer.WriteAttribute("END_TIME", EndTime);
+            writer.WriteAttribute("DRIVER_SEQUENCE", DriverSequence);
+            writer.WriteAttribute("DRIVER_NAME", DriverName);
+            writer.WriteAttribute("BREAK_TYPE", BreakType);
         }
 
         void IJsonSerializable.ReadJson(Newtonsoft.Json.JsonReader reader)
@@ -1023,7 +1059,20 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
         void System.Xml.Serialization.IXmlSerializable.WriteXml(System.Xml.XmlWriter writer)
         {
-            
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("SHIFT", Shift);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("SHIFT_SEQUENCE", ShiftSequence);
+            writer.WriteAttribute("COST_DEPT", CostDept);
+            writer.WriteAttribute("START_TIME", StartTime);
+            writer.WriteAttribute("END_TIME", EndTime);
+            writer.WriteAttribute("BREAK_TYPE", BreakType);
+            writer.WriteAttribute("LOCATION", Location);
+            writer.WriteAttribute("REMARKS", Remarks);
         }
 
         void IJsonSerializable.ReadJson(Newtonsoft.Json.JsonReader reader)

@@ -52,6 +52,28 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
         void IXmlSerializable.WriteXml(System.Xml.XmlWriter writer)
         {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("SHIFT", Shift);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("SHIFT_SEQUENCE", ShiftSequence);
+            writer.WriteAttribute("START_TIME", StartTime);
+            writer.WriteAttribute("END_TIME", EndTime);
+            writer.WriteAttribute("ITEM_REFUELED", ItemRefueled);
+            writer.WriteAttribute("COMPANY_CODE", CompanyCode);
+            writer.WriteAttribute("COMPANY_NAME", CompanyName);
+            writer.WriteAttribute("FUEL_TYPE", FuelType);
+            writer.WriteAttribute("LITRES", Litres);
+            writer.WriteAttribute("CURRENCY", Currency);
+            writer.WriteAttribute("AMOUNT", Amount);
+            writer.WriteAttribute("REMARKS", Remarks);
+            writer.WriteAttribute("PAY_METHOD", PayMethod);
+            // Filled goes as its character, "1" or "2"
+            writer.WriteAttribute("FILLED", Filled == null ? null : ((char)Filled.Value).ToString());
+            writer.WriteAttribute("ADBLUE_LITRES", AdblueLitres);
         }
 
         void IJsonSerializable.ReadJson(Newtonsoft.Json.JsonReader reader)

@@ -1,6 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using System.Diagnostics;
+using System.Xml;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 {
@@ -46,10 +47,31 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		void System.Xml.Serialization.IXmlSerializable.ReadXml(System.Xml.XmlReader reader)
 		{
+			if (StartRead(reader, false))
+			{
+				reader.Skip();
+				return;
+			}
+			reader.ReadStartElement();
+			while (reader.MoveToContent() == XmlNodeType.Element)
+			{
+				switch (reader.Name)
+				{
+					case "DRIVER_SEQUENCE": DriverSequence = reader.ReadNullableElementContentAsInt(); break;
+					case "DRIVER_NAME": DriverName = reader.ReadElementContentAsString(); break;
+					case "DRIVER": Driver = reader.ReadNullableElementContentAsInt(); break;
+					default: reader.Skip(); break;
+				}
+			}
+			reader.ReadEndElement();
 		}
 
 		void System.Xml.Serialization.IXmlSerializable.WriteXml(System.Xml.XmlWriter writer)
 		{
+			StartWrite(writer);
+			WriteXmlElement(writer, "DRIVER_SEQUENCE", DriverSequence);
+			WriteXmlElement(writer, "DRIVER_NAME", DriverName);
+			WriteXmlElement(writer, "DRIVER", Driver);
 		}
 
 		#endregion

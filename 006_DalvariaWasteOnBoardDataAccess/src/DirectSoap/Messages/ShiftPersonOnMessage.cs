@@ -82,6 +82,14 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		void System.Xml.Serialization.IXmlSerializable.WriteXml(System.Xml.XmlWriter writer)
 		{
+			StartWrite(writer);
+			writer.WriteAttribute("XCOORD", XCoord);
+			writer.WriteAttribute("YCOORD", YCoord);
+			writer.WriteAttribute("ODOMETER", OdoMeter);
+			writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+			writer.WriteAttribute("ON_TIME", OnTime);
+			writer.WriteAttribute("DRIVER_SEQUENCE", DriverSequence);
+			writer.WriteAttribute("DRIVER_NUMBER", DriverNumber);
 		}
 
 		#endregion

@@ -343,6 +343,19 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages {
         }
         
         void System.Xml.Serialization.IXmlSerializable.WriteXml(XmlWriter writer) {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("SHIFT", Shift);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("SHIFT_SEQUENCE", ShiftSequence);
+            writer.WriteAttribute("COST_DEPT", CostDept);
+            writer.WriteAttribute("START_TIME", StartTime);
+            writer.WriteAttribute("END_TIME", EndTime);
+            writer.WriteAttribute("REASON_TYPE", ReasonType);
+            writer.WriteAttribute("OTHER_REASON", OtherReason);
         }
         
         void IJsonSerializable.ReadJson(JsonReader reader) {

@@ -89,6 +89,14 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
         void IXmlSerializable.WriteXml(XmlWriter writer)
         {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("TYPE", Type);
+            writer.WriteAttribute("PROBLEM", Problem);
         }
 
         #endregion
