@@ -127,10 +127,17 @@ namespace WasteOnBoard
             this.CreateOrUpdateActivityRecorderDetailViewController(ba, listClick);
         }
 
+        /// <summary>
+        /// One activity detail screen is kept and shows the activity given.
+        /// </summary>
         void CreateOrUpdateActivityRecorderDetailViewController(
 			Model.Activity.BaseActivity ba,
 			Action<Model.Activity.BaseActivity, bool> listClick)
         {
+            if (m_activityDetail == null)
+                m_activityDetail = new DORBENO.Activity.ActivityRecorderDetailViewController();
+            m_activityDetail.Load(ba, listClick);
+            SwitchUiView(m_activityDetail);
         }
 
  
@@ -138,7 +145,12 @@ namespace WasteOnBoard
         {
         }
 
+        /// <summary>
+        /// The panel shows the target alone.
+        /// </summary>
         void SwitchUiView(UIViewController target, bool animated = true) {
+            if (TopViewController != target)
+                SetViewControllers (new [] { target }, animated);
         }
 
         public Model.Session Session { 

@@ -14,14 +14,18 @@ namespace WasteOnBoard.DORBENO.Break
 		}
 
 		/// <summary>
-		/// Every working driver of the team starts a break now.
+		/// Every working driver of the team goes on a break now: the whole team's break when all of
+		/// a team of several go, else each driver's own.
 		/// </summary>
 		public void TryStartBreak ()
 		{
 			var atHomeBase = DriversTeamModel.CurrentBreakIsAtHomeBase;
-			DriversTeamModel.StartBreakForSelectedDrivers (atHomeBase);
 			foreach (var driver in DriversTeamModel.ValidDrivers.Where (d => d.CurrentActivity == Driver.DriverActivity.Working))
-				DriversTeamModel.RegisterDriverBreakStarted (driver, DateTime.Now, null);
+				driver.CurrentActivity = Driver.DriverActivity.InBreak;
+			if (DriversTeamModel.MultipleTeamMembers && DriversTeamModel.ValidDrivers.All (d => d.IsModified))
+				DriversTeamModel.BreakRegistration (atHomeBase);
+			else
+				DriversTeamModel.StartBreakForSelectedDrivers (atHomeBase);
 		}
 
 		/// <summary>
@@ -33,14 +37,11 @@ namespace WasteOnBoard.DORBENO.Break
 		}
 
 		/// <summary>
-		/// Ends every running break now.
+		/// Ends the team's break, else every running break, now.
 		/// </summary>
 		public void EndBreak ()
 		{
-			var running = DriversTeamModel.DriverBreaksCurrent;
-			DriversTeamModel.EndBreaks (running.Select (b => b.Driver).ToList ());
-			foreach (var driverBreak in running)
-				DriversTeamModel.RegisterDriverBreakEnded (driverBreak.Driver, DateTime.Now, null);
+			DriversTeamModel.EndAllBreaks ();
 		}
 
 		/// <summary>

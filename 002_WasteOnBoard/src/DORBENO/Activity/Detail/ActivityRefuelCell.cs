@@ -218,8 +218,21 @@ namespace WasteOnBoard.DORBENO.Activity.Detail
 			get { return this; }
 		}
 		
+		/// <summary>
+		/// What is typed goes to the activity (a number that does not read stays as it was); the
+		/// filling degree's segments are partly (0) and completely (1).
+		/// </summary>
 		void SetupTextFields ()
 		{
+			textLiters.EditingChanged += (s, e) => { float v; if (float.TryParse (textLiters.Text, out v)) RefuellingActivity.Liters = v; };
+			textAdBlueLiters.EditingChanged += (s, e) => { float v; if (float.TryParse (textAdBlueLiters.Text, out v)) RefuellingActivity.AdBlueLitres = v; };
+			textPrice.EditingChanged += (s, e) => { float v; if (float.TryParse (textPrice.Text, out v)) RefuellingActivity.Cost = v; };
+			textPayment.EditingChanged += (s, e) => RefuellingActivity.PaymentMethod = textPayment.Text;
+			textVendor.EditingChanged += (s, e) => RefuellingActivity.Vendor = textVendor.Text;
+			textFuelType.EditingChanged += (s, e) => RefuellingActivity.FuelType = textFuelType.Text;
+			segFillingDegeree.InsertSegment ("Partly", 0, false);
+			segFillingDegeree.InsertSegment ("Completely", 1, false);
+			segFillingDegeree.ValueChanged += (s, e) => RefuellingActivity.FilledComplete = segFillingDegeree.SelectedSegment == 1;
 		}
 
 		[Outlet]
