@@ -41,6 +41,7 @@ namespace WasteOnBoard.DORBENO.Team
         private string _label;
         private Driver _driver;
         private Action _clicked;
+        private readonly DriversTeamModel _model;
 
         #endregion
 
@@ -62,11 +63,11 @@ namespace WasteOnBoard.DORBENO.Team
         #region Constructors
 
         /// <summary>
-        /// The model is not stored; the sequence number and label are fixed for the card's
-        /// lifetime.
+        /// The card of the team's co-driver at this sequence number; with no driver it adds one.
         /// </summary>
         public CoDriverCard(DriversTeamModel model, int driverSequenceNumber, string label, Driver driver)
         {
+            _model = model;
             _driverSequenceNumber = driverSequenceNumber;
             _label = label;
             _driver = driver;
@@ -76,8 +77,20 @@ namespace WasteOnBoard.DORBENO.Team
 
         #region Overrides
 
+        /// <summary>
+        /// The co-driver's number and name, and its button: remove the co-driver, or add the one
+        /// whose number is typed.
+        /// </summary>
         public override void ViewDidLoad()
         {
+            base.ViewDidLoad();
+            View.Frame = new CoreGraphics.CGRect(0, 0, 320, 110);
+            lblQuestion = new UILabel(new CoreGraphics.CGRect(10, 5, 300, 30));
+            txtCoDriverNumber = new UITextField(new CoreGraphics.CGRect(10, 40, 190, 30)) { Placeholder = "Co-driver number", KeyboardType = UIKeyboardType.NumberPad };
+            btnAction = new UIButton(new CoreGraphics.CGRect(210, 40, 100, 30));
+            btnAction.TouchUpInside += BtnAction_TouchUpInside;
+            View.AddSubviews(lblQuestion, txtCoDriverNumber, btnAction);
+            UpdateControls();
         }
 
         #endregion
@@ -86,6 +99,20 @@ namespace WasteOnBoard.DORBENO.Team
 
         void BtnAction_TouchUpInside(object sender, EventArgs e)
         {
+            if (_driver != null && _driver.IsValid)
+                _model.RemoveCoDriver(_driver);
+            else
+            {
+                int number;
+                if (!int.TryParse(txtCoDriverNumber.Text, out number))
+                {
+                    ErrorOccured(true, "Enter the co-driver's number.");
+                    return;
+                }
+                _model.AddCoDriver(new Driver(_driverSequenceNumber, number, null, false));
+            }
+            if (_clicked != null)
+                _clicked();
         }
 
         /// <summary>
@@ -95,7 +122,13 @@ namespace WasteOnBoard.DORBENO.Team
         /// <param name="errorMessage">Error message.</param>
         public void ErrorOccured(bool actionIsAdd, string errorMessage)
         {
-
+            if (actionIsAdd)
+            {
+                _numberOfAddErrorsOccured++;
+                ClearDriverInformation();
+            }
+            lblQuestion.Text = errorMessage;
+            AppDelegateCommon.SharedInstance.ShowAlert(actionIsAdd ? "Add co-driver" : "Remove co-driver", errorMessage, "OK");
         }
 
         /// <summary>
@@ -103,6 +136,8 @@ namespace WasteOnBoard.DORBENO.Team
         /// </summary>
         private void ClearDriverInformation()
         {
+            _driver = null;
+            UpdateControls();
         }
 
         /// <summary>
@@ -110,6 +145,10 @@ namespace WasteOnBoard.DORBENO.Team
         /// </summary>
         private void UpdateControls()
         {
+            var known = _driver != null && _driver.IsValid;
+            UpdateView();
+            txtCoDriverNumber.Enabled = !known;
+            btnAction.SetTitle(known ? "Remove" : "Add", UIControlState.Normal);
         }
 
         #region ICardItem implementation

@@ -33,6 +33,7 @@ namespace WasteOnBoard.DORBENO.Team
         private readonly string _label;
         private readonly Driver _driver;
         private TeamController _parent;
+        private readonly DriversTeamModel _model;
 
         #endregion
 
@@ -68,11 +69,12 @@ namespace WasteOnBoard.DORBENO.Team
         #region Constructors
 
         /// <summary>
-        /// The model argument is not stored; only the parent, label and driver are kept.
+        /// The card of the team's driver; its button hands the wheel to a co-driver.
         /// </summary>
         public DriverCard(TeamController parent, DriversTeamModel model, string label, Driver driver)
         {
             _parent = parent;
+            _model = model;
             _label = label;
             _driver = driver;
         }
@@ -87,14 +89,34 @@ namespace WasteOnBoard.DORBENO.Team
         /// </summary>
         public override void ViewDidLoad()
         {
+            base.ViewDidLoad();
+            View.Frame = new CoreGraphics.CGRect(0, 0, 320, 110);
+            lblDriverNumber = new UILabel(new CoreGraphics.CGRect(10, 5, 60, 30));
+            lblQuestion = new UILabel(new CoreGraphics.CGRect(80, 5, 230, 30));
+            btnAction = new UIButton(new CoreGraphics.CGRect(10, 40, 300, 30));
+            btnAction.SetTitle("Change driver", UIControlState.Normal);
+            btnAction.TouchUpInside += BtnAction_TouchUpInside;
+            View.AddSubviews(lblDriverNumber, lblQuestion, btnAction);
+            UpdateView();
         }
 
         #endregion
 
         #region Methods
 
+        /// <summary>
+        /// The co-drivers are offered; the one chosen becomes the driver.
+        /// </summary>
         void BtnAction_TouchUpInside(object sender, EventArgs e)
         {
+            var sheet = UIAlertController.Create("Change driver", null, UIAlertControllerStyle.ActionSheet);
+            foreach (var codriver in _model.ValidCoDrivers)
+            {
+                var number = codriver.Number;
+                sheet.AddAction(UIAlertAction.Create(codriver.DisplayName, UIAlertActionStyle.Default, a => ChangeDriver(number)));
+            }
+            sheet.AddAction(UIAlertAction.Create("Cancel", UIAlertActionStyle.Cancel, null));
+            AppDelegateCommon.SharedInstance.ShowAlert(sheet);
         }
 
         /// <summary>
@@ -103,6 +125,7 @@ namespace WasteOnBoard.DORBENO.Team
         /// <param name="newDriverNumber">New driver number.</param>
         void ChangeDriver(int newDriverNumber)
         {
+            _model.ChangeDriver(newDriverNumber);
         }
 
         /// <summary>

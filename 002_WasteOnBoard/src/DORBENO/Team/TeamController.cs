@@ -2,6 +2,7 @@ namespace WasteOnBoard.DORBENO.Team
 {
 	using System;
 	using System.Collections.Generic;
+	using System.Linq;
 	using UIKit;
 	using Dalvaria.WasteOnBoard.Model.DriversTeam;
 	using Dalvaria.WasteOnBoard.Model;
@@ -65,8 +66,38 @@ namespace WasteOnBoard.DORBENO.Team
 		
 			// Clean all possible CoDriver CAs only the drivers CA will be there.
 			Session.ActiveAssignment = null;
-		
 
+			viewBusy = new UIView (new CGRect (0, 0, View.Bounds.Width, 44)) { Hidden = true };
+			lblBusyTitle = new UILabel (new CGRect (50, 0, View.Bounds.Width - 60, 44));
+			activityBusy = new UIActivityIndicatorView (UIActivityIndicatorViewStyle.Gray) { Frame = new CGRect (10, 4, 36, 36) };
+			viewBusy.AddSubviews (activityBusy, lblBusyTitle);
+			View.AddSubview (viewBusy);
+
+			ShowCards ();
+			Model.DriverChanged += OnDriverChanged;
+			Model.CoDriverRemoved += CoDriverRemoved;
+			Model.CoDriverAdded += OnCoDriverAdded;
+			Model.BackEndActionStarted += OnBackEndActionStarted;
+			Model.BackEndActionStopped += OnBackEndActionStopped;
+		}
+
+		/// <summary>
+		/// The team's cards (the driver's, each co-driver's and the one to add a co-driver with) on
+		/// the screen, in place of those shown before.
+		/// </summary>
+		void ShowCards ()
+		{
+			foreach (var card in ChildViewControllers) {
+				RemoveCardSafely (card.View);
+				card.RemoveFromParentViewController ();
+			}
+			_teamCards.Clear ();
+			InitCards ();
+			AddChildViewController (_driverCard);
+			foreach (var card in _codriverCards.Values)
+				AddChildViewController (card);
+			foreach (var view in _teamCards)
+				AddCard (view);
 		}
 		
 
@@ -160,21 +191,46 @@ namespace WasteOnBoard.DORBENO.Team
 					
 					_codriverCards.Add (coil.DriverSequenceNumber, coDriverCard);
 				}
+
+				// While the team has room, a card with no driver adds one at the first free sequence.
+				if (Model.QuantityValidCoDrivers < MaxNumberOfCoDrivers) {
+					var free = Enumerable.Range (2, MaxNumberOfCoDrivers).First (n => !_codriverCards.ContainsKey (n));
+					var addCard = new CoDriverCard (Model, free, homebaseName, null);
+					addCard.RemoveEventHandlerFromCard = RemoveEventHandlerFromModel;
+					addCard.CloseTeamController = CloseTeamController;
+					_codriverCards.Add (free, addCard);
+				}
+				foreach (var card in _codriverCards.Values)
+					_teamCards.Add (card.View);
 			}
 		}
 
+		/// <summary>
+		/// A co-driver added gets its card; a refusal shows on the card it was asked from.
+		/// </summary>
 		void OnCoDriverAdded (object sender, CoDriverAddedEventArgs e)
 		{
 			InvokeOnMainThread (() => {
 				var user = Session.LoginInfo;
 				string homebaseName = "";
 				if (user != null && user.ActiveHomebase != null) { homebaseName = user.ActiveHomebase.Name; }
+				CoDriverCard card;
+				if (!e.IsSuccesfullyAdded && e.Driver != null && _codriverCards.TryGetValue (e.Driver.DriverSequenceNumber, out card)) {
+					card.UpdateAvailableCoDrivers (homebaseName);
+					card.ErrorOccured (true, e.ErrorMessage);
+				} else
+					ShowCards ();
 			});
 		}
 
 		void CoDriverRemoved (object sender, CoDriverRemovedEventArgs e)
 		{
 			InvokeOnMainThread (() => {
+				CoDriverCard card;
+				if (!e.IsSuccesfullyRemoved && e.Driver != null && _codriverCards.TryGetValue (e.Driver.DriverSequenceNumber, out card))
+					card.ErrorOccured (false, e.ErrorMessage);
+				else
+					ShowCards ();
 			});
 		}
 
@@ -205,6 +261,11 @@ namespace WasteOnBoard.DORBENO.Team
 						coDriverCard.UpdateView ();
 					}
 				}
+				// The driver and the co-drivers changed places: each card shows its new driver.
+				if (e.IsSuccesfullyChanged)
+					ShowCards ();
+				else
+					AppDelegateCommon.SharedInstance.ShowAlert ("Change driver", e.ErrorMessage, "OK");
 			});
 		}
 
