@@ -1,3 +1,9 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Dalvaria.WasteOnBoard.Model.VIRForm;
+using UIKit;
+using WasteOnBoard.DORBENO.VIR;
 using WasteOnBoard.Helper;
 
 namespace WasteOnBoard
@@ -26,6 +32,31 @@ namespace WasteOnBoard
 		/// </summary>
 		public bool CaptureQuestionResponsesOnChecklist {
 			get { return _customView; }
+		}
+
+		UIBarButtonItem m_btnVehicleInspection;
+
+		/// <summary>
+		/// At the start of a run the vehicle is inspected from the checklist: its checks, the damage
+		/// seen and its photos; the defects found go to the back office.
+		/// </summary>
+		void AddVehicleInspection ()
+		{
+			if (IsLoggingOff || Session == null)
+				return;
+			m_btnVehicleInspection = new UIBarButtonItem ("Vehicle inspection", UIBarButtonItemStyle.Plain, (s, e) => ShowVehicleInspection ());
+			NavigationItem.RightBarButtonItem = m_btnVehicleInspection;
+		}
+
+		/// <summary>
+		/// The inspection form: the session's report so far, else a check of each VIR type, the
+		/// vehicle's and the trailer's damage and the photos.
+		/// </summary>
+		void ShowVehicleInspection ()
+		{
+			var items = Session.VirReport != null ? Session.VirReport.ToList () : Enum.GetValues (typeof (VirType)).Cast<VirType> ().Select (t => (BaseVir)new VirItem (t))
+				.Concat (new BaseVir[] { new DamageItem (DamageType.Vehicle), new DamageItem (DamageType.Trailer), new CameraVir () }).ToList ();
+			NavigationController.PushViewController (new VIRViewController (new VirCollection (items), Session), true);
 		}
 	}
 }

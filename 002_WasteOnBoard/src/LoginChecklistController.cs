@@ -65,6 +65,7 @@ namespace WasteOnBoard
 			_tableViewSource.CheckItemGroups = CheckItemGroups;
 			tableView.Source = _tableViewSource;
 			StatusCheckChanged (null);
+			AddVehicleInspection ();
 		}
 
 		/// <summary>

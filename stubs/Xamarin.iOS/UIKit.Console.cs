@@ -241,7 +241,7 @@ namespace UIKit
 		static void AddView(UIView view, List<KeyValuePair<string, object>> outlets, string indent, List<Item> items)
 		{
 			if (view == null || view.Hidden || view.Alpha <= 0) return;
-			var name = NameOf(outlets, view);
+			var name = NameOf(outlets, view) ?? view.AccessibilityIdentifier;
 			var what = Describe(view);
 			string title = null;
 			Action tap = null;

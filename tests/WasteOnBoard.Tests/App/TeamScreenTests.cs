@@ -1,4 +1,6 @@
 using System.IO;
+using System.Reflection;
+using Dalvaria.WasteOnBoard.Model;
 using System.Threading;
 using UIKit;
 using WasteOnBoard.DORBENO.Team;
@@ -10,6 +12,24 @@ namespace WasteOnBoard.Tests.App
 	public class TeamScreenTests
 	{
 		/// <summary>
+		/// Shows the screen as the app's only one (nothing left on top of it) and carries out the console
+		/// commands on it, with the main loop running; what the commands printed.
+		/// </summary>
+		internal static string Drive(UIViewController root, Session session, string commands)
+		{
+			typeof(DeviceConsole).GetMethod("Clear", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+			var window = new UIWindow(UIScreen.MainScreen.Bounds) { RootViewController = root };
+			new AppDelegateCommon { Session = session, Window = window };
+			window.MakeKeyAndVisible();
+			var loop = new Thread(() => UIApplication.MainLoop.Run());
+			loop.Start();
+			var output = new StringWriter();
+			DeviceConsole.Run(new StringReader(commands), output);
+			Assert.True(loop.Join(5000));
+			return output.ToString();
+		}
+
+		/// <summary>
 		/// The team screen driven as a user drives it: a co-driver's number typed and added is confirmed by the
 		/// back-office stand-in and gets its card; an unknown number is refused on the screen with its reason.
 		/// </summary>
@@ -19,17 +39,11 @@ namespace WasteOnBoard.Tests.App
 			var printed = new StringWriter();
 			using (var office = DcsLogOnTests.StartBackOffice(printed))
 			{
-				var session = DcsLogOnTests.LogOn(office.Url, "12", s => s.Status == Dalvaria.WasteOnBoard.Model.SessionStatus.NotYetKnown);
-				var window = new UIWindow(UIScreen.MainScreen.Bounds) { RootViewController = new UINavigationController(new TeamController(session.DriversTeam)) };
-				new AppDelegateCommon { Session = session, Window = window };
-				window.MakeKeyAndVisible();
-				var loop = new Thread(() => UIApplication.MainLoop.Run());
-				loop.Start();
-				var output = new StringWriter();
-				DeviceConsole.Run(new StringReader("type \"Co-driver number\" 8\ntap Add\nscreen\ntype \"Co-driver number\" 99\ntap Add\nscreen\n"), output);
-				Assert.True(loop.Join(5000));
+				var session = DcsLogOnTests.LogOn(office.Url, "12", s => s.Status == SessionStatus.NotYetKnown);
+				var output = Drive(new UINavigationController(new TeamController(session.DriversTeam)), session,
+					"type \"Co-driver number\" 8\ntap Add\nscreen\ntype \"Co-driver number\" 99\ntap Add\nscreen\n");
 
-				var screens = output.ToString().Split(new[] { "[navigation bar]" }, System.StringSplitOptions.None);
+				var screens = output.Split(new[] { "[navigation bar]" }, System.StringSplitOptions.None);
 				Assert.Contains("label \"Ann Helper\"", screens[1]);
 				Assert.Contains("btnAction: button \"Remove\"", screens[1]);
 				Assert.Contains("[alert] \"Add co-driver\": Person 99 is not known", screens[1]);

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.CodeDom.Compiler;
 using System.Drawing;
 using CoreGraphics;
@@ -26,9 +27,18 @@ namespace WasteOnBoard.DORBENO.VIR
     private UIBarButtonItem _btnBack;
     private UIBarButtonItem _btnSubmit;
     private GenericPictureViewController _pictureViewController;
-    
+    private readonly Session _session;
+    private readonly bool _useOdoMeter;
+    private readonly DateTime _started = DateTime.Now;
+
+    /// <summary>
+    /// The form of the inspection's items; with useOdoMeter it asks the odometer reading too.
+    /// </summary>
     public VIRViewController(VirCollection model, Session currentSession, bool useOdoMeter = false)
     {
+      _modelForm = model;
+      _session = currentSession;
+      _useOdoMeter = useOdoMeter;
     }
 
     public Action<int> OnSave { get; set; }
@@ -65,13 +75,33 @@ namespace WasteOnBoard.DORBENO.VIR
     }
 
 
+    /// <summary>
+    /// The items take the form's width.
+    /// </summary>
     public void UpdateView(bool fromDidLoad)
     {
+      foreach (var question in _questions)
+        question.FixLayout(View.Bounds.Size);
     }
 
 
+    /// <summary>
+    /// The inspection is the session's report, with the odometer reading; each check found broken
+    /// is a defect of the vehicle (described with the damage noted), reported to the back office.
+    /// </summary>
     internal void SubmitForm()
     {
+      var odometer = _odoMeterView != null && _odoMeterView.Odometer.HasValue ? _odoMeterView.Odometer.Value : _session.CurrentOdoMeter;
+      var items = _modelForm.ToList();
+      var damage = string.Join("; ", items.OfType<DamageItem>().Where(d => d.IsValid()).Select(d => d.Type + ": " + d.Answer));
+      _session.ReportVIR(items, _started, DateTime.Now, odometer);
+      var broken = items.OfType<VirItem>().Where(v => v.Problem == Problem.Broken).ToList();
+      foreach (var check in broken)
+        _session.VehicleDefects.AddDefectItem(new VehicleDefectItem { Code = new Code(((int)check.Type).ToString(), check.Answer + (damage.Length > 0 ? " - " + damage : "")), TimeUTC = DateTime.UtcNow });
+      if (broken.Count == 0 && damage.Length > 0)
+        _session.VehicleDefects.AddDefectItem(new VehicleDefectItem { Code = new Code(null, damage), TimeUTC = DateTime.UtcNow });
+      OnSave?.Invoke(odometer);
+      CloseVIRForm();
     }
 
     public event EventHandler ClosingVir;
@@ -117,11 +147,34 @@ namespace WasteOnBoard.DORBENO.VIR
 
     private void CloseVIRForm()
     {
+      ClosingVir?.Invoke(this, EventArgs.Empty);
+      NavigationController?.PopViewController(true);
     }
 
+    /// <summary>
+    /// One item under the other in the scroll view: the odometer (when asked), then the questions.
+    /// </summary>
     public void LoadVIRForm()
     {
-      
+      lblTitle.Text = "Vehicle inspection";
+      nfloat top = 0;
+      if (_useOdoMeter)
+      {
+        _odoMeterView = OdoMeter.CreateCardContraint(myScrollView, this, false, "VirOdometer");
+        _odoMeterView.Odometer = _session.CurrentOdoMeter;
+        _odoMeterView.UpdateUiControls();
+        _odoMeterView.Frame = new CGRect(0, top, myScrollView.Bounds.Width, 40);
+        myScrollView.AddSubview(_odoMeterView);
+        top += 40;
+      }
+      _questions = _modelForm.Select(item => new SegmentItem(item.Question, item, "SegmentItem", true)).ToArray();
+      foreach (var question in _questions)
+      {
+        question.Frame = new CGRect(0, top, myScrollView.Bounds.Width, question.Frame.Height);
+        myScrollView.AddSubview(question);
+        top += question.Frame.Height;
+      }
+      myScrollView.ContentSize = new CGSize(myScrollView.Bounds.Width, top);
     }
 
     [Outlet]
