@@ -10,11 +10,14 @@ namespace WasteOnBoard.DORBENO.Break
     [Register("BreakLocationCard")]
     public class BreakLocationCard : UIViewController, ICardItem
     {
+        readonly DriversTeamModel _model;
+
         /// <summary>
-        /// The model is not kept by this card.
+        /// Where the team's break is: at the home base (segment 0) or on the road (1).
         /// </summary>
         public BreakLocationCard(DriversTeamModel model)
         {
+            _model = model;
         }
 
         #region Computed Properties
@@ -42,6 +45,14 @@ namespace WasteOnBoard.DORBENO.Break
         /// </summary>
         public override void ViewDidLoad()
         {
+            base.ViewDidLoad();
+            View.Frame = new CoreGraphics.CGRect(0, 0, DriverBreakCard.DimCardWidth, 50);
+            segmentBreakLocation = new UISegmentedControl(new CoreGraphics.CGRect(10, 10, DriverBreakCard.DimCardWidth - 20, 30)) { AccessibilityIdentifier = "Break location" };
+            segmentBreakLocation.InsertSegment("Home base", 0, false);
+            segmentBreakLocation.InsertSegment("On the road", 1, false);
+            segmentBreakLocation.ValueChanged += LocationChanged;
+            View.AddSubview(segmentBreakLocation);
+            UpdateView();
         }
 
         /// <summary>
@@ -51,6 +62,7 @@ namespace WasteOnBoard.DORBENO.Break
         /// <param name="e">E.</param>
         private void LocationChanged(object sender, EventArgs e)
         {
+            _model.CurrentBreakIsAtHomeBase = AtHomeBase;
         }
 
 /// <summary>
@@ -76,6 +88,8 @@ public UIView CardView
         #endregion
         internal void UpdateView()
         {
+            if (segmentBreakLocation != null)
+                segmentBreakLocation.SelectedSegment = _model.CurrentBreakIsAtHomeBase ? 0 : 1;
         }
         #pragma warning disable 169
 

@@ -13,6 +13,7 @@ namespace WasteOnBoard.DORBENO.Break
     public partial class DriverBreakCard : UIViewController, ICardItem
     {
         private readonly Driver _driver;
+        private readonly DriversTeamModel _model;
         private EventHandler<DriverBreakEventArgs> _onDriverChange;
         /// <summary>
         /// Two-digit zero text, presumably for the hour, minute and second labels when there is no
@@ -31,11 +32,12 @@ namespace WasteOnBoard.DORBENO.Break
         }
 
         /// <summary>
-        /// The model argument is not kept; only the driver is stored.
+        /// The card of one driver of the team, whose break it shows from the team's register.
         /// </summary>
         public DriverBreakCard(Driver driver, DriversTeamModel model)
         {
             _driver = driver;
+            _model = model;
         }
 
         #region Computed Properties
@@ -76,12 +78,36 @@ namespace WasteOnBoard.DORBENO.Break
         /// <summary>
         /// Views the did load.
         /// </summary>
+        /// <summary>
+        /// The driver, the break's duration (hours, minutes, seconds) and the choice of working or a
+        /// break.
+        /// </summary>
         public override void ViewDidLoad()
         {
+            base.ViewDidLoad();
+            View.Frame = new CoreGraphics.CGRect(0, 0, DimCardWidth, 110);
+            lblDriverNumber = new UILabel(new CoreGraphics.CGRect(10, 5, DimCardWidth - 20, 30)) { Text = _driver.DisplayName };
+            lblHour = new UILabel(new CoreGraphics.CGRect(10, 40, 30, 30));
+            lblMin = new UILabel(new CoreGraphics.CGRect(45, 40, 30, 30));
+            lblSec = new UILabel(new CoreGraphics.CGRect(80, 40, 30, 30));
+            segmentWorkState = new UISegmentedControl(new CoreGraphics.CGRect(10, 75, DimCardWidth - 20, 30)) { AccessibilityIdentifier = "Break " + _driver.Number };
+            segmentWorkState.InsertSegment(Driver.DriverActivity.Working.ToString(), 0, false);
+            segmentWorkState.InsertSegment("Break", 1, false);
+            segmentWorkState.ValueChanged += OnSegmentWorkStateValueChanged;
+            View.AddSubviews(lblDriverNumber, lblHour, lblMin, lblSec, segmentWorkState);
+            UpdateSelected(_driver.CurrentActivity);
+            UpdateDuration();
         }
 
+        /// <summary>
+        /// The driver is chosen for a break, or to work again; the break starts or ends when the
+        /// team's breaks are registered.
+        /// </summary>
         private void OnSegmentWorkStateValueChanged(object sender, EventArgs e)
         {
+            _driver.CurrentActivity = segmentWorkState.SelectedSegment == 1 ? Driver.DriverActivity.InBreak : Driver.DriverActivity.Working;
+            if (_onDriverChange != null)
+                _onDriverChange(this, new DriverBreakEventArgs(_driver, _model.CurrentBreakIsAtHomeBase) { DriverBreak = BreakResult });
         }
 
         public event System.EventHandler CardItemUpdated
@@ -108,6 +134,8 @@ namespace WasteOnBoard.DORBENO.Break
         #region Method
         public override void ViewDidAppear(bool animated)
         {
+            base.ViewDidAppear(animated);
+            UpdateDuration();
         }
         /// <summary>
         /// Updates the duration.
@@ -115,6 +143,15 @@ namespace WasteOnBoard.DORBENO.Break
 
         public void UpdateDuration()
         {
+            DriverBreak driverBreak;
+            if (_model.DriverBreaksRegister.TryGetValue(_driver.DriverSequenceNumber, out driverBreak))
+                BreakResult = driverBreak;
+            var duration = BreakResult == null ? TimeSpan.Zero : (BreakResult.End ?? DateTime.Now) - BreakResult.Start;
+            if (lblHour == null)
+                return;
+            lblHour.Text = ((int)duration.TotalHours).ToString(DefaultTime);
+            lblMin.Text = duration.Minutes.ToString(DefaultTime);
+            lblSec.Text = duration.Seconds.ToString(DefaultTime);
         }
 
         /// <summary>
@@ -122,6 +159,9 @@ namespace WasteOnBoard.DORBENO.Break
         /// </summary>
         public void ResetCard()
         {
+            BreakResult = null;
+            UpdateSelected(Driver.DriverActivity.Working);
+            UpdateDuration();
         }
 
         /// <summary>
@@ -130,6 +170,8 @@ namespace WasteOnBoard.DORBENO.Break
         /// <param name="activity">Activity.</param>
         public void UpdateSelected(Driver.DriverActivity activity)
         {
+            if (segmentWorkState != null)
+                segmentWorkState.SelectedSegment = activity == Driver.DriverActivity.InBreak ? 1 : 0;
         }
 
         /// <summary>
