@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using CoreGraphics;
 using Foundation;
@@ -27,10 +28,10 @@ namespace UIKit
 		{
 			if (IsMainThread) { action(); return; }
 			using (var done = new ManualResetEventSlim()) {
-				Exception error = null;
-				Post(() => { try { action(); } catch (Exception ex) { error = ex; } finally { done.Set(); } });
+				ExceptionDispatchInfo error = null;
+				Post(() => { try { action(); } catch (Exception ex) { error = ExceptionDispatchInfo.Capture(ex); } finally { done.Set(); } });
 				done.Wait();
-				if (error != null) throw error;
+				error?.Throw();
 			}
 		}
 

@@ -141,12 +141,13 @@ namespace UIKit
 
 		/// <summary>
 		/// The controllers a root shows: a navigation controller's top one, a tab bar controller's selected one,
-		/// each pane of a split view; a controller presented from any of them covers them all.
+		/// each pane of a split view; a controller presented from any of them covers them all. What is on the
+		/// screen has its view loaded and laid out.
 		/// </summary>
 		static void AddControllers(UIViewController root, List<Item> items)
 		{
 			var shown = Layer(root);
-			foreach (var controller in shown) { var _ = controller.View; }
+			foreach (var controller in shown) { var _ = controller.View; controller.ViewWillLayoutSubviews(); controller.ViewDidLayoutSubviews(); }
 			var outlets = new List<KeyValuePair<string, object>>();
 			foreach (var controller in shown) AddOutlets(controller, outlets);
 			foreach (var controller in shown) AddFields(controller, outlets);
@@ -168,7 +169,7 @@ namespace UIKit
 		static List<UIViewController> Layer(UIViewController root)
 		{
 			var shown = new List<UIViewController>();
-			for (var next = root; next != null; next = shown.Select(c => c.PresentedViewController).FirstOrDefault(p => p != null)) {
+			for (var next = root; next != null; next = shown.Select(c => c.PresentedViewController).FirstOrDefault(p => p != null && p.Popover == null)) {
 				shown.Clear();
 				Open(next, shown);
 			}
@@ -395,6 +396,8 @@ namespace UIKit
 		static void Pick(string args)
 		{
 			var name = Split(ref args);
+			// `pick ROW`: the picker on top, named or not (a popover's has no outlet name)
+			if (args == "") { args = name; name = null; }
 			var picker = Find<UIPickerView>(name, "pick");
 			if (picker == null) return;
 			if (!int.TryParse(args, out var row) || row < 0 || picker.Model == null || row >= picker.Model.GetRowsInComponent(picker, 0)) Out.WriteLine("pick: \"{0}\" has no row \"{1}\"", name, args);

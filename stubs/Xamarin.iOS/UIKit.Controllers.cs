@@ -26,11 +26,12 @@ namespace UIKit
 				if (view == null) {
 					LoadView();
 					if (view == null) view = new UIView(UIScreen.MainScreen.Bounds);
+					view.Controller = this;
 					ViewDidLoad();
 				}
 				return view;
 			}
-			set => view = value;
+			set { view = value; if (value != null) value.Controller = this; }
 		}
 
 		public virtual void LoadView()
@@ -48,8 +49,10 @@ namespace UIKit
 		public virtual void ViewDidDisappear(bool animated) { }
 		public virtual void DidReceiveMemoryWarning() { }
 
-		public UIViewController PresentedViewController { get; private set; }
-		public UIViewController PresentingViewController { get; private set; }
+		public UIViewController PresentedViewController { get; internal set; }
+		public UIViewController PresentingViewController { get; internal set; }
+		/// <summary>The popover this controller is the content of, while it shows.</summary>
+		internal UIPopoverController Popover;
 
 		/// <summary>Keeps the presented controller and prints one line with its type and title.</summary>
 		public virtual void PresentViewController(UIViewController controller, bool animated, Action completionHandler)
@@ -67,7 +70,8 @@ namespace UIKit
 		{
 			var target = PresentedViewController != null ? this : PresentingViewController;
 			var dismissed = target?.PresentedViewController;
-			if (dismissed != null) {
+			if (dismissed?.Popover != null) dismissed.Popover.Dismiss(animated);
+			else if (dismissed != null) {
 				dismissed.ViewWillDisappear(animated);
 				dismissed.PresentingViewController = null;
 				target.PresentedViewController = null;

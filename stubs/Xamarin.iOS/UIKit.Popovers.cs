@@ -7,7 +7,10 @@ using Foundation;
 
 namespace UIKit
 {
-	/// <summary>Keeps its content controller; presenting prints one line.</summary>
+	/// <summary>
+	/// Keeps its content controller; presenting prints one line. As from iOS 8, the controller of the view it is
+	/// presented from presents its content, so dismissing that content closes the popover.
+	/// </summary>
 	public partial class UIPopoverController : NSObject
 	{
 		public UIPopoverController(UIViewController viewController) { ContentViewController = viewController; }
@@ -19,6 +22,13 @@ namespace UIKit
 		{
 			PopoverVisible = true;
 			DeviceConsole.Shown(this);
+			var presenter = view;
+			while (presenter != null && presenter.Controller == null) presenter = presenter.Superview;
+			if (presenter != null) {
+				presenter.Controller.PresentedViewController = ContentViewController;
+				ContentViewController.PresentingViewController = presenter.Controller;
+			}
+			ContentViewController.Popover = this;
 			var _ = ContentViewController.View;
 			Console.WriteLine("[popover] " + UIViewController.Describe(ContentViewController));
 			ContentViewController.ViewWillAppear(animated);
@@ -30,6 +40,9 @@ namespace UIKit
 			if (!PopoverVisible) return;
 			PopoverVisible = false;
 			DeviceConsole.Hidden(this);
+			ContentViewController.Popover = null;
+			var presenter = ContentViewController.PresentingViewController;
+			if (presenter?.PresentedViewController == ContentViewController) presenter.PresentedViewController = ContentViewController.PresentingViewController = null;
 			ContentViewController.ViewWillDisappear(animated);
 			ContentViewController.ViewDidDisappear(animated);
 		}

@@ -25,6 +25,8 @@ namespace UIKit
 		public virtual nint Tag { get; set; }
 		public virtual bool UserInteractionEnabled { get; set; } = true;
 		public UIView Superview { get; private set; }
+		/// <summary>The controller whose view this is.</summary>
+		internal UIViewController Controller;
 		public UIView[] Subviews => subviews.ToArray();
 		public UIWindow Window => this as UIWindow ?? Superview?.Window;
 
