@@ -324,16 +324,17 @@ namespace Dalvaria.WasteOnBoard.Util
 			if (null == handler)
 				return;
 
+			// Finished event is raised in any case; its subscribers are let go before it runs, so a
+			// handler that stops the operation is not told again
+			if (Finished == handler)
+				UnsubscribeAllEvents();
+
 			// Post queues the handler and returns at once. Send blocks this thread until the
 			// handler has run on the captured context.
 			if (m_callFromUIThread)
 				m_context.Post((o) => { handler(this, (StatusArgs)o); }, args);
 			else
 				m_context.Send((o) => { handler(this, (StatusArgs)o); }, args);
-
-			// Finished event is raised in any case
-			if (Finished == handler)
-				UnsubscribeAllEvents();
 		}
 
 		/// <summary>

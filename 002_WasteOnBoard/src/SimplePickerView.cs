@@ -31,6 +31,21 @@ namespace WasteOnBoard
             public List<string> Items { get { return m_items; } }
             public string SelectedItem { get { return m_selectedItem; } }
 
+            public override nint GetComponentCount(UIPickerView picker)
+            {
+                return 1;
+            }
+
+            public override nint GetRowsInComponent(UIPickerView picker, nint component)
+            {
+                return m_items.Count;
+            }
+
+            public override string GetTitle(UIPickerView picker, nint row, nint component)
+            {
+                return m_items[(int)row];
+            }
+
             public override void Selected(UIPickerView picker, nint row, nint component)
             {
                 m_selectedItem = m_items[(int)row];

@@ -939,7 +939,7 @@ namespace WasteOnBoard.DORBENO.Login
         {
             var picker = new SimplePickerView();
             var contentViewController = new UIViewController { View = picker.View, PreferredContentSize = new CGSize(320f, 220f) };
-            picker.SetStringItems(routes.Select(r => r.DisplayName).ToList(), null);
+            picker.SetStringItems(routes.Select(r => r.DisplayName).ToList(), routes[0].DisplayName);
 
             // Hide the pop as this can happen when the app goes to the background.
             DismissPopOverOrModalView();
