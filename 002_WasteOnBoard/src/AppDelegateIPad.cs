@@ -224,6 +224,7 @@ namespace WasteOnBoard
                 return;
             m_jobListViewController.Session = session;
             m_mapSettingViewController.Session = session;
+            m_mapViewController.Session = session;
             m_detailPanel.Session = session;
         }
         #endregion

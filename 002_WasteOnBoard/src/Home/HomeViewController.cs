@@ -371,7 +371,8 @@ namespace WasteOnBoard.Home
 				this.btnStart.Hidden = true;
 				this.btnLogOff.Hidden = true;
 
-				this.Session = AppDelegateCommon.SharedInstance.Session;
+				// The home's session is the one whose run has started (none before the start of run).
+				this.Session = AppDelegateCommon.SharedInstance.Session?.IsRunStarted == true ? AppDelegateCommon.SharedInstance.Session : null;
 
 				this.m_virAlreadyLoaded = true;
 
@@ -434,6 +435,7 @@ namespace WasteOnBoard.Home
 			{
 				// Statistics are shown only while the run is started.
 				this.viewStatistics.Hidden = !this.Session.IsRunStarted;
+				this.viewSummary.Hidden = false;
 
 				this.labShiftNum.Text = this.Session.LoginInfo.RouteShiftNum;
 				this.labDriverName.Text = this.Session.DriverName;

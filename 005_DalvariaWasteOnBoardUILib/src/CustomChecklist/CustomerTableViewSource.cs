@@ -46,6 +46,19 @@ namespace Dalvaria.WasteOnBoard.UILib.CustomChecklist
 			}
 		}
 
+		/// <summary>
+		/// A section a group; no groups, no sections.
+		/// </summary>
+		public override nint NumberOfSections (UITableView tableView)
+		{
+			return m_checkItemGroups == null ? 0 : m_checkItemGroups.Count;
+		}
+
+		public override nint RowsInSection (UITableView tableview, nint section)
+		{
+			return m_checkItemGroups [(int)section].Items.Count;
+		}
+
 		public override void WillDisplay(UITableView tableView, UITableViewCell cell, NSIndexPath indexPath)
 		{
 		}
