@@ -167,7 +167,6 @@ namespace WasteOnBoard
             if (session == null)
                 return;
             m_jobListViewController.Session = session;
-            m_trackViewController.Session = session;
         }
         #endregion
 
