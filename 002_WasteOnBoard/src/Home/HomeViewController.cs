@@ -383,19 +383,19 @@ namespace WasteOnBoard.Home
 						// The device's id stands for the GPRS device's IMEI, and the number of the
 						// device the vehicle has (its MDT number) for the vehicle's.
 						var imei = ConfigManager.Instance.Configs.DeviceId;
-						var vehicle = this.Session.LoginVehicle;
+						var vehicle = AppDelegateCommon.SharedInstance.Session.LoginVehicle;
 						var expected = vehicle.MDTNo;
 
 						// IMEIs are compared without regard to case; choosing the second action
 						// presses log off and then logs the driver off.
 						if (!string.Equals(imei, expected, StringComparison.InvariantCultureIgnoreCase))
 						{
-							AlertDialogPresenter.Confirm("Wrong Vehicle", string.Format("You've logged in vehicle {0}, but the connected GPRS device belongs to vehicle {1}. Do you want to continue?", expected, imei), () => { }, () => { this.btnLogOff.SendActionForControlEvents(UIControlEvent.TouchUpInside); this.Session.LogOff(false, true); }, null, null);
+							AlertDialogPresenter.Confirm("Wrong Vehicle", string.Format("You've logged in vehicle {0}, but the connected GPRS device belongs to vehicle {1}. Do you want to continue?", expected, imei), () => { }, () => { this.btnLogOff.SendActionForControlEvents(UIControlEvent.TouchUpInside); AppDelegateCommon.SharedInstance.Session.LogOff(false, true); }, null, null);
 						}
 					}
 					catch (Exception ex)
 					{
-						var msg = string.Format("Vehicle {0}: {1}", this.Session?.LoginVehicle?.TruckNo, ex.Message);
+						var msg = string.Format("Vehicle {0}: {1}", AppDelegateCommon.SharedInstance.Session?.LoginVehicle?.TruckNo, ex.Message);
 
 						Logger.Warn(LogSource, msg);
 						AlertDialogPresenter.ShowMessage("Check IMEI Number", msg);

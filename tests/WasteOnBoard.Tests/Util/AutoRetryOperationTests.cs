@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Threading;
 using Dalvaria.WasteOnBoard.Util;
 using Xunit;
@@ -27,6 +28,32 @@ namespace WasteOnBoard.Tests.Util
 			Assert.True(finished.Wait(60000));
 			Assert.Equal(2, calls);
 			Assert.Equal(AutoRetryOperation.OperationState.Finished, state);
+		}
+
+		/// <summary>
+		/// The log-on's Finished handler cancels the retry after a success; it is not told again (as cancelled),
+		/// however soon the main thread runs it.
+		/// </summary>
+		[Fact]
+		public void AFinishedHandlerThatCancelsTheOperationIsToldOnce()
+		{
+			SynchronizationContext.SetSynchronizationContext(new RunAtOnceContext());
+			var states = new List<AutoRetryOperation.OperationState>();
+			var finished = new ManualResetEventSlim();
+			var retry = new AutoRetryOperation("test");
+			retry.DoWork += (param, args) => args.Result = AutoRetryOperation.OperationResult.Succ;
+			retry.Finished += (sender, args) => { lock (states) states.Add(args.State); retry.Cancel(); finished.Set(); };
+
+			retry.Start();
+
+			Assert.True(finished.Wait(60000));
+			Thread.Sleep(200);
+			lock (states) Assert.Equal(AutoRetryOperation.OperationState.Finished, Assert.Single(states));
+		}
+
+		sealed class RunAtOnceContext : SynchronizationContext
+		{
+			public override void Post(SendOrPostCallback d, object state) => d(state);
 		}
 
 		[Fact]
