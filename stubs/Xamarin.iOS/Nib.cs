@@ -107,8 +107,8 @@ namespace UIKit
 					break;
 				case "view":
 				case "tableView":
-					// a controller's root view
-					if (obj is UIViewController vc && Make(child, byId, made) is UIView root) vc.View = root;
+					// a controller's root view, loaded (with ViewDidLoad) when the controller first shows it
+					if (obj is UIViewController vc && Make(child, byId, made) is UIView root) vc.SceneView = root;
 					break;
 				}
 			}

@@ -20,11 +20,15 @@ namespace UIKit
 		public virtual string Title { get; set; }
 		public bool IsViewLoaded => view != null;
 
-		/// <summary>Made on first access: LoadView, then ViewDidLoad.</summary>
+		/// <summary>The view a storyboard scene gives the controller, loaded on the controller's first access of View.</summary>
+		internal UIView SceneView;
+
+		/// <summary>Made on first access: the scene's view or LoadView, then ViewDidLoad.</summary>
 		public virtual UIView View {
 			get {
 				if (view == null) {
-					LoadView();
+					if (SceneView != null) view = SceneView;
+					else LoadView();
 					if (view == null) view = new UIView(UIScreen.MainScreen.Bounds);
 					view.Controller = this;
 					ViewDidLoad();

@@ -120,8 +120,11 @@ namespace WasteOnBoard.DORBENO.Activity
 			var breakActivity = activity as BreakActivity;
 			if (breakActivity != null)
 				breakActivity.OnClick ();
-			else if (activity.CurrentState == ActivityState.Started)
+			else if (activity.CurrentState == ActivityState.Started) {
 				Report (activity, ActivityState.Ended);
+				// the detail panel shows it ended
+				ActivitySelected?.Invoke (activity);
+			}
 			else if (activity is DefaultActivity)
 				AskReason ((DefaultActivity)activity);
 			else {
