@@ -59,6 +59,10 @@ namespace WasteOnBoard
 		public AppDelegateCommon ()
 		{
 			SharedInstance = this;
+			// The device's GPS reaches the model; its tracks are kept with the app's documents.
+			Device.LocationProvider = new MonoTouchLocationProvider ();
+			Device.DataPath = Environment.GetFolderPath (Environment.SpecialFolder.Personal);
+			Device.GpsTrackingEnabled = true;
 		}
 
 		internal static string AppStartSheme { get; }

@@ -222,6 +222,11 @@ namespace WasteOnBoard
             m_jobListViewController.Session = session;
             m_mapSettingViewController.Session = session;
             m_detailPanel.Session = session;
+            // The map and its settings tab share the driver's map settings.
+            var mapSettings = new MapSettings(session.DriverId);
+            mapSettings.Retrieve(() => { });
+            m_mapViewController.MapSettings = mapSettings;
+            m_mapSettingViewController.Settings = mapSettings;
         }
         #endregion
 

@@ -164,6 +164,7 @@ namespace WasteOnBoard
             if (session == null)
                 return;
             m_jobListViewController.Session = session;
+            m_mapViewController.Session = session;
             m_trackViewController.Session = session;
         }
         #endregion

@@ -103,7 +103,13 @@ namespace WasteOnBoard
         }
             
 
+        /// <summary>
+        /// The panel opens on the map.
+        /// </summary>
         void Initialize () {
+            m_mapView = new Map.MapViewController ();
+            PushViewController (m_mapView, false);
+            CurrentView = ViewMode.Map;
         }
        
        
@@ -111,9 +117,15 @@ namespace WasteOnBoard
         {
         }
 
+        /// <summary>
+        /// Back to the map, with the job (when one is given) as the selected one.
+        /// </summary>
         public void SwitchToMapDetail(Model.Job job)
         {
-            
+            SwitchUiView (m_mapView);
+            CurrentView = ViewMode.Map;
+            if (job != null)
+                m_mapView.OnJobSelected (job);
         }
 
         public override void ViewDidLoad()
@@ -138,11 +150,17 @@ namespace WasteOnBoard
         {
         }
 
+        /// <summary>
+        /// The panel shows the target alone.
+        /// </summary>
         void SwitchUiView(UIViewController target, bool animated = true) {
+            if (TopViewController != target)
+                SetViewControllers (new [] { target }, animated);
         }
 
         public Model.Session Session { 
             set {
+                m_mapView.Session = value;
             }
         }
 

@@ -76,6 +76,8 @@ namespace Dalvaria.WasteOnBoard.Model
 		{
 			set
 			{
+				if (_gpsRecorder != null)
+					_gpsRecorder.RecordActivity(value);
 			}
 		}
 
@@ -172,6 +174,8 @@ namespace Dalvaria.WasteOnBoard.Model
 			{
 				_dataPath = value;
 				_gpsTrackManager = new TrackManager(System.IO.Path.Combine(value, "GpsTrack"));
+				_gpsRecorder = null;
+				InitGpsTrackRecorder();
 			}
 		}
 
@@ -184,14 +188,24 @@ namespace Dalvaria.WasteOnBoard.Model
 			set
 			{
 				_locationProvider = value;
+				InitGpsTrackRecorder();
 			}
 		}
 
 		/// <summary>
-		/// Works out session mileage from the recorded GPS track.
+		/// Works out session mileage from the recorded GPS track: the length of the session's
+		/// track, in kilometres (0 without one).
 		/// </summary>
 		public static void CalculateMileageFromTrack(Session session)
 		{
+			var track = _gpsRecorder == null ? null : _gpsRecorder.Track;
+			double metres = 0;
+			if (track != null && track.Info.SessionKey == session.Key)
+			{
+				for (int i = 1; i < track.Points.Count; i++)
+					metres += GpsUtil.DistanceBetweenPoints(track.Points[i - 1].Location, track.Points[i].Location);
+			}
+			session.Mileage = metres / 1000.0;
 		}
 
 		public static TrackManager GpsTrackManager
@@ -210,9 +224,17 @@ namespace Dalvaria.WasteOnBoard.Model
 			}
 		}
 
+		/// <summary>
+		/// The recorder is made once there are both a location provider and a place for the
+		/// tracks; a later provider (a track played back) leaves it recording from the first.
+		/// </summary>
 		private static void InitGpsTrackRecorder()
 		{
+			if (_gpsRecorder == null && _locationProvider != null && _gpsTrackManager != null)
+				_gpsRecorder = new TrackRecorder(_locationProvider, _gpsTrackManager);
 		}
+
+		private static EventHandler _currentGpsTrackChanged;
 
 		/// <summary>
 		/// Raised when CurrentGpsTrack changes, so listeners can follow the active track.
@@ -221,16 +243,27 @@ namespace Dalvaria.WasteOnBoard.Model
 		{
 			add
 			{
+				_currentGpsTrackChanged += value;
 			}
 			remove
 			{
+				_currentGpsTrackChanged -= value;
 			}
 		}
 
 		public static Track CurrentGpsTrack
 		{
+			get
+			{
+				return _currentGpsTrack;
+			}
 			set
 			{
+				if (_currentGpsTrack != value)
+				{
+					_currentGpsTrack = value;
+					_currentGpsTrackChanged?.Invoke(null, EventArgs.Empty);
+				}
 			}
 		}
 

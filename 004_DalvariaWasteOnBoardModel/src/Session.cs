@@ -65,9 +65,9 @@ namespace Dalvaria.WasteOnBoard.Model
         private string m_key;
 
         // Code lists
-        private List<Depot> m_depots;
+        private List<Depot> m_depots = new List<Depot>();
 
-        private List<FuelStation> m_fuelStations;
+        private List<FuelStation> m_fuelStations = new List<FuelStation>();
 
         private FuelStopRecordCollection m_fuelStopRecords;
 
@@ -460,6 +460,7 @@ namespace Dalvaria.WasteOnBoard.Model
                 m_sessionDal.StartRun();
             }
             m_isRunStarted = true;
+            UpdateGpsRecorder();
         }
 
         /// <summary>
@@ -468,6 +469,7 @@ namespace Dalvaria.WasteOnBoard.Model
         public void EndRun()
         {
             m_isRunStarted = false;
+            UpdateGpsRecorder();
         }
 
         /// <summary>
@@ -1763,17 +1765,72 @@ namespace Dalvaria.WasteOnBoard.Model
         /// </summary>
         private void UpdateGpsRecorder()
         {
+            // While the run goes the device's positions come to the session; with GPS tracking on
+            // they are also recorded into a new track.
+            var provider = Device.LocationProvider;
+            if (provider != null)
+            {
+                provider.LocationUpdated -= HandleDeviceLocationUpdated;
+                if (m_isRunStarted)
+                {
+                    provider.LocationUpdated += HandleDeviceLocationUpdated;
+                    provider.Enabled = true;
+                }
+            }
+
+            var recorder = Device.GpsRecorder;
+            if (recorder == null)
+                return;
+            var record = Device.GpsTrackingEnabled && m_isRunStarted;
+            if (record && !recorder.IsRecording)
+            {
+                recorder.Start(this, DateTime.Now);
+                Device.CurrentGpsTrack = recorder.Track;
+                CalibrateMilage(false);
+            }
+            else if (!record && recorder.IsRecording)
+            {
+                recorder.Stop();
+                Device.CurrentGpsTrack = null;
+            }
         }
 
+        private TimeSpan m_locationReportInterval;
+        private DateTime m_lastLocationReport;
+
+        /// <summary>
+        /// The least time between two positions sent to the back office; zero sends each one.
+        /// </summary>
         public TimeSpan LocationReportInterval
         {
             set
             {
+                m_locationReportInterval = value;
             }
         }
 
+        /// <summary>
+        /// A valid position is the session's last location, brings the mileage the provider
+        /// counted, and goes to the back office once the report interval has passed.
+        /// </summary>
         private void HandleDeviceLocationUpdated(object sender, EventArgs e)
         {
+            var location = (e as LocationUpdatedEventAgrs)?.NewLocation;
+            if (location == null || !location.IsValid)
+                return;
+            m_lastLocation = location;
+            LastKnownLatitude = location.Latitude;
+            LastKnownLongitude = location.Longitude;
+            var provider = sender as LocationProvider;
+            if (provider != null)
+                Mileage = provider.Mileage;
+
+            var now = DateTime.Now;
+            if (now - m_lastLocationReport >= m_locationReportInterval)
+            {
+                m_lastLocationReport = now;
+                UpdateLocation(location);
+            }
         }
 
         #endregion Change Status
@@ -2362,8 +2419,17 @@ namespace Dalvaria.WasteOnBoard.Model
 
         #endregion
 
+        /// <summary>
+        /// The mileage is set again from the recorded track, and the location provider counts on
+        /// from there; a dummy calibration is not recorded as the time of calibration.
+        /// </summary>
         internal void CalibrateMilage(bool isDummy)
         {
+            Device.CalculateMileageFromTrack(this);
+            if (Device.LocationProvider != null)
+                Device.LocationProvider.SetMileage(Mileage);
+            if (!isDummy)
+                MileageCalibratedTime = DateTime.Now;
         }
 
         public int CurrentOdoMeter { get; set; }
@@ -2500,8 +2566,13 @@ namespace Dalvaria.WasteOnBoard.Model
         
         #region Tip
 
+        /// <summary>
+        /// Asks the back office for the route as it is to be driven; UpdateRouteTrail tells when its
+        /// legs have come.
+        /// </summary>
         public void RetreiveDrivenRoute(Route route)
         {
+            m_sessionDal.RequestPreDrivenRoute(route);
         }
 
         #endregion
@@ -2572,6 +2643,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public void UpdateRouteTrail()
         {
+            OnRouteTrailUpdate?.Invoke(this, EventArgs.Empty);
         }
 
         #endregion Update Route Trail

@@ -1,5 +1,6 @@
 using System;
 using UIKit;
+using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.GpsTrack;
 using Dalvaria.WasteOnBoard.Model.Location;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
@@ -40,6 +41,7 @@ namespace WasteOnBoard.GpsTrack
 					for (nuint i = 0; i < objects.Count && m_view == null; i++)
 						m_view = objects.GetItem<Foundation.NSObject> (i) as TrackItemView;
 					m_view.Track = m_track;
+					m_view.ReplayMe += (sender, e) => Replay ();
 				}
 				return m_view;
 			}
@@ -59,6 +61,32 @@ namespace WasteOnBoard.GpsTrack
 
 		public string Time {
 			get { return m_track.Info.StartTime.ToString ("HH:mm") + " - " + m_track.Info.EndTime.ToString ("HH:mm"); }
+		}
+
+		/// <summary>
+		/// Plays the track back on the card's map: while it plays, the device's positions are the
+		/// track's points at their recorded pace; at its last point the device's own positions
+		/// come back.
+		/// </summary>
+		void Replay ()
+		{
+			if (m_track.Points.Count == 0)
+				m_track.LoadData ();
+			if (m_track.Points.Count == 0)
+				return;
+			var device = Device.LocationProvider;
+			var last = m_track.Points[m_track.Points.Count - 1].Location;
+			var playback = new TrackPathSimulator (m_track);
+			var replayer = new TrackReplayer (m_track);
+			playback.LocationUpdated += (sender, e) => {
+				if (e.NewLocation == last) {
+					replayer.Stop ();
+					Device.LocationProvider = device;
+				}
+			};
+			m_view.Replayer = replayer;
+			Device.LocationProvider = playback;
+			replayer.Play ();
 		}
 
 		/// <summary>

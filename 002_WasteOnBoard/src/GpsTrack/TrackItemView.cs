@@ -30,6 +30,12 @@ namespace WasteOnBoard.GpsTrack
 		{
 		}
 
+		public override void AwakeFromNib ()
+		{
+			base.AwakeFromNib ();
+			WireupEvents ();
+		}
+
 		void WireupEvents ()
 		{
 			btnDelete.TouchUpInside += (a, c) => {
@@ -57,6 +63,25 @@ namespace WasteOnBoard.GpsTrack
 				m_trackItem = new TrackItem();
 				m_trackItem.Track = value;
 				mapView.Delegate = new MyGpsTrailMapDelegate (new GpsTrailOverlay (value));
+			}
+		}
+
+		/// <summary>
+		/// The track played back on this card's map: the trail in replay mode and a marker that
+		/// moves to the point of the track the playback has reached.
+		/// </summary>
+		public TrackReplayer Replayer {
+			set {
+				var track = value.GpsTrack;
+				var trail = new GpsTrailOverlay (track, value);
+				mapView.Delegate = new MyGpsTrailMapDelegate (trail);
+				mapView.AddOverlay (trail);
+				var marker = new GpsPointAnnotation (track.Points[0]) { Data = track.Points[0] };
+				mapView.AddAnnotation (marker);
+				value.NearestPointIndexOnTrackChanged += (sender, e) => InvokeOnMainThread (() => {
+					if (value.NearestPointIndexOnTrack >= 0)
+						marker.Data = track.Points[value.NearestPointIndexOnTrack];
+				});
 			}
 		}
 

@@ -52,6 +52,11 @@ namespace WasteOnBoard.GpsTrack
 		{
 			base.ViewDidLoad ();
 			this.tableView.Source = this.m_dataSource;
+			// The list follows the recorder: a track that starts or stops, and each new position.
+			if (Device.GpsRecorder != null)
+				Device.GpsRecorder.IsRecordingChanged += (sender, e) => InvokeOnMainThread (() => HandleDeviceGpsRecorderIsRecordingChanged (sender, e));
+			if (Device.LocationProvider != null)
+				Device.LocationProvider.LocationUpdated += (sender, e) => InvokeOnMainThread (() => HandleDeviceLocationProviderLocationUpdated (sender, e));
 		}
 		
 		/// <summary>

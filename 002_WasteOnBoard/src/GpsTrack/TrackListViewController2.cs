@@ -56,8 +56,12 @@ namespace WasteOnBoard.GpsTrack
 			// list is rebuilt on every appearance.
 			UIApplication.SharedApplication.BeginInvokeOnMainThread (() => {
 				m_list.List.Clear ();
-				// Newest tracks first, ordered by start time.
-				foreach (var track in from t in Track.List() orderby t.Info.StartTime descending select t) {
+				// The track being recorded comes first, then the saved ones, newest first by
+				// start time.
+				IEnumerable<Track> tracks = from t in Track.List() orderby t.Info.StartTime descending select t;
+				if (CurrentGpsTrack != null)
+					tracks = new [] { CurrentGpsTrack }.Concat (tracks.Where (t => t.Info.Id != CurrentGpsTrack.Info.Id));
+				foreach (var track in tracks) {
 					track.AutoSave = true;
 					m_list.List.Add (new TrackItem { Track = track });
 				}

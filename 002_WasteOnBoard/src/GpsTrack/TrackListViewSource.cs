@@ -75,6 +75,32 @@ namespace WasteOnBoard.GpsTrack
 			}
 		}
 
+		#region Rows
+
+		public override nint NumberOfSections (UITableView tableView)
+		{
+			return (int)Sections.SectionCount;
+		}
+
+		public override string TitleForHeader (UITableView tableView, nint section)
+		{
+			return SectionHeaders[section];
+		}
+
+		public override nint RowsInSection (UITableView tableview, nint section)
+		{
+			return this.m_sections == null ? 0 : this.m_sections[(int)section].Count;
+		}
+
+		public override UITableViewCell GetCell (UITableView tableView, NSIndexPath indexPath)
+		{
+			var cell = tableView.DequeueReusableCell (TrackTableViewCell.ReusableId) as TrackTableViewCell ?? new TrackTableViewCell (TrackTableViewCell.ReusableId);
+			cell.UpdateCell (this.m_sections[(int)indexPath.Section][(int)indexPath.Row]);
+			return cell;
+		}
+
+		#endregion
+
 		#region Row selection
 
 		public TrackInfo SelectedTrack

@@ -28,14 +28,21 @@ namespace WasteOnBoard.Map
 		bool m_showWeightOfLoad;
 		string m_userId;
 
+		/// <summary>
+		/// The map shows the tip sites, depots and fuel stops until they are turned off.
+		/// </summary>
 		public MapSettings ()
 		{
+			m_showTipSites = true;
+			m_showDepots = true;
+			m_showFuelStops = true;
 		}
 
 		/// <summary>
 		/// Settings of one user: Retrieve reads that user's stored flags.
 		/// </summary>
 		public MapSettings (string userId)
+			: this ()
 		{
 			m_userId = userId;
 		}
@@ -175,6 +182,10 @@ namespace WasteOnBoard.Map
 
 		public bool ShowMyGpsTrack
 		{
+			get
+			{
+				return m_showMyGpsTrack;
+			}
 			set
 			{
 				if (m_showMyGpsTrack != value)
@@ -192,6 +203,10 @@ namespace WasteOnBoard.Map
 		/// </summary>
 		public bool MyGpsTrackRecordingSelected
 		{
+			get
+			{
+				return m_myGpsTrackRecordingSelected;
+			}
 			set
 			{
 				m_myGpsTrackRecordingSelected = value;

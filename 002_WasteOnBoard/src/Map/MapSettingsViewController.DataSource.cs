@@ -7,8 +7,8 @@ namespace WasteOnBoard.Map
 	public partial class MapSettingsViewController
 	{
 		/// <summary>
-		/// The rows of the settings table: the map modes, the GPS trail rows and one switch row per
-		/// switch of the tip sites; depots and fuel stops have no rows of their own.
+		/// The rows of the settings table: the map modes, the GPS trail rows, and one switch row each
+		/// for the tip sites, depots and fuel stops.
 		/// </summary>
 		private partial class TableViewDataSource
 		{
@@ -31,7 +31,9 @@ namespace WasteOnBoard.Map
 				case Sections.MyGpsTrails:
 					return (int) MyGpsTrackRows.RowCount;
 				case Sections.TipSites:
-					return _switchButtons.Length;
+				case Sections.Depots:
+				case Sections.FuelStops:
+					return 1;
 				default:
 					return 0;
 				}
@@ -49,7 +51,16 @@ namespace WasteOnBoard.Map
 					cell.TextLabel.Text = ((MyGpsTrackRows) indexPath.Row).ToString ();
 					break;
 				case Sections.TipSites:
+					cell.TextLabel.Text = "Show tip sites";
 					cell.AccessoryView = _switchButtons[GetSwitchButtonIndex (indexPath.Row)];
+					break;
+				case Sections.Depots:
+					cell.TextLabel.Text = "Show depots";
+					cell.AccessoryView = _switchButtons[GetSwitchButtonIndex (DepotsSwitch)];
+					break;
+				case Sections.FuelStops:
+					cell.TextLabel.Text = "Show fuel stops";
+					cell.AccessoryView = _switchButtons[GetSwitchButtonIndex (FuelStopsSwitch)];
 					break;
 				}
 				return cell;

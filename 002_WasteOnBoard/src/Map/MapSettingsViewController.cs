@@ -133,7 +133,7 @@ namespace WasteOnBoard.Map
 			readonly MapSettings _data;
 			static readonly int SectionHeaderHeight = 32;
 			/// <summary>
-			/// Holds three switches, indexed through GetSwitchButtonIndex by the tip-site rows.
+			/// Holds three switches: tip sites, depots and fuel stops (see GetSwitchButtonIndex).
 			/// </summary>
 			readonly UISwitch[] _switchButtons;
 
@@ -208,18 +208,22 @@ namespace WasteOnBoard.Map
 					{
 						var switchIndex = GetSwitchButtonIndex(indexPath.Row);
 						_switchButtons[switchIndex].SetState(!_switchButtons[switchIndex].On, true);
-
+						ApplySwitch(switchIndex);
 					}
 					break;
 				case Sections.FuelStops:
 					{
-
+						var switchIndex = GetSwitchButtonIndex(FuelStopsSwitch);
+						_switchButtons[switchIndex].SetState(!_switchButtons[switchIndex].On, true);
+						ApplySwitch(switchIndex);
 					}
 					break;
 
 				case Sections.Depots:
 					{
-
+						var switchIndex = GetSwitchButtonIndex(DepotsSwitch);
+						_switchButtons[switchIndex].SetState(!_switchButtons[switchIndex].On, true);
+						ApplySwitch(switchIndex);
 					}
 					break;
 				case Sections.MyGpsTrails:
@@ -305,14 +309,36 @@ namespace WasteOnBoard.Map
 			#endregion
 
 			/// <summary>
-			/// One switch per tip-site row, made when its row first asks for it.
+			/// The switches that show or hide a kind on the map: tip sites (the tip-site row), depots
+			/// and fuel stops. Each is made when its row first asks for it, in the state the settings
+			/// hold.
 			/// </summary>
 			int GetSwitchButtonIndex (nint row)
 			{
 				var index = (int) row;
-				if (_switchButtons[index] == null)
+				if (_switchButtons[index] == null) {
 					_switchButtons[index] = new UISwitch ();
+					_switchButtons[index].On = index == DepotsSwitch ? _data.ShowDepots : index == FuelStopsSwitch ? _data.ShowFuelStops : _data.ShowTipSites;
+					_switchButtons[index].ValueChanged += (sender, e) => ApplySwitch (index);
+				}
 				return index;
+			}
+
+			const int DepotsSwitch = 1;
+			const int FuelStopsSwitch = 2;
+
+			/// <summary>
+			/// The map settings take the switch's state.
+			/// </summary>
+			void ApplySwitch (int index)
+			{
+				var on = _switchButtons[index].On;
+				if (index == DepotsSwitch)
+					_data.ShowDepots = on;
+				else if (index == FuelStopsSwitch)
+					_data.ShowFuelStops = on;
+				else
+					_data.ShowTipSites = on;
 			}
 
 			enum MyGpsTrackRows

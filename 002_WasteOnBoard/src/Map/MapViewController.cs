@@ -172,6 +172,7 @@ namespace WasteOnBoard.Map
 			}
 			
 			_session.SelectedJobChanged += SessionOnSelectedJobChanged;
+			_session.OnRouteTrailUpdate += (sender, e) => InvokeOnMainThread(ReloadPreDrivenRoutes);
 			_session.TotalWeightInKgChanged += SessionOnTotalWeightInKgChanged;
 			_session.JobSequenceChanged += SessionOnJobSequenceChanged;
 
@@ -192,6 +193,7 @@ namespace WasteOnBoard.Map
 				ReloadPredefinedRoute();
 				
 				ReloadFuelStationAnnotations();
+				TryToShowDepots();
 			}
 			
 			ReloadAllJobAnnotations();
@@ -629,6 +631,13 @@ namespace WasteOnBoard.Map
             {
                 var route = allRoutes.ElementAt(i);
                 if (_preDrivenRoutesDrawn.ContainsKey(route.RouteUniqueId)) continue;
+                // A route without its legs asks for them once; the session tells when they come.
+                if (route.WayPoints == null)
+                {
+                    if (_drivenRoutesAsked.Add(route.RouteUniqueId))
+                        _session.RetreiveDrivenRoute(route);
+                    continue;
+                }
                 
                 _preDrivenRoutesDrawn.Add(route.RouteUniqueId, true);
                 var routeLine = new RoutePolyLineWrapper(route);
@@ -742,6 +751,15 @@ namespace WasteOnBoard.Map
                 ReloadTipSiteAnnotations();
             }
 
+            if (_mapSettings.ShowDepots == false) {
+                RemoveAnnotations<DepotAnnotation>();
+            } else {
+                TryToShowDepots();
+            }
+
+            // The track picked in the settings is read once the settings screen has set all of it.
+            BeginInvokeOnMainThread(ShowSelectedGpsTrack);
+
             InvokeOnMainThread(delegate() {
                 // This removes every overlay, including the GPS trail; that trail is not redrawn
                 // here.
@@ -757,6 +775,9 @@ namespace WasteOnBoard.Map
         private void DeviceOnCurrentGpsTrackChanged(object o, EventArgs eventArgs)
         {
             Logger.Debug("deviceonCurrentGpsTrackChanged", "Current gps track changed");
+            // A track that starts recording is the one the map shows.
+            if (Device.CurrentGpsTrack != null)
+                _gpsTrack = Device.CurrentGpsTrack;
             ShowGpsTrail(true);
             InvokeOnMainThread(StartGpsTrackerUpdates);
         }
@@ -977,6 +998,26 @@ namespace WasteOnBoard.Map
 		{
 			if (_mapSettings.Retrieved && items.Any())
 				ReloadTipSiteAnnotations();
+		}
+
+		/// <summary>Routes whose legs were asked from the session.</summary>
+		private readonly HashSet<int> _drivenRoutesAsked = new HashSet<int>();
+
+		/// <summary>
+		/// With "my GPS track" on in the settings, the map shows the track being recorded or the
+		/// saved one picked from the list.
+		/// </summary>
+		private void ShowSelectedGpsTrack()
+		{
+			if (!_mapSettings.ShowMyGpsTrack)
+				return;
+			var track = _mapSettings.MyGpsTrackRecordingSelected ? Device.GpsRecorder?.Track
+				: Track.List().FirstOrDefault(t => t.Info.Id == _mapSettings.MyGpsTrackSelectedId);
+			if (track == null || track == _gpsTrack)
+				return;
+			if (track.Points.Count == 0)
+				track.LoadData();
+			GpsTrack = track;
 		}
 
 		/// <summary>The map follows the device's location again while a new GPS track records.</summary>

@@ -263,6 +263,7 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 			: this()
 		{
 			trackInfo = info;
+			info.TrackData = this;
 		}
 
 		/// <summary>
@@ -471,6 +472,15 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 		}
 
 		///<summary>
+		///Write this GPS route's points to its data file, as LoadData reads them back
+		///</summary>
+		public void SaveData()
+		{
+			System.IO.Directory.CreateDirectory(Info.DataPath);
+			System.IO.File.WriteAllText(DataFileName, new TrackEncoder().EncodePoints(_points));
+		}
+
+		///<summary>
 		///File name of file holding this GPS route data
 		///</summary>
 		public string DataFileName
@@ -579,6 +589,8 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 
 				foreach (var p in points)
 					m_importantPoints.Add(new ImportantPoint() { GpsPoint = p });
+				if (AutoSave && Info != null && Info.DataPath != null)
+					SaveData();
 				if (this.ImportantPointCountUpdated != null)
 					this.ImportantPointCountUpdated(this, EventArgs.Empty);
 			}

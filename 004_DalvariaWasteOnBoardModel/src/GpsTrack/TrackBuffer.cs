@@ -68,6 +68,9 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
         /// <param name="points"></param>
         public void AppendData(List<GpsPoint> points)
         {
+            RemoveOldData();
+            m_points.AddRange(points);
+            m_points.Sort((a, b) => a.Location.Time.CompareTo(b.Location.Time));
         }
     }
 }

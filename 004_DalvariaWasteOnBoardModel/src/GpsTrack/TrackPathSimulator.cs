@@ -37,6 +37,7 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
             // Playback always begins at the first point of the track.
             CurrentGpsPointIndex = 0;
             m_playbackSpeed = 1;
+            Source = LocationServiceSource.From_GPX_Track;
             // Created with no due time, so the timer stays idle until something calls Change; Stop
             // parks it again with Timeout.Infinite.
             m_timer = new Timer(TimerCallback);
@@ -135,8 +136,12 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 
             Location = loc;
             CurrentGpsPointIndex++;
-            // Reads one point ahead; on the last point this index is past the end of Locations and
-            // the callback throws, since no bounds check is made.
+            // The last point ends the playback.
+            if (CurrentGpsPointIndex >= m_track.Points.Count)
+            {
+                Stop();
+                return;
+            }
             var nextLoc = m_track.Points[CurrentGpsPointIndex].Location;
             // A speed of zero gives an infinite delta, and casting that to int below does not give
             // a usable delay.

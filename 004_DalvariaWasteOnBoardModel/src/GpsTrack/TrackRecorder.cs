@@ -54,7 +54,9 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 			{
 				LegIndex = WobConfigFactory.Instance.GlobalSettings.CurrentSessionLegIndex
 			};
-			Track = new Track(info);
+			// Each track keeps its points in a folder of its own under the manager's folder.
+			info.DataPath = System.IO.Path.Combine(trackManager.DataPath, info.Id);
+			Track = new Track(info) { AutoSave = true };
 
 			switch (info.LegIndex)
 			{
@@ -93,8 +95,10 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 			locationProvider.LocationUpdated -= OnLocationUpdated;
 
 			track.Status = Track.ReplayStatus.None;
+			track.Info.EndTime = DateTime.Now;
 
 			//finish this track, get track info index and save it 
+			trackManager.LoadTrackList();
 			trackManager.TrackInfoList.Add(track.Info);
 			trackManager.SaveTrackList();
 

@@ -27,7 +27,7 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 			Stopped
 		}
 
-		private PlaybackStatus m_status;
+		private PlaybackStatus m_status = PlaybackStatus.Stopped;
 
 		public PlaybackStatus Status
 		{
@@ -78,12 +78,38 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 
 		public void Play()
 		{
+			Follow(Device.LocationProvider);
 			Status = PlaybackStatus.Playing;
 		}
 
 		public void Stop()
 		{
 			Status = PlaybackStatus.Stopped;
+			Follow(null);
+		}
+
+		private LocationProvider m_provider;
+
+		/// <summary>
+		/// While playing, each position of the device's location provider is the current location
+		/// on the track.
+		/// </summary>
+		private void Follow(LocationProvider provider)
+		{
+			if (m_provider != null)
+				m_provider.LocationUpdated -= OnLocationUpdated;
+			m_provider = provider;
+			if (m_provider != null)
+				m_provider.LocationUpdated += OnLocationUpdated;
+		}
+
+		private void OnLocationUpdated(object sender, LocationUpdatedEventAgrs e)
+		{
+			if (e.NewLocation == null)
+				return;
+			CurrentLocaiton = e.NewLocation;
+			if (m_track.Turns != null)
+				UpdateNextTurn(e.NewLocation.Latitude, e.NewLocation.Longitude);
 		}
 
 		public LocationData CurrentLocaiton
@@ -120,6 +146,10 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 			}
 
 			NearestPointIndexOnTrack = nearest;
+
+			EventHandler h = CurrentLocaitonChanged;
+			if (h != null)
+				h(this, EventArgs.Empty);
 		}
 
 		public event EventHandler CurrentLocaitonChanged;

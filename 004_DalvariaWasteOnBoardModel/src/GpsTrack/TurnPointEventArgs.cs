@@ -9,6 +9,7 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
     {
         public TurnPointEventArgs(TurnPoint turn)
         {
+            Turn = turn;
         }
 
         public TurnPoint Turn

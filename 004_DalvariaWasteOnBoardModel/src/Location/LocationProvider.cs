@@ -66,6 +66,11 @@ namespace Dalvaria.WasteOnBoard.Model.Location
 
                 Logger.Debug(LogSource, "Location changed from {0} to {1}", oldLoc, value);
 
+                // The way from the last position counts to the mileage, in the provider's unit.
+                if (oldLoc != null && value != null && oldLoc.IsValid && value.IsValid)
+                    UpdateMilage(GpsUtil.DistanceBetweenPoints(oldLoc, value) / MetersPerUnit);
+                CheckMovingOrStopped();
+
                 // Raised on every assignment, even when the same instance is assigned again.
                 OnLocationUpdated(oldLoc, m_location);
             }
@@ -287,6 +292,14 @@ namespace Dalvaria.WasteOnBoard.Model.Location
             // No unit conversion is done, so driven must be in the same unit as the stored
             // mileage.
             m_mileage += driven;
+        }
+
+        /// <summary>
+        /// Metres in one unit of the mileage.
+        /// </summary>
+        private double MetersPerUnit
+        {
+            get { return m_unit == LocationHelper.MileageMeasure.Miles ? 1609.344 : m_unit == LocationHelper.MileageMeasure.NauticalMiles ? 1852.0 : 1000.0; }
         }
 
         public event EventHandler StartMoving;

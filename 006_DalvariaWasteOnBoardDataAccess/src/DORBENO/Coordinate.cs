@@ -19,9 +19,12 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DORBENO
 
 		public Coordinate(double latitude, double longitude)
 		{
+			_latitude = latitude;
+			_longitude = longitude;
 		}
 
 		public Coordinate(decimal latitude, decimal longitude)
+			: this((double)latitude, (double)longitude)
 		{
 		}
 
