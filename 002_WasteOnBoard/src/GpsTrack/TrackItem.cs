@@ -74,6 +74,8 @@ namespace WasteOnBoard.GpsTrack
 				m_track.LoadData ();
 			if (m_track.Points.Count == 0)
 				return;
+			// The replayer follows the track's turns.
+			m_track.Analyse ();
 			var device = Device.LocationProvider;
 			var last = m_track.Points[m_track.Points.Count - 1].Location;
 			var playback = new TrackPathSimulator (m_track);

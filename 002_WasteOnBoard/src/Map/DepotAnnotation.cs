@@ -13,6 +13,15 @@ namespace WasteOnBoard.Map
 	{
 		public DepotAnnotation (Depot job)
 		{
+			Depot = job;
+		}
+
+		/// <summary>The depot this pin marks.</summary>
+		public Depot Depot { get; private set; }
+
+		public override CLLocationCoordinate2D Coordinate
+		{
+			get { return new CLLocationCoordinate2D (Depot.Latitude, Depot.Longitude); }
 		}
 
 		public override void SetCoordinate (CLLocationCoordinate2D value)
@@ -24,7 +33,7 @@ namespace WasteOnBoard.Map
 		{
 			get
 			{
-				return  "";
+				return Depot.Name;
 			}
 		}
 
@@ -32,7 +41,7 @@ namespace WasteOnBoard.Map
 		{
 			get
 			{
-				return  "";
+				return Depot.Address;
 			}
 		}
 	}

@@ -13,6 +13,15 @@ namespace WasteOnBoard.Map
 	{
 		public FuelStationAnnotation (FuelStation job)
 		{
+			FuelStation = job;
+		}
+
+		/// <summary>The fuel station this pin marks.</summary>
+		public FuelStation FuelStation { get; private set; }
+
+		public override CLLocationCoordinate2D Coordinate
+		{
+			get { return new CLLocationCoordinate2D (FuelStation.Latitude, FuelStation.Longitude); }
 		}
 
 		public override void SetCoordinate (CLLocationCoordinate2D value)
@@ -24,7 +33,7 @@ namespace WasteOnBoard.Map
 		{
 			get
 			{
-				return "";
+				return FuelStation.Name;
 			}
 		}
 
@@ -32,7 +41,7 @@ namespace WasteOnBoard.Map
 		{
 			get
 			{
-				return "";
+				return FuelStation.Address;
 			}
 		}
 	}

@@ -35,12 +35,12 @@ namespace WasteOnBoard.Map
 
 		public override string Title
 		{
-			get { return ""; }
+			get { return Job.JobNumber + " " + Job.CustName; }
 		}
 
 		public override string Subtitle
 		{
-			get { return ""; }
+			get { return Job.CustAddress1; }
 		}
 
 		/// <summary>

@@ -13,6 +13,15 @@ namespace WasteOnBoard.Map
 	{
 		public TipSiteAnnotation (TipSite job)
 		{
+			TipSite = job;
+		}
+
+		/// <summary>The tip site this pin marks.</summary>
+		public TipSite TipSite { get; private set; }
+
+		public override CLLocationCoordinate2D Coordinate
+		{
+			get { return new CLLocationCoordinate2D (TipSite.Latitude, TipSite.Longitude); }
 		}
 
 		public override void SetCoordinate (CLLocationCoordinate2D value)
@@ -24,7 +33,7 @@ namespace WasteOnBoard.Map
 		{
 			get
 			{
-				return  "";
+				return TipSite.Name;
 			}
 		}
 
@@ -32,7 +41,7 @@ namespace WasteOnBoard.Map
 		{
 			get
 			{
-				return  "";
+				return TipSite.Address;
 			}
 		}
 	}

@@ -257,6 +257,8 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 			_syncroot = new object();
 			_points = new List<GpsPoint>();
 			m_importantPoints = new List<ImportantPoint>();
+			m_turns = new List<TurnPoint>();
+			m_optimizedTurns = new List<TurnPoint>();
 		}
 
 		public Track(TrackInfo info)
@@ -538,6 +540,10 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 			GC.Collect();
 
             m_rawPointCount = Points.Count;
+
+			// Each point heads for the next one, as the recorder sets it.
+			for (int i = 0; i + 1 < _points.Count; i++)
+				_points[i].Direction = _points[i].Location.DirectionTo(_points[i + 1].Location);
 
 			if (Points.Count > 0)
 			{

@@ -1,5 +1,6 @@
 using System.Linq;
 using Dalvaria.WasteOnBoard.Model;
+using Foundation;
 using MapKit;
 using UIKit;
 using WasteOnBoard.Map;
@@ -33,6 +34,36 @@ namespace WasteOnBoard.Tests.App
 
 				session.SelectedJob = second;
 				Assert.Equal("J2", ((JobAnnotation)map.SelectedAnnotations.Single()).Job.JobNumber);
+			});
+		}
+
+		[Fact]
+		public void DepotsAndFuelStopsShowUntilTheMapSettingsTurnThemOff()
+		{
+			MainLoopRun.Run("map layers", () => {
+				var session = new Session(FakeSessionDal.Create());
+				session.Jobs.Add(new Job { JobNumber = "J1", GeoLatitude = 52.38, GeoLongitude = 4.89 });
+				session.Depots.Add(new Depot { Id = "D1", Name = "Depot West", Latitude = 52.39, Longitude = 4.85 });
+				session.FuelStations.Add(new FuelStation { Id = "F1", Name = "Fuel East", Latitude = 52.35, Longitude = 4.91 });
+				// the map and its settings tab share one settings object, as the iPad's delegate gives them
+				var settings = new MapSettings("driver-map-test");
+				settings.Retrieve(() => { });
+				var controller = new MapViewController { Session = session, MapSettings = settings };
+				var map = controller.View.Subviews.OfType<MKMapView>().Single();
+				controller.ViewDidAppear(false);
+				Assert.Single(map.Annotations.OfType<JobAnnotation>());
+				Assert.Equal("D1", map.Annotations.OfType<DepotAnnotation>().Single().Depot.Id);
+				Assert.Single(map.Annotations.OfType<FuelStationAnnotation>());
+
+				var settingsScreen = new MapSettingsViewController { Settings = settings, Session = session };
+				new UINavigationController(settingsScreen);
+				var table = settingsScreen.View.Subviews.OfType<UITableView>().Single();
+				Assert.Equal("Show depots", table.Source.GetCell(table, NSIndexPath.FromRowSection(0, 3)).TextLabel.Text);
+				table.Source.RowSelected(table, NSIndexPath.FromRowSection(0, 3));
+
+				Assert.False(settings.ShowDepots);
+				Assert.Empty(map.Annotations.OfType<DepotAnnotation>());
+				Assert.Single(map.Annotations.OfType<FuelStationAnnotation>());
 			});
 		}
 	}

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.BinTracking;
 using Dalvaria.WasteOnBoard.Model.GpsTrack;
 using Dalvaria.WasteOnBoard.Model.Location;
@@ -18,6 +19,66 @@ namespace WasteOnBoard.Tests.Model
 			Assert.Equal(-120.2, points[0].Location.Longitude, 5);
 			Assert.Equal(43.252, points[2].Location.Latitude, 5);
 			Assert.Equal(-126.453, points[2].Location.Longitude, 5);
+		}
+
+		[Fact]
+		public void TrackEncoderReadsBackWhatItWrites()
+		{
+			var encoder = new TrackEncoder();
+			var points = new List<GpsPoint> { Point(52.38051, 4.89521), Point(52.38093, 4.89363), Point(-33.86785, 151.20732) };
+
+			var decoded = encoder.DecodePoints(encoder.EncodePoints(points));
+
+			Assert.Equal(3, decoded.Count);
+			for (int i = 0; i < 3; i++) {
+				Assert.Equal(points[i].Location.Latitude, decoded[i].Location.Latitude, 5);
+				Assert.Equal(points[i].Location.Longitude, decoded[i].Location.Longitude, 5);
+			}
+		}
+
+		[Fact]
+		public void AnalysingATrackFindsItsRightTurn()
+		{
+			// north along one street, then east along another, each point heading for the next
+			var points = new[] { Point(52.000, 5.000), Point(52.001, 5.000), Point(52.002, 5.000), Point(52.002, 5.0015), Point(52.002, 5.003) };
+			for (int i = 0; i + 1 < points.Length; i++)
+				points[i].Direction = points[i].Location.DirectionTo(points[i + 1].Location);
+			var track = new Track();
+			track.AppendData(new List<GpsPoint>(points));
+
+			track.Analyse();
+
+			var turn = Assert.Single(track.Turns);
+			Assert.Equal(TurnDirection.Right, turn.Direction);
+			Assert.Equal(52.002, turn.Latitude, 6);
+			Assert.Equal(5.000, turn.Longitude, 6);
+		}
+
+		[Fact]
+		public void MileageIsCalibratedFromTheTrackAtTheStartOfTheRunAndCountsTheWayOfTheFixes()
+		{
+			var provider = new WasteOnBoard.MonoTouchLocationProvider { Enabled = true };
+			Device.LocationProvider = provider;
+			Device.DataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "wob-mileage-" + System.Guid.NewGuid().ToString("N"));
+			Device.GpsTrackingEnabled = true;
+			var session = new Session(FakeSessionDal.Create());
+			// fixes 1 km apart (0.009 degrees of latitude): the provider counts the way before the run too
+			CoreLocation.CLLocationManager.FeedDevice(51.991, 5.0, 10, 0);
+			CoreLocation.CLLocationManager.FeedDevice(52.0, 5.0, 10, 0);
+			Assert.Equal(1.0, provider.Mileage, 1);
+
+			// the run's new track has no way yet: the mileage starts from it
+			session.StartRun(null, System.DateTime.Now);
+			Assert.Equal(0, provider.Mileage);
+			foreach (var latitude in new[] { 52.009, 52.018, 52.027 })
+				CoreLocation.CLLocationManager.FeedDevice(latitude, 5.0, 10, 0);
+			Assert.Equal(3.0, session.Mileage, 1);
+			session.EndRun();
+		}
+
+		static GpsPoint Point(double latitude, double longitude)
+		{
+			return new GpsPoint { Location = new LocationData(latitude, longitude) };
 		}
 
 		[Fact]
