@@ -38,6 +38,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public bool IsStandalone;
 
+        [NonSerialized]
         private ISessionDal m_sessionDal;
 
         [NonSerialized]
@@ -313,12 +314,7 @@ namespace Dalvaria.WasteOnBoard.Model
         {
             this.UpdateRemoteUpdateUnreadCount();
 
-            // The retry name is built from LogSource, so m_attachmentDataPath and m_key should be
-            // set before this runs.
-            m_loginAutoRetry = new AutoRetryOperation(this.LogSource + ": Try Login");
-            m_loginAutoRetry.DoWork += DoLogin;
-            m_loginAutoRetry.BeforeNextRetry += m_loginAutoRetry_BeforeNextRetry;
-            m_loginAutoRetry.Finished += m_loginAutoRetry_Finished;
+            CreateLoginAutoRetry();
 
             // m_jobs and m_sessionDal must be non-null here. Unlike the team, tip, fuel and bin
             // members, they are not null-checked.
@@ -347,6 +343,20 @@ namespace Dalvaria.WasteOnBoard.Model
             }
 
             this.m_eventInited = true;
+        }
+
+        /// <summary>
+        /// A retry operation runs once, so each log-on gets a new one; a try waits 5 to 15 seconds
+        /// after a failed one.
+        /// </summary>
+        private void CreateLoginAutoRetry()
+        {
+            // The retry name is built from LogSource, so m_attachmentDataPath and m_key should be
+            // set before this runs.
+            m_loginAutoRetry = new AutoRetryOperation(this.LogSource + ": Try Login") { MinInterval = 5, MaxInterval = 15 };
+            m_loginAutoRetry.DoWork += DoLogin;
+            m_loginAutoRetry.BeforeNextRetry += m_loginAutoRetry_BeforeNextRetry;
+            m_loginAutoRetry.Finished += m_loginAutoRetry_Finished;
         }
 
         /// <summary>
@@ -441,6 +451,11 @@ namespace Dalvaria.WasteOnBoard.Model
             {
                 strRemarks.AppendLine(s);
             }
+
+            // The check sentences are remarks on the start; the route starts with them.
+            if (strRemarks.Length > 0)
+                Logger.Info(LogSource, "Route {0} starts with remarks: {1}", route.Number, strRemarks);
+            TryStartRoute(route);
         }
 
         /// <summary>
@@ -502,12 +517,25 @@ namespace Dalvaria.WasteOnBoard.Model
         /// </summary>
         public DateTime? VehicleDefectsFrom { get; set; }
 
+        /// <summary>
+        /// Tells the route screens that the route information changed.
+        /// </summary>
         public void UpdateRouteInfo()
         {
+            UpdateRouteInfoHandler?.Invoke(this, EventArgs.Empty);
         }
 
+        /// <summary>
+        /// The route is not driven: it is cancelled, the back office is told, and it is no longer the
+        /// current route.
+        /// </summary>
         public void CancelRoute(Route route)
         {
+            route.CurrentState = Route.RouteState.Cancelled;
+            route.EndTime = DateTime.Now;
+            m_sessionDal.CancelRoute(route);
+            if (CurrentRoute == route)
+                CurrentRoute = null;
         }
 
         /// <summary>
@@ -552,6 +580,16 @@ namespace Dalvaria.WasteOnBoard.Model
         /// </summary>
         public void Resume(bool startDataSyncNow)
         {
+            // A session read back from the device hears its jobs and DAL again, once.
+            if (m_resumeCalled)
+                return;
+            m_resumeCalled = true;
+            if (!m_eventInited)
+            {
+                HookUpEvents();
+                m_sessionDal.SessionRestored();
+            }
+
             if (m_driversTeam != null)
             {
                 m_driversTeam.ReInitializeBreak(m_driversTeam.CurrentBreakIsAtHomeBase);
@@ -569,6 +607,9 @@ namespace Dalvaria.WasteOnBoard.Model
             }
 
             CalibrateMilage(false);
+
+            if (startDataSyncNow)
+                m_sessionDal.StartDataSync("Resume");
         }
 
         #endregion Internal Methods
@@ -590,6 +631,9 @@ namespace Dalvaria.WasteOnBoard.Model
         }
 
         public bool IsRunStarted { get { return m_isRunStarted; } }
+
+        /// <summary>Until the run starts the jobs are being prepared; after that they are collected.</summary>
+        public PrepareOrCollectionMode PrepareOrCollectionMode { get { return m_isRunStarted ? PrepareOrCollectionMode.Collection : PrepareOrCollectionMode.Prepare; } }
         
         /// <summary>
         /// Trip registration needs at least one job with a compulsory VIR, a positive login
@@ -625,6 +669,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public ISessionDal SessionDal
         {
+            get { return m_sessionDal; }
             set
             {
                 if (value == null)
@@ -642,14 +687,28 @@ namespace Dalvaria.WasteOnBoard.Model
         {
             // The site groups are built again from the jobs when next read.
             m_jobSiteGroups = null;
+            // The jobs' locations come and go with the jobs.
+            JobGeoLocationChanged?.Invoke(this, EventArgs.Empty);
         }
 
+        [field: NonSerialized]
+        public event EventHandler JobGeoLocationChanged;
+
+        /// <summary>
+        /// A job that changes changes the session (it is saved as it changes).
+        /// </summary>
         private void m_jobs_ItemPropertyUpdated(object sender, ItemPropertyUpdatedEventArgs e)
         {
+            OnUpdated();
         }
 
+        /// <summary>
+        /// The DAL's status texts are the session's status messages.
+        /// </summary>
         private void m_sessionDal_StatusReport(object sender, StatusReportArgs e)
         {
+            if (!string.IsNullOrEmpty(e.Status))
+                SetStatusMessageOnly(e.Status);
         }
 
         #endregion Private Events
@@ -691,6 +750,16 @@ namespace Dalvaria.WasteOnBoard.Model
             SaveJob(job);
         }
 
+        /// <summary>
+        /// Completes the jobs still being worked other than the selected one (the set-ups before
+        /// a container exchange), so the selected job is the one in progress once started.
+        /// </summary>
+        public void AutoCompleteContainerJobSetups()
+        {
+            foreach (var job in m_jobs.Where(j => j.JobStatus == JobStatus.Processing && j != m_selectedJob).ToList())
+                CompleteJob(job);
+        }
+
         public void UnstartJob(Job job)
         {
             CheckJobParameter(job);
@@ -708,10 +777,15 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
-        public void FailJob(Job job, string failureCode, string failureText)
+        /// <summary>
+        /// failedTime, when given, is when the driver failed the job (its end time).
+        /// </summary>
+        public void FailJob(Job job, string failureCode, string failureText, DateTime? failedTime = null)
         {
             CheckJobParameter(job);
             job.SetAsFailed(failureCode, failureText);
+            if (failedTime.HasValue && job.Extra != null)
+                job.ActualEndTimeUtc = failedTime.Value.ToUniversalTime();
             job.CompletedBy = LoginInfo?.TruckNo;
             SaveJob(job);
         }
@@ -790,6 +864,20 @@ namespace Dalvaria.WasteOnBoard.Model
         /// </summary>
         public bool Restoring { get; set; }
 
+        /// <summary>
+        /// The period the log-in asks the work for: from StartTime (local; StartTimeUtc in UTC)
+        /// for Duration, to EndTimeUtc.
+        /// </summary>
+        public DateTime StartTime { get; set; }
+        public DateTime StartTimeUtc { get; set; }
+        public DateTime EndTimeUtc { get; set; }
+        public TimeSpan Duration { get; set; } = TimeSpan.FromDays(1);
+
+        /// <summary>
+        /// True once a sticky note marked this device inactive.
+        /// </summary>
+        public bool DeviceBlocked { get; set; }
+
         public string DriverId
         {
             get { return LoginInfo == null ? null : LoginInfo.DriverId; }
@@ -836,6 +924,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public int EndOdometer
         {
+            get { return m_endOdometer; }
             set { m_endOdometer = value; }
         }
 
@@ -1024,6 +1113,7 @@ namespace Dalvaria.WasteOnBoard.Model
             SaveJob(job);
         }
 
+        [field: NonSerialized]
         public event EventHandler SelectedJobChanged;
 
         /// <summary>Whether the job detail screen is shown now.</summary>
@@ -1052,6 +1142,7 @@ namespace Dalvaria.WasteOnBoard.Model
                 SelectedJobChanged(this, new EventArgs());
         }
 
+        [field: NonSerialized]
         public event EventHandler UpdateRouteInfoHandler;
 
         public void ShowActivityDetail()
@@ -1100,8 +1191,10 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        [field: NonSerialized]
         public event EventHandler UpdateUnreadChat;
 
+        [field: NonSerialized]
         public event EventHandler RemoteUpdateUnreadCountChanged;
 
         /// <summary>
@@ -1250,6 +1343,7 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
+        [field: NonSerialized]
         public event EventHandler JobRemoteUpdateRequested;
 
         private void PrintAllJobOperations(string title)
@@ -1345,6 +1439,20 @@ namespace Dalvaria.WasteOnBoard.Model
             get { return m_serviceTypes; }
         }
 
+        /// <summary>
+        /// Has the back office's session data, its code lists among it, read again in the
+        /// background; onRetrieved is called when that is done.
+        /// </summary>
+        public void RetrieveCodes(Action onRetrieved)
+        {
+            System.Threading.Tasks.Task.Run(() => m_sessionDal.LoadSession()).ContinueWith(t =>
+            {
+                if (t.IsFaulted)
+                    Logger.Error(LogSource, t.Exception.InnerException);
+                onRetrieved();
+            });
+        }
+
         public List<Code> States
         {
             get { return m_states; }
@@ -1436,6 +1544,7 @@ namespace Dalvaria.WasteOnBoard.Model
             get { return m_upgradeInfo != null; }
         }
 
+        [field: NonSerialized]
         public event EventHandler<AppUpgradeEventArgs> AppUpgradeRequired;
 
         /// <summary>
@@ -1468,17 +1577,39 @@ namespace Dalvaria.WasteOnBoard.Model
             return m_sessionDal.ReceiveStickyNotes(deviceId);
         }
 
+        /// <summary>
+        /// Logs the driver on to the truck: each try (DoLogin) runs on the login retry operation, and
+        /// its Finished handler takes the result.
+        /// </summary>
         public void StartLogIn(DeviceLoginInfo user)
         {
+            LoginInfo = user;
+            _loginVehicle = null;
+            m_loginAutoRetry.DoWork -= DoLogin;
+            m_loginAutoRetry.BeforeNextRetry -= m_loginAutoRetry_BeforeNextRetry;
+            m_loginAutoRetry.Finished -= m_loginAutoRetry_Finished;
+            CreateLoginAutoRetry();
+            SetStatus(SessionStatus.LoggingIn);
+            m_loginAutoRetry.Start();
         }
 
+        /// <summary>
+        /// Stops the tries; the Finished handler tells that the log-on was cancelled.
+        /// </summary>
         public void CancelLogIn()
         {
+            SetStatus(SessionStatus.Init);
+            m_loginAutoRetry.Cancel();
         }
 
+        /// <summary>
+        /// The status list shows why the last try failed and when the next one comes.
+        /// </summary>
         void m_loginAutoRetry_BeforeNextRetry(object sender, AutoRetryOperation.StatusArgs args)
         {
-           
+            var result = args.Arg as LoginResult;
+            var reason = result == null || result.Error == null ? null : result.Error.Message + " ";
+            SetStatusMessageOnly(string.Format("{0}Next try in {1} s.", reason, args.Interval));
         }
 
         void m_loginAutoRetry_Finished(object sender, AutoRetryOperation.StatusArgs args)
@@ -1492,8 +1623,6 @@ namespace Dalvaria.WasteOnBoard.Model
                     // Cancelling after success stops any further scheduled retries from running
                     // DoLogin again.
                     m_loginAutoRetry.Cancel();
-                    
-                    SetStatus(SessionStatus.LoginSuccessful);
 
                     var progress = args.Arg as LoginResult;
 
@@ -1502,27 +1631,78 @@ namespace Dalvaria.WasteOnBoard.Model
                     if (progress != null)
                         routes = progress.Routes;
 
-
-                    // A missing route list, or routes spread over more than one distinct shift,
-                    // asks the UI to choose. A single shift, including an empty route list,
-                    // proceeds without asking.
-                    if (routes == null || routes.Select(route => route.ShiftNumber).Distinct().Count() > 1)
+                    // The listener of the route question waits for the driver's choice, which the
+                    // main thread takes, so the question is asked off it; the log-on succeeds once
+                    // the routes of the chosen shift are taken.
+                    System.Threading.Tasks.Task.Run(() =>
                     {
-                        Route selectedRoute;
+                        try
+                        {
+                            Route selectedRoute = null;
 
-                        OnMultipleRouteFounded(routes, out selectedRoute);
-                    }
-                    
+                            // A missing route list, or routes spread over more than one distinct shift,
+                            // asks the UI to choose. A single shift, including an empty route list,
+                            // proceeds without asking.
+                            if (routes == null || routes.Select(route => route.ShiftNumber).Distinct().Count() > 1)
+                            {
+                                OnMultipleRouteFounded(routes, out selectedRoute);
+                            }
+
+                            m_routes = (routes ?? new List<Route>()).Where(r => selectedRoute == null || r.ShiftNumber == selectedRoute.ShiftNumber).ToList();
+                            LoadData();
+                            SetStatus(SessionStatus.LoginSuccessful);
+                        }
+                        catch (Exception ex)
+                        {
+                            Logger.Error(LogSource, ex);
+                            SetStatus(SessionStatus.Rejected, ex.Message);
+                        }
+                    });
                     break;
                 case AutoRetryOperation.OperationState.RetryFinished:
                     break;
             }
         }
 
+        /// <summary>
+        /// One try through the DAL. Its refusal, or an upgrade the back office requires, ends the
+        /// tries; when the back office cannot be reached another try follows, unless the app stops
+        /// on server errors.
+        /// </summary>
         private void DoLogin(object param, AutoRetryOperation.OperationArgs args)
         {
+            var result = m_sessionDal.LogIn(LoginInfo);
+            args.ResultTag = result;
+            if (result.Success)
+            {
+                Key = result.SessionKey;
+                TruckPlateNumber = result.PlateNum;
+                LoginDate = DateTime.Now;
+                args.Result = AutoRetryOperation.OperationResult.Succ;
+                return;
+            }
+
+            var message = result.Error == null ? null : result.Error.Message;
+            var unreachable = result.Error is System.Net.WebException || result.Error is System.IO.IOException || result.Error is TimeoutException;
+            args.Result = AutoRetryOperation.OperationResult.FailedAndStopTrying;
+            if (result.UpgradeRequired)
+            {
+                bool ignore = false;
+                if (result.Upgrade != null)
+                {
+                    UpgradeInfo = result.Upgrade;
+                    OnAppUpgradeRequired(result.Upgrade, out ignore);
+                }
+                if (!ignore)
+                    SetStatus(SessionStatus.UpdateRequired, message);
+            }
+            else if (unreachable && !HasFeature(Features.Features.StopLoginRetryOnServerError))
+                args.Result = AutoRetryOperation.OperationResult.FailedAndRetryLater;
+            else
+                SetStatus(SessionStatus.Rejected, message);
         }
 
+        [field: NonSerialized]
         public event EventHandler<MultipleRouteFoundedEventArgs> MultipleRouteFounded;
 
         /// <summary>
@@ -1539,8 +1719,24 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }        
 
+        /// <summary>
+        /// The jobs of the routes taken are the session's, and the driver who logged on is the team;
+        /// the DAL sends in their shift from now on.
+        /// </summary>
         private void LoadData()
         {
+            var first = m_routes.OrderBy(r => r.Sequence).FirstOrDefault();
+            m_sessionDal.ShiftCode = first == null ? null : first.ShiftNumber;
+            LoginInfo.RouteNum = first == null ? null : first.Number;
+            LoginInfo.RouteShiftNum = m_sessionDal.ShiftCode;
+            int driverNumber;
+            int.TryParse(LoginInfo.DriverId, out driverNumber);
+            DriversTeam = new DriversTeamModel(m_sessionDal.ShiftCode, driverNumber, LoginInfo.DriverName ?? LoginInfo.DriverId);
+            m_jobs.RePopulateList(m_routes.SelectMany(r => r.Jobs));
+            foreach (var job in m_jobs)
+                job.SetCollection(m_jobs);
+            m_statistics.Update();
+            m_sessionDal.StartCommunication();
         }
         #endregion
 
@@ -1554,20 +1750,54 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        /// <summary>
+        /// Ends the shift through the DAL (waitUntilReady: until all is sent); the status tells how it
+        /// went.
+        /// </summary>
         public void LogOff(bool isAutoLogoff, bool waitUntilReady)
         {
+            SetStatus(SessionStatus.LoggingOff);
+            EndLogOff(m_sessionDal.LogOff(isAutoLogoff, waitUntilReady));
         }
 
+        /// <summary>
+        /// The log off on a worker; onCompleted when it went through, onFailedAndRetry when not.
+        /// </summary>
         public void LogOffAsync(bool isAutoLogoff, bool waitUntilReady, EventHandler onCompleted,
             EventHandler onFailedAndRetry)
         {
-           
+            SetStatus(SessionStatus.LoggingOff);
+            var worker = new BackgroundWorker();
+            worker.DoWork += (s, e) => e.Result = m_sessionDal.LogOff(isAutoLogoff, waitUntilReady);
+            worker.RunWorkerCompleted += (s, e) => WorkerRunWorkerCompleted(s, e, onFailedAndRetry, onCompleted);
+            worker.RunWorkerAsync();
         }
 
         void WorkerRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e, EventHandler onFailedAndRetry,
             EventHandler onCompleted)
         {
-        
+            var result = e.Error == null ? (LogOffResult)e.Result : new LogOffResult(false, e.Error);
+            EndLogOff(result);
+            var handler = result.Success ? onCompleted : onFailedAndRetry;
+            if (handler != null)
+                handler(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// A log off that went through ends the traffic; a failed one is retried while the retries
+        /// last.
+        /// </summary>
+        private void EndLogOff(LogOffResult result)
+        {
+            if (result.Success)
+            {
+                m_sessionDal.Disconnect();
+                SetStatus(SessionStatus.LoggedOffSucc);
+                return;
+            }
+            m_logOffFailedCount++;
+            SetStatus(m_logOffFailedCount < m_logOffFailedMaxCount ? SessionStatus.LogOffRetrying : SessionStatus.LoggedOffFail,
+                result.Error == null ? null : result.Error.Message);
         }
 
         public int LogOffFailedCount
@@ -1596,6 +1826,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         #region Status Changed
 
+        [field: NonSerialized]
         public event EventHandler Updated;
 
         private void OnUpdated()
@@ -1604,8 +1835,12 @@ namespace Dalvaria.WasteOnBoard.Model
                 Updated(this, new EventArgs());
         }
 
+        /// <summary>
+        /// The screens are told that the session changed.
+        /// </summary>
         public void Update()
         {
+            OnUpdated();
         }
 
         public SessionStatus Status
@@ -1616,12 +1851,14 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        [field: NonSerialized]
         public event EventHandler<StatusChangedEventArgs> StatusUpdated;
 
         /// <summary>
         /// Raised when the session's login is no longer valid (its status turns Expired), so the
         /// screens can send the driver back to the login screen.
         /// </summary>
+        [field: NonSerialized]
         public event EventHandler AuthorizationRequired;
 
         /// <summary>
@@ -1993,6 +2230,7 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        [field: NonSerialized]
         public event EventHandler TotalWeightInKgChanged;
 
         /// <summary>The total weight as shown on screen, e.g. "1250.5 kg".</summary>
@@ -2084,6 +2322,7 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
+        [field: NonSerialized]
         public event EventHandler JobSequenceChanged;
 
         #endregion Online Job Info and Attachment From Fleet Manager
@@ -2160,8 +2399,10 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public BaseActivity CurrentActivity { get; set; }
 
+        [field: NonSerialized]
         public event EventHandler InformJobList;
 
+        [field: NonSerialized]
         public event EventHandler LoginProcess;
 
         private double MileAge { get; set; }
@@ -2362,7 +2603,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public bool VirCompleted { get { return this._virCompleted; } set { this._virCompleted = value; } }
 
-        /// <summary>The screen the app is in (the vehicle inspection or home) and how the driver logged in.</summary>
+        /// <summary>The screen the app is in (the vehicle inspection, home or calendar) and how the driver logged in.</summary>
         public AppState AppState { get; set; }
         public LoginMode LoginMode { get; set; }
 
@@ -2372,7 +2613,7 @@ namespace Dalvaria.WasteOnBoard.Model
             get
             {
                 if (_loginVehicle == null && LoginInfo?.TruckNo != null)
-                    _loginVehicle = new Truck { TruckNo = LoginInfo.TruckNo, Kilometreage = CurrentOdoMeter };
+                    _loginVehicle = new Truck { TruckNo = LoginInfo.TruckNo, Kilometreage = CurrentOdoMeter, SessionDal = m_fleetManagerSessionDal };
                 return _loginVehicle;
             }
             set { _loginVehicle = value; }
@@ -2471,6 +2712,7 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
+        [field: NonSerialized]
         public event EventHandler NavigateToChat;
 
         public void ShowChat()
@@ -2487,6 +2729,7 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        [field: NonSerialized]
         public event EventHandler ConnectionStatusChanged;
 
         /// <summary>
@@ -2590,6 +2833,9 @@ namespace Dalvaria.WasteOnBoard.Model
 
             if (!m_jobs.Any(j => j.RouteId == route.RouteUniqueId))
                 throw new InvalidOperationException("This route doesn't have any job.");
+
+            route.StartTimeEvacuation = DateTime.Now;
+            m_sessionDal.FirstEvacuation(route);
         }
 
         public void ReportLastEvacuation(Route route)
@@ -2599,6 +2845,9 @@ namespace Dalvaria.WasteOnBoard.Model
 
             if (!m_jobs.Any(j => j.RouteId == route.RouteUniqueId))
                 throw new InvalidOperationException("This route doesn't have any job.");
+
+            route.EndTimeEvacuation = DateTime.Now;
+            m_sessionDal.LastEvacuation(route);
         }
 
         JobUndoDetail m_undoJobDetail = new JobUndoDetail();
@@ -2625,12 +2874,16 @@ namespace Dalvaria.WasteOnBoard.Model
         {
             if (job == null)
                 throw new ArgumentNullException("job");
+
+            m_sessionDal.FirstEvacuation(job);
         }
 
         public void ReportLastEvacuation(Job job)
         {
             if (job == null)
                 throw new ArgumentNullException("job");
+
+            m_sessionDal.LastEvacuation(job);
         }
 
         #endregion
@@ -2639,6 +2892,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         #region Update Route Trail
 
+        [field: NonSerialized]
         public event EventHandler OnRouteTrailUpdate;
 
         public void UpdateRouteTrail()

@@ -16,11 +16,15 @@ namespace CoreLocation
 	public partial class CLLocationManager
 	{
 		static readonly List<WeakReference<CLLocationManager>> managers = new List<WeakReference<CLLocationManager>>();
+		static CLLocation lastFix;
 
+		/// <summary>A new manager knows the device's last fix, however old, as iOS's location service does.</summary>
 		public CLLocationManager()
 		{
-			lock (managers)
+			lock (managers) {
 				managers.Add(new WeakReference<CLLocationManager>(this));
+				Location = lastFix;
+			}
 		}
 
 		/// <summary>One fix of the device's GPS, taken now with an accuracy of 5 m, handed to every location manager.</summary>
@@ -29,6 +33,7 @@ namespace CoreLocation
 			var fix = new CLLocation(new CLLocationCoordinate2D(latitude, longitude), 5, 10, speed, NSDate.Now) { Course = course };
 			var listening = new List<CLLocationManager>();
 			lock (managers) {
+				lastFix = fix;
 				managers.RemoveAll(m => !m.TryGetTarget(out _));
 				foreach (var reference in managers)
 					if (reference.TryGetTarget(out var manager))

@@ -16,6 +16,7 @@ using Track = Dalvaria.WasteOnBoard.Model.GpsTrack.Track;
 
 namespace Dalvaria.WasteOnBoard.Model.Fleet
 {
+    [Serializable]
     public partial class Truck : IPropertyNotifier
     {
         //
@@ -78,6 +79,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
         // The code infrastructure for GPS trail related functions. The work is done dynamically, so we need to 
         // dynamically create the background task.
         //
+        [NonSerialized]
         private BackgroundWorker m_loadGpsTrailWorker;
 
         private bool m_gpsTrailVisible;
@@ -85,6 +87,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
         private string m_lastGpsTrailError;
 
         // The gps trail that this truck went through.
+        [NonSerialized]
         private Track m_gpsTrack;
 
 
@@ -175,10 +178,20 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
         {
             set { m_logoffReason = value; }
         }
+        /// <summary>
+        /// The number of the device (mobile data terminal) the truck has; the back office's
+        /// truck list tells it.
+        /// </summary>
         public string MDTNo
         {
+            get { return m_mdtNo; }
             set { m_mdtNo = value; }
         }
+
+        /// <summary>
+        /// The vehicle's model, shown beside its number; null while unknown.
+        /// </summary>
+        public string ModelNumber { get; set; }
 
         public bool IsStopped
         {
@@ -238,6 +251,26 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
                 Updated(this, EventArgs.Empty);
         }
 
+        /// <summary>
+        /// Reads the truck's row again from the truck tracking service it came with: its device,
+        /// driver, route and position. Without the service, or when the service does not list
+        /// the truck, it keeps what it has.
+        /// </summary>
+        public void Refresh()
+        {
+            var trucks = new List<Truck>();
+            var row = m_sessionDal == null || m_sessionDal.GetTruckList(trucks) != null ? null : trucks.Find(t => t.m_truckNo == m_truckNo);
+            if (row == null)
+                return;
+            m_mdtNo = row.m_mdtNo;
+            m_driverNo = row.m_driverNo;
+            m_driverName = row.m_driverName;
+            m_routeNo = row.m_routeNo;
+            Location = row.m_location;
+            OnUpdated();
+        }
+
+        [field: NonSerialized]
         public event EventHandler Updated;
 
         #endregion
@@ -301,8 +334,10 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
             m_loadGpsTrailWorker = null;
         }
 
+        [field: NonSerialized]
         public event EventHandler GpsTrailLoadStarted;
 
+        [field: NonSerialized]
         public event EventHandler<GpsTrailLoadEndedEventArgs> GpsTrailLoadEnded;
 
         private void OnGpsTrailLoadStarted()
@@ -317,6 +352,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
                 GpsTrailLoadEnded(this, result);
         }
 
+        [field: NonSerialized]
         public event EventHandler TrackUpdated;
 
         private void OnTrackUpdated()
@@ -351,6 +387,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
             get { return m_lastGpsTrailError; }
         }
 
+        [field: NonSerialized]
         public event EventHandler GpsTrailVisibleChanged;
 
         private void OnGpsTrailVisibleChanged()
@@ -620,6 +657,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
             }
         }
 
+        [field: NonSerialized]
         public event EventHandler<StatusChangedEventArgs> StatusChanged;
 
         private void OnStatusChange(SessionStatus old)
@@ -628,8 +666,10 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
                 StatusChanged(this, new StatusChangedEventArgs(old, m_status));
         }
 
+        [field: NonSerialized]
         public event EventHandler DataSyncStarted;
 
+        [field: NonSerialized]
         public event EventHandler DataSyncEnded;
 
 	    private void OnDataSyncStarted()
@@ -671,6 +711,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
             }
         }
 
+        [field: NonSerialized]
         public event EventHandler SelectedTruckChanged;
 
         private void OnSelectedTruckChanged()
@@ -683,6 +724,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
 
         #region Error Notification
 
+        [field: NonSerialized]
         public event EventHandler ErrorOccured;
 
         private void OnErrorOccured(string error)
@@ -694,6 +736,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
 
         #region TruckList Changed
 
+        [field: NonSerialized]
         public event EventHandler TruckListUpdated;
 
         private void OnTruckListUpdated()
@@ -711,8 +754,10 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
 	    
 	    }
 
+	    [field: NonSerialized]
 	    public event EventHandler<DriverMessageEventArgs> SendMessageStarted;
 
+        [field: NonSerialized]
         public event EventHandler<DriverMessageEventArgs> SendMessageEnded;
 
         public void SendMessagesToDriver(DriverMessage message, Truck truck)

@@ -234,14 +234,83 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		/// <summary>
 		/// Explicit interface implementation, so these methods can only be called through an
-		/// IXmlSerializable reference, not on the class itself.
+		/// IXmlSerializable reference, not on the class itself. The fields travel as child elements
+		/// of the message element, as in the order line message (OrderLineMessage), under the same
+		/// names where the two share a field.
 		/// </summary>
 		void System.Xml.Serialization.IXmlSerializable.ReadXml(System.Xml.XmlReader reader)
 		{
+			if (StartRead(reader, false))
+			{
+				reader.Skip();
+				return;
+			}
+			reader.ReadStartElement();
+			while (reader.MoveToContent() == System.Xml.XmlNodeType.Element)
+			{
+				switch (reader.LocalName)
+				{
+					case "SEQUENCE_NBR": SequenceNumber = reader.ReadNullableElementContentAsInt(); break;
+					case "ACTION_CODE": ActionCode = reader.ReadNullableElementContentAsInt(); break;
+					case "MENUSTRING1": MenuString1 = reader.ReadElementContentAsString(); break;
+					case "MENUSTRING2": MenuString2 = reader.ReadElementContentAsString(); break;
+					case "MENUSTRING3": MenuString3 = reader.ReadElementContentAsString(); break;
+					case "MENUICON_OPT": MenuIconOption = (MenuIconOption?)reader.ReadNullableElementContentAsInt(); break;
+					case "ROUTE_UNIQUE_REFERENCE": RouteUniqueIdReference = reader.ReadNullableElementContentAsInt(); break;
+					case "INFO_LINE1": InfoLine1 = reader.ReadElementContentAsString(); break;
+					case "INFO_LINE2": InfoLine2 = reader.ReadElementContentAsString(); break;
+					case "ROUTE_CODE": RouteCode = reader.ReadElementContentAsString(); break;
+					case "ROUTE_DESCR": RouteDescription = reader.ReadElementContentAsString(); break;
+					case "WASTE_FLOW_NR": WasteFlowNumber = reader.ReadElementContentAsString(); break;
+					case "WASTE_DESCRIPTION": WasteDescription = reader.ReadElementContentAsString(); break;
+					case "DISPOSAL_SITE": DisposalSite = reader.ReadElementContentAsString(); break;
+					case "DISPOSAL_SITE_ADDRESS": DisposalSiteAddress = reader.ReadElementContentAsString(); break;
+					case "DISPOSAL_SITE_CITY": DisposalSiteCity = reader.ReadElementContentAsString(); break;
+					case "NUMBER_OF_ORDERS": NumberOfOrders = reader.ReadNullableElementContentAsInt(); break;
+					case "LAYOUT": Layout = (Layout?)reader.ReadNullableElementContentAsInt(); break;
+					case "TRUCK_SCHEDULE_UNIQUE_REFERENCE": TruckScheduleUniqueIdReference = reader.ReadElementContentAsString(); break;
+					case "PREDRIVEN_ROUTE_UNIQUE_REFERENCE": PreDrivenRouteUniqueIdReference = reader.ReadNullableElementContentAsInt(); break;
+					case "DISPOSAL_INTERNAL_EXTERNAL": DisposalInternalExternal = reader.ReadElementContentAsString(); break;
+					case "GUIDED_ROUTE_CODE": GuidedRouteCode = reader.ReadElementContentAsString(); break;
+					case "START_COORD_X": StartCoordX = reader.ReadNullableElementContentAsInt(); break;
+					case "START_COORD_Y": StartCoordY = reader.ReadNullableElementContentAsInt(); break;
+					case "END_COORD_X": EndCoordX = reader.ReadNullableElementContentAsInt(); break;
+					case "END_COORD_Y": EndCoordY = reader.ReadNullableElementContentAsInt(); break;
+					default: reader.Skip(); break;
+				}
+			}
+			reader.ReadEndElement();
 		}
 
 		void System.Xml.Serialization.IXmlSerializable.WriteXml(System.Xml.XmlWriter writer)
 		{
+			StartWrite(writer);
+			WriteXmlElement(writer, "SEQUENCE_NBR", SequenceNumber);
+			WriteXmlElement(writer, "ACTION_CODE", ActionCode);
+			WriteXmlElement(writer, "MENUSTRING1", MenuString1);
+			WriteXmlElement(writer, "MENUSTRING2", MenuString2);
+			WriteXmlElement(writer, "MENUSTRING3", MenuString3);
+			WriteXmlElement(writer, "MENUICON_OPT", MenuIconOption);
+			WriteXmlElement(writer, "ROUTE_UNIQUE_REFERENCE", RouteUniqueIdReference);
+			WriteXmlElement(writer, "INFO_LINE1", InfoLine1);
+			WriteXmlElement(writer, "INFO_LINE2", InfoLine2);
+			WriteXmlElement(writer, "ROUTE_CODE", RouteCode);
+			WriteXmlElement(writer, "ROUTE_DESCR", RouteDescription);
+			WriteXmlElement(writer, "WASTE_FLOW_NR", WasteFlowNumber);
+			WriteXmlElement(writer, "WASTE_DESCRIPTION", WasteDescription);
+			WriteXmlElement(writer, "DISPOSAL_SITE", DisposalSite);
+			WriteXmlElement(writer, "DISPOSAL_SITE_ADDRESS", DisposalSiteAddress);
+			WriteXmlElement(writer, "DISPOSAL_SITE_CITY", DisposalSiteCity);
+			WriteXmlElement(writer, "NUMBER_OF_ORDERS", NumberOfOrders);
+			WriteXmlElement(writer, "LAYOUT", Layout);
+			WriteXmlElement(writer, "TRUCK_SCHEDULE_UNIQUE_REFERENCE", TruckScheduleUniqueIdReference);
+			WriteXmlElement(writer, "PREDRIVEN_ROUTE_UNIQUE_REFERENCE", PreDrivenRouteUniqueIdReference);
+			WriteXmlElement(writer, "DISPOSAL_INTERNAL_EXTERNAL", DisposalInternalExternal);
+			WriteXmlElement(writer, "GUIDED_ROUTE_CODE", GuidedRouteCode);
+			WriteXmlElement(writer, "START_COORD_X", StartCoordX);
+			WriteXmlElement(writer, "START_COORD_Y", StartCoordY);
+			WriteXmlElement(writer, "END_COORD_X", EndCoordX);
+			WriteXmlElement(writer, "END_COORD_Y", EndCoordY);
 		}
 
 		#endregion
