@@ -31,7 +31,7 @@ namespace GoogleMaps
 		}
 	}
 
-	static class Program
+	public static class Program
 	{
 		/// <summary>The speed the durations of the legs are worked out at: 30 km/h, in metres a second.</summary>
 		const double MetresPerSecond = 30000.0 / 3600.0;
@@ -45,6 +45,13 @@ namespace GoogleMaps
 		{
 			var file = args.Length > 0 ? args[0] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "addresses.txt");
 			var prefix = args.Length > 1 ? args[1] : "http://127.0.0.1:8089/";
+			Start(file, prefix);
+			Thread.Sleep(Timeout.Infinite);
+		}
+
+		/// <summary>Answers at the prefix from the address file until the listener is stopped (a test starts it so).</summary>
+		public static HttpListener Start(string file, string prefix)
+		{
 			places = File.ReadAllLines(file).Where(l => l.Trim().Length > 0 && !l.StartsWith("#")).Select(l => l.Split(';')).Select(f => new Place {
 				Latitude = double.Parse(f[0], Invariant), Longitude = double.Parse(f[1], Invariant),
 				Street = f[2], Number = f[3], PostalCode = f[4], City = f[5], Region = f[6], Country = f[7]
@@ -54,11 +61,15 @@ namespace GoogleMaps
 			listener.Prefixes.Add(prefix);
 			listener.Start();
 			Console.WriteLine("Google maps stand-in at {0} with {1} places from {2}", prefix, places.Count, file);
-			while (true)
-			{
-				var context = listener.GetContext();
-				ThreadPool.QueueUserWorkItem(_ => Answer(context));
-			}
+			new Thread(() => {
+				while (listener.IsListening)
+				{
+					HttpListenerContext context;
+					try { context = listener.GetContext(); } catch (HttpListenerException) { return; } catch (ObjectDisposedException) { return; }
+					ThreadPool.QueueUserWorkItem(_ => Answer(context));
+				}
+			}) { IsBackground = true }.Start();
+			return listener;
 		}
 
 		static void Answer(HttpListenerContext context)

@@ -254,6 +254,7 @@ namespace UIKit
 			if (what != null)
 				items.Add(new Item { Line = indent + (name == null ? "" : name + ": ") + what, Name = name, Title = title ?? (view as UITextField)?.Placeholder, Target = view, Tap = tap });
 			if (view is UITableView table) AddRows(table, indent + "  ", items);
+			else if (view is MapKit.MKMapView map) AddPins(map, indent + "  ", items);
 			else if (view is UIToolbar toolbar) foreach (var bar in toolbar.Items ?? new UIBarButtonItem[0]) AddBarButton(bar, NameOf(outlets, bar), items);
 			else if (!(view is UITextField || view is UIPickerView || view is UIDatePicker || view is UISegmentedControl))
 				foreach (var sub in Ordered(view.Subviews)) AddView(sub, outlets, indent, items);
@@ -276,6 +277,7 @@ namespace UIKit
 			case UISlider slider: return "slider " + slider.Value.ToString(CultureInfo.InvariantCulture);
 			case UIStepper stepper: return "stepper " + stepper.Value.ToString(CultureInfo.InvariantCulture);
 			case UITableView table: return "table";
+			case MapKit.MKMapView map: return "map";
 			default: return null;
 			}
 		}
@@ -301,6 +303,16 @@ namespace UIKit
 				}
 			}
 			AddView(table.TableFooterView, null, indent, items);
+		}
+
+		/// <summary>A map's pins (not the user's location): title, subtitle and place; a tap on one selects it.</summary>
+		static void AddPins(MapKit.MKMapView map, string indent, List<Item> items)
+		{
+			foreach (var pin in map.Annotations.Where(a => !(a is MapKit.MKUserLocation))) {
+				var line = string.Format(CultureInfo.InvariantCulture, "{0}pin {1}{2} ({3:0.00000}, {4:0.00000})", indent, Quote("", pin.Title).Trim(),
+					string.IsNullOrEmpty(pin.Subtitle) ? "" : " " + pin.Subtitle, pin.Coordinate.Latitude, pin.Coordinate.Longitude);
+				items.Add(new Item { Line = line, Title = pin.Title, Target = pin, Tap = () => map.SelectAnnotation(pin, true) });
+			}
 		}
 
 		/// <summary>The items a touch can reach, the top one first: only an alert's or action sheet's while one is on top.</summary>

@@ -100,6 +100,12 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				value.CustAddress1 = order.NavAddressName ?? order.CustomerAddressName;
 				value.CustCity = order.NavCityName;
 				value.CustZip = order.CustomerPostalCode;
+				// The place to drive to, in millionths of a degree (X the longitude, Y the latitude).
+				if (order.NavXCoordinate.HasValue && order.NavYCoordinate.HasValue)
+				{
+					value.GeoLongitude = order.NavXCoordinate.Value / 1e6;
+					value.GeoLatitude = order.NavYCoordinate.Value / 1e6;
+				}
 			}
 		}
 		#region public EbaInfo EbaDocument

@@ -481,8 +481,19 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			Queue(new RequestOrdersDoneMessage { RouteUniqueIdReference = job.RouteId, OrderUniqueIdReference = line == null ? null : line.OrderUniqueIdReference });
 		}
 
+		/// <summary>
+		/// The route's legs from job to job come from the route service; the session tells the map
+		/// when they are in.
+		/// </summary>
 		public void RequestPreDrivenRoute(Route route)
 		{
+			var jobs = Session.Jobs.Where(j => j.RouteId == route.RouteUniqueId).OrderBy(j => j.Sequence).ToList();
+			System.Threading.Tasks.Task.Run(() =>
+			{
+				new GoogleService.Route.GoogleRouteService().RetrieveWayPoints(route, jobs);
+				if (route.WayPoints != null)
+					Session.UpdateRouteTrail();
+			});
 		}
 
 		#endregion
@@ -585,8 +596,20 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			error = null;
 		}
 
+		/// <summary>
+		/// The device's position, on the route being driven: coordinates in millionths of a degree
+		/// (X the longitude, Y the latitude), the speed in km/h when the device knows it.
+		/// </summary>
 		public void UpdateLocation(LocationData newLocation)
 		{
+			Queue(new GpsLocationMessage
+			{
+				XCoord = (int)Math.Round(newLocation.Longitude * 1e6),
+				YCoord = (int)Math.Round(newLocation.Latitude * 1e6),
+				RouteUniqueIdReference = Session == null || Session.CurrentRoute == null ? (int?)null : Session.CurrentRoute.RouteUniqueId,
+				Time = newLocation.Time == default(DateTime) ? DateTime.Now : newLocation.Time,
+				Speed = newLocation.Speed >= 0 ? (int?)Math.Round(newLocation.Speed.Value * 3.6) : null
+			});
 		}
 
 		public void AddTipRecord(TipRecord rec)

@@ -11,7 +11,7 @@ using Dalvaria.WasteOnBoard.UILib.MyCardView;
 using MapKit;
 using UIKit;
 using WasteOnBoard.GpsTrack;
-using WasteOnBoard.Tests.Model;
+using WasteOnBoard.Tests.DataAccess;
 using Xunit;
 
 namespace WasteOnBoard.Tests.App
@@ -28,18 +28,26 @@ namespace WasteOnBoard.Tests.App
 			Device.LocationProvider = new MonoTouchLocationProvider();
 			Device.DataPath = Path.Combine(Path.GetTempPath(), "wob-gps-" + Guid.NewGuid().ToString("N"));
 			Device.GpsTrackingEnabled = true;
-			var dal = FakeSessionDal.Create();
-			var session = new Session(dal);
-
-			session.StartRun(null, DateTime.Now);
-			foreach (var fix in Street) {
-				CLLocationManager.FeedDevice(fix[0], fix[1], 8, 270);
-				Thread.Sleep(5);
+			var printed = new StringWriter();
+			using (var office = DcsLogOnTests.StartBackOffice(printed)) {
+				var session = DcsLogOnTests.LogOn(office.Url, "12", s => s.Status == SessionStatus.NotYetKnown);
+				session.StartRun(null, DateTime.Now);
+				foreach (var fix in Street) {
+					CLLocationManager.FeedDevice(fix[0], fix[1], 8, 270);
+					Thread.Sleep(5);
+				}
+				((Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal)session.SessionDal).Flush();
+				Assert.Equal(10, printed.ToString().Split('\n').Count(l => l.Contains("-> 51 GpsLocationMessage")));
+				// millionths of a degree, of the fix as the provider keeps it (a float)
+				Assert.Contains("XCOORD=4895210 YCOORD=523805", printed.ToString());
+				RecordedTrackIsListedWithItsLengthAndReplayed(session);
 			}
+		}
 
+		static void RecordedTrackIsListedWithItsLengthAndReplayed(Session session)
+		{
 			var track = Device.GpsRecorder.Track;
 			Assert.Equal(10, track.Points.Count);
-			Assert.Equal(10, FakeSessionDal.Calls(dal).Count(c => c.MethodName == "UpdateLocation"));
 			var metres = Enumerable.Range(1, 9).Sum(i => GpsUtil.DistanceBetweenPoints(new LocationData(Street[i - 1][0], Street[i - 1][1]), new LocationData(Street[i][0], Street[i][1])));
 			Assert.Equal(metres / 1000, session.Mileage, 2);
 

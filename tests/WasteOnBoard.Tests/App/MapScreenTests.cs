@@ -38,6 +38,46 @@ namespace WasteOnBoard.Tests.App
 		}
 
 		[Fact]
+		public void TheRouteServiceGivesTheLegsTheMapDrawsBetweenTheRoutesJobs()
+		{
+			var port = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			port.Start();
+			var prefix = "http://127.0.0.1:" + ((System.Net.IPEndPoint)port.LocalEndpoint).Port + "/";
+			port.Stop();
+			var google = GoogleMaps.Program.Start(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "addresses.txt"), prefix);
+			var service = Artem.Google.Net.GeoClient.ServiceUrl;
+			Artem.Google.Net.GeoClient.ServiceUrl = prefix + "maps/api/geocode/xml";
+			try {
+				using (var office = DataAccess.DcsLogOnTests.StartBackOffice(new System.IO.StringWriter())) {
+					var session = DataAccess.DcsLogOnTests.LogOn(office.Url, "12", s => s.Status == SessionStatus.NotYetKnown);
+					var settings = new MapSettings("driver-route-test") { ShowPreDrivenRoutes = true };
+					settings.Retrieve(() => { });
+					var controller = new MapViewController { Session = session, MapSettings = settings };
+					var map = controller.View.Subviews.OfType<MKMapView>().Single();
+
+					// the map asks the session for the route's legs; they come from the route service
+					var route = session.Routes[0];
+					var end = System.DateTime.Now.AddSeconds(10);
+					while (route.WayPoints == null && System.DateTime.Now < end) {
+						UIApplication.MainLoop.RunPending();
+						System.Threading.Thread.Sleep(20);
+					}
+					Assert.Equal(new[] { "9101,9102", "9102,9103" }, route.WayPoints.Keys);
+					// straight legs: the line the map draws for the route runs through the jobs
+					var line = new WasteOnBoard.Map.Wrappers.RoutePolyLineWrapper(route);
+					var school = session.Jobs.Single(j => j.JobNumber == "9101");
+					Assert.Equal(4, line.Coordinates.Count);
+					Assert.Equal(school.GeoLatitude, line.Coordinates[0].Latitude, 5);
+					Assert.Equal(school.GeoLongitude, line.Coordinates[0].Longitude, 5);
+					Assert.Equal(System.Math.Round(route.WayPoints["9101,9102"].Distance * 1000 / (30 / 3.6)), route.WayPoints["9101,9102"].DurationInSec, 0);
+				}
+			} finally {
+				Artem.Google.Net.GeoClient.ServiceUrl = service;
+				google.Stop();
+			}
+		}
+
+		[Fact]
 		public void DepotsAndFuelStopsShowUntilTheMapSettingsTurnThemOff()
 		{
 			MainLoopRun.Run("map layers", () => {

@@ -642,10 +642,31 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages {
             get; set;
         }
         
-        void System.Xml.Serialization.IXmlSerializable.ReadXml(XmlReader reader) {
+        /// <summary>
+        /// The fields travel as attributes of the message element, under the names ReadXml reads.
+        /// </summary>
+        void System.Xml.Serialization.IXmlSerializable.ReadXml(XmlReader reader)
+        {
+            StartRead(reader, false);
+            XCoord = reader.ReadNullableIntAttribute("XCOORD");
+            YCoord = reader.ReadNullableIntAttribute("YCOORD");
+            OdoMeter = reader.ReadNullableIntAttribute("ODOMETER");
+            RouteUniqueIdReference = reader.ReadNullableIntAttribute("ROUTE_UNIQUE_ID");
+            OrderUniqueIdReference = reader.ReadNullableIntAttribute("ORDER_UNIQUE_ID");
+            Time = reader.ReadDateTimeAttribute("TIME");
+            Speed = reader.ReadNullableIntAttribute("SPEED");
         }
-        
-        void System.Xml.Serialization.IXmlSerializable.WriteXml(XmlWriter writer) {
+
+        void System.Xml.Serialization.IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("TIME", Time);
+            writer.WriteAttribute("SPEED", Speed);
         }
         
         void IJsonSerializable.ReadJson(JsonReader reader) {
