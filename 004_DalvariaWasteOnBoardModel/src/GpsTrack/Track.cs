@@ -76,12 +76,13 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 		}
 
 		/// <summary>
-		/// A new track of the session, started at the given time.
+		/// A new track of the session, started at the given time on the route being driven.
 		/// </summary>
 		public TrackInfo(Session session, DateTime time)
 		{
 			id = Guid.NewGuid().ToString("N");
 			sessionKey = session.Key;
+			routeName = session.CurrentRoute == null ? null : session.CurrentRoute.DisplayName;
 			StartTime = time;
 		}
 
