@@ -168,7 +168,6 @@ namespace WasteOnBoard
                 return;
             m_jobListViewController.Session = session;
             m_mapViewController.Session = session;
-            m_trackViewController.Session = session;
         }
         #endregion
 
