@@ -300,6 +300,7 @@ namespace UIKit
 				foreach (var path in paths.Where(p => p.Section == section)) {
 					var texts = new List<Item>();
 					AddView(table.CellAt(path), null, "", texts);
+					AddView(table.CellAt(path)?.AccessoryView, null, "", texts);
 					items.Add(new Item { Line = string.Format("{0}{1}.{2} {3}", indent, path.Section, path.Row, string.Join(" | ", texts.Select(t => t.Line))), Target = table, Row = path });
 				}
 			}
