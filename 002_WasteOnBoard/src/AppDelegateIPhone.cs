@@ -167,6 +167,7 @@ namespace WasteOnBoard
             if (session == null)
                 return;
             m_jobListViewController.Session = session;
+            m_mapViewController.Session = session;
         }
         #endregion
 
