@@ -37,12 +37,15 @@ namespace WasteOnBoard
 		UIBarButtonItem m_btnVehicleInspection;
 
 		/// <summary>
-		/// At the start of a run the vehicle is inspected from the checklist: its checks, the damage
-		/// seen and its photos; the defects found go to the back office.
+		/// At the start of a run (and at its end when the configuration's inspection process says so)
+		/// the vehicle is inspected from the checklist: its checks, the damage seen and its photos; the
+		/// defects found go to the back office.
 		/// </summary>
 		void AddVehicleInspection ()
 		{
-			if (IsLoggingOff || Session == null)
+			var process = Dalvaria.WasteOnBoard.Model.Device.Configuration.VIRProcess;
+			var atEnd = process == Dalvaria.WasteOnBoard.Model.Config.VIRProcess.BasicStartAndEnd || process == Dalvaria.WasteOnBoard.Model.Config.VIRProcess.EnhancedStartAndEnd;
+			if (Session == null || IsLoggingOff && !atEnd)
 				return;
 			m_btnVehicleInspection = new UIBarButtonItem ("Vehicle inspection", UIBarButtonItemStyle.Plain, (s, e) => ShowVehicleInspection ());
 			NavigationItem.RightBarButtonItem = m_btnVehicleInspection;
