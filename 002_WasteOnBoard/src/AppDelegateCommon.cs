@@ -74,6 +74,10 @@ namespace WasteOnBoard
 			SessionManager.Instance.LocalDataPath = System.IO.Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.MyDocuments), "Sessions");
 			SessionManager.Instance.Load (true);
 			Device.CurrentGpsTrackChanged += HandleDeviceCurrentGpsTrackChanged;
+			// The device's GPS reaches the model; its tracks are kept with the app's documents.
+			Device.LocationProvider = new MonoTouchLocationProvider ();
+			Device.DataPath = Environment.GetFolderPath (Environment.SpecialFolder.Personal);
+			Device.GpsTrackingEnabled = true;
 		}
 
 		internal static string AppStartSheme { get; }
@@ -142,7 +146,7 @@ namespace WasteOnBoard
 
 		private void HandleDeviceCurrentGpsTrackChanged (object sender, EventArgs e)
 		{
-			InvokeOnMainThread (OnCurrentGpsTrackChanged);
+			BeginInvokeOnMainThread (OnCurrentGpsTrackChanged);
 		}
 
 		protected virtual void OnCurrentGpsTrackChanged ()
@@ -363,7 +367,7 @@ namespace WasteOnBoard
 		/// </summary>
 		protected virtual void HandleConnectionStatusChanged (object sender, EventArgs e)
 		{
-			InvokeOnMainThread (UpdateViews);
+			BeginInvokeOnMainThread (UpdateViews);
 		}
 
 		protected virtual void OnSessionChanged ()

@@ -223,10 +223,16 @@ namespace WasteOnBoard
             m_wiredSession = session;
             if (session == null)
                 return;
-            ShowHome();
             m_jobListViewController.Session = session;
             m_mapSettingViewController.Session = session;
+            m_mapViewController.Session = session;
             m_detailPanel.Session = session;
+            // The map and its settings tab share the driver's map settings.
+            var mapSettings = new MapSettings(session.DriverId);
+            mapSettings.Retrieve(() => { });
+            m_mapViewController.MapSettings = mapSettings;
+            m_mapSettingViewController.Settings = mapSettings;
+            ShowHome();
         }
 
         /// <summary>
@@ -328,7 +334,7 @@ namespace WasteOnBoard
 
 		void HandleUpdateUnreadChat(object sender, EventArgs e)
 		{
-			InvokeOnMainThread(UpdateViews);
+			BeginInvokeOnMainThread(UpdateViews);
 		}
 
 		void HandleRemoteUpdateUnreadCountChanged(object sender, EventArgs e)

@@ -166,9 +166,9 @@ namespace WasteOnBoard
             m_wiredSession = session;
             if (session == null)
                 return;
-            ShowHome();
             m_jobListViewController.Session = session;
-            m_trackViewController.Session = session;
+            m_mapViewController.Session = session;
+            ShowHome();
         }
 
         /// <summary>

@@ -107,7 +107,7 @@ namespace UIKit
 					break;
 				case "view":
 				case "tableView":
-					// a controller's root view, which it takes (then ViewDidLoad) when its view is first asked for
+					// a controller's root view, loaded (with ViewDidLoad) when the controller first shows it
 					if (obj is UIViewController vc && Make(child, byId, made) is UIView root) vc.SceneView = root;
 					break;
 				}

@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using CoreGraphics;
 using Foundation;
@@ -23,18 +24,21 @@ namespace UIKit
 
 		public void Post(Action action) => queue.Add(action);
 
+		/// <summary>Runs the action on the main loop and waits for it; with no loop running (an app that has ended,
+		/// between a test's parts) nothing would ever run it, so the caller runs it as the main thread.</summary>
 		public void Send(Action action)
 		{
-			if (IsMainThread) { action(); return; }
+			if (IsMainThread || loops == 0) { action(); return; }
 			using (var done = new ManualResetEventSlim()) {
-				Exception error = null;
-				Post(() => { try { action(); } catch (Exception ex) { error = ex; } finally { done.Set(); } });
+				ExceptionDispatchInfo error = null;
+				Post(() => { try { action(); } catch (Exception ex) { error = ExceptionDispatchInfo.Capture(ex); } finally { done.Set(); } });
 				done.Wait();
-				if (error != null) throw error;
+				error?.Throw();
 			}
 		}
 
 		CancellationTokenSource running;
+		int loops;
 
 		/// <summary>Ends the Run that is going on (a test ends a started app this way).</summary>
 		public void Stop() => running?.Cancel();
@@ -46,6 +50,7 @@ namespace UIKit
 			token = CancellationTokenSource.CreateLinkedTokenSource(token, stop.Token).Token;
 			int previous = mainThreadId;
 			mainThreadId = Thread.CurrentThread.ManagedThreadId;
+			Interlocked.Increment(ref loops);
 			try {
 				while (!token.IsCancellationRequested) {
 					if (queue.TryTake(out var action, Timeout.Infinite, token))
@@ -53,6 +58,7 @@ namespace UIKit
 				}
 			} catch (OperationCanceledException) {
 			} finally {
+				Interlocked.Decrement(ref loops);
 				// the thread that was the main thread before the loop ran is the main thread again
 				mainThreadId = previous;
 			}
@@ -100,7 +106,7 @@ namespace UIKit
 			DeviceConsole.Clear();
 			MainLoop.Post(() => appDelegate.FinishedLaunching(SharedApplication, new NSDictionary()));
 			if (new System.Diagnostics.StackFrame(1).GetMethod() == System.Reflection.Assembly.GetEntryAssembly()?.EntryPoint)
-				DeviceConsole.Start(Console.In, Console.Out);
+				MainLoop.Post(() => DeviceConsole.Start(Console.In, Console.Out)); // once the loop runs, after the launch
 			MainLoop.Run();
 		}
 	}

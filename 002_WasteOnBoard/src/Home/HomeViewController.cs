@@ -371,7 +371,8 @@ namespace WasteOnBoard.Home
 				this.btnStart.Hidden = true;
 				this.btnLogOff.Hidden = true;
 
-				this.Session = AppDelegateCommon.SharedInstance.Session;
+				// The home's session is the one whose run has started (none before the start of run).
+				this.Session = AppDelegateCommon.SharedInstance.Session?.IsRunStarted == true ? AppDelegateCommon.SharedInstance.Session : null;
 
 				this.m_virAlreadyLoaded = true;
 
@@ -382,19 +383,19 @@ namespace WasteOnBoard.Home
 						// The device's id stands for the GPRS device's IMEI, and the number of the
 						// device the vehicle has (its MDT number) for the vehicle's.
 						var imei = ConfigManager.Instance.Configs.DeviceId;
-						var vehicle = this.Session.LoginVehicle;
+						var vehicle = AppDelegateCommon.SharedInstance.Session.LoginVehicle;
 						var expected = vehicle.MDTNo;
 
 						// IMEIs are compared without regard to case; choosing the second action
 						// presses log off and then logs the driver off.
 						if (!string.Equals(imei, expected, StringComparison.InvariantCultureIgnoreCase))
 						{
-							AlertDialogPresenter.Confirm("Wrong Vehicle", string.Format("You've logged in vehicle {0}, but the connected GPRS device belongs to vehicle {1}. Do you want to continue?", expected, imei), () => { }, () => { this.btnLogOff.SendActionForControlEvents(UIControlEvent.TouchUpInside); this.Session.LogOff(false, true); }, null, null);
+							AlertDialogPresenter.Confirm("Wrong Vehicle", string.Format("You've logged in vehicle {0}, but the connected GPRS device belongs to vehicle {1}. Do you want to continue?", expected, imei), () => { }, () => { this.btnLogOff.SendActionForControlEvents(UIControlEvent.TouchUpInside); AppDelegateCommon.SharedInstance.Session.LogOff(false, true); }, null, null);
 						}
 					}
 					catch (Exception ex)
 					{
-						var msg = string.Format("Vehicle {0}: {1}", this.Session?.LoginVehicle?.TruckNo, ex.Message);
+						var msg = string.Format("Vehicle {0}: {1}", AppDelegateCommon.SharedInstance.Session?.LoginVehicle?.TruckNo, ex.Message);
 
 						Logger.Warn(LogSource, msg);
 						AlertDialogPresenter.ShowMessage("Check IMEI Number", msg);
@@ -434,6 +435,7 @@ namespace WasteOnBoard.Home
 			{
 				// Statistics are shown only while the run is started.
 				this.viewStatistics.Hidden = !this.Session.IsRunStarted;
+				this.viewSummary.Hidden = false;
 
 				this.labShiftNum.Text = this.Session.LoginInfo.RouteShiftNum;
 				this.labDriverName.Text = this.Session.DriverName;

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Xml.Linq;
 using Dalvaria.WasteOnBoard.Model;
@@ -36,29 +37,52 @@ namespace WasteOnBoard.Tests.App
 			var output = new StringWriter();
 			using (var office = new BackOffice { Log = new StringWriter() }) {
 				office.Start(0, file);
-				AppDelegateCommon app = idiom == "phone" ? (AppDelegateCommon)new sellaLinRegular.AppDelegateIPhone() : new sellaLinRegular.AppDelegateIPad();
-				configs.ServerUrl = office.Url;
+				Thread loop = StartMainLoop();
+				AppDelegateCommon app = null;
 				try {
+					// made on the main thread, as UIApplication.Main makes it, then launched with the stand-in's address
+					UIApplication.MainLoop.Send(() => app = idiom == "phone" ? (AppDelegateCommon)new sellaLinRegular.AppDelegateIPhone() : new sellaLinRegular.AppDelegateIPad());
+					configs.ServerUrl = office.Url;
 					UIApplication.SharedApplication.Delegate = app;
-					UIApplication.MainLoop.Post(() => app.FinishedLaunching(UIApplication.SharedApplication, new NSDictionary()));
-					var loop = new Thread(() => UIApplication.MainLoop.Run());
-					loop.Start();
+					// nothing on top of the screen, as UIApplication.Main starts it
+					typeof(DeviceConsole).GetMethod("Clear", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+					UIApplication.MainLoop.Send(() => app.FinishedLaunching(UIApplication.SharedApplication, new NSDictionary()));
 					DeviceConsole.Run(new StringReader(commands), output);
 					Assert.True(loop.Join(5000));
 					if (between != null) {
 						between(app, office);
-						loop = new Thread(() => UIApplication.MainLoop.Run());
-						loop.Start();
+						loop = StartMainLoop();
 						DeviceConsole.Run(new StringReader(more), output);
 						Assert.True(loop.Join(5000));
 					}
 				} finally {
+					// the session ends, its traffic with it, so that the next start offers no recovery
+					if (app?.Session != null) {
+						if (!loop.IsAlive)
+							loop = StartMainLoop();
+						app.Session.LogOff(false, false);
+						UIApplication.MainLoop.Post(UIApplication.MainLoop.Stop);
+						loop.Join(5000);
+					}
 					configs.ServerUrl = null;
 					Environment.SetEnvironmentVariable("WOB_IDIOM", null);
 					File.Delete(file);
 				}
 			}
 			return output.ToString();
+		}
+
+		/// <summary>A thread that runs the main loop, once it runs it.</summary>
+		static Thread StartMainLoop()
+		{
+			var running = new ManualResetEventSlim();
+			var loop = new Thread(() => {
+				UIApplication.MainLoop.Post(running.Set);
+				UIApplication.MainLoop.Run();
+			});
+			loop.Start();
+			running.Wait();
+			return loop;
 		}
 
 		[Theory]
