@@ -37,6 +37,16 @@ namespace Dalvaria.WasteOnBoard.Util
         {
             get { return _text; }
         }
+
+        /// <summary>
+        /// The display text of an enum member: its description, or its name when it has none.
+        /// </summary>
+        public static string TextOf(Enum value)
+        {
+            var field = value.GetType().GetField(value.ToString());
+            var attribute = field == null ? null : (EnumDescriptionAttribute)GetCustomAttribute(field, typeof(EnumDescriptionAttribute));
+            return attribute == null ? value.ToString() : attribute.Text;
+        }
     }
 
     /// <summary>

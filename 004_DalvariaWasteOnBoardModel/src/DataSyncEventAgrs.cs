@@ -36,7 +36,10 @@ namespace Dalvaria.WasteOnBoard.Model
 	{
 		public JobRemoteUpdateRequestedEventArgs(JobOperationCollection operations)
 		{
+			Operations = operations;
 		}
+
+		public JobOperationCollection Operations { get; private set; }
 	}
 
 

@@ -134,6 +134,11 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// </summary>
 		event EventHandler<StatusReportArgs> StatusReport;
 		/// <summary>
+		/// Job changes the back office sent (added, changed or removed jobs), for the session to
+		/// offer to the driver.
+		/// </summary>
+		event EventHandler<JobRemoteUpdateRequestedEventArgs> JobRemoteUpdateRequested;
+		/// <summary>
 		/// The key of the session the traffic belongs to.
 		/// </summary>
 		string SessionKey { get; set; }

@@ -60,9 +60,27 @@ namespace Dalvaria.WasteOnBoard.Model
         #endregion
 
         #region Update
+        /// <summary>
+        /// Takes what the back office changed on the job (a dispatcher's change): its customer,
+        /// address, service, route and sequence, and the order data behind it.
+        /// </summary>
         public void UpdateUsing(Job another)
         {
-
+            CustId = another.CustId;
+            CustName = another.CustName;
+            CustAddress1 = another.CustAddress1;
+            CustAddress2 = another.CustAddress2;
+            CustCity = another.CustCity;
+            CustZip = another.CustZip;
+            CustState = another.CustState;
+            ServiceDescription = another.ServiceDescription;
+            ContainersToService = another.ContainersToService;
+            RouteId = another.RouteId;
+            Sequence = another.Sequence;
+            SequenceDisplay = another.SequenceDisplay;
+            if (another.Extra != null)
+                Extra = another.Extra;
+            IPropUpdated("JobNumber");
         }
         #endregion
 
@@ -820,8 +838,40 @@ namespace Dalvaria.WasteOnBoard.Model
 		#endregion
 
 		#region New Job Status Transaction
+		/// <summary>
+		/// The statuses a job may go to from each status. A job is started before it is completed;
+		/// a finished job (completed or failed) is reset to uncompleted before it is worked again,
+		/// and a failure changed to a successful service completes it. Any job may be reset to
+		/// uncompleted, or removed or left unchanged by the dispatcher; a job not finished may go to
+		/// another truck.
+		/// </summary>
+		static readonly Dictionary<JobStatus, JobStatus[]> s_statusTransitions = new Dictionary<JobStatus, JobStatus[]>
+		{
+			{ JobStatus.Uncompleted, new[] { JobStatus.NotStarted, JobStatus.Processing, JobStatus.Failed, JobStatus.PendingToAdd, JobStatus.ReassignedToOtherTruck } },
+			{ JobStatus.NotStarted, new[] { JobStatus.Processing, JobStatus.Failed, JobStatus.PendingToAdd, JobStatus.ReassignedToOtherTruck } },
+			{ JobStatus.PendingToAdd, new[] { JobStatus.NotStarted, JobStatus.Rejected } },
+			{ JobStatus.Processing, new[] { JobStatus.Paused, JobStatus.Completed, JobStatus.Failed, JobStatus.NotStarted, JobStatus.ReassignedToOtherTruck } },
+			{ JobStatus.Paused, new[] { JobStatus.Processing, JobStatus.Completed, JobStatus.Failed, JobStatus.NotStarted, JobStatus.ReassignedToOtherTruck } },
+			{ JobStatus.Failed, new[] { JobStatus.Completed } },
+			{ JobStatus.Rejected, new[] { JobStatus.NotStarted } },
+			{ JobStatus.RemovedByDispatcher, new[] { JobStatus.NotStarted } },
+			{ JobStatus.ReassignedToOtherTruck, new[] { JobStatus.NotStarted } },
+			{ JobStatus.NotChanged, new[] { JobStatus.NotStarted, JobStatus.Processing } },
+		};
+
+		/// <summary>
+		/// Refuses a status change the job's status rules do not allow, with the reason. A finished
+		/// job is not finished again; any other status kept changes nothing.
+		/// </summary>
 		internal void ValidateStatusTransaction(JobStatus oldStatus, JobStatus newStatus)
 		{
+			if (oldStatus == newStatus && newStatus != JobStatus.Completed && newStatus != JobStatus.Failed)
+				return;
+			if (newStatus == JobStatus.Uncompleted || newStatus == JobStatus.RemovedByDispatcher || newStatus == JobStatus.NotChanged)
+				return;
+			JobStatus[] allowed;
+			if (!s_statusTransitions.TryGetValue(oldStatus, out allowed) || Array.IndexOf(allowed, newStatus) < 0)
+				throw new ArgumentException(string.Format(CultureInfo.InvariantCulture, "Job {0} is {1}: it cannot become {2}.", JobNumber, oldStatus, newStatus), "newStatus");
 		}
 		#endregion
 
@@ -1385,18 +1435,37 @@ namespace Dalvaria.WasteOnBoard.Model
         #endregion
 
         #region AppendRemoteUpdateOperation
+        /// <summary>
+        /// A dispatcher's change to this job joins its operations as the last one, unread.
+        /// </summary>
         internal void AppendRemoteUpdateOperation(JobOperation newOp)
         {
+            if (m_jobOperations == null)
+                m_jobOperations = new JobOperationCollection();
+            newOp.SetCollection(m_collection);
+            m_jobOperations.Add(newOp);
+            m_lastOperation = newOp;
+            UpdateJobDecision(newOp);
+            IPropUpdated("LastOperation");
 		}
         #endregion
 
         #region UpdateJobDecision
         /// <summary>
 		/// The newer operation will always be at the end of the operation list.
+        /// Its outcome follows the transit rule from the operation before it (none: the start
+        /// state); one that asks nothing of the driver is accepted automatically.
         /// </summary>
         /// <param name="newer"></param>
 		void UpdateJobDecision(JobOperation newer)
 		{
+            var older = m_jobOperations.Count > 1 ? m_jobOperations[m_jobOperations.Count - 2] : null;
+            var rule = JobOperationTransitRule.Find(older == null ? default(OperationAction) : older.Action,
+                older == null ? default(OperationPrompt) : older.PromptType, newer.Action, newer.PromptType);
+            if (rule != null)
+                rule.Apply(newer);
+            if (newer.PromptType != OperationPrompt.AcceptOrReject && newer.PromptType != OperationPrompt.AskDriverToAcceptOrReject && newer.PromptType != OperationPrompt.Acknowledge)
+                newer.Decision = OperationDecision.AcceptedAutomatically;
         }
         #endregion
 
@@ -1437,14 +1506,45 @@ namespace Dalvaria.WasteOnBoard.Model
         #endregion
 
         #region ProcessJobOperation
+        /// <summary>
+        /// Carries out the last operation once it is decided: an accepted (or acknowledged) change
+        /// is taken, an accepted addition makes the job one to do, a refused addition is rejected.
+        /// A removal is taken by the session, which drops the job. Each is logged once.
+        /// </summary>
         internal void ProcessJobOperation()
         {
+            var op = m_lastOperation;
+            if (op == null || op.HasProcessed || op.Decision == OperationDecision.Undecided || op.Decision == OperationDecision.Ignored)
+                return;
+            var accepted = op.Decision != OperationDecision.Rejected;
+            switch (op.Action)
+            {
+                case OperationAction.Add:
+                    if (m_jobStatus == JobStatus.PendingToAdd)
+                        JobStatus = accepted ? JobStatus.NotStarted : JobStatus.Rejected;
+                    break;
+                case OperationAction.Modify:
+                    if (accepted && op.NewJob != null && op.NewJob != this)
+                        UpdateUsing(op.NewJob);
+                    break;
+                case OperationAction.Remove:
+                    if (accepted)
+                        SetAsRemovedByDispatcher();
+                    break;
+            }
+            op.Status = accepted ? OperationStatus.Accepted : OperationStatus.Rejected;
+            op.HasProcessed = true;
+            LogProcessJobOperation(op.Decision, op.Action);
 		}
         #endregion
 
         #region LogProcessJobOperation
+        /// <summary>
+        /// The job log tells the dispatcher's change and the answer it got.
+        /// </summary>
         internal void LogProcessJobOperation(OperationDecision od, OperationAction oa)
         {
+            AddLog(string.Format(CultureInfo.InvariantCulture, "Dispatcher {0}: {1}", oa, od));
 		}
         #endregion
 
@@ -2074,8 +2174,19 @@ namespace Dalvaria.WasteOnBoard.Model
 	[Serializable]
 	public partial class JobOperation : PropertyNotifierBase, IPropertyNotifier
 	{
+        /// <summary>
+        /// A dispatcher's change, unread and pending: an addition or removal asks the driver to
+        /// accept or reject it, a change to acknowledge it.
+        /// </summary>
         public JobOperation(Job newJob, OperationAction action)
         {
+            m_newJob = newJob;
+            m_action = action;
+            m_status = OperationStatus.Pending;
+            m_isUnread = true;
+            m_remarks = new List<string>();
+            m_promptType = action == OperationAction.Modify ? OperationPrompt.Acknowledge
+                : action == OperationAction.Add || action == OperationAction.Remove ? OperationPrompt.AcceptOrReject : OperationPrompt.None;
 	    }
 
         Job m_newJob;
@@ -2126,6 +2237,7 @@ namespace Dalvaria.WasteOnBoard.Model
         [XmlIgnore]
         public OperationDecision Decision
         {
+            get { return m_decision; }
             set
             {
                 var oldValue = m_decision;
@@ -2162,6 +2274,7 @@ namespace Dalvaria.WasteOnBoard.Model
 				if (m_status == value) return;
 				
 				IPropUpdateExt(ref m_status, value, "Status");
+				StatusUpdated?.Invoke(this, EventArgs.Empty);
 			}
 	    }
 
@@ -2176,6 +2289,7 @@ namespace Dalvaria.WasteOnBoard.Model
         [XmlIgnore]
         public OperationError Error
         {
+            get { return m_error; }
             set { IPropEqualCheckUpdateExt(ref m_error, value, "Error"); }
         }
         #endregion
@@ -2220,6 +2334,7 @@ namespace Dalvaria.WasteOnBoard.Model
         [XmlIgnore]
         internal bool HasProcessed
         {
+            get { return m_hasProcessed; }
             set { IPropEqualCheck(ref m_hasProcessed, value); }
         }
 
@@ -2275,6 +2390,7 @@ namespace Dalvaria.WasteOnBoard.Model
         /// <param name="item">The job to add.</param>
         public void Add(JobOperation item)
         {
+            base.Add(item);
 		}
         #endregion
 
@@ -2285,6 +2401,8 @@ namespace Dalvaria.WasteOnBoard.Model
         /// <param name="items">The items.</param>
         public void AddRange(IEnumerable<JobOperation> items)
         {
+            foreach (var item in items)
+                base.Add(item);
 		}
         #endregion
 
@@ -2685,6 +2803,11 @@ namespace Dalvaria.WasteOnBoard.Model
 		public string PlateNum;
 
 		public string OwnerId;
+
+		/// <summary>
+		/// The codes the driver fails a job with, as the back office gave them with the log-on.
+		/// </summary>
+		public List<Code> FailureCodes;
 
 		#region Constructors
 

@@ -23,14 +23,21 @@ namespace Dalvaria.WasteOnBoard.Model
         private JobStateFilter _currentStateFilter;
 
         /// <summary>
-        /// The filter argument is ignored, so every option starts at its default.
+        /// The jobs are listed by route and combined by site, finished ones too; filter is the
+        /// job state filter to start with (a JobStateFilter value; -1: all jobs).
         /// </summary>
         public JobListFilter(int filter = -1)
         {
+            _groupBy = JobGroupByMethod.RouteNr;
+            _aggregateByJobSite = true;
+            _showCompletedJobs = true;
+            _showFailedJobs = true;
+            _currentStateFilter = filter < 0 ? JobStateFilter.All : (JobStateFilter)filter;
         }
 
         public bool ShowInVisible
         {
+            get { return _showNotVisible; }
             set
             {
                 _showNotVisible = value;
@@ -56,6 +63,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public JobGroupByMethod GroupBy
         {
+            get { return _groupBy; }
             set
             {
                 _groupBy = value;
@@ -65,6 +73,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public bool AggregateByJobSite
         {
+            get { return _aggregateByJobSite; }
             set
             {
                 _aggregateByJobSite = value;
@@ -74,6 +83,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public bool ShowCompletedJobs
         {
+            get { return _showCompletedJobs; }
             set
             {
                 _showCompletedJobs = value;
@@ -83,6 +93,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public bool ShowFailedJobs
         {
+            get { return _showFailedJobs; }
             set
             {
                 _showFailedJobs = value;
@@ -103,6 +114,36 @@ namespace Dalvaria.WasteOnBoard.Model
        
 
         /// <summary>
+        /// Whether the job is listed: the state filter chosen passes it (to do: not finished; new:
+        /// an unread dispatcher change; modified: a dispatcher change; alert: an alert; settings:
+        /// its status is one of those picked), and finished jobs show only where they are asked for.
+        /// A job the dispatcher removed, reassigned or that was rejected is not listed.
+        /// </summary>
+        public bool Passes(Job job)
+        {
+            var status = job.JobStatus;
+            if (status == JobStatus.RemovedByDispatcher || status == JobStatus.ReassignedToOtherTruck || status == JobStatus.Rejected || job.ReassignedToTruckNum != null)
+                return false;
+            if ((status == JobStatus.Completed && !_showCompletedJobs) || (status == JobStatus.Failed && !_showFailedJobs))
+                return false;
+            switch (_currentStateFilter)
+            {
+                case JobStateFilter.Todo:
+                    return !_isFinished(job);
+                case JobStateFilter.New:
+                    return job.LastOperation != null && job.LastOperation.IsUnread;
+                case JobStateFilter.Modified:
+                    return job.LastOperation != null;
+                case JobStateFilter.Alert:
+                    return job.HasAlert;
+                case JobStateFilter.Custom:
+                    return _jobStateFilter != null && _jobStateFilter.Contains(status);
+                default:
+                    return true;
+            }
+        }
+
+        /// <summary>
         /// The route of the next job, empty when there is none.
         /// </summary>
         public string CurrentRoute { get; set; }
@@ -117,6 +158,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public JobStateFilter CurrentStateFilter
         {
+            get { return _currentStateFilter; }
             set
             {
                 _currentStateFilter = value;

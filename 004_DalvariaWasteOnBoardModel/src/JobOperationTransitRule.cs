@@ -180,6 +180,29 @@ namespace Dalvaria.WasteOnBoard.Model
         }
 
 		/// <summary>
+		/// The default rule for going from the old action and prompt to the new ones; null when
+		/// no rule tells that transition.
+		/// </summary>
+		public static JobOperationTransitRule Find(OperationAction oldAction, OperationPrompt oldPrompt, OperationAction newAction, OperationPrompt newPrompt)
+		{
+			return s_defaultRules.Find(r => r.m_oldAction == oldAction && r.m_oldPrompt == oldPrompt && r.m_newAction == newAction && r.m_newPrompt == newPrompt);
+		}
+
+		/// <summary>
+		/// Records the rule's outcome on the operation: the result action where the rule names one,
+		/// the result prompt where the rule changes it (or names one), and the remarks.
+		/// </summary>
+		public void Apply(JobOperation operation)
+		{
+			if (m_resultAction != default(OperationAction))
+				operation.Action = m_resultAction;
+			if (m_shouldChangeResultPrompt || m_resultPrompt != OperationPrompt.None)
+				operation.PromptType = m_resultPrompt;
+			if (m_remarks != null)
+				operation.Remarks.Add(m_remarks);
+		}
+
+		/// <summary>
 		/// Inits the default rules.
 		/// </summary>
 		private static void InitDefaultRules()

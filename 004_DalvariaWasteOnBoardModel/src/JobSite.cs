@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Xml.XPath;
 using System.Collections.Generic;
 
@@ -56,7 +57,11 @@ namespace Dalvaria.WasteOnBoard.Model {
 
     public int LastRemoteUpdateUnreadCount { get; private set; }
 
+    /// <summary>
+    /// Counts the site's jobs whose last dispatcher change is not read yet.
+    /// </summary>
     public void UpdateUnreadCount() {
+      LastRemoteUpdateUnreadCount = _jobs == null ? 0 : _jobs.Count(j => j.LastOperation != null && j.LastOperation.IsUnread);
     }
 
     public bool Expanded { get; set; }

@@ -45,6 +45,10 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public string Name
         {
+            get
+            {
+                return _name;
+            }
             set
             {
                 _name = value;
@@ -53,6 +57,10 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public string Detail
         {
+            get
+            {
+                return _detail;
+            }
             set
             {
                 _detail = value;
@@ -61,6 +69,10 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public object Tag
         {
+            get
+            {
+                return _tag;
+            }
             set
             {
                 _tag = value;
@@ -75,12 +87,7 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
-        public DateTime Date
-        {
-            set
-            {
-            }
-        }
+        public DateTime Date { get; set; }
 
         /// <summary>
         /// Groups follow the order of their grouping types, then their route, then their name.

@@ -1,3 +1,5 @@
+using Dalvaria.WasteOnBoard.Util;
+
 namespace Dalvaria.WasteOnBoard.Model
 {
 	/// <summary>
@@ -5,23 +7,35 @@ namespace Dalvaria.WasteOnBoard.Model
 	/// </summary>
 	public enum JobStatus
 	{
+		[SREnumDescription("Uncompleted")]
 		Uncompleted,
+		[SREnumDescription("Failed")]
 		Failed,
+		[SREnumDescription("Completed")]
 		Completed,
+		[SREnumDescription("Removed by the dispatcher")]
 		RemovedByDispatcher,
+		[SREnumDescription("Reassigned to another truck")]
 		ReassignedToOtherTruck,
+		[SREnumDescription("Waiting to be accepted")]
 		PendingToAdd,
+		[SREnumDescription("Rejected")]
 		Rejected,
+		[SREnumDescription("Not started")]
 		NotStarted,
+		[SREnumDescription("Paused")]
 		Paused,
+		[SREnumDescription("Not changed")]
 		NotChanged,
 		/// <summary>
 		/// Started by the driver and not yet completed, failed or paused.
 		/// </summary>
+		[SREnumDescription("In progress")]
 		Processing,
 		/// <summary>
 		/// No status: a filter option that stands for no job state.
 		/// </summary>
+		[SREnumDescription("No status")]
 		None
 	}
 }

@@ -321,6 +321,8 @@ namespace Dalvaria.WasteOnBoard.Model
             m_jobs.CollectionUpdated += m_jobs_CollectionUpdated;
             m_jobs.ItemPropertyUpdated += m_jobs_ItemPropertyUpdated;
             this.m_sessionDal.StatusReport += m_sessionDal_StatusReport;
+            this.m_sessionDal.JobRemoteUpdateRequested += HandleJobRemoteUpdateRequested;
+            JobListFilter = m_jobListFilter ?? new JobListFilter(Configuration == null ? -1 : Configuration.JobStateFilter);
             this.InitCommonVirStartRun();
 
             if (m_driversTeam != null)
@@ -374,6 +376,7 @@ namespace Dalvaria.WasteOnBoard.Model
             m_jobs.CollectionUpdated -= m_jobs_CollectionUpdated;
             m_jobs.ItemPropertyUpdated -= m_jobs_ItemPropertyUpdated;
             m_sessionDal.StatusReport -= m_sessionDal_StatusReport;
+            m_sessionDal.JobRemoteUpdateRequested -= HandleJobRemoteUpdateRequested;
 
             if (m_driversTeam != null)
             {
@@ -683,8 +686,15 @@ namespace Dalvaria.WasteOnBoard.Model
 
         private void m_jobs_CollectionUpdated(object sender, CollectionUpdatedArgs e)
         {
-            // The site groups are built again from the jobs when next read.
-            m_jobSiteGroups = null;
+            // The site groups follow the jobs: a removed job leaves its site, any other change
+            // groups the jobs again (in the same list, which the job list holds).
+            if (m_jobSiteGroups != null)
+            {
+                if (e.Type == CollectionUpdateType.Removed && e.OldItem is Job)
+                    RemoveJobFromJobSite((Job)e.OldItem);
+                else
+                    ResetJobSites();
+            }
             // The jobs' locations come and go with the jobs.
             JobGeoLocationChanged?.Invoke(this, EventArgs.Empty);
         }
@@ -726,26 +736,49 @@ namespace Dalvaria.WasteOnBoard.Model
                 throw new ArgumentException("Specified job cannot be found in session.");
         }
 
-        public void PauseJob(Job job)
+        /// <summary>
+        /// A change of the job's status by the driver: checked against the job's status rules
+        /// before anything changes (a refused change throws, and nothing is sent), then made,
+        /// written in the job log, sent to the back office and saved.
+        /// </summary>
+        private void ChangeJobStatus(Job job, JobStatus status, Action change)
         {
             CheckJobParameter(job);
-            job.SetAsPaused();
+            job.ValidateStatusTransaction(job.JobStatus, status);
+            change();
+            var text = EnumDescriptionAttribute.TextOf(job.JobStatus);
+            job.AddLog(string.IsNullOrEmpty(job.FailureText) || status != JobStatus.Failed ? text : text + ": " + job.FailureText);
+            Exception error;
+            m_sessionDal.UpdateExistingJob(job, out error);
+            if (error != null)
+                Logger.Error(LogSource, error);
             SaveJob(job);
+        }
+
+        public void PauseJob(Job job)
+        {
+            ChangeJobStatus(job, JobStatus.Paused, job.SetAsPaused);
         }
 
         public void CompleteJob(Job job)
         {
-            CheckJobParameter(job);
-            job.SetAsCompleted();
-            job.CompletedBy = LoginInfo?.TruckNo;
-            SaveJob(job);
+            ChangeJobStatus(job, JobStatus.Completed, () =>
+            {
+                job.SetAsCompleted();
+                job.CompletedBy = LoginInfo?.TruckNo;
+                if (job.Extra != null)
+                    job.ActualEndTimeUtc = DateTime.UtcNow;
+            });
         }
 
         public void StartJob(Job job)
         {
-            CheckJobParameter(job);
-            job.SetAsStarted();
-            SaveJob(job);
+            ChangeJobStatus(job, JobStatus.Processing, () =>
+            {
+                job.SetAsStarted();
+                if (job.Extra != null && job.Extra.ActualStartTime == default(DateTime))
+                    job.ActualStartTimeUtc = DateTime.UtcNow;
+            });
         }
 
         /// <summary>
@@ -760,9 +793,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public void UnstartJob(Job job)
         {
-            CheckJobParameter(job);
-            job.SetAsNotStarted();
-            SaveJob(job);
+            ChangeJobStatus(job, JobStatus.NotStarted, job.SetAsNotStarted);
         }
 
         public BulkBinTrackingMode BulkBinTrackingMode { get; set; }
@@ -780,27 +811,44 @@ namespace Dalvaria.WasteOnBoard.Model
         /// </summary>
         public void FailJob(Job job, string failureCode, string failureText, DateTime? failedTime = null)
         {
-            CheckJobParameter(job);
-            job.SetAsFailed(failureCode, failureText);
-            if (failedTime.HasValue && job.Extra != null)
-                job.ActualEndTimeUtc = failedTime.Value.ToUniversalTime();
-            job.CompletedBy = LoginInfo?.TruckNo;
-            SaveJob(job);
+            ChangeJobStatus(job, JobStatus.Failed, () =>
+            {
+                job.SetAsFailed(failureCode, failureText);
+                if (job.Extra != null)
+                    job.ActualEndTimeUtc = (failedTime ?? DateTime.Now).ToUniversalTime();
+                job.CompletedBy = LoginInfo?.TruckNo;
+            });
         }
 
         public void ResetJobToUncomplete(Job job)
         {
-            CheckJobParameter(job);
-            job.SetAsUncompleted();
+            ChangeJobStatus(job, JobStatus.Uncompleted, job.SetAsUncompleted);
+        }
+
+        /// <summary>
+        /// The driver's answer to the job's last dispatcher change, not sent yet, is taken back:
+        /// the change waits for an answer again.
+        /// </summary>
+        public void ResetJobOperationToPending(Job job)
+        {
+            var op = job.LastOperation;
+            if (op == null || op.HasCommitted)
+                return;
+            op.Decision = OperationDecision.Undecided;
+            op.Status = OperationStatus.Pending;
             SaveJob(job);
         }
 
-        public void ResetJobOperationToPending(Job job)
-        {
-        }
-
+        /// <summary>
+        /// The job leaves the session's jobs (and its site in the job list).
+        /// </summary>
         public void RemoveJob(Job job)
         {
+            CheckJobParameter(job);
+            if (m_selectedJob == job)
+                SelectedJob = null;
+            m_jobs.Remove(job);
+            OnUpdated();
         }
 
         public void ReportActivity(BaseActivity ba)
@@ -826,8 +874,22 @@ namespace Dalvaria.WasteOnBoard.Model
             SaveJob(job);
         }
 
+        /// <summary>
+        /// A job the back office sent during the run joins the session's jobs: at the top where
+        /// the configuration puts new jobs on top, else at the end.
+        /// </summary>
         public void AppendJob(Job job)
         {
+            if (job == null)
+                throw new ArgumentNullException("job");
+            if (m_jobs.Contains(job))
+                return;
+            var reorder = Configuration == null ? ReOrderJobsAction.Off : Configuration.JobReOrderType;
+            if (reorder == ReOrderJobsAction.OffNewJobsOnTop || reorder == ReOrderJobsAction.OnNewJobsOnTop)
+                m_jobs.Insert(0, job);
+            else
+                m_jobs.Add(job);
+            job.SetCollection(m_jobs);
         }
 
         /// <summary>
@@ -847,8 +909,12 @@ namespace Dalvaria.WasteOnBoard.Model
             done(error == null);
         }
 
+        /// <summary>
+        /// Asks the back office for the job changes it holds for the device.
+        /// </summary>
         public void CheckNewJobs()
         {
+            m_sessionDal.QueryJobOperations();
         }
 
         #endregion Job Operation Methods
@@ -1186,6 +1252,7 @@ namespace Dalvaria.WasteOnBoard.Model
                 if (m_remoteUpdateUnreadCount == value) return;
 
                 m_remoteUpdateUnreadCount = value;
+                RemoteUpdateUnreadCountChanged?.Invoke(this, EventArgs.Empty);
             }
         }
 
@@ -1237,12 +1304,42 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        /// <summary>
+        /// A route group is headed by its route (the name it is shown with) and tells how many of
+        /// its jobs are finished.
+        /// </summary>
         public void UpdateHeadersForRoutes()
         {
+            foreach (var group in JobSiteGroups.Where(g => g.GroupBy == JobSiteGroupByTypes.RouteNr))
+            {
+                var route = m_routes == null ? null : m_routes.FirstOrDefault(r => r.RouteUniqueId == group.RouteId);
+                group.Name = route == null ? group.RouteId.ToString(System.Globalization.CultureInfo.InvariantCulture) : route.DisplayName ?? route.Number;
+                var jobs = group.JobSites.SelectMany(site => site.Jobs).ToList();
+                group.Detail = string.Format(R.SouceGet("{0} of {1} done"), jobs.Count(j => j.JobStatus == JobStatus.Completed || j.JobStatus == JobStatus.Failed), jobs.Count);
+            }
         }
 
-        public void UpdateHeadersForScheduledTime() { }
-        public void UpdateHeadersForWindowTime() { }
+        /// <summary>
+        /// A group of scheduled jobs is headed by the hour they are scheduled at.
+        /// </summary>
+        public void UpdateHeadersForScheduledTime()
+        {
+            foreach (var group in JobSiteGroups.Where(g => g.GroupBy == JobSiteGroupByTypes.ScheduledTime))
+                group.Name = group.Date == default(DateTime) ? R.SouceGet("Not scheduled") : group.Date.ToString("HH:mm", System.Globalization.CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>
+        /// A group of jobs with a time window is headed by the window.
+        /// </summary>
+        public void UpdateHeadersForWindowTime()
+        {
+            foreach (var group in JobSiteGroups.Where(g => g.GroupBy == JobSiteGroupByTypes.WindowTime))
+            {
+                var end = group.JobSites.SelectMany(site => site.Jobs).Select(j => j.ScheduledEndTime).Max();
+                group.Name = group.Date == default(DateTime) ? R.SouceGet("Not scheduled")
+                    : group.Date.ToString("HH:mm", System.Globalization.CultureInfo.CurrentCulture) + (end.HasValue ? " - " + end.Value.ToString("HH:mm", System.Globalization.CultureInfo.CurrentCulture) : "");
+            }
+        }
 
         private void JobFilterChanged(object sender, EventArgs e)
         {
@@ -1292,11 +1389,31 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        /// <summary>
+        /// Groups the jobs the job list filter passes, in the jobs' order, again in the same list;
+        /// a site the driver folded stays folded. The groups are sorted and get their headers.
+        /// </summary>
         private void ResetJobSites()
         {
-            m_jobSiteGroups = new List<JobSiteGroup>();
+            var folded = m_jobSiteGroups == null ? new List<Job>()
+                : m_jobSiteGroups.SelectMany(g => g.JobSites).Where(site => !site.Expanded).SelectMany(site => site.Jobs).ToList();
+            if (m_jobSiteGroups == null)
+                m_jobSiteGroups = new List<JobSiteGroup>();
+            m_jobSiteGroups.Clear();
             foreach (var job in m_jobs)
-                GroupJobBySite(job);
+                if (m_jobListFilter == null || m_jobListFilter.Passes(job))
+                    GroupJobBySite(job);
+            m_jobSiteGroups.Sort();
+            foreach (var group in m_jobSiteGroups)
+                for (int i = 0; i < group.JobSites.Count; i++)
+                {
+                    group.JobSites[i].Sequence = i + 1;
+                    group.JobSites[i].SequenceDisplay = (i + 1).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                    group.JobSites[i].Expanded = !group.JobSites[i].Jobs.Any(folded.Contains);
+                }
+            UpdateHeadersForRoutes();
+            UpdateHeadersForScheduledTime();
+            UpdateHeadersForWindowTime();
             m_jobSitesInited = true;
         }
 
@@ -1307,65 +1424,190 @@ namespace Dalvaria.WasteOnBoard.Model
 
         private void RemoveJobFromJobSite(Job job)
         {
+            foreach (var site in m_jobSiteGroups.SelectMany(g => g.JobSites))
+                site.Jobs.Remove(job);
+            RemoveEmptyJobSites();
         }
 
         /// <summary>
-        /// Jobs are grouped by route; within a route, jobs for the same customer at the same
-        /// address share a site.
+        /// Jobs are grouped by the job list filter's grouping (by route unless another is chosen;
+        /// requests the driver rang in apart, first); within a group, jobs of the same site (the
+        /// same order, else the same customer at the same address) share it, unless the filter
+        /// lists each job on its own.
         /// </summary>
         private void GroupJobBySite(Job job)
         {
-            var group = m_jobSiteGroups.FirstOrDefault(g => g.RouteId == job.RouteId);
+            var groupBy = m_jobListFilter == null ? JobGroupByMethod.RouteNr : m_jobListFilter.GroupBy;
+            var type = job.IsRingIn ? JobSiteGroupByTypes.RingIn
+                : groupBy == JobGroupByMethod.ServiceDate ? JobSiteGroupByTypes.Date
+                : groupBy == JobGroupByMethod.Suburb ? JobSiteGroupByTypes.Suburb
+                : groupBy == JobGroupByMethod.ScheduledTime ? JobSiteGroupByTypes.ScheduledTime
+                : groupBy == JobGroupByMethod.WindowTime ? JobSiteGroupByTypes.WindowTime : JobSiteGroupByTypes.RouteNr;
+            var date = type == JobSiteGroupByTypes.Date ? (job.ScheduledDate ?? default(DateTime)).Date
+                : type == JobSiteGroupByTypes.ScheduledTime || type == JobSiteGroupByTypes.WindowTime ? (job.ScheduledStartTime ?? default(DateTime)) : default(DateTime);
+            var routeId = type == JobSiteGroupByTypes.RouteNr ? job.RouteId : 0;
+            var name = type == JobSiteGroupByTypes.Suburb ? job.CustCity ?? ""
+                : type == JobSiteGroupByTypes.Date ? (date == default(DateTime) ? R.SouceGet("Not scheduled") : date.ToString("d", System.Globalization.CultureInfo.CurrentCulture))
+                : type == JobSiteGroupByTypes.RingIn ? R.SouceGet("Requests") : routeId.ToString(System.Globalization.CultureInfo.InvariantCulture);
+
+            var group = m_jobSiteGroups.FirstOrDefault(g => g.GroupBy == type && g.RouteId == routeId && g.Date == date && (type != JobSiteGroupByTypes.Suburb || g.Name == name));
             if (group == null)
             {
-                group = new JobSiteGroup(JobSiteGroupByTypes.RouteNr) { RouteId = job.RouteId, Name = job.RouteId.ToString() };
+                group = new JobSiteGroup(type) { RouteId = routeId, Name = name, Date = date };
                 m_jobSiteGroups.Add(group);
             }
 
-            var site = group.JobSites.FirstOrDefault(s => s.CustName == job.CustName && s.CustAddress1 == job.CustAddress1);
+            var siteId = job.Extra == null || job.Extra.JobSiteUniqueId == 0 ? (int?)null : job.Extra.JobSiteUniqueId;
+            var site = m_jobListFilter != null && !m_jobListFilter.AggregateByJobSite ? null
+                : group.JobSites.FirstOrDefault(s => siteId != null ? s.JobSiteUniqueId == siteId : s.JobSiteUniqueId == null && s.CustName == job.CustName && s.CustAddress1 == job.CustAddress1);
             if (site == null)
-                group.JobSites.Add(new JobSite(job, this) { JobSiteGroup = group, Sequence = job.Sequence, CustName = job.CustName, CustAddress1 = job.CustAddress1, CustAddress2 = job.CustAddress2, CustCity = job.CustCity, CustZip = job.CustZip, CustState = job.CustState });
+                group.JobSites.Add(new JobSite(job, this) { JobSiteGroup = group, JobSiteUniqueId = siteId, Sequence = job.Sequence, CustName = job.CustName, CustAddress1 = job.CustAddress1, CustAddress2 = job.CustAddress2, CustCity = job.CustCity, CustZip = job.CustZip, CustState = job.CustState, Expanded = true });
             else
                 site.Jobs.Add(job);
         }
 
+        /// <summary>
+        /// Sites left without jobs leave their groups, groups left without sites leave the list.
+        /// </summary>
         private void RemoveEmptySiteGroups()
         {
+            m_jobSiteGroups.RemoveAll(g => g.JobSites.Count == 0);
         }
 
         private void RemoveEmptySites()
         {
+            foreach (var group in m_jobSiteGroups)
+                foreach (var site in group.JobSites.Where(site => site.Jobs.Count == 0).ToList())
+                    group.JobSites.Remove(site);
         }
 
         private void RemoveEmptyJobSites()
         {
+            RemoveEmptySites();
+            RemoveEmptySiteGroups();
         }
 
         [field: NonSerialized]
         public event EventHandler JobRemoteUpdateRequested;
 
+        /// <summary>
+        /// Writes every job's dispatcher changes in the log.
+        /// </summary>
         private void PrintAllJobOperations(string title)
         {
+            foreach (var job in m_jobs.Where(j => j.RemoteUpdateOperations.Length > 0))
+                foreach (var op in job.RemoteUpdateOperations)
+                    Logger.Info(LogSource, "{0}: job {1} {2} {3} {4}{5}", title, job.JobNumber, op.Action, op.Decision, op.Status, op.HasCommitted ? " sent" : "");
+            foreach (var op in m_invalidJobOperations)
+                Logger.Info(LogSource, "{0}: invalid {1} of job {2}: {3}", title, op.Action, op.JobNumber, op.Error);
         }
 
+        /// <summary>
+        /// The back office's job changes: an added job joins the jobs waiting to be accepted, a
+        /// change or removal joins its job's changes; one that cannot be applied (a change to a
+        /// finished job, the removal of a missing or finished one) is refused. What needs no answer
+        /// from the driver is taken at once; the rest is offered to the driver.
+        /// </summary>
         private void HandleJobRemoteUpdateRequested(object sender, JobRemoteUpdateRequestedEventArgs e)
         {
+            lock (_syncroot)
+            {
+                foreach (var op in e.Operations)
+                {
+                    var job = m_jobs.FirstOrDefault(j => j.JobNumber == op.JobNumber);
+                    var finished = job != null && (job.JobStatus == JobStatus.Completed || job.JobStatus == JobStatus.Failed);
+                    if (op.Action == OperationAction.Add && job == null)
+                    {
+                        job = op.NewJob;
+                        job.JobStatus = JobStatus.PendingToAdd;
+                        AppendJob(job);
+                    }
+                    else if (job == null || finished)
+                    {
+                        op.Error = op.Action == OperationAction.Remove
+                            ? (job == null ? OperationError.ErrorCannotRemoveNonexistentJob : job.JobStatus == JobStatus.Completed ? OperationError.ErrorCannotRemoveCompletedJob : OperationError.ErrorCannotRemoveFailedJob)
+                            : OperationError.ErrorCannotModifyFinishedJob;
+                        op.Decision = OperationDecision.Rejected;
+                        m_invalidJobOperations.Add(op);
+                        continue;
+                    }
+                    else if (op.Action == OperationAction.Add)
+                        op.Action = OperationAction.Modify;
+                    job.AppendRemoteUpdateOperation(op);
+                    UpdateJobSiteUnreadCount(job);
+                }
+                PrintAllJobOperations("Received");
+                CommitJobOperations();
+            }
+            if (m_jobs.Any(j => j.LastOperation != null && !j.LastOperation.HasCommitted))
+                RaiseJobRemoteUpdateRequestedEvent();
         }
 
+        /// <summary>
+        /// Takes the dispatcher changes that are answered and sends the answers to the back office:
+        /// an accepted removal or a rejected addition takes the job out of the list. The changes
+        /// that could not be applied are answered as refused.
+        /// </summary>
         public void CommitJobOperations()
         {
+            ProcessJobOperations();
+            foreach (var job in m_jobs.Where(j => j.LastOperation != null && !j.LastOperation.HasCommitted && j.LastOperation.Decision != OperationDecision.Undecided).ToList())
+            {
+                var op = job.LastOperation;
+                if (!RespondToJobOperation(op))
+                    continue;
+                op.IsUnread = false;
+                if (job.JobStatus == JobStatus.Rejected || (op.Action == OperationAction.Remove && op.Decision != OperationDecision.Rejected))
+                    RemoveJob(job);
+                else
+                    SaveJob(job);
+            }
+            foreach (var op in m_invalidJobOperations.ToArray().Where(RespondToJobOperation))
+                m_invalidJobOperations.Remove(op);
+            UpdateRemoteUpdateUnreadCount();
+            OnInformJobList();
+        }
+
+        private bool RespondToJobOperation(JobOperation op)
+        {
+            Exception error;
+            m_sessionDal.ResponseJobOperation(op, out error);
+            if (error != null)
+            {
+                Logger.Error(LogSource, error);
+                return false;
+            }
+            op.HasCommitted = true;
+            return true;
         }
 
         private void RaiseJobRemoteUpdateRequestedEvent()
         {
+            JobRemoteUpdateRequested?.Invoke(this, EventArgs.Empty);
         }
 
+        /// <summary>
+        /// Each job carries out its last dispatcher change once it is answered.
+        /// </summary>
         public void ProcessJobOperations()
         {
+            foreach (var job in m_jobs.ToList())
+                job.ProcessJobOperation();
         }
 
         private void UpdateJobSiteUnreadCount(Job job)
         {
+            var site = m_jobSiteGroups == null ? null : m_jobSiteGroups.SelectMany(g => g.JobSites).FirstOrDefault(s => s.Jobs.Contains(job));
+            if (site != null)
+                site.UpdateUnreadCount();
+        }
+
+        /// <summary>
+        /// Tells the screens that show the job list's unread count (the tab badges) to update it.
+        /// </summary>
+        private void OnInformJobList()
+        {
+            InformJobList?.Invoke(this, EventArgs.Empty);
         }
 
         #endregion
@@ -1675,6 +1917,7 @@ namespace Dalvaria.WasteOnBoard.Model
             {
                 Key = result.SessionKey;
                 TruckPlateNumber = result.PlateNum;
+                m_failureCodes = result.FailureCodes ?? new List<Code>();
                 LoginDate = DateTime.Now;
                 args.Result = AutoRetryOperation.OperationResult.Succ;
                 return;
@@ -2071,8 +2314,16 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        /// <summary>
+        /// Gets the trucks a job can be reassigned to from the fleet back office, in the
+        /// background; the callback gets them (without this truck when excludeSelf), or the error.
+        /// </summary>
         public void GetTrucksInGroupsAsync(bool excludeSelf, GetTrucksInGroupsCallback onCompletedCallback)
         {
+            m_getTrucksWorker = new BackgroundWorker();
+            m_getTrucksWorker.DoWork += HandleDoGetTrucksInGroups;
+            m_getTrucksWorker.RunWorkerCompleted += HandleGetTrucksInGroupsCompleted;
+            m_getTrucksWorker.RunWorkerAsync(new GetTrucksInGroupsArgument { ExcludeSelf = excludeSelf, OnCompletedCallback = onCompletedCallback });
         }
 
         public delegate void GetTrucksInGroupsCallback(List<TruckGroup> trucks, string error);
@@ -2095,14 +2346,42 @@ namespace Dalvaria.WasteOnBoard.Model
 
         private void HandleDoGetTrucksInGroups(object sender, DoWorkEventArgs e)
         {
+            var argument = (GetTrucksInGroupsArgument)e.Argument;
+            var result = new GetTrucksInGroupsResult { OnCompletedCallback = argument.OnCompletedCallback, TruckGroups = new List<TruckGroup>() };
+            e.Result = result;
+            if (m_fleetManagerSessionDal == null)
+            {
+                result.Error = R.SouceGet("No truck list");
+                return;
+            }
+            var trucks = new List<Truck>();
+            result.Error = m_fleetManagerSessionDal.GetTruckList(trucks);
+            var group = new TruckGroup(R.SouceGet("Trucks"));
+            group.Trucks.AddRange(trucks.Where(t => !argument.ExcludeSelf || t.TruckNo != TruckNr));
+            result.TruckGroups.Add(group);
         }
 
         private void HandleGetTrucksInGroupsCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            var result = e.Result as GetTrucksInGroupsResult;
+            if (result != null && result.OnCompletedCallback != null)
+                result.OnCompletedCallback(result.TruckGroups, e.Error != null ? e.Error.Message : result.Error);
         }
 
+        /// <summary>
+        /// The job goes to another truck: the back office is told, and the job is no longer
+        /// this truck's to do.
+        /// </summary>
         public void ReassignJobToTruck(Job job, Truck toTruck, bool cancelOnFailure)
         {
+            CheckJobParameter(job);
+            if (toTruck == null)
+                throw new ArgumentNullException("toTruck");
+            job.ValidateStatusTransaction(job.JobStatus, JobStatus.ReassignedToOtherTruck);
+            m_sessionDal.ReassignJobToTruck(job, toTruck, cancelOnFailure);
+            job.SetAsReassignedToOtherTruck(toTruck.TruckNo);
+            job.AddLog(string.Format(R.SouceGet("Reassigned to truck {0}"), toTruck.TruckNo));
+            SaveJob(job);
         }
 
         #endregion
@@ -2239,8 +2518,27 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
+        /// <summary>
+        /// The driver moved jobs in the job list: each move takes a job of a group (its position
+        /// among the group's jobs) to another position; the moved group's jobs are numbered again
+        /// in their new order and the new sequences go to the back office.
+        /// </summary>
         public void ReOrderJobs(List<MoveRowOperation> moves)
         {
+            var sequences = new Dictionary<Job, int>();
+            foreach (var section in moves.GroupBy(m => m.Section))
+            {
+                var jobs = JobSiteGroups[section.Key].JobSites.SelectMany(s => s.Jobs).ToList();
+                foreach (var move in section)
+                {
+                    var job = jobs[move.SourceRow];
+                    jobs.RemoveAt(move.SourceRow);
+                    jobs.Insert(move.DestinationRow, job);
+                }
+                for (int i = 0; i < jobs.Count; i++)
+                    sequences[jobs[i]] = i + 1;
+            }
+            ReOrderJobs(sequences);
         }
 
         private void OnJobSequenceChanged()
@@ -2689,32 +2987,85 @@ namespace Dalvaria.WasteOnBoard.Model
 
         #endregion Offline/run in background maintaining
 
+        /// <summary>
+        /// Puts the jobs (and each route's jobs) in the order of their sequences.
+        /// </summary>
         public void ReOrderAllJobs()
         {
+            ReOrderJobsForRoutes();
+            ReOrderJobs();
         }
 
+        /// <summary>
+        /// The jobs get the sequences given (the back office's or the driver's order).
+        /// </summary>
         public void ReOrderAllJobs(Dictionary<Job, int> jobs)
         {
+            ReOrderJobs(jobs);
         }
 
+        /// <summary>
+        /// The session's jobs in the order of their sequences, kept where equal; the job list and
+        /// the map follow.
+        /// </summary>
         private void ReOrderJobs()
         {
+            var ordered = m_jobs.Select((job, index) => new { job, index }).OrderBy(x => x.job.Sequence).ThenBy(x => x.index).Select(x => x.job).ToList();
+            m_jobs.RePopulateList(ordered);
+            OnJobSequenceChanged();
+            OnInformJobList();
         }
 
+        /// <summary>
+        /// The jobs whose sequence changes are numbered anew, in order, moved there and saved to the
+        /// back office as the session's job sequence.
+        /// </summary>
         private void ReOrderJobs(Dictionary<Job, int> jobs)
         {
+            var changed = jobs.Where(p => p.Key.Sequence != p.Value).ToList();
+            foreach (var pair in jobs)
+            {
+                pair.Key.Sequence = pair.Value;
+                pair.Key.SequenceDisplay = pair.Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                pair.Key.Reordering = false;
+            }
+            // The moved jobs change places among themselves, where the first of them stood.
+            var moved = jobs.Keys.OrderBy(j => j.Sequence).ToList();
+            var rest = m_jobs.Where(j => !jobs.ContainsKey(j)).ToList();
+            var at = jobs.Keys.Select(j => m_jobs.IndexOf(j)).DefaultIfEmpty(0).Min();
+            rest.InsertRange(Math.Min(at, rest.Count), moved);
+            m_jobs.RePopulateList(rest);
+            ReOrderJobsForRoutes(jobs);
+            JobSequence.Clear();
+            JobSequence.AddRange(changed.Select(p => Tuple.Create(p.Key.JobNumber, p.Value)));
+            if (CollectionDriver == DriverType.Normal && JobSequence.Count > 0)
+                JobSequence.Save();
+            OnJobSequenceChanged();
+            OnInformJobList();
         }
 
+        /// <summary>
+        /// Each route's jobs follow the new sequences of its jobs given.
+        /// </summary>
         private void ReOrderJobsForRoutes(IReadOnlyDictionary<Job, int> jobs)
         {
+            foreach (var route in (m_routes ?? new List<Route>()).Where(r => r.Jobs.Any(jobs.ContainsKey)))
+                route.Jobs.Sort((a, b) => a.Sequence.CompareTo(b.Sequence));
         }
 
         private void ReOrderJobsForRoutes()
         {
+            foreach (var route in m_routes ?? new List<Route>())
+                route.Jobs.Sort((a, b) => a.Sequence.CompareTo(b.Sequence));
         }
 
+        /// <summary>
+        /// The job list is built again from the jobs, and its screens are told.
+        /// </summary>
         public void ReloadJobList()
         {
+            ResetJobSites();
+            OnInformJobList();
         }
 
         public void ActivatedEba(bool activated, string documentId, int routeId, string wasteFlowNumber, int order = 0, int orderline = 0)

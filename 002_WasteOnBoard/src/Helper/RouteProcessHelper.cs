@@ -248,8 +248,9 @@ namespace WasteOnBoard.Helper
 
 					   if (!string.IsNullOrEmpty(endOdo) && session?.CurrentRoute != null)
 					   {
-						   // A completed job is ended before the route so it is not left open.
-						   if (job.JobStatus == JobStatus.Completed)
+						   // A job still being worked is ended before the route so it is not left open
+						   // (a completed one was ended when it was completed).
+						   if (job.JobStatus == JobStatus.Processing || job.JobStatus == JobStatus.Paused)
 						   {
 							   session.CompleteJob(job);
 						   }

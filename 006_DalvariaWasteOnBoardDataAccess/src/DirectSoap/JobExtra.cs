@@ -72,6 +72,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		#region region public OrderInformation Order
 		public OrderInformation Order
 		{
+			get
+			{
+				return m_order;
+			}
 			set
 			{
 				m_order = value;

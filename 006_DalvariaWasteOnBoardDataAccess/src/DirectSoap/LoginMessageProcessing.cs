@@ -15,6 +15,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			result.Success = true;
 			result.PlateNum = message.PlateNum;
 			result.OwnerId = message.OwnerId;
+			result.FailureCodes = message.ReasonsNot;
 		}
 
 		/// <summary>

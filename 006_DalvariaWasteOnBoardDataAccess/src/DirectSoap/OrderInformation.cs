@@ -36,6 +36,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
         public OrderState OrderState
         {
+            get
+            {
+                return m_orderSate;
+            }
             set
             {
                 m_orderSate = value;

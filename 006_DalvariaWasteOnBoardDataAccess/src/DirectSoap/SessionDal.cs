@@ -43,6 +43,14 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		[field: NonSerialized]
 		public event EventHandler<StatusReportArgs> StatusReport;
 
+		[field: NonSerialized]
+		public event EventHandler<JobRemoteUpdateRequestedEventArgs> JobRemoteUpdateRequested;
+
+		/// <summary>
+		/// The status each job was last reported to the back office with, by job number.
+		/// </summary>
+		private readonly Dictionary<string, JobStatus> m_reportedStatus = new Dictionary<string, JobStatus>();
+
 		/// <summary>
 		/// The routes and orders the back office sent, kept by MessageProcessing in the order they came.
 		/// </summary>
@@ -132,7 +140,25 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				}
 			}
 			MessageProcessing.Process(this, answer, RemoteOperations);
+			HandOnRemoteOperations();
 			return true;
+		}
+
+		/// <summary>
+		/// The job changes the back office sent go to the session, once.
+		/// </summary>
+		private void HandOnRemoteOperations()
+		{
+			JobOperationCollection operations;
+			lock (Lock)
+			{
+				if (RemoteOperations.Count == 0)
+					return;
+				operations = new JobOperationCollection();
+				operations.AddRange(RemoteOperations);
+				RemoteOperations.Clear();
+			}
+			JobRemoteUpdateRequested?.Invoke(this, new JobRemoteUpdateRequestedEventArgs(operations));
 		}
 
 		/// <summary>
@@ -167,6 +193,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			}
 			lock (Lock)
 				m_archived.AddRange(messages);
+			HandOnRemoteOperations();
 			return true;
 		}
 
@@ -560,16 +587,92 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		#endregion
 
-		#region Reports of later jobs (their DCS messages are not written yet)
+		#region Jobs
 
+		/// <summary>
+		/// The job's new status as its DCS messages: started, its order line starts (its order with
+		/// its first line); paused, the line ends on hold; completed or failed (with the failure code
+		/// as the reason), the line ends, and the order ends with its last line. A status already
+		/// reported, or one the back office has no message for, sends nothing.
+		/// </summary>
 		public void UpdateExistingJob(Job job, out Exception error)
 		{
 			error = null;
+			var line = OrderLineOf(job);
+			JobStatus reported;
+			if (line == null || (m_reportedStatus.TryGetValue(job.JobNumber, out reported) && reported == job.JobStatus))
+				return;
+			var order = ((JobExtra)job.Extra).Order;
+			var now = DateTime.Now;
+			switch (job.JobStatus)
+			{
+				case JobStatus.Processing:
+					if (order != null && order.OrderState == OrderState.Received)
+					{
+						order.OrderState = OrderState.Started;
+						Queue(new StartOrderMessage { RouteUniqueIdReference = job.RouteId, OrderUniqueIdReference = line.OrderUniqueIdReference, StartTime = now });
+					}
+					Queue(new StartOrderLineMessage { RouteUniqueIdReference = job.RouteId, OrderUniqueIdReference = line.OrderUniqueIdReference, OrderLineUniqueIdReference = line.OrderLineUniqueIdReference, StartTime = now });
+					break;
+				case JobStatus.Paused:
+					Queue(new EndOrderLineMessage { RouteUniqueIdReference = job.RouteId, OrderUniqueIdReference = line.OrderUniqueIdReference, OrderLineUniqueIdReference = line.OrderLineUniqueIdReference, EndTime = now, OnHold = IntBoolean.True });
+					break;
+				case JobStatus.Completed:
+				case JobStatus.Failed:
+					var failed = job.JobStatus == JobStatus.Failed;
+					Queue(new EndOrderLineMessage
+					{
+						RouteUniqueIdReference = job.RouteId, OrderUniqueIdReference = line.OrderUniqueIdReference, OrderLineUniqueIdReference = line.OrderLineUniqueIdReference,
+						EndTime = now, ReasonNot = failed ? job.FailureCode : null, NumberExecuted = failed ? 0 : line.Amount
+					});
+					var lines = Session == null ? new List<Job> { job } : Session.Jobs.Where(j => j.Extra is JobExtra && ((JobExtra)j.Extra).JobSiteUniqueId == line.OrderUniqueIdReference).ToList();
+					if (order != null && order.OrderState != OrderState.Ended && lines.All(j => j.JobStatus == JobStatus.Completed || j.JobStatus == JobStatus.Failed))
+					{
+						order.OrderState = OrderState.Ended;
+						var allFailed = lines.All(j => j.JobStatus == JobStatus.Failed);
+						Queue(new EndOrderMessage { RouteUniqueIdReference = job.RouteId, OrderUniqueIdReference = line.OrderUniqueIdReference, EndTime = now, ReasonNot = allFailed ? job.FailureCode : null, Remark = allFailed ? job.FailureText : null });
+					}
+					break;
+				default:
+					return;
+			}
+			m_reportedStatus[job.JobNumber] = job.JobStatus;
 		}
 
+		/// <summary>
+		/// The dispatcher is told that the job goes to the other truck (a remark on its order line);
+		/// when that cannot be sent and cancelOnFailure, the order is cancelled on this truck.
+		/// </summary>
 		public void ReassignJobToTruck(Job job, Truck toTruck, bool cancelOnFailure)
 		{
+			var line = OrderLineOf(job);
+			var remark = new RemarkMessage
+			{
+				RouteUniqueIdReference = job.RouteId, OrderUniqueIdReference = line == null ? null : line.OrderUniqueIdReference,
+				OrderLineUniqueIdReference = line == null ? null : line.OrderLineUniqueIdReference, Shift = ShiftCode,
+				RemarkType = "REASSIGN", Remark = toTruck.TruckNo, Time = DateTime.Now
+			};
+			if (!SendNow(remark) && cancelOnFailure)
+				Queue(CancelOrderOf(job));
 		}
+
+		/// <summary>
+		/// The driver's request that the job's order is taken off this truck.
+		/// </summary>
+		private RequestCancelOrderMessage CancelOrderOf(Job job)
+		{
+			var line = OrderLineOf(job);
+			var order = line == null || ((JobExtra)job.Extra).Order == null ? null : ((JobExtra)job.Extra).Order.Order;
+			return new RequestCancelOrderMessage
+			{
+				Shift = ShiftCode, OrderNumber = order == null ? job.JobNumber : order.OrderNumber,
+				SequenceNumber = order == null ? job.Sequence : order.SequenceNumber, CancelTime = DateTime.Now
+			};
+		}
+
+		#endregion
+
+		#region Reports of later jobs (their DCS messages are not written yet)
 
 		public void CreateNewJob(Job job, out Exception error)
 		{
@@ -580,9 +683,30 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		{
 		}
 
+		/// <summary>
+		/// The driver's answer to a dispatcher's change, as a remark on the job's order line
+		/// (ACCEPTED, REJECTED, ACKNOWLEDGED; a change that could not be applied gives its reason);
+		/// a new order refused is asked to be cancelled on this truck.
+		/// </summary>
 		public void ResponseJobOperation(JobOperation op, out Exception error)
 		{
 			error = null;
+			var job = op.NewJob;
+			var line = job == null ? null : OrderLineOf(job);
+			var rejected = op.Decision == OperationDecision.Rejected;
+			Queue(new RemarkMessage
+			{
+				RouteUniqueIdReference = job == null ? (int?)null : job.RouteId,
+				OrderUniqueIdReference = line == null ? null : line.OrderUniqueIdReference,
+				OrderLineUniqueIdReference = line == null ? null : line.OrderLineUniqueIdReference,
+				Shift = ShiftCode,
+				RemarkType = rejected ? "REJECTED" : op.Decision == OperationDecision.Acknowledged ? "ACKNOWLEDGED" : "ACCEPTED",
+				Remark = op.Action.ToString(),
+				ReasonNot = op.Error == OperationError.None ? null : op.Error.ToString(),
+				Time = DateTime.Now
+			});
+			if (rejected && op.Action == OperationAction.Add && job != null)
+				Queue(CancelOrderOf(job));
 		}
 
 		public void UpdateLocation(LocationData newLocation)
@@ -649,8 +773,21 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		{
 		}
 
+		/// <summary>
+		/// Each job's new place in the route, as a remark (SEQUENCE) on its order line.
+		/// </summary>
 		public void UpdateSequences(List<Job> sequenceUpdatedJobs)
 		{
+			foreach (var job in sequenceUpdatedJobs)
+			{
+				var line = OrderLineOf(job);
+				Queue(new RemarkMessage
+				{
+					RouteUniqueIdReference = job.RouteId, OrderUniqueIdReference = line == null ? null : line.OrderUniqueIdReference,
+					OrderLineUniqueIdReference = line == null ? null : line.OrderLineUniqueIdReference, Shift = ShiftCode,
+					RemarkType = "SEQUENCE", RemarkAmount = job.Sequence, Time = DateTime.Now
+				});
+			}
 		}
 
 		public void ReportActivity(BaseActivity ba)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
@@ -18,6 +19,12 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public string OwnerId { get; set; }
 
+		/// <summary>
+		/// The reasons a job may not be done (REASON_NOT elements: the CODE attribute and the text),
+		/// which the driver picks from when failing a job.
+		/// </summary>
+		public List<Model.Code> ReasonsNot { get; } = new List<Model.Code>();
+
 		void IXmlSerializable.ReadXml(XmlReader reader)
 		{
 			if (StartRead(reader, true))
@@ -32,6 +39,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 				{
 					case "PLATE_NUM": PlateNum = reader.ReadElementContentAsString(); break;
 					case "OWNER_ID": OwnerId = reader.ReadElementContentAsString(); break;
+					case "REASON_NOT":
+						var code = reader.GetAttribute("CODE");
+						ReasonsNot.Add(new Model.Code(code, reader.ReadElementContentAsString()));
+						break;
 					default: reader.Skip(); break;
 				}
 			}
@@ -43,6 +54,13 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 			StartWrite(writer);
 			WriteXmlElement(writer, "PLATE_NUM", PlateNum);
 			WriteXmlElement(writer, "OWNER_ID", OwnerId);
+			foreach (var reason in ReasonsNot)
+			{
+				writer.WriteStartElement("REASON_NOT");
+				writer.WriteAttributeString("CODE", reason.Id);
+				writer.WriteString(reason.Description);
+				writer.WriteEndElement();
+			}
 		}
 
 		void IJsonSerializable.ReadJson(JsonReader reader)

@@ -483,8 +483,44 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// This is one static table per class, shared by all RemarkMessage instances.
         /// </summary>
         private static Dictionary<string,int> _xmlPropertyNames;
-        void IXmlSerializable.ReadXml(XmlReader reader) {}
-        void IXmlSerializable.WriteXml(XmlWriter writer) {}
+        void IXmlSerializable.ReadXml(XmlReader reader)
+        {
+            StartRead(reader, false);
+            XCoord = reader.ReadNullableIntAttribute("XCOORD");
+            YCoord = reader.ReadNullableIntAttribute("YCOORD");
+            OdoMeter = reader.ReadNullableIntAttribute("ODOMETER");
+            RouteUniqueIdReference = reader.ReadNullableIntAttribute("ROUTE_UNIQUE_ID");
+            OrderUniqueIdReference = reader.ReadNullableIntAttribute("ORDER_UNIQUE_ID");
+            OrderLineUniqueIdReference = reader.ReadNullableIntAttribute("ORDER_LINE_UNIQUE_ID");
+            Shift = reader.ReadStringAttribute("SHIFT");
+            ShiftSequence = reader.ReadNullableIntAttribute("SHIFT_SEQUENCE");
+            RemarkType = reader.ReadStringAttribute("REMARK_TYPE");
+            Remark = reader.ReadStringAttribute("REMARK");
+            ReasonNot = reader.ReadStringAttribute("REASON_NOT");
+            RemarkAmount = reader.ReadNullableIntAttribute("REMARK_AMOUNT");
+            Time = reader.ReadDateTimeAttribute("TIME");
+        }
+
+        /// <summary>
+        /// The fields travel as attributes of the message element, under the names ReadXml reads.
+        /// </summary>
+        void IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("ORDER_LINE_UNIQUE_ID", OrderLineUniqueIdReference);
+            writer.WriteAttribute("SHIFT", Shift);
+            writer.WriteAttribute("SHIFT_SEQUENCE", ShiftSequence);
+            writer.WriteAttribute("REMARK_TYPE", RemarkType);
+            writer.WriteAttribute("REMARK", Remark);
+            writer.WriteAttribute("REASON_NOT", ReasonNot);
+            writer.WriteAttribute("REMARK_AMOUNT", RemarkAmount);
+            writer.WriteAttribute("TIME", Time);
+        }
         private static Dictionary<string,int> _jsonPropertyNames;
         void IJsonSerializable.ReadJson(JsonReader reader) {}
         void IJsonSerializable.WriteJson(JsonWriter writer) {}
@@ -584,8 +620,32 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// This is one static table per class, shared by all instances.
         /// </summary>
         private static Dictionary<string,int> _xmlPropertyNames;
-        void IXmlSerializable.ReadXml(XmlReader reader) {}
-        void IXmlSerializable.WriteXml(XmlWriter writer) {}
+        void IXmlSerializable.ReadXml(XmlReader reader)
+        {
+            StartRead(reader, false);
+            XCoord = reader.ReadNullableIntAttribute("XCOORD");
+            YCoord = reader.ReadNullableIntAttribute("YCOORD");
+            OdoMeter = reader.ReadNullableIntAttribute("ODOMETER");
+            Shift = reader.ReadStringAttribute("SHIFT");
+            OrderNumber = reader.ReadStringAttribute("ORDER_NUMBER");
+            SequenceNumber = reader.ReadNullableIntAttribute("SEQUENCE_NBR");
+            CancelTime = reader.ReadDateTimeAttribute("CANCEL_TIME");
+        }
+
+        /// <summary>
+        /// The fields travel as attributes of the message element, under the names ReadXml reads.
+        /// </summary>
+        void IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("SHIFT", Shift);
+            writer.WriteAttribute("ORDER_NUMBER", OrderNumber);
+            writer.WriteAttribute("SEQUENCE_NBR", SequenceNumber);
+            writer.WriteAttribute("CANCEL_TIME", CancelTime);
+        }
         private static Dictionary<string,int> _jsonPropertyNames;
         void IJsonSerializable.ReadJson(JsonReader reader) {}
         void IJsonSerializable.WriteJson(JsonWriter writer) {}

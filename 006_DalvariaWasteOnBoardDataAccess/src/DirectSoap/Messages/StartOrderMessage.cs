@@ -43,10 +43,27 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
     	/// </summary>
     	void IXmlSerializable.ReadXml(XmlReader reader)
     	{
+    		StartRead(reader, false);
+    		XCoord = reader.ReadNullableIntAttribute("XCOORD");
+    		YCoord = reader.ReadNullableIntAttribute("YCOORD");
+    		OdoMeter = reader.ReadNullableIntAttribute("ODOMETER");
+    		RouteUniqueIdReference = reader.ReadNullableIntAttribute("ROUTE_UNIQUE_ID");
+    		OrderUniqueIdReference = reader.ReadNullableIntAttribute("ORDER_UNIQUE_ID");
+    		StartTime = reader.ReadDateTimeAttribute("START_TIME");
     	}
 
+    	/// <summary>
+    	/// The fields travel as attributes of the message element, under the names ReadXml reads.
+    	/// </summary>
     	void IXmlSerializable.WriteXml(XmlWriter writer)
     	{
+    		StartWrite(writer);
+    		writer.WriteAttribute("XCOORD", XCoord);
+    		writer.WriteAttribute("YCOORD", YCoord);
+    		writer.WriteAttribute("ODOMETER", OdoMeter);
+    		writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+    		writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+    		writer.WriteAttribute("START_TIME", StartTime);
     	}
 
     	void IJsonSerializable.ReadJson(JsonReader reader)

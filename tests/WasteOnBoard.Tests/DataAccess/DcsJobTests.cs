@@ -1,0 +1,123 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.Config;
+using DcsBackOffice;
+using Xunit;
+using DcsSessionDal = Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal;
+
+namespace WasteOnBoard.Tests.DataAccess
+{
+	/// <summary>
+	/// The job list, the work on jobs and the dispatcher's changes, through the session and the DCS data
+	/// access against the back-office stand-in with its sample day (truck 12, driver 7, route PAPER-S).
+	/// </summary>
+	public class DcsJobTests
+	{
+		static Session LogOn(BackOffice office)
+		{
+			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+			var session = new Session(new DcsSessionDal(ServerType.ClearAfvalris, office.Url, "D-1"));
+			session.MultipleRouteFounded += (s, e) => e.SelectedRoute = e.Routes.Single(r => r.Number == "PAPER-S");
+			session.StartLogIn(new DeviceLoginInfo { TruckNo = "12", DriverId = "7" });
+			for (int i = 0; i < 200 && session.Status != SessionStatus.NotYetKnown; i++)
+				Thread.Sleep(50);
+			Assert.Equal(SessionStatus.NotYetKnown, session.Status);
+			Assert.True(session.TryStartRoute(session.Routes[0]));
+			return session;
+		}
+
+		static Job JobOf(Session session, string customer)
+		{
+			return session.Jobs.Single(j => j.CustName == customer);
+		}
+
+		static void Flush(Session session)
+		{
+			Assert.True(((DcsSessionDal)session.SessionDal).Flush());
+		}
+
+		[Fact]
+		public void TheRoutesJobsAreListedBySiteAndTheFilterNarrowsThem()
+		{
+			using (var office = DcsLogOnTests.StartBackOffice(new StringWriter()))
+			{
+				var session = LogOn(office);
+
+				var group = Assert.Single(session.JobSiteGroups);
+				Assert.Equal("PAPER-S - Paper, south", group.Name);
+				Assert.Equal(new[] { "Southbridge School", "Print Shop Ink", "Town Hall Southbridge" }, group.JobSites.Select(s => s.CustName));
+				Assert.Equal("0 of 3 done", group.Detail);
+
+				var school = JobOf(session, "Southbridge School");
+				session.StartJob(school);
+				session.CompleteJob(school);
+				session.JobListFilter.CurrentStateFilter = JobStateFilter.Todo;
+
+				Assert.Equal(new[] { "Print Shop Ink", "Town Hall Southbridge" }, Assert.Single(session.JobSiteGroups).JobSites.Select(s => s.CustName));
+			}
+		}
+
+		[Fact]
+		public void AStartedJobIsCompletedAnotherFailedWithAReasonCodeAndTheBackOfficeIsTold()
+		{
+			var printed = new StringWriter();
+			using (var office = DcsLogOnTests.StartBackOffice(printed))
+			{
+				var session = LogOn(office);
+				var school = JobOf(session, "Southbridge School");
+				var shop = JobOf(session, "Print Shop Ink");
+				var notOut = session.FailureCodes.Single(c => c.Description == "Container not put out");
+
+				session.StartJob(school);
+				session.CompleteJob(school);
+				session.FailJob(shop, notOut.Id, notOut.Description);
+				Assert.Throws<ArgumentException>(() => session.CompleteJob(school));
+				Flush(session);
+
+				Assert.Equal(JobStatus.Completed, school.JobStatus);
+				Assert.Equal(JobStatus.Failed, shop.JobStatus);
+				Assert.Equal("Failed: Container not put out", shop.Logs.Last().Message);
+				var lines = printed.ToString().Split('\n');
+				Assert.Contains(lines, l => l.Contains("-> 12 StartOrderMessage ROUTE_UNIQUE_ID=5002 ORDER_UNIQUE_ID=7101"));
+				Assert.Contains(lines, l => l.Contains("-> 14 StartOrderLineMessage ROUTE_UNIQUE_ID=5002 ORDER_UNIQUE_ID=7101 ORDER_LINE_UNIQUE_ID=9101"));
+				Assert.Single(lines, l => l.Contains("-> 15 EndOrderLineMessage ROUTE_UNIQUE_ID=5002 ORDER_UNIQUE_ID=7101 ORDER_LINE_UNIQUE_ID=9101"));
+				Assert.Contains(lines, l => l.Contains("-> 13 EndOrderMessage ROUTE_UNIQUE_ID=5002 ORDER_UNIQUE_ID=7101"));
+				Assert.Contains(lines, l => l.Contains("ORDER_LINE_UNIQUE_ID=9102") && l.Contains("REASON_NOT=N"));
+			}
+		}
+
+		[Fact]
+		public void AnOrderTheDispatcherSendsIsOfferedAndOnceAcceptedListed()
+		{
+			var printed = new StringWriter();
+			using (var office = DcsLogOnTests.StartBackOffice(printed))
+			{
+				var session = LogOn(office);
+				int offered = 0;
+				session.JobRemoteUpdateRequested += (s, e) => offered++;
+
+				office.Execute("send " + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "new-order.xml"));
+				Flush(session);
+
+				var library = JobOf(session, "Library Southbridge");
+				Assert.Equal(1, offered);
+				Assert.Equal(JobStatus.PendingToAdd, library.JobStatus);
+				Assert.Equal(1, session.RemoteUpdateUnreadCount);
+				Assert.Equal(OperationAction.Add, library.LastOperation.Action);
+
+				library.LastOperation.Decision = OperationDecision.Accepted;
+				session.CommitJobOperations();
+				Flush(session);
+
+				Assert.Equal(JobStatus.NotStarted, library.JobStatus);
+				Assert.Equal(0, session.RemoteUpdateUnreadCount);
+				Assert.Contains(session.JobSiteGroups[0].JobSites, s => s.CustName == "Library Southbridge");
+				Assert.Contains("-> 21 RemarkMessage ROUTE_UNIQUE_ID=5002 ORDER_UNIQUE_ID=7104 ORDER_LINE_UNIQUE_ID=9104", printed.ToString());
+				Assert.Contains("REMARK_TYPE=ACCEPTED", printed.ToString());
+			}
+		}
+	}
+}
