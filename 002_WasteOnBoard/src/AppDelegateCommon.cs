@@ -345,16 +345,36 @@ namespace WasteOnBoard
 				StopRefusedSession (changed);
 		}
 
+		/// <summary>
+		/// The dispatcher's changes wait for the driver's answer: the job operation list shows them.
+		/// </summary>
 		private void HandleSessionJobRemoteUpdateRequested (object sender, EventArgs e)
 		{
+			InvokeOnMainThread (ShowJobOperationListWindow);
 		}
 
+		/// <summary>
+		/// Opens the job operation list over the screen (or shows the new changes in the one open).
+		/// </summary>
 		private void ShowJobOperationListWindow ()
 		{
+			if (_session == null)
+				return;
+			if (_operationList != null && _operationList.PresentingViewController != null) {
+				_operationList.ReloadList ();
+				return;
+			}
+			_operationList = new OperationListViewController { Session = _session };
+			_operationList.Closing += HandleClosingOperationList;
+			PresentViewController (_operationList, true, null);
 		}
 
 		private void HandleClosingOperationList (object sender, EventArgs e)
 		{
+			var list = (OperationListViewController)sender;
+			list.Closing -= HandleClosingOperationList;
+			DismissPickJobPopup (true);
+			_operationList = null;
 		}
 
 		public void TrackView (string viewName)

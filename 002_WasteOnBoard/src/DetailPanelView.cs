@@ -107,8 +107,17 @@ namespace WasteOnBoard
         }
        
        
+        /// <summary>
+        /// The panel shows the job's detail (one job detail screen, given each job in turn).
+        /// </summary>
         public void SwitchToJobDetail(Model.Job job)
         {
+            if (m_JobDetailController == null)
+                m_JobDetailController = new JobDetailController { Parent = Parent, RefreshJobList = RefreshJobList };
+            m_JobDetailController.Session = m_session;
+            m_JobDetailController.Job = job;
+            SwitchUiView(m_JobDetailController);
+            CurrentView = ViewMode.JobDetailInfo;
         }
 
         public void SwitchToMapDetail(Model.Job job)
@@ -138,15 +147,44 @@ namespace WasteOnBoard
         {
         }
 
+        /// <summary>
+        /// The screen goes on top of the panel (over the map), or the panel goes back to it.
+        /// </summary>
         void SwitchUiView(UIViewController target, bool animated = true) {
+            if (TopViewController == target)
+                return;
+            if (Array.IndexOf(ViewControllers, target) >= 0)
+                PopToViewController(target, animated);
+            else
+                PushViewController(target, animated);
         }
 
+        Model.Session m_session;
+
+        /// <summary>
+        /// The session whose jobs the panel shows; the job it selects is shown.
+        /// </summary>
         public Model.Session Session { 
             set {
+                if (m_session == value)
+                    return;
+                if (m_session != null)
+                    m_session.SelectedJobChanged -= HandleSessionSelectedJobChanged;
+                m_session = value;
+                if (m_session != null)
+                    m_session.SelectedJobChanged += HandleSessionSelectedJobChanged;
             }
         }
 
-        void HandleSessionSelectedJobChanged (object sender, EventArgs e) { }
+        /// <summary>
+        /// Another job selected (on the map, the next or previous job) while a job's detail is
+        /// shown: the panel shows that one.
+        /// </summary>
+        void HandleSessionSelectedJobChanged (object sender, EventArgs e) {
+            var job = m_session.SelectedJob;
+            if (job != null && CurrentView == ViewMode.JobDetailInfo)
+                InvokeOnMainThread(() => SwitchToJobDetail(job));
+        }
 
         private Map.MapViewController m_mapView;
         public Map.MapViewController Map {

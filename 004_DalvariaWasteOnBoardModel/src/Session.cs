@@ -1390,13 +1390,11 @@ namespace Dalvaria.WasteOnBoard.Model
         }
 
         /// <summary>
-        /// Groups the jobs the job list filter passes, in the jobs' order, again in the same list;
-        /// a site the driver folded stays folded. The groups are sorted and get their headers.
+        /// Groups the jobs the job list filter passes, in the jobs' order, again in the same list.
+        /// The groups are sorted, their sites numbered, and they get their headers.
         /// </summary>
         private void ResetJobSites()
         {
-            var folded = m_jobSiteGroups == null ? new List<Job>()
-                : m_jobSiteGroups.SelectMany(g => g.JobSites).Where(site => !site.Expanded).SelectMany(site => site.Jobs).ToList();
             if (m_jobSiteGroups == null)
                 m_jobSiteGroups = new List<JobSiteGroup>();
             m_jobSiteGroups.Clear();
@@ -1409,7 +1407,6 @@ namespace Dalvaria.WasteOnBoard.Model
                 {
                     group.JobSites[i].Sequence = i + 1;
                     group.JobSites[i].SequenceDisplay = (i + 1).ToString(System.Globalization.CultureInfo.InvariantCulture);
-                    group.JobSites[i].Expanded = !group.JobSites[i].Jobs.Any(folded.Contains);
                 }
             UpdateHeadersForRoutes();
             UpdateHeadersForScheduledTime();

@@ -13,23 +13,38 @@ namespace WasteOnBoard.JobList
 		{
 		}
 
-		public JobItemCell(NSString identKey)
+		/// <summary>
+		/// A reusable cell whose content is the job item's view.
+		/// </summary>
+		public JobItemCell(NSString identKey) : base(UITableViewCellStyle.Default, identKey)
 		{
+			DataView.View.Frame = ContentView.Bounds;
+		}
+
+		/// <summary>
+		/// The row's view, made once and put in the cell's content.
+		/// </summary>
+		JobItemController DataView
+		{
+			get
+			{
+				if (m_dataView == null)
+				{
+					m_dataView = new JobItemController();
+					ContentView.AddSubview(m_dataView.View);
+				}
+				return m_dataView;
+			}
 		}
 
 	    /// <summary>
-	    /// Runs on every layout pass, and each pass creates and adds another controller view to the
-	    /// cell.
+	    /// Each layout pass fits the job item's view to the cell.
 	    /// </summary>
 	    public override void LayoutSubviews()
 	    {
 			base.LayoutSubviews();
 
-				// The controller is held only by this field; the cell keeps no other reference to
-				// it.
-				m_dataView = new JobItemController();
-			    m_dataView.View.Frame = ContentView.Bounds;
-			    ContentView.AddSubview(m_dataView.View);
+			    DataView.View.Frame = ContentView.Bounds;
 		}
 
 	    /// <summary>
@@ -43,6 +58,7 @@ namespace WasteOnBoard.JobList
 
 	    public void UpdateCell(Session session, int siteGroupIndex, int siteIndex, int jobIndex, JobItemViewMode viewMode)
 	    {
+			DataView.UpdateView(session, siteGroupIndex, siteIndex, jobIndex, viewMode);
 	    }
 
 

@@ -8,6 +8,7 @@ using UIKit;
 
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib;
+using Dalvaria.WasteOnBoard.Util;
 
 namespace WasteOnBoard.JobList
 {
@@ -46,12 +47,25 @@ namespace WasteOnBoard.JobList
 			    return;
 		    }
 
-		    if (viewMode == JobItemViewMode.SiteOnly)
+		    // A reused row shows nothing of its last job.
+		    ViewMode = viewMode;
+		    labCustName.Text = "";
+		    labServiceDesc.Text = "";
+		    labSequence.Hidden = true;
+		    HideJobSiteInfo();
+
+		    // The group's row (no job) shows the group; a job's row its site, its job, or both.
+		    if (viewMode == JobItemViewMode.SiteOnly || jobIndex < 0)
 		    {
 			    UpdateJobSiteInfo(session, siteGroupIndex, siteIndex, jobIndex);
 		    }
 		    else if (viewMode == JobItemViewMode.JobOnly)
 		    {
+			    UpdateJobInfo(session, siteGroupIndex, siteIndex, jobIndex);
+		    }
+		    else
+		    {
+			    UpdateJobSiteInfo(session, siteGroupIndex, siteIndex, jobIndex);
 			    UpdateJobInfo(session, siteGroupIndex, siteIndex, jobIndex);
 		    }
 	    }
@@ -254,6 +268,8 @@ namespace WasteOnBoard.JobList
 			{
 				labServiceDesc.Text += @" (" + jobSite.ContainersToService.ToString() + ")";
 			}
+			// The job's status follows, e.g. "Empty container: In progress".
+			labServiceDesc.Text += ": " + EnumDescriptionAttribute.TextOf(job.JobStatus);
 			imgTreeLine.ClipsToBounds = true;
 		    // The tree line is drawn only when the image view sits below the top edge of the cell.
 		    imgTreeLine.Image = imgTreeLine.Frame.Y > 0.0 ? UIImage.FromFile(@"Images/tree_line.png") : null;

@@ -16,8 +16,14 @@ namespace WasteOnBoard.JobList
         {
             public JobSelectedEventArgs(int siteGroupIndex, int siteIndex, int jobIndex)
             {
-                
+                SiteGroupIndex = siteGroupIndex;
+                SiteIndex = siteIndex;
+                JobIndex = jobIndex;
             }
+
+            public int SiteGroupIndex { get; private set; }
+            public int SiteIndex { get; private set; }
+            public int JobIndex { get; private set; }
 
         }
     }

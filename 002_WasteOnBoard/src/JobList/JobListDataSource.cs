@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
@@ -80,15 +81,22 @@ namespace WasteOnBoard.JobList
                 return;
             }
 
+            // The header view's Tag holds its section index.
+            ToggleSection((int)(sender.View.Tag));
+        }
+
+        /// <summary>
+        /// Folds the section's rows to their sites, or unfolds them when they are folded.
+        /// </summary>
+        void ToggleSection(int sectiontapped)
+        {
             if(_rowIndices.Count > 0)
             {
-                // The header view's Tag holds its section index.
-                int sectiontapped = (int)(sender.View.Tag);
                 bool collapse = false;
                 // Marking the header height invalid makes its height be worked out again on
                 // reload.
-                _rowIndices[(int)sender.View.Tag][0].CellHeightIsValid = false; //forces a recalculation
-                foreach (var rowinfo in _rowIndices[(int)sender.View.Tag])
+                _rowIndices[sectiontapped][0].CellHeightIsValid = false; //forces a recalculation
+                foreach (var rowinfo in _rowIndices[sectiontapped])
                 {
                     // Once any visible row is seen, this row and every later one collapse; if none
                     // were visible the whole section expands.
@@ -129,7 +137,7 @@ namespace WasteOnBoard.JobList
                 {
                     _rowIndices.Add (new List<RowInfo> ());
 
-                    _rowIndices [s].Add (new RowInfo (-1, 0));
+                    _rowIndices [s].Add (new RowInfo (-1, 0) { ViewMode = JobItemViewMode.SiteOnly });
 
                     for (int i = 0; i < _jobSiteGroups[s].JobSites.Count; i++)
                     {
@@ -143,7 +151,7 @@ namespace WasteOnBoard.JobList
                             if (!_jobSiteGroups[s].JobSites[i].Expanded)
                                 continue;
 
-                            _rowIndices [s].Add (new RowInfo (i, rss));
+                            _rowIndices [s].Add (new RowInfo (i, rss) { Visible = true, ViewMode = rss == 0 ? JobItemViewMode.SiteAndJob : JobItemViewMode.JobOnly });
                         }
                     }
                 }
@@ -162,8 +170,95 @@ namespace WasteOnBoard.JobList
             return;
         }
 
+        /// <summary>
+        /// A section a route group: its first row shows the group, the others its jobs by site.
+        /// </summary>
+        public override nint NumberOfSections (UITableView tableView)
+        {
+            RebuildRowIndices ();
+            return _rowIndices.Count;
+        }
+
+        public override nint RowsInSection (UITableView tableview, nint section)
+        {
+            RebuildRowIndices ();
+            return _rowIndices [(int)section].Count;
+        }
+
+        /// <summary>
+        /// The group's name and how far its work is.
+        /// </summary>
+        public override string TitleForHeader (UITableView tableView, nint section)
+        {
+            var group = _jobSiteGroups [(int)section];
+            return string.IsNullOrEmpty (group.Detail) ? group.Name : group.Name + " (" + group.Detail + ")";
+        }
+
+        public override UITableViewCell GetCell (UITableView tableView, NSIndexPath indexPath)
+        {
+            var cell = tableView.DequeueReusableCell (JobItemCell.ReusableId) as JobItemCell ?? new JobItemCell (JobItemCell.ReusableId);
+            var row = _rowIndices [(int)indexPath.Section] [(int)indexPath.Row];
+            cell.UpdateCell (AppDelegateCommon.SharedInstance.Session, (int)indexPath.Section, row.ItemIndex,
+                row.ItemIndex < 0 ? -1 : row.SubItemIndex, row.ViewMode);
+            return cell;
+        }
+
+        /// <summary>
+        /// The group's row folds or unfolds its jobs; a job's row selects the job.
+        /// </summary>
+        public override void RowSelected (UITableView tableView, NSIndexPath indexPath)
+        {
+            var row = _rowIndices [(int)indexPath.Section] [(int)indexPath.Row];
+            if (row.ItemIndex < 0)
+                ToggleSection ((int)indexPath.Section);
+            else if (JobSelected != null)
+                JobSelected (this, new JobSelectedEventArgs ((int)indexPath.Section, row.ItemIndex, row.SubItemIndex));
+        }
+
+        /// <summary>
+        /// A job moved within its group: the move is kept (as positions among the group's jobs) for
+        /// the session when the editing is accepted.
+        /// </summary>
         public override void MoveRow (UITableView tableView, Foundation.NSIndexPath sourceIndexPath, Foundation.NSIndexPath destinationIndexPath)
         {
+            if (sourceIndexPath.Section != destinationIndexPath.Section || destinationIndexPath.Row == 0)
+            {
+                tableView.ReloadData ();
+                return;
+            }
+            var rows = _rowIndices [(int)sourceIndexPath.Section];
+            var row = rows [(int)sourceIndexPath.Row];
+            rows.RemoveAt ((int)sourceIndexPath.Row);
+            rows.Insert ((int)destinationIndexPath.Row, row);
+            _moves.Add (new MoveRowOperation ((int)sourceIndexPath.Section, (int)sourceIndexPath.Row - 1, (int)destinationIndexPath.Row - 1));
+            _jobSiteGroups [(int)sourceIndexPath.Section].JobSites [row.ItemIndex].Jobs [row.SubItemIndex].Reordering = true;
+            OnMoveRowOperationsUpdated ();
+        }
+
+        /// <summary>
+        /// The moves made since the editing began.
+        /// </summary>
+        readonly List<MoveRowOperation> _moves = new List<MoveRowOperation> ();
+
+        public bool HasMoves
+        {
+            get { return _moves.Count > 0; }
+        }
+
+        /// <summary>
+        /// The row of the job, or null when the list does not show it.
+        /// </summary>
+        public NSIndexPath IndexPathOf (Job job)
+        {
+            RebuildRowIndices ();
+            for (int s = 0; s < _rowIndices.Count; s++)
+                for (int r = 0; r < _rowIndices [s].Count; r++)
+                {
+                    var row = _rowIndices [s] [r];
+                    if (row.ItemIndex >= 0 && _jobSiteGroups [s].JobSites [row.ItemIndex].Jobs [row.SubItemIndex] == job)
+                        return NSIndexPath.FromRowSection (r, s);
+                }
+            return null;
         }
 
         #region Temp-drag support
@@ -178,15 +273,30 @@ namespace WasteOnBoard.JobList
         public void FinishMoveRows ()
         {
             m_originalsectionsdic = null;
+            _moves.Clear ();
         }
         
+        /// <summary>
+        /// The rows go back to where they were when the editing began.
+        /// </summary>
         public void UndoMoveRows (UITableView tableView)
         {
+            foreach (var job in _jobSiteGroups.SelectMany (g => g.JobSites).SelectMany (site => site.Jobs))
+                job.Reordering = false;
+            _moves.Clear ();
+            RebuildRowIndices (true);
             tableView.ReloadData ();
+            OnMoveRowOperationsUpdated ();
         }
         
+        /// <summary>
+        /// The session takes the moves: the jobs get their new sequences.
+        /// </summary>
         public void AcceptMoveRows ()
         {
+            if (_moves.Count > 0)
+                AppDelegateCommon.SharedInstance.Session.ReOrderJobs (new List<MoveRowOperation> (_moves));
+            _moves.Clear ();
         }
 
         public event EventHandler MoveRowOperationsUpdated;

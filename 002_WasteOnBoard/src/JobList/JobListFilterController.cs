@@ -45,18 +45,34 @@ namespace WasteOnBoard.JobList
 
         #region View Events
 
+        /// <summary>
+        /// The groupings to pick from (in the order of JobGroupByMethod) and whether jobs of one
+        /// site are combined; cancel and done in the navigation bar.
+        /// </summary>
         public override void ViewDidLoad()
         {
-          
+            base.ViewDidLoad();
+            Title = TextConstants.GetText("Filter");
+            segGroupBy.RemoveAllSegments();
+            var titles = new[] { "Date", "Suburb", "Route", "Scheduled time", "Time window" };
+            for (int i = 0; i < titles.Length; i++)
+                segGroupBy.InsertSegment(TextConstants.GetText(titles[i]), i, false);
+            NavigationItem.LeftBarButtonItem = new UIBarButtonItem(UIBarButtonSystemItem.Cancel, OnCancelled);
+            NavigationItem.RightBarButtonItem = new UIBarButtonItem(UIBarButtonSystemItem.Done, OnDone);
+            UpdateView();
         }
 
         #endregion
 
         #region Private Methods
 
+        /// <summary>
+        /// Shows the filter's grouping and site combining.
+        /// </summary>
         private void UpdateView()
         {
-            
+            segGroupBy.SelectedSegment = (int)Filter.GroupBy;
+            switchCombineJobSites.On = Filter.AggregateByJobSite;
         }
 
         #endregion
@@ -67,12 +83,22 @@ namespace WasteOnBoard.JobList
 
         void OnCancelled(object sender, EventArgs e)
         {
+            if (Cancelled != null)
+                Cancelled(this, EventArgs.Empty);
         }
 
         public event EventHandler Done;
 
+        /// <summary>
+        /// The filter takes the grouping and site combining chosen (the job list follows).
+        /// </summary>
         void OnDone(object sender, EventArgs e)
         {
+            if (segGroupBy.SelectedSegment >= 0)
+                Filter.GroupBy = (JobGroupByMethod)(int)segGroupBy.SelectedSegment;
+            Filter.AggregateByJobSite = switchCombineJobSites.On;
+            if (Done != null)
+                Done(this, EventArgs.Empty);
         }
 
         #endregion
@@ -91,6 +117,8 @@ namespace WasteOnBoard.JobList
 
         private void ReleaseDesignerOutlets()
         {
+            segGroupBy?.Dispose();
+            switchCombineJobSites?.Dispose();
         }
 
         #endregion

@@ -27,17 +27,25 @@ namespace WasteOnBoard.DORBENO.Viewmodels
 
         #region Getter Setter
         /// <summary>
-        /// Index and OnClick can be read only inside this class.
+        /// The option's place in the menu.
         /// </summary>
-        public int Index { private get; set; }
+        public int Index { get; set; }
 
+        /// <summary>
+        /// The filter's text, as its description gives it.
+        /// </summary>
         public string Title { get; private set; }
 
-        public Action OnClick { private get; set; }
+        public Action OnClick { get; set; }
 
         public JobStateFilter Filter
         {
-            set { _filter = value; }
+            get { return _filter; }
+            set
+            {
+                _filter = value;
+                Title = Dalvaria.WasteOnBoard.Util.EnumDescriptionAttribute.TextOf(value);
+            }
         }
         #endregion
     }
