@@ -1175,6 +1175,8 @@ namespace Dalvaria.WasteOnBoard.Model
 
             job.LastOperationIsUnread = false;
             SaveJob(job);
+            UpdateRemoteUpdateUnreadCount();
+            OnInformJobList();
         }
 
         [field: NonSerialized]

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
 using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Transport;
 using Dalvaria.WasteOnBoard.Model;
@@ -15,7 +16,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			result.Success = true;
 			result.PlateNum = message.PlateNum;
 			result.OwnerId = message.OwnerId;
-			result.FailureCodes = message.ReasonsNot;
+			// Without codes of its own the back office takes the DCS reasons an order line is not done.
+			result.FailureCodes = message.ReasonsNot.Count > 0 ? message.ReasonsNot
+				: Enum.GetValues(typeof(ReasonNot)).Cast<ReasonNot>().Select(r => new Code(((int)r).ToString(System.Globalization.CultureInfo.InvariantCulture), r.ToString().Replace('_', ' '))).ToList();
 		}
 
 		/// <summary>

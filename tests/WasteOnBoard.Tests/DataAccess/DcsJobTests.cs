@@ -85,7 +85,7 @@ namespace WasteOnBoard.Tests.DataAccess
 				Assert.Contains(lines, l => l.Contains("-> 14 StartOrderLineMessage ROUTE_UNIQUE_ID=5002 ORDER_UNIQUE_ID=7101 ORDER_LINE_UNIQUE_ID=9101"));
 				Assert.Single(lines, l => l.Contains("-> 15 EndOrderLineMessage ROUTE_UNIQUE_ID=5002 ORDER_UNIQUE_ID=7101 ORDER_LINE_UNIQUE_ID=9101"));
 				Assert.Contains(lines, l => l.Contains("-> 13 EndOrderMessage ROUTE_UNIQUE_ID=5002 ORDER_UNIQUE_ID=7101"));
-				Assert.Contains(lines, l => l.Contains("ORDER_LINE_UNIQUE_ID=9102") && l.Contains("REASON_NOT=N"));
+				Assert.Contains(lines, l => l.Contains("ORDER_LINE_UNIQUE_ID=9102") && l.Contains("REASON_NOT=2"));
 			}
 		}
 
