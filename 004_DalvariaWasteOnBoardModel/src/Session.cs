@@ -1505,13 +1505,19 @@ namespace Dalvaria.WasteOnBoard.Model
         /// The back office's job changes: an added job joins the jobs waiting to be accepted, a
         /// change or removal joins its job's changes; one that cannot be applied (a change to a
         /// finished job, the removal of a missing or finished one) is refused. What needs no answer
-        /// from the driver is taken at once; the rest is offered to the driver.
+        /// from the driver is taken at once; the rest is offered to the driver. The changes come from
+        /// the back office's traffic and are taken on the main thread, where the screens read the jobs.
         /// </summary>
         private void HandleJobRemoteUpdateRequested(object sender, JobRemoteUpdateRequestedEventArgs e)
         {
+            ThreadMarshaller.InvokeOnMainThread(() => TakeJobOperations(e.Operations));
+        }
+
+        private void TakeJobOperations(JobOperationCollection operations)
+        {
             lock (_syncroot)
             {
-                foreach (var op in e.Operations)
+                foreach (var op in operations)
                 {
                     var job = m_jobs.FirstOrDefault(j => j.JobNumber == op.JobNumber);
                     var finished = job != null && (job.JobStatus == JobStatus.Completed || job.JobStatus == JobStatus.Failed);

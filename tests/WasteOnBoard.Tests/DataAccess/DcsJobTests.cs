@@ -99,22 +99,26 @@ namespace WasteOnBoard.Tests.DataAccess
 				int offered = 0;
 				session.JobRemoteUpdateRequested += (s, e) => offered++;
 
-				office.Execute("send " + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "new-order.xml"));
-				Flush(session);
+				// The session takes the back office's changes on the main thread.
+				WasteOnBoard.Tests.App.MainLoopRun.Run("the new order", () =>
+				{
+					office.Execute("send " + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "new-order.xml"));
+					Flush(session);
 
-				var library = JobOf(session, "Library Southbridge");
-				Assert.Equal(1, offered);
-				Assert.Equal(JobStatus.PendingToAdd, library.JobStatus);
-				Assert.Equal(1, session.RemoteUpdateUnreadCount);
-				Assert.Equal(OperationAction.Add, library.LastOperation.Action);
+					var library = JobOf(session, "Library Southbridge");
+					Assert.Equal(1, offered);
+					Assert.Equal(JobStatus.PendingToAdd, library.JobStatus);
+					Assert.Equal(1, session.RemoteUpdateUnreadCount);
+					Assert.Equal(OperationAction.Add, library.LastOperation.Action);
 
-				library.LastOperation.Decision = OperationDecision.Accepted;
-				session.CommitJobOperations();
-				Flush(session);
+					library.LastOperation.Decision = OperationDecision.Accepted;
+					session.CommitJobOperations();
+					Flush(session);
 
-				Assert.Equal(JobStatus.NotStarted, library.JobStatus);
-				Assert.Equal(0, session.RemoteUpdateUnreadCount);
-				Assert.Contains(session.JobSiteGroups[0].JobSites, s => s.CustName == "Library Southbridge");
+					Assert.Equal(JobStatus.NotStarted, library.JobStatus);
+					Assert.Equal(0, session.RemoteUpdateUnreadCount);
+					Assert.Contains(session.JobSiteGroups[0].JobSites, s => s.CustName == "Library Southbridge");
+				});
 				Assert.Contains("-> 21 RemarkMessage ROUTE_UNIQUE_ID=5002 ORDER_UNIQUE_ID=7104 ORDER_LINE_UNIQUE_ID=9104", printed.ToString());
 				Assert.Contains("REMARK_TYPE=ACCEPTED", printed.ToString());
 			}
