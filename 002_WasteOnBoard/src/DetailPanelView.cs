@@ -103,7 +103,13 @@ namespace WasteOnBoard
         }
             
 
+        /// <summary>
+        /// The panel opens on the map.
+        /// </summary>
         void Initialize () {
+            m_mapView = new Map.MapViewController ();
+            PushViewController (m_mapView, false);
+            CurrentView = ViewMode.Map;
         }
        
        
@@ -120,9 +126,15 @@ namespace WasteOnBoard
             CurrentView = ViewMode.JobDetailInfo;
         }
 
+        /// <summary>
+        /// Back to the map, with the job (when one is given) as the selected one.
+        /// </summary>
         public void SwitchToMapDetail(Model.Job job)
         {
-            
+            SwitchUiView (m_mapView);
+            CurrentView = ViewMode.Map;
+            if (job != null)
+                m_mapView.OnJobSelected (job);
         }
 
         public override void ViewDidLoad()
@@ -136,10 +148,17 @@ namespace WasteOnBoard
             this.CreateOrUpdateActivityRecorderDetailViewController(ba, listClick);
         }
 
+        /// <summary>
+        /// One activity detail screen is kept and shows the activity given.
+        /// </summary>
         void CreateOrUpdateActivityRecorderDetailViewController(
 			Model.Activity.BaseActivity ba,
 			Action<Model.Activity.BaseActivity, bool> listClick)
         {
+            if (m_activityDetail == null)
+                m_activityDetail = new DORBENO.Activity.ActivityRecorderDetailViewController();
+            m_activityDetail.Load(ba, listClick);
+            SwitchUiView(m_activityDetail);
         }
 
  
@@ -148,15 +167,11 @@ namespace WasteOnBoard
         }
 
         /// <summary>
-        /// The screen goes on top of the panel (over the map), or the panel goes back to it.
+        /// The panel shows the target alone.
         /// </summary>
         void SwitchUiView(UIViewController target, bool animated = true) {
-            if (TopViewController == target)
-                return;
-            if (Array.IndexOf(ViewControllers, target) >= 0)
-                PopToViewController(target, animated);
-            else
-                PushViewController(target, animated);
+            if (TopViewController != target)
+                SetViewControllers (new [] { target }, animated);
         }
 
         Model.Session m_session;
@@ -166,6 +181,7 @@ namespace WasteOnBoard
         /// </summary>
         public Model.Session Session { 
             set {
+                m_mapView.Session = value;
                 if (m_session == value)
                     return;
                 if (m_session != null)

@@ -66,9 +66,9 @@ namespace Dalvaria.WasteOnBoard.Model
         private string m_key;
 
         // Code lists
-        private List<Depot> m_depots;
+        private List<Depot> m_depots = new List<Depot>();
 
-        private List<FuelStation> m_fuelStations;
+        private List<FuelStation> m_fuelStations = new List<FuelStation>();
 
         private FuelStopRecordCollection m_fuelStopRecords;
 
@@ -249,6 +249,7 @@ namespace Dalvaria.WasteOnBoard.Model
             m_binManager = new BinManager(this);
             m_driverMessages = new DriverMessageCollection();
             m_statistics = new SessionStatistics(this);
+            m_vehicleDefects = new VehicleDefects(this);
             m_status = SessionStatus.Init;
 
             HookUpEvents();
@@ -296,6 +297,8 @@ namespace Dalvaria.WasteOnBoard.Model
             m_jobSitesInited = false;
             m_eventInited = false;
             m_resumeCalled = false;
+            if (m_vehicleDefects != null)
+                m_vehicleDefects.Session = this;
 
             // Upgrade from earlier version that didn't have a remoteupdatcount.
             if (m_remoteUpdateUnreadCount == default(int))
@@ -478,6 +481,7 @@ namespace Dalvaria.WasteOnBoard.Model
                 m_sessionDal.StartRun();
             }
             m_isRunStarted = true;
+            UpdateGpsRecorder();
         }
 
         /// <summary>
@@ -486,6 +490,7 @@ namespace Dalvaria.WasteOnBoard.Model
         public void EndRun()
         {
             m_isRunStarted = false;
+            UpdateGpsRecorder();
         }
 
         /// <summary>
@@ -851,9 +856,14 @@ namespace Dalvaria.WasteOnBoard.Model
             OnUpdated();
         }
 
+        /// <summary>
+        /// The activity started or ended goes to the back office; it is the session's current one.
+        /// </summary>
         public void ReportActivity(BaseActivity ba)
         {
             if (ba == null) throw new ArgumentNullException("ba");
+            m_sessionDal.ReportActivity(ba);
+            CurrentActivity = ba;
         }
 
         private void SaveJob(Job job)
@@ -2248,17 +2258,72 @@ namespace Dalvaria.WasteOnBoard.Model
         /// </summary>
         private void UpdateGpsRecorder()
         {
+            // While the run goes the device's positions come to the session; with GPS tracking on
+            // they are also recorded into a new track.
+            var provider = Device.LocationProvider;
+            if (provider != null)
+            {
+                provider.LocationUpdated -= HandleDeviceLocationUpdated;
+                if (m_isRunStarted)
+                {
+                    provider.LocationUpdated += HandleDeviceLocationUpdated;
+                    provider.Enabled = true;
+                }
+            }
+
+            var recorder = Device.GpsRecorder;
+            if (recorder == null)
+                return;
+            var record = Device.GpsTrackingEnabled && m_isRunStarted;
+            if (record && !recorder.IsRecording)
+            {
+                recorder.Start(this, DateTime.Now);
+                Device.CurrentGpsTrack = recorder.Track;
+                CalibrateMilage(false);
+            }
+            else if (!record && recorder.IsRecording)
+            {
+                recorder.Stop();
+                Device.CurrentGpsTrack = null;
+            }
         }
 
+        private TimeSpan m_locationReportInterval;
+        private DateTime m_lastLocationReport;
+
+        /// <summary>
+        /// The least time between two positions sent to the back office; zero sends each one.
+        /// </summary>
         public TimeSpan LocationReportInterval
         {
             set
             {
+                m_locationReportInterval = value;
             }
         }
 
+        /// <summary>
+        /// A valid position is the session's last location, brings the mileage the provider
+        /// counted, and goes to the back office once the report interval has passed.
+        /// </summary>
         private void HandleDeviceLocationUpdated(object sender, EventArgs e)
         {
+            var location = (e as LocationUpdatedEventAgrs)?.NewLocation;
+            if (location == null || !location.IsValid)
+                return;
+            m_lastLocation = location;
+            LastKnownLatitude = location.Latitude;
+            LastKnownLongitude = location.Longitude;
+            var provider = sender as LocationProvider;
+            if (provider != null)
+                Mileage = provider.Mileage;
+
+            var now = DateTime.Now;
+            if (now - m_lastLocationReport >= m_locationReportInterval)
+            {
+                m_lastLocationReport = now;
+                UpdateLocation(location);
+            }
         }
 
         #endregion Change Status
@@ -2906,43 +2971,108 @@ namespace Dalvaria.WasteOnBoard.Model
 
         #endregion
 
+        /// <summary>
+        /// The mileage is set again from the recorded track, and the location provider counts on
+        /// from there; a dummy calibration is not recorded as the time of calibration.
+        /// </summary>
         internal void CalibrateMilage(bool isDummy)
         {
+            Device.CalculateMileageFromTrack(this);
+            if (Device.LocationProvider != null)
+                Device.LocationProvider.SetMileage(Mileage);
+            if (!isDummy)
+                MileageCalibratedTime = DateTime.Now;
         }
 
         public int CurrentOdoMeter { get; set; }
 
+        /// <summary>
+        /// A co-driver leaves the shift (ShiftPersonOff); the back office sends no answer to it.
+        /// </summary>
         void DriversTeam_CoDriverRemoving(object sender, RemoveCoDriverEventArgs e)
         {
-
+            var sent = TrySend(() => m_sessionDal.ShiftPersonOff(e.Driver, e.DriverSequenceNumber));
+            m_driversTeam.OnCoDriverRemoved(sent, e.DriverSequenceNumber, sent ? null : DriversTeamModel.NoInternetConnection);
         }
 
+        /// <summary>
+        /// A co-driver joins the shift when the back office confirms the request (ShiftPersonOn);
+        /// its answer reaches the team through the DAL.
+        /// </summary>
         void DriversTeam_CoDriverAdding(object sender, AddCoDriverEventArgs e)
         {
-          
+            if (!TrySend(() => m_sessionDal.ShiftPersonOn(e.Driver, e.DriverSequenceNumber)))
+                m_driversTeam.OnCoDriverAdded(false, new Driver(e.DriverSequenceNumber), DriversTeamModel.NoInternetConnection);
         }
 
         void DriversTeam_OnDriverChanging(object sender, ChangeDriverEventArgs e)
         {
+            var sent = TrySend(() => m_sessionDal.DriverChange(e.DriverSequenceNumber));
+            m_driversTeam.OnDriverChanged(sent, e.DriverSequenceNumber, sent ? null : DriversTeamModel.NoInternetConnection);
         }
 
+        /// <summary>
+        /// The driver's break goes out as the driver's, a co-driver's as a co-driver's.
+        /// </summary>
         void DriversTeam_DriverBreakStarting(object sender, DriverBreakEventArgs e)
         {
             if (e.Driver == null)
                 return;
+            var sent = TrySend(() =>
+            {
+                if (e.Driver.IsCurrentDriver)
+                    m_sessionDal.StartBreakDriver(e.AtHomeBase, e.Driver, e.UpdateStartTime);
+                else
+                    m_sessionDal.StartBreakCoDriver(e.AtHomeBase, e.Driver, e.UpdateStartTime);
+            });
+            m_driversTeam.OnBreakStartedForDriver(sent, e.Driver, e.AtHomeBase);
         }
 
 
         void DriversTeam_DriverBreakEnding(object sender, DriverBreakEventArgs e)
         {
+            var sent = TrySend(() => EndBreakOf(e.Driver, e.AtHomeBase, e.UpdateStartTime));
+            m_driversTeam.OnBreakEndedForDriver(sent, e.Driver, e.AtHomeBase);
         }
 
         void DriversTeam_TeamBreakStarting(object sender, TeamBreakEventArgs e)
         {
+            var sent = TrySend(() => m_sessionDal.StartBreakTeam(e.AtHomeBase, e.UpdateStartTime));
+            m_driversTeam.OnBreakStartedForTeam(sent, e.AtHomeBase);
         }
 
+        /// <summary>
+        /// The team break ends with the end of each driver's break.
+        /// </summary>
         void DriversTeam_TeamBreakEnding(object sender, TeamBreakEventArgs e)
         {
+            var sent = TrySend(() => m_driversTeam.DriverBreaksCurrent.ForEach(b => EndBreakOf(b.Driver, e.AtHomeBase, e.UpdateStartTime)));
+            m_driversTeam.OnBreakEndedForTeam(sent, e.AtHomeBase);
+        }
+
+        void EndBreakOf(Driver driver, bool atHomeBase, bool updateStartTime)
+        {
+            if (driver.IsCurrentDriver)
+                m_sessionDal.EndBreakDriver(atHomeBase, driver, updateStartTime);
+            else
+                m_sessionDal.EndBreakCoDriver(atHomeBase, driver, updateStartTime);
+        }
+
+        /// <summary>
+        /// Hands a report to the DAL; false (logged) when it could not take it.
+        /// </summary>
+        bool TrySend(Action send)
+        {
+            try
+            {
+                send();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(LogSource, ex);
+                return false;
+            }
         }
 
         public void UpdateUnreadMessage()
@@ -3099,8 +3229,13 @@ namespace Dalvaria.WasteOnBoard.Model
         
         #region Tip
 
+        /// <summary>
+        /// Asks the back office for the route as it is to be driven; UpdateRouteTrail tells when its
+        /// legs have come.
+        /// </summary>
         public void RetreiveDrivenRoute(Route route)
         {
+            m_sessionDal.RequestPreDrivenRoute(route);
         }
 
         #endregion

@@ -76,12 +76,13 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 		}
 
 		/// <summary>
-		/// A new track of the session, started at the given time.
+		/// A new track of the session, started at the given time on the route being driven.
 		/// </summary>
 		public TrackInfo(Session session, DateTime time)
 		{
 			id = Guid.NewGuid().ToString("N");
 			sessionKey = session.Key;
+			routeName = session.CurrentRoute == null ? null : session.CurrentRoute.DisplayName;
 			StartTime = time;
 		}
 
@@ -257,12 +258,15 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 			_syncroot = new object();
 			_points = new List<GpsPoint>();
 			m_importantPoints = new List<ImportantPoint>();
+			m_turns = new List<TurnPoint>();
+			m_optimizedTurns = new List<TurnPoint>();
 		}
 
 		public Track(TrackInfo info)
 			: this()
 		{
 			trackInfo = info;
+			info.TrackData = this;
 		}
 
 		/// <summary>
@@ -486,6 +490,15 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 		}
 
 		///<summary>
+		///Write this GPS route's points to its data file, as LoadData reads them back
+		///</summary>
+		public void SaveData()
+		{
+			System.IO.Directory.CreateDirectory(Info.DataPath);
+			System.IO.File.WriteAllText(DataFileName, new TrackEncoder().EncodePoints(_points));
+		}
+
+		///<summary>
 		///File name of file holding this GPS route data
 		///</summary>
 		public string DataFileName
@@ -544,6 +557,10 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 
             m_rawPointCount = Points.Count;
 
+			// Each point heads for the next one, as the recorder sets it.
+			for (int i = 0; i + 1 < _points.Count; i++)
+				_points[i].Direction = _points[i].Location.DirectionTo(_points[i + 1].Location);
+
 			if (Points.Count > 0)
 			{
 				m_turns = new List<TurnPoint>();
@@ -594,6 +611,8 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 
 				foreach (var p in points)
 					m_importantPoints.Add(new ImportantPoint() { GpsPoint = p });
+				if (AutoSave && Info != null && Info.DataPath != null)
+					SaveData();
 				if (this.ImportantPointCountUpdated != null)
 					this.ImportantPointCountUpdated(this, EventArgs.Empty);
 			}

@@ -508,8 +508,19 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			Queue(new RequestOrdersDoneMessage { RouteUniqueIdReference = job.RouteId, OrderUniqueIdReference = line == null ? null : line.OrderUniqueIdReference });
 		}
 
+		/// <summary>
+		/// The route's legs from job to job come from the route service; the session tells the map
+		/// when they are in.
+		/// </summary>
 		public void RequestPreDrivenRoute(Route route)
 		{
+			var jobs = Session.Jobs.Where(j => j.RouteId == route.RouteUniqueId).OrderBy(j => j.Sequence).ToList();
+			System.Threading.Tasks.Task.Run(() =>
+			{
+				new GoogleService.Route.GoogleRouteService().RetrieveWayPoints(route, jobs);
+				if (route.WayPoints != null)
+					Session.UpdateRouteTrail();
+			});
 		}
 
 		#endregion
@@ -709,8 +720,20 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				Queue(CancelOrderOf(job));
 		}
 
+		/// <summary>
+		/// The device's position, on the route being driven: coordinates in millionths of a degree
+		/// (X the longitude, Y the latitude), the speed in km/h when the device knows it.
+		/// </summary>
 		public void UpdateLocation(LocationData newLocation)
 		{
+			Queue(new GpsLocationMessage
+			{
+				XCoord = (int)Math.Round(newLocation.Longitude * 1e6),
+				YCoord = (int)Math.Round(newLocation.Latitude * 1e6),
+				RouteUniqueIdReference = Session == null || Session.CurrentRoute == null ? (int?)null : Session.CurrentRoute.RouteUniqueId,
+				Time = newLocation.Time == default(DateTime) ? DateTime.Now : newLocation.Time,
+				Speed = newLocation.Speed >= 0 ? (int?)Math.Round(newLocation.Speed.Value * 3.6) : null
+			});
 		}
 
 		public void AddTipRecord(TipRecord rec)
@@ -737,42 +760,6 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		{
 		}
 
-		public void AddVehicleDefect(VehicleDefectItem defect)
-		{
-		}
-
-		public void ShiftPersonOff(string driverNumber, int driverSequence)
-		{
-		}
-
-		public void ShiftPersonOn(string driverNumber, int driverSequence)
-		{
-		}
-
-		public void DriverChange(int driverSequence)
-		{
-		}
-
-		public void StartBreakDriver(bool atHomeBase, Driver driver, bool updateInitTime)
-		{
-		}
-
-		public void EndBreakDriver(bool atHomeBase, Driver driver, bool updateInitTime)
-		{
-		}
-
-		public void StartBreakCoDriver(bool atHomeBase, Driver driver, bool updateStartTimeDriver)
-		{
-		}
-
-		public void EndBreakCoDriver(bool atHomeBase, Driver driver, bool updateStartTimeDriver)
-		{
-		}
-
-		public void StartBreakTeam(bool atHomeBase, bool updateStartTime)
-		{
-		}
-
 		/// <summary>
 		/// Each job's new place in the route, as a remark (SEQUENCE) on its order line.
 		/// </summary>
@@ -790,10 +777,6 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			}
 		}
 
-		public void ReportActivity(BaseActivity ba)
-		{
-		}
-
 		public void ActivatedEBA(bool activated, string documentId, int routeId, string wasteFlowNumber, int order = 0, int orderline = 0)
 		{
 		}
@@ -808,19 +791,6 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		public void DownloadDocument(int fileId, Action callback)
 		{
-		}
-
-		/// <summary>
-		/// The enum values are the back office's codes.
-		/// </summary>
-		public int ConvertActivityItemRefueledItemRefueled(RefuellingActivity.ActivityItemRefueled refueled)
-		{
-			return (int)refueled;
-		}
-
-		public int ConvertActivityReasonTypeIntoReasonType(DefaultActivity.ActivityReasonType type)
-		{
-			return (int)type;
 		}
 
 		public void ReportError(string deviceId)
