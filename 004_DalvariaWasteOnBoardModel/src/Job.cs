@@ -1956,6 +1956,7 @@ namespace Dalvaria.WasteOnBoard.Model
         [XmlIgnore]
         public List<Dalvaria.WasteOnBoard.Model.Gully.Gully> Gullies
         {
+            get { return _gullies; }
             set { IPropEqualCheckUpdateExt(ref _gullies, value, "Gully"); }
         }
         #endregion

@@ -70,7 +70,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         private RouteState _currentState;
 
-        private List<TipSite> m_tipSites;
+        private List<TipSite> m_tipSites = new List<TipSite>();
         /// <summary>
         /// Getter-only, but it returns the list itself, so callers can still add or remove entries.
         /// </summary>

@@ -343,9 +343,13 @@ namespace Dalvaria.WasteOnBoard.Model
 
             if (m_binManager != null)
             {
+                m_binManager.Session = this;
                 m_binManager.BinMovementRecordAdded += HandleBinManagerhandleTrackingRecordAdded;
                 m_binManager.BinMovementRecordRemoved += HandleBinManagerhandleTrackingRecordRemoved;
             }
+
+            WasteDisposalModel.WasteDisposalStarting += WasteDisposalStarting;
+            WasteDisposalModel.WasteDisposalEnding += WasteDisposalEnding;
 
             this.m_eventInited = true;
         }
@@ -404,6 +408,10 @@ namespace Dalvaria.WasteOnBoard.Model
                 m_binManager.BinMovementRecordRemoved -= HandleBinManagerhandleTrackingRecordRemoved;
             }
 
+            WasteDisposalModel.WasteDisposalStarting -= WasteDisposalStarting;
+            WasteDisposalModel.WasteDisposalEnding -= WasteDisposalEnding;
+            ContainerRegistration = null;
+
             m_eventInited = false;
         }
 
@@ -441,8 +449,13 @@ namespace Dalvaria.WasteOnBoard.Model
             m_driversTeam.DriverChanging += DriversTeam_OnDriverChanging;
         }
 
+        /// <summary>
+        /// A bin's new movement goes to the back office, and the bins are sorted on and off board again.
+        /// </summary>
         void HandleBinManagerhandleTrackingRecordAdded(object sender, BinMovementEventArgs e)
         {
+            m_sessionDal.AddBinTrackingRecord(e.Bin, e.Movement);
+            RenderBinsFromMovements();
         }
 
         /// <summary>
@@ -569,8 +582,12 @@ namespace Dalvaria.WasteOnBoard.Model
             VirReport.OdoMeter = odometer;
         }
 
+        /// <summary>
+        /// A movement undone may bring the bin back on (or off) the truck.
+        /// </summary>
         private void HandleBinManagerhandleTrackingRecordRemoved(object sender, BinMovementEventArgs e)
         {
+            RenderBinsFromMovements();
         }
 
         #endregion Event Handlers
@@ -773,6 +790,8 @@ namespace Dalvaria.WasteOnBoard.Model
                 job.CompletedBy = LoginInfo?.TruckNo;
                 if (job.Extra != null)
                     job.ActualEndTimeUtc = DateTime.UtcNow;
+                if (job is Bulk.BulkJob && BulkBinTrackingMode != BulkBinTrackingMode.Disabled)
+                    GenerateBulkBinMovements((Bulk.BulkJob)job);
             });
         }
 
@@ -803,8 +822,32 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public BulkBinTrackingMode BulkBinTrackingMode { get; set; }
 
+        /// <summary>
+        /// A bulk job done moves its bins: a relocated bin is left at its new place, the bins
+        /// delivered come off the truck at their destinations, the bins removed go on it at the
+        /// customer's site.
+        /// </summary>
         private void GenerateBulkBinMovements(Bulk.BulkJob bulkJob)
         {
+            if (bulkJob.BulkServiceTypes == Bulk.BulkServiceTypes.Relocate)
+            {
+                m_binManager.CompleteBinRelocate(bulkJob);
+                return;
+            }
+            if (bulkJob.BinDeliveredToCustomer.Count > 0)
+                m_binManager.CompleteBinDelivery(bulkJob);
+            foreach (var bin in bulkJob.BinRemovedFromCustomer)
+            {
+                if (FindBinBySerialNumber(bin.SerialNum) == null)
+                    m_binManager.AddNewBin(bin);
+                m_binManager.MoveBin(bin, new BinMovement(BinMovementAction.PutOnTheTruck)
+                {
+                    Location = BinMovementLocation.CustomerSite,
+                    LocationId = bulkJob.BinRemovalItem == null ? null : bulkJob.BinRemovalItem.LocationId,
+                    JobNumber = bulkJob.JobNumber,
+                    Time = DateTime.Now
+                });
+            }
         }
 
         internal void SetJobToNotChangeState(Job job)
@@ -1045,9 +1088,16 @@ namespace Dalvaria.WasteOnBoard.Model
         /// </summary>
         public FuelStopRecord CurrentFuelStop { get; set; }
 
+        /// <summary>
+        /// A fuel stop added or deleted is told to the back office.
+        /// </summary>
         private void HandleFuelStopsCollectionUpdated(object sender, CollectionUpdatedArgs e)
         {
-       }
+            if (e.Type == CollectionUpdateType.Inserted)
+                m_sessionDal.AddFuelStopRecord((FuelStopRecord)e.NewItem);
+            else if (e.Type == CollectionUpdateType.Removed)
+                m_sessionDal.DeleteFuelStopRecord((FuelStopRecord)e.OldItem);
+        }
 
         public List<Route> Routes
         {
@@ -1777,8 +1827,15 @@ namespace Dalvaria.WasteOnBoard.Model
             return RecordStatus.Saved;
         }
 
+        /// <summary>
+        /// A tip record added (a disposal with its weighing) or deleted is told to the back office.
+        /// </summary>
         private void HandleTipRecordsCollectionUpdated(object sender, CollectionUpdatedArgs e)
         {
+            if (e.Type == CollectionUpdateType.Inserted)
+                m_sessionDal.AddTipRecord((TipRecord)e.NewItem);
+            else if (e.Type == CollectionUpdateType.Removed)
+                m_sessionDal.DeleteTipRecord((TipRecord)e.OldItem);
         }
 
         public FleetInfo FleetInfo
@@ -2649,10 +2706,25 @@ namespace Dalvaria.WasteOnBoard.Model
 
         #region Container Registration
 
+        /// <summary>
+        /// The container registration of the job on screen: its pickups and deliveries are
+        /// registered with the back office through the session.
+        /// </summary>
         public ContainerRegistrationModel ContainerRegistration
         {
             set
             {
+                if (m_containerRegistration != null)
+                {
+                    m_containerRegistration.ContainerDelivering -= ContainerRegistration_ContainerDelivering;
+                    m_containerRegistration.ContainerPickingUp -= ContainerRegistration_ContainerPickingUp;
+                }
+                m_containerRegistration = value;
+                if (value != null)
+                {
+                    value.ContainerDelivering += ContainerRegistration_ContainerDelivering;
+                    value.ContainerPickingUp += ContainerRegistration_ContainerPickingUp;
+                }
             }
         }
 
@@ -2663,6 +2735,7 @@ namespace Dalvaria.WasteOnBoard.Model
         /// <param name="exchange">ContainerExchange object</param>
         public void RegisterEndTimeForExhange(ContainerExchange exchange)
         {
+            m_sessionDal.RegisterEndTimeOfExchange(exchange);
         }
 
         /// <summary>
@@ -2686,22 +2759,39 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public void RegisterStartTimeForExchange(ContainerExchange exchange)
         {
+            m_sessionDal.RegisterStartTimeOfExchange(exchange);
         }
 
+        /// <summary>
+        /// The driver holds to an exchange the back office refused: it is sent as forced, and once
+        /// the back office has it the refusal no longer stands.
+        /// </summary>
         public void ForceContainerExchange(ContainerExchange exchange)
         {
+            if (m_sessionDal.ForceContainerExchange(exchange))
+                exchange.RejectReason = null;
         }
 
+        /// <summary>
+        /// The back office checks the exchange's containers; a refusal leaves its reason on the
+        /// exchange (Rejected, Reason), to be forced or corrected.
+        /// </summary>
         public void TryValidContainerExchange(ContainerExchange exchange)
         {
+            exchange.RejectReason = null;
+            m_sessionDal.ValidContainerExchange(exchange);
         }
 
         private void ContainerRegistration_ContainerDelivering(object sender, ContainerRegisteringEventArgs e)
         {
+            var registered = RegisterContainer(e.Job, e.ContainerNumber, e.ContainerPickupType, e.AfterReject);
+            ((ContainerRegistrationModel)sender).OnContainerDelivered(registered, e.ContainerNumber, null);
         }
 
         private void ContainerRegistration_ContainerPickingUp(object sender, ContainerRegisteringEventArgs e)
         {
+            var registered = RegisterContainer(e.Job, e.ContainerNumber, e.ContainerPickupType, e.AfterReject);
+            ((ContainerRegistrationModel)sender).OnContainerPickedUp(registered, e.ContainerNumber, null);
         }
 
         #endregion Container Registration
@@ -2892,8 +2982,14 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+        /// <summary>
+        /// A disposal starts now, on the current route unless it names its own.
+        /// </summary>
         private void WasteDisposalStarting(object sender, WasteDisposalEventArgs e)
         {
+            e.Information.StartDateTime = DateTime.Now;
+            if (e.Information.Route == null)
+                e.Information.Route = CurrentRoute;
         }
 
         /// <summary>
@@ -2901,12 +2997,34 @@ namespace Dalvaria.WasteOnBoard.Model
         /// </summary>
         public void WasteDisposalEnding(object sender, WasteDisposalEventArgs e)
         {
-          
+            var info = e.Information;
+            info.EndDateTime = DateTime.Now;
+            var jobs = (info.WasteDisposalJobList ?? new List<WasteDisposalJob>()).Where(j => j.IsSelected).Select(j => j.Job.JobNumber)
+                .Concat(info.Job == null ? new string[0] : new[] { info.Job.JobNumber }).Distinct().ToList();
+            foreach (var record in info.TipRecords)
+            {
+                record.WasteDisposalType = info.WasteDisposalType;
+                record.JobNumbers = jobs;
+                record.TipSiteId = record.TipSiteId ?? info.WasteDisposalLocation?.Id;
+                record.DocketNum = record.DocketNum ?? info.WeighTicketNumber;
+                if (info.Route != null)
+                    record.RouteNr = info.Route.RouteUniqueId;
+                SaveTipRecord(record);
+            }
         }
 
+        /// <summary>
+        /// The job is completed with the disposal its waste went to: a disposal with weighings is
+        /// recorded as the job's.
+        /// </summary>
         public void CompleteJob(Job job, WasteDisposalInformation info)
         {
-           
+            CompleteJob(job);
+            if (info == null || info.TipRecords.Count == 0)
+                return;
+            info.Job = job;
+            WasteDisposalModel.StartWasteDisposal(info);
+            WasteDisposalModel.EndWasteDisposal(info);
         }
 
 
@@ -3333,7 +3451,7 @@ namespace Dalvaria.WasteOnBoard.Model
                 throw new ArgumentNullException("gully");
 
             Gully = gully;
-          
+            m_sessionDal.RegisterGully(gully);
         }
     }
 }

@@ -78,6 +78,10 @@ namespace Dalvaria.WasteOnBoard.Model
         
 		public WasteDisposalType WasteDisposalType
 		{
+			get
+			{
+				return wasteDisposalType;
+			}
 			set
 			{
 				wasteDisposalType = value;
@@ -98,6 +102,10 @@ namespace Dalvaria.WasteOnBoard.Model
         
 		public int RouteNr
 		{
+			get
+			{
+				return routeNr;
+			}
 			set
 			{
                 routeNr = value;
@@ -114,6 +122,10 @@ namespace Dalvaria.WasteOnBoard.Model
         
 		public bool InternalDisposal
 		{
+			get
+			{
+				return isInternalDisposal;
+			}
 			set
 			{
 				isInternalDisposal = value;

@@ -36,11 +36,13 @@ namespace Dalvaria.WasteOnBoard.Model.BinTracking
 
 		public DateTime Time
 		{
+			get { return m_time; }
 			set { m_time = value; }
 		}
 
 		public string JobNumber
 		{
+			get { return m_jobNumber; }
 			set { m_jobNumber = value; }
 		}
 

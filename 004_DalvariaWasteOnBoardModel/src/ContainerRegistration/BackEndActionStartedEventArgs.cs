@@ -9,6 +9,7 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 	{
 		public BackEndActionStartedEventArgs(string title)
 		{
+			Title = title;
 		}
 
 		public string Title

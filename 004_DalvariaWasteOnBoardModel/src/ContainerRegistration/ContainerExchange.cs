@@ -64,12 +64,25 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 
     public ContainerExchange(){}
 
+    /// <summary>
+    /// The exchange of a container job: the container at the site (the job's) is deposited, a new
+    /// one set up, both on the job's order line.
+    /// </summary>
     public ContainerExchange(Job job)
     {
+      mRouteID = job.RouteId;
+      mOrderID = job.Extra == null ? (int?)null : job.Extra.JobSiteUniqueId;
+      mOrderLineID = job.Extra == null ? (int?)null : job.Extra.JobUniqueId;
+      mDepositedJob = mSetupJob = job;
+      mDepositedContainer = job.ContainerNumber;
     }
 
+    /// <summary>
+    /// An exchange on a route, at its end point (the route's next client).
+    /// </summary>
     public ContainerExchange(Route route)
     {
+      mRouteID = route.RouteUniqueId;
     }
 
     #region Properties
@@ -92,6 +105,7 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 
     public string RejectDescription
     {
+      get { return mRejectDescription; }
       set
       {
         mRejectDescription = value;
@@ -100,7 +114,7 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 
     public int? OrderId
     {
-
+      get { return mOrderID; }
       set
       {
         mOrderID = value;
@@ -109,7 +123,7 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 
     public int? OrderLineId
     {
-
+      get { return mOrderLineID; }
       set
       {
         mOrderLineID = value;
@@ -118,7 +132,7 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 
     public int? RouteId
     {
-
+      get { return mRouteID; }
       set
       {
         mRouteID = value;
@@ -130,11 +144,30 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
     /// </summary>
     public int? RejectReason
     {
-
+      get { return mRejectReason; }
       set
       {
         mRejectReason = value;
+        mReject = value != null;
+        if (value == null)
+          return;
+        // The refused side is kept to be registered again; both sides for any other code.
+        mDepositedJob = mDepositedJob ?? mSetupJob;
+        mSetupJob = mSetupJob ?? mDepositedJob;
+        var deposited = value == (int)ContainerRegistration.RejectReason.DepositedContainer;
+        mRejectedIndexJob = deposited ? mDepositedJob : mSetupJob;
+        mRejectedContainer = deposited ? mDepositedContainer : mSetUpContainer;
+        mContainerPickupType = deposited ? ContainerPickupType.Pickup : ContainerPickupType.Delivery;
       }
+    }
+
+    /// <summary>
+    /// The back office refused the exchange (RejectReason says which side), until it is forced
+    /// or checked again.
+    /// </summary>
+    public bool Rejected
+    {
+      get { return mReject; }
     }
 
     /// <summary>

@@ -10,6 +10,10 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 	{
     	public ContainerRegisteringEventArgs(Job job, string containerNumber, ContainerPickupType containerPickupType, AfterReject afterReject)
     	{
+    		Job = job;
+    		ContainerNumber = containerNumber;
+    		ContainerPickupType = containerPickupType;
+    		AfterReject = afterReject;
     	}
 
     	public Job Job

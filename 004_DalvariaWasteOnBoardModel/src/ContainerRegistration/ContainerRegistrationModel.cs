@@ -30,7 +30,7 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 		/// </param>
 		public ContainerRegistrationModel(Job job)
 		{
-			
+			_job = job;
 		}
 		#endregion
 
@@ -41,7 +41,13 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 		/// <summary>
 		/// Write-only, so the job can be replaced but not read back through this property.
 		/// </summary>
-		public Job Job { set { return; } }
+		public Job Job { set { _job = value; } }
+
+		/// <summary>
+		/// A registration of that kind was refused: the next one is sent as a retry after the
+		/// refusal.
+		/// </summary>
+		bool _deliveryRefused, _pickupRefused;
 
         /// <summary>
         /// The setter is private, so only this model updates the previous pickup number.
@@ -77,7 +83,14 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 		#region ContainerDelivery
 		public void DeliverContainer(string containerNumber)
 		{
-			
+			if (string.IsNullOrWhiteSpace(containerNumber))
+			{
+				OnContainerDelivered(false, containerNumber, ContainerRegistrationErrorType.Empty);
+				return;
+			}
+			BackEndActionStarted?.Invoke(this, new BackEndActionStartedEventArgs("Delivering container " + containerNumber));
+			ContainerDelivering?.Invoke(this, new ContainerRegisteringEventArgs(_job, containerNumber, ContainerPickupType.Delivery,
+				_deliveryRefused ? AfterReject.AfterReject : AfterReject.FirstTime));
 		}
 
 		/// <summary>
@@ -88,7 +101,11 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 			string containerNumber,
 			ContainerRegistrationErrorType? errorType)
 		{
-			return;
+			_deliveryRefused = !result && errorType == null;
+			if (result)
+				OldContainerNumberDelivery = containerNumber;
+			BackEndActionStopped?.Invoke(this, EventArgs.Empty);
+			ContainerDelivered?.Invoke(this, new ContainerRegisteredEventArgs(result, containerNumber, errorType));
 		}
 		#endregion
 
@@ -98,6 +115,18 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 		/// </summary>
 		public void PickUpContainer(bool addedManually, bool confirm, string containerNumber)
 		{
+			if (!confirm)
+				return;
+			if (string.IsNullOrWhiteSpace(containerNumber))
+			{
+				OnContainerPickedUp(false, containerNumber, ContainerRegistrationErrorType.Empty);
+				return;
+			}
+			if (addedManually && _job.Extra != null && !_job.Extra.Containers.Exists(c => c.ContainerNumber == containerNumber))
+				AddContainer(new Container { ContainerNumber = containerNumber });
+			BackEndActionStarted?.Invoke(this, new BackEndActionStartedEventArgs("Picking up container " + containerNumber));
+			ContainerPickingUp?.Invoke(this, new ContainerRegisteringEventArgs(_job, containerNumber, ContainerPickupType.Pickup,
+				_pickupRefused ? AfterReject.AfterReject : AfterReject.FirstTime));
 		}
 
 		/// <summary>
@@ -108,19 +137,36 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 			string containerNumber,
 			ContainerRegistrationErrorType? errorType)
 		{
-			return;
+			_pickupRefused = !result && errorType == null;
+			if (result)
+			{
+				OldContainerNumberPickup = containerNumber;
+				var container = _job.Extra == null ? null : _job.Extra.Containers.Find(c => c.ContainerNumber == containerNumber);
+				if (container != null)
+				{
+					container.PickupType = ContainerPickupType.Pickup;
+					container.IsProccesed = true;
+				}
+			}
+			BackEndActionStopped?.Invoke(this, EventArgs.Empty);
+			ContainerPickedUp?.Invoke(this, new ContainerRegisteredEventArgs(result, containerNumber, errorType));
 		}
 
 		#region Container List Updates
 
+		/// <summary>
+		/// The job's containers to pick up.
+		/// </summary>
 		public void RemoveContainer(Container container)
 		{
-			return;
+			if (_job.Extra != null)
+				_job.Extra.Containers.Remove(container);
 		}
 
 		public void AddContainer(Container container)
 		{
-			return;
+			if (_job.Extra != null)
+				_job.Extra.Containers.Add(container);
 		}
 		#endregion
 

@@ -35,7 +35,7 @@ namespace Dalvaria.WasteOnBoard.Model.EBA
 
 		public string WasteFlowNumber {get {return _wasteFlow;} set {_wasteFlow = value;}}
 
-		public string WasteDescription {set {_wasteDescription = value;}}
+		public string WasteDescription {get {return _wasteDescription;} set {_wasteDescription = value;}}
 
 		public string EuralCode {set {_euralCode = value;}}
 

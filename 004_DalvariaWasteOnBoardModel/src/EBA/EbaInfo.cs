@@ -71,6 +71,15 @@ namespace Dalvaria.WasteOnBoard.Model.EBA
 		/// </summary>
 		public EbaInfo (Job job, Session session, bool fromBackend, TipSite site = null) : this (session)
 		{
+			Job = job;
+			_fromBackend = fromBackend;
+			_jobNumber = job.JobNumber;
+			_routeId = job.RouteId;
+			_general = new EbaData {DocumentNumber = job.WasteFlowNumber, WasteFlowNumber = job.WasteFlowNumber, WasteDescription = job.WasteType};
+			UpdateRouteInfo (session, job.RouteId);
+			UpdateLocationOfOrigin (job);
+			if (site != null)
+				UpdateTipSite (site, session, job);
 		}
 		#endregion
 
@@ -86,15 +95,15 @@ namespace Dalvaria.WasteOnBoard.Model.EBA
 		/// <summary>A switched-off document is one that is not active.</summary>
 		public bool Deactivated {get {return !_isActive;} set {_isActive = !value;}}
 
-		public string JobNumber {set {_jobNumber = value;}}
+		public string JobNumber {get {return _jobNumber;} set {_jobNumber = value;}}
 
 		public int RouteId {get {return _routeId;} set {_routeId = value;}}
 
-		public string RouteCode {set {_routeCode = value;}}
+		public string RouteCode {get {return _routeCode;} set {_routeCode = value;}}
 
-		public string RouteDescription {set {_routeDescription = value;}}
+		public string RouteDescription {get {return _routeDescription;} set {_routeDescription = value;}}
 
-		public EbaData General {set {_general = value;}}
+		public EbaData General {get {return _general;} set {_general = value;}}
 
 		/// <summary>The document number of the general data.</summary>
 		public string DocumentNr {get {return _general?.DocumentNumber;} set {(_general ?? (_general = new EbaData ())).DocumentNumber = value;}}
@@ -102,9 +111,9 @@ namespace Dalvaria.WasteOnBoard.Model.EBA
 		/// <summary>The waste flow number (WFN) of the general data.</summary>
 		public string WfnNr {get {return _general?.WasteFlowNumber;}}
 
-		public ConsignorParty Consigner {set {_consigner = value;}}
+		public ConsignorParty Consigner {get {return _consigner;} set {_consigner = value;}}
 
-		public ConsigneeParty Consignee {set {_consignee = value;}}
+		public ConsigneeParty Consignee {get {return _consignee;} set {_consignee = value;}}
 
 		public EbaParty Disposer {set {_disposer = value;}}
 
@@ -127,14 +136,29 @@ namespace Dalvaria.WasteOnBoard.Model.EBA
 		/// </summary>
 		public void UpdateTipSite (TipSite site, Session session, Job job)
 		{
+			_consignee = new ConsigneeParty {Description = site.Name, Street = site.Address};
+			_destination = new EbaLocation {Description = site.Name, Street = site.Address};
+			UpdateRouteInfo (session, job == null ? _routeId : job.RouteId);
 		}
 
+		/// <summary>
+		/// The driver switches the document on or off; the back office is told, with the job's order
+		/// and order line when the document is a job's.
+		/// </summary>
 		public void DeOrActivate ()
 		{
+			_isActive = !_isActive;
+			var extra = _job == null ? null : _job.Extra;
+			_session.ActivatedEba (_isActive, DocumentNr, _routeId, WfnNr, extra == null ? 0 : extra.JobSiteUniqueId, extra == null ? 0 : extra.JobUniqueId);
 		}
 
+		/// <summary>
+		/// The waste comes from the job's customer, at its address.
+		/// </summary>
 		public void UpdateLocationOfOrigin (Job job)
 		{
+			_consigner = new ConsignorParty {Description = job.CustName, Street = job.CustAddress1, PostalCode = job.CustZip, City = job.CustCity};
+			_originLocation = new EbaLocation {Description = job.CustName, Street = job.CustAddress1, PostalCode = job.CustZip, City = job.CustCity};
 		}
 
 		/// <summary>
@@ -142,6 +166,12 @@ namespace Dalvaria.WasteOnBoard.Model.EBA
 		/// </summary>
 		public void UpdateRouteInfo (Session session, int? routeId)
 		{
+			var route = routeId == null ? null : session?.Routes?.Find (r => r.RouteUniqueId == routeId);
+			if (route == null)
+				return;
+			_routeId = route.RouteUniqueId;
+			_routeCode = route.Number;
+			_routeDescription = route.DisplayName;
 		}
 		#endregion
 	}

@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.Linq;
 
 namespace Dalvaria.WasteOnBoard.Model.EBA
 {
@@ -25,25 +26,24 @@ namespace Dalvaria.WasteOnBoard.Model.EBA
 		[DebuggerBrowsable (DebuggerBrowsableState.Never)] 
 		private string _postalCode;
 
-		public string Street {set {_street = value;}}
+		public string Street {get {return _street;} set {_street = value;}}
 
 		public string BuildingName {set {_buildingName = value;}}
 
-		public string City {set {_city = value;}}
+		public string City {get {return _city;} set {_city = value;}}
 
 		public string Country {set {_country = value;}}
 
-		public string Description {set {_description = value;}}
+		public string Description {get {return _description;} set {_description = value;}}
 
 		public string ChamberOfCommerce {set {_chamberOfCommerce = value;}}
 
-		public string PostalCode {set {_postalCode = value;}}
+		public string PostalCode {get {return _postalCode;} set {_postalCode = value;}}
 
 		/// <summary>
-		/// Has no setter; the street, city and other fields set here do not feed it in the code
-		/// shown.
+		/// The street, postal code and city, as one line.
 		/// </summary>
-		public string DisplayAddress {get;}
+		public string DisplayAddress {get {return string.Join (", ", new[] {_street, (_postalCode + " " + _city).Trim ()}.Where (p => !string.IsNullOrEmpty (p)));}}
 
 		#endregion
 	}

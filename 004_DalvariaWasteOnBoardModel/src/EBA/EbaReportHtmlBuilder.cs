@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using Dalvaria.WasteOnBoard.Util;
 
 namespace Dalvaria.WasteOnBoard.Model.EBA
@@ -27,19 +28,52 @@ namespace Dalvaria.WasteOnBoard.Model.EBA
 
 		#endregion
 
+		#region Public Methods
+
+		/// <summary>
+		/// The report of the transport document: the template's placeholders ({DOCUMENT_NR},
+		/// {WASTE_FLOW_NR}, {WASTE_DESCRIPTION}, {ROUTE}, {STATUS}, {CONSIGNOR}, {CONSIGNOR_ADDRESS},
+		/// {CONSIGNEE}, {CONSIGNEE_ADDRESS}, {ORDER_CUSTOMER}, {ORDER_ADDRESS}, {ORDER_SERVICE})
+		/// filled from the document and the job it is for (the builder's job, else the document's).
+		/// </summary>
+		public string Build (string template, EbaInfo info)
+		{
+			FillPlaceholder (ref template, "{DOCUMENT_NR}", info.DocumentNr, _unknownString, true);
+			FillPlaceholder (ref template, "{WASTE_FLOW_NR}", info.WfnNr, _unknownString);
+			FillPlaceholder (ref template, "{WASTE_DESCRIPTION}", info.General == null ? null : info.General.WasteDescription, _unknownString);
+			FillPlaceholder (ref template, "{ROUTE}", info.RouteDescription ?? info.RouteCode, _notApplicable);
+			FillPlaceholder (ref template, "{STATUS}", info.IsActive ? "Active" : "Not active");
+			FillPlaceholder (ref template, "{CONSIGNOR}", info.Consigner == null ? null : info.Consigner.Description, _unknownString);
+			FillPlaceholder (ref template, "{CONSIGNOR_ADDRESS}", info.Consigner == null ? null : info.Consigner.DisplayAddress, _unknownString);
+			FillConsigneeDetail (ref template, info.Consignee);
+			FillOrderDetail (ref template, _job == null ? info.JobNumber : _job.JobNumber);
+			return template;
+		}
+
+		#endregion
+
 		#region Private Methods
 
-		               
 		/// <summary>
-		/// Only logs; the template passed by ref is left unchanged.
+		/// The customer, address and service of the session's job with that number; not applicable
+		/// to a route's document.
 		/// </summary>
 		private void FillOrderDetail (ref string template, string jobNumber)
 		{
 			Logger.Info(LogSource, "Filling Order detail");
+			var job = _job ?? (jobNumber == null || _session == null ? null : _session.Jobs.FirstOrDefault (j => j.JobNumber == jobNumber));
+			FillPlaceholder (ref template, "{ORDER_CUSTOMER}", job == null ? null : job.CustName, _notApplicable);
+			FillPlaceholder (ref template, "{ORDER_ADDRESS}", job == null ? null : (job.CustAddress1 + " " + job.CustCity).Trim (), _notApplicable);
+			FillPlaceholder (ref template, "{ORDER_SERVICE}", job == null ? null : job.ServiceDescription, _notApplicable);
 		}
 
+		/// <summary>
+		/// The party the waste goes to: its name and address.
+		/// </summary>
 		private void FillConsigneeDetail (ref string template, EbaParty party)
 		{
+			FillPlaceholder (ref template, "{CONSIGNEE}", party == null ? null : party.Description, _unknownString);
+			FillPlaceholder (ref template, "{CONSIGNEE_ADDRESS}", party == null ? null : party.DisplayAddress, _unknownString);
 		}
 
 		/// <summary>
@@ -105,8 +139,8 @@ namespace Dalvaria.WasteOnBoard.Model.EBA
 		#region Static Fields and Constants
 
 		private const string LogSource = "EbaReportHtmlBuilder";
-		private readonly string _unknownString;
-		private readonly string _notApplicable;
+		private readonly string _unknownString = "Unknown";
+		private readonly string _notApplicable = "n/a";
 		/// <summary>
 		/// Same literal that the log messages show in place of the template.
 		/// </summary>

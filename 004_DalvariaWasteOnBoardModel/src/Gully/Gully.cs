@@ -11,10 +11,24 @@ namespace Dalvaria.WasteOnBoard.Model.Gully
 	{
 		public Gully()
 		{
+			Reasons = new System.Collections.Generic.List<GullyReason>();
+			CustomReason = new CustomGullyReason { Reason = GullyReasonType.Other };
 		}
 
-		public Gully(Job job)
+		/// <summary>
+		/// The gully of a job: on its route, order and order line (whose number it takes), at its place.
+		/// </summary>
+		public Gully(Job job) : this()
 		{
+			RouteId = job.RouteId;
+			OrderId = job.Extra == null ? (int?)null : job.Extra.JobSiteUniqueId;
+			OrderlineId = job.Extra == null ? (int?)null : job.Extra.JobUniqueId;
+			Id = OrderlineId ?? 0;
+			if (job.GeoLatitude != 0 || job.GeoLongitude != 0)
+			{
+				Latitude = job.GeoLatitude;
+				Longitude = job.GeoLongitude;
+			}
 		}
 
 		public bool IsFromBackend

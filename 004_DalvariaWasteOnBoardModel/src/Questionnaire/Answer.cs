@@ -13,6 +13,8 @@ namespace Dalvaria.WasteOnBoard.Model.Questionnaire
 
 		public Answer(int index, string value)
 		{
+			Index = index;
+			Value = Description = value;
 		}
 
 		public int Index

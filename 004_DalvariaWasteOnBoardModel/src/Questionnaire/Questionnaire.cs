@@ -12,6 +12,7 @@ namespace Dalvaria.WasteOnBoard.Model.Questionnaire
 	{
 		public Questionnaire()
 		{
+			Questions = new List<IQuestion>();
 		}
 
 		public Dalvaria.WasteOnBoard.Model.Dorbeno.BoardComputerDialog.Type Dialog

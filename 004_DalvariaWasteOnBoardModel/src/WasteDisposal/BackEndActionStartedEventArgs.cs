@@ -9,6 +9,7 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
 	{
 		public BackEndActionStartedEventArgs(string title)
 		{
+			Title = title;
 		}
 
 		public string Title

@@ -7,6 +7,7 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
 		public WasteDisposalEventArgs(
 			WasteDisposalInformation information)
 		{
+			Information = information;
 		}
 
 		#endregion

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using Dalvaria.WasteOnBoard.Model.Login;
 
 namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
@@ -50,20 +51,28 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
 
         public WasteDisposalInformation()
         {
+            _wasteDisposalJobList = new List<WasteDisposalJob>();
+            _wasteDisposalRouteList = new List<WasteDisposalRoute>();
         }
 
         /// <summary>
         /// Creates a record for the given site type.
         /// </summary>
-        public WasteDisposalInformation(WasteDisposalType siteType)
+        public WasteDisposalInformation(WasteDisposalType siteType) : this()
         {
+            _wasteDisposalType = siteType;
         }
 
         /// <summary>
-        /// Creates a record tied to the given session.
+        /// Creates a record tied to the given session: its current route, whose jobs and route may
+        /// be picked for the disposal.
         /// </summary>
-        public WasteDisposalInformation(Session session)
+        public WasteDisposalInformation(Session session) : this()
         {
+            _session = session;
+            Route = session.CurrentRoute;
+            _wasteDisposalJobList.AddRange(session.Jobs.Select(j => new WasteDisposalJob { Job = j }));
+            _wasteDisposalRouteList.AddRange(session.Routes.Select(r => new WasteDisposalRoute { Route = r }));
         }
 
         #endregion
@@ -129,30 +138,26 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
 
         public Int32? WeightIn
         {
-            set
-            {
-            }
+            get { return _weightIn; }
+            set { _weightIn = value; }
         }
 
         public Int32? WeightOut
         {
-            set
-            {
-            }
+            get { return _weightOut; }
+            set { _weightOut = value; }
         }
 
         public Int32? VendorNumber
         {
-            set
-            {
-            }
+            get { return _vendorNumber; }
+            set { _vendorNumber = value; }
         }
 
         public bool InternalDisposal
         {
-            set
-            {
-            }
+            get { return _internalDisposal; }
+            set { _internalDisposal = value; }
         }
 
         /// <summary>
@@ -168,9 +173,7 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
 
         public Session Session
         {
-            set
-            {
-            }
+            set { _session = value; }
         }
 
         /// <summary>
@@ -186,7 +189,7 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
         {
             get
             {
-                return null;
+                return _weightIn.HasValue && _weightOut.HasValue ? Math.Abs(_weightIn.Value - _weightOut.Value) : (int?)null;
             }
         }
 
@@ -200,9 +203,8 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
         /// </summary>
         public String WasteFlowNumber
         {
-            set
-            {
-            }
+            get { return _wasteFlowNumber; }
+            set { _wasteFlowNumber = value; }
         }
 
         /// <summary>
@@ -210,16 +212,14 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
         /// </summary>
         public String FollowUpNumber
         {
-            set
-            {
-            }
+            get { return _followUpNumber; }
+            set { _followUpNumber = value; }
         }
 
         public String WasteTypeDescription
         {
-            set
-            {
-            }
+            get { return _wasteTypeDescription; }
+            set { _wasteTypeDescription = value; }
         }
 
         /// <summary>
@@ -247,30 +247,19 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
         /// </summary>
         public List<WasteDisposalRoute> WasteDisposalRouteList
         {
-            set
-            {
-            }
+            get { return _wasteDisposalRouteList; }
+            set { _wasteDisposalRouteList = value; }
         }
 
         /// <summary>
         /// start date time of this disposal
         /// </summary>
-        public DateTime? StartDateTime
-        {
-            set
-            {
-            }
-        }
+        public DateTime? StartDateTime { get; set; }
 
         /// <summary>
         /// end date time of this disposal
         /// </summary>
-        public DateTime? EndDateTime
-        {
-            set
-            {
-            }
-        }
+        public DateTime? EndDateTime { get; set; }
 
         #endregion
 
@@ -297,6 +286,10 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
         /// </summary>
         public void ChangeJobSelection(Job job, bool isSelected)
         {
+            var item = _wasteDisposalJobList.FirstOrDefault(j => j.Job == job);
+            if (item == null)
+                _wasteDisposalJobList.Add(item = new WasteDisposalJob { Job = job });
+            item.IsSelected = isSelected;
         }
 
         /// <summary>
@@ -304,6 +297,10 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
         /// </summary>
         public void ChangeRouteSelection(Route route, bool isSelected)
         {
+            var item = _wasteDisposalRouteList.FirstOrDefault(r => r.Route == route);
+            if (item == null)
+                _wasteDisposalRouteList.Add(item = new WasteDisposalRoute { Route = route });
+            item.IsSelected = isSelected;
         }
 
         /// <summary>
@@ -320,6 +317,13 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
         /// </summary>
         public void Clear()
         {
+            _wasteDisposalLocation = null;
+            _weighTicketNumber = _wasteFlowNumber = _followUpNumber = _wasteTypeDescription = null;
+            _weightIn = _weightOut = _vendorNumber = null;
+            StartDateTime = EndDateTime = null;
+            TipRecords.Clear();
+            _wasteDisposalJobList.ForEach(j => j.IsSelected = false);
+            _wasteDisposalRouteList.ForEach(r => r.IsSelected = false);
         }
 
         #endregion

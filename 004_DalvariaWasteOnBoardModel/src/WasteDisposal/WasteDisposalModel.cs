@@ -80,23 +80,23 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
         }
         public event EventHandler<WasteDisposalEventArgs> WasteDisposalStarting
         {
-            add { }
-            remove { }
+            add { _wasteDisposalStarting += value; }
+            remove { _wasteDisposalStarting -= value; }
         }
         public event EventHandler<WasteDisposalEventArgs> WasteDisposalStarted
         {
-            add { }
-            remove { }
+            add { _wasteDisposalStarted += value; }
+            remove { _wasteDisposalStarted -= value; }
         }
         public event EventHandler<WasteDisposalEventArgs> WasteDisposalEnding
         {
-            add { }
-            remove { }
+            add { _wasteDisposalEnding += value; }
+            remove { _wasteDisposalEnding -= value; }
         }
         public event EventHandler<WasteDisposalEventArgs> WasteDisposalEnded
         {
-            add { }
-            remove { }
+            add { _wasteDisposalEnded += value; }
+            remove { _wasteDisposalEnded -= value; }
         }
         public event EventHandler WasteDisposalListChanged
         {
@@ -126,7 +126,8 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
 
         public bool WasteDisposalInProgress
         {
-            set { }
+            get { return _wasteDisposalInProgress; }
+            set { _wasteDisposalInProgress = value; }
         }
         #endregion
         #region Public Methods
@@ -137,6 +138,10 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
         /// </summary>
         public void StartWasteDisposal(WasteDisposalInformation information)
         {
+            _wasteDisposalStarting?.Invoke(this, new WasteDisposalEventArgs(information));
+            AddInformation(information);
+            _wasteDisposalInProgress = true;
+            OnWasteDisposalStarted(information);
         }
 
         public void AddInformation(WasteDisposalInformation info)
@@ -159,6 +164,7 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
 
         public void OnWasteDisposalStarted(WasteDisposalInformation information)
         {
+            _wasteDisposalStarted?.Invoke(this, new WasteDisposalEventArgs(information));
         }
 
         /// <summary>
@@ -167,10 +173,17 @@ namespace Dalvaria.WasteOnBoard.Model.WasteDisposal
         /// </summary>
         public void EndWasteDisposal(WasteDisposalInformation information)
         {
+            if (information == null)
+                return;
+            _wasteDisposalEnding?.Invoke(this, new WasteDisposalEventArgs(information));
+            _wasteDisposalInProgress = false;
+            OnWasteDisposalEnded(information);
+            OnWasteDisposalChanged();
         }
 
         public void OnWasteDisposalEnded(WasteDisposalInformation information)
         {
+            _wasteDisposalEnded?.Invoke(this, new WasteDisposalEventArgs(information));
         }
 
         /// <summary>

@@ -119,7 +119,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			get { return m_eba; }
 			set
 			{
-				
+				m_eba = value;
 			}
 		}
 		#endregion
@@ -131,7 +131,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			get { return m_internalDisposal; }
 			set
 			{
-				
+				m_internalDisposal = value;
 			}
 		}
 		#endregion
@@ -143,7 +143,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			get { return m_addresId; }
 			set
 			{
-				
+				m_addresId = value;
 			}
 		}
 		#endregion
@@ -151,10 +151,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		#region containers
 		public List<Container> Containers
 		{
-			get { return m_containers; }
+			get { return m_containers ?? (m_containers = new List<Container>()); }
 			set
 			{
-				
+				m_containers = value;
 			}
 		}
 		#endregion

@@ -120,6 +120,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			AddMessageHandler<OrderLineMessage>(MessageHandlers, ProcessOrderLine);
 			AddMessageHandler<ShiftPersonOnConfirmMessage>(MessageHandlers, ProcessShiftPersonOnConfirm);
 			AddMessageHandler<ShiftPersonOnRejectMessage>(MessageHandlers, ProcessShiftPersonOnReject);
+			AddMessageHandler<AcceptStartShiftMessage>(MessageHandlers, ProcessShiftAcceptance);
 		}
 
 		/// <summary>
@@ -167,6 +168,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			route.PreDrivenRouteId = message.PreDrivenRouteUniqueIdReference;
 			route.InfoLines = new[] { message.InfoLine1, message.InfoLine2 }.Where(l => !string.IsNullOrEmpty(l)).ToList();
 			SetRouteDisplayName(message.RouteDescription ?? message.RouteCode, dal.Session, route);
+			TakeRouteRecords(dal, message, route);
 			return true;
 		}
 
@@ -178,6 +180,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				dal.Orders[id] = order = new OrderInformation();
 			order.Order = message;
 			order.OrderState = OrderState.Received;
+			TakeOrderRecords(dal, message, order);
 			return true;
 		}
 
@@ -203,6 +206,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			extra.Job = job;
 			job.Extra = extra;
 			UpdateSequenceDisplayJobRouteBased(extra, job);
+			TakeOrderLineRecords(dal, message, order, extra, job);
 			var route = dal.Routes.FirstOrDefault(r => r.RouteUniqueId == job.RouteId);
 			if (route != null && added)
 			{

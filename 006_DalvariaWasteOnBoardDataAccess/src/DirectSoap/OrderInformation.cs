@@ -65,29 +65,31 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
         }
 
         /// <summary>
-        /// Tip sites for this order; only this class sets the list.
+        /// Tip sites for this order, set when its order message is taken in.
         /// </summary>
         public List<TipSite> TipSites
 	    {
 		    get;
-		    private set;
+		    internal set;
 		}
 
 	    #region public EbaInfo EbaInfo
 		public EbaInfo EbaInfo
         {
+            get { return m_eba; }
             set
             {
-                
+                m_eba = value;
             }
         }
         #endregion
 
         public LocationType InternalDisposal
         {
+            get { return m_internalDisposal; }
             set
             {
-                
+                m_internalDisposal = value;
             }
         }
 

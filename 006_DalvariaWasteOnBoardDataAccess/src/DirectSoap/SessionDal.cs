@@ -529,12 +529,13 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		/// <summary>
 		/// A container picked up is put on the truck (ContainerOn), one delivered comes off it; true
-		/// when the back office took the registration.
+		/// when the back office took the registration (its ForceContainerExchange answer names no
+		/// reject reason).
 		/// </summary>
 		public bool RegisterContainer(Job job, string containerNumber, ContainerPickupType containerPickupType, AfterReject afterReject)
 		{
 			var line = OrderLineOf(job);
-			return SendNow(new ContainerExchangeMessage
+			var answer = Ask(new DcsMessage[] { new ContainerExchangeMessage
 			{
 				RouteUniqueIdReference = job.RouteId,
 				OrderUniqueIdReference = line == null ? null : line.OrderUniqueIdReference,
@@ -543,7 +544,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				ContainerOff = containerPickupType == ContainerPickupType.Pickup ? null : containerNumber,
 				RejectReason = (int)afterReject,
 				Time = DateTime.Now
-			});
+			} }, DcsNumber<ForceContainerExchangeMessage>());
+			return answer != null && !answer.OfType<ForceContainerExchangeMessage>().Any(m => m.RejectReason != null);
 		}
 
 		public bool ForceToRegisterContainer(Job job, string containerNumber, ContainerPickupType containerPickupType)
@@ -561,19 +563,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		}
 
 		/// <summary>
-		/// No DCS message is written yet for an exchange the model holds, a container's placement or
-		/// the trip registration: they hold when the back office answers now.
+		/// No DCS message is written yet for a container's placement or the trip registration: they
+		/// hold when the back office answers now.
 		/// </summary>
-		public bool ValidContainerExchange(ContainerExchange exchange)
-		{
-			return SendNow();
-		}
-
-		public bool ForceContainerExchange(ContainerExchange exchange)
-		{
-			return SendNow();
-		}
-
 		public bool RegisterContainerPlacement(Model.Dorbeno.JobAddress address)
 		{
 			return SendNow();
@@ -582,14 +574,6 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		public bool StartTripRegistration()
 		{
 			return SendNow();
-		}
-
-		public void RegisterStartTimeOfExchange(ContainerExchange exchange)
-		{
-		}
-
-		public void RegisterEndTimeOfExchange(ContainerExchange exchange)
-		{
 		}
 
 		public void EndTripRegistration()
@@ -736,26 +720,6 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			});
 		}
 
-		public void AddTipRecord(TipRecord rec)
-		{
-		}
-
-		public void DeleteTipRecord(TipRecord rec)
-		{
-		}
-
-		public void AddFuelStopRecord(FuelStopRecord rec)
-		{
-		}
-
-		public void DeleteFuelStopRecord(FuelStopRecord rec)
-		{
-		}
-
-		public void AddBinTrackingRecord(BinItem bin, BinMovement record)
-		{
-		}
-
 		public void SendDriverMessageToDispatcher(DriverMessage msg)
 		{
 		}
@@ -777,15 +741,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			}
 		}
 
-		public void ActivatedEBA(bool activated, string documentId, int routeId, string wasteFlowNumber, int order = 0, int orderline = 0)
-		{
-		}
-
 		public void RegisterFailedHouseHoldWaste(Job job, string reason)
-		{
-		}
-
-		public void RegisterGully(Model.Gully.Gully gully)
 		{
 		}
 

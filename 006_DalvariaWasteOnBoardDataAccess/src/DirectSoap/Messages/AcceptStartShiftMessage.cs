@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
@@ -25,6 +26,12 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		/// </summary>
 		public List<Model.Code> ReasonsNot { get; } = new List<Model.Code>();
 
+		/// <summary>
+		/// The run's questionnaires (QUESTIONNAIRE elements, ALLOW_CUSTOM_VALUE true or false): each
+		/// QUESTION its TEXT, DESCRIPTION and the ANSWER elements to pick from.
+		/// </summary>
+		public List<Model.Questionnaire.Questionnaire> Questionnaires { get; } = new List<Model.Questionnaire.Questionnaire>();
+
 		void IXmlSerializable.ReadXml(XmlReader reader)
 		{
 			if (StartRead(reader, true))
@@ -43,10 +50,28 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 						var code = reader.GetAttribute("CODE");
 						ReasonsNot.Add(new Model.Code(code, reader.ReadElementContentAsString()));
 						break;
+					case "QUESTIONNAIRE":
+						Questionnaires.Add(ReadQuestionnaire((System.Xml.Linq.XElement)System.Xml.Linq.XNode.ReadFrom(reader)));
+						break;
 					default: reader.Skip(); break;
 				}
 			}
 			reader.ReadEndElement();
+		}
+
+		private static Model.Questionnaire.Questionnaire ReadQuestionnaire(System.Xml.Linq.XElement element)
+		{
+			var questionnaire = new Model.Questionnaire.Questionnaire { AllowCustomValue = (bool?)element.Attribute("ALLOW_CUSTOM_VALUE") ?? false };
+			foreach (var question in element.Elements("QUESTION"))
+			{
+				var answers = question.Elements("ANSWER").Select((a, i) => new Model.Questionnaire.Answer(i, a.Value)).ToList();
+				questionnaire.Questions.Add(new Model.Questionnaire.ListQuestion
+				{
+					Index = questionnaire.Questions.Count, Question = (string)question.Attribute("TEXT"), Description = (string)question.Attribute("DESCRIPTION"),
+					Questionnaire = questionnaire, Answers = answers.Count == 0 ? null : answers
+				});
+			}
+			return questionnaire;
 		}
 
 		void IXmlSerializable.WriteXml(XmlWriter writer)

@@ -41,6 +41,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		/// </summary>
 		void IXmlSerializable.WriteXml(XmlWriter writer)
 		{
+			StartWrite(writer);
 			int? odoMeter = OdoMeter;
 			int? routeUniqueIdReference = RouteUniqueIdReference;
 			int? orderUniqueIdReference = OrderUniqueIdReference;

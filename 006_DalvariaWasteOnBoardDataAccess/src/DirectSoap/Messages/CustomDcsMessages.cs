@@ -74,6 +74,17 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         }
         void IXmlSerializable.WriteXml(XmlWriter writer)
         {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("START_TIME", StartTime);
+            writer.WriteAttribute("WEIGH_TICKET_NUMBER", WeighTicketNumber);
+            writer.WriteAttribute("WEIGHT", Weight);
+            writer.WriteAttribute("WASTE_FLOW_NR", WasteFlowNumber);
+            writer.WriteAttribute("FOLLOW_UP_SHEET", FollowUpSheet);
         }
         void IJsonSerializable.WriteJson(JsonWriter writer)
         {
@@ -133,6 +144,17 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         }
         void IXmlSerializable.WriteXml(XmlWriter writer)
         {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("START_TIME", StartTime);
+            writer.WriteAttribute("END_TIME", EndTime);
+            writer.WriteAttribute("WEIGH_TICKET_NUMBER", WeighTicketNumber);
+            writer.WriteAttribute("WEIGHT", Weight);
+            writer.WriteAttribute("WASTE_FLOW_NR", WasteFlowNumber);
         }
         void IJsonSerializable.WriteJson(JsonWriter writer)
         {

@@ -37,6 +37,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		/// </summary>
 		void IXmlSerializable.WriteXml(XmlWriter writer)
 		{
+			StartWrite(writer);
 			writer.WriteStartElement("RecordSet");
 			writer.WriteElementString("DOCUMENT_ID", DocumentId);
 

@@ -1207,7 +1207,13 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
         void System.Xml.Serialization.IXmlSerializable.WriteXml(System.Xml.XmlWriter writer)
         {
-            
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("END_TIME", EndTime);
         }
 
         void IJsonSerializable.ReadJson(Newtonsoft.Json.JsonReader reader)

@@ -40,6 +40,17 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
         void IXmlSerializable.WriteXml(System.Xml.XmlWriter writer)
         {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("SHIFT", Shift);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("START_TIME", StartTime);
+            writer.WriteAttribute("END_TIME", EndTime);
+            writer.WriteAttribute("REASON", Reason);
+            writer.WriteAttribute("REMARKS", Remarks);
         }
 
         void IJsonSerializable.ReadJson(Newtonsoft.Json.JsonReader reader)

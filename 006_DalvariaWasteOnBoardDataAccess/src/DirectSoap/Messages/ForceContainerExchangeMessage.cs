@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
@@ -31,8 +32,28 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		#region IXmlSerializable Members
 
+		/// <summary>
+		/// The back office's answer to a container exchange: the container (ON or OFF) and, when it
+		/// refuses it, the reject reason, in the RecordSet the device writes.
+		/// </summary>
 		void IXmlSerializable.ReadXml(XmlReader reader)
 		{
+			if (StartRead(reader, true))
+			{
+				reader.Skip();
+				return;
+			}
+			var record = System.Xml.Linq.XElement.Load(reader.ReadSubtree()).Descendants("RecordSet").FirstOrDefault();
+			if (record == null)
+				return;
+			var container = (string)record.Element("CONTAINER_NO");
+			if ((string)record.Element("ON_OFF") == "ON")
+				ContainerOn = container;
+			else
+				ContainerOff = container;
+			RejectReason = (int?)record.Element("REJECT_REASON");
+			OrderUniqueIdReference = (int?)record.Element("ORDER_REF");
+			OrderLineUniqueIdRef = (int?)record.Element("ORDERLINE_REF");
 		}
 
 		/// <summary>
@@ -41,6 +62,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		/// </summary>
 		void IXmlSerializable.WriteXml(XmlWriter writer)
 		{
+			StartWrite(writer);
 			int? odoMeter = OdoMeter;
 			int? routeUniqueIdReference = RouteUniqueIdReference;
 			int? orderUniqueIdReference = OrderUniqueIdReference;

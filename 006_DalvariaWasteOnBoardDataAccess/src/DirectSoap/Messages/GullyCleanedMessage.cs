@@ -179,6 +179,24 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		void IXmlSerializable.WriteXml(XmlWriter writer)
 		{
+			StartWrite(writer);
+			writer.WriteAttribute("XCOORD", XCoord);
+			writer.WriteAttribute("YCOORD", YCoord);
+			writer.WriteAttribute("ODOMETER", OdoMeter);
+			writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+			writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+			writer.WriteAttribute("ORDER_LINE_UNIQUE_ID", OrderLineUniqueIdReference);
+			writer.WriteAttribute("TIME", Time);
+			writer.WriteAttribute("REMARK_NUMBER1", RemarkNumber1);
+			writer.WriteAttribute("REMARK1", Remark1);
+			writer.WriteAttribute("REMARK_NUMBER2", RemarkNumber2);
+			writer.WriteAttribute("REMARK2", Remark2);
+			writer.WriteAttribute("REMARK_NUMBER3", RemarkNumber3);
+			writer.WriteAttribute("REMARK3", Remark3);
+			writer.WriteAttribute("REMARK_NUMBER4", RemarkNumber4);
+			writer.WriteAttribute("REMARK4", Remark4);
+			writer.WriteAttribute("REMARK_NUMBER5", RemarkNumber5);
+			writer.WriteAttribute("REMARK5", Remark5);
 		}
 
 		#region IJsonSerializable

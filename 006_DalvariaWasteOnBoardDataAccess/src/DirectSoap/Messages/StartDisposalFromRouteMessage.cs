@@ -52,6 +52,13 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
     	void IXmlSerializable.WriteXml(XmlWriter writer)
     	{
+    		StartWrite(writer);
+    		writer.WriteAttribute("XCOORD", XCoord);
+    		writer.WriteAttribute("YCOORD", YCoord);
+    		writer.WriteAttribute("ODOMETER", OdoMeter);
+    		writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+    		writer.WriteAttribute("CUSTOMER_UNIQUE_ID", CustomerUniqueIdReference);
+    		writer.WriteAttribute("START_TIME", StartTime);
     	}
 
     	void IJsonSerializable.ReadJson(JsonReader reader)

@@ -47,6 +47,13 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
     	void IXmlSerializable.WriteXml(XmlWriter writer)
     	{
+    		StartWrite(writer);
+    		writer.WriteAttribute("XCOORD", XCoord);
+    		writer.WriteAttribute("YCOORD", YCoord);
+    		writer.WriteAttribute("ODOMETER", OdoMeter);
+    		writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+    		writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+    		writer.WriteAttribute("START_TIME", StartTime);
     	}
 
     	void IJsonSerializable.ReadJson(JsonReader reader)

@@ -106,6 +106,16 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
         void IXmlSerializable.WriteXml(XmlWriter writer)
         {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("ORDER_LINE_UNIQUE_ID", OrderLineUniqueIdReference);
+            writer.WriteAttribute("WEIGH_ORDER_NUMBER", WeighOrderNumber);
+            writer.WriteAttribute("WEIGHT", Weight);
+            writer.WriteAttribute("WASTE_FLOW_NR", WasteFlowNumber);
         }
 
         #endregion
