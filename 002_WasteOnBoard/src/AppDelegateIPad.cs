@@ -226,6 +226,8 @@ namespace WasteOnBoard
             m_mapSettingViewController.Session = session;
             m_mapViewController.Session = session;
             m_detailPanel.Session = session;
+            m_binListViewController.Session = session;
+            m_wasteDisposalDetailViewController.Session = session;
             // The map and its settings tab share the driver's map settings.
             var mapSettings = new MapSettings(session.DriverId);
             mapSettings.Retrieve(() => { });

@@ -168,6 +168,7 @@ namespace WasteOnBoard
                 return;
             m_jobListViewController.Session = session;
             m_mapViewController.Session = session;
+            m_binListViewController.Session = session;
         }
         #endregion
 

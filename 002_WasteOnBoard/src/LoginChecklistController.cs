@@ -156,6 +156,19 @@ namespace WasteOnBoard
 			int odometer;
 			if (int.TryParse (txtOdometer.Text, out odometer))
 				Odometer = odometer;
+			// The run's questionnaire, when the back office gave one, is answered before the run goes on.
+			if (WasteOnBoard.Helper.ReportService.AllowQuestinnaire && !CaptureQuestionResponsesOnChecklist) {
+				WasteOnBoard.Helper.QuestionnaireService.CheckIfQuestionnaireExistsAndProceed (CheckItemGroups, true, null, null,
+					question => PresentViewController (new UINavigationController (question), true, null), FinishStart);
+				return;
+			}
+			FinishStart ();
+		}
+
+		void FinishStart ()
+		{
+			if (PresentedViewController != null)
+				DismissViewController (false, null);
 			NavigationController?.PopViewController (true);
 			Done?.Invoke (this, EventArgs.Empty);
 		}

@@ -202,7 +202,8 @@ namespace WasteOnBoard
 			/// </summary>
 			private void DismissPopOverOrModalView()
 			{
-				if (this.m_popOver.IsVisible == true)
+				this.m_controller.UpdateList();
+				if (this.m_popOver != null && this.m_popOver.IsVisible == true)
 				{
 					this.m_popOver.Dismiss(animated: true);
 				}

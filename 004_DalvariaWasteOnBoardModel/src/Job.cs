@@ -1760,6 +1760,7 @@ namespace Dalvaria.WasteOnBoard.Model
         [XmlIgnore]
         public List<Dalvaria.WasteOnBoard.Model.ContainerRegistration.ContainerExchange> ContainerExchanges
         {
+            get { return m_containerExchanges; }
             set { IPropEqualCheckUpdateExt(ref m_containerExchanges, value, "ContainerExchanges"); }
         }
 

@@ -79,7 +79,8 @@ namespace Dalvaria.WasteOnBoard.Model
 			} 
 			if (Session.BinManager != null)
 			{
-				foreach (var bin in Session.BinManager.BinsOnBoard)
+				// A bin put on board with no type yet is counted by none.
+				foreach (var bin in Session.BinManager.BinsOnBoard.Where(b => b.BinTypeId != null))
 				{
 					SessionStatisticsItem single;
 					// Onboard bins count only toward the scheduled count of their type; the type's

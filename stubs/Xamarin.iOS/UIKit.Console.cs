@@ -279,6 +279,7 @@ namespace UIKit
 			case UISlider slider: return "slider " + slider.Value.ToString(CultureInfo.InvariantCulture);
 			case UIStepper stepper: return "stepper " + stepper.Value.ToString(CultureInfo.InvariantCulture);
 			case UITableView table: return "table";
+			case UIWebView web: return web.HtmlContent == null ? null : Quote("web view", System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(web.HtmlContent, "<[^>]*>", " "), @"\s+", " ").Trim());
 			case MapKit.MKMapView map: return "map";
 			default: return null;
 			}

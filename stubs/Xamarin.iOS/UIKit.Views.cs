@@ -341,6 +341,13 @@ namespace UIKit
 		public NSUrlRequest Request { get; private set; }
 
 		public void LoadRequest(NSUrlRequest request) { if (Request != null) history.Push(Request); Request = request; }
+
+		/// <summary>
+		/// The page shown from its HTML; the console shows its text.
+		/// </summary>
+		public string HtmlContent { get; private set; }
+
+		public void LoadHtmlString(string htmlContent, NSUrl baseUrl) { HtmlContent = htmlContent; }
 	}
 
 	public partial class UIWebView

@@ -122,6 +122,7 @@ namespace WasteOnBoard.BinSerialTracking
             base.ViewDidLoad ();
 			m_scanner = new MyZBar.MyZBarCodeScanner();
 			m_scanner.ScanSucc += HandleBarCodeScanSucc;
+			btnBinOn.TouchUpInside += HandleBtnBinOnTouchUpInside;
 			btnScan.TouchUpInside += (object a, EventArgs c) => {
 				m_scanner.Scan(Session.BinSerialNumLength, Session.BinSerialNumPattern);
 			};
@@ -183,9 +184,12 @@ namespace WasteOnBoard.BinSerialTracking
 			ShowBinItemEditor (m_editingBin, RecordEditorViewController.EditingMode.MovingBin);
 		}
 
+		/// <summary>
+		/// A bin put on board with its number typed: the add editor, its serial number open.
+		/// </summary>
 		private void HandleBtnBinOnTouchUpInside (object sender, EventArgs e)
 		{
-
+			ShowAddBinItemEditor (null);
 		}
 		
 		private void ShowAddBinItemEditor(string initBinSerialNum)

@@ -267,7 +267,10 @@ namespace WasteOnBoard.BinSerialTracking
         }
 
 		private void HandleBtnSaveClicked (object sender, EventArgs e)
-		{            
+		{
+			// A number typed for a new bin is the bin's; a bin the session knows by it is moved instead.
+			if (m_binInfoEditable && m_editingBin.isTemp && !string.IsNullOrEmpty (txtSerialNum.Text))
+				m_editingBin = Session.FindBinBySerialNumber (txtSerialNum.Text) ?? BinItem.Create (txtSerialNum.Text);
 			// An update needs an existing movement that means something and has an Id; anything
 			// else is added as a new movement. reading LastMovement throws if the bin has no
 			// movement at all.

@@ -70,15 +70,37 @@ namespace WasteOnBoard.FuelStop
 
 		void OnCancelled()
 		{
-
+			if (Cancelled != null)
+				Cancelled (this, EventArgs.Empty);
 		}
+
+		/// <summary>
+		/// The fuel stop as typed, at the station chosen (or the place typed), now; a new one joins
+		/// the session's fuel stops.
+		/// </summary>
 		void OnSave()
 		{
-
+			var stop = Session.CurrentFuelStop;
+			stop.FuelStationId = m_selectedFuelStationIndex < 0 ? null : Session.FuelStations[m_selectedFuelStationIndex].Id;
+			stop.FuelStationName = txtLocatioin.Text;
+			stop.FuelStopAt = DateTime.Now;
+			stop.ReceiptNum = txtReceiptNum.Text;
+			stop.Odometer = txtOdometer.Text;
+			int.TryParse (txtOdometer.Text, out stop.OdometerInt);
+			stop.Cost = txtCost.Text;
+			float.TryParse (txtCost.Text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.CurrentCulture, out stop.CostFloat);
+			stop.QtyInLitres = txtQty.Text;
+			float.TryParse (txtQty.Text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.CurrentCulture, out stop.QtyInLitresFloat);
+			if (!Session.FuelStopRecords.Contains (stop))
+				Session.FuelStopRecords.Add (stop);
+			if (Saved != null)
+				Saved (this, EventArgs.Empty);
 		}
 
 		public override void ViewDidLoad ()
 		{
+			NavigationItem.RightBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Save, (s, e) => OnSave ());
+			NavigationItem.LeftBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Cancel, (s, e) => OnCancelled ());
 
 			var size = new CGSize(320, 417);
 			View.Frame = new CGRect(CGPoint.Empty, UIScreen.MainScreen.Bounds.Size);
@@ -94,11 +116,17 @@ namespace WasteOnBoard.FuelStop
 			labCost.BackgroundColor = UIColor.Black;
 			labCost.Alpha = 0.5f;
 
-			// First throws when no station matches, so there must be at least one active station,
-			// and a stored station id must still be active.
+			// With no active station (the back office knows none) no station is chosen and the place
+			// is typed; a stored station id must still be active.
 			var selectedFuelStation = !string.IsNullOrEmpty(Session.CurrentFuelStop.FuelStationId) ? 
-				Session.FuelStations.First(ts => ts.Id == Session.CurrentFuelStop.FuelStationId && ts.Active == true)
-					: Session.FuelStations.First(ts => ts.Active == true);
+				Session.FuelStations.FirstOrDefault(ts => ts.Id == Session.CurrentFuelStop.FuelStationId && ts.Active == true)
+					: Session.FuelStations.FirstOrDefault(ts => ts.Active == true);
+			m_selectedFuelStationIndex = Session.FuelStations.IndexOf(selectedFuelStation);
+			txtLocatioin.Text = selectedFuelStation == null ? Session.CurrentFuelStop.FuelStationName : selectedFuelStation.Name;
+			txtReceiptNum.Text = Session.CurrentFuelStop.ReceiptNum;
+			txtOdometer.Text = Session.CurrentFuelStop.Odometer;
+			txtQty.Text = Session.CurrentFuelStop.QtyInLitres;
+			txtCost.Text = Session.CurrentFuelStop.Cost;
 			
 			// The list shows every fuel station, active or not, while the preselection above was
 			// taken from active ones only.
@@ -125,9 +153,13 @@ namespace WasteOnBoard.FuelStop
 			txtLocatioin.EditingDidBegin += OnTextEditingBegan;
 		}
 
+		/// <summary>
+		/// A place typed is no station of the list.
+		/// </summary>
 		void OnTextChanged(object sender, EventArgs e)
 		{
-			
+			if (m_selectedFuelStationIndex >= 0 && Session.FuelStations[m_selectedFuelStationIndex].Name != txtLocatioin.Text)
+				m_selectedFuelStationIndex = -1;
 		}
 
 		void OnTextEditingBegan(object sender, EventArgs e)

@@ -64,6 +64,59 @@ namespace WasteOnBoard.Gully
         }
 
         /// <summary>
+        /// The gully the cell marks cleaned or not, with the reasons it was not; its switches show it.
+        /// </summary>
+        public Dalvaria.WasteOnBoard.Model.Gully.Gully Gully
+        {
+            get { return _gully; }
+            set
+            {
+                _gully = value;
+                var reasons = new[] { switchReason1, switchReason2, switchReason3, switchReason4, switchReason5, switchReason6, switchReason7 };
+                for (int i = 0; i < reasons.Length; i++)
+                    reasons[i].On = value.Reasons.Any(r => r.Reason == (GullyReasonType)(i + 1));
+                switchCleaned.On = value.IsCleaned == true;
+                switchCarGully.On = value.IsCarGully;
+                txtOther.Text = value.CustomReason.Value;
+                EnableForm();
+            }
+        }
+
+        /// <summary>
+        /// The switches change the gully: cleaned or not, each reason, the car on it; the text is the
+        /// Other reason's. The owner hears each change (CardItemUpdated).
+        /// </summary>
+        public override void AwakeFromNib()
+        {
+            base.AwakeFromNib();
+            var reasons = new[] { switchReason1, switchReason2, switchReason3, switchReason4, switchReason5, switchReason6, switchReason7 };
+            for (int i = 0; i < reasons.Length; i++)
+            {
+                var reason = (GullyReasonType)(i + 1);
+                reasons[i].ValueChanged += (sender, e) => OnReasonChange(sender, reason);
+            }
+            switchCleaned.ValueChanged += OnCleanedChange;
+            switchCarGully.ValueChanged += (sender, e) =>
+            {
+                if (switchCarGully.On)
+                    _gully.AddReason(GullyReasonType.CarOnGully);
+                else
+                    _gully.RemoveReason(GullyReasonType.CarOnGully);
+                SwitchCarGully_TouchUpInside(sender, GullyReasonType.CarOnGully);
+                CardItemUpdated?.Invoke(this, EventArgs.Empty);
+            };
+            btnCommit.TouchUpInside += BtnCommitOnTouchUpInside;
+            txtOther.EditingChanged += (sender, e) =>
+            {
+                _gully.CustomReason.Value = txtOther.Text;
+                _gully.RemoveReason(GullyReasonType.Other);
+                if (!string.IsNullOrEmpty(txtOther.Text))
+                    _gully.AddReason(GullyReasonType.Other);
+                CardItemUpdated?.Invoke(this, EventArgs.Empty);
+            };
+        }
+
+        /// <summary>
         /// Syncs the car-gully switch from the model, then shows the reason rows only when the
         /// gully is not a car gully.
         /// </summary>
@@ -224,6 +277,7 @@ namespace WasteOnBoard.Gully
             UISwitch @switch = (UISwitch)sender;
             _gully.IsCleaned = @switch.On;
             _gully.ProcessTime = @switch.On ? DateTime.Now : (DateTime?)null;
+            CardItemUpdated?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>

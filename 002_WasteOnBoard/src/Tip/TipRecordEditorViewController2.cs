@@ -73,6 +73,8 @@ namespace WasteOnBoard.Tip
 
 		public override void ViewDidLoad ()
 		{
+			NavigationItem.RightBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Save, OnSave);
+			NavigationItem.LeftBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Cancel, OnCancel);
 			btnSelectTipSite.TouchUpInside += (sender, e) => ShowTipSiteList();
 			btnSelectUom.TouchUpInside += (sender, e) => ShowUomList(0);
 
@@ -113,6 +115,7 @@ namespace WasteOnBoard.Tip
 				.Select (ts => new SimpleListViewController.Item (ts.Name, ts.Address, false)), selectedSite == null ? (int?)null : Array.IndexOf (tipSites, selectedSite));
 			m_simpleList.Done += (sender, e) => {
 					m_selectedSiteIndex = m_simpleList.SelectedIndex;
+					_session.CurrentTipRecord.TipSiteId = tipSites[m_selectedSiteIndex].Id;
 					UpdateTipListSelectedLabel(tipSites[m_selectedSiteIndex].Name,tipSites[m_selectedSiteIndex].Address);
 					ValidFollowUpNumber();
 				HidePanel (_coverView, m_simpleList);
@@ -145,7 +148,7 @@ namespace WasteOnBoard.Tip
 		void ShowUomList(int selectedIndex)
 		{
 			// Keeps the units that are shared by all jobs or tied to the current job.
-			var uoms = _session.Uoms.Where (u => u.ForJob == null || u.ForJob == this._session.SelectedJob.JobNumber).ToArray();
+			var uoms = _session.Uoms.Where (u => u.ForJob == null || u.ForJob == this._session.SelectedJob?.JobNumber).ToArray();
 			var list = new SimpleListViewController (uoms
 				.Select (unit => new SimpleListViewController.Item (unit.UnitOfMeasurement, null, false)), selectedIndex);
 			list.Done += (sender, e) => 
@@ -232,7 +235,7 @@ namespace WasteOnBoard.Tip
 		{
 			// Skips the check when the text equals the current portion number or is empty or
 			// blank.
-			if( this._session.CurrentTipRecord.FolluwUpNumber.Equals(txtFollowUp.Text)
+			if( string.Equals(this._session.CurrentTipRecord.FolluwUpNumber, txtFollowUp.Text)
 				||txtFollowUp.Text==null
 				||txtFollowUp.Text.Trim().Length==0 )
 				return;
@@ -288,9 +291,13 @@ namespace WasteOnBoard.Tip
 			var tipSites = _session.GetRouteOnlyTipSites.Where(ts => ts.Active == true);
 			// SelectedIndex indexes the active-site array, which must match the order the list was
 			// built from.
-			tipRecord.TipSiteId = tipSites.ToArray()[m_simpleList.SelectedIndex].Id;
+			var site = tipSites.ToArray()[m_simpleList.SelectedIndex];
+			tipRecord.TipSiteId = site.Id;
 
 			tipRecord.Uom = labUOM.Text;
+			// The waste type weighed: the site's one in the unit chosen, else its first.
+			var uom = labUOM.Text;
+			tipRecord.WasteTypeUom = site.WasteTypeUoms.FirstOrDefault (u => u.UOM == uom) ?? site.WasteTypeUoms.FirstOrDefault ();
 			tipRecord.DocketNum = txtDocketNum.Text;
 
 			// Empty text keeps the follow-up number already stored on the record.

@@ -16,11 +16,23 @@ namespace WasteOnBoard.WasteDisposalDetail
 
 		public WasteDisposalInformation Information { get; private set; }
 
+		Dalvaria.WasteOnBoard.Model.Session m_session;
+
 		/// <summary>
-		/// Shows the session's latest waste disposal.
+		/// Shows the session's latest waste disposal (again each time the screen appears).
 		/// </summary>
 		public Dalvaria.WasteOnBoard.Model.Session Session {
-			set { Load (value.WasteDisposalModel.Last); }
+			set {
+				m_session = value;
+				Load (value.WasteDisposalModel.Last);
+			}
+		}
+
+		public override void ViewWillAppear (bool animated)
+		{
+			base.ViewWillAppear (animated);
+			if (m_session != null)
+				Load (m_session.WasteDisposalModel.Last);
 		}
 
 		public void Load (WasteDisposalInformation information)

@@ -226,16 +226,19 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 
     public DateTime? StartRegistrationTime
     {
-
+      get { return mStartRegistrationTime; }
       set
       {
         mStartRegistrationTime = value;
       }
     }
 
+    /// <summary>
+    /// When the back office took the exchange's containers; null until then.
+    /// </summary>
     public DateTime? EndRegistrationTime
     {
-
+      get { return mEndRegistrationTime; }
       set
       {
         mEndRegistrationTime = value;

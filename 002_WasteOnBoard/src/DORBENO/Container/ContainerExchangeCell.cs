@@ -27,11 +27,16 @@ namespace WasteOnBoard.DORBENO.Container
         }
 
         ContainerExchange exchange;
+        /// <summary>
+        /// The exchange whose containers the card shows and registers.
+        /// </summary>
         public ContainerExchange Exchange
         {
             set
             {
                 exchange = value;
+                SetupTextFields();
+                UpdateErrorLabel();
             }
         }
 
@@ -108,17 +113,17 @@ namespace WasteOnBoard.DORBENO.Container
             }
 
             var containerReg = new ContainerRegistration();
-
-            // If registration fails, the exchange keeps its previous values, and only the error
-            // display changes.
-            if (!await containerReg.TryRegisterContainerExchange(Session, txtContainerDeposited.Text, txtContainerSetUp.Text))
-            {
-                OnError();
-                return;
-            }
-
             exchange.DepositedContainer = txtContainerDeposited.Text;
             exchange.SetUpContainer = txtContainerSetUp.Text;
+
+            // The containers are checked here first, then by the back office; a refusal shows its
+            // reason and the next tap forces the exchange.
+            if (exchange.IsValid(true).Count > 0 || !await containerReg.TryRegisterContainerExchange(Session, exchange))
+            {
+                OnError();
+                btnExchange.SetTitle(TextConstants.GetText(exchange.Rejected ? "Force" : "Exchange"), UIControlState.Normal);
+                return;
+            }
 
            UpdateAfterSuccessFullRegister(true);
         }
@@ -152,6 +157,8 @@ namespace WasteOnBoard.DORBENO.Container
         /// </summary>
         void SetupTextFields()
         {
+            if (exchange == null || txtContainerDeposited == null)
+                return;
             txtContainerDeposited.Text = exchange.DepositedContainer;
             txtContainerDeposited.AccessibilityIdentifier = "ContainerDepositedExchange";
 
@@ -180,8 +187,12 @@ namespace WasteOnBoard.DORBENO.Container
         /// </summary>
         void UpdateErrorLabel()
         {
-            string error;
-            if (exchange.IsValid(invokeOnsuccess).TryGetValue(0, out error))
+            string error = null;
+            if (exchange == null || lblError == null)
+                return;
+            if (exchange.Rejected)
+                error = exchange.Reason + " " + exchange.RejectDescription;
+            if (exchange.Rejected || exchange.IsValid(invokeOnsuccess).TryGetValue(0, out error))
             {
                 string errorMessage = error;
                 lblError.Text = errorMessage;
@@ -204,12 +215,18 @@ namespace WasteOnBoard.DORBENO.Container
             SetupTextFields();
             btnExchange.SetTitle(Resources.GetString("btn_exchange"), UIControlState.Normal);
             btnExchange.TouchUpInside += BtnExchangeTouchUpInside;
+            txtContainerDeposited.EditingChanged += txtContainerDeposited_ValueChanged;
+            txtContainerSetUp.EditingChanged += txtContainerSetUp_ValueChanged;
 
             var blueButtonImage = UIImage.FromFile("Images/button/lb-blue.png");
             var blueButtonSelectedImage = UIImage.FromFile("Images/button/lb-blue-pressed.png");
 
-            btnExchange.SetBackgroundImage(blueButtonImage.StretchableImage(0, (int)blueButtonImage.CapInsets.Bottom), UIControlState.Normal);
-            btnExchange.SetBackgroundImage(blueButtonSelectedImage.StretchableImage(0, (int)blueButtonImage.CapInsets.Bottom), UIControlState.Selected);
+            // The button images ship with the device build only.
+            if (blueButtonImage != null && blueButtonSelectedImage != null)
+            {
+                btnExchange.SetBackgroundImage(blueButtonImage.StretchableImage(0, (int)blueButtonImage.CapInsets.Bottom), UIControlState.Normal);
+                btnExchange.SetBackgroundImage(blueButtonSelectedImage.StretchableImage(0, (int)blueButtonImage.CapInsets.Bottom), UIControlState.Selected);
+            }
             btnExchange.Layer.CornerRadius = 5;
             btnExchange.Layer.MasksToBounds = true;
 
@@ -251,11 +268,13 @@ namespace WasteOnBoard.DORBENO.Container
         void txtContainerDeposited_ValueChanged (object sender, EventArgs e)
         {
             exchange.DepositedContainer = txtContainerDeposited.Text;
+            exchange.RejectReason = null;
         }
 
         void txtContainerSetUp_ValueChanged (object sender, EventArgs e)
         {
             exchange.SetUpContainer = txtContainerSetUp.Text;
+            exchange.RejectReason = null;
         }
 
     }

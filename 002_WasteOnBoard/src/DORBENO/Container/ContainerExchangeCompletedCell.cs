@@ -38,7 +38,7 @@ namespace WasteOnBoard.DORBENO.Container
             remove { }
         }
 
-        public ContainerExchange Exchange { private set; get; }
+        public ContainerExchange Exchange { set; get; }
 
         public void UpdateView()
         {

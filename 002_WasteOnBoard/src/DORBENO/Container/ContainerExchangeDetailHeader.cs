@@ -45,6 +45,12 @@ namespace WasteOnBoard.DORBENO.Container
 
         }
 
+        public override void AwakeFromNib()
+        {
+            base.AwakeFromNib();
+            btnExchange.TouchUpInside += ExchangeHandler;
+        }
+
         public UIView CardView
         {
             get { return this; }
@@ -74,7 +80,7 @@ namespace WasteOnBoard.DORBENO.Container
 
         private void ExchangeHandler(object sender, EventArgs e)
         {
-            if (_session.Configuration.ContainerExchange == ContainerExchangeMethod.RouteOnly)
+            if (_session.Configuration?.ContainerExchange == ContainerExchangeMethod.RouteOnly)
             {
                 _onExchangeChanged();
                 return;
@@ -101,7 +107,7 @@ namespace WasteOnBoard.DORBENO.Container
         {
             string title;
 
-            if (_session.Configuration.ContainerExchange == ContainerExchangeMethod.RouteOnly)
+            if (_session.Configuration?.ContainerExchange == ContainerExchangeMethod.RouteOnly)
             {
                 title = "SWITCH CLIENT";
                 btnExchange.Hidden = !_session.Routes.Exists(r => r.IsEndPoint);

@@ -1,4 +1,5 @@
 using System.CodeDom.Compiler;
+using System.Linq;
 using Foundation;
 using Dalvaria.WasteOnBoard.Model.Config;
 using UIKit;
@@ -51,21 +52,57 @@ namespace WasteOnBoard.DORBENO.Container
                 () =>
                     {
                         // Cards are cleared before reload, so the table is emptied on every
-                        // refresh, including the CSP path.
+                        // refresh, including the CSP path; the cards are on the loaded view.
+                        View.LayoutSubviews();
                         RebuildView(new UIView[0]);
                         var placements =
                             Session.GetContainerExchanges(item => item.Status == ContainerRegistrationHeader.VesselStatus.OffBoard);
-
-                        if (Session.Configuration.ContainerExchange == ContainerExchangeMethod.RouteOnly)
+                        var cards = new System.Collections.Generic.List<UIView>();
+                        if (_exchange != null || Session.Configuration?.ContainerExchange == ContainerExchangeMethod.RouteOnly)
                         {
+                            var header = Card<ContainerExchangeDetailHeader>(ContainerExchangeDetailHeader.Nib);
+                            header.Session = Session;
+                            header.Exchange = _exchange;
+                            header.OnExchangeChanged = UpdateScreen;
+                            header.UpdateView();
+                            cards.Add(header);
+                        }
+
+                        if (Session.Configuration?.ContainerExchange == ContainerExchangeMethod.RouteOnly || _exchange == null)
+                        {
+                            RebuildView(cards);
                             View.LayoutSubviews();
                             return;
                         }
 
+                        // The containers of the exchange: typed until the back office took them, shown
+                        // once the exchange is done.
+                        if (_exchange.EndTime.HasValue)
+                        {
+                            var completed = Card<ContainerExchangeCompletedCell>(ContainerExchangeCompletedCell.Nib);
+                            completed.Exchange = _exchange;
+                            completed.UpdateView();
+                            cards.Add(completed);
+                        }
+                        else if (_exchange.EndRegistrationTime == null)
+                        {
+                            var exchange = Card<ContainerExchangeCell>(ContainerExchangeCell.Nib);
+                            exchange.Session = Session;
+                            exchange.InvokeOnsuccess = true;
+                            exchange.OnSuccess = UpdateScreen;
+                            exchange.Exchange = _exchange;
+                            cards.Add(exchange);
+                        }
+                        RebuildView(cards);
                         View.LayoutSubviews();
                     });
         }
 
+
+        static T Card<T>(UINib nib) where T : UIView
+        {
+            return System.Linq.Enumerable.OfType<T>(nib.Instantiate(null, null)).First();
+        }
 
         /// <summary>
         /// The route argument is ignored; the exchange is chosen from the session alone.

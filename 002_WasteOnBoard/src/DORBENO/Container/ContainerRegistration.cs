@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
@@ -5,18 +6,22 @@ using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
 namespace WasteOnBoard.DORBENO.Container
 {
 	/// <summary>
-	/// Registers a container exchange on the session's selected job: the deposited container as a
-	/// pickup, the set-up one as a delivery.
+	/// Registers a container exchange with the back office: it checks the deposited and set-up
+	/// containers; an exchange it refused is forced. True when the exchange stands.
 	/// </summary>
 	public class ContainerRegistration
 	{
-		public Task<bool> TryRegisterContainerExchange(Session session, string deposited, string setUp)
+		public Task<bool> TryRegisterContainerExchange(Session session, ContainerExchange exchange)
 		{
 			return Task.Run(() => {
-				var job = session.SelectedJob;
-				return job != null
-					&& session.RegisterContainer(job, deposited, ContainerPickupType.Pickup, AfterReject.FirstTime)
-					&& session.RegisterContainer(job, setUp, ContainerPickupType.Delivery, AfterReject.FirstTime);
+				exchange.StartRegistrationTime = exchange.StartRegistrationTime ?? DateTime.Now;
+				if (exchange.Rejected)
+					session.ForceContainerExchange(exchange);
+				else
+					session.TryValidContainerExchange(exchange);
+				if (!exchange.Rejected)
+					exchange.EndRegistrationTime = DateTime.Now;
+				return !exchange.Rejected;
 			});
 		}
 	}

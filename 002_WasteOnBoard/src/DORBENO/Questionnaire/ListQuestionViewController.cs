@@ -88,7 +88,7 @@ namespace WasteOnBoard.DORBENO.Questionnaire
 			imgCheck.Hidden = true;
 
 			// Always allow predefined value
-			tvAnswers.Source = new PredefinedAnswerDatasource(_question);
+			tvAnswers.Source = new PredefinedAnswerDatasource(_question) { Picked = UpdateButtonStatus };
 
 			// The custom value field is shown only when the questionnaire allows custom values;
 			// the predefined list is always available.

@@ -18,6 +18,11 @@ namespace WasteOnBoard.DORBENO.Questionnaire
 			_question = question;
 		}
 
+		/// <summary>
+		/// Told when a row was picked as the answer.
+		/// </summary>
+		public Action Picked { get; set; }
+
 		public override nint RowsInSection(UITableView tableview, nint section)
 		{
 			return _question.Answers == null ? 0 : _question.Answers.Count;
@@ -36,6 +41,7 @@ namespace WasteOnBoard.DORBENO.Questionnaire
 		{
 			_question.CurrentAnswer = _question.Answers[(int)indexPath.Row];
 			tableView.ReloadData();
+			Picked?.Invoke();
 		}
 	}
 }
