@@ -197,7 +197,9 @@ namespace Dalvaria.WasteOnBoard.Model
         [NonSerialized]
         private JobFinder m_jobFinder;
 
-        [NonSerialized]
+        /// <summary>
+        /// Kept with the session; a restored one recalculates and hooks up when it resumes.
+        /// </summary>
         private SessionStatistics m_statistics;
 
         private int m_externalFileCount;
@@ -321,6 +323,8 @@ namespace Dalvaria.WasteOnBoard.Model
             m_jobs.CollectionUpdated += m_jobs_CollectionUpdated;
             m_jobs.ItemPropertyUpdated += m_jobs_ItemPropertyUpdated;
             this.m_sessionDal.StatusReport += m_sessionDal_StatusReport;
+            if (m_sessionDal is IConnectionStatusSessionDal)
+                ((IConnectionStatusSessionDal)m_sessionDal).ConnectionStatusChanged += m_sessionDal_ConnectionStatusChanged;
             this.InitCommonVirStartRun();
 
             if (m_driversTeam != null)
@@ -374,6 +378,8 @@ namespace Dalvaria.WasteOnBoard.Model
             m_jobs.CollectionUpdated -= m_jobs_CollectionUpdated;
             m_jobs.ItemPropertyUpdated -= m_jobs_ItemPropertyUpdated;
             m_sessionDal.StatusReport -= m_sessionDal_StatusReport;
+            if (m_sessionDal is IConnectionStatusSessionDal)
+                ((IConnectionStatusSessionDal)m_sessionDal).ConnectionStatusChanged -= m_sessionDal_ConnectionStatusChanged;
 
             if (m_driversTeam != null)
             {
@@ -475,6 +481,8 @@ namespace Dalvaria.WasteOnBoard.Model
                 m_sessionDal.StartRun();
             }
             m_isRunStarted = true;
+            // The started run is kept with the session.
+            OnUpdated();
         }
 
         /// <summary>
@@ -887,7 +895,7 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
-        public string TruckNr { get { return LoginInfo.TruckNo; } }
+        public string TruckNr { get { return LoginInfo == null ? null : LoginInfo.TruckNo; } }
 
         public string DriverName { get { return LoginInfo.DriverName; } }
 
@@ -2678,6 +2686,11 @@ namespace Dalvaria.WasteOnBoard.Model
         public void LoadServerConnectionStats()
         {
             ConnectionSampleCount = 0;
+        }
+
+        private void m_sessionDal_ConnectionStatusChanged(object sender, EventArgs e)
+        {
+            OnConnectionStatusChanged(e);
         }
 
         protected virtual void OnConnectionStatusChanged(EventArgs e)

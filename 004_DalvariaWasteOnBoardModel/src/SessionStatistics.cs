@@ -7,7 +7,10 @@ namespace Dalvaria.WasteOnBoard.Model
 	[Serializable]
 	public class SessionStatistics
 	{
-		[NonSerialized, System.Xml.Serialization.XmlIgnore]
+		/// <summary>
+		/// Kept with the statistics, so a restored session's statistics still read its jobs.
+		/// </summary>
+		[System.Xml.Serialization.XmlIgnore]
 		public readonly Session Session;
 		
 		public SessionStatisticsItem Jobs;
@@ -51,6 +54,7 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
+		[field: NonSerialized]
 		public event EventHandler Updated;
 
 		/// <summary>

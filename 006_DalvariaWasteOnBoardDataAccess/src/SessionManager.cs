@@ -494,6 +494,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess
             var info = GetSessionInfo(session);
             lock (session)
             {
+                // A session that logged on again under a new key leaves its old folder.
+                if (info.SessionKey != null && info.SessionKey != session.Key && Directory.Exists(SessionDataPath(info)))
+                    Directory.Delete(SessionDataPath(info), true);
                 info.Update();
                 var path = SessionDataPath(info);
                 Directory.CreateDirectory(path);

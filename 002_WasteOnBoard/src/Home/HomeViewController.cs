@@ -373,6 +373,12 @@ namespace WasteOnBoard.Home
 
 				// The home's session is the one whose run has started (none before the start of run).
 				this.Session = AppDelegateCommon.SharedInstance.Session?.IsRunStarted == true ? AppDelegateCommon.SharedInstance.Session : null;
+				// A run that goes on (a recovered session) keeps its break and log-off buttons.
+				if (this.Session != null)
+				{
+					this.activityLoading.Hidden = true;
+					this.btnStart.Hidden = this.btnLogOff.Hidden = false;
+				}
 
 				this.m_virAlreadyLoaded = true;
 

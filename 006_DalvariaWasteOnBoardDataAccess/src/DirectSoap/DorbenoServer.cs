@@ -25,6 +25,12 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		/// </summary>
 		[NonSerialized]
 		private object m_connLock;
+		/// <summary>
+		/// Reports the connection's state every ConnectionInterval ms while the session communicates.
+		/// </summary>
+		[NonSerialized]
+		private Timer m_connectionTimer;
+		private const double ConnectionInterval = 2000;
 		private ITransport m_transport;
 		private string m_serverUrl;
 		/// <summary>
@@ -161,8 +167,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		#region event ConnectionStatusChanged
 
 		/// <summary>
-		/// Raised whenever the link to the server goes up or down.
+		/// Raised whenever the link to the server goes up or down, and at each tick of the connection
+		/// timer with the state the last exchange left.
 		/// </summary>
+		[field: NonSerialized]
 		public event EventHandler ConnectionStatusChanged;
 
 		protected virtual void OnConnectionStatusChanged(EventArgs e)
@@ -193,6 +201,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		{
 			lock (ConnLock)
 			{
+				m_connectionTimer?.Stop();
 				(m_transport as IDisposable)?.Dispose();
 				m_transport = null;
 			}
@@ -249,6 +258,15 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		{
 			SessionKey = sessionKey;
 			(Transport as DirectMOM.Transport.MomServerTransport)?.Connect(sessionKey);
+			lock (ConnLock)
+			{
+				if (m_connectionTimer == null)
+				{
+					m_connectionTimer = new Timer(ConnectionInterval);
+					m_connectionTimer.Elapsed += m_connectionTimer_Elapsed;
+				}
+				m_connectionTimer.Start();
+			}
 		}
 
 		public void SendFeedbackApp(string deviceId, string comment, FeedbackRating rating)
@@ -260,7 +278,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		/// </summary>
 		private void m_connectionTimer_Elapsed(object s, EventArgs e)
 		{
-			
+			OnConnectionStatusChanged(EventArgs.Empty);
 		}
 
 		private void m_pollTimer_Elapsed(object s, EventArgs e)

@@ -25,7 +25,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 	/// back is turned into routes and jobs by MessageProcessing.
 	/// </summary>
 	[Serializable]
-	public partial class SessionDal : ISessionDal, IDisposable
+	public partial class SessionDal : ISessionDal, IConnectionStatusSessionDal, IDisposable
 	{
 		private const string LogSource = "DcsSessionDal";
 
@@ -304,6 +304,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		public LogOffResult LogOff(bool isAutoLogoff, bool waitUntilReady)
 		{
 			LogoffTime = DateTime.Now;
+			// A session that never logged on has no shift to end.
+			if (SessionKey == null)
+				return new LogOffResult(true, null);
 			Queue(new EndShiftMessage
 			{
 				StartTime = Session == null ? null : Session.RunStartTime ?? Session.LoginDate,
@@ -407,6 +410,15 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		public OnlineState IsOnline()
 		{
 			return m_server.OnlineState;
+		}
+
+		/// <summary>
+		/// The back office connection's reports (kept with the connection, not with a stored session).
+		/// </summary>
+		public event EventHandler ConnectionStatusChanged
+		{
+			add { m_server.ConnectionStatusChanged += value; }
+			remove { m_server.ConnectionStatusChanged -= value; }
 		}
 
 		public DateTime? MileageCalibratedTime { get; set; }

@@ -31,7 +31,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.LocalFile
     /// saves them under LocalDataPath, and raises events for status, remote job updates and sync.
     /// </summary>
     [Serializable]
-    public class SessionDal : ISessionDal, IDisposable
+    public class SessionDal : ISessionDal, IConnectionStatusSessionDal, IDisposable
     {
         #region Fields
 

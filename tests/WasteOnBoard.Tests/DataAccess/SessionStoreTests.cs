@@ -136,6 +136,53 @@ namespace WasteOnBoard.Tests.DataAccess
 			}
 		}
 
+		/// <summary>
+		/// A back-office session killed during its run comes back with its started run, route and jobs; after
+		/// the recovery's log-on it goes on under the new key (its old folder goes) and sends what it still held.
+		/// </summary>
+		[Fact]
+		public void ADcsSessionKilledDuringItsRunGoesOnUnderTheRecoverysKey()
+		{
+			var folder = Path.Combine(Path.GetTempPath(), "wob-store-" + Guid.NewGuid().ToString("N"));
+			var printed = new StringWriter();
+			using (var office = DcsLogOnTests.StartBackOffice(printed))
+			try
+			{
+				var store = NewStore(folder);
+				var session = DcsLogOnTests.LogOn(office.Url, "12", s => s.Status == SessionStatus.NotYetKnown);
+				store.SaveSession(session);
+				session.TryStartRoute(session.Routes[0]);
+				session.StartRun(12345, DateTime.Now);
+				store.FlushPendingSave();
+				session.SessionDal.Disconnect();
+
+				var next = NewStore(folder);
+				var crashed = next.CrashedSession;
+				Assert.True(crashed.IsRunStarted);
+				Assert.Equal("PAPER-S", crashed.CurrentRoute.Number);
+				Assert.Equal(new[] { "9101", "9102", "9103" }, crashed.Jobs.Select(j => j.JobNumber));
+				Assert.DoesNotContain("22 StartRouteMessage", printed.ToString());
+
+				var loggedOn = DcsLogOnTests.LogOn(office.Url, "12", s => s.ConnectionSampleCount > 0);
+				Assert.True(loggedOn.ConnectionSampleCount > 0);
+				loggedOn.SessionDal.Disconnect();
+				crashed.Key = loggedOn.Key;
+				crashed.Resume(true);
+				next.SaveSession(crashed);
+				next.FlushPendingSave();
+
+				Assert.Equal(3, crashed.Statistics.Jobs.ScheduledCount);
+				Assert.Contains("truck 12 -> 22 StartRouteMessage ROUTE_UNIQUE_ID=5002", printed.ToString());
+				Assert.Contains("truck 12 -> 108 StartFirstActionMessage ODOMETER=12345", printed.ToString());
+				Assert.Equal(new[] { loggedOn.Key }, Directory.GetDirectories(folder).Select(Path.GetFileName));
+				crashed.SessionDal.Disconnect();
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
+
 		[Fact]
 		public void ALoggedOffSessionIsNotOfferedAndARemovedOneIsGone()
 		{

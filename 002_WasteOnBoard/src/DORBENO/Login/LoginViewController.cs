@@ -77,6 +77,10 @@ namespace WasteOnBoard.DORBENO.Login
         private TableStatusSource _statusSource;
 
         private BackgroundWorker _restoreSessionWorker;
+        /// <summary>
+        /// The stored session being recovered, from the recovery's log-on until it goes on.
+        /// </summary>
+        private Session _crashedSession;
         private UIPopoverController _popOver;
         private readonly AutoResetEvent _routeSelectedEvent = new AutoResetEvent(false);
         private Session.MultipleRouteFoundedEventArgs _routesFound;
@@ -218,8 +222,12 @@ namespace WasteOnBoard.DORBENO.Login
             // 8-character entries.
             _textValueChange = NSNotificationCenter.DefaultCenter.AddObserver(new NSString("UITextFieldTextDidChangeNotification"), TextChangedEvent);
 
-            // The action button starts as what the session allows: log in, or recover a crash.
+            // The action button starts as what the session allows: log in, or recover a crash. The
+            // previous login is restored before the crash check, so CanRecover compares against it.
+            LoadPreviousLoginInfo();
+            UpdateTextFields();
             UpdateButtons();
+            CheckCrashedSession();
         }
 
         public override void ViewDidAppear(bool animated)
@@ -476,6 +484,7 @@ namespace WasteOnBoard.DORBENO.Login
             Logger.Info(LogSource, string.Format(logFormat, DateTime.Now, text, "Requested"));
 
             SessionManager.Instance.ClearAll();
+            UpdateButtons();
         }
 
         void BtnActionTouchUpInside(object sender, EventArgs e)
@@ -542,6 +551,7 @@ namespace WasteOnBoard.DORBENO.Login
         internal void RemoveRecover(string msg)
         {
             SessionManager.Instance.ClearAll();
+            _crashedSession = null;
 
             UpdateSessionStatus(msg);
 
@@ -685,7 +695,9 @@ namespace WasteOnBoard.DORBENO.Login
                     {
                         if (!string.IsNullOrEmpty(e.Message))
                             UpdateSessionStatus(e.Message);
-                        Success?.Invoke(this, EventArgs.Empty);
+                        // A recovery goes on with the stored session once the connection holds.
+                        if (_crashedSession == null)
+                            Success?.Invoke(this, EventArgs.Empty);
                     });
                     break;
                 case SessionStatus.Rejected:
@@ -861,9 +873,15 @@ namespace WasteOnBoard.DORBENO.Login
         {
             InvokeOnMainThread(() =>
             {
+                if (_recoverSession)
+                {
+                    ContinueCrashedSession();
+                    return;
+                }
                 // Credentials come from the recovery store, then are overwritten by the text
                 // fields below.
-                Session.LoadCredentials(SessionManager.Instance.CrashedSession);
+                _crashedSession = SessionManager.Instance.CrashedSession;
+                Session.LoadCredentials(_crashedSession);
 
                 if (CanRecoverWithCredentials)
                 {
@@ -885,6 +903,25 @@ namespace WasteOnBoard.DORBENO.Login
                     BtnMenuTouchUpInside(null, null);
                 }
             });
+        }
+
+        /// <summary>
+        /// The log-on made for the recovery went through and its connection holds: the stored
+        /// session becomes the app's under the new log-on's key (it is resumed when the worker
+        /// completes), and the session that logged on for it is let go.
+        /// </summary>
+        private void ContinueCrashedSession()
+        {
+            var loggedOn = Session;
+            var info = SessionManager.Instance.SessionInfoList.InfoItems.Find(i => i.Session == loggedOn);
+            if (info != null)
+                SessionManager.Instance.RemoveSession(info);
+            loggedOn.SessionDal.Disconnect();
+            _crashedSession.Key = loggedOn.Key;
+            AppDelegateCommon.SharedInstance.Session = _crashedSession;
+            _crashedSession = null;
+            UpdateBtnActionVisual(BtnActionType.Login);
+            Success?.Invoke(this, EventArgs.Empty);
         }
 
         private void SessionInlogError(string message)
@@ -911,6 +948,11 @@ namespace WasteOnBoard.DORBENO.Login
             {
                 switch (e.NewStatus)
                 {
+                    case SessionStatus.LoggingIn:
+                        // The log-on has begun; its outcome comes next.
+                        return;
+                    // Logged on, with the vehicle inspection still to do.
+                    case SessionStatus.NotYetKnown:
                     case SessionStatus.LoginSuccessful:
                         UpdateSessionStatus(e.Message);
                         // The background poll starts only after a successful relogin.
@@ -1103,10 +1145,15 @@ namespace WasteOnBoard.DORBENO.Login
             // The run is for today: the event date is truncated to midnight.
             var user = new DeviceLoginInfo
             {
+                Id = ConfigManager.Instance.Configs.DeviceId,
                 TruckNo = txtTruckID.Text,
                 DriverId = txtDriverID.Text,
                 EventDate = Session.StartTime
             };
+            // The IDs are kept for the next start (LoadPreviousLoginInfo).
+            _loginInfo = new LoginInfo { DeviceId = user.Id };
+            _loginInfo.DeviceInfo.Add(user);
+            _loginInfo.SaveToFile(LastLoginInfoFileName, false);
             Session.StatusUpdated -= HandleLoginStatusUpdated;
             Session.StatusUpdated += HandleLoginStatusUpdated;
             Session.MultipleRouteFounded -= HandleSessionMultipleRouteFounded;
