@@ -163,7 +163,11 @@ namespace WasteOnBoard.Tests.DataAccess
 				Assert.Equal(new[] { "9101", "9102", "9103" }, crashed.Jobs.Select(j => j.JobNumber));
 				Assert.DoesNotContain("22 StartRouteMessage", printed.ToString());
 
-				var loggedOn = DcsLogOnTests.LogOn(office.Url, "12", s => s.ConnectionSampleCount > 0);
+				// The recovery's log-on: its connection reports its state while it communicates.
+				var loggedOn = DcsLogOnTests.LogOn(office.Url, "12", s => s.Status == SessionStatus.NotYetKnown);
+				loggedOn.LoadServerConnectionStats();
+				for (int i = 0; i < 100 && loggedOn.ConnectionSampleCount == 0; i++)
+					System.Threading.Thread.Sleep(50);
 				Assert.True(loggedOn.ConnectionSampleCount > 0);
 				loggedOn.SessionDal.Disconnect();
 				crashed.Key = loggedOn.Key;
