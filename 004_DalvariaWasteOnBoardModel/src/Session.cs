@@ -197,7 +197,9 @@ namespace Dalvaria.WasteOnBoard.Model
         [NonSerialized]
         private JobFinder m_jobFinder;
 
-        [NonSerialized]
+        /// <summary>
+        /// Kept with the session; a restored one recalculates and hooks up when it resumes.
+        /// </summary>
         private SessionStatistics m_statistics;
 
         private int m_externalFileCount;
@@ -326,6 +328,8 @@ namespace Dalvaria.WasteOnBoard.Model
             this.m_sessionDal.StatusReport += m_sessionDal_StatusReport;
             this.m_sessionDal.JobRemoteUpdateRequested += HandleJobRemoteUpdateRequested;
             JobListFilter = m_jobListFilter ?? new JobListFilter(Configuration == null ? -1 : Configuration.JobStateFilter);
+            if (m_sessionDal is IConnectionStatusSessionDal)
+                ((IConnectionStatusSessionDal)m_sessionDal).ConnectionStatusChanged += m_sessionDal_ConnectionStatusChanged;
             this.InitCommonVirStartRun();
 
             if (m_driversTeam != null)
@@ -380,6 +384,8 @@ namespace Dalvaria.WasteOnBoard.Model
             m_jobs.ItemPropertyUpdated -= m_jobs_ItemPropertyUpdated;
             m_sessionDal.StatusReport -= m_sessionDal_StatusReport;
             m_sessionDal.JobRemoteUpdateRequested -= HandleJobRemoteUpdateRequested;
+            if (m_sessionDal is IConnectionStatusSessionDal)
+                ((IConnectionStatusSessionDal)m_sessionDal).ConnectionStatusChanged -= m_sessionDal_ConnectionStatusChanged;
 
             if (m_driversTeam != null)
             {
@@ -482,6 +488,8 @@ namespace Dalvaria.WasteOnBoard.Model
             }
             m_isRunStarted = true;
             UpdateGpsRecorder();
+            // The started run is kept with the session.
+            OnUpdated();
         }
 
         /// <summary>
@@ -963,7 +971,7 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
-        public string TruckNr { get { return LoginInfo.TruckNo; } }
+        public string TruckNr { get { return LoginInfo == null ? null : LoginInfo.TruckNo; } }
 
         public string DriverName { get { return LoginInfo.DriverName; } }
 
@@ -3111,6 +3119,11 @@ namespace Dalvaria.WasteOnBoard.Model
         public void LoadServerConnectionStats()
         {
             ConnectionSampleCount = 0;
+        }
+
+        private void m_sessionDal_ConnectionStatusChanged(object sender, EventArgs e)
+        {
+            OnConnectionStatusChanged(e);
         }
 
         protected virtual void OnConnectionStatusChanged(EventArgs e)
