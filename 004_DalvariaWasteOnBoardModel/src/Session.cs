@@ -66,9 +66,9 @@ namespace Dalvaria.WasteOnBoard.Model
         private string m_key;
 
         // Code lists
-        private List<Depot> m_depots;
+        private List<Depot> m_depots = new List<Depot>();
 
-        private List<FuelStation> m_fuelStations;
+        private List<FuelStation> m_fuelStations = new List<FuelStation>();
 
         private FuelStopRecordCollection m_fuelStopRecords;
 
@@ -1364,6 +1364,7 @@ namespace Dalvaria.WasteOnBoard.Model
         public List<Code> FailureCodes
         {
             get { return m_failureCodes; }
+            set { m_failureCodes = value; }
         }
 
         public List<List<Code>> ActionCodes
@@ -1384,11 +1385,13 @@ namespace Dalvaria.WasteOnBoard.Model
         public List<Code> BinTypes
         {
             get { return m_binTypes; }
+            set { m_binTypes = value; }
         }
 
         public List<Code> WasteTypes
         {
             get { return m_wasteTypes; }
+            set { m_wasteTypes = value; }
         }
 
         /// <summary>
@@ -1397,11 +1400,13 @@ namespace Dalvaria.WasteOnBoard.Model
         public List<Code> MaterialCodes
         {
             get { return m_materialCodes; }
+            set { m_materialCodes = value; }
         }
 
         public List<ServiceType> ServiceTypes
         {
             get { return m_serviceTypes; }
+            set { m_serviceTypes = value; }
         }
 
         /// <summary>
@@ -1984,11 +1989,13 @@ namespace Dalvaria.WasteOnBoard.Model
         public List<CheckItemGroup> StartRunChecklist
         {
             get { return m_startRunChecklist; }
+            set { m_startRunChecklist = value; }
         }
 
         public List<CheckItemGroup> EndRunChecklist
         {
             get { return m_endRunChecklist; }
+            set { m_endRunChecklist = value; }
         }
 
         public List<CheckItemGroup> ChecklistGroups

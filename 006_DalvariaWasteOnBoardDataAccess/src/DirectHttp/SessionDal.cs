@@ -384,9 +384,11 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp {
                     LoadUpgradeInfo(result.Upgrade);
                 }
                 DataAccess.Xml.Route.Load(result.Routes, doc, Session);
+                var plate = nav.SelectSingleNode("//Session/TruckPlateNumber");
+                result.PlateNum = plate != null ? plate.Value : null;
                 if (Session != null && result.SessionKey != null) {
                     Session.Key = result.SessionKey;
-                    DataAccess.Xml.Session.Load(doc, Session);
+                    LoadSession();
                 } else {
                     SessionKey = result.SessionKey;
                 }
@@ -435,7 +437,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp {
             var doc = m_xmlDoc ?? SendNow(new EmptyMessage(SessionKey));
             DataAccess.Xml.Session.Load(doc, Session);
             DataAccess.Xml.Job.Load(Session, Session.Jobs, doc);
+            Session.Depots.Clear();
             DataAccess.Xml.Depots.Load(Session.Depots, doc);
+            Session.FuelStations.Clear();
             DataAccess.Xml.FuelStations.Load(Session.FuelStations, doc);
             DataAccess.Xml.Checklist.LoadRunChecklist(Session, doc);
             DataAccess.Xml.Code.LoadActionCodes(Session, doc);

@@ -16,6 +16,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess.Xml
         /// </summary>
         public static void Load(List<Model.Code> codes, XPathDocument doc, string nodeName)
         {
+            // One Code element a row under the list's element: Id and Description.
+            foreach (XPathNavigator row in doc.CreateNavigator().Select("//" + nodeName + "/Code"))
+                codes.Add(new Model.Code(Helpers.Text(row, "Id"), Helpers.Text(row, "Description")));
         }
 
         /// <summary>
@@ -23,6 +26,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess.Xml
         /// </summary>
         public static void LoadActionCodes(Model.Session session, XPathDocument doc)
         {
+            // The codes a job is failed with.
+            session.FailureCodes = new List<Model.Code>();
+            Load(session.FailureCodes, doc, "FailureCodes");
         }
     }
 }

@@ -27,6 +27,18 @@ namespace Dalvaria.WasteOnBoard.DataAccess.Xml
         /// </summary>
         public static void Load(List<Depot> items, XPathDocument doc)
         {
+            // One Depot element a row, under the Depots element.
+            foreach (XPathNavigator row in doc.CreateNavigator().Select("//Depots/Depot"))
+            {
+                items.Add(new Depot
+                {
+                    Id = Helpers.Text(row, "Id"),
+                    Name = Helpers.Text(row, "Name"),
+                    Address = Helpers.Text(row, "Address"),
+                    Latitude = Helpers.Number(row, "Latitude"),
+                    Longitude = Helpers.Number(row, "Longitude")
+                });
+            }
         }
 
         #endregion

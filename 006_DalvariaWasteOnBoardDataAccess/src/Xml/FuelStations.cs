@@ -27,6 +27,18 @@ namespace Dalvaria.WasteOnBoard.DataAccess.Xml
         /// </summary>
         public static void Load(List<FuelStation> items, XPathDocument doc)
         {
+            // One FuelStation element a row, under the FuelStations element.
+            foreach (XPathNavigator row in doc.CreateNavigator().Select("//FuelStations/FuelStation"))
+            {
+                items.Add(new FuelStation
+                {
+                    Id = Helpers.Text(row, "Id"),
+                    Name = Helpers.Text(row, "Name"),
+                    Address = Helpers.Text(row, "Address"),
+                    Latitude = Helpers.Number(row, "Latitude"),
+                    Longitude = Helpers.Number(row, "Longitude")
+                });
+            }
         }
 
         #endregion

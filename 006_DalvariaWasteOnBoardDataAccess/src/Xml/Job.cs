@@ -24,9 +24,36 @@ namespace Dalvaria.WasteOnBoard.DataAccess.Xml
             Load(session, jobs, "Processes", doc);
         }
 
-        private static void Load(Model.Session session,
+        /// <summary>
+        /// One Job element a row under the list's element, its columns named as the job's members;
+        /// the route's jobs of a log-on come under "Jobs", the dispatcher's changes under "Processes".
+        /// </summary>
+        internal static void Load(Model.Session session,
             JobCollection jobs, string processName, XPathDocument doc)
         {
+            foreach (XPathNavigator row in doc.CreateNavigator().Select("//" + processName + "/Job"))
+            {
+                var job = new Model.Job
+                {
+                    JobNumber = Helpers.Text(row, "JobNumber"),
+                    RouteId = (int)Helpers.Number(row, "RouteId"),
+                    Sequence = (int)Helpers.Number(row, "Sequence"),
+                    ServiceDescription = Helpers.Text(row, "ServiceDescription"),
+                    CustId = Helpers.Text(row, "CustId"),
+                    CustName = Helpers.Text(row, "CustName"),
+                    CustAddress1 = Helpers.Text(row, "CustAddress1"),
+                    CustCity = Helpers.Text(row, "CustCity"),
+                    CustZip = Helpers.Text(row, "CustZip"),
+                    ContainerNumber = Helpers.Text(row, "ContainerNumber"),
+                    ContainerDesc = Helpers.Text(row, "ContainerDesc"),
+                    ContainersToService = (int)Helpers.Number(row, "ContainersToService"),
+                    WasteType = Helpers.Text(row, "WasteType"),
+                    GeoLatitude = Helpers.Number(row, "GeoLatitude"),
+                    GeoLongitude = Helpers.Number(row, "GeoLongitude")
+                };
+                job.SequenceDisplay = job.Sequence.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                jobs.Add(job);
+            }
         }
 
         #endregion

@@ -1,6 +1,7 @@
 #region Usings
 
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml;
 using System.Xml.XPath;
 using Dalvaria.WasteOnBoard.Model;
@@ -41,6 +42,25 @@ namespace Dalvaria.WasteOnBoard.DataAccess.Xml
         /// </summary>
         public static void Load(List<Model.Route> routes, System.Xml.XPath.XPathDocument doc, Model.Session session)
         {
+            // One Route element a row under Routes; the routes' jobs stand under Jobs, each naming
+            // its route by RouteId, and go to their route in their sequence.
+            var jobs = new JobCollection();
+            Job.Load(session, jobs, "Jobs", doc);
+            var key = doc.CreateNavigator().SelectSingleNode("//Session/@key");
+            foreach (XPathNavigator row in doc.CreateNavigator().Select("//Routes/Route"))
+            {
+                var route = new Model.Route
+                {
+                    RouteUniqueId = (int)Helpers.Number(row, "RouteUniqueId"),
+                    Number = Helpers.Text(row, "Number"),
+                    ShiftNumber = Helpers.Text(row, "ShiftNumber"),
+                    DisplayName = Helpers.Text(row, "DisplayName"),
+                    Sequence = (int)Helpers.Number(row, "Sequence"),
+                    SessionKey = key == null ? null : key.Value
+                };
+                route.Jobs.AddRange(jobs.Where(j => j.RouteId == route.RouteUniqueId).OrderBy(j => j.Sequence));
+                routes.Add(route);
+            }
         }
 
         #endregion
