@@ -57,7 +57,13 @@ namespace WasteOnBoard
 
         #region Public Methods
 
+        /// <summary>
+        /// The values of the last log-on on this device fill the form; a session this form brings
+        /// back (a crashed one recovered) is handed to the app.
+        /// </summary>
         private void Initialize () {
+            LoadPreviousLoginInfo ();
+            SessionChanged += (sender, e) => AppDelegateCommon.SharedInstance.Session = Session;
         }
 
         public override void ViewDidLoad () {
@@ -89,6 +95,10 @@ namespace WasteOnBoard
             this.m_restoreSessionWorker.WorkerReportsProgress = true;
 			
             this.btnRecoverData.Hidden = true;
+            this.btnRecoverData.TouchUpInside += HandleTouchUpInsideBtnRecoverData;
+            this.btnUpdate.Hidden = true;
+            this.btnUpdate.TouchUpInside += HandleTouchUpInsideBtnUpdate;
+            this.btnStandaloneMode.TouchUpInside += HandleBtnStandaloneModeTouchUpInside;
             this.btnStandaloneSettings.TouchUpInside += HandleBtnStandaloneSettingsTouchUpInside;
             // The labels are localized before the maintenance handlers run. The handlers then only
             // restyle the controls and refresh the login button state.
@@ -115,17 +125,56 @@ namespace WasteOnBoard
             }
         }
 
+        /// <summary>
+        /// Opens where the new version is downloaded.
+        /// </summary>
         private void HandleTouchUpInsideBtnUpdate (object sender, EventArgs e) {
+            if (this.m_updateUrl != null)
+                UIApplication.SharedApplication.OpenUrl (new NSUrl (this.m_updateUrl));
         }
 
         private void HandleTouchUpInsideBtnResume(object sender, EventArgs e) {
         }
 
-        void InitChecklistPanel () { }
-
-        void InitChecklistItems () {
+        /// <summary>
+        /// The maintenance check list: its button opens the panel, which shows only when the check
+        /// is required; ticking every item, or answering Yes, marks the maintenance as checked.
+        /// </summary>
+        void InitChecklistPanel () {
+            this.viewChecklist.Hidden = true;
+            this.btnChecklist.Hidden = !this.m_maintenanceCheckRequired;
+            this.btnChecklist.TouchUpInside += HandleTouchUpInsideBtnChecklist;
+            this.btnCloseStatus.TouchUpInside += (sender, e) => {
+                this.viewContent.Hidden = false;
+                this.viewChecklist.Hidden = true;
+                this.viewStatus.Hidden = false;
+            };
+            this.segMaintChecked.ValueChanged += HandleSegMaintCheckedhandleValueChanged;
+            this.m_tableViewSource = new CustomerTableViewSource (this, false);
+            this.m_tableViewSource.CheckStatusChanged = item => {
+                var allDone = this.m_testingChecklist.TrueForAll (g => g.UncheckedCount == 0);
+                this.labMaintenanceCheckPerformed.Hidden = !allDone;
+                this.segMaintChecked.SelectedSegment = allDone ? 0 : -1;
+                this.HandleSegMaintCheckedhandleValueChanged (null, null);
+            };
+            this.tableChecklist.Source = this.m_tableViewSource;
         }
-        void HandleTouchUpInsideBtnRecoverData (object sender, EventArgs args) { }
+
+        /// <summary>
+        /// The start-of-run checks the back office gave the last session on this device.
+        /// </summary>
+        void InitChecklistItems () {
+            var last = DataAccess.SessionManager.Instance.SessionInfoList?.InfoItems?.FindLast (i => i.Session != null)?.Session;
+            this.m_testingChecklist = last?.StartRunChecklist ?? new List<CheckItemGroup> ();
+            this.m_tableViewSource.CheckItemGroups = this.m_testingChecklist;
+        }
+
+        /// <summary>
+        /// Brings back the session kept on the device that did not end with its log off.
+        /// </summary>
+        void HandleTouchUpInsideBtnRecoverData (object sender, EventArgs args) {
+            RestoreCrashedSession ();
+        }
 
         /// <summary>
         /// The saved session is gone, so the button that recovers it is hidden.
@@ -151,7 +200,13 @@ namespace WasteOnBoard
             tf.ClearButtonMode = UITextFieldViewMode.WhileEditing;
         }
 
-        void HandleSegMaintCheckedhandleValueChanged(object sender, EventArgs e){}
+        /// <summary>
+        /// Yes (the first segment) means the maintenance was checked.
+        /// </summary>
+        void HandleSegMaintCheckedhandleValueChanged(object sender, EventArgs e){
+            this.m_maintenanceCheck = this.segMaintChecked.SelectedSegment == 0;
+            this.HandleMaintenanceCheckhandleTouchUpInside (null, null);
+        }
 
         void HandleBtnFeedbackhandleTouchUpInside(object sender, EventArgs e){
         }
@@ -167,11 +222,36 @@ namespace WasteOnBoard
         void CreateLicenseSession () {
         }
 
-        void CheckForUpdates () { }
+        /// <summary>
+        /// Asks the update check feature, when the app has it, for the newest version; off the main
+        /// thread, as it may ask the server.
+        /// </summary>
+        void CheckForUpdates () {
+            if (!Model.Device.Features.Contains (Model.Feature.UpdateCheck)) {
+                CompleteUpdateCheck (new Model.Features.UpdateCheckResult (Model.Device.AppVersion, null));
+                return;
+            }
+            var feature = (Model.Features.UpdateCheckFeature)Model.Device.Features [Model.Feature.UpdateCheck];
+            System.Threading.Tasks.Task.Run (() => CompleteUpdateCheck (feature.GetLatestVersion ()));
+        }
 
-        void CompleteUpdateCheck(Model.Features.UpdateCheckResult result) { }
+        /// <summary>
+        /// Another version than the running one shows the update button with both versions; a forced
+        /// one stops the log-on (see startLogin).
+        /// </summary>
+        void CompleteUpdateCheck(Model.Features.UpdateCheckResult result) {
+            InvokeOnMainThread (() => {
+                var newer = result.Version != null && result.Version != Model.Device.AppVersion;
+                this.m_forceUpdate = newer && result.ForceUpdate;
+                this.m_updateUrl = result.Url;
+                this.btnUpdate.Hidden = !newer;
+                if (newer)
+                    this.btnUpdate.SetTitle (string.Format (ActionUpdateToNewVersion, Model.Device.AppVersion, result.Version), UIControlState.Normal);
+            });
+        }
 
         private void Exit () {
+            exitApp (null);
         }
 
         public override void ViewDidDisappear(bool animated){
@@ -206,8 +286,12 @@ namespace WasteOnBoard
             this.UpdateLoginButtonStatus ();
         }
 
+        /// <summary>
+        /// The log-on waits for the maintenance check where one is required.
+        /// </summary>
         void UpdateLoginButtonStatus ()
         {
+            this.loginButton.Enabled = !this.m_maintenanceCheckRequired || this.m_maintenanceCheck;
         }
 
         UIPopoverController m_popOver;
@@ -222,7 +306,19 @@ namespace WasteOnBoard
             m_popOver.PresentFromRect (button.Frame, this.View, UIPopoverArrowDirection.Any, true);
         }
 
-        void HandleBtnStandaloneModeTouchUpInside (object senderObj, EventArgs e) {}
+        /// <summary>
+        /// Works without a back office: a session of the device's own (kept in its folder under the
+        /// sessions), for the saved driver and truck, goes to the app as logged on.
+        /// </summary>
+        void HandleBtnStandaloneModeTouchUpInside (object senderObj, EventArgs e) {
+            var key = Guid.NewGuid ().ToString ("N");
+            var path = System.IO.Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.MyDocuments), "Sessions", key);
+            System.IO.Directory.CreateDirectory (path);
+            Session = new Model.Session (new DataAccess.LocalFile.SessionDal { LocalDataPath = path }, CurrentSetting) { IsStandalone = true, Key = key };
+            Session.StatusUpdated += HandleM_sessionStatusUpdated;
+            AppDelegateCommon.SharedInstance.Session = Session;
+            Session.SetStatus (Model.SessionStatus.LoginSuccessful);
+        }
 
         ConfigEditor.ConfigEditorViewController m_configEditorController;
         UIKit.UINavigationController m_configEditorNavController;
@@ -254,16 +350,76 @@ namespace WasteOnBoard
 
         #region Private Methods
 
+        /// <summary>
+        /// The back office requires a newer version: it must be installed before a log-on.
+        /// </summary>
         void HandleAppUpgradeRequired (object sender, Model.Session.AppUpgradeEventArgs e) {
+            CompleteUpdateCheck (new Model.Features.UpdateCheckResult (e.Info.Version, e.Info.DownloadLocation) { ForceUpdate = true });
         }
 
         AutoResetEvent m_routeSelectedEvent;
-        void HandleMSessionMultipleRouteFounded (object sender, Model.Session.MultipleRouteFoundedEventArgs e) { }
+        Model.Session.MultipleRouteFoundedEventArgs m_routesFound;
 
-        void ShowMultipleRoutePicker (List<Model.Route> routes) {        
+        /// <summary>
+        /// The session reads the chosen route when this returns, so the driver's choice is waited
+        /// for (the session asks off the main thread).
+        /// </summary>
+        void HandleMSessionMultipleRouteFounded (object sender, Model.Session.MultipleRouteFoundedEventArgs e) {
+            if (e.Routes == null || e.Routes.Count == 0)
+                return;
+            m_routesFound = e;
+            m_routeSelectedEvent = new AutoResetEvent (false);
+            InvokeOnMainThread (() => ShowMultipleRoutePicker (e.Routes));
+            m_routeSelectedEvent.WaitOne ();
         }
 
+        /// <summary>
+        /// The routes by name in a picker over the login button; Done takes the one picked, Cancel
+        /// none (all of them).
+        /// </summary>
+        void ShowMultipleRoutePicker (List<Model.Route> routes) {        
+            var picker = new SimplePickerView ();
+            var content = new UIViewController { View = picker.View, PreferredContentSize = new CoreGraphics.CGSize (320f, 220f) };
+            picker.SetStringItems (routes.ConvertAll (r => r.DisplayName), null);
+            picker.Done += (s, a) => {
+                m_routesFound.SelectedRoute = routes [picker.SelectedStringIndex];
+                m_popOver.Dismiss (true);
+                m_routeSelectedEvent.Set ();
+            };
+            picker.Cancelled += (s, a) => {
+                m_popOver.Dismiss (true);
+                m_routeSelectedEvent.Set ();
+            };
+            ShowPopOver (this.loginButton, new UINavigationController (content));
+        }
+
+        /// <summary>
+        /// The log-on's progress in the status line; logged on, the app goes on with the session;
+        /// refused, the reason shows in red and the form can be sent again.
+        /// </summary>
         void HandleM_sessionStatusUpdated (object sender, Model.StatusChangedEventArgs e) {
+            InvokeOnMainThread (() => {
+                switch (e.NewStatus) {
+                case Model.SessionStatus.LoginSuccessful:
+                case Model.SessionStatus.NotYetKnown:
+                    ShowStatusMessage (false, Resources.GetString ("LoginViewLoggedOn"), false);
+                    break;
+                case Model.SessionStatus.Rejected:
+                case Model.SessionStatus.Expired:
+                case Model.SessionStatus.UpdateRequired:
+                    ShowStatusMessage (false, e.Message ?? e.NewStatus.ToString (), true);
+                    this.labMaintenanceCheckPerformed.Hidden = false;
+                    this.segMaintChecked.Hidden = false;
+                    this.labMaintenanceChecked.Hidden = false;
+                    this.loginButton.Enabled = true;
+                    this.UpdateLoginButtonStatus ();
+                    break;
+                default:
+                    if (!string.IsNullOrEmpty (e.Message))
+                        UpdateSessionStatus (e.Message);
+                    break;
+                }
+            });
         }
 
 		/// <summary>
@@ -288,10 +444,24 @@ namespace WasteOnBoard
             this.ShowStatusMessage (true, msg, false);
         }
 
+        /// <summary>
+        /// The status line (red for an error) with the spinner while the work goes on.
+        /// </summary>
         void ShowStatusMessage (bool inProgress, string msg, bool isError) {
+            this.statusMessage.Text = msg;
+            this.statusMessage.TextColor = isError ? UIColor.Red : UIColor.White;
+            this.statusMessage.Hidden = false;
+            this.statusIcon.Hidden = !inProgress;
+            if (inProgress)
+                this.statusIcon.StartAnimating ();
+            else
+                this.statusIcon.StopAnimating ();
         }
 
         void HideStatusMessage () {
+            this.statusMessage.Hidden = true;
+            this.statusIcon.StopAnimating ();
+            this.statusIcon.Hidden = true;
         }
 
         void ReloadAppSettings () {
@@ -308,7 +478,17 @@ namespace WasteOnBoard
             this.segMaintChecked.SetTitle (Resources.GetString ("MaintenanceCheckedNo"), 1);
         }
 
-        void LoadPreviousLoginInfo () { }
+        /// <summary>
+        /// The login values kept from the last log-on on this device, when there are any.
+        /// </summary>
+        void LoadPreviousLoginInfo () {
+            try {
+                if (System.IO.File.Exists (LastLoginInfoFileName))
+                    m_loginInfo = Model.LoginInfo.LoadFromFile (LastLoginInfoFileName);
+            } catch (Exception) {
+                m_loginInfo = null;
+            }
+        }
 
         [Foundation.Action ("startLogin:")]
         private void startLogin (UIKit.UIButton sender) {
@@ -325,6 +505,11 @@ namespace WasteOnBoard
                 this.statusMessage.Text = "Please enter your PIN!";
                 return;
             }
+
+            // What was typed is what the log-on sends (CreateSessionAndLogin reads the saved values).
+            CurrentSetting.DriverId = this.driverId.Text.Trim ();
+            CurrentSetting.PinNumber = this.driverPin.Text.Trim ();
+            CurrentSetting.TruckNo = this.truckNum.Text.Trim ();
 
             // When an update is forced, login never happens. The alert's only button opens
             // m_updateUrl, waits one second so the URL open can start, then calls Exit.
@@ -375,10 +560,13 @@ namespace WasteOnBoard
         /// settings, not from the text fields.
         /// </summary>
         void CreateSessionAndLogin () {
-			Session = new Model.Session(new DataAccess.DirectHttp.SessionDal());
+			Session = new Model.Session(new DataAccess.DirectHttp.SessionDal { ServerUrl = Model.Config.ConfigManager.Instance.Configs.ServerUrl });
 			Session.StatusUpdated += HandleM_sessionStatusUpdated;
 			Session.MultipleRouteFounded += HandleMSessionMultipleRouteFounded;
 			Session.AppUpgradeRequired += HandleAppUpgradeRequired;
+			// The app goes on with this session (home, job list), as with the other login screen's:
+			// its licence check and session store see this log-on too.
+			AppDelegateCommon.SharedInstance.Session = Session;
 			
 			Session.StartLogIn(new Model.DeviceLoginInfo { DriverId = CurrentSetting.DriverId, PinNumber = CurrentSetting.PinNumber,
 			              TruckNo = CurrentSetting.TruckNo, MaintPerformed = this.m_maintenanceCheck });
