@@ -1,5 +1,5 @@
-// Stand-in for the iOS mail form (MessageUI's MFMailComposeViewController): nothing is sent; the form keeps
-// its recipients, subject, body and attachments, and prints one line when it is shown.
+// Stand-in for Xamarin.iOS: MessageUI's mail form (MFMailComposeViewController) and text message form: nothing is
+// sent; the mail form keeps its recipients, subject, body and attachments, and prints one line when it is shown.
 using System;
 using System.Collections.Generic;
 using Foundation;
@@ -52,5 +52,28 @@ namespace MessageUI
 
 		/// <summary>Ends the form, as the user sending or cancelling would.</summary>
 		public void Finish(MFMailComposeResult result) => Finished?.Invoke(this, new MFComposeResultEventArgs(this, result, null));
+	}
+
+	public enum MessageComposeResult { Cancelled, Sent, Failed }
+
+	public partial class MFMessageComposeResultEventArgs : EventArgs
+	{
+		public MFMessageComposeResultEventArgs(MFMessageComposeViewController controller, MessageComposeResult result) { Controller = controller; Result = result; }
+		public MFMessageComposeViewController Controller { get; }
+		public MessageComposeResult Result { get; }
+	}
+
+	/// <summary>The text message form: the stand-in device sends no text unless a setting says it can.</summary>
+	public partial class MFMessageComposeViewController : UIViewController
+	{
+		public static bool CanSendText { get; set; }
+
+		public string[] Recipients { get; set; }
+		public string Body { get; set; }
+
+		public event EventHandler<MFMessageComposeResultEventArgs> Finished;
+
+		/// <summary>Ends the form, as the user sending or cancelling would.</summary>
+		public void Finish(MessageComposeResult result) => Finished?.Invoke(this, new MFMessageComposeResultEventArgs(this, result));
 	}
 }

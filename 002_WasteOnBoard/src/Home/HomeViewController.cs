@@ -147,6 +147,8 @@ namespace WasteOnBoard.Home
 			this.labPlaceHolder.Superview?.AddSubview(this.m_progressBar);
 			this.labPlaceHolder.Hidden = true;
 
+			this.btnStart.TouchUpInside += this.HandleBtnStartTouchUpInside;
+			this.btnLogOff.TouchUpInside += this.HandleBtnLogoffClicked;
 			this.btnMoreMsg.TouchUpInside += HandleTouchUpInsideMoreMsg;
 			this.btnVehicleDefectsMore.TouchUpInside += this.HandleTouchUpInsideBtnVehicleDefectsMore;
 			this.btnStatisDetail.TouchUpInside += this.HandleStatisDetailTouchUpInside;

@@ -149,6 +149,9 @@ namespace Dalvaria.WasteOnBoard.Model.Config {
             get { return _serverUrl; }
             set { _serverUrl = value; } }
 
+        /// <summary>
+        /// The system the device's licence is for; with one set, the licence is checked.
+        /// </summary>
         public string SystemId{
             get { return _systemId; }
             set { _systemId = value; } }
@@ -259,6 +262,9 @@ namespace Dalvaria.WasteOnBoard.Model.Config {
         public bool ShowMultipleRoutes {
             get { return _showMultipleRoutes; }
             set { _showMultipleRoutes = value; } }
+        /// <summary>
+        /// The log-on first asks the back office for a newer version of the app.
+        /// </summary>
         public bool AllowCheckForUpdates {
             get { return _allowCheckForUpdates; }
             set { _allowCheckForUpdates = value; } }
