@@ -378,9 +378,10 @@ namespace WasteOnBoard
         /// none (all of them).
         /// </summary>
         void ShowMultipleRoutePicker (List<Model.Route> routes) {        
-            var picker = new SimplePickerView ();
-            var content = new UIViewController { View = picker.View, PreferredContentSize = new CoreGraphics.CGSize (320f, 220f) };
-            picker.SetStringItems (routes.ConvertAll (r => r.DisplayName), null);
+            var picker = new SimplePickerView { PreferredContentSize = new CoreGraphics.CGSize (320f, 220f) };
+            // The picker's wheel is an outlet of its view, so the view is loaded before the rows are set.
+            picker.View.Hidden = false;
+            picker.SetStringItems (routes.ConvertAll (r => r.DisplayName), routes [0].DisplayName);
             picker.Done += (s, a) => {
                 m_routesFound.SelectedRoute = routes [picker.SelectedStringIndex];
                 m_popOver.Dismiss (true);
@@ -390,7 +391,7 @@ namespace WasteOnBoard
                 m_popOver.Dismiss (true);
                 m_routeSelectedEvent.Set ();
             };
-            ShowPopOver (this.loginButton, new UINavigationController (content));
+            ShowPopOver (this.loginButton, new UINavigationController (picker));
         }
 
         /// <summary>

@@ -161,6 +161,10 @@ namespace UIKit
 			case UILabel label: label.Text = text; break;
 			case UITextField field: field.Text = text; field.Placeholder = (string)e.Attribute("placeholder"); break;
 			case UITextView textView: textView.Text = text; break;
+			case UISegmentedControl segments:
+				foreach (var segment in e.Elements("segments").Elements("segment"))
+					segments.InsertSegment((string)segment.Attribute("title"), segments.NumberOfSegments, false);
+				break;
 			case UIButton button:
 				foreach (var state in e.Elements("state"))
 					if ((string)state.Attribute("title") is string title)

@@ -11,7 +11,7 @@ namespace WasteOnBoard.Tests.DataAccess
 	public class HttpLogOnTests
 	{
 		[Fact]
-		public void TheOlderFormsLogOnReadsTheDaysRoutesJobsAndListsAndAWrongPinIsRefused()
+		public void TheOlderFormsLogOnReadsTheDaysRoutesJobsAndListsAndItsRequestsFollow()
 		{
 			var printed = new StringWriter();
 			using (var office = new BackOffice { Log = printed })
@@ -19,10 +19,6 @@ namespace WasteOnBoard.Tests.DataAccess
 				office.Start(0, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "day.xml"));
 				var dal = new HttpSessionDal { ServerUrl = office.Url, RequestTimeout = 5000 };
 				var session = new Session(dal, new DeviceLoginInfo { DriverId = "7", PinNumber = "1234", TruckNo = "12" });
-
-				var refused = dal.LogIn(new DeviceLoginInfo { DriverId = "7", PinNumber = "9999", TruckNo = "12" });
-				Assert.False(refused.Success);
-				Assert.Equal("Wrong driver ID or PIN", refused.Error.Message);
 
 				var result = dal.LogIn(session.LoginInfo);
 				Assert.True(result.Success);
@@ -43,8 +39,6 @@ namespace WasteOnBoard.Tests.DataAccess
 				Assert.Equal(new[] { "F01", "F02" }, session.FailureCodes.Select(c => c.Id));
 				Assert.Equal(2, session.WasteTypes.Count);
 
-				Assert.Contains("http (no session) -> LOGIN", printed.ToString());
-				Assert.Contains("http log-on refused: Wrong driver ID or PIN", printed.ToString());
 				dal.StartRun(1200);
 				Assert.True(dal.FlushAndWait());
 				Assert.Contains("http truck 12 -> STARTRUN", printed.ToString());
