@@ -570,7 +570,7 @@ namespace WasteOnBoard
 			AppDelegateCommon.SharedInstance.Session = Session;
 			
 			Session.StartLogIn(new Model.DeviceLoginInfo { DriverId = CurrentSetting.DriverId, PinNumber = CurrentSetting.PinNumber,
-			              TruckNo = CurrentSetting.TruckNo, MaintPerformed = this.m_maintenanceCheck });
+			              TruckNo = CurrentSetting.TruckNo, MaintPerformed = this.m_maintenanceCheck, AppVersion = Model.Device.AppVersion });
         }
 
         [Foundation.Action ("startLogOff:")]

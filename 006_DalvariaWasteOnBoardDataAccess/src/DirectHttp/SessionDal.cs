@@ -372,17 +372,20 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp {
                 m_xmlDoc = doc;
                 var nav = doc.CreateNavigator();
                 var error = nav.SelectSingleNode("//Error");
-                if (error != null)
-                    return new LoginResult { Success = false, Error = new Exception(error.Value) };
-                var result = new LoginResult { Success = true, Routes = new List<Route>() };
-                var key = nav.SelectSingleNode("//Session/@key");
-                result.SessionKey = key != null ? key.Value : null;
+                var result = new LoginResult { Success = error == null, Routes = new List<Route>() };
+                // An upgrade the server names comes with its answer, a refusal too.
                 var upgrade = nav.SelectSingleNode("//Upgrade");
                 if (upgrade != null) {
                     result.UpgradeRequired = true;
                     result.Upgrade = new UpgradeInfo(ServerUrl);
                     LoadUpgradeInfo(result.Upgrade);
                 }
+                if (error != null) {
+                    result.Error = new Exception(error.Value);
+                    return result;
+                }
+                var key = nav.SelectSingleNode("//Session/@key");
+                result.SessionKey = key != null ? key.Value : null;
                 DataAccess.Xml.Route.Load(result.Routes, doc, Session);
                 var plate = nav.SelectSingleNode("//Session/TruckPlateNumber");
                 result.PlateNum = plate != null ? plate.Value : null;

@@ -11,7 +11,7 @@ namespace WasteOnBoard.Tests.DataAccess
 	public class HttpLogOnTests
 	{
 		[Fact]
-		public void TheOlderFormsLogOnReadsTheDaysRoutesJobsAndListsAndItsRequestsFollow()
+		public void TheOlderFormsLogOnReadsTheDaysRoutesJobsAndListsAndAnOutdatedAppIsToldItsUpgrade()
 		{
 			var printed = new StringWriter();
 			using (var office = new BackOffice { Log = printed })
@@ -20,6 +20,14 @@ namespace WasteOnBoard.Tests.DataAccess
 				var dal = new HttpSessionDal { ServerUrl = office.Url, RequestTimeout = 5000 };
 				var session = new Session(dal, new DeviceLoginInfo { DriverId = "7", PinNumber = "1234", TruckNo = "12" });
 
+				office.LatestVersion = "9.9";
+				var outdated = dal.LogIn(session.LoginInfo);
+				Assert.False(outdated.Success);
+				Assert.True(outdated.UpgradeRequired);
+				Assert.Equal("9.9", outdated.Upgrade.Version);
+				Assert.Equal("Version 9.9 of the app is required", outdated.Error.Message);
+
+				office.LatestVersion = null;
 				var result = dal.LogIn(session.LoginInfo);
 				Assert.True(result.Success);
 				Assert.Equal(session.Key, result.SessionKey);
