@@ -33,17 +33,21 @@ namespace WasteOnBoard.Tests.App
 			{
 				configs.ServerUrl = office.Url;
 				var loop = new CancellationTokenSource();
+				var started = new ManualResetEventSlim();
+				App app = null;
+				// The app is made on the main loop's thread, which gets the main thread's context.
+				UIApplication.MainLoop.Post(() =>
+				{
+					app = new App();
+					var window = new UIWindow { RootViewController = new UINavigationController(new HomeViewController()) };
+					window.MakeKeyAndVisible();
+					started.Set();
+				});
 				var main = new Thread(() => UIApplication.MainLoop.Run(loop.Token));
 				main.Start();
-				App app = null;
 				try
 				{
-					UIApplication.MainLoop.Send(() =>
-					{
-						app = new App();
-						var window = new UIWindow { RootViewController = new UINavigationController(new HomeViewController()) };
-						window.MakeKeyAndVisible();
-					});
+					Assert.True(started.Wait(5000));
 					var output = new StringWriter();
 					DeviceConsole.Run(new StringReader(string.Join("\n", "tap btnLogOff", "type driverId 7", "type driverPin 9999", "type truckNum 12",
 						"tap loginButton", "wait 3", "screen", "type driverPin 1234", "tap loginButton", "wait 3", "tap Done", "wait 3", "screen")), output);
