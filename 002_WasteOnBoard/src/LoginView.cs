@@ -86,6 +86,7 @@ namespace WasteOnBoard
 			this.viewLogin.AddSubviews(textRunDate, truckNum, statusMessage, summary, versionNum);
             InitChecklistPanel ();
             InitChecklistItems ();
+            CreateLicenseSession ();
             NSNotificationCenter.DefaultCenter.AddObserver (new NSString ("UITextFieldTextDidChangeNotification"), TextChangedEvent);
             m_runDateDelegate = new DateTimeTextFieldDelegate (this.textRunDate);
             this.textRunDate.Delegate = this.m_runDateDelegate;
@@ -219,7 +220,19 @@ namespace WasteOnBoard
         
         }
 
+        /// <summary>
+        /// The app's licence session, unless one was given: its refusal shows in the status line (the
+        /// app stops a log-on it refuses).
+        /// </summary>
         void CreateLicenseSession () {
+            if (m_licenseSession == null)
+                m_licenseSession = AppDelegateCommon.SharedInstance.LicenseSession;
+            if (m_licenseSession == null)
+                return;
+            m_licenseSession.LicenseVerificationFailed += (sender, e) => InvokeOnMainThread (() => {
+                ShowStatusMessage (false, e.Message, true);
+                LicenseSessionChanged?.Invoke (m_licenseSession, EventArgs.Empty);
+            });
         }
 
         /// <summary>
@@ -342,6 +355,8 @@ namespace WasteOnBoard
         public event EventHandler LicenseSessionChanged;
         public Model.Features.ILicenseSession LicenseSession {
             set {
+                m_licenseSession = value;
+                CreateLicenseSession ();
             }
         }
 

@@ -39,6 +39,7 @@ namespace WasteOnBoard.Tests.App
 				UIApplication.MainLoop.Post(() =>
 				{
 					app = new App();
+					DeviceConsole.Clear();
 					var window = new UIWindow { RootViewController = new UINavigationController(new HomeViewController()) };
 					window.MakeKeyAndVisible();
 					started.Set();
@@ -49,14 +50,15 @@ namespace WasteOnBoard.Tests.App
 				{
 					Assert.True(started.Wait(5000));
 					var output = new StringWriter();
-					DeviceConsole.Run(new StringReader(string.Join("\n", "tap btnLogOff", "type driverId 7", "type driverPin 9999", "type truckNum 12",
+					DeviceConsole.Run(new StringReader(string.Join("\n", "screen", "tap btnLogOff", "type driverId 7", "type driverPin 9999", "type truckNum 12",
 						"tap loginButton", "wait 3", "screen", "type driverPin 1234", "tap loginButton", "wait 3", "tap Done", "wait 3", "screen")), output);
 					Assert.True(main.Join(5000));
 
 					var screens = output.ToString().Split(new[] { "[screen]" }, StringSplitOptions.None);
-					Assert.Contains("statusMessage: label \"Wrong driver ID or PIN\"", screens[1]);
-					Assert.Contains("WasteOnBoard.LoginView", screens[2]);
-					Assert.Contains("statusMessage: label \"" + R.SouceGet("LoginViewLoggedOn") + "\"", screens[2]);
+					Assert.Contains("WasteOnBoard.Home.HomeViewController", screens[1]);
+					Assert.Contains("statusMessage: label \"Wrong driver ID or PIN\"", screens[2]);
+					Assert.Contains("WasteOnBoard.LoginView", screens[3]);
+					Assert.Contains("statusMessage: label \"" + R.SouceGet("LoginViewLoggedOn") + "\"", screens[3]);
 					Assert.Equal(new[] { "9001", "9002", "9003", "9004" }, app.Session.Jobs.Select(j => j.JobNumber));
 					Assert.Contains("http log-on refused: Wrong driver ID or PIN", printed.ToString());
 					Assert.Contains("http (no session) -> LOGIN", printed.ToString());
