@@ -72,6 +72,10 @@ namespace WasteOnBoard
 			// login screen can tell whether the last session ended without its log off.
 			SessionManager.Instance.LocalDataPath = System.IO.Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.MyDocuments), "Sessions");
 			SessionManager.Instance.Load (true);
+			// The device's GPS reaches the model; its tracks are kept with the app's documents.
+			Device.LocationProvider = new MonoTouchLocationProvider ();
+			Device.DataPath = Environment.GetFolderPath (Environment.SpecialFolder.Personal);
+			Device.GpsTrackingEnabled = true;
 		}
 
 		internal static string AppStartSheme { get; }

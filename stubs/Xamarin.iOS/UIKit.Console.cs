@@ -161,7 +161,8 @@ namespace UIKit
 					foreach (var action in alert.Actions) AddButton(action.Title, () => alert.DismissViewController(true, () => action.Handler?.Invoke(action)), items);
 				} else if (!(controller is UISplitViewController)) {
 					items.Add(new Item { Line = "[screen] " + UIViewController.Describe(controller) });
-					foreach (var view in Ordered(controller.View.Subviews)) AddView(view, outlets, "  ", items);
+					// a table view controller's view is its table
+					foreach (var view in controller.View is UITableView ? new[] { controller.View } : Ordered(controller.View.Subviews)) AddView(view, outlets, "  ", items);
 				}
 			}
 		}
@@ -242,7 +243,7 @@ namespace UIKit
 		static void AddView(UIView view, List<KeyValuePair<string, object>> outlets, string indent, List<Item> items)
 		{
 			if (view == null || view.Hidden || view.Alpha <= 0) return;
-			var name = NameOf(outlets, view);
+			var name = NameOf(outlets, view) ?? view.AccessibilityIdentifier;
 			var what = Describe(view);
 			string title = null;
 			Action tap = null;
@@ -255,6 +256,7 @@ namespace UIKit
 			if (what != null)
 				items.Add(new Item { Line = indent + (name == null ? "" : name + ": ") + what, Name = name, Title = title ?? (view as UITextField)?.Placeholder, Target = view, Tap = tap });
 			if (view is UITableView table) AddRows(table, indent + "  ", items);
+			else if (view is MapKit.MKMapView map) AddPins(map, indent + "  ", items);
 			else if (view is UIToolbar toolbar) foreach (var bar in toolbar.Items ?? new UIBarButtonItem[0]) AddBarButton(bar, NameOf(outlets, bar), items);
 			else if (!(view is UITextField || view is UIPickerView || view is UIDatePicker || view is UISegmentedControl))
 				foreach (var sub in Ordered(view.Subviews)) AddView(sub, outlets, indent, items);
@@ -277,6 +279,7 @@ namespace UIKit
 			case UISlider slider: return "slider " + slider.Value.ToString(CultureInfo.InvariantCulture);
 			case UIStepper stepper: return "stepper " + stepper.Value.ToString(CultureInfo.InvariantCulture);
 			case UITableView table: return "table";
+			case MapKit.MKMapView map: return "map";
 			default: return null;
 			}
 		}
@@ -298,10 +301,21 @@ namespace UIKit
 				foreach (var path in paths.Where(p => p.Section == section)) {
 					var texts = new List<Item>();
 					AddView(table.CellAt(path), null, "", texts);
+					AddView(table.CellAt(path)?.AccessoryView, null, "", texts);
 					items.Add(new Item { Line = string.Format("{0}{1}.{2} {3}", indent, path.Section, path.Row, string.Join(" | ", texts.Select(t => t.Line))), Target = table, Row = path });
 				}
 			}
 			AddView(table.TableFooterView, null, indent, items);
+		}
+
+		/// <summary>A map's pins (not the user's location): title, subtitle and place; a tap on one selects it.</summary>
+		static void AddPins(MapKit.MKMapView map, string indent, List<Item> items)
+		{
+			foreach (var pin in map.Annotations.Where(a => !(a is MapKit.MKUserLocation))) {
+				var line = string.Format(CultureInfo.InvariantCulture, "{0}pin {1}{2} ({3:0.00000}, {4:0.00000})", indent, Quote("", pin.Title).Trim(),
+					string.IsNullOrEmpty(pin.Subtitle) ? "" : " " + pin.Subtitle, pin.Coordinate.Latitude, pin.Coordinate.Longitude);
+				items.Add(new Item { Line = line, Title = pin.Title, Target = pin, Tap = () => map.SelectAnnotation(pin, true) });
+			}
 		}
 
 		/// <summary>The items a touch can reach, the top one first: only an alert's or action sheet's while one is on top.</summary>
