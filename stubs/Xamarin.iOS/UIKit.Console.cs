@@ -76,7 +76,7 @@ namespace UIKit
 			new Thread(() => Run(input, output)) { IsBackground = true, Name = "console" }.Start();
 
 		/// <summary>A started app has nothing shown on top of its screen.</summary>
-		public static void Clear() { lock (onTop) onTop.Clear(); }
+		internal static void Clear() { lock (onTop) onTop.Clear(); }
 
 		/// <summary>An alert, action sheet or popover shown on top of the screen.</summary>
 		internal static void Shown(NSObject overlay) { lock (onTop) { onTop.Remove(overlay); onTop.Add(overlay); } }

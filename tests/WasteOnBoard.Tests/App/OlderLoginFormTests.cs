@@ -39,7 +39,7 @@ namespace WasteOnBoard.Tests.App
 				UIApplication.MainLoop.Post(() =>
 				{
 					app = new App();
-					DeviceConsole.Clear();
+					typeof(DeviceConsole).GetMethod("Clear", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
 					var window = new UIWindow { RootViewController = new UINavigationController(new HomeViewController()) };
 					window.MakeKeyAndVisible();
 					started.Set();
