@@ -2435,8 +2435,14 @@ namespace Dalvaria.WasteOnBoard.Model
 
 		}
 
+        /// <summary>
+        /// Keeps the login info in the file (as XML), marked as left by an automatic reboot or not.
+        /// </summary>
         public void SaveToFile(string filename, bool isAutoRebooting)
         {
+            AutoRebooted = isAutoRebooting;
+            using (var writer = System.IO.File.CreateText(filename))
+                new XmlSerializer(typeof(LoginInfo)).Serialize(writer, this);
         }
 
         /// <summary>

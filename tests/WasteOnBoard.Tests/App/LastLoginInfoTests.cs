@@ -18,8 +18,12 @@ namespace WasteOnBoard.Tests.App
 				"</DeviceInfo></LoginInfo>");
 			var session = new Session(FakeSessionDal.Create());
 
-			LoginInfo.LoadFromFile(file).ApplyTo(session);
+			// Kept again (as the older login form does when the app ends) and read back.
+			var copy = Path.GetTempFileName();
+			LoginInfo.LoadFromFile(file).SaveToFile(copy, false);
+			LoginInfo.LoadFromFile(copy).ApplyTo(session);
 			File.Delete(file);
+			File.Delete(copy);
 
 			Assert.Equal("T2", session.TruckNr);
 			Assert.Equal("D2", session.DriverId);
