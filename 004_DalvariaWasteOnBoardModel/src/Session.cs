@@ -1662,6 +1662,7 @@ namespace Dalvaria.WasteOnBoard.Model
         public List<Code> FailureCodes
         {
             get { return m_failureCodes; }
+            set { m_failureCodes = value; }
         }
 
         public List<List<Code>> ActionCodes
@@ -1682,11 +1683,13 @@ namespace Dalvaria.WasteOnBoard.Model
         public List<Code> BinTypes
         {
             get { return m_binTypes; }
+            set { m_binTypes = value; }
         }
 
         public List<Code> WasteTypes
         {
             get { return m_wasteTypes; }
+            set { m_wasteTypes = value; }
         }
 
         /// <summary>
@@ -1695,11 +1698,13 @@ namespace Dalvaria.WasteOnBoard.Model
         public List<Code> MaterialCodes
         {
             get { return m_materialCodes; }
+            set { m_materialCodes = value; }
         }
 
         public List<ServiceType> ServiceTypes
         {
             get { return m_serviceTypes; }
+            set { m_serviceTypes = value; }
         }
 
         /// <summary>
@@ -2497,11 +2502,13 @@ namespace Dalvaria.WasteOnBoard.Model
         public List<CheckItemGroup> StartRunChecklist
         {
             get { return m_startRunChecklist; }
+            set { m_startRunChecklist = value; }
         }
 
         public List<CheckItemGroup> EndRunChecklist
         {
             get { return m_endRunChecklist; }
+            set { m_endRunChecklist = value; }
         }
 
         public List<CheckItemGroup> ChecklistGroups
