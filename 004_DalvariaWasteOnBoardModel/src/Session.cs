@@ -197,7 +197,9 @@ namespace Dalvaria.WasteOnBoard.Model
         [NonSerialized]
         private JobFinder m_jobFinder;
 
-        [NonSerialized]
+        /// <summary>
+        /// Kept with the session; a restored one recalculates and hooks up when it resumes.
+        /// </summary>
         private SessionStatistics m_statistics;
 
         private int m_externalFileCount;
@@ -326,6 +328,8 @@ namespace Dalvaria.WasteOnBoard.Model
             this.m_sessionDal.StatusReport += m_sessionDal_StatusReport;
             this.m_sessionDal.JobRemoteUpdateRequested += HandleJobRemoteUpdateRequested;
             JobListFilter = m_jobListFilter ?? new JobListFilter(Configuration == null ? -1 : Configuration.JobStateFilter);
+            if (m_sessionDal is IConnectionStatusSessionDal)
+                ((IConnectionStatusSessionDal)m_sessionDal).ConnectionStatusChanged += m_sessionDal_ConnectionStatusChanged;
             this.InitCommonVirStartRun();
 
             if (m_driversTeam != null)
@@ -384,6 +388,8 @@ namespace Dalvaria.WasteOnBoard.Model
             m_jobs.ItemPropertyUpdated -= m_jobs_ItemPropertyUpdated;
             m_sessionDal.StatusReport -= m_sessionDal_StatusReport;
             m_sessionDal.JobRemoteUpdateRequested -= HandleJobRemoteUpdateRequested;
+            if (m_sessionDal is IConnectionStatusSessionDal)
+                ((IConnectionStatusSessionDal)m_sessionDal).ConnectionStatusChanged -= m_sessionDal_ConnectionStatusChanged;
 
             if (m_driversTeam != null)
             {
@@ -495,6 +501,8 @@ namespace Dalvaria.WasteOnBoard.Model
             }
             m_isRunStarted = true;
             UpdateGpsRecorder();
+            // The started run is kept with the session.
+            OnUpdated();
         }
 
         /// <summary>
@@ -1006,7 +1014,7 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
-        public string TruckNr { get { return LoginInfo.TruckNo; } }
+        public string TruckNr { get { return LoginInfo == null ? null : LoginInfo.TruckNo; } }
 
         public string DriverName { get { return LoginInfo.DriverName; } }
 
@@ -1704,6 +1712,7 @@ namespace Dalvaria.WasteOnBoard.Model
         public List<Code> FailureCodes
         {
             get { return m_failureCodes; }
+            set { m_failureCodes = value; }
         }
 
         public List<List<Code>> ActionCodes
@@ -1724,11 +1733,13 @@ namespace Dalvaria.WasteOnBoard.Model
         public List<Code> BinTypes
         {
             get { return m_binTypes; }
+            set { m_binTypes = value; }
         }
 
         public List<Code> WasteTypes
         {
             get { return m_wasteTypes; }
+            set { m_wasteTypes = value; }
         }
 
         /// <summary>
@@ -1737,11 +1748,13 @@ namespace Dalvaria.WasteOnBoard.Model
         public List<Code> MaterialCodes
         {
             get { return m_materialCodes; }
+            set { m_materialCodes = value; }
         }
 
         public List<ServiceType> ServiceTypes
         {
             get { return m_serviceTypes; }
+            set { m_serviceTypes = value; }
         }
 
         /// <summary>
@@ -2546,11 +2559,13 @@ namespace Dalvaria.WasteOnBoard.Model
         public List<CheckItemGroup> StartRunChecklist
         {
             get { return m_startRunChecklist; }
+            set { m_startRunChecklist = value; }
         }
 
         public List<CheckItemGroup> EndRunChecklist
         {
             get { return m_endRunChecklist; }
+            set { m_endRunChecklist = value; }
         }
 
         public List<CheckItemGroup> ChecklistGroups
@@ -3229,6 +3244,11 @@ namespace Dalvaria.WasteOnBoard.Model
         public void LoadServerConnectionStats()
         {
             ConnectionSampleCount = 0;
+        }
+
+        private void m_sessionDal_ConnectionStatusChanged(object sender, EventArgs e)
+        {
+            OnConnectionStatusChanged(e);
         }
 
         protected virtual void OnConnectionStatusChanged(EventArgs e)
