@@ -88,13 +88,22 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		}
 
 		/// <summary>
-		/// The order's disposal site and its waste flow's transport document.
+		/// The order's disposal site (at the place the order navigates to it, in millionths of a
+		/// degree) and its waste flow's transport document.
 		/// </summary>
 		private static void TakeOrderRecords(SessionDal dal, OrderMessage message, OrderInformation order)
 		{
 			order.InternalDisposal = DisposalLocation(message.DisposalInternalExternal);
 			if (!string.IsNullOrEmpty(message.DisposalSite))
-				order.TipSites = new List<TipSite> { TipSiteOf(dal, message.DisposalSite, message.DisposalSiteAddress, message.DisposalSiteCity, message.WasteFlowNumber, message.WasteDescription, message.DisposalInternalExternal) };
+			{
+				var site = TipSiteOf(dal, message.DisposalSite, message.DisposalSiteAddress, message.DisposalSiteCity, message.WasteFlowNumber, message.WasteDescription, message.DisposalInternalExternal);
+				if (message.DisposalSiteNavXCoordinate.HasValue && message.DisposalSiteNavYCoordinate.HasValue)
+				{
+					site.Longitude = message.DisposalSiteNavXCoordinate.Value / 1e6;
+					site.Latitude = message.DisposalSiteNavYCoordinate.Value / 1e6;
+				}
+				order.TipSites = new List<TipSite> { site };
+			}
 			if (!string.IsNullOrEmpty(message.WasteFlowNumber))
 				order.EbaInfo = new EbaInfo(dal.Session) { General = DocumentOf(message.WasteFlowNumber, message.WasteDescription), FromBackend = true };
 		}
