@@ -10,7 +10,10 @@ namespace WasteOnBoard.FuelStop
 	{
 		public bool ShowJobNumber = true;
 
-		public FuelStopRecordViewController ()
+		/// <summary>
+		/// A fuel stop's row, from its nib.
+		/// </summary>
+		public FuelStopRecordViewController () : base ("FuelStopRecordViewController", null)
 		{
 		}
 

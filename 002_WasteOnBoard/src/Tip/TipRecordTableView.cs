@@ -13,22 +13,37 @@ namespace WasteOnBoard.Tip
         /// </summary>
         private TipRecordViewController m_dataView;
 
-        public TipRecordTableViewCell()
+        public TipRecordTableViewCell() : base(UITableViewCellStyle.Default, ReusableId)
         {
         }
 
-        public TipRecordTableViewCell(NSString identKey)
+        public TipRecordTableViewCell(NSString identKey) : base(UITableViewCellStyle.Default, identKey)
         {
         }
 
+        /// <summary>
+        /// The record view is made on the first layout and kept for later updates.
+        /// </summary>
         public override void LayoutSubviews()
         {
+            base.LayoutSubviews();
+            if (m_dataView != null)
+                return;
+            m_dataView = new TipRecordViewController { ShowJobNumber = m_showJobNumber };
+            m_dataView.View.Frame = ContentView.Bounds;
+            AddSubview(m_dataView.View);
+            CellHeight = m_dataView.View.Frame.Height;
         }
+
+        bool m_showJobNumber;
 
         public bool ShowJobNumber
         {
             set
             {
+                m_showJobNumber = value;
+                if (m_dataView != null)
+                    m_dataView.ShowJobNumber = value;
             }
         }
 
@@ -39,13 +54,15 @@ namespace WasteOnBoard.Tip
 
         public void UpdateCell(TipRecord newData)
         {
+            LayoutSubviews();
+            m_dataView.Update(newData);
         }
 
         /// <summary>
         /// Identifier for dequeuing reusable tip record cells; it must match the identifier used at
         /// registration.
         /// </summary>
-        public static readonly NSString ReusableId = null;
+        public static readonly NSString ReusableId = (NSString)"TipRecordTableViewCell";
     }
 
     internal class TipRecordTableViewSource : UITableViewSource

@@ -16,9 +16,14 @@ namespace WasteOnBoard.Tip
         public bool ShowJobNumber;
 
 
-        public TipRecordViewController() : base()
+        /// <summary>
+        /// A tip record's row, from its nib (WeightList).
+        /// </summary>
+        public TipRecordViewController() : base(ViewName, null)
         {
         }
+
+        TipRecord m_data;
 
         public override void ViewDidAppear(bool animated)
         {
@@ -36,23 +41,31 @@ namespace WasteOnBoard.Tip
 
         public void Update(TipRecord data)
         {
+            m_data = data;
             UpdateView();
         }
 
+        /// <summary>
+        /// The record's docket, its tip site and waste type, its net weight in the preferred unit,
+        /// its follow-up sheet and the jobs it was for.
+        /// </summary>
         public void UpdateView()
         {
-            labDocketNum.Text = null;
+            labDocketNum.Text = m_data.DocketNum;
 
-            labLocation.Text = "";
+            var site = m_data.WasteTypeUom == null ? null : m_data.WasteTypeUom.Site;
+            labName.Text = site == null ? null : site.Name;
+            labLocation.Text = m_data.WasteTypeUom == null ? "" : m_data.WasteTypeUom.FullUom;
 
             // Onsite weight
-			var weight = "(kg)";
+			var weight = "(" + WeightConvert.GetPreferedWeightUnits() + ")";
 
-            labTime.Text = "88:88";
+            labTime.Text = "";
+            labFollowUpSheet.Text = m_data.FolluwUpNumber;
+            labJobNumbers.Text = m_data.JobNumbers == null ? null : string.Join(", ", m_data.JobNumbers);
 
-
-            // Unit suffix is appended to the number, giving text such as "-9999(kg)".
-            labWeight.Text = "-9999" + weight;
+            // Unit suffix is appended to the number, giving text such as "3500(kg)".
+            labWeight.Text = WeightConvert.GetWeightValue(m_data.WeightNet) + weight;
 
             imageJobNumberIcon.Image = UIImage.FromFile("Images/Docketwaiting.png");
 

@@ -102,6 +102,23 @@ namespace WasteOnBoard.Tests.App
 		}
 
 		[Fact]
+		public void ATipRecordsRowShowsItsDocketSiteAndNetWeightAFuelStopsItsStationAndLitres()
+		{
+			var site = new TipSite("Harbour Road 2, Northfield", "North transfer station");
+			var tip = new Tip.TipRecordTableViewCell();
+			tip.UpdateCell(new TipRecord(new TipSiteWasteTypeUom(site) { WasteTypeCode = "WF-101", WasteTypeDesc = "Residual waste", UOM = "kg" }) { DocketNum = "T-1", WeightInFloat = 12500, WeightOutFloat = 9000 });
+			var fuel = new FuelStop.FuelStopRecordTableCellView();
+			fuel.LayoutSubviews();
+			fuel.UpdateCell(new FuelStopRecord { FuelStationName = "Harbour fuel", QtyInLitresFloat = 85.5f, ReceiptNum = "R-77" });
+
+			var tipTexts = tip.Subviews.Last().Subviews.OfType<UILabel>().Select(l => l.Text).ToList();
+			Assert.Equal(new[] { "T-1", "North transfer station", "WF-101 Residual waste (kg)", "", "3500(kg)" }, tipTexts.Take(5));
+			var fuelTexts = fuel.Subviews.Last().Subviews.OfType<UILabel>().Select(l => l.Text).ToList();
+			Assert.Contains("Harbour fuel", fuelTexts);
+			Assert.Contains("#R-77", fuelTexts);
+		}
+
+		[Fact]
 		public void ABinWithItsNumberTypedIsPutOnBoardAndListed()
 		{
 			var printed = new StringWriter();
