@@ -59,7 +59,7 @@ namespace WasteOnBoard.Tests.App
 					Assert.Contains("statusMessage: label \"Wrong driver ID or PIN\"", screens[2]);
 					Assert.Contains("WasteOnBoard.LoginView", screens[3]);
 					Assert.Contains("statusMessage: label \"" + R.SouceGet("LoginViewLoggedOn") + "\"", screens[3]);
-					Assert.Equal(new[] { "9001", "9002", "9003", "9004" }, app.Session.Jobs.Select(j => j.JobNumber));
+					Assert.Equal(new[] { "9001", "9002", "9003", "9004", "9005" }, app.Session.Jobs.Select(j => j.JobNumber));
 					Assert.Contains("http log-on refused: Wrong driver ID or PIN", printed.ToString());
 					Assert.Contains("http (no session) -> LOGIN", printed.ToString());
 				}

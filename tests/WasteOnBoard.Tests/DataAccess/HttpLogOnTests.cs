@@ -38,7 +38,7 @@ namespace WasteOnBoard.Tests.DataAccess
 				Assert.Equal(new[] { "9101", "9102", "9103" }, paper.Jobs.Select(j => j.JobNumber));
 				Assert.Equal(new[] { "Southbridge School", "Print Shop Ink", "Town Hall Southbridge" }, paper.Jobs.Select(j => j.CustName));
 				Assert.All(paper.Jobs, j => Assert.Equal(5002, j.RouteId));
-				Assert.Equal(4, result.Routes[0].Jobs.Count);
+				Assert.Equal(5, result.Routes[0].Jobs.Count);
 
 				Assert.Equal("Peter Jansen", session.DriverName);
 				Assert.Equal("Northfield depot", Assert.Single(session.Depots).Name);

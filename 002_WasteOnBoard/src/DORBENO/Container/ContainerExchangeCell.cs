@@ -83,6 +83,8 @@ namespace WasteOnBoard.DORBENO.Container
 
         public void UpdateView()
         {
+            SetupTextFields();
+            UpdateErrorLabel();
         }
 
         [Outlet]
