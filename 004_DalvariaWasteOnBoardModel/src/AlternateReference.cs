@@ -19,6 +19,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public string Value
         {
+            get { return _value; }
             set
             {
                 _value = value;

@@ -30,6 +30,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public string Message
         {
+            get { return _message; }
             set
             {
                 _message = value;

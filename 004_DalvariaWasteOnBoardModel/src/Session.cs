@@ -1394,9 +1394,13 @@ namespace Dalvaria.WasteOnBoard.Model
             get { return m_errorCodes; }
         }
 
+        /// <summary>
+        /// The reasons a job can be failed with, as the back office's DAL gives them.
+        /// </summary>
         public List<Code> FailureCodes
         {
             get { return m_failureCodes; }
+            set { m_failureCodes = value; }
         }
 
         public List<List<Code>> ActionCodes

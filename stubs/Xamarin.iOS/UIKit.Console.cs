@@ -160,7 +160,8 @@ namespace UIKit
 					foreach (var action in alert.Actions) AddButton(action.Title, () => alert.DismissViewController(true, () => action.Handler?.Invoke(action)), items);
 				} else if (!(controller is UISplitViewController)) {
 					items.Add(new Item { Line = "[screen] " + UIViewController.Describe(controller) });
-					foreach (var view in Ordered(controller.View.Subviews)) AddView(view, outlets, "  ", items);
+					// a table view controller's view is its table
+					foreach (var view in controller.View is UITableView ? new[] { controller.View } : Ordered(controller.View.Subviews)) AddView(view, outlets, "  ", items);
 				}
 			}
 		}

@@ -7,8 +7,8 @@ using Dalvaria.WasteOnBoard.Model;
 namespace WasteOnBoard.Helper
 {
 	/// <summary>
-	/// Lists the session's failure codes; picking one fails the job with that code, closes the
-	/// screen and runs OnFailedComplete.
+	/// Lists the session's failure codes; picking one closes the screen and fails the job with that
+	/// code, then runs OnFailedComplete (a refused failure is shown instead).
 	/// </summary>
 	public class FailedWasteDisposalController : UITableViewController
 	{
@@ -31,9 +31,9 @@ namespace WasteOnBoard.Helper
 
 		private void Fail(Code code)
 		{
-			_session.FailJob(job, code.Id, code.Description);
 			DismissViewController(true, null);
-			OnFailedComplete?.Invoke();
+			if (JobProcessHelper.TryJobOperation("Job failed: " + code.Id, () => _session.FailJob(job, code.Id, code.Description)))
+				OnFailedComplete?.Invoke();
 		}
 
 		private class FailureCodeSource : UITableViewSource

@@ -374,6 +374,26 @@ namespace WasteOnBoard.Helper
        #endregion
 
 		/// <summary>
+		/// Runs a change of a job's state; one that the job's rules refuse is shown to the driver
+		/// (and so not sent). Tells whether it was done.
+		/// </summary>
+		internal static bool TryJobOperation(string action, Action operation)
+		{
+			try
+			{
+				operation();
+				Logger.Info(LogSource, action);
+				return true;
+			}
+			catch (Exception ex) when (ex is InvalidOperationException || ex is ArgumentException)
+			{
+				Logger.Warn(LogSource, action + ": " + ex.Message);
+				AppDelegateCommon.SharedInstance.ShowAlert(TextConstants.GetText("Job operation refused"), ex.Message, TextConstants.GetText(TextConstants.Label.Done));
+				return false;
+			}
+		}
+
+		/// <summary>
 		/// Screens a job opens go over the app's top screen, as the session's navigation stack.
 		/// </summary>
 		internal static void PushViewController(this Session session, UIViewController controller, bool animated = true)

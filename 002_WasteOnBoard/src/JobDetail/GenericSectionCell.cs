@@ -27,6 +27,11 @@ namespace WasteOnBoard.JobDetail
 		{
 			Title = title;
 			_cardHelper = new HierarchyCardHelper ();
+			// Made in code, the section holds its own title and detail labels; its sub cards go below them.
+			labTitle = new UILabel (new CoreGraphics.CGRect (10, 5, 300, 25));
+			labDetail = new UILabel (new CoreGraphics.CGRect (10, 30, 300, 25)) { Lines = 0 };
+			ContentView.AddSubview (labTitle);
+			ContentView.AddSubview (labDetail);
 		}
 
 		#region Outlets
@@ -74,6 +79,15 @@ namespace WasteOnBoard.JobDetail
 			// While the card has sub-items, the detail text is blanked so only the children carry
 			// detail.
 			labDetail.Text = _cardHelper.SubCards.Count > 0 ? "" : Detail;
+			// The sub cards are shown one under the other below the labels, and the section grows to hold them.
+			var bottom = labDetail.Frame.Bottom;
+			foreach (var card in _cardHelper.SubCards) {
+				if (card.CardView.Superview != ContentView)
+					ContentView.AddSubview (card.CardView);
+				card.CardView.Frame = new CoreGraphics.CGRect (20, bottom, ContentView.Frame.Width - 20, card.CardView.Frame.Height);
+				bottom = card.CardView.Frame.Bottom;
+			}
+			Frame = new CoreGraphics.CGRect (Frame.X, Frame.Y, Frame.Width, bottom + 5);
 		}
 		
 		public UIView RightItem { get; set; }
@@ -114,10 +128,13 @@ namespace WasteOnBoard.JobDetail
         public void RemoveSubItem(ICardItem item)
         {
             _cardHelper.RemoveSubItem(item);
+            item.CardView.RemoveFromSuperview();
         }
 
         public void RemoveAllSubItems()
         {
+            foreach (var card in _cardHelper.SubCards)
+                card.CardView.RemoveFromSuperview();
             _cardHelper.RemoveAllSubItems();
         }
 

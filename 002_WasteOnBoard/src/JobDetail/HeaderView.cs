@@ -8,6 +8,7 @@ using Dalvaria.WasteOnBoard.Model.Fleet;
 using Dalvaria.WasteOnBoard.Model.WasteDisposal;
 using Dalvaria.WasteOnBoard.UILib;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
+using Dalvaria.WasteOnBoard.Util;
 
 namespace WasteOnBoard.JobDetail
 {
@@ -158,41 +159,130 @@ namespace WasteOnBoard.JobDetail
 			// hierarchy.
 			Subviews[0].RemoveConstraints(Subviews[0].Constraints);
 			Subviews[0].RemoveFromSuperview();
+			btnComplete.TouchUpInside += HandleBtnCompleteTouchUpInside;
+			btnFail.TouchUpInside += HandleBtnFailTouchUpInside;
+			btnReassign.TouchUpInside += HandleBtnReassignTouchUpInside;
+			btnResetToUncompleted.TouchUpInside += HandleBtnResetToUncompletedTouchUpInside;
+			btnTest.TouchUpInside += HandleBtnPauseTouchUpInside;
+		}
+
+		private Session m_session;
+
+		private Job CurrentJob => WasteInformation?.Job;
+
+		/// <summary>
+		/// A job not started (again) is started by this button, a paused one resumed, any other completed.
+		/// </summary>
+		private static bool CanStart(Job job)
+		{
+			return job.JobStatus == JobStatus.NotStarted || job.JobStatus == JobStatus.Uncompleted
+				|| job.JobStatus == JobStatus.PendingToAdd || job.JobStatus == JobStatus.Rejected;
 		}
 
 		private void HandleBtnCompleteTouchUpInside (object sender, EventArgs args)
 		{
+			var job = CurrentJob;
+			if (CanStart(job))
+				RunJobOperation(ActionStartJob, () => m_session.StartJob(job));
+			else if (job.JobStatus == JobStatus.Paused)
+				RunJobOperation(ActionResumeJob, () => m_session.StartJob(job));
+			else
+				CompleteJob();
 		}
 
 		private void CompleteJob()
 		{
+			var job = CurrentJob;
+			RunJobOperation(ActionCompleteJob, () => {
+				CheckCompleteOrFail(job);
+				m_session.CompleteJob(job);
+			});
 		}
+
+		/// <summary>
+		/// Complete and fail are offered only for a job that is worked on (AllowCompleteOrFail).
+		/// </summary>
+		private static void CheckCompleteOrFail(Job job)
+		{
+			if (!job.AllowCompleteOrFail)
+				throw new InvalidOperationException(string.Format(TextConstants.GetText("A job that is {0} can't be completed or failed."), TextConstants.GetText(job.JobStatus.ToString())));
+		}
+
+		private void HandleBtnPauseTouchUpInside (object sender, EventArgs args)
+		{
+			var job = CurrentJob;
+			RunJobOperation(string.Format(ActionJobToPause, job.JobNumber), () => m_session.PauseJob(job));
+		}
+
+		/// <summary>
+		/// Runs a change of the job's state through the session. A change the job's rules refuse is
+		/// shown to the driver, and nothing is sent; a done one refreshes the job and the list.
+		/// </summary>
+		private void RunJobOperation(string action, Action operation)
+		{
+			if (!Helper.JobProcessHelper.TryJobOperation(action, operation))
+				return;
+			UpdateView();
+			OnJobChanged();
+		}
+
+		/// <summary>
+		/// The owner (the job detail) and the job list follow the job's new state.
+		/// </summary>
+		private void OnJobChanged()
+		{
+			JobChanged?.Invoke(this, EventArgs.Empty);
+			RefreshJobList?.Invoke();
+		}
+
+		public event EventHandler JobChanged;
 		
 		private void HandleBtnReassignTouchUpInside(object sender, EventArgs e)
 		{
-			// Walks up the superview chain to the enclosing table view. This throws if no
-			// UITableView ancestor exists, because view becomes null.
-			var view = Superview;
-			while (!(view is UITableView))
-				view = view.Superview;
-			var tableView = view as UITableView;
-			// Expects the table's delegate to be a UIViewController, so that its navigation
-			// controller can be reached.
-			var nav = ((UIViewController)(object)tableView.Delegate).NavigationController;
-			
 			AppDelegateCommon.SharedInstance.Session.GetTrucksInGroupsAsync(true, OnGetTrucksInGroupsCompleted);
 		}
 
+		/// <summary>
+		/// The trucks to reassign the job to are offered in a list; the one picked gets the job.
+		/// </summary>
 		private void OnGetTrucksInGroupsCompleted(List<TruckGroup> trucks, string error)
 		{
+			InvokeOnMainThread(() => {
+				if (error != null) {
+					AppDelegateCommon.SharedInstance.ShowAlert(TextConstants.GetText("Reassign"), error, TextConstants.GetText(TextConstants.Label.Done));
+					return;
+				}
+				var job = CurrentJob;
+				var list = new TruckList.TruckListController { DataSource = new Dalvaria.WasteOnBoard.UILib.TruckList.TruckListDataSource(trucks), ShowCancelButton = true };
+				var nav = new UINavigationController(list);
+				list.SelectedItemChanged += (s, e) => {
+					nav.DismissViewController(true, null);
+					if (list.SelectedItem != null)
+						RunJobOperation("Reassigned to truck " + list.SelectedItem.TruckNo, () => m_session.ReassignJobToTruck(job, list.SelectedItem, true));
+				};
+				AppDelegateCommon.SharedInstance.ShowAlert(nav);
+			});
 		}
 
+		/// <summary>
+		/// The job is failed with a reason code picked from the session's failure codes.
+		/// </summary>
 		private void HandleBtnFailTouchUpInside (object sender, EventArgs args)
 		{
+			var job = CurrentJob;
+			if (!Helper.JobProcessHelper.TryJobOperation("Fail job " + job.JobNumber, () => CheckCompleteOrFail(job)))
+				return;
+			Helper.JobProcessHelper.TryToFailJob(btnFail, job, m_session, () => {
+				Logger.Info(LogSource, ActionFailureJob);
+				UpdateView();
+				OnJobChanged();
+			});
 		}
 		
 		private void HandleBtnResetToUncompletedTouchUpInside(object sender, EventArgs e)
 		{
+			var job = CurrentJob;
+			RunJobOperation(ActionResetJob, () => m_session.ResetJobToUncomplete(job));
 		}
 		
 
@@ -226,6 +316,7 @@ namespace WasteOnBoard.JobDetail
 		{
 			set
 			{
+				m_session = value;
 				WasteInformation.Session = value;
 				UpdateView();
 			}
@@ -233,8 +324,33 @@ namespace WasteOnBoard.JobDetail
 
 		public bool HideButtons { get; set; }
 
+	    /// <summary>
+	    /// The job's title, place in the route, state and last change, and the operations its state offers.
+	    /// </summary>
 	    public void UpdateView()
 	    {
+		    var job = CurrentJob;
+		    if (job == null || labJobTitle == null)
+			    return;
+		    labJobTitle.Text = string.IsNullOrEmpty(job.ServiceDescription) ? job.CustName : string.Format(CombinedLabels, job.CustName, job.ServiceDescription);
+		    labJobSequence.Text = job.SequenceDisplay;
+		    labStateTitle.Text = TextConstants.GetText(StatusLabel);
+		    labJobStatusDesc.Text = TextConstants.GetText(job.JobStatus.ToString());
+		    labUpdateTitle.Text = TextConstants.GetText("Updated");
+		    labLastUpdatedTime.Text = job.Logs.Count == 0 ? string.Empty : job.Logs[0].EventTime.ToString("g");
+
+		    var finished = job.JobStatus == JobStatus.Completed || job.JobStatus == JobStatus.Failed;
+		    btnComplete.SetTitle(TextConstants.GetText(CanStart(job) ? "Start" : job.JobStatus == JobStatus.Paused ? "Resume" : "Complete"), UIControlState.Normal);
+		    btnTest.SetTitle(TextConstants.GetText("Pause"), UIControlState.Normal);
+		    btnFail.SetTitle(TextConstants.GetText("Fail"), UIControlState.Normal);
+		    btnResetToUncompleted.SetTitle(TextConstants.GetText("Reset"), UIControlState.Normal);
+		    btnReassign.SetTitle(TextConstants.GetText("Reassign"), UIControlState.Normal);
+		    btnComplete.Hidden = btnFail.Hidden = HideButtons;
+		    btnTest.Hidden = HideButtons || job.JobStatus != JobStatus.Processing;
+		    btnResetToUncompleted.Hidden = HideButtons || !finished;
+		    btnResetToUncompleted.Enabled = job.CanAllowResetToUncompleted;
+		    btnReassign.Hidden = HideButtons;
+		    btnReassign.Enabled = m_session != null && m_session.AllowReassignJob;
 	    }
 
 	    #endregion

@@ -15,8 +15,7 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
 		public string Title;
 		public string Description;
 		/// <summary>
-		/// Marks an item that has changed locally; the completion flag can only be set, not read,
-		/// from here.
+		/// Marks an item that has changed locally.
 		/// </summary>
 		public bool IsModified;
 
@@ -26,6 +25,7 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
 
 		public bool IsCompleted
 		{
+			get { return m_isCompleted; }
 			set
 			{
 				m_isCompleted = value;

@@ -81,7 +81,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		/// <summary>
 		/// Gives the job what its order line and order tell: number, route, sequence, service,
-		/// customer and address.
+		/// container, customer, contact, waste and address.
 		/// </summary>
 		public Job Job
 		{
@@ -93,9 +93,15 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				value.RouteId = line.RouteUniqueIdReference ?? 0;
 				value.Sequence = line.SequenceNumber ?? 0;
 				value.ServiceDescription = line.ProductDescription ?? line.OrderDescription;
+				value.ContainerNumber = line.ContainerNumber;
+				value.ContainerDesc = line.ContainerDescription;
+				value.ContainersToService = (int)(line.Amount ?? 0);
 				if (order == null)
 					return;
 				value.CustName = order.CustomerName;
+				value.CallInContact = order.CustomerContactName;
+				value.CallInPhone2 = order.ContactTelephoneNr;
+				value.WasteType = order.WasteDescription;
 				value.CustId = order.DebtorNoCustomer;
 				value.CustAddress1 = order.NavAddressName ?? order.CustomerAddressName;
 				value.CustCity = order.NavCityName;

@@ -264,7 +264,11 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				if (reject != null)
 					LoginMessageProcessing.RejectStartShift(result, reject);
 				else if (accept != null)
+				{
 					LoginMessageProcessing.AcceptStartShiftMessage(result, accept);
+					if (Session != null)
+						Session.FailureCodes = FailureCodes();
+				}
 				else
 					result.Error = new TimeoutException("The back office did not answer the shift request.");
 				MessageProcessing.Process(this, answer, null);
@@ -275,6 +279,16 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				result.Error = ex;
 			}
 			return result;
+		}
+
+		/// <summary>
+		/// A job is failed with one of the DCS reasons an order line is not done (ReasonNot): its
+		/// number is the code the end of the order line carries.
+		/// </summary>
+		private static List<Code> FailureCodes()
+		{
+			return Enum.GetValues(typeof(ReasonNot)).Cast<ReasonNot>()
+				.Select(r => new Code(((int)r).ToString(System.Globalization.CultureInfo.InvariantCulture), r.ToString().Replace('_', ' '))).ToList();
 		}
 
 		private static int DcsNumber<T>() where T : DcsMessage

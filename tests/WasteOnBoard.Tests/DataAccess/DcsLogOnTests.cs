@@ -23,7 +23,7 @@ namespace WasteOnBoard.Tests.DataAccess
 			return office;
 		}
 
-		static Session LogOn(string url, string truck, Func<Session, bool> done, EventHandler<StatusChangedEventArgs> statusUpdated = null)
+		internal static Session LogOn(string url, string truck, Func<Session, bool> done, EventHandler<StatusChangedEventArgs> statusUpdated = null)
 		{
 			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
 			var session = new Session(new DcsSessionDal(ServerType.ClearAfvalris, url, "D-1"));

@@ -1,0 +1,65 @@
+using System.IO;
+using System.Threading;
+using Dalvaria.WasteOnBoard.Model;
+using UIKit;
+using WasteOnBoard.JobDetail;
+using WasteOnBoard.Tests.DataAccess;
+using Xunit;
+
+namespace WasteOnBoard.Tests.App
+{
+	public class JobDetailScreenTests
+	{
+		/// <summary>
+		/// The screen's commands on the main loop, as a user types them; what the screen answered.
+		/// </summary>
+		static string Touch(string commands)
+		{
+			var output = new StringWriter();
+			var loop = new Thread(() => UIApplication.MainLoop.Run()) { IsBackground = true };
+			loop.Start();
+			DeviceConsole.Run(new StringReader(commands), output);
+			Assert.True(loop.Join(10000));
+			return output.ToString();
+		}
+
+		/// <summary>
+		/// A job of the sample day's log-on opened in the detail: its header and sections show the data file's
+		/// values, next and previous go through the route's jobs, the header starts, completes and fails (with
+		/// a code of the session's) jobs, and completing a completed job is refused on the screen, not sent.
+		/// </summary>
+		[Fact]
+		public void TheDetailShowsTheLoggedOnJobAndWorksItFromItsHeader()
+		{
+			var printed = new StringWriter();
+			using (var office = DcsLogOnTests.StartBackOffice(printed)) {
+				var session = DcsLogOnTests.LogOn(office.Url, "12", s => s.Jobs.Count == 3);
+				var app = new AppDelegateCommon { Session = session };
+				var detail = new JobDetailController { Session = session, Job = session.Jobs[0] };
+				app.Window = new UIWindow(UIScreen.MainScreen.Bounds) { RootViewController = new UINavigationController(detail) };
+				app.Window.MakeKeyAndVisible();
+
+				var screen = Touch("screen\ntap Next\nscreen\ntap Previous\ntap Start\ntap Complete\nscreen\nwait 1\n");
+				Assert.Contains("[navigation bar] \"Southbridge School\"", screen);
+				Assert.Contains("label \"Southbridge School : Empty container\"", screen);
+				Assert.Contains("label \"Not started\"", screen);
+				Assert.Contains("label \"School Lane 1\"", screen);
+				Assert.Contains("label \"Service Id\" | label \"Empty container\"", screen);
+				Assert.Contains("[navigation bar] \"Print Shop Ink\"", screen);
+				Assert.Equal(JobStatus.Completed, session.Jobs[0].JobStatus);
+				Assert.Contains("label \"Completed\"", screen);
+
+				var sent = printed.ToString();
+				screen = Touch("tap Complete\nscreen\ntap Done\nwait 1\n");
+				Assert.Contains("[alert] \"Job operation refused\": A job that is Completed can't be completed or failed.", screen);
+				Assert.Equal(sent, printed.ToString());
+
+				screen = Touch("tap Next\ntap Start\ntap Fail\nscreen\nrow 0.0\nscreen\n");
+				Assert.Contains("0.0 label \"Container Not Accessible\"", screen);
+				Assert.Equal(JobStatus.Failed, session.Jobs[1].JobStatus);
+				Assert.Equal("1", session.Jobs[1].FailureCode);
+				Assert.Contains("label \"Failed\"", screen);
+			}
+		}
+	}
+}
