@@ -72,6 +72,10 @@ namespace WasteOnBoard
 			// login screen can tell whether the last session ended without its log off.
 			SessionManager.Instance.LocalDataPath = System.IO.Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.MyDocuments), "Sessions");
 			SessionManager.Instance.Load (true);
+			// The device's GPS reaches the model; its tracks are kept with the app's documents.
+			Device.LocationProvider = new MonoTouchLocationProvider ();
+			Device.DataPath = Environment.GetFolderPath (Environment.SpecialFolder.Personal);
+			Device.GpsTrackingEnabled = true;
 		}
 
 		internal static string AppStartSheme { get; }
@@ -345,16 +349,36 @@ namespace WasteOnBoard
 				StopRefusedSession (changed);
 		}
 
+		/// <summary>
+		/// The dispatcher's changes wait for the driver's answer: the job operation list shows them.
+		/// </summary>
 		private void HandleSessionJobRemoteUpdateRequested (object sender, EventArgs e)
 		{
+			InvokeOnMainThread (ShowJobOperationListWindow);
 		}
 
+		/// <summary>
+		/// Opens the job operation list over the screen (or shows the new changes in the one open).
+		/// </summary>
 		private void ShowJobOperationListWindow ()
 		{
+			if (_session == null)
+				return;
+			if (_operationList != null && _operationList.PresentingViewController != null) {
+				_operationList.ReloadList ();
+				return;
+			}
+			_operationList = new OperationListViewController { Session = _session };
+			_operationList.Closing += HandleClosingOperationList;
+			PresentViewController (_operationList, true, null);
 		}
 
 		private void HandleClosingOperationList (object sender, EventArgs e)
 		{
+			var list = (OperationListViewController)sender;
+			list.Closing -= HandleClosingOperationList;
+			DismissPickJobPopup (true);
+			_operationList = null;
 		}
 
 		public void TrackView (string viewName)

@@ -167,7 +167,7 @@ namespace WasteOnBoard
             if (session == null)
                 return;
             m_jobListViewController.Session = session;
-            m_trackViewController.Session = session;
+            m_mapViewController.Session = session;
         }
         #endregion
 

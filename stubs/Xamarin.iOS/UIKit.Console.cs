@@ -141,12 +141,13 @@ namespace UIKit
 
 		/// <summary>
 		/// The controllers a root shows: a navigation controller's top one, a tab bar controller's selected one,
-		/// each pane of a split view; a controller presented from any of them covers them all.
+		/// each pane of a split view; a controller presented from any of them covers them all. What is on the
+		/// screen has its view loaded and laid out.
 		/// </summary>
 		static void AddControllers(UIViewController root, List<Item> items)
 		{
 			var shown = Layer(root);
-			foreach (var controller in shown) { var _ = controller.View; }
+			foreach (var controller in shown) { var _ = controller.View; controller.ViewWillLayoutSubviews(); controller.ViewDidLayoutSubviews(); }
 			var outlets = new List<KeyValuePair<string, object>>();
 			foreach (var controller in shown) AddOutlets(controller, outlets);
 			foreach (var controller in shown) AddFields(controller, outlets);
@@ -169,7 +170,7 @@ namespace UIKit
 		static List<UIViewController> Layer(UIViewController root)
 		{
 			var shown = new List<UIViewController>();
-			for (var next = root; next != null; next = shown.Select(c => c.PresentedViewController).FirstOrDefault(p => p != null)) {
+			for (var next = root; next != null; next = shown.Select(c => c.PresentedViewController).FirstOrDefault(p => p != null && p.Popover == null)) {
 				shown.Clear();
 				Open(next, shown);
 			}
@@ -242,7 +243,7 @@ namespace UIKit
 		static void AddView(UIView view, List<KeyValuePair<string, object>> outlets, string indent, List<Item> items)
 		{
 			if (view == null || view.Hidden || view.Alpha <= 0) return;
-			var name = NameOf(outlets, view);
+			var name = NameOf(outlets, view) ?? view.AccessibilityIdentifier;
 			var what = Describe(view);
 			string title = null;
 			Action tap = null;
@@ -255,6 +256,7 @@ namespace UIKit
 			if (what != null)
 				items.Add(new Item { Line = indent + (name == null ? "" : name + ": ") + what, Name = name, Title = title ?? (view as UITextField)?.Placeholder, Target = view, Tap = tap });
 			if (view is UITableView table) AddRows(table, indent + "  ", items);
+			else if (view is MapKit.MKMapView map) AddPins(map, indent + "  ", items);
 			else if (view is UIToolbar toolbar) foreach (var bar in toolbar.Items ?? new UIBarButtonItem[0]) AddBarButton(bar, NameOf(outlets, bar), items);
 			else if (!(view is UITextField || view is UIPickerView || view is UIDatePicker || view is UISegmentedControl))
 				foreach (var sub in Ordered(view.Subviews)) AddView(sub, outlets, indent, items);
@@ -277,6 +279,7 @@ namespace UIKit
 			case UISlider slider: return "slider " + slider.Value.ToString(CultureInfo.InvariantCulture);
 			case UIStepper stepper: return "stepper " + stepper.Value.ToString(CultureInfo.InvariantCulture);
 			case UITableView table: return "table";
+			case MapKit.MKMapView map: return "map";
 			default: return null;
 			}
 		}
@@ -298,10 +301,21 @@ namespace UIKit
 				foreach (var path in paths.Where(p => p.Section == section)) {
 					var texts = new List<Item>();
 					AddView(table.CellAt(path), null, "", texts);
+					AddView(table.CellAt(path)?.AccessoryView, null, "", texts);
 					items.Add(new Item { Line = string.Format("{0}{1}.{2} {3}", indent, path.Section, path.Row, string.Join(" | ", texts.Select(t => t.Line))), Target = table, Row = path });
 				}
 			}
 			AddView(table.TableFooterView, null, indent, items);
+		}
+
+		/// <summary>A map's pins (not the user's location): title, subtitle and place; a tap on one selects it.</summary>
+		static void AddPins(MapKit.MKMapView map, string indent, List<Item> items)
+		{
+			foreach (var pin in map.Annotations.Where(a => !(a is MapKit.MKUserLocation))) {
+				var line = string.Format(CultureInfo.InvariantCulture, "{0}pin {1}{2} ({3:0.00000}, {4:0.00000})", indent, Quote("", pin.Title).Trim(),
+					string.IsNullOrEmpty(pin.Subtitle) ? "" : " " + pin.Subtitle, pin.Coordinate.Latitude, pin.Coordinate.Longitude);
+				items.Add(new Item { Line = line, Title = pin.Title, Target = pin, Tap = () => map.SelectAnnotation(pin, true) });
+			}
 		}
 
 		/// <summary>The items a touch can reach, the top one first: only an alert's or action sheet's while one is on top.</summary>
@@ -396,6 +410,8 @@ namespace UIKit
 		static void Pick(string args)
 		{
 			var name = Split(ref args);
+			// `pick ROW`: the picker on top, named or not (a popover's has no outlet name)
+			if (args == "") { args = name; name = null; }
 			var picker = Find<UIPickerView>(name, "pick");
 			if (picker == null) return;
 			if (!int.TryParse(args, out var row) || row < 0 || picker.Model == null || row >= picker.Model.GetRowsInComponent(picker, 0)) Out.WriteLine("pick: \"{0}\" has no row \"{1}\"", name, args);

@@ -205,7 +205,7 @@ namespace WasteOnBoard.JobDetail
 		private static void CheckCompleteOrFail(Job job)
 		{
 			if (!job.AllowCompleteOrFail)
-				throw new InvalidOperationException(string.Format(TextConstants.GetText("A job that is {0} can't be completed or failed."), TextConstants.GetText(job.JobStatus.ToString())));
+				throw new InvalidOperationException(string.Format(TextConstants.GetText("A job that is {0} can't be completed or failed."), EnumDescriptionAttribute.TextOf(job.JobStatus)));
 		}
 
 		private void HandleBtnPauseTouchUpInside (object sender, EventArgs args)
@@ -335,7 +335,7 @@ namespace WasteOnBoard.JobDetail
 		    labJobTitle.Text = string.IsNullOrEmpty(job.ServiceDescription) ? job.CustName : string.Format(CombinedLabels, job.CustName, job.ServiceDescription);
 		    labJobSequence.Text = job.SequenceDisplay;
 		    labStateTitle.Text = TextConstants.GetText(StatusLabel);
-		    labJobStatusDesc.Text = TextConstants.GetText(job.JobStatus.ToString());
+		    labJobStatusDesc.Text = EnumDescriptionAttribute.TextOf(job.JobStatus);
 		    labUpdateTitle.Text = TextConstants.GetText("Updated");
 		    labLastUpdatedTime.Text = job.Logs.Count == 0 ? string.Empty : job.Logs[0].EventTime.ToString("g");
 

@@ -55,7 +55,7 @@ namespace WasteOnBoard.Tests.App
 				Assert.Equal(sent, printed.ToString());
 
 				screen = Touch("tap Next\ntap Start\ntap Fail\nscreen\nrow 0.0\nscreen\n");
-				Assert.Contains("0.0 label \"Container Not Accessible\"", screen);
+				Assert.Contains("0.0 label \"Container not accessible\"", screen);
 				Assert.Equal(JobStatus.Failed, session.Jobs[1].JobStatus);
 				Assert.Equal("1", session.Jobs[1].FailureCode);
 				Assert.Contains("label \"Failed\"", screen);

@@ -343,6 +343,19 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages {
         }
         
         void System.Xml.Serialization.IXmlSerializable.WriteXml(XmlWriter writer) {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("SHIFT", Shift);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("SHIFT_SEQUENCE", ShiftSequence);
+            writer.WriteAttribute("COST_DEPT", CostDept);
+            writer.WriteAttribute("START_TIME", StartTime);
+            writer.WriteAttribute("END_TIME", EndTime);
+            writer.WriteAttribute("REASON_TYPE", ReasonType);
+            writer.WriteAttribute("OTHER_REASON", OtherReason);
         }
         
         void IJsonSerializable.ReadJson(JsonReader reader) {
@@ -642,10 +655,31 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages {
             get; set;
         }
         
-        void System.Xml.Serialization.IXmlSerializable.ReadXml(XmlReader reader) {
+        /// <summary>
+        /// The fields travel as attributes of the message element, under the names ReadXml reads.
+        /// </summary>
+        void System.Xml.Serialization.IXmlSerializable.ReadXml(XmlReader reader)
+        {
+            StartRead(reader, false);
+            XCoord = reader.ReadNullableIntAttribute("XCOORD");
+            YCoord = reader.ReadNullableIntAttribute("YCOORD");
+            OdoMeter = reader.ReadNullableIntAttribute("ODOMETER");
+            RouteUniqueIdReference = reader.ReadNullableIntAttribute("ROUTE_UNIQUE_ID");
+            OrderUniqueIdReference = reader.ReadNullableIntAttribute("ORDER_UNIQUE_ID");
+            Time = reader.ReadDateTimeAttribute("TIME");
+            Speed = reader.ReadNullableIntAttribute("SPEED");
         }
-        
-        void System.Xml.Serialization.IXmlSerializable.WriteXml(XmlWriter writer) {
+
+        void System.Xml.Serialization.IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("TIME", Time);
+            writer.WriteAttribute("SPEED", Speed);
         }
         
         void IJsonSerializable.ReadJson(JsonReader reader) {
