@@ -173,6 +173,13 @@ namespace Dalvaria.WasteOnBoard.Model.EBA
 			_routeCode = route.Number;
 			_routeDescription = route.DisplayName;
 		}
+		/// <summary>
+		/// The document as the job shows it: its number and whether it is active.
+		/// </summary>
+		public override string ToString ()
+		{
+			return DocumentNr + (_isActive ? " (active)" : " (not active)");
+		}
 		#endregion
 	}
 }

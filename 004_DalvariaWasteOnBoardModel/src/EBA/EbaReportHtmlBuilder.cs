@@ -38,6 +38,9 @@ namespace Dalvaria.WasteOnBoard.Model.EBA
 		/// </summary>
 		public string Build (string template, EbaInfo info)
 		{
+			// A document made before the session had its routes learns its route now.
+			if (info.RouteCode == null)
+				info.UpdateRouteInfo (_session, info.RouteId);
 			FillPlaceholder (ref template, "{DOCUMENT_NR}", info.DocumentNr, _unknownString, true);
 			FillPlaceholder (ref template, "{WASTE_FLOW_NR}", info.WfnNr, _unknownString);
 			FillPlaceholder (ref template, "{WASTE_DESCRIPTION}", info.General == null ? null : info.General.WasteDescription, _unknownString);
