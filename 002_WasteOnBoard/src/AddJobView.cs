@@ -404,14 +404,15 @@ namespace WasteOnBoard
             }
             else
             {
-                // JobSaved is raised, and the navigation stack dismissed, only after the session
-                // reports success. On failure the form stays open so the user can retry.
+                // JobSaved is raised, and the form (or the navigation stack it is in) dismissed,
+                // only after the session reports success. On failure the form stays open so the
+                // user can retry.
                 m_session.AddJob(m_job, 
                     (success) => {
                         if (success)
                         {
                             if (JobSaved != null) JobSaved(this, EventArgs.Empty);
-                            NavigationController.DismissViewController(true, null);
+                            ((UIViewController)NavigationController ?? this).DismissViewController(true, null);
                         }
                         else
                         {
@@ -421,10 +422,18 @@ namespace WasteOnBoard
             }
 		}
 		
+		/// <summary>
+		/// Dismiss and Delete both close the form without adding the job; Cancel stays on it.
+		/// </summary>
 		[Action ("cancel:")]
 		void cancel(UIBarButtonItem button)
 		{
-			new UIAlertView("", "Do you want to delete this job? Or just dismiss the new job creation dialog?", null, "Cancel", "Dimiss", "Delete").Show();
+			var alert = new UIAlertView("", "Do you want to delete this job? Or just dismiss the new job creation dialog?", null, "Cancel", "Dimiss", "Delete");
+			alert.Clicked += (sender, e) => {
+				if (e.ButtonIndex != alert.CancelButtonIndex)
+					((UIViewController)NavigationController ?? this).DismissViewController(true, null);
+			};
+			alert.Show();
 		}
 		
 		[Action ("findAddrOnGoogleMap:")]
@@ -457,15 +466,20 @@ namespace WasteOnBoard
 			
 			geoView.Done += doneHandler;
 			geoView.Cancelled += cancelHandler;
-			// The geocoder query is "address, suburb, state". Empty fields still leave their comma
-			// separators in the string.
-			geoView.Address = m_job.CustAddress1 + ", " + m_job.CustCity + ", " + m_job.CustState;
+			// The geocoder query is "address, suburb, state", as typed in the form (else the job's).
+			// Empty fields still leave their comma separators in the string.
+			geoView.Address = GetTextOfView(InputViewTag.CustAddress, m_job.CustAddress1) + ", " + GetTextOfView(InputViewTag.CustSuberb, m_job.CustCity) + ", " + m_job.CustState;
 			
 			ShowPopOver(sender, geoView);
 		}
 		
 		void SetTextForView(InputViewTag viewTag, string textValue)
 		{
+			var view = View.ViewWithTag((int)viewTag);
+			if (view is UITextField)
+				((UITextField)view).Text = textValue;
+			else if (view is UIButton && !String.IsNullOrEmpty(textValue))
+				((UIButton)view).SetTitle(textValue, UIControlState.Normal);
 			// The tagged view is focused and then editing is ended, so its end-of-editing handler
 			// runs.
 			View.ViewWithTag((int)viewTag).BecomeFirstResponder();  
@@ -673,6 +687,29 @@ namespace WasteOnBoard
 			m_compWidth[(int)Columns.BinCount] = 100;
 		}
 		
+		/// <summary>
+		/// A wheel a column; the bin count column has no rows (its button gives the count).
+		/// </summary>
+		public override nint GetComponentCount(UIPickerView picker)
+		{
+			return (int)Columns.ColumnCount;
+		}
+
+		public override nint GetRowsInComponent(UIPickerView picker, nint component)
+		{
+			return m_items[(int)component] == null ? 0 : m_items[(int)component].Count;
+		}
+
+		public override string GetTitle(UIPickerView picker, nint row, nint component)
+		{
+			return m_items[(int)component][(int)row];
+		}
+
+		public override nfloat GetComponentWidth(UIPickerView picker, nint component)
+		{
+			return m_compWidth[(int)component];
+		}
+
 		/**
 		 * Event handler for when a row in the picker is selected/clicked.
 		 */

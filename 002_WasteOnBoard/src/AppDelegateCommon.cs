@@ -272,7 +272,9 @@ namespace WasteOnBoard
 			Device.ServerType = configs.SelectedServer;
 			Device.SessionType = SessionType.Soap;
 			AttachSession (new Session (new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal (configs.SelectedServer, configs.CurrentServerUrl, configs.DeviceId)) {
-				ServerType = configs.SelectedServer
+				ServerType = configs.SelectedServer,
+				// the jobs' pictures and voice notes are kept under the documents folder
+				AttachmentDataPath = Environment.GetFolderPath (Environment.SpecialFolder.MyDocuments)
 			});
 
 			// The update check authenticates the device with the server configured at the time.

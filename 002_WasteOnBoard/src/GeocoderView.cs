@@ -43,6 +43,23 @@ namespace WasteOnBoard
 			{
 				SelectedIndex = (int)indexPath.Row;
 			}
+
+			/// <summary>
+			/// A row a place found: its address and its coordinates.
+			/// </summary>
+			public override nint RowsInSection(UITableView tableview, nint section)
+			{
+				return m_geoResponse.Results.Length;
+			}
+
+			public override UITableViewCell GetCell(UITableView tableView, NSIndexPath indexPath)
+			{
+				var result = m_geoResponse.Results[indexPath.Row];
+				var cell = tableView.DequeueReusableCell("GeoResult") ?? new UITableViewCell(UITableViewCellStyle.Subtitle, "GeoResult");
+				cell.TextLabel.Text = result.FormattedAddress;
+				cell.DetailTextLabel.Text = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.00000}, {1:0.00000}", result.Location.Latitude, result.Location.Longitude);
+				return cell;
+			}
 		}
 
 		#endregion
@@ -147,6 +164,10 @@ namespace WasteOnBoard
 
 		public override void ViewDidLoad()
 		{
+			base.ViewDidLoad();
+			Title = TextConstants.GetText("Find address");
+			statusMessage.Text = m_address;
+			statusIndicator.StartAnimating();
 			resultTable.Hidden = true;
 			var worker = new BackgroundWorker();
 			worker.DoWork += DoGeoRequest;
@@ -168,6 +189,7 @@ namespace WasteOnBoard
 			m_workerCompletedEventArgs = e;
 			if (e.Error != null || e.Result == null)
 			{
+				statusMessage.Text = TextConstants.GetText("The address could not be looked up.");
 				statusIndicator.StopAnimating();
 			}
 			else
@@ -180,7 +202,10 @@ namespace WasteOnBoard
 					dataSource.SelectedIndexChanged += (a, c) => UpdateResult();
 					resultTable.Source = dataSource;
 					resultTable.Hidden = false;
+					statusMessage.Text = TextConstants.GetText("Choose the address:");
 				}
+				else
+					statusMessage.Text = TextConstants.GetText(response != null && response.Status == GeoStatus.ZeroResults ? "Address not found." : "The address could not be looked up.");
 				statusIndicator.StopAnimating();
 			}
 		}

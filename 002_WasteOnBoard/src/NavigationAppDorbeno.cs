@@ -31,13 +31,10 @@ namespace WasteOnBoard
 
         public static void Start(double lat, double lng, string address1, string address2, string address3)
         {
-            // The helper is built before NavigationManager.Load(), so Kind and Deeplink reflect
-            // the settings as they were before this reload.
+            //Load NavigationManager from settings, then build the app's link from them
+            NavigationManager.UpdateNavigationInfo();
             var navHelper = new NavigationHelper("", lat, lng, address1, address2, address3);
             var nav = navHelper.Kind;
-
-            //Load NavigationManager from settings
-            NavigationManager.UpdateNavigationInfo();
 
             switch (nav)
             {

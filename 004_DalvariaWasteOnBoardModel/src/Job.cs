@@ -1366,6 +1366,7 @@ namespace Dalvaria.WasteOnBoard.Model
         [XmlIgnore]
         public Signature Signature
         {
+            get { return m_signature; }
             set { IPropEqualCheckUpdateExt(ref m_signature, value, "Signature"); }
         }
         #endregion

@@ -876,11 +876,16 @@ namespace Dalvaria.WasteOnBoard.Model
         }
 
         /// <summary>
-        /// Saves a job whose details were changed on screen, e.g. a signature.
+        /// Saves a job whose details were changed on screen, e.g. a signature; what was added on it
+        /// (pictures, notes, charges, instructions) goes to the back office.
         /// </summary>
         public void SaveModifiedJob(Job job)
         {
             CheckJobParameter(job);
+            Exception error;
+            m_sessionDal.UpdateExistingJob(job, out error);
+            if (error != null)
+                Logger.Error(LogSource, error);
             SaveJob(job);
         }
 
@@ -1708,6 +1713,17 @@ namespace Dalvaria.WasteOnBoard.Model
             });
         }
 
+        /// <summary>
+        /// The code lists the back office works with (services, waste and bin types), as its data
+        /// access read them; RetrieveCodes has them read again.
+        /// </summary>
+        public void SetCodeLists(List<ServiceType> serviceTypes, List<Code> wasteTypes, List<Code> binTypes)
+        {
+            m_serviceTypes = serviceTypes;
+            m_wasteTypes = wasteTypes;
+            m_binTypes = binTypes;
+        }
+
         public List<Code> States
         {
             get { return m_states; }
@@ -2000,6 +2016,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public string AttachmentDataPath
         {
+            get { return m_attachmentDataPath; }
             set
             {
                 m_attachmentDataPath = System.IO.Path.Combine(value, "Attachment");
@@ -2348,9 +2365,35 @@ namespace Dalvaria.WasteOnBoard.Model
             get { return m_attachmentDataPath != null; }
         }
 
+        /// <summary>
+        /// The picture file becomes one of the job's pictures (its title the file's name). A picture
+        /// from the device is kept as a copy in the attachment folder and goes to the back office;
+        /// another is kept where it is. The error tells why the picture could not be added.
+        /// </summary>
         public void AddPictureAttachmentTo(Job job, string filename, out Exception error, bool fromDevice = true)
         {
             error = null;
+            try
+            {
+                CheckJobParameter(job);
+                var picture = new Picture { FileName = System.IO.Path.GetFileNameWithoutExtension(filename), MimeType = "image/jpeg", LocalFilename = filename };
+                if (fromDevice)
+                {
+                    System.IO.Directory.CreateDirectory(m_attachmentDataPath);
+                    picture.LocalFilename = System.IO.Path.Combine(m_attachmentDataPath, job.JobNumber + "-" + picture.Id + System.IO.Path.GetExtension(filename));
+                    System.IO.File.Copy(filename, picture.LocalFilename, true);
+                }
+                job.Pictures.Add(picture);
+                job.AddLog("Picture " + picture.FileName, picture, JobLogActivityType.Picture);
+                if (fromDevice)
+                    SaveModifiedJob(job);
+                else
+                    SaveJob(job);
+            }
+            catch (Exception e)
+            {
+                error = e;
+            }
         }
 
         #endregion
@@ -3221,8 +3264,14 @@ namespace Dalvaria.WasteOnBoard.Model
             m_sessionDal.RegisterContainerPlacement(address);
         }
 
+        /// <summary>
+        /// The customer signed the job: the signature goes to the back office and the job is saved.
+        /// </summary>
         public void ReportSignature(Job j)
         {
+            CheckJobParameter(j);
+            m_sessionDal.ReportSignature(j);
+            SaveJob(j);
         }
 
         public System.Collections.Generic.List<Dalvaria.WasteOnBoard.Model.Questionnaire.Questionnaire> Questionnaires { get; set; }

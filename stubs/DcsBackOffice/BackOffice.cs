@@ -266,9 +266,17 @@ namespace DcsBackOffice
 		protected string Describe(XElement message)
 		{
 			var fields = message.Attributes().Where(a => !a.IsNamespaceDeclaration && !HeaderNames.Contains(a.Name.LocalName)).Select(a => a.Name.LocalName + "=" + a.Value)
-				.Concat(message.Descendants().Where(e => !e.HasElements).Select(e => e.Name.LocalName + "=" + e.Value.Trim())).ToList();
+				.Concat(message.Descendants().Where(e => !e.HasElements).Select(e => e.Name.LocalName + "=" + Shorten(e.Value.Trim()))).ToList();
 			var number = Number(message);
 			return number + " " + ClassName(number, true) + " " + string.Join(" ", fields.Take(PrintedFields)) + (fields.Count > PrintedFields ? " ..." : "");
+		}
+
+		/// <summary>
+		/// A long value (a file's bytes) is printed as its start and its length.
+		/// </summary>
+		private static string Shorten(string value)
+		{
+			return value.Length <= 60 ? value : value.Substring(0, 20) + "...(" + value.Length + " characters)";
 		}
 
 		protected static int Number(XElement message)

@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.iOS: EventKit and EventKitUI: the calendar store, events, alarms and the event editor. No calendar is kept
-// on this machine: access is refused unless a run grants it (EKEventStore.AccessGranted), and a commit keeps the events in memory.
+// on this machine: access is refused unless a run grants it (EKEventStore.AccessGranted, the console's `calendar grant`), and an
+// event saved (the editor's Add) is kept in memory, printing one line.
 using System;
 using System.Collections.Generic;
 using Foundation;
@@ -26,7 +27,22 @@ namespace EventKit
 			error = null;
 			return true;
 		}
+
+		/// <summary>Keeps the event in the calendar (prints one line); refused without access.</summary>
+		public bool SaveEvent(EKEvent theEvent, EKSpan span, out NSError error)
+		{
+			error = AccessGranted ? null : new NSError(new NSString("EKErrorDomain"), 29);
+			if (error != null)
+				return false;
+			if (!Events.Contains(theEvent))
+				Events.Add(theEvent);
+			Console.WriteLine("[calendar] \"{0}\" {1:yyyy-MM-dd HH:mm} - {2:yyyy-MM-dd HH:mm}", theEvent.Title,
+				theEvent.StartDate == null ? (DateTime?)null : ((DateTime)theEvent.StartDate).ToLocalTime(), theEvent.EndDate == null ? (DateTime?)null : ((DateTime)theEvent.EndDate).ToLocalTime());
+			return true;
+		}
 	}
+
+	public enum EKSpan { ThisEvent = 0, FutureEvents = 1 }
 
 	public enum EKEntityType { Event = 0, Reminder = 1 }
 
@@ -64,6 +80,23 @@ namespace EventKitUI
 
 		/// <summary>Raised when the user saves, cancels or deletes in the editor.</summary>
 		public event EventHandler<EKEventEditEventArgs> Completed;
+
+		/// <summary>
+		/// The editor's page with Cancel, and Add, which keeps the event in the store (as the user
+		/// adding it would).
+		/// </summary>
+		public EKEventEditViewController()
+		{
+			var page = new UIKit.UIViewController { Title = "New Event" };
+			page.NavigationItem.LeftBarButtonItem = new UIKit.UIBarButtonItem("Cancel", UIKit.UIBarButtonItemStyle.Plain,
+				(sender, e) => Completed?.Invoke(this, new EKEventEditEventArgs(EKEventEditViewAction.Canceled)));
+			page.NavigationItem.RightBarButtonItem = new UIKit.UIBarButtonItem("Add", UIKit.UIBarButtonItemStyle.Done, (sender, e) => {
+				NSError error;
+				Completed?.Invoke(this, new EKEventEditEventArgs(EventStore != null && EventStore.SaveEvent(Event, EventKit.EKSpan.ThisEvent, out error)
+					? EKEventEditViewAction.Saved : EKEventEditViewAction.Canceled));
+			});
+			PushViewController(page, false);
+		}
 	}
 
 	public partial class EKEventEditEventArgs : EventArgs

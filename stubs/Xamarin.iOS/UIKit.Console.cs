@@ -274,8 +274,10 @@ namespace UIKit
 				return "segments " + string.Join(", ", Enumerable.Range(0, (int)segments.NumberOfSegments).Select(i => (i == segments.SelectedSegment ? "*" : "") + i + " \"" + segments.TitleAt(i) + "\""));
 			case UIDatePicker date: return "date " + ((DateTime)date.Date).ToLocalTime().ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture);
 			case UIPickerView picker:
-				var rows = picker.Model == null ? 0 : (int)picker.Model.GetRowsInComponent(picker, 0);
-				return "picker " + string.Join(", ", Enumerable.Range(0, rows).Select(i => (i == picker.SelectedRowInComponent(0) ? "*" : "") + i + " \"" + picker.Model.GetTitle(picker, i, 0) + "\""));
+				// a wheel a component, " | " between them
+				var wheels = picker.Model == null ? 1 : Math.Max(1, (int)picker.Model.GetComponentCount(picker));
+				return "picker " + string.Join(" | ", Enumerable.Range(0, wheels).Select(c => string.Join(", ", Enumerable.Range(0, picker.Model == null ? 0 : (int)picker.Model.GetRowsInComponent(picker, c))
+					.Select(i => (i == picker.SelectedRowInComponent(c) ? "*" : "") + i + " \"" + picker.Model.GetTitle(picker, i, c) + "\""))));
 			case UISlider slider: return "slider " + slider.Value.ToString(CultureInfo.InvariantCulture);
 			case UIStepper stepper: return "stepper " + stepper.Value.ToString(CultureInfo.InvariantCulture);
 			case UITableView table: return "table";
@@ -414,8 +416,12 @@ namespace UIKit
 			if (args == "") { args = name; name = null; }
 			var picker = Find<UIPickerView>(name, "pick");
 			if (picker == null) return;
-			if (!int.TryParse(args, out var row) || row < 0 || picker.Model == null || row >= picker.Model.GetRowsInComponent(picker, 0)) Out.WriteLine("pick: \"{0}\" has no row \"{1}\"", name, args);
-			else picker.SendPicked(row, 0);
+			// `pick NAME ROW COMPONENT`: a row of another wheel than the first
+			var parts = args.Split(' ');
+			int component = 0;
+			if (parts.Length == 2 && int.TryParse(parts[1], out component)) args = parts[0];
+			if (!int.TryParse(args, out var row) || row < 0 || picker.Model == null || component < 0 || row >= picker.Model.GetRowsInComponent(picker, component)) Out.WriteLine("pick: \"{0}\" has no row \"{1}\"", name, args);
+			else picker.SendPicked(row, component);
 		}
 
 		/// <summary>Selects a row (SECTION.ROW, or the first row showing TEXT) of the top table, as a finger would.</summary>

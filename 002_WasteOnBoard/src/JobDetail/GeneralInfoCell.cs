@@ -182,9 +182,13 @@ namespace WasteOnBoard.JobDetail
 		}
 		#endregion
 
+		/// <summary>
+		/// The nib's buttons are in: call, text and navigate to the customer.
+		/// </summary>
 		public override void AwakeFromNib ()
 		{
 			base.AwakeFromNib ();
+			WireUpEvents ();
 		}
 
 		#region Public Properties
@@ -214,6 +218,8 @@ namespace WasteOnBoard.JobDetail
 		private void WireUpEvents()
 		{
 			btnCall.TouchUpInside += BtnCall_TouchUpInside;
+			btnSendSms.TouchUpInside += HandleSendSmsTouchUpInside;
+			btnStartNavigation.TouchUpInside += HandleTouchUpInsideStartNavigation;
 		}
 
 		private void BtnCall_TouchUpInside(object sender, EventArgs e)
@@ -251,29 +257,9 @@ namespace WasteOnBoard.JobDetail
 				LineInfo3 = info.InfoLine3;
 				LineInfo4 = info.InfoLine4;
 
-				double lat=value.GeoLatitude, lng=value.GeoLongitude;
-				// A new handler is added every time Job is set, so setting it again on a reused
-				// cell adds another handler and one tap runs navigation once per assignment.
-				this.btnStartNavigation.TouchUpInside += (s, e) => {
-					// A zero in either coordinate is treated as "no position", so the address text
-					// is geocoded first instead.
-					if(lng == 0 || lat == 0) {
-						// The label text is read at tap time, not when the handler is attached.
-						var address = labAddrLine1.Text;
-						Task.Run(() => GetPosition(address))
-							.ContinueWith(t => InvokeOnMainThread(() => {
-								if (t.IsFaulted) {
-									Logger.Error("GeneralInfoCell.GetPosition", t.Exception);
-									return;
-								}
-								// A default (0, 0) result means the lookup found nothing, so
-								// navigation is skipped.
-								if (t.Result != default((double, double)))
-									NavigationAppDorbeno.Start(t.Result.Latitude, t.Result.Longitude, address);
-							}));
-					} else
-						NavigationAppDorbeno.Start(lat, lng, labAddrLine1.Text);
-				};
+				// The navigate button (attached once, WireUpEvents) goes to the job shown last.
+				m_lat = value.GeoLatitude;
+				m_lng = value.GeoLongitude;
 
 				// An empty string is shown when the waste type is missing.
 				labWasteType.Text = value.WasteType ?? string.Empty;
@@ -395,9 +381,29 @@ namespace WasteOnBoard.JobDetail
 			}
 		}
 		
+		double m_lat, m_lng;
+
 		void HandleTouchUpInsideStartNavigation(object sender, EventArgs e)
 		{
-			NavigationAppDorbeno.Start(0, 0, labAddrLine1.Text);
+			double lat = m_lat, lng = m_lng;
+			// A zero in either coordinate is treated as "no position", so the address text
+			// is geocoded first instead.
+			if(lng == 0 || lat == 0) {
+				// The label text is read at tap time.
+				var address = labAddrLine1.Text;
+				Task.Run(() => GetPosition(address))
+					.ContinueWith(t => InvokeOnMainThread(() => {
+						if (t.IsFaulted) {
+							Logger.Error("GeneralInfoCell.GetPosition", t.Exception);
+							return;
+						}
+						// A default (0, 0) result means the lookup found nothing, so
+						// navigation is skipped.
+						if (t.Result != default((double, double)))
+							NavigationAppDorbeno.Start(t.Result.Latitude, t.Result.Longitude, address);
+					}));
+			} else
+				NavigationAppDorbeno.Start(lat, lng, labAddrLine1.Text);
 		}
 
 		void HandleSendSmsTouchUpInside (object sender, EventArgs e)

@@ -27,12 +27,16 @@ namespace WasteOnBoard.JobDetail
 
 		#region Constructors
 
-		public SignatureViewController ()
+		public SignatureViewController () : base (ViewName, null)
 		{
 		}
 
-		public SignatureViewController(string saveText)
+		/// <summary>
+		/// saveText is the title of the save button (Save when null).
+		/// </summary>
+		public SignatureViewController(string saveText) : this ()
 		{
+			btnSaveText = saveText;
 		}
 
 		#endregion
@@ -41,37 +45,56 @@ namespace WasteOnBoard.JobDetail
 
 		public override void DidReceiveMemoryWarning ()
 		{
-
+			base.DidReceiveMemoryWarning ();
 		}
 
+		/// <summary>
+		/// The pad starts empty; the name printed, the text above the pad and what is signed for
+		/// (a page) come from the properties.
+		/// </summary>
 		public override void ViewDidLoad ()
 		{
-			
+			base.ViewDidLoad ();
+			Title = TextConstants.GetText ("Signature");
+			if (btnSaveText != null)
+				btnSave.Title = btnSaveText;
+			btnSave.Clicked += HandleSaveClicked;
+			btnCancel.Clicked += HandleCancelClicked;
+			signature.Touched += (sender, e) => UpdateView ();
+			UpdateView ();
 		}
 
+		/// <summary>
+		/// Save is raised with the name printed taken from its field; nothing drawn saves nothing.
+		/// </summary>
 		void HandleSaveClicked (object sender, EventArgs e)
 		{
-			
+			if (signature.IsEmpty)
+				return;
+			PrintName = txtPrintName.Text;
+			Saved?.Invoke (this, EventArgs.Empty);
 		}
 
 		void HandleCancelClicked (object sender, EventArgs e)
 		{
-			
+			Cancelled?.Invoke (this, EventArgs.Empty);
 		}
 
 		public override void ViewDidUnload ()
 		{
-			
+			base.ViewDidUnload ();
+			ReleaseDesignerOutlets ();
 		}
 
 		public override void ViewDidAppear (bool animated)
 		{
-			
+			base.ViewDidAppear (animated);
+			UpdateView ();
 		}
 
 		public override void ViewDidDisappear (bool animated)
 		{
-			
+			base.ViewDidDisappear (animated);
 		}
 
 		#endregion
@@ -103,8 +126,20 @@ namespace WasteOnBoard.JobDetail
 
 		#endregion
 
+		/// <summary>
+		/// Shows the name, the text above the pad, the page signed for, and Save once something is drawn.
+		/// </summary>
 		public void UpdateView ()
 		{
+			if (!IsViewLoaded)
+				return;
+			if (string.IsNullOrEmpty (txtPrintName.Text))
+				txtPrintName.Text = PrintName;
+			labSignature.Text = Detail ?? TextConstants.GetText ("Please sign below");
+			if (ContentHtmlString != null)
+				webContent.LoadHtmlString (ContentHtmlString, null);
+			webContent.Hidden = ContentHtmlString == null;
+			btnSave.Enabled = !signature.IsEmpty;
 		}
 	}
 }

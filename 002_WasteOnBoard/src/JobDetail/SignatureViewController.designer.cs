@@ -36,6 +36,13 @@ namespace WasteOnBoard.JobDetail
 
 		void ReleaseDesignerOutlets ()
 		{
+			btnCancel = null;
+			btnSave = null;
+			imgSignature = null;
+			labSignature = null;
+			signature = null;
+			txtPrintName = null;
+			webContent = null;
 		}
 	}
 }

@@ -359,6 +359,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		public void LoadSession()
 		{
 			Flush();
+			LoadCodeLists();
 		}
 
 		/// <summary>
@@ -601,7 +602,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		#region Jobs
 
 		/// <summary>
-		/// The job's new status as its DCS messages: started, its order line starts (its order with
+		/// What was added on the job (ReportJobItems), then the job's new status as its DCS messages:
+		/// started, its order line starts (its order with
 		/// its first line); paused, the line ends on hold; completed or failed (with the failure code
 		/// as the reason), the line ends, and the order ends with its last line. A status already
 		/// reported, or one the back office has no message for, sends nothing.
@@ -609,6 +611,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		public void UpdateExistingJob(Job job, out Exception error)
 		{
 			error = null;
+			ReportJobItems(job);
 			var line = OrderLineOf(job);
 			JobStatus reported;
 			if (line == null || (m_reportedStatus.TryGetValue(job.JobNumber, out reported) && reported == job.JobStatus))
@@ -684,15 +687,6 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		#endregion
 
 		#region Reports of later jobs (their DCS messages are not written yet)
-
-		public void CreateNewJob(Job job, out Exception error)
-		{
-			error = null;
-		}
-
-		public void ReportSignature(Job job)
-		{
-		}
 
 		/// <summary>
 		/// The driver's answer to a dispatcher's change, as a remark on the job's order line

@@ -208,8 +208,8 @@ namespace WasteOnBoard.JobDetail.Attachment
                     string name = textField.Text;
                     // The job is reloaded by id so the attachment is added to the stored copy, not
                     // to the instance this controller was given.
-                    var jobs = AppDelegateCommon.SharedInstance.Session.Jobs;
-                    var job = jobs.First(j => j.JobNumber == m_job.JobNumber);
+                    var session = AppDelegateCommon.SharedInstance.Session;
+                    var job = session.Jobs.First(j => j.JobNumber == m_job.JobNumber);
                     char[] trimChars = {'\t','\r','\n',' '}; //trim tabs etc
                     // A title that is empty or only whitespace is replaced by the current time,
                     // e.g. "05-03-24-14:07:09".
@@ -221,9 +221,14 @@ namespace WasteOnBoard.JobDetail.Attachment
                         MimeType = "image/jpeg",
                         Data = bytes,
                     };
+                    // The picture is kept as a file in the session's attachment folder, which the
+                    // job's picture cell shows, and goes to the back office with the job.
+                    Directory.CreateDirectory(session.AttachmentDataPath);
+                    att.LocalFilename = Path.Combine(session.AttachmentDataPath, job.JobNumber + "-" + att.Id + ".jpg");
+                    File.WriteAllBytes(att.LocalFilename, bytes);
 
                     job.Pictures.Add(att);
-                    jobs.SaveJob(job);
+                    session.SaveModifiedJob(job);
 
                     // UpdateView already marshals to the main thread itself, so this extra wrap
                     // changes nothing.

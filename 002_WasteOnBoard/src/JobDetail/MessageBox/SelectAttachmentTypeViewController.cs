@@ -32,6 +32,12 @@ namespace WasteOnBoard.JobDetail.MessageBox
 			base.ViewDidLoad ();
 			
 			// Perform any additional setup after loading the view, typically from a nib.
+			Title = TextConstants.GetText("Add attachment");
+			NavigationItem.LeftBarButtonItem = new UIBarButtonItem(UIBarButtonSystemItem.Cancel, HandleBtnCancelClicked);
+			NavigationItem.RightBarButtonItem = new UIBarButtonItem(UIBarButtonSystemItem.Save, HandleBtnSaveClicked);
+			Saved += (sender, e) => AddToJob(m_selectedType);
+			AttachmentTypeSelected += (sender, e) => AddToJob(m_selectedType);
+			Cancelled += (sender, e) => Close();
 			var source = new SelectAttachmentTypeViewController.TableViewSource();
 			source.SelectedRowChanged += HandleSourceSelectedRowChanged;
 			this.tableView.Source = source;
@@ -91,8 +97,97 @@ namespace WasteOnBoard.JobDetail.MessageBox
 			}
 			if (Util.MyHelper.SharedPickerController != null)
 			{
+				Util.MyHelper.SharedPickerController.ImageSaved -= HandleImageSaved;
+				Util.MyHelper.SharedPickerController.ImageSaved += HandleImageSaved;
 				Util.MyHelper.SharedPickerController.ShowInController(this);
 			}
+		}
+
+		/// <summary>
+		/// The picture the shared picker kept is the one picked.
+		/// </summary>
+		private void HandleImageSaved(object sender, EventArgs e)
+		{
+			Util.MyHelper.SharedPickerController.ImageSaved -= HandleImageSaved;
+			this.SelectedType = AttachmentType.Picture;
+		}
+
+		/// <summary>
+		/// The job the attachment goes to, and its session, which keeps and sends it.
+		/// </summary>
+		public Job Job { get; set; }
+
+		public Session Session { get; set; }
+
+		/// <summary>
+		/// Adds the attachment chosen to the job: a note is asked for, the picture picked is kept,
+		/// a voice note is recorded; the screen closes.
+		/// </summary>
+		private void AddToJob(AttachmentType type)
+		{
+			if (Job == null || Session == null)
+				return;
+			switch (type)
+			{
+			case AttachmentType.Note:
+				var alert = new UIAlertView(TextConstants.GetText("Note"), "", null, TextConstants.GetText("Cancel"), TextConstants.GetText("OK"));
+				alert.AlertViewStyle = UIAlertViewStyle.PlainTextInput;
+				alert.GetTextField(0).Placeholder = TextConstants.GetText("Note text");
+				alert.Clicked += (s, b) =>
+				{
+					var text = alert.GetTextField(0).Text;
+					if (b.ButtonIndex == alert.CancelButtonIndex || string.IsNullOrWhiteSpace(text))
+						return;
+					Job.AddLog(text.Trim(), null, JobLogActivityType.Note);
+					Session.SaveModifiedJob(Job);
+				};
+				alert.Show();
+				break;
+			case AttachmentType.Picture:
+				Exception error;
+				Session.AddPictureAttachmentTo(Job, Util.MyHelper.SharedPickerController.ImagePath, out error);
+				if (error != null)
+					AppDelegateCommon.SharedInstance.ShowAlert(TextConstants.GetText("Picture"), error.Message, TextConstants.GetText("OK"));
+				break;
+			case AttachmentType.Voice:
+				RecordVoiceNote();
+				break;
+			}
+			Close();
+		}
+
+		AVFoundation.AVAudioRecorder m_recorder;
+
+		/// <summary>
+		/// Records into the job's sound file until Stop; a recording made is the job's voice note,
+		/// which goes to the back office.
+		/// </summary>
+		private void RecordVoiceNote()
+		{
+			var job = Job;
+			var session = Session;
+			System.IO.Directory.CreateDirectory(session.AttachmentDataPath);
+			var file = System.IO.Path.Combine(session.AttachmentDataPath, job.JobNumber + "-" + DateTime.Now.Ticks + ".m4a");
+			NSError error;
+			m_recorder = AVFoundation.AVAudioRecorder.Create(NSUrl.FromFilename(file), new AVFoundation.AudioSettings { Format = AudioToolbox.AudioFormatType.MPEG4AAC }, out error);
+			var stop = new UIAlertView(TextConstants.GetText("Voice note"), TextConstants.GetText("Recording..."), null, TextConstants.GetText("Stop"));
+			m_recorder.FinishedRecording += (sender, e) =>
+			{
+				stop.DismissWithClickedButtonIndex(0, true);
+				if (!e.Status)
+					return;
+				job.AddLog(TextConstants.GetText("Voice note"), file, JobLogActivityType.Voice);
+				session.SaveModifiedJob(job);
+			};
+			stop.Clicked += (sender, e) => m_recorder.Stop();
+			m_recorder.Record();
+			stop.Show();
+		}
+
+		private void Close()
+		{
+			if (PresentingViewController != null)
+				DismissViewController(true, null);
 		}
 		
 		private void OnFinishedPickingMedia(object sender, UIImagePickerMediaPickedEventArgs e)
@@ -203,6 +298,21 @@ namespace WasteOnBoard.JobDetail.MessageBox
 			}
 			
 			public event EventHandler SelectedRowChanged;
+
+			/// <summary>
+			/// A row an attachment type, in the enum's order (the row is cast to the type).
+			/// </summary>
+			public override nint RowsInSection(UITableView tableview, nint section)
+			{
+				return Enum.GetValues(typeof(AttachmentType)).Length;
+			}
+
+			public override UITableViewCell GetCell(UITableView tableView, NSIndexPath indexPath)
+			{
+				var cell = tableView.DequeueReusableCell("AttachmentType") ?? new UITableViewCell(UITableViewCellStyle.Default, "AttachmentType");
+				cell.TextLabel.Text = TextConstants.GetText(((AttachmentType)(int)indexPath.Row).ToString());
+				return cell;
+			}
 			#region Row selection
 			public override void RowSelected (UITableView tableView, NSIndexPath indexPath)
 			{

@@ -33,9 +33,20 @@ namespace WasteOnBoard.JobDetail.MiscCharge
 			// Release any cached data, images, etc that aren't in use.
 		}
 
+		/// <summary>
+		/// A new charge starts at one; a charge handed in shows its description.
+		/// </summary>
 		public override void ViewDidLoad ()
 		{
 			base.ViewDidLoad ();
+			Title = TextConstants.GetText ("Misc charge");
+			NavigationItem.LeftBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Cancel, OnCancelClicked);
+			NavigationItem.RightBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Save, OnSaveClicked);
+			stepper_Quantity.MinimumValue = 1;
+			stepper_Quantity.Value = 1;
+			txt_Quantity.Text = "1";
+			if (data != null)
+				txt_Description.Text = data.Description;
 		}
 
 
@@ -95,14 +106,39 @@ namespace WasteOnBoard.JobDetail.MiscCharge
 				txt_Quantity.Text = stepper_Quantity.Value.ToString();
 		}
 
+		/// <summary>
+		/// A quantity typed moves the stepper with it.
+		/// </summary>
 		void OnTxtQuantityChanged(object sender, EventArgs e)
 		{
+			int quantity;
+			if (stepper_Quantity != null && int.TryParse(txt_Quantity.Text, out quantity))
+				stepper_Quantity.Value = quantity;
 		}
 
 
 
+		/// <summary>
+		/// The description, unit price and quantity go into the charge handed in, and Saved is
+		/// raised; without a description, or with a price or quantity that is not a number, the
+		/// form says what is wrong.
+		/// </summary>
 		void OnSaveClicked (object sender, EventArgs e)
 		{
+			float unitPrice;
+			int quantity;
+			if (string.IsNullOrWhiteSpace (txt_Description.Text)
+				|| !float.TryParse (txt_UnitPrice.Text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out unitPrice)
+				|| !int.TryParse (txt_Quantity.Text, out quantity) || quantity < 1) {
+				AppDelegateCommon.SharedInstance.ShowAlert (Title, TextConstants.GetText ("Please enter a description, a unit price and a quantity."), TextConstants.GetText ("OK"));
+				return;
+			}
+			if (data == null)
+				data = new MiscChargeItem ();
+			data.Description = txt_Description.Text.Trim ();
+			data.UnitPrice = unitPrice;
+			data.Quantity = quantity;
+			Saved?.Invoke (this, EventArgs.Empty);
 		}
 
 		/// <summary>
@@ -117,6 +153,7 @@ namespace WasteOnBoard.JobDetail.MiscCharge
 
 		void OnCancelClicked(object sender, EventArgs e)
 		{
+			Cancelled?.Invoke (this, EventArgs.Empty);
 		}
 
 		public event EventHandler Cancelled;

@@ -240,8 +240,20 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         {
             get; set;
         }
+        /// <summary>
+        /// An instruction the driver wrote on the job goes out as this message too; its fields
+        /// travel as attributes of the message element.
+        /// </summary>
         void IXmlSerializable.WriteXml(XmlWriter writer)
         {
+            StartWrite(writer);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("ORDER_LINE_UNIQUE_ID", OrderLineUniqueIdReference);
+            writer.WriteAttribute("INSTRUCTION_UNIQUE_ID", InstructionUniqueIdReference);
+            writer.WriteAttribute("TITLE", Title);
+            writer.WriteAttribute("INSTRUCTION_DETAIL", InstructionDetail);
+            writer.WriteAttribute("TIME", Time);
         }
         void IJsonSerializable.WriteJson(JsonWriter writer)
         {

@@ -129,8 +129,25 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// This is an explicit interface implementation, so it can only be called through an
         /// IXmlSerializable reference, not on a RawFileMessage variable.
         /// </summary>
-        void IXmlSerializable.ReadXml(XmlReader reader) {}
-        void IXmlSerializable.WriteXml(XmlWriter writer) {}
+        void IXmlSerializable.ReadXml(XmlReader reader) { ReadXml(reader); }
+
+        /// <summary>
+        /// The fields as attributes, the file's bytes as the DATA element (base64).
+        /// </summary>
+        void IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("ORDER_LINE_UNIQUE_ID", OrderLineUniqueIdReference);
+            writer.WriteAttribute("TIME", Time);
+            writer.WriteAttribute("FILE_NAME", FileName);
+            writer.WriteAttribute("TYPE", Type);
+            if (Data != null)
+                WriteElementStringRaw(writer, "DATA", Data);
+        }
         private static Dictionary<string,int> _jsonPropertyNames;
         /// <summary>
         /// This is an explicit implementation as well, so it can only be reached through an
@@ -735,8 +752,21 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         /// This is one static table per class, shared by all instances.
         /// </summary>
         private static Dictionary<string,int> _xmlPropertyNames;
-        void IXmlSerializable.ReadXml(XmlReader reader) {}
-        void IXmlSerializable.WriteXml(XmlWriter writer) {}
+        void IXmlSerializable.ReadXml(XmlReader reader) { ReadXml(reader); }
+
+        /// <summary>
+        /// The fields travel as attributes of the message element (the place asked for as XCOORD/YCOORD).
+        /// </summary>
+        void IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("ROUTE_CODE", RouteCode);
+            writer.WriteAttribute("REQUEST_TIME", RequestTime);
+            writer.WriteAttribute("DRIVER1", DRIVER1);
+        }
         private static Dictionary<string,int> _jsonPropertyNames;
         void IJsonSerializable.ReadJson(JsonReader reader) {}
         void IJsonSerializable.WriteJson(JsonWriter writer) {}

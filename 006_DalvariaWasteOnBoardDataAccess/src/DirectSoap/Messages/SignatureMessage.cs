@@ -86,10 +86,23 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		void System.Xml.Serialization.IXmlSerializable.ReadXml(System.Xml.XmlReader reader)
 		{
+			ReadXml(reader);
 		}
 
+		/// <summary>
+		/// The fields travel as attributes of the message element; the remarks hold the drawn strokes.
+		/// </summary>
 		void System.Xml.Serialization.IXmlSerializable.WriteXml(System.Xml.XmlWriter writer)
 		{
+			StartWrite(writer);
+			writer.WriteAttribute("XCOORD", XCoord);
+			writer.WriteAttribute("YCOORD", YCoord);
+			writer.WriteAttribute("ODOMETER", OdoMeter);
+			writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+			writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+			writer.WriteAttribute("SIGNATURE_TIME", SignatureTime);
+			writer.WriteAttribute("SIGNATURE_NAME", SignatureName);
+			writer.WriteAttribute("REMARKS", Remarks);
 		}
 
 		#endregion
