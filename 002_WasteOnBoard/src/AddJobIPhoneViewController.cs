@@ -114,6 +114,10 @@ namespace WasteOnBoard
                     Cancelled(this, EventArgs.Empty);
             };
 
+            // The form closes once its job is added, or on Cancel.
+            Saved += (sender, e) => DismissViewController(true, null);
+            Cancelled += (sender, e) => DismissViewController(true, null);
+
             _rootVC = new DialogViewController(_rootElement);
             _rootVC.NavigationItem.RightBarButtonItem = btnSave;
             _rootVC.NavigationItem.LeftBarButtonItem = btnCancel;
@@ -129,9 +133,19 @@ namespace WasteOnBoard
             set
             {   
                 m_session = value;
+                // The code lists the choices come from are fetched first when the session lacks them.
+                if (value.ServiceTypes == null || value.WasteTypes == null || value.BinTypes == null)
+                {
+                    value.RetrieveCodes(() => InvokeOnMainThread(() => { if (value.ServiceTypes != null && value.WasteTypes != null && value.BinTypes != null) Session = value; }));
+                    return;
+                }
                 // The bin choices are the session's bin types; UpdateView indexes the same list.
                 IEnumerable<Code> codes = value.BinTypes;
 
+                // The service choices are the session's service types, which UpdateView indexes.
+                ((RootElement)elemServiceType).Section.Clear();
+                ((RootElement)elemServiceType).Group = new RadioGroup(0);
+                value.ServiceTypes.ForEach(x => ((RootElement)elemServiceType).Section.Add(new RadioElement(x.Description)));
                 ((RadioGroup)((RootElement)elemServiceType).Group).Selected = Session.ServiceTypes.FindIndex (x => x == _lastSelectedServiceTypeId);
                 ((RootElement)elemServiceType).Summary = ()=>_lastSelectedServiceTypeId == null ? "" : _lastSelectedServiceTypeId.Description;
 
@@ -230,6 +244,9 @@ namespace WasteOnBoard
 
         void HandleBtnSaveClicked(object sender, EventArgs e)
         {
+            // The choices made go into the last-selected values the job is built from.
+            UpdateView();
+
             // The hour and minute checks can never fail, since DateTime already keeps hours in 0
             // to 23 and minutes in 0 to 59.
             if (elemScheduledTime.DateValue.Hour > 23 || elemScheduledTime.DateValue.Hour < 00)
@@ -296,11 +313,25 @@ namespace WasteOnBoard
             
             newJob.ServiceType = _lastSelectedServiceTypeId;
 
-            // The job is stored before Saved fires, so the listener can close this form.
-            IAuditProvider.SharedInstance.AddJob (newJob);
+            // The address is looked up first: its place gives the job's coordinates, an address
+            // not found is said and the form stays. The job is stored before Saved fires, so the
+            // listener can close this form.
+            var finder = new Dalvaria.WasteOnBoard.Util.Geocoder.PlaceFinder();
+            finder.SearchResultUpdated += (s, a) => {
+                var place = finder.SearchResult == null || finder.SearchResult.Status != Artem.Google.Net.GeoStatus.Ok ? null : finder.SearchResult.Results.FirstOrDefault();
+                if (place == null)
+                {
+                    AppDelegateCommon.SharedInstance.ShowAlert(TextConstants.GetText("Find address"), TextConstants.GetText("Address not found."), TextConstants.GetText("OK"));
+                    return;
+                }
+                newJob.GeoLatitude = place.Location.Latitude;
+                newJob.GeoLongitude = place.Location.Longitude;
+                IAuditProvider.SharedInstance.AddJob (newJob);
                 
-            if(Saved != null)
-				Saved (this, EventArgs.Empty);
+                if(Saved != null)
+                    Saved (this, EventArgs.Empty);
+            };
+            finder.Search(newJob.CustAddress1 + ", " + newJob.CustCity + ", " + newJob.CustState);
         }
         
         #region UIViewController

@@ -760,6 +760,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		[XmlIgnore]
 		public bool ActionsBlocked
 		{
+			get { return m_actionsBlocked; }
 			set
 			{
 

@@ -156,6 +156,7 @@ namespace UIKit
 				view.Frame = new CGRect(Num(frame, "x"), Num(frame, "y"), Num(frame, "width"), Num(frame, "height"));
 			if ((string)e.Attribute("hidden") == "YES") view.Hidden = true;
 			if (int.TryParse((string)e.Attribute("tag"), out var tag)) view.Tag = tag;
+			if ((string)e.Element("accessibility")?.Attribute("identifier") is string identifier) view.AccessibilityIdentifier = identifier;
 			var text = (string)e.Attribute("text");
 			switch (view) {
 			case UILabel label: label.Text = text; break;

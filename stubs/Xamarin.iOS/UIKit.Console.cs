@@ -25,7 +25,7 @@ namespace UIKit
 
 		static DeviceConsole()
 		{
-			commands["screen"] = args => { foreach (var item in Screen()) Out.WriteLine(item.Line); };
+			commands["screen"] = args => { foreach (var item in Screen().Where(i => i.Line != null)) Out.WriteLine(item.Line); };
 			commands["tap"] = Tap;
 			commands["type"] = args => { var name = Split(ref args); Type(name, args); };
 			commands["return"] = args => { var field = Find<UITextField>(args.Trim('"'), "return"); field?.ShouldReturn?.Invoke(field); };
@@ -192,7 +192,7 @@ namespace UIKit
 			for (var type = controller.GetType(); type != typeof(UIViewController); type = type.BaseType)
 				foreach (var property in type.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					var outlet = property.GetCustomAttributes(typeof(OutletAttribute), false).Cast<OutletAttribute>().FirstOrDefault();
-					var value = outlet == null || property.GetIndexParameters().Length > 0 ? null : property.GetValue(controller);
+					var value = outlet == null || property.GetIndexParameters().Length > 0 || !property.CanRead ? null : property.GetValue(controller);
 					if (value != null) outlets.Add(new KeyValuePair<string, object>(outlet.Name ?? property.Name, value));
 				}
 			if (!(controller is UINavigationController || controller is UITabBarController || controller is UISplitViewController))
@@ -244,6 +244,12 @@ namespace UIKit
 		{
 			if (view == null || view.Hidden || view.Alpha <= 0) return;
 			var name = NameOf(outlets, view) ?? view.AccessibilityIdentifier;
+			// a card that is another controller's view names what it holds by that controller's outlets
+			if (view.Controller != null) {
+				var own = new List<KeyValuePair<string, object>>();
+				AddOutlets(view.Controller, own);
+				outlets = (outlets ?? new List<KeyValuePair<string, object>>()).Concat(own).ToList();
+			}
 			var what = Describe(view);
 			string title = null;
 			Action tap = null;
@@ -252,7 +258,8 @@ namespace UIKit
 				if (button.Enabled) tap = () => button.SendActionForControlEvents(UIControlEvent.TouchUpInside);
 			} else if (view.GestureRecognizers.OfType<UITapGestureRecognizer>().Any())
 				tap = () => { foreach (var r in view.GestureRecognizers.OfType<UITapGestureRecognizer>().ToList()) r.TapAt(new CGPoint(view.Bounds.Width / 2, view.Bounds.Height / 2)); };
-			if (what == null && name != null && tap != null) what = "view";
+			// a named view that takes a tap, or a finger's touches (a drawing pad: `draw`), is shown as a view
+			if (what == null && name != null && (tap != null || view.GetType().GetMethod("TouchesBegan").DeclaringType.Assembly != typeof(UIView).Assembly)) what = "view";
 			if (what != null)
 				items.Add(new Item { Line = indent + (name == null ? "" : name + ": ") + what, Name = name, Title = title ?? (view as UITextField)?.Placeholder, Target = view, Tap = tap });
 			if (view is UITableView table) AddRows(table, indent + "  ", items);
@@ -305,6 +312,8 @@ namespace UIKit
 					AddView(table.CellAt(path), null, "", texts);
 					AddView(table.CellAt(path)?.AccessoryView, null, "", texts);
 					items.Add(new Item { Line = string.Format("{0}{1}.{2} {3}", indent, path.Section, path.Row, string.Join(" | ", texts.Select(t => t.Line))), Target = table, Row = path });
+					// the row's fields and controls take typing and touches too (they print with the row)
+					items.AddRange(texts.Where(t => t.Target is UIControl || t.Target is UITextView).Select(t => new Item { Name = t.Name, Title = t.Title, Target = t.Target, Tap = t.Tap }));
 				}
 			}
 			AddView(table.TableFooterView, null, indent, items);

@@ -106,9 +106,9 @@ namespace WasteOnBoard.JobDetail.Attachment
 
         void UpdateAddButton ()
         {
-            // The button is hidden when there is no job or the job is read-only; otherwise it
-            // stays visible and only its enabled state changes below.
-            btnAdd.Hidden = m_job == null || !m_job.AllowEdit;
+            // The button is hidden when there is no job or the job is read-only (its actions are
+            // blocked); otherwise it stays visible and only its enabled state changes below.
+            btnAdd.Hidden = m_job == null || m_job.ActionsBlocked;
                         
             // Pictures need the global setting on; a missing session counts as allowing them, so
             // only an explicit session denial blocks adding.

@@ -142,6 +142,7 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
             //rule out a new instruction
             if (PositionInstruction >= 0)
             {
+                _positionImage = PositionInstruction;
                 var item = Job.Instructions[_positionImage];
                 foreach (var image in item.Pictures.Values)
                 {
@@ -168,6 +169,9 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
         /// </summary>
         private void UpdateView()
         {
+            // The base class loads the view while it is made, before the job is given.
+            if (Job == null)
+                return;
             CreateOrUpdateTitleCell();
             CreateOrUpdateInstructionCell();
             UpdateBackButton(InstructionState != ExitState.Na);

@@ -1,0 +1,130 @@
+using System;
+using System.IO;
+using System.Linq;
+using Dalvaria.WasteOnBoard.DataAccess;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.MiscCharge;
+using Foundation;
+using UIKit;
+using WasteOnBoard.DORBENO.JobDetail.Instruction;
+using WasteOnBoard.JobDetail;
+using WasteOnBoard.JobDetail.Attachment;
+using WasteOnBoard.JobDetail.MessageBox;
+using WasteOnBoard.JobDetail.MiscCharge;
+using WasteOnBoard.Tests.DataAccess;
+using Xunit;
+using DcsSessionDal = Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal;
+
+namespace WasteOnBoard.Tests.App
+{
+	/// <summary>
+	/// What a driver adds on a job and does from it (J10-J13), on the screens driven through the console, with the
+	/// DCS data access and the back-office stand-in (truck 12, driver 7, route PAPER-S).
+	/// </summary>
+	public class JobItemsScreenTests
+	{
+		static Session LogOnAndStart(BackOfficeRun office, out Job job)
+		{
+			var session = DcsLogOnTests.LogOn(office.Office.Url, "12", s => s.Status == SessionStatus.NotYetKnown);
+			Assert.True(session.TryStartRoute(session.Routes[0]));
+			session.AttachmentDataPath = Path.Combine(Path.GetTempPath(), "wob-items-" + Guid.NewGuid().ToString("N"));
+			job = session.Jobs.Single(j => j.CustName == "Southbridge School");
+			session.SelectedJob = job;
+			session.StartJob(job);
+			return session;
+		}
+
+		sealed class BackOfficeRun : IDisposable
+		{
+			public readonly StringWriter Printed = new StringWriter();
+			public readonly DcsBackOffice.BackOffice Office;
+			public BackOfficeRun() { Office = DcsLogOnTests.StartBackOffice(Printed); }
+			public void Dispose() => Office.Stop();
+		}
+
+		[Fact]
+		public void APictureASignatureANoteAndAMiscChargeAddedOnAJobAreKeptAndReported()
+		{
+			using (var office = new BackOfficeRun())
+			{
+				Job job;
+				var session = LogOnAndStart(office, out job);
+				var photo = Path.GetTempFileName();
+				File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 1, 2, 3 });
+
+				// the job's picture card and its signature card
+				var host = new UIViewController();
+				var pictures = new PictureViewController { Parent = host, Session = session, Job = job };
+				var signature = (SignatureCell)SignatureCell.Nib.Instantiate(null, null)[0];
+				signature.Session = session;
+				signature.Job = job;
+				host.View.AddSubview(pictures.View);
+				host.View.AddSubview(signature);
+				var output = TeamScreenTests.Drive(host, session, "tap btnAdd\nphoto " + photo + "\ntype \"Description of the photo\" Bin front\ntap OK\n"
+					+ "tap Sign\ndraw signature 10,10 60,40 120,15\ntype txtPrintName Ann Miller\ntap btnSave\n");
+				Assert.DoesNotContain("no ", output);
+
+				// a note, through the attachment type screen
+				TeamScreenTests.Drive(new UINavigationController(new SelectAttachmentTypeViewController { Job = job, Session = session }), session,
+					"row Note\ntap Save\ntype \"Note text\" Gate was locked\ntap OK\n");
+
+				// a misc charge, through its editor (the job screen adds what it saves)
+				var charge = new MiscChargeItem();
+				var editor = new MiscChargeEditorController { Data = charge };
+				editor.Saved += (s, e) => { job.AddMiscCharge(charge); session.SaveModifiedJob(job); };
+				TeamScreenTests.Drive(new UINavigationController(editor), session, "type Description Extra lift\ntype \"Unit price\" 12.5\ntype Quantity 2\ntap Save\n");
+
+				Assert.True(((DcsSessionDal)session.SessionDal).Flush());
+				var picture = Assert.Single(job.Pictures);
+				Assert.Equal("Bin front", picture.FileName);
+				Assert.True(File.Exists(picture.LocalFilename));
+				Assert.Equal("Ann Miller", job.SignatureStr);
+				Assert.Equal(3, job.Signature.Lines.Single().Count);
+				Assert.Equal(25f, Assert.Single(job.MiscCharges).TotalAmount);
+				var printed = office.Printed.ToString();
+				Assert.Contains("-> 300 RawFileMessage ROUTE_UNIQUE_ID=5002 ORDER_UNIQUE_ID=7101", printed);
+				Assert.Contains("FILE_NAME=Bin front TYPE=1 DATA=/9gBAgM=", printed);
+				Assert.Contains("-> 116 SignatureMessage ROUTE_UNIQUE_ID=5002 ORDER_UNIQUE_ID=7101", printed);
+				Assert.Contains("SIGNATURE_NAME=Ann Miller REMARKS=0.01", printed);
+				Assert.Contains("REMARK_TYPE=NOTE REMARK=Gate was locked", printed);
+				Assert.Contains("REMARK_TYPE=MISC_CHARGE REMARK=Extra lift 25.00", printed);
+			}
+		}
+
+		[Fact]
+		public void AnInstructionAddedOnTheJobIsSentAndJoinsTheJob()
+		{
+			using (var office = new BackOfficeRun())
+			{
+				Job job;
+				var session = LogOnAndStart(office, out job);
+				var detail = new InstructionDetailViewController(true) { Job = job, Session = session, PositionInstruction = -1, UpdateParentView = () => { } };
+
+				var output = TeamScreenTests.Drive(new UINavigationController(detail), session, "type Title Gate\ntype tvInput Code 1234 at the side gate\nscreen\ntap Done\nwait 1\n");
+
+				Assert.True(((DcsSessionDal)session.SessionDal).Flush());
+				var instruction = Assert.Single(job.Instructions);
+				Assert.Equal("Gate", instruction.Section);
+				Assert.Contains("-> 411 SendInstructionMessage ROUTE_UNIQUE_ID=5002 ORDER_UNIQUE_ID=7101 ORDER_LINE_UNIQUE_ID=9101 INSTRUCTION_UNIQUE_ID=-1 TITLE=Gate INSTRUCTION_DETAIL=Code 1234 at the side gate", office.Printed.ToString());
+			}
+		}
+
+		[Fact]
+		public void ThePaymentPageTotalsThePriceWithTheMiscChargesLessWhatWasPaid()
+		{
+			var job = new Job("J1", "Smith");
+			job.AddMiscCharge(new MiscChargeItem { Description = "Extra lift", UnitPrice = 12.5f, Quantity = 2 });
+			job.AddMiscCharge(new MiscChargeItem { Description = "Late fee", UnitPrice = 5f, Quantity = 1 });
+			typeof(Job).GetProperty("PayTotalPrice").SetValue(job, 100.0);
+			typeof(Job).GetProperty("PayAmountHasPaid").SetValue(job, 40.0);
+			job.PayAmountOnSite = 20.5;
+
+			Assert.Equal(130.0, HtmlPaymentDetailBuilder.TotalOf(job), 2);
+			Assert.Equal(69.5, HtmlPaymentDetailBuilder.DueOf(job), 2);
+			var page = new HtmlPaymentDetailBuilder().Build(job);
+			Assert.Contains("<td>Extra lift</td><td>25.00</td>", page);
+			Assert.Contains("<td>Total</td><td>130.00</td>", page);
+			Assert.Contains("<td>Due</td><td>69.50</td>", page);
+		}
+	}
+}
