@@ -197,7 +197,9 @@ namespace Dalvaria.WasteOnBoard.Model
         [NonSerialized]
         private JobFinder m_jobFinder;
 
-        [NonSerialized]
+        /// <summary>
+        /// Kept with the session; a restored one recalculates and hooks up when it resumes.
+        /// </summary>
         private SessionStatistics m_statistics;
 
         private int m_externalFileCount;
@@ -326,6 +328,8 @@ namespace Dalvaria.WasteOnBoard.Model
             this.m_sessionDal.StatusReport += m_sessionDal_StatusReport;
             this.m_sessionDal.JobRemoteUpdateRequested += HandleJobRemoteUpdateRequested;
             JobListFilter = m_jobListFilter ?? new JobListFilter(Configuration == null ? -1 : Configuration.JobStateFilter);
+            if (m_sessionDal is IConnectionStatusSessionDal)
+                ((IConnectionStatusSessionDal)m_sessionDal).ConnectionStatusChanged += m_sessionDal_ConnectionStatusChanged;
             this.InitCommonVirStartRun();
 
             if (m_driversTeam != null)
@@ -380,6 +384,8 @@ namespace Dalvaria.WasteOnBoard.Model
             m_jobs.ItemPropertyUpdated -= m_jobs_ItemPropertyUpdated;
             m_sessionDal.StatusReport -= m_sessionDal_StatusReport;
             m_sessionDal.JobRemoteUpdateRequested -= HandleJobRemoteUpdateRequested;
+            if (m_sessionDal is IConnectionStatusSessionDal)
+                ((IConnectionStatusSessionDal)m_sessionDal).ConnectionStatusChanged -= m_sessionDal_ConnectionStatusChanged;
 
             if (m_driversTeam != null)
             {
@@ -482,6 +488,8 @@ namespace Dalvaria.WasteOnBoard.Model
             }
             m_isRunStarted = true;
             UpdateGpsRecorder();
+            // The started run is kept with the session.
+            OnUpdated();
         }
 
         /// <summary>
@@ -968,7 +976,7 @@ namespace Dalvaria.WasteOnBoard.Model
             }
         }
 
-        public string TruckNr { get { return LoginInfo.TruckNo; } }
+        public string TruckNr { get { return LoginInfo == null ? null : LoginInfo.TruckNo; } }
 
         public string DriverName { get { return LoginInfo.DriverName; } }
 
@@ -1659,6 +1667,7 @@ namespace Dalvaria.WasteOnBoard.Model
         public List<Code> FailureCodes
         {
             get { return m_failureCodes; }
+            set { m_failureCodes = value; }
         }
 
         public List<List<Code>> ActionCodes
@@ -1679,11 +1688,13 @@ namespace Dalvaria.WasteOnBoard.Model
         public List<Code> BinTypes
         {
             get { return m_binTypes; }
+            set { m_binTypes = value; }
         }
 
         public List<Code> WasteTypes
         {
             get { return m_wasteTypes; }
+            set { m_wasteTypes = value; }
         }
 
         /// <summary>
@@ -1692,11 +1703,13 @@ namespace Dalvaria.WasteOnBoard.Model
         public List<Code> MaterialCodes
         {
             get { return m_materialCodes; }
+            set { m_materialCodes = value; }
         }
 
         public List<ServiceType> ServiceTypes
         {
             get { return m_serviceTypes; }
+            set { m_serviceTypes = value; }
         }
 
         /// <summary>
@@ -1711,17 +1724,6 @@ namespace Dalvaria.WasteOnBoard.Model
                     Logger.Error(LogSource, t.Exception.InnerException);
                 onRetrieved();
             });
-        }
-
-        /// <summary>
-        /// The code lists the back office works with (services, waste and bin types), as its data
-        /// access read them; RetrieveCodes has them read again.
-        /// </summary>
-        public void SetCodeLists(List<ServiceType> serviceTypes, List<Code> wasteTypes, List<Code> binTypes)
-        {
-            m_serviceTypes = serviceTypes;
-            m_wasteTypes = wasteTypes;
-            m_binTypes = binTypes;
         }
 
         public List<Code> States
@@ -2532,11 +2534,13 @@ namespace Dalvaria.WasteOnBoard.Model
         public List<CheckItemGroup> StartRunChecklist
         {
             get { return m_startRunChecklist; }
+            set { m_startRunChecklist = value; }
         }
 
         public List<CheckItemGroup> EndRunChecklist
         {
             get { return m_endRunChecklist; }
+            set { m_endRunChecklist = value; }
         }
 
         public List<CheckItemGroup> ChecklistGroups
@@ -3154,6 +3158,11 @@ namespace Dalvaria.WasteOnBoard.Model
         public void LoadServerConnectionStats()
         {
             ConnectionSampleCount = 0;
+        }
+
+        private void m_sessionDal_ConnectionStatusChanged(object sender, EventArgs e)
+        {
+            OnConnectionStatusChanged(e);
         }
 
         protected virtual void OnConnectionStatusChanged(EventArgs e)

@@ -372,21 +372,26 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp {
                 m_xmlDoc = doc;
                 var nav = doc.CreateNavigator();
                 var error = nav.SelectSingleNode("//Error");
-                if (error != null)
-                    return new LoginResult { Success = false, Error = new Exception(error.Value) };
-                var result = new LoginResult { Success = true, Routes = new List<Route>() };
-                var key = nav.SelectSingleNode("//Session/@key");
-                result.SessionKey = key != null ? key.Value : null;
+                var result = new LoginResult { Success = error == null, Routes = new List<Route>() };
+                // An upgrade the server names comes with its answer, a refusal too.
                 var upgrade = nav.SelectSingleNode("//Upgrade");
                 if (upgrade != null) {
                     result.UpgradeRequired = true;
                     result.Upgrade = new UpgradeInfo(ServerUrl);
                     LoadUpgradeInfo(result.Upgrade);
                 }
+                if (error != null) {
+                    result.Error = new Exception(error.Value);
+                    return result;
+                }
+                var key = nav.SelectSingleNode("//Session/@key");
+                result.SessionKey = key != null ? key.Value : null;
                 DataAccess.Xml.Route.Load(result.Routes, doc, Session);
+                var plate = nav.SelectSingleNode("//Session/TruckPlateNumber");
+                result.PlateNum = plate != null ? plate.Value : null;
                 if (Session != null && result.SessionKey != null) {
                     Session.Key = result.SessionKey;
-                    DataAccess.Xml.Session.Load(doc, Session);
+                    LoadSession();
                 } else {
                     SessionKey = result.SessionKey;
                 }
@@ -435,7 +440,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp {
             var doc = m_xmlDoc ?? SendNow(new EmptyMessage(SessionKey));
             DataAccess.Xml.Session.Load(doc, Session);
             DataAccess.Xml.Job.Load(Session, Session.Jobs, doc);
+            Session.Depots.Clear();
             DataAccess.Xml.Depots.Load(Session.Depots, doc);
+            Session.FuelStations.Clear();
             DataAccess.Xml.FuelStations.Load(Session.FuelStations, doc);
             DataAccess.Xml.Checklist.LoadRunChecklist(Session, doc);
             DataAccess.Xml.Code.LoadActionCodes(Session, doc);

@@ -132,8 +132,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			var lines = orders.SelectMany(o => o.Jobs).Select(j => j.OrderDetail).Where(l => l != null).ToList();
 			Func<IEnumerable<string>, List<Code>> codes = texts => new[] { new Code("", "") }
 				.Concat(texts.Where(t => !string.IsNullOrEmpty(t)).Distinct().OrderBy(t => t).Select(t => new Code(t, t))).ToList();
-			Session.SetCodeLists(codes(lines.Select(l => l.ProductDescription)).Select(c => new ServiceType(c.Id, c.Description, ServiceTypeType.Unknown)).ToList(),
-				codes(orders.Select(o => o.Order == null ? null : o.Order.WasteDescription)), codes(lines.Select(l => l.ContainerDescription)));
+			Session.ServiceTypes = codes(lines.Select(l => l.ProductDescription)).Select(c => new ServiceType(c.Id, c.Description, ServiceTypeType.Unknown)).ToList();
+			Session.WasteTypes = codes(orders.Select(o => o.Order == null ? null : o.Order.WasteDescription));
+			Session.BinTypes = codes(lines.Select(l => l.ContainerDescription));
 		}
 
 		/// <summary>

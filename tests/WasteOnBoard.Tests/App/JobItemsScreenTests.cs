@@ -100,7 +100,7 @@ namespace WasteOnBoard.Tests.App
 				var session = LogOnAndStart(office, out job);
 				var detail = new InstructionDetailViewController(true) { Job = job, Session = session, PositionInstruction = -1, UpdateParentView = () => { } };
 
-				var output = TeamScreenTests.Drive(new UINavigationController(detail), session, "type Title Gate\ntype tvInput Code 1234 at the side gate\nscreen\ntap Done\nwait 1\n");
+				var output = TeamScreenTests.Drive(new UINavigationController(detail), session, "type Title Gate\ntype tvInput Code 1234 at the side gate\ntap Done\nwait 3\n");
 
 				Assert.True(((DcsSessionDal)session.SessionDal).Flush());
 				var instruction = Assert.Single(job.Instructions);
