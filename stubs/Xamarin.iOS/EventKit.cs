@@ -87,15 +87,21 @@ namespace EventKitUI
 		/// </summary>
 		public EKEventEditViewController()
 		{
-			var page = new UIKit.UIViewController { Title = "New Event" };
-			page.NavigationItem.LeftBarButtonItem = new UIKit.UIBarButtonItem("Cancel", UIKit.UIBarButtonItemStyle.Plain,
+			var page = new EventPage { Title = "New Event" };
+			page.NavigationItem.LeftBarButtonItem = page.cancelEventButton = new UIKit.UIBarButtonItem("Cancel", UIKit.UIBarButtonItemStyle.Plain,
 				(sender, e) => Completed?.Invoke(this, new EKEventEditEventArgs(EKEventEditViewAction.Canceled)));
-			page.NavigationItem.RightBarButtonItem = new UIKit.UIBarButtonItem("Add", UIKit.UIBarButtonItemStyle.Done, (sender, e) => {
+			page.NavigationItem.RightBarButtonItem = page.addEventButton = new UIKit.UIBarButtonItem("Add", UIKit.UIBarButtonItemStyle.Done, (sender, e) => {
 				NSError error;
 				Completed?.Invoke(this, new EKEventEditEventArgs(EventStore != null && EventStore.SaveEvent(Event, EventKit.EKSpan.ThisEvent, out error)
 					? EKEventEditViewAction.Saved : EKEventEditViewAction.Canceled));
 			});
 			PushViewController(page, false);
+		}
+
+		/// <summary>The editor's page; its buttons are named on the screen (`tap addEventButton`).</summary>
+		sealed class EventPage : UIKit.UIViewController
+		{
+			internal UIKit.UIBarButtonItem cancelEventButton, addEventButton;
 		}
 	}
 

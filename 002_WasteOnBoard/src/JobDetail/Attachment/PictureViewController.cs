@@ -75,10 +75,15 @@ namespace WasteOnBoard.JobDetail.Attachment
         
         Dalvaria.WasteOnBoard.Model.Job m_job;
 
+        /// <summary>
+        /// The job shown; its pictures and whether one may be added are shown again.
+        /// </summary>
         public Dalvaria.WasteOnBoard.Model.Job Job
         {
             set { 
                 m_job = value;
+                if (IsViewLoaded)
+                    UpdateView();
             }
         }
         

@@ -184,10 +184,14 @@ namespace WasteOnBoard.JobDetail.MessageBox
 			stop.Show();
 		}
 
+		/// <summary>
+		/// The screen (or the navigation it is shown in, in a popover or presented) goes away.
+		/// </summary>
 		private void Close()
 		{
-			if (PresentingViewController != null)
-				DismissViewController(true, null);
+			var shown = (UIViewController)NavigationController ?? this;
+			if (shown.PresentingViewController != null)
+				shown.DismissViewController(true, null);
 		}
 		
 		private void OnFinishedPickingMedia(object sender, UIImagePickerMediaPickedEventArgs e)

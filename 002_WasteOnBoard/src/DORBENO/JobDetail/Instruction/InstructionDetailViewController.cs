@@ -221,6 +221,9 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
                         });
                         UpdateParentView();
                         BTProgressHUD.ShowToast("Instruction created", UiConstants.BtProgressHudOptions);
+                        // Back on the job, which shows it (as after a delete): saving again here
+                        // would send it once more.
+                        TopViewController.PopViewController(true);
                     }
                     else
                     {
