@@ -2,6 +2,7 @@
 // microphone and the user's answer to the calendar permission, fed from the console:
 // `photo FILE` hands the picture FILE to the image picker on the screen (as taking or choosing it would),
 // `draw NAME x,y x,y ...` draws one stroke through the points (in the view's coordinates) on the view NAME,
+// `slider NAME VALUE` moves the slider NAME to VALUE (within its range),
 // `record FILE` hands the sound file FILE to the audio recorder that is recording (as speaking and stopping would),
 // `calendar grant|refuse` is the user's answer to the app's calendar access request from now on.
 using System;
@@ -43,6 +44,14 @@ namespace UIKit
 				else UIImagePickerController.Showing.Pick(new UIImage(Path.GetFullPath(file)));
 			});
 			DeviceConsole.AddCommand("draw", Draw);
+			DeviceConsole.AddCommand("slider", args => {
+				var parts = args.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+				if (parts.Length == 2 && DeviceConsole.OnScreen(parts[0].Trim('"')) is UISlider slider
+					&& float.TryParse(parts[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var value)) {
+					slider.Value = Math.Max(slider.MinValue, Math.Min(slider.MaxValue, value));
+					slider.SendActionForControlEvents(UIControlEvent.ValueChanged);
+				} else DeviceConsole.Out.WriteLine("slider: NAME VALUE (a slider on the screen and a number, \"{0}\")", args);
+			});
 			DeviceConsole.AddCommand("record", args => {
 				var file = args.Trim('"');
 				var recorder = AVFoundation.AVAudioRecorder.Recording;

@@ -10,7 +10,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 {
 	/// <summary>
 	/// What the driver adds on a job, as its DCS messages: a picture or a voice note as a raw file
-	/// (its bytes), a note and a misc charge as remarks on the job's order line, an instruction of the driver's as
+	/// (its bytes), a note and a misc charge as remarks on the job's order line, the extra waste entered as the
+	/// extra waste message, an instruction of the driver's as
 	/// an instruction message, the customer's signature as the signature message, and a job made on
 	/// the device as a request for a new order. Each item is sent once.
 	/// </summary>
@@ -24,6 +25,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		private readonly Dictionary<string, int> m_sentNotes = new Dictionary<string, int>();
 		private readonly Dictionary<string, int> m_sentMiscCharges = new Dictionary<string, int>();
 		private readonly Dictionary<string, List<string>> m_sentInstructions = new Dictionary<string, List<string>>();
+		private readonly Dictionary<string, double> m_sentExtraWaste = new Dictionary<string, double>();
 
 		private static T Sent<T>(Dictionary<string, T> sent, Job job) where T : new()
 		{
@@ -84,6 +86,15 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			for (int i = Sent(m_sentMiscCharges, job); i < charges.Count; i++)
 				Queue(JobRemark(job, "MISC_CHARGE", charges[i].Description + " " + charges[i].TotalAmount.ToString("0.00", CultureInfo.InvariantCulture)));
 			m_sentMiscCharges[job.JobNumber ?? ""] = charges.Count;
+
+			double extraWaste;
+			if (job.ExtraWaste != (m_sentExtraWaste.TryGetValue(job.JobNumber ?? "", out extraWaste) ? extraWaste : 0))
+				Queue(new ExtraWasteMessage
+				{
+					RouteUniqueIdReference = job.RouteId, OrderUniqueIdReference = line == null ? null : line.OrderUniqueIdReference,
+					Time = DateTime.Now, ExtraWaste = (decimal)job.ExtraWaste
+				});
+			m_sentExtraWaste[job.JobNumber ?? ""] = job.ExtraWaste;
 
 			ReportDriversInstructions(job);
 		}

@@ -43,7 +43,7 @@ namespace WasteOnBoard.Tests.App
 		}
 
 		[Fact]
-		public void APictureASignatureANoteAndAMiscChargeAddedOnAJobAreKeptAndReported()
+		public void APictureASignatureExtraWasteANoteAndAMiscChargeAddedOnAJobAreKeptAndReported()
 		{
 			using (var office = new BackOfficeRun())
 			{
@@ -58,10 +58,13 @@ namespace WasteOnBoard.Tests.App
 				var signature = (SignatureCell)SignatureCell.Nib.Instantiate(null, null)[0];
 				signature.Session = session;
 				signature.Job = job;
+				var extraWaste = (WasteOnBoard.JobDetail.Cards.ExtraWasteCell)WasteOnBoard.JobDetail.Cards.ExtraWasteCell.Nib.Instantiate(null, null)[0];
+				extraWaste.Job = job;
 				host.View.AddSubview(pictures.View);
 				host.View.AddSubview(signature);
+				host.View.AddSubview(extraWaste);
 				var output = TeamScreenTests.Drive(host, session, "tap btnAdd\nphoto " + photo + "\ntype \"Description of the photo\" Bin front\ntap OK\n"
-					+ "tap Sign\ndraw signature 10,10 60,40 120,15\ntype txtPrintName Ann Miller\ntap btnSave\n");
+					+ "tap Sign\ndraw signature 10,10 60,40 120,15\ntype txtPrintName Ann Miller\ntap btnSave\nslider sliderWaste 2.6\n");
 				Assert.DoesNotContain("no ", output);
 
 				// a note, through the attachment type screen
@@ -88,6 +91,8 @@ namespace WasteOnBoard.Tests.App
 				Assert.Contains("SIGNATURE_NAME=Ann Miller REMARKS=0.01", printed);
 				Assert.Contains("REMARK_TYPE=NOTE REMARK=Gate was locked", printed);
 				Assert.Contains("REMARK_TYPE=MISC_CHARGE REMARK=Extra lift 25.00", printed);
+				Assert.Contains("-> 17 ExtraWasteMessage ROUTE_UNIQUE_ID=5002 ORDER_UNIQUE_ID=7101", printed);
+				Assert.Contains("EXTRA_WASTE=3", printed);
 			}
 		}
 

@@ -484,9 +484,21 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages {
         }
         
         void System.Xml.Serialization.IXmlSerializable.ReadXml(XmlReader reader) {
+            ReadXml(reader);
         }
         
+        /// <summary>
+        /// The fields travel as attributes of the message element (the quantity in cubic metres).
+        /// </summary>
         void System.Xml.Serialization.IXmlSerializable.WriteXml(XmlWriter writer) {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("TIME", Time);
+            writer.WriteAttribute("EXTRA_WASTE", ExtraWaste == null ? null : XmlConvert.ToString(ExtraWaste.Value));
         }
         
         void IJsonSerializable.ReadJson(JsonReader reader) {
