@@ -72,7 +72,7 @@ namespace WasteOnBoard.Tests.App
 			WithGeocoder(() => {
 				var session = new Session(FakeSessionDal.Create());
 				var output = TeamScreenTests.Drive(new AddJobView(session, false, null, null), session,
-					"type Address Nowhere Lane 5\ntap Find\nwait 1\nscreen\n");
+					"type Address Nowhere Lane 5\ntap Find\nwait 1\nscreen\ntap Cancel\n");
 
 				Assert.Contains("statusMessage: label \"Address not found.\"", output);
 				Assert.Contains("text field \"Nowhere Lane 5\" (Address)", output);
