@@ -43,7 +43,7 @@ namespace WasteOnBoard.Tests.App
 		}
 
 		[Fact]
-		public void APictureASignatureExtraWasteANoteAndAMiscChargeAddedOnAJobAreKeptAndReported()
+		public void APictureASignatureAPaymentExtraWasteANoteAndAMiscChargeOnAJobAreKeptAndReported()
 		{
 			using (var office = new BackOfficeRun())
 			{
@@ -60,11 +60,16 @@ namespace WasteOnBoard.Tests.App
 				signature.Job = job;
 				var extraWaste = (WasteOnBoard.JobDetail.Cards.ExtraWasteCell)WasteOnBoard.JobDetail.Cards.ExtraWasteCell.Nib.Instantiate(null, null)[0];
 				extraWaste.Job = job;
+				var payment = (PaymentDetailsCell)PaymentDetailsCell.Nib.Instantiate(null, null)[0];
+				payment.Session = session;
+				payment.Job = job;
 				host.View.AddSubview(pictures.View);
 				host.View.AddSubview(signature);
 				host.View.AddSubview(extraWaste);
+				host.View.AddSubview(payment);
 				var output = TeamScreenTests.Drive(host, session, "tap btnAdd\nphoto " + photo + "\ntype \"Description of the photo\" Bin front\ntap OK\n"
-					+ "tap Sign\ndraw signature 10,10 60,40 120,15\ntype txtPrintName Ann Miller\ntap btnSave\nslider sliderWaste 2.6\n");
+					+ "tap Sign\ndraw signature 10,10 60,40 120,15\ntype txtPrintName Ann Miller\ntap btnSave\nslider sliderWaste 2.6\n"
+					+ "tap Edit\ntype \"Amount paid\" 20\nsegment payMethod 1\ntype \"Cheque number\" 555\ntap btnNext\n");
 				Assert.DoesNotContain("no ", output);
 
 				// a note, through the attachment type screen
@@ -84,6 +89,9 @@ namespace WasteOnBoard.Tests.App
 				Assert.Equal("Ann Miller", job.SignatureStr);
 				Assert.Equal(3, job.Signature.Lines.Single().Count);
 				Assert.Equal(25f, Assert.Single(job.MiscCharges).TotalAmount);
+				Assert.Equal(20, job.PayAmountOnSite);
+				Assert.Equal(Job.PaymentMethod.Cheque, job.PayMethodOnSite);
+				Assert.Equal("555", job.PayRefOnSite);
 				var printed = office.Printed.ToString();
 				Assert.Contains("-> 300 RawFileMessage ROUTE_UNIQUE_ID=5002 ORDER_UNIQUE_ID=7101", printed);
 				Assert.Contains("FILE_NAME=Bin front TYPE=1 DATA=/9gBAgM=", printed);
