@@ -760,6 +760,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		[XmlIgnore]
 		public bool ActionsBlocked
 		{
+			get { return m_actionsBlocked; }
 			set
 			{
 
@@ -1366,6 +1367,7 @@ namespace Dalvaria.WasteOnBoard.Model
         [XmlIgnore]
         public Signature Signature
         {
+            get { return m_signature; }
             set { IPropEqualCheckUpdateExt(ref m_signature, value, "Signature"); }
         }
         #endregion
