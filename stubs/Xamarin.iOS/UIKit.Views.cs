@@ -364,14 +364,6 @@ namespace UIKit
 		}
 	}
 
-	public partial class UIWebView
-	{
-		/// <summary>The page given as HTML text last (nothing is rendered).</summary>
-		public string HtmlString { get; private set; }
-
-		public void LoadHtmlString(string htmlContent, NSUrl baseUrl) => HtmlString = htmlContent;
-	}
-
 	public partial class UIActivityIndicatorView : UIView
 	{
 		public UIActivityIndicatorView() { }
