@@ -5,7 +5,7 @@ namespace MyScanApiHelperBinding
 {
 	/// <summary>
 	/// Plain stand-in of the Bluetooth scanner helper: no scanner is attached until one is fed in
-	/// by <see cref="DeviceArrived"/>; its removal and the barcodes it reads are fed the same way,
+	/// by <see cref="DeviceArrived"/>; its removal and the barcodes it reads (the console's `scan TEXT`) are fed the same way,
 	/// and each raises its event as the native helper does.
 	/// </summary>
 	public class MyScanApiHelper
@@ -13,6 +13,18 @@ namespace MyScanApiHelperBinding
 		public MyScanApiHelper()
 		{
 			Current = this;
+		}
+
+		/// <summary>
+		/// The console's `scan TEXT` is a barcode the scanner reads while the app has its helper.
+		/// </summary>
+		static MyScanApiHelper()
+		{
+			UIKit.DeviceConsole.AddCommand("scan", text => {
+				var helper = Current;
+				helper?.DecodedData(text);
+				return helper != null;
+			});
 		}
 		public void Dispose()
 		{

@@ -488,6 +488,7 @@ namespace Dalvaria.WasteOnBoard.Model
             }
             m_isRunStarted = true;
             UpdateGpsRecorder();
+            UpdateArmLiftSensor();
             // The started run is kept with the session.
             OnUpdated();
         }
@@ -499,6 +500,7 @@ namespace Dalvaria.WasteOnBoard.Model
         {
             m_isRunStarted = false;
             UpdateGpsRecorder();
+            UpdateArmLiftSensor();
         }
 
         /// <summary>
@@ -716,10 +718,19 @@ namespace Dalvaria.WasteOnBoard.Model
         public event EventHandler JobGeoLocationChanged;
 
         /// <summary>
-        /// A job that changes changes the session (it is saved as it changes).
+        /// A job that changes changes the session (it is saved as it changes); a job's weight that
+        /// changes (the scale's) goes to the back office and into the total of the jobs' weights.
         /// </summary>
         private void m_jobs_ItemPropertyUpdated(object sender, ItemPropertyUpdatedEventArgs e)
         {
+            Exception error = null;
+            if (e.PropertyName == nameof(Job.WeightInKg) && e.Item is Job)
+            {
+                TotalWeightInKg = m_jobs.Sum(j => j.WeightInKg);
+                m_sessionDal.UpdateExistingJob((Job)e.Item, out error);
+            }
+            if (error != null)
+                Logger.Error(LogSource, error);
             OnUpdated();
         }
 

@@ -21,8 +21,8 @@ namespace Beltetec {
 
 	/// <summary>
 	/// Plain stand-in of the serial cable manager: with no cable attached it keeps what is set,
-	/// takes what is written and hands out the bytes fed in by <see cref="Receive"/>, telling its
-	/// delegate as the native manager does.
+	/// takes what is written and hands out the bytes fed in by <see cref="Receive"/> (the console's
+	/// `cable TEXT`), telling its delegate as the native manager does.
 	/// </summary>
 	public class RscMgr {
 		private readonly System.Collections.Generic.List<byte> m_rxBuffer = new System.Collections.Generic.List<byte>();
@@ -30,6 +30,33 @@ namespace Beltetec {
 		private bool m_isOpen;
 
 		public RscMgr() {}
+
+		/// <summary>
+		/// The console's `cable TEXT`: the bytes of TEXT arrive from the cable the app opened
+		/// (`\r`, `\n` and `\xNN` stand for a carriage return, a line feed and the byte NN).
+		/// </summary>
+		static RscMgr() {
+			UIKit.DeviceConsole.AddCommand("cable", text => {
+				if (Current == null)
+					UIKit.DeviceConsole.Out.WriteLine("cable: the app has no cable open");
+				else
+					Current.Receive(Unescape(text));
+			});
+		}
+
+		private static byte[] Unescape(string text) {
+			var bytes = new System.Collections.Generic.List<byte>();
+			for (int i = 0; i < text.Length; i++) {
+				if (text[i] == '\\' && i + 1 < text.Length && (text[i + 1] == 'r' || text[i + 1] == 'n'))
+					bytes.Add((byte) (text[++i] == 'r' ? '\r' : '\n'));
+				else if (text[i] == '\\' && i + 3 < text.Length && text[i + 1] == 'x' && byte.TryParse(text.Substring(i + 2, 2), System.Globalization.NumberStyles.HexNumber, null, out var b)) {
+					bytes.Add(b);
+					i += 3;
+				} else
+					bytes.Add((byte) text[i]);
+			}
+			return bytes.ToArray();
+		}
 		public void Init(RscMgrDelegate theDelegate) { Delegate = theDelegate; Current = this; }
 
 		/// <summary>The manager the app made, which the cable's bytes fed in reach.</summary>

@@ -16,7 +16,7 @@ namespace MyZBar
     /// <summary>
     /// Plain stand-in of the camera scanner: ShowScanner presents a reader screen on the
     /// controller (or a screen embeds <see cref="View"/>); a code fed in by <see cref="Decode"/>
-    /// or a <see cref="Cancel"/> closes it and raises ScanSucc or Cancelled.
+    /// (the console's `scan TEXT`) or a <see cref="Cancel"/> closes it and raises ScanSucc or Cancelled.
     /// </summary>
     public class MyZBarCodeScanner
     {
@@ -46,6 +46,18 @@ namespace MyZBar
         private UIView m_view;
 
         public MyZBarCodeScanner() { }
+
+        /// <summary>
+        /// The console's `scan TEXT` is the code the camera reads while a reader is on screen.
+        /// </summary>
+        static MyZBarCodeScanner()
+        {
+            DeviceConsole.AddCommand("scan", text => {
+                var reader = Showing;
+                reader?.Decode(text);
+                return reader != null;
+            });
+        }
 
         /// <summary>
         /// The reader's camera view, to embed in a screen; made on first access.

@@ -1,5 +1,6 @@
 // Stand-in for the classes the binding generator makes from 009_GrabbaBinding/src/ApiDefinition.cs (the Grabba sled and its delegates).
 using System;
+using System.Linq;
 using Foundation;
 
 namespace GrabbaBinding
@@ -25,8 +26,8 @@ namespace GrabbaBinding
 
 	/// <summary>
 	/// Plain stand-in of the sled: none is attached until <see cref="SharedGrabba.Attach"/> is
-	/// called while open; card reads and button presses are fed in the same way and reach the
-	/// delegates as the native library hands them on.
+	/// called while open; card reads and button presses are fed in the same way (the console's
+	/// `scan TEXT` holds a card to it) and reach the delegates as the native library hands them on.
 	/// </summary>
 	public class GRGrabba : NSObject
 	{
@@ -34,6 +35,28 @@ namespace GrabbaBinding
 		{
 			private static GRGrabbaDelegate s_delegate;
 			private static bool s_open;
+
+			/// <summary>
+			/// The console's `scan TEXT` while the library is open: a card whose serial is TEXT (hex digits, else
+			/// its characters' bytes) is held to the sled, which is attached if it is not, and its button pressed.
+			/// </summary>
+			static SharedGrabba()
+			{
+				UIKit.DeviceConsole.AddCommand("scan", text => {
+					if (!s_open)
+						return false;
+					if (!Connected)
+						Attach("Grabba");
+					var hex = text.Replace(" ", "");
+					var serial = hex.Length % 2 == 0 && hex.Length > 0 && System.Text.RegularExpressions.Regex.IsMatch(hex, "^[0-9A-Fa-f]+$")
+						? Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(i * 2, 2), 16)).ToArray()
+						: System.Text.Encoding.ASCII.GetBytes(text);
+					Buttons.Press(true, true);
+					Proxcard.Read(serial, 0);
+					Buttons.Press(true, false);
+					return true;
+				});
+			}
 
 			public static void Open()
 			{

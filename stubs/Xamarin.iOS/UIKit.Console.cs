@@ -45,6 +45,16 @@ namespace UIKit
 		/// <summary>Adds a command (a device's input, say): the handler gets the rest of the line and runs on the main loop.</summary>
 		public static void AddCommand(string name, Action<string> handler) => commands[name] = handler;
 
+		/// <summary>
+		/// Adds one of several takers of a command (the devices a scan can reach, say): the one added last that takes
+		/// the line (returns true) has it; when none does, one line says so.
+		/// </summary>
+		public static void AddCommand(string name, Func<string, bool> taker)
+		{
+			var next = commands.TryGetValue(name, out var earlier) ? earlier : args => Out.WriteLine("{0}: no device takes it now", name);
+			commands[name] = args => { if (!taker(args)) next(args); };
+		}
+
 		/// <summary>What NAME (an outlet or field name, or a title) reaches on the screen now, or null; for a command's handler.</summary>
 		public static object OnScreen(string name) => Find(name, i => i.Target != null)?.Target;
 

@@ -304,6 +304,7 @@ namespace WasteOnBoard.JobDetail
 
             InitNavButtons();
             InitJobOperationPanel();
+            WireUpScaleDevice();
             UpdateView(true);
         }
 
@@ -750,11 +751,13 @@ namespace WasteOnBoard.JobDetail
         }
 
         /// <summary>
-        /// The weights section: the job's weight (from the scale or typed) and the run's total.
+        /// The weights section: the job's weight (from the scale or typed), the run's total and the
+        /// scale's connection.
         /// </summary>
         private void CreateWeightTicketCell()
         {
-            if (_job.WeightInKg == 0 && _job.Category != JobCategory.MixedPickupBin && Device.ScaleDevice == null)
+            var scale = Device.ScaleDevice;
+            if (_job.WeightInKg == 0 && _job.Category != JobCategory.MixedPickupBin && scale == null)
             {
                 RemoveEnhancedWeightCells();
                 return;
@@ -763,6 +766,7 @@ namespace WasteOnBoard.JobDetail
             ShowSection(ref _sectionCell, "Weights", new[] {
                 TextConstants.GetText("Job") + ": " + _job.WeightInKg.ToString("0.##") + " kg",
                 TextConstants.GetText("Total") + ": " + _session.TotalWeightInKgFormatted,
+                scale == null ? null : TextConstants.GetText("Scale") + ": " + TextConstants.GetText(scale.DataProvider.Status.ToString()),
                 string.IsNullOrEmpty(_disposalInformation?.WeighTicketNumber) ? null : TextConstants.GetText("Ticket") + ": " + _disposalInformation.WeighTicketNumber });
         }
 

@@ -616,12 +616,14 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		/// The job's new status as its DCS messages: started, its order line starts (its order with
 		/// its first line); paused, the line ends on hold; completed or failed (with the failure code
 		/// as the reason), the line ends, and the order ends with its last line. A status already
-		/// reported, or one the back office has no message for, sends nothing.
+		/// reported, or one the back office has no message for, sends nothing. A new weight of the
+		/// job goes out first (ReportWeight).
 		/// </summary>
 		public void UpdateExistingJob(Job job, out Exception error)
 		{
 			error = null;
 			var line = OrderLineOf(job);
+			ReportWeight(job, line);
 			JobStatus reported;
 			if (line == null || (m_reportedStatus.TryGetValue(job.JobNumber, out reported) && reported == job.JobStatus))
 				return;

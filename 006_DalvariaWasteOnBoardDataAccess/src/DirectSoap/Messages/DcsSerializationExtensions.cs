@@ -30,6 +30,12 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 			return reader.ReadNullableIntAttribute(name);
 		}
 
+		public static decimal? ReadNullableDecimalAttribute(this XmlReader reader, string name)
+		{
+			var value = reader.ReadStringAttribute(name);
+			return value == null ? (decimal?)null : XmlConvert.ToDecimal(value);
+		}
+
 		public static DateTime? ReadDateTimeAttribute(this XmlReader reader, string name)
 		{
 			var value = reader.ReadStringAttribute(name);
@@ -61,6 +67,12 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		}
 
 		public static void WriteAttribute(this XmlWriter writer, string name, int? value)
+		{
+			if (value != null)
+				writer.WriteAttributeString(name, XmlConvert.ToString(value.Value));
+		}
+
+		public static void WriteAttribute(this XmlWriter writer, string name, decimal? value)
 		{
 			if (value != null)
 				writer.WriteAttributeString(name, XmlConvert.ToString(value.Value));

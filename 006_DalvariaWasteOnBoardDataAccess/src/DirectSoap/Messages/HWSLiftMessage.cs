@@ -219,10 +219,57 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		/// </summary>
 		void IXmlSerializable.ReadXml(XmlReader reader)
 		{
+			StartRead(reader, false);
+			MatchType = reader.ReadNullableEnum<LiftMatchType>("MATCH_TYPE");
+			XCoord = reader.ReadNullableIntAttribute("XCOORD");
+			YCoord = reader.ReadNullableIntAttribute("YCOORD");
+			GrossWeight = reader.ReadNullableDecimalAttribute("GROSS_WEIGHT");
+			TarraWeight = reader.ReadNullableDecimalAttribute("TARRA_WEIGHT");
+			NetWeight = reader.ReadNullableDecimalAttribute("NET_WEIGHT");
+			Time = reader.ReadDateTimeAttribute("TIME");
+			RouteUniqueIdReference = reader.ReadNullableIntAttribute("ROUTE_UNIQUE_ID");
+			OrderUniqueIdReference = reader.ReadNullableIntAttribute("ORDER_UNIQUE_ID");
+			OrderLineUniqueIdReference = reader.ReadNullableIntAttribute("ORDER_LINE_UNIQUE_ID");
+			Tag = reader.ReadStringAttribute("TAG");
+			ExportReference = reader.ReadStringAttribute("EXPORT_REFERENCE");
+			GpsTimestamp = reader.ReadDateTimeAttribute("GPS_TIMESTAMP");
+			IsCleared = reader.ReadNullableEnum<IntBoolean>("IS_CLEARED");
+			IsCollected = reader.ReadNullableEnum<IntBoolean>("IS_COLLECTED");
+			ErrorCode = reader.ReadNullableIntAttribute("ERROR_CODE");
+			TagErrorCode = reader.ReadNullableIntAttribute("TAG_ERROR_CODE");
+			WeighingErrorCode = reader.ReadStringAttribute("WEIGHING_ERROR_CODE");
+			IsDumped = reader.ReadNullableEnum<IntBoolean>("IS_DUMPED");
+			InstrumentTimeStamp = reader.ReadDateTimeAttribute("INSTRUMENT_TIMESTAMP");
+			IsContaminated = reader.ReadNullableEnum<IntBoolean>("IS_CONTAMINATED");
 		}
 
+		/// <summary>
+		/// The fields travel as attributes of the message element, under the names ReadXml reads.
+		/// </summary>
 		void IXmlSerializable.WriteXml(XmlWriter writer)
 		{
+			StartWrite(writer);
+			writer.WriteAttribute("MATCH_TYPE", MatchType);
+			writer.WriteAttribute("XCOORD", XCoord);
+			writer.WriteAttribute("YCOORD", YCoord);
+			writer.WriteAttribute("GROSS_WEIGHT", GrossWeight);
+			writer.WriteAttribute("TARRA_WEIGHT", TarraWeight);
+			writer.WriteAttribute("NET_WEIGHT", NetWeight);
+			writer.WriteAttribute("TIME", Time);
+			writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+			writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+			writer.WriteAttribute("ORDER_LINE_UNIQUE_ID", OrderLineUniqueIdReference);
+			writer.WriteAttribute("TAG", Tag);
+			writer.WriteAttribute("EXPORT_REFERENCE", ExportReference);
+			writer.WriteAttribute("GPS_TIMESTAMP", GpsTimestamp);
+			writer.WriteAttribute("IS_CLEARED", IsCleared);
+			writer.WriteAttribute("IS_COLLECTED", IsCollected);
+			writer.WriteAttribute("ERROR_CODE", ErrorCode);
+			writer.WriteAttribute("TAG_ERROR_CODE", TagErrorCode);
+			writer.WriteAttribute("WEIGHING_ERROR_CODE", WeighingErrorCode);
+			writer.WriteAttribute("IS_DUMPED", IsDumped);
+			writer.WriteAttribute("INSTRUMENT_TIMESTAMP", InstrumentTimeStamp);
+			writer.WriteAttribute("IS_CONTAMINATED", IsContaminated);
 		}
 
 		#region IJsonSerializable

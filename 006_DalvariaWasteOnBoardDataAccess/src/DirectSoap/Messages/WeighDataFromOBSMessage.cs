@@ -136,10 +136,41 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
         void IXmlSerializable.ReadXml(XmlReader reader)
         {
+            StartRead(reader, false);
+            XCoord = reader.ReadNullableIntAttribute("XCOORD");
+            YCoord = reader.ReadNullableIntAttribute("YCOORD");
+            OdoMeter = reader.ReadNullableIntAttribute("ODOMETER");
+            RouteUniqueIdReference = reader.ReadNullableIntAttribute("ROUTE_UNIQUE_ID");
+            OrderUniqueIdReference = reader.ReadNullableIntAttribute("ORDER_UNIQUE_ID");
+            OrderLineUniqueIdReference = reader.ReadNullableIntAttribute("ORDER_LINE_UNIQUE_ID");
+            SequenceNumber = reader.ReadNullableIntAttribute("SEQUENCE_NUMBER");
+            Weightime = reader.ReadDateTimeAttribute("WEIGHTIME");
+            WeighTicketNumber = reader.ReadStringAttribute("WEIGH_TICKET_NUMBER");
+            Switch = reader.ReadNullableIntAttribute("SWITCH");
+            Weight = reader.ReadNullableIntAttribute("WEIGHT");
+            Container = reader.ReadStringAttribute("CONTAINER");
+            Manual = reader.ReadNullableEnum<WeighDataManual>("MANUAL");
         }
 
+        /// <summary>
+        /// The fields travel as attributes of the message element, under the names ReadXml reads.
+        /// </summary>
         void IXmlSerializable.WriteXml(XmlWriter writer)
         {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("ORDER_LINE_UNIQUE_ID", OrderLineUniqueIdReference);
+            writer.WriteAttribute("SEQUENCE_NUMBER", SequenceNumber);
+            writer.WriteAttribute("WEIGHTIME", Weightime);
+            writer.WriteAttribute("WEIGH_TICKET_NUMBER", WeighTicketNumber);
+            writer.WriteAttribute("SWITCH", Switch);
+            writer.WriteAttribute("WEIGHT", Weight);
+            writer.WriteAttribute("CONTAINER", Container);
+            writer.WriteAttribute("MANUAL", Manual);
         }
 
         #endregion
