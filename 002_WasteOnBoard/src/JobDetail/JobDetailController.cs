@@ -313,11 +313,19 @@ namespace WasteOnBoard.JobDetail
         #region Target Actions
 
         /// <summary>
-        /// Follows the device's scale (a new one after a reset): its weights go to the job in
-        /// progress and its state changes show on the view.
+        /// The detail that follows the scale: the one shown last, so that a weight is added once.
+        /// </summary>
+        private static JobDetailController s_scaleFollower;
+
+        /// <summary>
+        /// Follows the device's scale (a new one after a reset) in place of the detail shown before:
+        /// its weights go to the job in progress and its state changes show on the view.
         /// </summary>
         private void WireUpScaleDevice()
         {
+            if (s_scaleFollower != this)
+                s_scaleFollower?.UnwireScaleDevice();
+            s_scaleFollower = this;
             Scale scale = Device.ScaleDevice;
             if (scale == _currentScale)
                 return;
@@ -333,6 +341,8 @@ namespace WasteOnBoard.JobDetail
 
         private void UnwireScaleDevice()
         {
+            if (s_scaleFollower == this)
+                s_scaleFollower = null;
             if (_currentScale == null)
                 return;
             _currentScale.StatusChanged -= HandleScaleStatusChanged;
