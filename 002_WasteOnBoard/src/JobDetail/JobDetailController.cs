@@ -304,6 +304,7 @@ namespace WasteOnBoard.JobDetail
 
             InitNavButtons();
             InitJobOperationPanel();
+            WireUpScaleDevice();
             UpdateView(true);
         }
 
@@ -312,11 +313,19 @@ namespace WasteOnBoard.JobDetail
         #region Target Actions
 
         /// <summary>
-        /// Follows the device's scale (a new one after a reset): its weights go to the job in
-        /// progress and its state changes show on the view.
+        /// The detail that follows the scale: the one shown last, so that a weight is added once.
+        /// </summary>
+        private static JobDetailController s_scaleFollower;
+
+        /// <summary>
+        /// Follows the device's scale (a new one after a reset) in place of the detail shown before:
+        /// its weights go to the job in progress and its state changes show on the view.
         /// </summary>
         private void WireUpScaleDevice()
         {
+            if (s_scaleFollower != this)
+                s_scaleFollower?.UnwireScaleDevice();
+            s_scaleFollower = this;
             Scale scale = Device.ScaleDevice;
             if (scale == _currentScale)
                 return;
@@ -332,6 +341,8 @@ namespace WasteOnBoard.JobDetail
 
         private void UnwireScaleDevice()
         {
+            if (s_scaleFollower == this)
+                s_scaleFollower = null;
             if (_currentScale == null)
                 return;
             _currentScale.StatusChanged -= HandleScaleStatusChanged;
@@ -750,11 +761,13 @@ namespace WasteOnBoard.JobDetail
         }
 
         /// <summary>
-        /// The weights section: the job's weight (from the scale or typed) and the run's total.
+        /// The weights section: the job's weight (from the scale or typed), the run's total and the
+        /// scale's connection.
         /// </summary>
         private void CreateWeightTicketCell()
         {
-            if (_job.WeightInKg == 0 && _job.Category != JobCategory.MixedPickupBin && Device.ScaleDevice == null)
+            var scale = Device.ScaleDevice;
+            if (_job.WeightInKg == 0 && _job.Category != JobCategory.MixedPickupBin && scale == null)
             {
                 RemoveEnhancedWeightCells();
                 return;
@@ -763,6 +776,7 @@ namespace WasteOnBoard.JobDetail
             ShowSection(ref _sectionCell, "Weights", new[] {
                 TextConstants.GetText("Job") + ": " + _job.WeightInKg.ToString("0.##") + " kg",
                 TextConstants.GetText("Total") + ": " + _session.TotalWeightInKgFormatted,
+                scale == null ? null : TextConstants.GetText("Scale") + ": " + TextConstants.GetText(scale.DataProvider.Status.ToString()),
                 string.IsNullOrEmpty(_disposalInformation?.WeighTicketNumber) ? null : TextConstants.GetText("Ticket") + ": " + _disposalInformation.WeighTicketNumber });
         }
 
