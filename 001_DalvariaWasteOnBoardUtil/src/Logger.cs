@@ -80,8 +80,11 @@ namespace Dalvaria.WasteOnBoard.Util
 			// test if SQlite is already installed, if not the errormessages get supressed and log dbase instantiating doesn't work.
 			try
 			{
-				// Reading this member makes SQLite load. A failure is recorded as
+				// The log store is opened (its database at GetDatabasePathFull, with its table),
+				// which loads SQLite; reading this member checks it. A failure is recorded as
 				// SQLiteIsInstalled = false and saved.
+				LogSQLiteDatabaseHelper.Default.CreateTable<LogItem>();
+				_logDbInited = true;
 				int tempSQlite = SQLite.SQLite3.LibVersionNumber();
 			}
 			catch (Exception ex)
@@ -415,10 +418,15 @@ namespace Dalvaria.WasteOnBoard.Util
 
 		public static void DataError(string source, string message)
 		{
+			LogOutput("DataError", source, message, null);
 		}
 
+		/// <summary>
+		/// A message of the back office that could not be read: its type is the source.
+		/// </summary>
 		public static void DataError(Int32 messageId, String messageType, Exception ex)
 		{
+			LogOutput("DataError", messageType, messageId + ": " + ex.Message, ex.StackTrace);
 		}
 
 		public static void Connection(string source, string msg, params object[] args)

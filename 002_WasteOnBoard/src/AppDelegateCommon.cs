@@ -60,6 +60,10 @@ namespace WasteOnBoard
 		public AppDelegateCommon ()
 		{
 			SharedInstance = this;
+			// The app logs into its log store from the start (Logger's database under the documents).
+			Dalvaria.WasteOnBoard.Util.Logger.Init ();
+			// A broadcast from the back office is shown as the broadcast feature says.
+			Dalvaria.WasteOnBoard.DataAccess.DirectSoap.MessageProcessing.BroadCast = new DORBENO.MomServer.BroadCastFeature ();
 			// The settings bundle's defaults are written on the first start only (they replace
 			// what is stored), so the settings changed later are kept.
 			if (!Dalvaria.WasteOnBoard.Util.CommonUtilSettings.Default.AppStarted) {
@@ -279,6 +283,9 @@ namespace WasteOnBoard
 			if (configs.AllowCheckForUpdates && !Device.Features.Contains (Feature.UpdateCheck))
 				Device.Features.Add (new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Updates.UpdateCheckFeature (
 					() => new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal (configs.SelectedServer, configs.CurrentServerUrl, configs.DeviceId).AuthenticateDevice (null)));
+			// The message server refusing the session sends the driver back to the login screen.
+			if (configs.SelectedServer == Dalvaria.WasteOnBoard.Model.Config.ServerType.Mom && !Device.Features.Contains (Feature.ConnectionErrorMom))
+				Device.Features.Add (new DORBENO.MomServer.ConnectionErrorFeature ());
 			if (!string.IsNullOrEmpty (configs.SystemId) && !Device.Features.Contains (Feature.LicenseManager))
 				Device.Features.Add (new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.LicenseManagement.LicenseManagerFeature ());
 			if (Device.Features.Contains (Feature.LicenseManager) && LicenseSession == null)
@@ -332,6 +339,18 @@ namespace WasteOnBoard
 
 		protected virtual void UpdateViews ()
 		{
+		}
+
+		/// <summary>
+		/// The tab that holds the driver's messages (the home: its message section opens the chat)
+		/// shows how many of them are unread; none when all are read.
+		/// </summary>
+		protected void UpdateUnreadMessagesBadge (UIViewController tab)
+		{
+			InvokeOnMainThread (() => {
+				var unread = _session == null ? 0 : _session.DriverMessages.AmountOfUnreadMessage;
+				tab.TabBarItem.BadgeValue = unread > 0 ? unread.ToString () : null;
+			});
 		}
 
 		/// <summary>

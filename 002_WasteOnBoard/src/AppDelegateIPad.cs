@@ -288,6 +288,7 @@ namespace WasteOnBoard
 
 		void HandleUpdateUnreadChat(object sender, EventArgs e)
 		{
+			UpdateUnreadMessagesBadge(m_homeNavigationController);
 		}
 
 		void HandleRemoteUpdateUnreadCountChanged(object sender, EventArgs e)

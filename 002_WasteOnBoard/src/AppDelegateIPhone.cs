@@ -277,6 +277,7 @@ namespace WasteOnBoard
 
         protected override void UpdateViews()
         {
+            UpdateUnreadMessagesBadge(m_homeNavigationController);
         }
 
         void HandleRemoteUpdateUnreadCountChanged()

@@ -154,6 +154,7 @@ namespace Dalvaria.WasteOnBoard.Model
         }
         public string PredefinedCode
         {
+            get { return m_predefinedCode; }
             set { m_predefinedCode = value; }
         }
         public string JobNumber

@@ -90,6 +90,10 @@ namespace Dalvaria.WasteOnBoard.Model
 		int ConvertActivityReasonTypeIntoReasonType(Activity.DefaultActivity.ActivityReasonType type);
 		void ReportError(string deviceId);
 		void ReportAppFeedback(string deviceId, string comment, Feedback.FeedbackRating rating);
+		/// <summary>
+		/// Sends the error report and the log of startTime to endTime together.
+		/// </summary>
+		void ReportErrorAndLogs(string deviceId, DateTime startTime, DateTime endTime);
 		Task<List<Login.StickyNote>> ReceiveStickyNotes(string deviceId);
 		/// <summary>
 		/// The callback is invoked when the download completes.

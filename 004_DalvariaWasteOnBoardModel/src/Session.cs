@@ -2181,12 +2181,14 @@ namespace Dalvaria.WasteOnBoard.Model
                 return;
 
             var collection = m_driverMessages;
+            var message = new DriverMessage(DriverMessageSource.Driver, TruckNr, null) { Direction = DriverMessageDirection.Outgoing, IsCustom = isCustom, IsUnread = false, PredefinedCode = code, Text = text, Time = DateTime.Now };
 
             lock (collection.SyncRoot)
             {
-                collection.Add(new DriverMessage(DriverMessageSource.Driver, TruckNr, null) { Direction = DriverMessageDirection.Outgoing, IsCustom = isCustom, IsUnread = false, PredefinedCode = code, Text = text, Time = DateTime.Now });
+                collection.Add(message);
             }
 
+            m_sessionDal.SendDriverMessageToDispatcher(message);
             UpdateUnreadMessage();
         }
 
@@ -2308,18 +2310,24 @@ namespace Dalvaria.WasteOnBoard.Model
 
         public void SendError(string deviceId)
         {
+            m_sessionDal.ReportError(deviceId);
         }
 
         public void SendLog(DateTime startTime, DateTime endTime, string deviceId)
         {
         }
 
+        /// <summary>
+        /// The error report and the log of the window, from the app's log store.
+        /// </summary>
         public void SendLogAndError(DateTime startTime, DateTime endTime, string deviceId)
         {
+            m_sessionDal.ReportErrorAndLogs(deviceId, startTime, endTime);
         }
 
         public void SendFeedbackApp(string deviceId, string comment, Feedback.FeedbackRating rating)
         {
+            m_sessionDal.ReportAppFeedback(deviceId, comment, rating);
         }
 
         [field: NonSerialized]
@@ -2708,15 +2716,29 @@ namespace Dalvaria.WasteOnBoard.Model
         {
         }
 
+        /// <summary>
+        /// The unread count takes in the driver messages as they are now; the screens that show it
+        /// hear of it (UpdateUnreadChat).
+        /// </summary>
         public void UpdateUnreadMessage()
         {
+            UpdateRemoteUpdateUnreadCount();
+            var handler = UpdateUnreadChat;
+            if (handler != null)
+                handler(this, EventArgs.Empty);
         }
 
         [field: NonSerialized]
         public event EventHandler NavigateToChat;
 
+        /// <summary>
+        /// Asks the app to show the chat (NavigateToChat).
+        /// </summary>
         public void ShowChat()
         {
+            var handler = NavigateToChat;
+            if (handler != null)
+                handler(this, EventArgs.Empty);
         }
 
         #region Offline/run in background maintaining

@@ -161,6 +161,8 @@ namespace UIKit
 			case UILabel label: label.Text = text; break;
 			case UITextField field: field.Text = text; field.Placeholder = (string)e.Attribute("placeholder"); break;
 			case UITextView textView: textView.Text = text; break;
+			// the image a nib names is part of the app's resources: it stands there by its name, undrawn
+			case UIImageView imageView when e.Attribute("image") != null: imageView.Image = new UIImage((string)e.Attribute("image")); break;
 			case UIButton button:
 				foreach (var state in e.Elements("state"))
 					if ((string)state.Attribute("title") is string title)

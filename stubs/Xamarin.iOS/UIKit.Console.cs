@@ -154,7 +154,7 @@ namespace UIKit
 			foreach (var controller in shown) {
 				if (controller is UINavigationController nav) AddNavigation(nav, outlets, items);
 				else if (controller is UITabBarController tabs)
-					items.Add(new Item { Line = "[tabs] " + string.Join(", ", tabs.ViewControllers.Select((c, i) => string.Format("{0}{1} \"{2}\"", i == tabs.SelectedIndex ? "*" : "", i, c.TabBarItem.Title ?? c.Title))) });
+					items.Add(new Item { Line = "[tabs] " + string.Join(", ", tabs.ViewControllers.Select((c, i) => string.Format("{0}{1} \"{2}\"{3}", i == tabs.SelectedIndex ? "*" : "", i, c.TabBarItem.Title ?? c.Title, Badge(c)))) });
 				else if (controller is UIAlertController alert) {
 					items.Add(new Item { Line = string.Format("[alert] \"{0}\": {1}", alert.Title, alert.Message), Blocks = true });
 					foreach (var field in alert.TextFields) AddView(field, null, "  ", items);
@@ -284,6 +284,13 @@ namespace UIKit
 		}
 
 		static string Quote(string what, string text) => text == null ? what : what + " \"" + text + "\"";
+
+		/// <summary>A tab's badge (its own, else its navigation root's), as " (badge N)".</summary>
+		static string Badge(UIViewController tab)
+		{
+			var badge = tab.TabBarItem.BadgeValue ?? ((tab as UINavigationController)?.ViewControllers.FirstOrDefault()?.TabBarItem.BadgeValue);
+			return badge == null ? "" : " (badge " + badge + ")";
+		}
 
 		/// <summary>A table's rows as its source gives them: section headers, then each row's cell, numbered section.row.</summary>
 		static void AddRows(UITableView table, string indent, List<Item> items)

@@ -607,6 +607,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp {
             Queue("APPFEEDBACK", "DeviceId", deviceId, "Comment", comment, "Rating", rating);
         }
 
+        public void ReportErrorAndLogs(string deviceId, DateTime startTime, DateTime endTime) {
+            Queue("DEVICEERROR", "DeviceId", deviceId, "StartTime", startTime, "EndTime", endTime);
+        }
+
         /// <summary>
         /// Asked at once; each StickyNote element of the answer is a note.
         /// </summary>

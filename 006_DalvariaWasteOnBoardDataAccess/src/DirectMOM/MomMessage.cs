@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Xml;
 using System.Xml.Linq;
-using Dalvaria.WasteOnBoard.Util;
+using Dalvaria.WasteOnBoard.DataAccess.DirectSoap;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM
 {
@@ -44,17 +48,72 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 {
 	/// <summary>
 	/// Converts messages between XML elements and JSON through Newtonsoft.Json readers and writers.
+	/// A DCS message travels over the MOM websocket as one flat JSON object: the header first, in its
+	/// fixed order (DcsMessage.StartWrite), then each field under its XML name (attribute or element),
+	/// an integer as a number, anything else as a string.
 	/// </summary>
 	public static class MomMessage
 	{
-		static readonly HashSet<string> IgnoreList = null;
+		static readonly HashSet<string> IgnoreList = new HashSet<string>(DcsMessage.HeaderNames);
+
+		/// <summary>
+		/// The message as its XML (IXmlSerializable) writes it, as JSON.
+		/// </summary>
+		public static string ToJson(DcsMessage message)
+		{
+			var document = new XDocument();
+			using (var writer = document.CreateWriter())
+			{
+				writer.WriteStartElement("DCS_MESSAGE");
+				((System.Xml.Serialization.IXmlSerializable)message).WriteXml(writer);
+				writer.WriteEndElement();
+			}
+			return ToJson(document.Root);
+		}
+
+		/// <summary>
+		/// A DCS_MESSAGE element as JSON: the header attributes, then the other attributes and the
+		/// child elements.
+		/// </summary>
+		public static string ToJson(XElement message)
+		{
+			var text = new StringWriter(CultureInfo.InvariantCulture);
+			using (var writer = new Newtonsoft.Json.JsonTextWriter(text))
+			{
+				writer.WriteStartObject();
+				foreach (var name in DcsMessage.HeaderNames)
+				{
+					var header = new XElement(name, (string)message.Attribute(name));
+					if (name == "MESSAGE_TYPE")
+						WriteInt(writer, header);
+					else
+						WriteString(writer, header);
+				}
+				var fields = message.Attributes().Where(a => !a.IsNamespaceDeclaration).Select(a => new XElement(a.Name.LocalName, a.Value))
+					.Concat(message.Elements());
+				foreach (var field in fields.Where(f => !IgnoreList.Contains(f.Name.LocalName)))
+				{
+					int number;
+					if (int.TryParse(field.Value, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out number) && number.ToString(CultureInfo.InvariantCulture) == field.Value)
+						WriteInt(writer, field);
+					else
+						WriteString(writer, field);
+				}
+				writer.WriteEndObject();
+			}
+			return text.ToString();
+		}
 
 		private static void WriteInt(Newtonsoft.Json.JsonWriter writer, XElement element)
 		{
+			writer.WritePropertyName(element.Name.LocalName);
+			writer.WriteValue(element.IsEmpty ? (int?)null : int.Parse(element.Value, CultureInfo.InvariantCulture));
 		}
 
 		private static void WriteString(Newtonsoft.Json.JsonWriter writer, XElement element)
 		{
+			writer.WritePropertyName(element.Name.LocalName);
+			writer.WriteValue(element.IsEmpty ? null : element.Value);
 		}
 
 		/// <summary>
@@ -65,35 +124,117 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 		{
 			public XmlResult(List<string> acks, string xml)
 			{
+				Acks = acks;
+				Xml = xml;
 			}
 
+			/// <summary>
+			/// The MESSAGE_ID of each message converted, to acknowledge.
+			/// </summary>
 			public List<string> Acks { get; private set; }
 
 			public string Xml { get; private set; }
 		}
 
+		/// <summary>
+		/// A text of one message object, or an array of them, as a DCS_MESSAGES document.
+		/// </summary>
+		public static XmlResult ToXml(string json)
+		{
+			var messages = new XElement("DCS_MESSAGES");
+			var acks = new List<string>();
+			using (var reader = new Newtonsoft.Json.JsonTextReader(new StringReader(json)))
+			{
+				reader.Read();
+				var array = reader.TokenType == Newtonsoft.Json.JsonToken.StartArray;
+				if (array)
+					reader.Read();
+				while (reader.TokenType == Newtonsoft.Json.JsonToken.StartObject)
+				{
+					var message = ReadMessage(reader);
+					messages.Add(message);
+					if (message.Attribute("MESSAGE_ID") != null)
+						acks.Add((string)message.Attribute("MESSAGE_ID"));
+					if (!array || !reader.Read())
+						break;
+				}
+			}
+			return new XmlResult(acks, messages.ToString(SaveOptions.DisableFormatting));
+		}
+
+		/// <summary>
+		/// Reads one message object (the reader before it or on its start) as a DCS_MESSAGE element:
+		/// the header as its attributes, every other field as a child element, as the messages the
+		/// back office sends carry them. The reader is left on the object's end.
+		/// </summary>
+		public static XElement ReadMessage(Newtonsoft.Json.JsonReader reader)
+		{
+			var message = new XElement("DCS_MESSAGE");
+			if (reader.TokenType == Newtonsoft.Json.JsonToken.None)
+				reader.Read();
+			Consume((Newtonsoft.Json.JsonTextReader)reader, Newtonsoft.Json.JsonToken.StartObject);
+			while (reader.TokenType == Newtonsoft.Json.JsonToken.PropertyName)
+			{
+				var name = (string)reader.Value;
+				Consume((Newtonsoft.Json.JsonTextReader)reader);
+				var field = new XElement(name);
+				switch (reader.TokenType)
+				{
+					case Newtonsoft.Json.JsonToken.Date: ReadDateTimeElmentForDcsMessage((Newtonsoft.Json.JsonTextReader)reader, field, name); break;
+					case Newtonsoft.Json.JsonToken.Integer: ReadIntElement((Newtonsoft.Json.JsonTextReader)reader, field, name); break;
+					case Newtonsoft.Json.JsonToken.Null: break;
+					default: ReadStringElement((Newtonsoft.Json.JsonTextReader)reader, field, name); break;
+				}
+				if (!field.IsEmpty && IgnoreList.Contains(name))
+					message.SetAttributeValue(name, field.Value);
+				else if (!field.IsEmpty)
+					message.Add(field);
+				Consume((Newtonsoft.Json.JsonTextReader)reader);
+			}
+			return message;
+		}
+
 		private static void ReadDateTimeElmentForDcsMessage(Newtonsoft.Json.JsonTextReader reader, XElement elem, string name)
 		{
+			var value = reader.Value is DateTimeOffset ? ((DateTimeOffset)reader.Value).DateTime : (DateTime)reader.Value;
+			AddElement(elem, name, XmlConvert.ToString(value, XmlDateTimeSerializationMode.RoundtripKind));
 		}
 
 		private static void ReadIntElement(Newtonsoft.Json.JsonTextReader reader, XElement elem, string name)
 		{
+			AddElement(elem, name, Convert.ToInt64(reader.Value, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture));
 		}
 
 		private static void ReadStringElement(Newtonsoft.Json.JsonTextReader reader, XElement elem, string name)
 		{
+			AddElement(elem, name, Convert.ToString(reader.Value, CultureInfo.InvariantCulture));
 		}
 
+		/// <summary>
+		/// The value goes into the element of that name: the element itself, or a child of it.
+		/// </summary>
 		private static void AddElement(XElement elem, string name, string value)
 		{
+			if (elem.Name.LocalName == name)
+				elem.Value = value;
+			else
+				elem.Add(new XElement(name, value));
 		}
 
+		/// <summary>
+		/// Moves past the current token; at the end of the text it is an error.
+		/// </summary>
 		private static void Consume(Newtonsoft.Json.JsonTextReader reader)
 		{
+			if (!reader.Read())
+				throw new Newtonsoft.Json.JsonSerializationException("Unexpected end of a MOM message at " + reader.Path);
 		}
 
 		private static void Consume(Newtonsoft.Json.JsonTextReader reader, Newtonsoft.Json.JsonToken tokenType)
 		{
+			if (reader.TokenType != tokenType)
+				throw new Newtonsoft.Json.JsonSerializationException(tokenType + " expected in a MOM message at " + reader.Path);
+			Consume(reader);
 		}
 	}
 }

@@ -207,7 +207,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		/// The header travels as attributes of the DCS_MESSAGE element (XML) or as the first
 		/// properties of the message object (JSON), always in this order.
 		/// </summary>
-		private static readonly string[] HeaderNames = { "MESSAGE_TYPE", "MESSAGE_ID", "MOBILE_ID", "ID", "STATUS", "PRIORITY", "DCS_GROUP", "CREATED" };
+		internal static readonly string[] HeaderNames = { "MESSAGE_TYPE", "MESSAGE_ID", "MOBILE_ID", "ID", "STATUS", "PRIORITY", "DCS_GROUP", "CREATED" };
 
 		private string[] GetHeaderValues()
 		{
@@ -358,6 +358,19 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		{
 			StartRead(reader, false);
 			reader.Skip();
+		}
+
+		/// <summary>
+		/// A message whose fields travel as child elements reads its JSON object (the flat form
+		/// MomMessage writes) through its own XML reader.
+		/// </summary>
+		protected void ReadJsonFields(JsonReader reader)
+		{
+			using (var xml = DirectMOM.Transport.MomMessage.ReadMessage(reader).CreateReader())
+			{
+				xml.MoveToContent();
+				((System.Xml.Serialization.IXmlSerializable)this).ReadXml(xml);
+			}
 		}
 
 		public void ReadJson(JsonReader reader)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Timers;
 using ICSharpCode.SharpZipLib.Zip;
 using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
@@ -10,6 +11,7 @@ using Dalvaria.WasteOnBoard.Model.Config;
 using IosDeviceInformation = Dalvaria.WasteOnBoard.DataAccess.MomServer.IosDeviceInformation;
 using IosSessionInformation = Dalvaria.WasteOnBoard.DataAccess.MomServer.IosSessionInformation;
 using System.Net;
+using Dalvaria.WasteOnBoard.Util;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 {
@@ -229,10 +231,12 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		public void ReportError(string deviceId)
 		{
+			Exchange(() => { Transport.ReportError(deviceId); return true; });
 		}
 
 		public void ReportLog(string deviceId, DateTime startTime, DateTime endTime)
 		{
+			Exchange(() => { Transport.ReportLog(deviceId, startTime, endTime); return true; });
 		}
 
 		/// <summary>
@@ -240,6 +244,40 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		/// </summary>
 		public void ReportErrorsAndLogs(string deviceId, DateTime startTime, DateTime endTime)
 		{
+			Exchange(() => { Transport.ReportErrorsAndLog(deviceId, startTime, endTime); return true; });
+		}
+
+		/// <summary>
+		/// The entries of the app's log store of the given levels (all when none are given) made
+		/// between the two times (any time when not given), oldest first.
+		/// </summary>
+		internal static List<LogItem> LogEntries(DateTime? startTime, DateTime? endTime, params LogItem.LogLevel[] levels)
+		{
+			if (levels.Length == 0)
+				levels = (LogItem.LogLevel[])Enum.GetValues(typeof(LogItem.LogLevel));
+			return LogSQLiteDatabaseHelper.Default.GetData<LogItem>(item => true, levels, startTime ?? DateTime.MinValue, endTime ?? DateTime.MaxValue).Result
+				.OrderBy(item => item.Id).ToList();
+		}
+
+		/// <summary>
+		/// The zipped log file: one text file per name, a line an entry (as the log store's text files
+		/// write them).
+		/// </summary>
+		internal static byte[] ZipLogFiles(IDictionary<string, List<LogItem>> files)
+		{
+			var zipped = new System.IO.MemoryStream();
+			using (var zip = new ZipOutputStream(zipped))
+			{
+				foreach (var file in files)
+				{
+					zip.PutNextEntry(new ZipEntry(file.Key));
+					var lines = file.Value.Select(log => string.Format(Logger.LogTextFormat, log.Level, log.LogTimeStamp, log.Source, log.Message, log.StackTrace) + Environment.NewLine);
+					var bytes = System.Text.Encoding.UTF8.GetBytes(string.Concat(lines));
+					zip.Write(bytes, 0, bytes.Length);
+					zip.CloseEntry();
+				}
+			}
+			return zipped.ToArray();
 		}
 
 		/// <summary>
@@ -253,6 +291,17 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		public void SendFeedbackApp(string deviceId, string comment, FeedbackRating rating)
 		{
+			Exchange(() => { Transport.ReportAppFeedback(deviceId, comment, ToMomRating(rating)); return true; });
+		}
+
+		/// <summary>
+		/// The message server rates the app positive (4 or 5 stars), neutral (3, or none) or negative.
+		/// </summary>
+		internal static MomServer.FeedbackRating ToMomRating(FeedbackRating rating)
+		{
+			return rating >= FeedbackRating.Good ? MomServer.FeedbackRating.Positive
+				: rating == FeedbackRating.Mediocre || rating == FeedbackRating.Invalid ? MomServer.FeedbackRating.Neutral
+				: MomServer.FeedbackRating.Negative;
 		}
 
 		/// <summary>

@@ -118,6 +118,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			AddMessageHandler<RouteMessage>(MessageHandlers, ProcessRoute);
 			AddMessageHandler<OrderMessage>(MessageHandlers, ProcessOrder);
 			AddMessageHandler<OrderLineMessage>(MessageHandlers, ProcessOrderLine);
+			AddMessageHandler<MessageToMobileMessage>(MessageHandlers, ProcessMessageToMobile);
 		}
 
 		/// <summary>
@@ -209,6 +210,31 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			}
 			if (operations != null)
 				operations.Add(new JobOperation(job, added ? OperationAction.Add : OperationAction.Modify));
+			return true;
+		}
+
+		/// <summary>
+		/// A broadcast is shown at once through the broadcast feature; any other text joins the
+		/// session's driver messages, unread.
+		/// </summary>
+		private static bool ProcessMessageToMobile(SessionDal dal, MessageToMobileMessage message, JobOperationCollection operations)
+		{
+			if (message.TextType == MessageType.Broadcast)
+			{
+				if (BroadCast != null)
+					BroadCast.ShowNotification(message.Title, message.MessageText);
+				return false;
+			}
+			var session = dal.Session;
+			if (session == null)
+				return false;
+			lock (session.DriverMessages.SyncRoot)
+				session.DriverMessages.Add(new DriverMessage(DriverMessageSource.Dispatcher, null, session.TruckNr)
+				{
+					Direction = DriverMessageDirection.Incoming, IsUnread = true, Text = message.MessageText,
+					Time = message.SendTime ?? DateTime.Now, Status = DriverMessageStatus.Delivered
+				});
+			session.UpdateUnreadMessage();
 			return true;
 		}
 

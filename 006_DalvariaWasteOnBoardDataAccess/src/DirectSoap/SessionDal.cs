@@ -77,7 +77,11 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			{
 				if (m_flushManager == null)
 				{
-					m_flushManager = new PollFlushManager { AutoDataSyncEnabled = m_autoDataSync };
+					// The message server's websocket carries each message as it is queued; a
+					// conventional back office is polled.
+					m_flushManager = m_server.ServerType == ServerType.Mom
+						? (IFlushManager)new DirectMOM.WsFlushManager { AutoDataSyncEnabled = m_autoDataSync }
+						: new PollFlushManager { AutoDataSyncEnabled = m_autoDataSync };
 					m_flushManager.FlushRequested += (s, e) => Flush();
 				}
 				return m_flushManager;
@@ -632,8 +636,12 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		{
 		}
 
+		/// <summary>
+		/// The driver's text goes out with the next flush; it is delivered once the back office took it.
+		/// </summary>
 		public void SendDriverMessageToDispatcher(DriverMessage msg)
 		{
+			Queue(new MessageFromMobileMessage(msg));
 		}
 
 		public void AddVehicleDefect(VehicleDefectItem defect)
@@ -717,6 +725,11 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		public void ReportAppFeedback(string deviceId, string comment, FeedbackRating rating)
 		{
 			m_server.SendFeedbackApp(deviceId, comment, rating);
+		}
+
+		public void ReportErrorAndLogs(string deviceId, DateTime startTime, DateTime endTime)
+		{
+			m_server.ReportErrorsAndLogs(deviceId, startTime, endTime);
 		}
 
 		/// <summary>

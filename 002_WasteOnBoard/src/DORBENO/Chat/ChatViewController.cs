@@ -18,7 +18,12 @@ namespace WasteOnBoard.DORBENO.Chat
         }
 
         #region HELPER
-        public Session Session { private get; set; }
+        /// <summary>
+        /// The app's session when none was given.
+        /// </summary>
+        public Session Session { private get { return _session ?? AppDelegateCommon.SharedInstance.Session; } set { _session = value; } }
+
+        Session _session;
 
         /// <summary>
         /// Property changes may arrive off the UI thread; the unread state is updated on the main
@@ -62,14 +67,30 @@ namespace WasteOnBoard.DORBENO.Chat
         #endregion
 
         #region EVENT HANDLER
+        /// <summary>
+        /// Messages arriving while the chat is away stay unread; its handlers let go of the session.
+        /// </summary>
         public override void ViewDidDisappear(bool animated)
         {
             base.ViewDidDisappear(animated);
+            _visible = false;
+            Session.DriverMessages.CollectionUpdated -= HandleMessageCollectionUpdated;
+            Session.DriverMessages.ItemPropertyUpdated -= HandleMessageItemPropertyUpdated;
         }
 
+        /// <summary>
+        /// The conversation, newest first, and the field and button that send a new message.
+        /// </summary>
         public override void ViewDidLoad()
         {
             base.ViewDidLoad();
+            tvChat.Source = new ChatTableSource(Session);
+            btnSend.TouchUpInside += (sender, e) => SendMessageToBackend();
+            txtNewMessage.ShouldReturn = field =>
+            {
+                SendMessageToBackend();
+                return true;
+            };
         }
 
         public override void ViewDidLayoutSubviews()
@@ -82,6 +103,12 @@ namespace WasteOnBoard.DORBENO.Chat
             base.ViewDidAppear(animated);
 
             // Scrolls to the newest message each time the screen appears.
+            _visible = true;
+            Session.DriverMessages.CollectionUpdated -= HandleMessageCollectionUpdated;
+            Session.DriverMessages.CollectionUpdated += HandleMessageCollectionUpdated;
+            Session.DriverMessages.ItemPropertyUpdated -= HandleMessageItemPropertyUpdated;
+            Session.DriverMessages.ItemPropertyUpdated += HandleMessageItemPropertyUpdated;
+            UpdateList();
             ShowLastMessage();
         }
 
@@ -90,26 +117,42 @@ namespace WasteOnBoard.DORBENO.Chat
             base.ViewWillDisappear(animated);
         }
 
+        /// <summary>
+        /// The driver's text goes to the dispatcher as a custom message (the session leaves out an
+        /// empty one) and the field is emptied for the next.
+        /// </summary>
         void SendMessageToBackend()
         {
-           
+            Session.SendDriverMessageToDispatcher(true, null, txtNewMessage.Text);
+            txtNewMessage.Text = "";
         }
 
-        
+        bool _visible;
 
         void UpdateList()
         {
-          
+            tvChat.ReloadData();
+            UpdateUnRead();
         }
 
+        /// <summary>
+        /// The newest message stands first.
+        /// </summary>
         void ShowLastMessage()
         {
-           
+            if (Session.DriverMessages.Count > 0)
+                tvChat.ScrollToRow(NSIndexPath.FromRowSection(0, 0), UITableViewScrollPosition.Top, false);
         }
 
+        /// <summary>
+        /// What the chat shows while it is on the screen has been read.
+        /// </summary>
         void UpdateUnRead()
         {
-           
+            if (!_visible || Session.DriverMessages.AmountOfUnreadMessage == 0)
+                return;
+            Session.DriverMessages.SetAllMessageCompletedReading();
+            Session.UpdateUnreadMessage();
         }
 
         #endregion

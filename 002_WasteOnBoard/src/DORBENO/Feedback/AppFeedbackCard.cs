@@ -296,8 +296,12 @@ namespace WasteOnBoard.DORBENO.Feedback
             LoadDataFromModel();
         }
 
+        /// <summary>
+        /// The card is valid once a rating from 1 to 5 is chosen.
+        /// </summary>
         private void ReportValid()
         {
+            OnValid?.Invoke(this, Rating >= 1 && Rating <= 5);
         }
 
         /// <summary>

@@ -25,14 +25,20 @@ namespace WasteOnBoard.DORBENO.MomServer
 
     public void ShowBroadCast(string message, bool textToSpeech = false)
     {
+      AddNotification(DefaultTitle, message, textToSpeech);
     }
 
+    /// <summary>
+    /// An alert of its own with the given button, beside the queued notices.
+    /// </summary>
     public void ShowBroadCast(string title, string message, string ok)
     {
+      AppDelegateCommon.SharedInstance.ShowAlert(title ?? DefaultTitle, message, ok);
     }
 
     public void ShowBroadCast(AlertViewModel alertViewModel)
     {
+      AppDelegateCommon.SharedInstance.ShowAlert(alertViewModel);
     }
 
     public Feature Kind
@@ -48,18 +54,26 @@ namespace WasteOnBoard.DORBENO.MomServer
 
     public void ShowNotificationRemoveBadge(string title, string message, bool textToSpeech = false)
     {
+      AppDelegateCommon.SharedInstance.UpdateApplicationBadge(0);
+      ShowNotification(title, message, textToSpeech);
     }
 
+    /// <summary>
+    /// The action runs when the driver closes the notice.
+    /// </summary>
     public void ShowNotification(string title, string message, Action onclick, bool textToSpeech = false)
     {
+      AddNotification(title ?? DefaultTitle, message, textToSpeech, onclick);
     }
 
     public void ShowNotification(string title, string message, bool textToSpeech = false)
     {
+      AddNotification(title ?? DefaultTitle, message, textToSpeech);
     }
 
     public void ShowNotification(string title, string line1, string line2, bool textToSpeech = false)
     {
+      AddNotification(title ?? DefaultTitle, line1 + Environment.NewLine + line2, textToSpeech);
     }
 
     private void AddNotification(string title, string message, bool allowSpeech = false, Action action = null)
@@ -73,8 +87,15 @@ namespace WasteOnBoard.DORBENO.MomServer
                                Title = title, Message = message, NotificationEvent = action, AllowSpeech = allowSpeech
                              };
         _notifications.Add(notification);
+        // Notices are shown one at a time, the next when the one on the screen is closed.
+        if (_notifications.Count > 1 || _showing)
+          return;
+        _showing = true;
       }
+      AppDelegateCommon.SharedInstance.BeginInvokeOnMainThread(NextNotification);
     }
+
+    private bool _showing;
 
 
 
@@ -82,7 +103,11 @@ namespace WasteOnBoard.DORBENO.MomServer
     {
       lock (_syncroot)
       {
+        _showing = _notifications.Count > 0;
+        if (!_showing)
+          return;
       }
+      NextNotification();
     }
 
     /// <summary>
@@ -100,10 +125,36 @@ namespace WasteOnBoard.DORBENO.MomServer
       {
         topViewController = topViewController.PresentedViewController;
       }
+      var alert = UIAlertController.Create(firstNotification.Title, firstNotification.Message, UIAlertControllerStyle.Alert);
+      var closed = false;
+      Action close = () =>
+      {
+        if (closed)
+          return;
+        closed = true;
+        firstNotification.NotificationEvent?.Invoke();
+        OnNotificationClose();
+      };
+      alert.AddAction(UIAlertAction.Create(AlertViewModel.DefaultOkText, UIAlertActionStyle.Default, action => close()));
+      topViewController.PresentViewController(alert, true, null);
+      // With a notification length set, the notice closes by itself after that many seconds.
+      if (_notificationLength > 0)
+        NSTimer.CreateRepeatingScheduledTimer(_notificationLength, timer =>
+        {
+          timer.Invalidate();
+          if (!closed)
+            alert.DismissViewController(true, close);
+        });
     }
 
+    /// <summary>
+    /// The sound of a notice is the file named after the option (none for None); the length is the
+    /// seconds a notice stays (0: until the driver closes it).
+    /// </summary>
     public void UpdateSettings(NotificationSound option, int timerLength)
     {
+      _soundUrl = option == NotificationSound.None ? null : NSUrl.FromFilename(option + ".caf");
+      _notificationLength = timerLength;
     }
 
     private readonly List<Notification> _notifications = new List<Notification>();

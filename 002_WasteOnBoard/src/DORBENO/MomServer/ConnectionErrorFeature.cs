@@ -15,6 +15,7 @@ namespace WasteOnBoard.DORBENO.MomServer
 
     public void ShowLoginScreen(string msg)
     {
+      AppDelegateCommon.SharedInstance.ShowLoginScreen(msg);
     }
 
     public Feature Kind

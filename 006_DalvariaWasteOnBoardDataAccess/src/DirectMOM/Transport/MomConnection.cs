@@ -77,8 +77,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 	}
 
 	/// <summary>
-	/// Messages waiting to go out over the connection, oldest first; safe across threads.
+	/// Messages waiting to go out over the connection, oldest first; safe across threads. Kept with
+	/// the session, as the transport is.
 	/// </summary>
+	[Serializable]
 	internal class SendQueue : ConcurrentQueue<DcsMessage>
 	{
 	}

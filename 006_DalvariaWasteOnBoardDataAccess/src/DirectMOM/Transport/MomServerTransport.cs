@@ -90,7 +90,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 			if (serverUrl == null)
 				throw new ArgumentNullException("serverUrl");
 			ServerUrl = serverUrl;
-			WsUrl = serverUrl + "/service/MomApi";
+			WsUrl = serverUrl.TrimEnd('/') + "/service/MomApi";
 			PollCount = pollCount;
 			m_sendQueue = new SendQueue();
 			m_queue = new List<DcsMessage>();
@@ -153,33 +153,51 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 			OnConnectionStateChanged(e);
 		}
 
+		/// <summary>
+		/// A close by the server for a policy violation is its refusal of the session (an unknown or
+		/// expired key): the connection error feature takes the driver back to the login screen.
+		/// </summary>
 		private void Connection_ConnectionStateChanged(object sender, EventArgs e)
 		{
+			var closed = e as MomEndpointClosedEventArgs;
+			if (closed != null && closed.Code == Square.SocketRocket.StatusCode.PolicyViolation && Device.Features != null && Device.Features.Contains(Feature.ConnectionErrorMom))
+				((Model.Features.IConnectionError)Device.Features[Feature.ConnectionErrorMom]).ShowLoginScreen(closed.Reason);
 			var connection = (MomConnection)sender;
 			IsOnline = connection.IsConnected ? Model.OnlineState.Online : Model.OnlineState.Offline;
+			// A closed connection is let go; the next exchange opens a new one.
+			if (!connection.IsConnected)
+				lock (m_syncRoot)
+					CloseConnection();
 			OnConnectionStateChanged(e);
 			if (connection.IsConnected)
 				SendQueued();
 		}
 
 		/// <summary>
-		/// Each text is one DCS message as a JSON object; a number no class implements is logged and dropped.
+		/// Each text is one DCS message as a JSON object, or the messages of one answer as an array of
+		/// them, taken in together; a number no class implements is logged and dropped.
 		/// </summary>
 		private void Connection_MessagesReceived(object sender, MessagesEventArgs e)
 		{
+			var received = new List<DcsMessage>();
 			foreach (var text in e.Messages)
 			{
-				var message = DcsMessageTypeManager.CreateMessage((int?)JObject.Parse(text)["MESSAGE_TYPE"] ?? 0) as DirectSoap.Messages.IJsonSerializable;
-				if (message == null)
+				var token = JToken.ReadFrom(new JsonTextReader(new StringReader(text)) { DateParseHandling = DateParseHandling.None });
+				foreach (var item in token is JArray ? token.Children().ToList() : new List<JToken> { token })
 				{
-					Logger.DataError(LogSource, "unknown message: " + text);
-					continue;
+					var message = DcsMessageTypeManager.CreateMessage((int?)item["MESSAGE_TYPE"] ?? 0) as DirectSoap.Messages.IJsonSerializable;
+					if (message == null)
+					{
+						Logger.DataError(LogSource, "unknown message: " + item.ToString(Formatting.None));
+						continue;
+					}
+					using (var reader = new JsonTextReader(new StringReader(item.ToString(Formatting.None))))
+						message.ReadJson(reader);
+					received.Add((DcsMessage)message);
 				}
-				using (var reader = new JsonTextReader(new StringReader(text)))
-					message.ReadJson(reader);
-				lock (m_syncRoot)
-					m_queue.Add((DcsMessage)message);
 			}
+			lock (m_syncRoot)
+				m_queue.AddRange(received);
 			m_messageEvent.Set();
 			OnMessageAvailable(EventArgs.Empty);
 		}
@@ -189,14 +207,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 			DcsMessage message;
 			while (m_connection != null && m_connection.IsConnected && m_sendQueue.TryDequeue(out message))
 			{
-				var text = new StringWriter();
-				using (var writer = new JsonTextWriter(text))
-				{
-					writer.WriteStartObject();
-					((DirectSoap.Messages.IJsonSerializable)message).WriteJson(writer);
-					writer.WriteEndObject();
-				}
-				m_connection.Send(text.ToString());
+				m_connection.Send(MomMessage.ToJson(message));
 			}
 		}
 
@@ -207,7 +218,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 
 		/// <summary>
 		/// Waits up to PollCount seconds for an answer of one of the expected numbers; returns
-		/// every message received meanwhile.
+		/// every message received meanwhile. With no number expected it returns at once what has come.
 		/// </summary>
 		public List<DcsMessage> SendAndWait(string sessionKey, IList<DcsMessage> inMessages, IList<int> expectedResponse)
 		{
@@ -216,6 +227,13 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 			Connect(sessionKey);
 			SendQueued();
 			var received = new List<DcsMessage>();
+			if (expectedResponse.Count == 0)
+				lock (m_syncRoot)
+				{
+					received.AddRange(m_queue);
+					m_queue.Clear();
+					return received;
+				}
 			for (int poll = 0; poll < PollCount && !received.Any(m => expectedResponse.Contains(m.MessageType)); poll++)
 			{
 				m_messageEvent.WaitOne(1000);
@@ -245,18 +263,22 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 
 		public void ReportErrorsAndLog(string deviceId, DateTime startTime, DateTime endTime)
 		{
+			DirectSoap.Transport.Transport.RegisterErrorsAndLog(WsUrl, deviceId, startTime, endTime, true, true);
 		}
 
 		public void ReportLog(string deviceId, DateTime startTime, DateTime endTime)
 		{
+			DirectSoap.Transport.Transport.RegisterErrorsAndLog(WsUrl, deviceId, startTime, endTime, false, true);
 		}
 
 		public void ReportError(string deviceId)
 		{
+			DirectSoap.Transport.Transport.RegisterErrorsAndLog(WsUrl, deviceId, null, null, true, false);
 		}
 
 		public void ReportAppFeedback(string deviceId, string comment, FeedbackRating rating)
 		{
+			DirectSoap.Transport.Transport.RegisterFeedback(WsUrl, deviceId, comment, rating);
 		}
 
 		public void Dispose()

@@ -53,8 +53,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 			{
 				switch ((string)reader.Value)
 				{
-					case "PlateNum": PlateNum = reader.ReadAsString(); break;
-					case "OwnerId": OwnerId = reader.ReadAsString(); break;
+					case "PLATE_NUM": PlateNum = reader.ReadAsString(); break;
+					case "OWNER_ID": OwnerId = reader.ReadAsString(); break;
 					default: reader.Skip(); break;
 				}
 			}
@@ -63,9 +63,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		void IJsonSerializable.WriteJson(JsonWriter writer)
 		{
 			StartWrite(writer);
-			writer.WritePropertyName("PlateNum");
+			writer.WritePropertyName("PLATE_NUM");
 			writer.WriteValue(PlateNum);
-			writer.WritePropertyName("OwnerId");
+			writer.WritePropertyName("OWNER_ID");
 			writer.WriteValue(OwnerId);
 		}
 	}

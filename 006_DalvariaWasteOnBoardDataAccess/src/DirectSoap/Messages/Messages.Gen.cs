@@ -319,7 +319,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
             WriteXmlElement(writer, "REMARKS", Remarks);
         }
         private static Dictionary<string,int> _jsonPropertyNames;
-        void IJsonSerializable.ReadJson(JsonReader reader) {}
+        void IJsonSerializable.ReadJson(JsonReader reader)
+        {
+            ReadJsonFields(reader);
+        }
         void IJsonSerializable.WriteJson(JsonWriter writer) {}
     }
     #endregion

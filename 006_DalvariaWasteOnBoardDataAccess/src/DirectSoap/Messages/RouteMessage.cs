@@ -324,6 +324,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		/// </summary>
 		void IJsonSerializable.ReadJson(Newtonsoft.Json.JsonReader reader)
 		{
+			ReadJsonFields(reader);
 		}
 
 		void IJsonSerializable.WriteJson(Newtonsoft.Json.JsonWriter writer)

@@ -16,7 +16,15 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Transport
         /// </summary>
         List<DcsMessage> SendAndWait(String sessionKey, IList<DcsMessage> inMessages, IList<int> expectedResponse);
 
+        /// <summary>
+        /// The error entries of the device's log store.
+        /// </summary>
         void ReportError(string deviceId);
+        /// <summary>
+        /// The log store's entries made between the two times.
+        /// </summary>
+        void ReportLog(string deviceId, DateTime startTime, DateTime endTime);
+        void ReportErrorsAndLog(string deviceId, DateTime startTime, DateTime endTime);
         void ReportAppFeedback(string deviceId, String comment, FeedbackRating rating);
         /// <summary>
         /// The only asynchronous member; the others block the caller.

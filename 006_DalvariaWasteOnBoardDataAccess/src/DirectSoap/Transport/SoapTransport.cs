@@ -54,18 +54,22 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Transport
 
 		public void ReportLog(String deviceId, DateTime startTime, DateTime endTime)
 		{
+			Transport.RegisterErrorsAndLog(m_serverUrl, deviceId, startTime, endTime, false, true);
 		}
 
 		public void ReportError(string deviceId)
 		{
+			Transport.RegisterErrorsAndLog(m_serverUrl, deviceId, null, null, true, false);
 		}
 
 		public void ReportAppFeedback(string deviceId, string comment, FeedbackRating rating)
 		{
+			Transport.RegisterFeedback(m_serverUrl, deviceId, comment, rating);
 		}
 
 		public void ReportErrorsAndLog(String deviceId, DateTime startTime, DateTime endTime)
 		{
+			Transport.RegisterErrorsAndLog(m_serverUrl, deviceId, startTime, endTime, true, true);
 		}
 
 		#endregion

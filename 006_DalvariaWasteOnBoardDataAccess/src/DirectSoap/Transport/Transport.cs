@@ -14,6 +14,7 @@ using PolylineEncoder.Pcl.Net;
 using Dalvaria.WasteOnBoard.DataAccess.DirectMOM;
 using Dalvaria.WasteOnBoard.DataAccess.MomServer;
 using Dalvaria.WasteOnBoard.Model.Login;
+using Dalvaria.WasteOnBoard.Util;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Transport
 {
@@ -129,6 +130,29 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Transport
                 using (var service = new MomApiService(url))
                     return service.RetrieveStickyAlerts(deviceId);
             });
+        }
+
+        /// <summary>
+        /// The error entries (all, or those of the window) go to the message server's SOAP service one
+        /// by one, then the log of the window (when one is given) as its lines.
+        /// </summary>
+        internal static void RegisterErrorsAndLog(string url, string deviceId, DateTime? startTime, DateTime? endTime, bool errors, bool log)
+        {
+            using (var service = new MomApiService(url))
+            {
+                if (errors)
+                    foreach (var error in DorbenoServer.LogEntries(startTime, endTime, LogItem.LogLevel.Error, LogItem.LogLevel.Fatal))
+                        service.RegisterError(deviceId, error.UtcTime, error.Message, error.Level, error.StackTrace);
+                if (log)
+                    service.RegisterLog(deviceId, DorbenoServer.LogEntries(startTime, endTime)
+                        .Select(entry => new LogLine { Created = entry.UtcTime, Level = entry.Level, Source = entry.Source, Message = entry.Message }).ToArray());
+            }
+        }
+
+        internal static void RegisterFeedback(string url, string deviceId, string comment, FeedbackRating rating)
+        {
+            using (var service = new MomApiService(url))
+                service.RegisterFeedback(deviceId, comment, rating);
         }
 
         internal static Task<List<StickyNote>> ReceiveStickyNotes(Func<StickyAlert[]> retrieve)

@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Xml.Linq;
+using Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport;
+using Dalvaria.WasteOnBoard.DataAccess.DirectSoap;
+using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
+using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.Config;
+using Newtonsoft.Json;
+using Xunit;
+using DcsSessionDal = Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal;
+
+namespace WasteOnBoard.Tests.DataAccess
+{
+	public class MomServerTests
+	{
+		[Fact]
+		public void TheMessageServerLogsOnOverItsWebsocketAndGivesTheStickyNotes()
+		{
+			var printed = new StringWriter();
+			using (var office = DcsLogOnTests.StartBackOffice(printed))
+			{
+				office.StartMom(0);
+				try
+				{
+					SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+					var session = new Session(new DcsSessionDal(ServerType.Mom, office.MomUrl, "D-1"));
+
+					var note = Assert.Single(session.ReceiveStickyNotes("12").Result);
+					Assert.Equal("Brake check at the depot before the first run", note.Title);
+
+					session.MultipleRouteFounded += (s, e) => e.SelectedRoute = e.Routes.Single(r => r.Number == "PAPER-S");
+					session.StartLogIn(new DeviceLoginInfo { TruckNo = "12", DriverId = "7" });
+					for (int i = 0; i < 200 && session.Status != SessionStatus.NotYetKnown; i++)
+						Thread.Sleep(50);
+
+					Assert.Equal("BX-104-K", session.TruckPlateNumber);
+					Assert.Equal(new[] { "9101", "9102", "9103" }, session.Jobs.Select(j => j.JobNumber));
+					Assert.Contains("MOM websocket opened for truck 12", printed.ToString());
+					Assert.Contains("truck 12 -> 101 RequestStartShiftMessage", printed.ToString());
+				}
+				finally
+				{
+					office.StopMom();
+				}
+			}
+		}
+
+		[Fact]
+		public void ADcsMessageTravelsAsFlatJsonAndReadsBackThroughItsOwnReader()
+		{
+			var sent = new MessageToMobileMessage { MessageText = "Call the office", TextType = MessageType.Broadcast, Title = "Depot", SendTime = new DateTime(2026, 5, 4, 3, 2, 1, DateTimeKind.Utc) };
+			var json = MomMessage.ToJson(sent);
+			Assert.StartsWith("{\"MESSAGE_TYPE\":6,\"MESSAGE_ID\":null", json);
+
+			var received = (IJsonSerializable)DcsMessageTypeManager.CreateMessage(6);
+			using (var reader = new JsonTextReader(new StringReader(json)))
+				received.ReadJson(reader);
+			var message = Assert.IsType<MessageToMobileMessage>(received);
+			Assert.Equal(new object[] { "Call the office", MessageType.Broadcast, "Depot", sent.SendTime.Value.ToUniversalTime() },
+				new object[] { message.MessageText, message.TextType, message.Title, message.SendTime.Value.ToUniversalTime() });
+
+			// the back office's side: the text as a DCS_MESSAGES document, its messages acknowledged by their ids
+			var shift = MomMessage.ToXml("[" + MomMessage.ToJson(new RequestStartShiftMessage { Driver1Number = "007", OdoInput = 12 }) + "]");
+			var element = XElement.Parse(shift.Xml).Elements("DCS_MESSAGE").Single();
+			Assert.Equal(new[] { "101", "007", "12" }, new[] { (string)element.Attribute("MESSAGE_TYPE"), (string)element.Element("DRIVER1_NUMBER"), (string)element.Element("ODO_INPUT") });
+		}
+	}
+}
