@@ -60,104 +60,150 @@ namespace Dalvaria.WasteOnBoard.DataAccess.MomServer
 		// ReSharper disable InconsistentNaming
 		public void AuthenticateIosDeviceAsync(IosDeviceInformation deviceInformation)
 		{
+			AuthenticateIosDeviceAsync(deviceInformation, null);
 		}
 
 		/// <remarks/>
 		public void AuthenticateIosDeviceAsync(IosDeviceInformation deviceInformation, object userState)
 		{
+			if (AuthenticateIosDeviceOperationCompleted == null)
+				AuthenticateIosDeviceOperationCompleted = OnAuthenticateIosDeviceCompleted;
+			InvokeAsync("AuthenticateIosDevice", new object[] { deviceInformation }, AuthenticateIosDeviceOperationCompleted, userState);
 		}
 
 		private void OnAuthenticateIosDeviceCompleted(object arg)
 		{
+			var invokeArgs = (InvokeCompletedEventArgs)arg;
+			AuthenticateIosDeviceCompleted?.Invoke(this, new AuthenticateIosDeviceCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+		}
+
+		/// <summary>
+		/// The operation CreateDeviceAsync invokes: a new device of the server, its id the answer.
+		/// </summary>
+		[System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.example/mobile/service/MomApi/CreateDevice", RequestNamespace = "http://schemas.example/mobile/service", ResponseNamespace = "http://schemas.example/mobile/service", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+		public string CreateDevice(string serverId, string label)
+		{
+			object[] results = this.Invoke("CreateDevice", new object[] { serverId, label });
+			return ((string)(results[0]));
 		}
 
 		/// <remarks/>
 		public void CreateDeviceAsync(string serverId, string label)
 		{
+			CreateDeviceAsync(serverId, label, null);
 		}
 
 		/// <remarks/>
 		public void CreateDeviceAsync(string serverId, string label, object userState)
 		{
+			if (CreateDeviceOperationCompleted == null)
+				CreateDeviceOperationCompleted = OnCreateDeviceCompleted;
+			InvokeAsync("CreateDevice", new object[] { serverId, label }, CreateDeviceOperationCompleted, userState);
 		}
 
 		private void OnCreateDeviceCompleted(object arg)
 		{
+			var invokeArgs = (InvokeCompletedEventArgs)arg;
+			CreateDeviceCompleted?.Invoke(this, new CreateDeviceCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
 		}
 
 		/// <remarks/>
 		[System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.example/mobile/service/MomApi/RegisterLog", RequestNamespace = "http://schemas.example/mobile/service", ResponseNamespace = "http://schemas.example/mobile/service", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
 		public void RegisterLog(string deviceId, [System.Xml.Serialization.XmlElementAttribute("logs")] LogLine[] logs)
 		{
+			this.Invoke("RegisterLog", new object[] { deviceId, logs });
 		}
 
 		/// <remarks/>
 		public void EndRegisterLog(IAsyncResult asyncResult)
 		{
+			this.EndInvoke(asyncResult);
 		}
 
 		/// <remarks/>
 		public void RegisterLogAsync(string deviceId, LogLine[] logs)
 		{
+			RegisterLogAsync(deviceId, logs, null);
 		}
 
 		/// <remarks/>
 		public void RegisterLogAsync(string deviceId, LogLine[] logs, object userState)
 		{
+			if (RegisterLogOperationCompleted == null)
+				RegisterLogOperationCompleted = OnRegisterLogCompleted;
+			InvokeAsync("RegisterLog", new object[] { deviceId, logs }, RegisterLogOperationCompleted, userState);
 		}
 
 		private void OnRegisterLogCompleted(object arg)
 		{
+			var invokeArgs = (InvokeCompletedEventArgs)arg;
+			RegisterLogCompleted?.Invoke(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
 		}
 
 		/// <remarks/>
 		[System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.example/mobile/service/MomApi/RegisterError", RequestNamespace = "http://schemas.example/mobile/service", ResponseNamespace = "http://schemas.example/mobile/service", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
 		public void RegisterError(string deviceId, System.DateTime created, string message, string type, [System.Xml.Serialization.XmlElementAttribute(IsNullable = true)] string stackTrace)
 		{
+			this.Invoke("RegisterError", new object[] { deviceId, created, message, type, stackTrace });
 		}
 
 		/// <remarks/>
 		public void EndRegisterError(IAsyncResult asyncResult)
 		{
+			this.EndInvoke(asyncResult);
 		}
 
 		/// <remarks/>
 		public void RegisterErrorAsync(string deviceId, System.DateTime created, string message, string type, string stackTrace)
 		{
+			RegisterErrorAsync(deviceId, created, message, type, stackTrace, null);
 		}
 
 		/// <remarks/>
 		public void RegisterErrorAsync(string deviceId, System.DateTime created, string message, string type, string stackTrace, object userState)
 		{
+			if (RegisterErrorOperationCompleted == null)
+				RegisterErrorOperationCompleted = OnRegisterErrorCompleted;
+			InvokeAsync("RegisterError", new object[] { deviceId, created, message, type, stackTrace }, RegisterErrorOperationCompleted, userState);
 		}
 
 		private void OnRegisterErrorCompleted(object arg)
 		{
+			var invokeArgs = (InvokeCompletedEventArgs)arg;
+			RegisterErrorCompleted?.Invoke(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
 		}
 
 		/// <remarks/>
 		[System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.example/mobile/service/MomApi/RegisterFeedback", RequestNamespace = "http://schemas.example/mobile/service", ResponseNamespace = "http://schemas.example/mobile/service", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
 		public void RegisterFeedback(string deviceId, string comment, FeedbackRating rating)
 		{
+			this.Invoke("RegisterFeedback", new object[] { deviceId, comment, rating });
 		}
 
 		/// <remarks/>
 		public void EndRegisterFeedback(IAsyncResult asyncResult)
 		{
+			this.EndInvoke(asyncResult);
 		}
 
 		/// <remarks/>
 		public void RegisterFeedbackAsync(string deviceId, string comment, FeedbackRating rating)
 		{
+			RegisterFeedbackAsync(deviceId, comment, rating, null);
 		}
 
 		/// <remarks/>
 		public void RegisterFeedbackAsync(string deviceId, string comment, FeedbackRating rating, object userState)
 		{
+			if (RegisterFeedbackOperationCompleted == null)
+				RegisterFeedbackOperationCompleted = OnRegisterFeedbackCompleted;
+			InvokeAsync("RegisterFeedback", new object[] { deviceId, comment, rating }, RegisterFeedbackOperationCompleted, userState);
 		}
 
 		private void OnRegisterFeedbackCompleted(object arg)
 		{
+			var invokeArgs = (InvokeCompletedEventArgs)arg;
+			RegisterFeedbackCompleted?.Invoke(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
 		}
 
 		/// <remarks/>
@@ -172,15 +218,21 @@ namespace Dalvaria.WasteOnBoard.DataAccess.MomServer
 		/// <remarks/>
 		public void RetrieveStickyAlertsAsync(string deviceId)
 		{
+			RetrieveStickyAlertsAsync(deviceId, null);
 		}
 
 		/// <remarks/>
 		public void RetrieveStickyAlertsAsync(string deviceId, object userState)
 		{
+			if (RetrieveStickyAlertsOperationCompleted == null)
+				RetrieveStickyAlertsOperationCompleted = OnRetrieveStickyAlertsCompleted;
+			InvokeAsync("RetrieveStickyAlerts", new object[] { deviceId }, RetrieveStickyAlertsOperationCompleted, userState);
 		}
 
 		private void OnRetrieveStickyAlertsCompleted(object arg)
 		{
+			var invokeArgs = (InvokeCompletedEventArgs)arg;
+			RetrieveStickyAlertsCompleted?.Invoke(this, new RetrieveStickyAlertsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
 		}
 		// ReSharper restore InconsistentNaming
 	}
