@@ -113,8 +113,17 @@ namespace WasteOnBoard
         }
        
        
+        /// <summary>
+        /// The panel shows the job's detail (one job detail screen, given each job in turn).
+        /// </summary>
         public void SwitchToJobDetail(Model.Job job)
         {
+            if (m_JobDetailController == null)
+                m_JobDetailController = new JobDetailController { Parent = Parent, RefreshJobList = RefreshJobList };
+            m_JobDetailController.Session = m_session;
+            m_JobDetailController.Job = job;
+            SwitchUiView(m_JobDetailController);
+            CurrentView = ViewMode.JobDetailInfo;
         }
 
         /// <summary>
@@ -139,10 +148,17 @@ namespace WasteOnBoard
             this.CreateOrUpdateActivityRecorderDetailViewController(ba, listClick);
         }
 
+        /// <summary>
+        /// One activity detail screen is kept and shows the activity given.
+        /// </summary>
         void CreateOrUpdateActivityRecorderDetailViewController(
 			Model.Activity.BaseActivity ba,
 			Action<Model.Activity.BaseActivity, bool> listClick)
         {
+            if (m_activityDetail == null)
+                m_activityDetail = new DORBENO.Activity.ActivityRecorderDetailViewController();
+            m_activityDetail.Load(ba, listClick);
+            SwitchUiView(m_activityDetail);
         }
 
  
@@ -158,13 +174,33 @@ namespace WasteOnBoard
                 SetViewControllers (new [] { target }, animated);
         }
 
+        Model.Session m_session;
+
+        /// <summary>
+        /// The session whose jobs the panel shows; the job it selects is shown.
+        /// </summary>
         public Model.Session Session { 
             set {
                 m_mapView.Session = value;
+                if (m_session == value)
+                    return;
+                if (m_session != null)
+                    m_session.SelectedJobChanged -= HandleSessionSelectedJobChanged;
+                m_session = value;
+                if (m_session != null)
+                    m_session.SelectedJobChanged += HandleSessionSelectedJobChanged;
             }
         }
 
-        void HandleSessionSelectedJobChanged (object sender, EventArgs e) { }
+        /// <summary>
+        /// Another job selected (on the map, the next or previous job) while a job's detail is
+        /// shown: the panel shows that one.
+        /// </summary>
+        void HandleSessionSelectedJobChanged (object sender, EventArgs e) {
+            var job = m_session.SelectedJob;
+            if (job != null && CurrentView == ViewMode.JobDetailInfo)
+                InvokeOnMainThread(() => SwitchToJobDetail(job));
+        }
 
         private Map.MapViewController m_mapView;
         public Map.MapViewController Map {

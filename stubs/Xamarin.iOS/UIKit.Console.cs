@@ -161,7 +161,8 @@ namespace UIKit
 					foreach (var action in alert.Actions) AddButton(action.Title, () => alert.DismissViewController(true, () => action.Handler?.Invoke(action)), items);
 				} else if (!(controller is UISplitViewController)) {
 					items.Add(new Item { Line = "[screen] " + UIViewController.Describe(controller) });
-					foreach (var view in Ordered(controller.View.Subviews)) AddView(view, outlets, "  ", items);
+					// a table view controller's view is its table
+					foreach (var view in controller.View is UITableView ? new[] { controller.View } : Ordered(controller.View.Subviews)) AddView(view, outlets, "  ", items);
 				}
 			}
 		}
@@ -242,7 +243,7 @@ namespace UIKit
 		static void AddView(UIView view, List<KeyValuePair<string, object>> outlets, string indent, List<Item> items)
 		{
 			if (view == null || view.Hidden || view.Alpha <= 0) return;
-			var name = NameOf(outlets, view);
+			var name = NameOf(outlets, view) ?? view.AccessibilityIdentifier;
 			var what = Describe(view);
 			string title = null;
 			Action tap = null;

@@ -50,7 +50,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 	/// Converts messages between XML elements and JSON through Newtonsoft.Json readers and writers.
 	/// A DCS message travels over the MOM websocket as one flat JSON object: the header first, in its
 	/// fixed order (DcsMessage.StartWrite), then each field under its XML name (attribute or element),
-	/// an integer as a number, anything else as a string.
+	/// an integer as a number, anything else as a string; a repeated element is an array, an element
+	/// with attributes an object of them with its text under "#text".
 	/// </summary>
 	public static class MomMessage
 	{
@@ -83,6 +84,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 				writer.WriteStartObject();
 				foreach (var name in DcsMessage.HeaderNames)
 				{
+					writer.WritePropertyName(name);
 					var header = new XElement(name, (string)message.Attribute(name));
 					if (name == "MESSAGE_TYPE")
 						WriteInt(writer, header);
@@ -91,28 +93,59 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 				}
 				var fields = message.Attributes().Where(a => !a.IsNamespaceDeclaration).Select(a => new XElement(a.Name.LocalName, a.Value))
 					.Concat(message.Elements());
-				foreach (var field in fields.Where(f => !IgnoreList.Contains(f.Name.LocalName)))
+				foreach (var field in fields.Where(f => !IgnoreList.Contains(f.Name.LocalName)).GroupBy(f => f.Name.LocalName))
 				{
-					int number;
-					if (int.TryParse(field.Value, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out number) && number.ToString(CultureInfo.InvariantCulture) == field.Value)
-						WriteInt(writer, field);
-					else
-						WriteString(writer, field);
+					writer.WritePropertyName(field.Key);
+					var repeated = field.Count() > 1;
+					if (repeated)
+						writer.WriteStartArray();
+					foreach (var element in field)
+						WriteField(writer, element);
+					if (repeated)
+						writer.WriteEndArray();
 				}
 				writer.WriteEndObject();
 			}
 			return text.ToString();
 		}
 
+		/// <summary>
+		/// The name under which an element with attributes carries its text.
+		/// </summary>
+		private const string TextName = "#text";
+
+		/// <summary>
+		/// A field's value; an element with attributes is an object of them, its text under TextName.
+		/// </summary>
+		private static void WriteField(Newtonsoft.Json.JsonWriter writer, XElement field)
+		{
+			if (!field.HasAttributes)
+			{
+				int number;
+				if (int.TryParse(field.Value, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out number) && number.ToString(CultureInfo.InvariantCulture) == field.Value)
+					WriteInt(writer, field);
+				else
+					WriteString(writer, field);
+				return;
+			}
+			writer.WriteStartObject();
+			foreach (var attribute in field.Attributes())
+			{
+				writer.WritePropertyName(attribute.Name.LocalName);
+				WriteString(writer, new XElement(attribute.Name.LocalName, attribute.Value));
+			}
+			writer.WritePropertyName(TextName);
+			WriteString(writer, field);
+			writer.WriteEndObject();
+		}
+
 		private static void WriteInt(Newtonsoft.Json.JsonWriter writer, XElement element)
 		{
-			writer.WritePropertyName(element.Name.LocalName);
 			writer.WriteValue(element.IsEmpty ? (int?)null : int.Parse(element.Value, CultureInfo.InvariantCulture));
 		}
 
 		private static void WriteString(Newtonsoft.Json.JsonWriter writer, XElement element)
 		{
-			writer.WritePropertyName(element.Name.LocalName);
 			writer.WriteValue(element.IsEmpty ? null : element.Value);
 		}
 
@@ -164,8 +197,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 
 		/// <summary>
 		/// Reads one message object (the reader before it or on its start) as a DCS_MESSAGE element:
-		/// the header as its attributes, every other field as a child element, as the messages the
-		/// back office sends carry them. The reader is left on the object's end.
+		/// the header as its attributes, every other field as a child element (an array as one such
+		/// element each), as the messages the back office sends carry them. The reader is left on the
+		/// object's end.
 		/// </summary>
 		public static XElement ReadMessage(Newtonsoft.Json.JsonReader reader)
 		{
@@ -177,21 +211,52 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 			{
 				var name = (string)reader.Value;
 				Consume((Newtonsoft.Json.JsonTextReader)reader);
-				var field = new XElement(name);
-				switch (reader.TokenType)
-				{
-					case Newtonsoft.Json.JsonToken.Date: ReadDateTimeElmentForDcsMessage((Newtonsoft.Json.JsonTextReader)reader, field, name); break;
-					case Newtonsoft.Json.JsonToken.Integer: ReadIntElement((Newtonsoft.Json.JsonTextReader)reader, field, name); break;
-					case Newtonsoft.Json.JsonToken.Null: break;
-					default: ReadStringElement((Newtonsoft.Json.JsonTextReader)reader, field, name); break;
-				}
-				if (!field.IsEmpty && IgnoreList.Contains(name))
-					message.SetAttributeValue(name, field.Value);
-				else if (!field.IsEmpty)
-					message.Add(field);
+				if (reader.TokenType != Newtonsoft.Json.JsonToken.StartArray)
+					ReadField((Newtonsoft.Json.JsonTextReader)reader, message, name);
+				else
+					for (Consume((Newtonsoft.Json.JsonTextReader)reader); reader.TokenType != Newtonsoft.Json.JsonToken.EndArray; Consume((Newtonsoft.Json.JsonTextReader)reader))
+						ReadField((Newtonsoft.Json.JsonTextReader)reader, message, name);
 				Consume((Newtonsoft.Json.JsonTextReader)reader);
 			}
 			return message;
+		}
+
+		/// <summary>
+		/// One field (the reader on its value) into the message: a header value as its attribute,
+		/// anything else as a child element; an object is an element with attributes.
+		/// </summary>
+		private static void ReadField(Newtonsoft.Json.JsonTextReader reader, XElement message, string name)
+		{
+			var field = new XElement(name);
+			if (reader.TokenType == Newtonsoft.Json.JsonToken.StartObject)
+				for (Consume(reader); reader.TokenType == Newtonsoft.Json.JsonToken.PropertyName; Consume(reader))
+				{
+					var partName = (string)reader.Value;
+					var part = new XElement(name);
+					Consume(reader);
+					ReadValue(reader, part, name);
+					if (partName == TextName)
+						field.Value = part.Value;
+					else
+						field.SetAttributeValue(partName, part.Value);
+				}
+			else
+				ReadValue(reader, field, name);
+			if (!field.IsEmpty && IgnoreList.Contains(name))
+				message.SetAttributeValue(name, field.Value);
+			else if (!field.IsEmpty || field.HasAttributes)
+				message.Add(field);
+		}
+
+		private static void ReadValue(Newtonsoft.Json.JsonTextReader reader, XElement field, string name)
+		{
+			switch (reader.TokenType)
+			{
+				case Newtonsoft.Json.JsonToken.Date: ReadDateTimeElmentForDcsMessage(reader, field, name); break;
+				case Newtonsoft.Json.JsonToken.Integer: ReadIntElement(reader, field, name); break;
+				case Newtonsoft.Json.JsonToken.Null: break;
+				default: ReadStringElement(reader, field, name); break;
+			}
 		}
 
 		private static void ReadDateTimeElmentForDcsMessage(Newtonsoft.Json.JsonTextReader reader, XElement elem, string name)
