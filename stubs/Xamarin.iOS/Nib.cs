@@ -163,6 +163,10 @@ namespace UIKit
 			case UITextView textView: textView.Text = text; break;
 			// the image a nib names is part of the app's resources: it stands there by its name, undrawn
 			case UIImageView imageView when e.Attribute("image") != null: imageView.Image = new UIImage((string)e.Attribute("image")); break;
+			case UISegmentedControl segments:
+				foreach (var segment in e.Elements("segments").Elements("segment"))
+					segments.InsertSegment((string)segment.Attribute("title"), segments.NumberOfSegments, false);
+				break;
 			case UIButton button:
 				foreach (var state in e.Elements("state"))
 					if ((string)state.Attribute("title") is string title)
