@@ -347,7 +347,7 @@ namespace WasteOnBoard
 		/// </summary>
 		protected void UpdateUnreadMessagesBadge (UIViewController tab)
 		{
-			InvokeOnMainThread (() => {
+			BeginInvokeOnMainThread (() => {
 				var unread = _session == null ? 0 : _session.DriverMessages.AmountOfUnreadMessage;
 				tab.TabBarItem.BadgeValue = unread > 0 ? unread.ToString () : null;
 			});

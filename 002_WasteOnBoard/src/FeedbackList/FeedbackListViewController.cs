@@ -16,11 +16,19 @@ namespace WasteOnBoard.FeedbackList
         public override void ViewDidLoad()
         {
             base.ViewDidLoad();
+            CreateSource();
         }
 
         #region HELPER
+        /// <summary>
+        /// The feedback menu of the app's session; a row's screen is pushed.
+        /// </summary>
         void CreateSource()
         {
+            TableView.Source = new FeedbackSource(AppDelegateCommon.SharedInstance.Session)
+            {
+                ChangeScreen = controller => NavigationController.PushViewController(controller, true)
+            };
         }
         #endregion
 

@@ -118,6 +118,31 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		{
 			if (SessionKey == null || m_disposed)
 				return false;
+			// One flush at a time: a flush the timer or a queued message asks for meanwhile waits, so
+			// no message goes out twice. The answer is taken in after.
+			List<DcsMessage> answer;
+			lock (FlushLock)
+				answer = SendQueued();
+			if (answer == null)
+				return false;
+			MessageProcessing.Process(this, answer, RemoteOperations);
+			HandOnRemoteOperations();
+			return true;
+		}
+
+		[NonSerialized]
+		private object m_flushLock;
+
+		private object FlushLock
+		{
+			get { return m_flushLock ?? (m_flushLock = new object()); }
+		}
+
+		/// <summary>
+		/// What the back office answered the queued messages with; null when it could not be reached.
+		/// </summary>
+		private List<DcsMessage> SendQueued()
+		{
 			List<DcsMessage> batch;
 			lock (Lock)
 				batch = m_queue.ToList();
@@ -132,7 +157,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				batch.ForEach(m => m.OnSendFailed(ex));
 				Logger.Error(LogSource, ex);
 				OnStatusReport(ex.Message);
-				return false;
+				return null;
 			}
 			lock (Lock)
 			{
@@ -143,9 +168,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 					m_archived.Add(message);
 				}
 			}
-			MessageProcessing.Process(this, answer, RemoteOperations);
-			HandOnRemoteOperations();
-			return true;
+			return answer;
 		}
 
 		/// <summary>

@@ -259,8 +259,12 @@ namespace WasteOnBoard.DORBENO.Feedback
 
         #endregion
 
+        /// <summary>
+        /// Shows the model again.
+        /// </summary>
         public void UpdateView()
         {
+            LoadDataFromModel();
         }
         #region Mehtods
 

@@ -77,7 +77,7 @@ namespace WasteOnBoard.DORBENO.Feedback
     public override void ViewDidAppear(bool animated)
     {
       base.ViewDidAppear(animated);
-      m_mainCard.ViewWillAppear(animated);
+      m_mainCard.UpdateView();
       UpdateView();
     }
 
@@ -92,6 +92,7 @@ namespace WasteOnBoard.DORBENO.Feedback
       AddChildViewController(m_mainCard);
       m_feedbackCards.Add(m_mainCard.View);
       m_feedbackCards.ForEach(card => AddCard(Title, card, true));
+      m_mainCard.UpdateView();
       _buttonSubmit = new UIBarButtonItem("Submit", UIBarButtonItemStyle.Done, (sender, e) => ReportFeedback());
       NavigationItem.RightBarButtonItem = _buttonSubmit;
       if (_canClose)
@@ -147,7 +148,7 @@ namespace WasteOnBoard.DORBENO.Feedback
     private void Reset()
     {
       m_mainCard.Reset();
-      m_mainCard.ViewWillAppear(false);
+      m_mainCard.UpdateView();
     }
 
     /// <summary>
