@@ -760,6 +760,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		[XmlIgnore]
 		public bool ActionsBlocked
 		{
+			get { return m_actionsBlocked; }
 			set
 			{
 
@@ -1366,6 +1367,7 @@ namespace Dalvaria.WasteOnBoard.Model
         [XmlIgnore]
         public Signature Signature
         {
+            get { return m_signature; }
             set { IPropEqualCheckUpdateExt(ref m_signature, value, "Signature"); }
         }
         #endregion
@@ -1760,6 +1762,7 @@ namespace Dalvaria.WasteOnBoard.Model
         [XmlIgnore]
         public List<Dalvaria.WasteOnBoard.Model.ContainerRegistration.ContainerExchange> ContainerExchanges
         {
+            get { return m_containerExchanges; }
             set { IPropEqualCheckUpdateExt(ref m_containerExchanges, value, "ContainerExchanges"); }
         }
 
@@ -1956,6 +1959,7 @@ namespace Dalvaria.WasteOnBoard.Model
         [XmlIgnore]
         public List<Dalvaria.WasteOnBoard.Model.Gully.Gully> Gullies
         {
+            get { return _gullies; }
             set { IPropEqualCheckUpdateExt(ref _gullies, value, "Gully"); }
         }
         #endregion

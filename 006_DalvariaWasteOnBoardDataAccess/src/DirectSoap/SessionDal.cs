@@ -389,6 +389,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		public void LoadSession()
 		{
 			Flush();
+			LoadCodeLists();
 		}
 
 		/// <summary>
@@ -568,12 +569,13 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		/// <summary>
 		/// A container picked up is put on the truck (ContainerOn), one delivered comes off it; true
-		/// when the back office took the registration.
+		/// when the back office took the registration (its ForceContainerExchange answer names no
+		/// reject reason).
 		/// </summary>
 		public bool RegisterContainer(Job job, string containerNumber, ContainerPickupType containerPickupType, AfterReject afterReject)
 		{
 			var line = OrderLineOf(job);
-			return SendNow(new ContainerExchangeMessage
+			var answer = Ask(new DcsMessage[] { new ContainerExchangeMessage
 			{
 				RouteUniqueIdReference = job.RouteId,
 				OrderUniqueIdReference = line == null ? null : line.OrderUniqueIdReference,
@@ -582,7 +584,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				ContainerOff = containerPickupType == ContainerPickupType.Pickup ? null : containerNumber,
 				RejectReason = (int)afterReject,
 				Time = DateTime.Now
-			});
+			} }, DcsNumber<ForceContainerExchangeMessage>());
+			return answer != null && !answer.OfType<ForceContainerExchangeMessage>().Any(m => m.RejectReason != null);
 		}
 
 		public bool ForceToRegisterContainer(Job job, string containerNumber, ContainerPickupType containerPickupType)
@@ -600,19 +603,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		}
 
 		/// <summary>
-		/// No DCS message is written yet for an exchange the model holds, a container's placement or
-		/// the trip registration: they hold when the back office answers now.
+		/// No DCS message is written yet for a container's placement or the trip registration: they
+		/// hold when the back office answers now.
 		/// </summary>
-		public bool ValidContainerExchange(ContainerExchange exchange)
-		{
-			return SendNow();
-		}
-
-		public bool ForceContainerExchange(ContainerExchange exchange)
-		{
-			return SendNow();
-		}
-
 		public bool RegisterContainerPlacement(Model.Dorbeno.JobAddress address)
 		{
 			return SendNow();
@@ -621,14 +614,6 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		public bool StartTripRegistration()
 		{
 			return SendNow();
-		}
-
-		public void RegisterStartTimeOfExchange(ContainerExchange exchange)
-		{
-		}
-
-		public void RegisterEndTimeOfExchange(ContainerExchange exchange)
-		{
 		}
 
 		public void EndTripRegistration()
@@ -640,7 +625,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		#region Jobs
 
 		/// <summary>
-		/// The job's new status as its DCS messages: started, its order line starts (its order with
+		/// What was added on the job (ReportJobItems), then the job's new status as its DCS messages:
+		/// started, its order line starts (its order with
 		/// its first line); paused, the line ends on hold; completed or failed (with the failure code
 		/// as the reason), the line ends, and the order ends with its last line. A status already
 		/// reported, or one the back office has no message for, sends nothing.
@@ -648,6 +634,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		public void UpdateExistingJob(Job job, out Exception error)
 		{
 			error = null;
+			ReportJobItems(job);
 			var line = OrderLineOf(job);
 			JobStatus reported;
 			if (line == null || (m_reportedStatus.TryGetValue(job.JobNumber, out reported) && reported == job.JobStatus))
@@ -724,15 +711,6 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		#region Reports of later jobs (their DCS messages are not written yet)
 
-		public void CreateNewJob(Job job, out Exception error)
-		{
-			error = null;
-		}
-
-		public void ReportSignature(Job job)
-		{
-		}
-
 		/// <summary>
 		/// The driver's answer to a dispatcher's change, as a remark on the job's order line
 		/// (ACCEPTED, REJECTED, ACKNOWLEDGED; a change that could not be applied gives its reason);
@@ -775,26 +753,6 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			});
 		}
 
-		public void AddTipRecord(TipRecord rec)
-		{
-		}
-
-		public void DeleteTipRecord(TipRecord rec)
-		{
-		}
-
-		public void AddFuelStopRecord(FuelStopRecord rec)
-		{
-		}
-
-		public void DeleteFuelStopRecord(FuelStopRecord rec)
-		{
-		}
-
-		public void AddBinTrackingRecord(BinItem bin, BinMovement record)
-		{
-		}
-
 		/// <summary>
 		/// The driver's text goes out with the next flush; it is delivered once the back office took it.
 		/// </summary>
@@ -820,15 +778,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			}
 		}
 
-		public void ActivatedEBA(bool activated, string documentId, int routeId, string wasteFlowNumber, int order = 0, int orderline = 0)
-		{
-		}
-
 		public void RegisterFailedHouseHoldWaste(Job job, string reason)
-		{
-		}
-
-		public void RegisterGully(Model.Gully.Gully gully)
 		{
 		}
 

@@ -74,6 +74,17 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         }
         void IXmlSerializable.WriteXml(XmlWriter writer)
         {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("START_TIME", StartTime);
+            writer.WriteAttribute("WEIGH_TICKET_NUMBER", WeighTicketNumber);
+            writer.WriteAttribute("WEIGHT", Weight);
+            writer.WriteAttribute("WASTE_FLOW_NR", WasteFlowNumber);
+            writer.WriteAttribute("FOLLOW_UP_SHEET", FollowUpSheet);
         }
         void IJsonSerializable.WriteJson(JsonWriter writer)
         {
@@ -133,6 +144,17 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         }
         void IXmlSerializable.WriteXml(XmlWriter writer)
         {
+            StartWrite(writer);
+            writer.WriteAttribute("XCOORD", XCoord);
+            writer.WriteAttribute("YCOORD", YCoord);
+            writer.WriteAttribute("ODOMETER", OdoMeter);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("START_TIME", StartTime);
+            writer.WriteAttribute("END_TIME", EndTime);
+            writer.WriteAttribute("WEIGH_TICKET_NUMBER", WeighTicketNumber);
+            writer.WriteAttribute("WEIGHT", Weight);
+            writer.WriteAttribute("WASTE_FLOW_NR", WasteFlowNumber);
         }
         void IJsonSerializable.WriteJson(JsonWriter writer)
         {
@@ -240,8 +262,20 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
         {
             get; set;
         }
+        /// <summary>
+        /// An instruction the driver wrote on the job goes out as this message too; its fields
+        /// travel as attributes of the message element.
+        /// </summary>
         void IXmlSerializable.WriteXml(XmlWriter writer)
         {
+            StartWrite(writer);
+            writer.WriteAttribute("ROUTE_UNIQUE_ID", RouteUniqueIdReference);
+            writer.WriteAttribute("ORDER_UNIQUE_ID", OrderUniqueIdReference);
+            writer.WriteAttribute("ORDER_LINE_UNIQUE_ID", OrderLineUniqueIdReference);
+            writer.WriteAttribute("INSTRUCTION_UNIQUE_ID", InstructionUniqueIdReference);
+            writer.WriteAttribute("TITLE", Title);
+            writer.WriteAttribute("INSTRUCTION_DETAIL", InstructionDetail);
+            writer.WriteAttribute("TIME", Time);
         }
         void IJsonSerializable.WriteJson(JsonWriter writer)
         {
