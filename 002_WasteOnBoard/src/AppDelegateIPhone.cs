@@ -278,6 +278,7 @@ namespace WasteOnBoard
 
         protected override void UpdateViews()
         {
+            UpdateUnreadMessagesBadge(m_homeNavigationController);
         }
 
         void HandleRemoteUpdateUnreadCountChanged()

@@ -162,6 +162,8 @@ namespace UIKit
 			case UILabel label: label.Text = text; break;
 			case UITextField field: field.Text = text; field.Placeholder = (string)e.Attribute("placeholder"); break;
 			case UITextView textView: textView.Text = text; break;
+			// the image a nib names is part of the app's resources: it stands there by its name, undrawn
+			case UIImageView imageView when e.Attribute("image") != null: imageView.Image = new UIImage((string)e.Attribute("image")); break;
 			case UISegmentedControl segments:
 				foreach (var segment in e.Elements("segments").Elements("segment"))
 					segments.InsertSegment((string)segment.Attribute("title"), segments.NumberOfSegments, false);

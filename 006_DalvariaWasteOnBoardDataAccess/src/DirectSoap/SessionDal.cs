@@ -85,7 +85,11 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			{
 				if (m_flushManager == null)
 				{
-					m_flushManager = new PollFlushManager { AutoDataSyncEnabled = m_autoDataSync };
+					// The message server's websocket carries each message as it is queued; a
+					// conventional back office is polled.
+					m_flushManager = m_server.ServerType == ServerType.Mom
+						? (IFlushManager)new DirectMOM.WsFlushManager { AutoDataSyncEnabled = m_autoDataSync }
+						: new PollFlushManager { AutoDataSyncEnabled = m_autoDataSync };
 					m_flushManager.FlushRequested += (s, e) => Flush();
 				}
 				return m_flushManager;
@@ -114,6 +118,31 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		{
 			if (SessionKey == null || m_disposed)
 				return false;
+			// One flush at a time: a flush the timer or a queued message asks for meanwhile waits, so
+			// no message goes out twice. The answer is taken in after.
+			List<DcsMessage> answer;
+			lock (FlushLock)
+				answer = SendQueued();
+			if (answer == null)
+				return false;
+			MessageProcessing.Process(this, answer, RemoteOperations);
+			HandOnRemoteOperations();
+			return true;
+		}
+
+		[NonSerialized]
+		private object m_flushLock;
+
+		private object FlushLock
+		{
+			get { return m_flushLock ?? (m_flushLock = new object()); }
+		}
+
+		/// <summary>
+		/// What the back office answered the queued messages with; null when it could not be reached.
+		/// </summary>
+		private List<DcsMessage> SendQueued()
+		{
 			List<DcsMessage> batch;
 			lock (Lock)
 				batch = m_queue.ToList();
@@ -128,7 +157,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				batch.ForEach(m => m.OnSendFailed(ex));
 				Logger.Error(LogSource, ex);
 				OnStatusReport(ex.Message);
-				return false;
+				return null;
 			}
 			lock (Lock)
 			{
@@ -139,9 +168,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 					m_archived.Add(message);
 				}
 			}
-			MessageProcessing.Process(this, answer, RemoteOperations);
-			HandOnRemoteOperations();
-			return true;
+			return answer;
 		}
 
 		/// <summary>
@@ -728,8 +755,12 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			});
 		}
 
+		/// <summary>
+		/// The driver's text goes out with the next flush; it is delivered once the back office took it.
+		/// </summary>
 		public void SendDriverMessageToDispatcher(DriverMessage msg)
 		{
+			Queue(new MessageFromMobileMessage(msg));
 		}
 
 		/// <summary>
@@ -765,6 +796,11 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		public void ReportAppFeedback(string deviceId, string comment, FeedbackRating rating)
 		{
 			m_server.SendFeedbackApp(deviceId, comment, rating);
+		}
+
+		public void ReportErrorAndLogs(string deviceId, DateTime startTime, DateTime endTime)
+		{
+			m_server.ReportErrorsAndLogs(deviceId, startTime, endTime);
 		}
 
 		/// <summary>

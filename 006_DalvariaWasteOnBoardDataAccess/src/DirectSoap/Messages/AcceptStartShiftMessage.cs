@@ -90,25 +90,15 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		void IJsonSerializable.ReadJson(JsonReader reader)
 		{
-			bool onRoot;
-			StartRead(reader, true, out onRoot);
-			while (onRoot && reader.Read() && reader.TokenType == JsonToken.PropertyName)
-			{
-				switch ((string)reader.Value)
-				{
-					case "PlateNum": PlateNum = reader.ReadAsString(); break;
-					case "OwnerId": OwnerId = reader.ReadAsString(); break;
-					default: reader.Skip(); break;
-				}
-			}
+			ReadJsonFields(reader);
 		}
 
 		void IJsonSerializable.WriteJson(JsonWriter writer)
 		{
 			StartWrite(writer);
-			writer.WritePropertyName("PlateNum");
+			writer.WritePropertyName("PLATE_NUM");
 			writer.WriteValue(PlateNum);
-			writer.WritePropertyName("OwnerId");
+			writer.WritePropertyName("OWNER_ID");
 			writer.WriteValue(OwnerId);
 		}
 	}
