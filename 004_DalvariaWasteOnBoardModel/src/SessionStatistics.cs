@@ -115,69 +115,68 @@ namespace Dalvaria.WasteOnBoard.Model
 			OnUpdated();
 		}
 
-		void UpdateJob(Job job, Dictionary<string, SessionStatisticsItem> binTypeStatis)
+		/// <summary>
+		/// The day's figures (Jobs, which the home screens show) and, for a job with a container
+		/// (bin) type, that type's.
+		/// </summary>
+		IEnumerable<SessionStatisticsItem> ItemsOf(Job job, Dictionary<string, SessionStatisticsItem> binTypeStatis)
 		{
-			// Jobs with no container (bin) type are counted only in Jobs.
+			yield return Jobs;
 			var binType = job.ContainerType;
+			if (binType == null)
+				yield break;
 
 			SessionStatisticsItem single;
-			if (binType == null)
-			{
-				single = Jobs;
-			}
-			else if (!binTypeStatis.TryGetValue(binType, out single))
+			if (!binTypeStatis.TryGetValue(binType, out single))
 			{
 				single = new SessionStatisticsItem { Id = binType, Name = job.ContainerDesc};
 				binTypeStatis.Add(binType, single);
 			}
+			yield return single;
+		}
 
-			single.ScheduledCount++;
-			switch (job.JobStatus)
+		void UpdateJob(Job job, Dictionary<string, SessionStatisticsItem> binTypeStatis)
+		{
+			foreach (var single in ItemsOf(job, binTypeStatis))
 			{
-				case JobStatus.Completed:
-					single.CompletedCount++;
-					break;
-				case JobStatus.Failed:
-					single.FailedCount++;
-					break;
-				// Pending and any unknown status are both counted as pending.
-				case JobStatus.PendingToAdd:
-				default:
-					single.PendingCount++;
-					break;
+				single.ScheduledCount++;
+				switch (job.JobStatus)
+				{
+					case JobStatus.Completed:
+						single.CompletedCount++;
+						break;
+					case JobStatus.Failed:
+						single.FailedCount++;
+						break;
+					// Pending and any unknown status are both counted as pending.
+					case JobStatus.PendingToAdd:
+					default:
+						single.PendingCount++;
+						break;
 
+				}
 			}
 		}
 
 		void UpdateExtraJob(Job job, Dictionary<string, SessionStatisticsItem> binTypeStatis)
 		{
-			var binType = job.ContainerType;
-
-			SessionStatisticsItem single;
-			if (binType == null)
+			foreach (var single in ItemsOf(job, binTypeStatis))
 			{
-				single = Jobs;
-			}
-			else if (!binTypeStatis.TryGetValue(binType, out single))
-			{
-				single = new SessionStatisticsItem { Id = binType, Name = job.ContainerDesc };
-				binTypeStatis.Add(binType, single);
-			}
+				single.ExtraCount++;
+				switch (job.JobStatus)
+				{
+					case JobStatus.Completed:
+						single.CompletedExtraCount++;
+						break;
+					case JobStatus.Failed:
+						single.FailedExtraCount++;
+						break;
+					case JobStatus.PendingToAdd:
+					default:
+						single.PendingExtraCount++;
+						break;
 
-			single.ExtraCount++;
-			switch (job.JobStatus)
-			{
-				case JobStatus.Completed:
-					single.CompletedExtraCount++;
-					break;
-				case JobStatus.Failed:
-					single.FailedExtraCount++;
-					break;
-				case JobStatus.PendingToAdd:
-				default:
-					single.PendingExtraCount++;
-					break;
-
+				}
 			}
 		}
 	}

@@ -43,17 +43,31 @@ namespace WasteOnBoard.Home
 		private Session m_session = null;
 
 		/// <summary>
-		/// The session whose run is shown; setting it refreshes the screen once its view is loaded.
+		/// The session whose run is shown; setting it refreshes the screen once its view is loaded,
+		/// and its figures follow the session's statistics from then on.
 		/// </summary>
 		public Session Session
 		{
 			get { return m_session; }
 			set
 			{
+				if (m_session != null)
+					m_session.Statistics.Updated -= HandleStatisticsUpdated;
 				m_session = value;
+				if (m_session != null)
+					m_session.Statistics.Updated += HandleStatisticsUpdated;
 				if (this.IsViewLoaded)
 					UpdateView();
 			}
+		}
+
+		private void HandleStatisticsUpdated(object sender, EventArgs e)
+		{
+			InvokeOnMainThread(() =>
+			{
+				if (this.IsViewLoaded)
+					UpdateView();
+			});
 		}
 
 		/// <summary>
@@ -446,7 +460,7 @@ namespace WasteOnBoard.Home
 				this.labShiftNum.Text = this.Session.LoginInfo.RouteShiftNum;
 				this.labDriverName.Text = this.Session.DriverName;
 				this.labRouteNum.Text = string.IsNullOrEmpty(this.Session.LoginInfo.RouteNum) ? "n/a" : this.Session.LoginInfo.RouteNum;
-				this.labServerType.Text = this.Session.ServerType.ToString();
+				this.labServerType.Text = EnumDescriptionAttribute.TextOf(this.Session.ServerType);
 
 				this.labStartTime.Text = string.Format("{0:HH:mm}", this.Session.RunStartTime);
 				this.labRegoNum.Text = this.Session.TruckPlateNumber;

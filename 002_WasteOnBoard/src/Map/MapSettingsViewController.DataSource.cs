@@ -17,9 +17,15 @@ namespace WasteOnBoard.Map
 				return SectionManager.Count;
 			}
 
+			/// <summary>
+			/// The texts of the sections and of the GPS trail rows, in the order of their enums.
+			/// </summary>
+			static readonly string[] SectionTitles = { "Map mode", "My GPS trails", "Tip sites", "Depots", "Fuel stops" };
+			static readonly string[] GpsTrackRowTitles = { "Recording", "History", "More history" };
+
 			public override string TitleForHeader (UITableView tableView, nint section)
 			{
-				return SectionManager[(int) section].ToString ();
+				return TextConstants.GetText (SectionTitles[(int) SectionManager[(int) section]]);
 			}
 
 			public override nint RowsInSection (UITableView tableview, nint section)
@@ -45,21 +51,21 @@ namespace WasteOnBoard.Map
 				switch (SectionManager[(int) indexPath.Section])
 				{
 				case Sections.MapMode:
-					cell.TextLabel.Text = ((MapSettings.MapMode) indexPath.Row).ToString ();
+					cell.TextLabel.Text = TextConstants.GetText (((MapSettings.MapMode) indexPath.Row).ToString ());
 					break;
 				case Sections.MyGpsTrails:
-					cell.TextLabel.Text = ((MyGpsTrackRows) indexPath.Row).ToString ();
+					cell.TextLabel.Text = TextConstants.GetText (GpsTrackRowTitles[indexPath.Row]);
 					break;
 				case Sections.TipSites:
-					cell.TextLabel.Text = "Show tip sites";
+					cell.TextLabel.Text = TextConstants.GetText ("Show tip sites");
 					cell.AccessoryView = _switchButtons[GetSwitchButtonIndex (indexPath.Row)];
 					break;
 				case Sections.Depots:
-					cell.TextLabel.Text = "Show depots";
+					cell.TextLabel.Text = TextConstants.GetText ("Show depots");
 					cell.AccessoryView = _switchButtons[GetSwitchButtonIndex (DepotsSwitch)];
 					break;
 				case Sections.FuelStops:
-					cell.TextLabel.Text = "Show fuel stops";
+					cell.TextLabel.Text = TextConstants.GetText ("Show fuel stops");
 					cell.AccessoryView = _switchButtons[GetSwitchButtonIndex (FuelStopsSwitch)];
 					break;
 				}

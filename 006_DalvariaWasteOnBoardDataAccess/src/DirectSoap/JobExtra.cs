@@ -85,7 +85,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		/// <summary>
 		/// Gives the job what its order line and order tell: number, route, sequence, service,
-		/// container, customer, contact, waste and address.
+		/// container and its type, customer, contact, waste and address.
 		/// </summary>
 		public Job Job
 		{
@@ -98,6 +98,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				value.Sequence = line.SequenceNumber ?? 0;
 				value.ServiceDescription = line.ProductDescription ?? line.OrderDescription;
 				value.ContainerNumber = line.ContainerNumber;
+				// The container (bin) type is the order line's equipment type.
+				value.ContainerType = line.EquipmentType;
 				value.ContainerDesc = line.ContainerDescription;
 				value.ContainersToService = (int)(line.Amount ?? 0);
 				if (order == null)

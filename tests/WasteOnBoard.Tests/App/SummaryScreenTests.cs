@@ -21,8 +21,8 @@ namespace WasteOnBoard.Tests.App
 		}
 
 		/// <summary>
-		/// The statistics follow the jobs worked and the tips recorded: the jobs without a container
-		/// type in the day's figures, the others a row a container type on the summary screen.
+		/// The statistics follow the jobs worked and the tips recorded: every job in the day's
+		/// figures, those with a container type also in a row a container type on the summary screen.
 		/// </summary>
 		[Fact]
 		public void TheSummaryShowsTheFiguresOfTheSessionsJobsAndRecords()
@@ -47,7 +47,7 @@ namespace WasteOnBoard.Tests.App
 			session.FuelStopRecords.Add(new FuelStopRecord());
 
 			var day = session.Statistics.Jobs;
-			Assert.Equal(new[] { 2, 1, 0, 1 }, new[] { day.ScheduledCount, day.CompletedCount, day.FailedCount, day.PendingCount });
+			Assert.Equal(new[] { 5, 2, 1, 2 }, new[] { day.ScheduledCount, day.CompletedCount, day.FailedCount, day.PendingCount });
 			Assert.Equal(5500f, session.Statistics.TotalWeightTipped);
 			Assert.Equal(new[] { "05.50 T", "1", "2" }, new[] { session.AdditionalStatsInformation.TotalWeightTipped,
 				session.AdditionalStatsInformation.FuelStops, session.AdditionalStatsInformation.TipVisits });
@@ -57,13 +57,13 @@ namespace WasteOnBoard.Tests.App
 			card.EndUpdateMileage();
 			card.Session = session;
 			card.UpdateView();
-			Assert.Equal(new[] { "1 of 2", "1 of 2", "0 of 2", "Pending", "1 of 2", "Weight tipped", "05.50 T", "Fuel stops", "1", "Tip visits", "2" },
+			Assert.Equal(new[] { "2 of 5", "2 of 5", "1 of 5", "Pending", "3 of 5", "Weight tipped", "05.50 T", "Fuel stops", "1", "Tip visits", "2" },
 				Texts(card).Where(t => t != null).Take(11));
 
 			var table = (UITableView)summary.View.Subviews.Single();
 			Assert.Equal(2, (int)table.Source.RowsInSection(table, 0));
-			Assert.Equal(new[] { "Bin 240 l", "2", "1", "1", "0" }, Texts(table.Source.GetCell(table, NSIndexPath.FromRowSection(0, 0))).Where(t => t != null).Take(5));
-			Assert.Equal(new[] { "Bin 1100 l", "1", "0", "0", "1" }, Texts(table.Source.GetCell(table, NSIndexPath.FromRowSection(1, 0))).Where(t => t != null).Take(5));
+			Assert.Equal(new[] { "Bin 240 l", "Scheduled", "Completed", "Failed", "Pending", "2", "1", "1", "0" }, Texts(table.Source.GetCell(table, NSIndexPath.FromRowSection(0, 0))).Where(t => t != null).Take(9));
+			Assert.Equal(new[] { "Bin 1100 l", "Scheduled", "Completed", "Failed", "Pending", "1", "0", "0", "1" }, Texts(table.Source.GetCell(table, NSIndexPath.FromRowSection(1, 0))).Where(t => t != null).Take(9));
 		}
 	}
 }

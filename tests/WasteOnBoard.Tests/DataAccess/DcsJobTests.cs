@@ -56,6 +56,11 @@ namespace WasteOnBoard.Tests.DataAccess
 				session.CompleteJob(school);
 				session.JobListFilter.CurrentStateFilter = JobStateFilter.Todo;
 
+				// the day's figures, and the job's container type (the order line's equipment type) in its own
+				Assert.Equal(new[] { 3, 1, 2 }, new[] { session.Statistics.Jobs.ScheduledCount, session.Statistics.Jobs.CompletedCount, session.Statistics.Jobs.PendingCount });
+				var bin660 = session.Statistics.Bins.Single(b => b.Id == "C660");
+				Assert.Equal(new object[] { "Container 660 l", 1, 1 }, new object[] { bin660.Name, bin660.ScheduledCount, bin660.CompletedCount });
+
 				Assert.Equal(new[] { "Print Shop Ink", "Town Hall Southbridge" }, Assert.Single(session.JobSiteGroups).JobSites.Select(s => s.CustName));
 			}
 		}

@@ -42,7 +42,8 @@ namespace WasteOnBoard.DORBENO.Login
     /// <summary>
     /// The server settings (server, MOM server and, when hidden settings are shown, the device
     /// ID); an edit goes to the settings bundle's values (ConfigManager.ModifySetting, kept in the
-    /// user defaults) when its field is left.
+    /// user defaults) when its field is left. With the active setting's editable state Disabled
+    /// the URL of the server in use can't be edited, the others can.
     /// </summary>
     public class SettingsController : UIViewController
     {
@@ -80,6 +81,7 @@ namespace WasteOnBoard.DORBENO.Login
                 Placeholder = R.SouceGet(placeholder),
                 Text = value,
                 Enabled = ActiveSettingEditableState == ActiveSettingEditableState.Enabled
+                    || key != (_settings.SelectedServer == ServerType.Mom ? nameof(ConfigBundle.MOMServerUrl) : nameof(ConfigBundle.ServerUrl))
             };
             field.EditingDidEnd += (s, e) => ConfigManager.Instance.ModifySetting(key, field.Text);
             View.AddSubview(field);

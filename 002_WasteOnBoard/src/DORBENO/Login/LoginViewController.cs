@@ -320,7 +320,7 @@ namespace WasteOnBoard.DORBENO.Login
         {
             if (ServerSettingsModified)
             {
-                lblServerType.Text = Device.ServerType.ToString();
+                lblServerType.Text = EnumDescriptionAttribute.TextOf(Device.ServerType);
                 ServerSettingsModified = false;
             }
         }
@@ -1298,24 +1298,24 @@ namespace WasteOnBoard.DORBENO.Login
                     else
                     {
                         DismissPopOverOrModalView();
-
-                        if (!UserInterfaceIdiomIsPhone && sender is UIBarButtonItem)
-                        {
-                            var popover = new UIPopoverController(nav)
-                            {
-                                PopoverContentSize = new CGSize(600f, 480f),
-                                Delegate = new PopoverDelegate()
-                            };
-                            popover.PresentFromBarButtonItem((UIBarButtonItem)sender, UIPopoverArrowDirection.Unknown, true);
-
-                        }
-                        else
-                        {
-                            PresentViewController(nav, true, null);
-                        }
-
                     }
                 });
+
+            // The page shows from the menu's button in a popover on an iPad, else over the screen.
+            if (!UserInterfaceIdiomIsPhone && sender is UIBarButtonItem)
+            {
+                var popover = new UIPopoverController(nav)
+                {
+                    PopoverContentSize = new CGSize(600f, 480f),
+                    Delegate = new PopoverDelegate()
+                };
+                popover.PresentFromBarButtonItem((UIBarButtonItem)sender, UIPopoverArrowDirection.Unknown, true);
+
+            }
+            else
+            {
+                PresentViewController(nav, true, null);
+            }
 
         }
 
