@@ -12,7 +12,8 @@ namespace WasteOnBoard.Tests.App
 	{
 		/// <summary>
 		/// The started app's login screen driven as a user drives it, through the screen's commands: what is typed
-		/// stands in its fields, and its menu button opens the menu on top of it.
+		/// stands in its fields, its title, buttons and server type show their English texts, its menu button opens
+		/// the menu on top of it, and a menu option's page shows over it (the release notes without the settings).
 		/// </summary>
 		[Fact]
 		public void TypingAndTheMenuButtonShowOnTheLoginScreen()
@@ -31,16 +32,19 @@ namespace WasteOnBoard.Tests.App
 			Assert.NotNull(login);
 
 			var output = new StringWriter();
-			DeviceConsole.Run(new StringReader("type txtDriverID 7\ntype txtTruckID 12\ntap btnMenu\nscreen\n"), output);
+			DeviceConsole.Run(new StringReader("type txtDriverID 7\ntype txtTruckID 12\ntap btnMenu\nscreen\ntap \"Release notes\"\nscreen\n"), output);
 			Assert.True(app.Join(5000));
 
 			var screen = output.ToString();
-			Assert.Contains("[screen] " + typeof(LoginViewController).FullName, screen);
+			Assert.Contains("[screen] " + typeof(LoginViewController).FullName + " \"Log in\"", screen);
+			Assert.Contains("btnMenu: button \"Menu\"", screen);
+			Assert.Contains("lblServerType: label \"Conventional\"", screen);
 			Assert.Contains("txtDriverID: text field \"7\"", screen);
 			Assert.Contains("txtTruckID: text field \"12\"", screen);
 			Assert.Contains("btnAction: button", screen);
 			Assert.Contains("[action sheet] \"" + R.SouceGet("dialog_menu_title") + "\"", screen);
 			Assert.Contains("button \"" + R.SouceGet("dialog_menu_option_about") + "\"", screen);
+			Assert.Contains("[navigation bar] \"Release notes\"\n  bar button \"Action\"\n[screen]", screen);
 		}
 	}
 }

@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Dalvaria.WasteOnBoard.Model;
 using Foundation;
 using UIKit;
+using WasteOnBoard.Home;
 using WasteOnBoard.Summary;
 using WasteOnBoard.Tests.Model;
 using Xunit;
@@ -65,5 +67,29 @@ namespace WasteOnBoard.Tests.App
 			Assert.Equal(new[] { "Bin 240 l", "Scheduled", "Completed", "Failed", "Pending", "2", "1", "1", "0" }, Texts(table.Source.GetCell(table, NSIndexPath.FromRowSection(0, 0))).Where(t => t != null).Take(9));
 			Assert.Equal(new[] { "Bin 1100 l", "Scheduled", "Completed", "Failed", "Pending", "1", "0", "0", "1" }, Texts(table.Source.GetCell(table, NSIndexPath.FromRowSection(1, 0))).Where(t => t != null).Take(9));
 		}
-	}
+	
+		/// <summary>
+		/// The iPad home's figures follow the jobs worked while it shows.
+		/// </summary>
+		[Fact]
+		public void TheHomesFiguresFollowTheJobsWorked()
+		{
+			MainLoopRun.Run("home figures", () => {
+				var session = new Session(FakeSessionDal.Create(), new DeviceLoginInfo { TruckNo = "12", DriverId = "7" });
+				session.DriversTeam = new Dalvaria.WasteOnBoard.Model.DriversTeam.DriversTeamModel("T1", 7, "Ann");
+				var jobs = new[] { new Job(), new Job { ContainerType = "240" } };
+				session.Jobs.AddRange(jobs);
+				var app = new AppDelegateCommon { Session = session };
+				var home = new HomeViewController { Session = session };
+				app.Window = new UIWindow(UIScreen.MainScreen.Bounds) { RootViewController = new UINavigationController(home) };
+				Assert.NotNull(home.View);
+
+				session.StartJob(jobs[1]);
+				session.CompleteJob(jobs[1]);
+
+				var label = typeof(HomeViewController).GetProperty("labSiteCompleted", BindingFlags.NonPublic | BindingFlags.Instance);
+				Assert.Equal("1", ((UILabel)label.GetValue(home)).Text);
+			});
+		}
+}
 }
