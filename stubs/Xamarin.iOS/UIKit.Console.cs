@@ -25,7 +25,7 @@ namespace UIKit
 
 		static DeviceConsole()
 		{
-			commands["screen"] = args => { foreach (var item in Screen()) Out.WriteLine(item.Line); };
+			commands["screen"] = args => { foreach (var item in Screen().Where(i => i.Line != null)) Out.WriteLine(item.Line); };
 			commands["tap"] = Tap;
 			commands["type"] = args => { var name = Split(ref args); Type(name, args); };
 			commands["return"] = args => { var field = Find<UITextField>(args.Trim('"'), "return"); field?.ShouldReturn?.Invoke(field); };
@@ -192,7 +192,7 @@ namespace UIKit
 			for (var type = controller.GetType(); type != typeof(UIViewController); type = type.BaseType)
 				foreach (var property in type.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					var outlet = property.GetCustomAttributes(typeof(OutletAttribute), false).Cast<OutletAttribute>().FirstOrDefault();
-					var value = outlet == null || property.GetIndexParameters().Length > 0 ? null : property.GetValue(controller);
+					var value = outlet == null || property.GetIndexParameters().Length > 0 || !property.CanRead ? null : property.GetValue(controller);
 					if (value != null) outlets.Add(new KeyValuePair<string, object>(outlet.Name ?? property.Name, value));
 				}
 			if (!(controller is UINavigationController || controller is UITabBarController || controller is UISplitViewController))
@@ -244,6 +244,12 @@ namespace UIKit
 		{
 			if (view == null || view.Hidden || view.Alpha <= 0) return;
 			var name = NameOf(outlets, view) ?? view.AccessibilityIdentifier;
+			// a card that is another controller's view names what it holds by that controller's outlets
+			if (view.Controller != null) {
+				var own = new List<KeyValuePair<string, object>>();
+				AddOutlets(view.Controller, own);
+				outlets = (outlets ?? new List<KeyValuePair<string, object>>()).Concat(own).ToList();
+			}
 			var what = Describe(view);
 			string title = null;
 			Action tap = null;
@@ -252,7 +258,8 @@ namespace UIKit
 				if (button.Enabled) tap = () => button.SendActionForControlEvents(UIControlEvent.TouchUpInside);
 			} else if (view.GestureRecognizers.OfType<UITapGestureRecognizer>().Any())
 				tap = () => { foreach (var r in view.GestureRecognizers.OfType<UITapGestureRecognizer>().ToList()) r.TapAt(new CGPoint(view.Bounds.Width / 2, view.Bounds.Height / 2)); };
-			if (what == null && name != null && tap != null) what = "view";
+			// a named view that takes a tap, or a finger's touches (a drawing pad: `draw`), is shown as a view
+			if (what == null && name != null && (tap != null || view.GetType().GetMethod("TouchesBegan").DeclaringType.Assembly != typeof(UIView).Assembly)) what = "view";
 			if (what != null)
 				items.Add(new Item { Line = indent + (name == null ? "" : name + ": ") + what, Name = name, Title = title ?? (view as UITextField)?.Placeholder, Target = view, Tap = tap });
 			if (view is UITableView table) AddRows(table, indent + "  ", items);
@@ -274,11 +281,14 @@ namespace UIKit
 				return "segments " + string.Join(", ", Enumerable.Range(0, (int)segments.NumberOfSegments).Select(i => (i == segments.SelectedSegment ? "*" : "") + i + " \"" + segments.TitleAt(i) + "\""));
 			case UIDatePicker date: return "date " + ((DateTime)date.Date).ToLocalTime().ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture);
 			case UIPickerView picker:
-				var rows = picker.Model == null ? 0 : (int)picker.Model.GetRowsInComponent(picker, 0);
-				return "picker " + string.Join(", ", Enumerable.Range(0, rows).Select(i => (i == picker.SelectedRowInComponent(0) ? "*" : "") + i + " \"" + picker.Model.GetTitle(picker, i, 0) + "\""));
+				// a wheel a component, " | " between them
+				var wheels = picker.Model == null ? 1 : Math.Max(1, (int)picker.Model.GetComponentCount(picker));
+				return "picker " + string.Join(" | ", Enumerable.Range(0, wheels).Select(c => string.Join(", ", Enumerable.Range(0, picker.Model == null ? 0 : (int)picker.Model.GetRowsInComponent(picker, c))
+					.Select(i => (i == picker.SelectedRowInComponent(c) ? "*" : "") + i + " \"" + picker.Model.GetTitle(picker, i, c) + "\""))));
 			case UISlider slider: return "slider " + slider.Value.ToString(CultureInfo.InvariantCulture);
 			case UIStepper stepper: return "stepper " + stepper.Value.ToString(CultureInfo.InvariantCulture);
 			case UITableView table: return "table";
+			case UIWebView web: return web.HtmlContent == null ? null : Quote("web view", System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(web.HtmlContent, "<[^>]*>", " "), @"\s+", " ").Trim());
 			case MapKit.MKMapView map: return "map";
 			default: return null;
 			}
@@ -303,6 +313,8 @@ namespace UIKit
 					AddView(table.CellAt(path), null, "", texts);
 					AddView(table.CellAt(path)?.AccessoryView, null, "", texts);
 					items.Add(new Item { Line = string.Format("{0}{1}.{2} {3}", indent, path.Section, path.Row, string.Join(" | ", texts.Select(t => t.Line))), Target = table, Row = path });
+					// the row's fields and controls take typing and touches too (they print with the row)
+					items.AddRange(texts.Where(t => t.Target is UIControl || t.Target is UITextView).Select(t => new Item { Name = t.Name, Title = t.Title, Target = t.Target, Tap = t.Tap }));
 				}
 			}
 			AddView(table.TableFooterView, null, indent, items);
@@ -414,8 +426,12 @@ namespace UIKit
 			if (args == "") { args = name; name = null; }
 			var picker = Find<UIPickerView>(name, "pick");
 			if (picker == null) return;
-			if (!int.TryParse(args, out var row) || row < 0 || picker.Model == null || row >= picker.Model.GetRowsInComponent(picker, 0)) Out.WriteLine("pick: \"{0}\" has no row \"{1}\"", name, args);
-			else picker.SendPicked(row, 0);
+			// `pick NAME ROW COMPONENT`: a row of another wheel than the first
+			var parts = args.Split(' ');
+			int component = 0;
+			if (parts.Length == 2 && int.TryParse(parts[1], out component)) args = parts[0];
+			if (!int.TryParse(args, out var row) || row < 0 || picker.Model == null || component < 0 || row >= picker.Model.GetRowsInComponent(picker, component)) Out.WriteLine("pick: \"{0}\" has no row \"{1}\"", name, args);
+			else picker.SendPicked(row, component);
 		}
 
 		/// <summary>Selects a row (SECTION.ROW, or the first row showing TEXT) of the top table, as a finger would.</summary>

@@ -127,7 +127,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			get { return m_eba; }
 			set
 			{
-				
+				m_eba = value;
 			}
 		}
 		#endregion
@@ -139,7 +139,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			get { return m_internalDisposal; }
 			set
 			{
-				
+				m_internalDisposal = value;
 			}
 		}
 		#endregion
@@ -151,7 +151,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			get { return m_addresId; }
 			set
 			{
-				
+				m_addresId = value;
 			}
 		}
 		#endregion
@@ -159,10 +159,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		#region containers
 		public List<Container> Containers
 		{
-			get { return m_containers; }
+			get { return m_containers ?? (m_containers = new List<Container>()); }
 			set
 			{
-				
+				m_containers = value;
 			}
 		}
 		#endregion
