@@ -61,6 +61,10 @@ namespace WasteOnBoard
 		public AppDelegateCommon ()
 		{
 			SharedInstance = this;
+			// The app logs into its log store from the start (Logger's database under the documents).
+			Dalvaria.WasteOnBoard.Util.Logger.Init ();
+			// A broadcast from the back office is shown as the broadcast feature says.
+			Dalvaria.WasteOnBoard.DataAccess.DirectSoap.MessageProcessing.BroadCast = new DORBENO.MomServer.BroadCastFeature ();
 			// The settings bundle's defaults are written on the first start only (they replace
 			// what is stored), so the settings changed later are kept.
 			if (!Dalvaria.WasteOnBoard.Util.CommonUtilSettings.Default.AppStarted) {
@@ -312,13 +316,18 @@ namespace WasteOnBoard
 			Device.ServerType = configs.SelectedServer;
 			Device.SessionType = SessionType.Soap;
 			AttachSession (new Session (new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal (configs.SelectedServer, configs.CurrentServerUrl, configs.DeviceId)) {
-				ServerType = configs.SelectedServer
+				ServerType = configs.SelectedServer,
+				// the jobs' pictures and voice notes are kept under the documents folder
+				AttachmentDataPath = Environment.GetFolderPath (Environment.SpecialFolder.MyDocuments)
 			});
 
 			// The update check authenticates the device with the server configured at the time.
 			if (configs.AllowCheckForUpdates && !Device.Features.Contains (Feature.UpdateCheck))
 				Device.Features.Add (new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Updates.UpdateCheckFeature (
 					() => new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal (configs.SelectedServer, configs.CurrentServerUrl, configs.DeviceId).AuthenticateDevice (null)));
+			// The message server refusing the session sends the driver back to the login screen.
+			if (configs.SelectedServer == Dalvaria.WasteOnBoard.Model.Config.ServerType.Mom && !Device.Features.Contains (Feature.ConnectionErrorMom))
+				Device.Features.Add (new DORBENO.MomServer.ConnectionErrorFeature ());
 			if (!string.IsNullOrEmpty (configs.SystemId) && !Device.Features.Contains (Feature.LicenseManager))
 				Device.Features.Add (new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.LicenseManagement.LicenseManagerFeature ());
 			if (Device.Features.Contains (Feature.LicenseManager) && LicenseSession == null)
@@ -379,6 +388,18 @@ namespace WasteOnBoard
 		}
 
 		/// <summary>
+		/// The tab that holds the driver's messages (the home: its message section opens the chat)
+		/// shows how many of them are unread; none when all are read.
+		/// </summary>
+		protected void UpdateUnreadMessagesBadge (UIViewController tab)
+		{
+			BeginInvokeOnMainThread (() => {
+				var unread = _session == null ? 0 : _session.DriverMessages.AmountOfUnreadMessage;
+				tab.TabBarItem.BadgeValue = unread > 0 ? unread.ToString () : null;
+			});
+		}
+
+		/// <summary>
 		/// A session in use is kept on the device as it changes; a logged off one is marked
 		/// finished there. While the licence is refused no log-on goes on. A session the back office
 		/// ends (expired) or refuses once it is on sends the driver back to the login screen with why
@@ -397,16 +418,36 @@ namespace WasteOnBoard
 				ShowLoginScreen (e.Message ?? TextConstants.GetText (ExpiredMessage));
 		}
 
+		/// <summary>
+		/// The dispatcher's changes wait for the driver's answer: the job operation list shows them.
+		/// </summary>
 		private void HandleSessionJobRemoteUpdateRequested (object sender, EventArgs e)
 		{
+			InvokeOnMainThread (ShowJobOperationListWindow);
 		}
 
+		/// <summary>
+		/// Opens the job operation list over the screen (or shows the new changes in the one open).
+		/// </summary>
 		private void ShowJobOperationListWindow ()
 		{
+			if (_session == null)
+				return;
+			if (_operationList != null && _operationList.PresentingViewController != null) {
+				_operationList.ReloadList ();
+				return;
+			}
+			_operationList = new OperationListViewController { Session = _session };
+			_operationList.Closing += HandleClosingOperationList;
+			PresentViewController (_operationList, true, null);
 		}
 
 		private void HandleClosingOperationList (object sender, EventArgs e)
 		{
+			var list = (OperationListViewController)sender;
+			list.Closing -= HandleClosingOperationList;
+			DismissPickJobPopup (true);
+			_operationList = null;
 		}
 
 		public void TrackView (string viewName)

@@ -150,7 +150,8 @@ namespace WasteOnBoard
             m_listActivity.ActivitySelected = ba => ShowActivityDetailController(ba, m_listActivity.EnableClick);
             m_wasteDisposalDetailViewController = new WasteOnBoard.WasteDisposalDetail.WasteDisposalDetailViewController();
             m_trackListViewController2 = new TrackListViewController2 { CurrentGpsTrack = CurrentGpsTrack };
-            m_tipFuelViewController.ChangeToDetail = ShowDetail;
+            // The tip and fuel editors come over their list, which closes them when they are saved or cancelled.
+            m_tipFuelViewController.ChangeToDetail = controller => m_tipFuelViewController.PresentViewController(new UINavigationController(controller), true, null);
 
             m_mapSettingNavigationController = CreateTab(m_mapSettingViewController, LocalizableString.tabBarMapSettings);
             m_homeNavigationController = CreateTab(m_homeViewController, LocalizableString.tabBarHome);
@@ -227,6 +228,8 @@ namespace WasteOnBoard
             m_mapSettingViewController.Session = session;
             m_mapViewController.Session = session;
             m_detailPanel.Session = session;
+            m_binListViewController.Session = session;
+            m_wasteDisposalDetailViewController.Session = session;
             // The map and its settings tab share the driver's map settings.
             var mapSettings = new MapSettings(session.DriverId);
             mapSettings.Retrieve(() => { });
@@ -334,6 +337,7 @@ namespace WasteOnBoard
 
 		void HandleUpdateUnreadChat(object sender, EventArgs e)
 		{
+			UpdateUnreadMessagesBadge(m_homeNavigationController);
 			BeginInvokeOnMainThread(UpdateViews);
 		}
 

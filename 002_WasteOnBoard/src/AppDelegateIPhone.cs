@@ -99,7 +99,8 @@ namespace WasteOnBoard
             m_binListViewController = new BinListViewController();
             m_binInventoryController = new BinInventoryController();
             m_trackViewController = new TrackListViewController();
-            m_tipFuelViewController.ChangeToDetail = controller => m_tipFuelNavigationController.PushViewController(controller, true);
+            // The tip and fuel editors come over their list, which closes them when they are saved or cancelled.
+            m_tipFuelViewController.ChangeToDetail = controller => m_tipFuelViewController.PresentViewController(new UINavigationController(controller), true, null);
             CreateTabActivityViewController();
 
             m_homeNavigationController = CreateTab(m_homeViewController, LocalizableString.tabBarHome);
@@ -168,6 +169,7 @@ namespace WasteOnBoard
                 return;
             m_jobListViewController.Session = session;
             m_mapViewController.Session = session;
+            m_binListViewController.Session = session;
             ShowHome();
         }
 
@@ -315,10 +317,11 @@ namespace WasteOnBoard
 		}
 
         /// <summary>
-        /// The home's cards follow the session.
+        /// The unread messages' badge and the home's cards follow the session.
         /// </summary>
         protected override void UpdateViews()
         {
+            UpdateUnreadMessagesBadge(m_homeNavigationController);
             m_dorbenoHomeViewController?.UpdateView();
         }
 

@@ -156,11 +156,18 @@ namespace UIKit
 				view.Frame = new CGRect(Num(frame, "x"), Num(frame, "y"), Num(frame, "width"), Num(frame, "height"));
 			if ((string)e.Attribute("hidden") == "YES") view.Hidden = true;
 			if (int.TryParse((string)e.Attribute("tag"), out var tag)) view.Tag = tag;
+			if ((string)e.Element("accessibility")?.Attribute("identifier") is string identifier) view.AccessibilityIdentifier = identifier;
 			var text = (string)e.Attribute("text");
 			switch (view) {
 			case UILabel label: label.Text = text; break;
 			case UITextField field: field.Text = text; field.Placeholder = (string)e.Attribute("placeholder"); break;
 			case UITextView textView: textView.Text = text; break;
+			// the image a nib names is part of the app's resources: it stands there by its name, undrawn
+			case UIImageView imageView when e.Attribute("image") != null: imageView.Image = new UIImage((string)e.Attribute("image")); break;
+			case UISegmentedControl segments:
+				foreach (var segment in e.Elements("segments").Elements("segment"))
+					segments.InsertSegment((string)segment.Attribute("title"), segments.NumberOfSegments, false);
+				break;
 			case UIButton button:
 				foreach (var state in e.Elements("state"))
 					if ((string)state.Attribute("title") is string title)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Timers;
 using ICSharpCode.SharpZipLib.Zip;
 using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
@@ -10,6 +11,7 @@ using Dalvaria.WasteOnBoard.Model.Config;
 using IosDeviceInformation = Dalvaria.WasteOnBoard.DataAccess.MomServer.IosDeviceInformation;
 using IosSessionInformation = Dalvaria.WasteOnBoard.DataAccess.MomServer.IosSessionInformation;
 using System.Net;
+using Dalvaria.WasteOnBoard.Util;
 
 namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 {
@@ -25,6 +27,12 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		/// </summary>
 		[NonSerialized]
 		private object m_connLock;
+		/// <summary>
+		/// Reports the connection's state every ConnectionInterval ms while the session communicates.
+		/// </summary>
+		[NonSerialized]
+		private Timer m_connectionTimer;
+		private const double ConnectionInterval = 2000;
 		private ITransport m_transport;
 		private string m_serverUrl;
 		/// <summary>
@@ -161,8 +169,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		#region event ConnectionStatusChanged
 
 		/// <summary>
-		/// Raised whenever the link to the server goes up or down.
+		/// Raised whenever the link to the server goes up or down, and at each tick of the connection
+		/// timer with the state the last exchange left.
 		/// </summary>
+		[field: NonSerialized]
 		public event EventHandler ConnectionStatusChanged;
 
 		protected virtual void OnConnectionStatusChanged(EventArgs e)
@@ -193,6 +203,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		{
 			lock (ConnLock)
 			{
+				m_connectionTimer?.Stop();
 				(m_transport as IDisposable)?.Dispose();
 				m_transport = null;
 			}
@@ -229,10 +240,12 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		public void ReportError(string deviceId)
 		{
+			Exchange(() => { Transport.ReportError(deviceId); return true; });
 		}
 
 		public void ReportLog(string deviceId, DateTime startTime, DateTime endTime)
 		{
+			Exchange(() => { Transport.ReportLog(deviceId, startTime, endTime); return true; });
 		}
 
 		/// <summary>
@@ -240,6 +253,40 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		/// </summary>
 		public void ReportErrorsAndLogs(string deviceId, DateTime startTime, DateTime endTime)
 		{
+			Exchange(() => { Transport.ReportErrorsAndLog(deviceId, startTime, endTime); return true; });
+		}
+
+		/// <summary>
+		/// The entries of the app's log store of the given levels (all when none are given) made
+		/// between the two times (any time when not given), oldest first.
+		/// </summary>
+		internal static List<LogItem> LogEntries(DateTime? startTime, DateTime? endTime, params LogItem.LogLevel[] levels)
+		{
+			if (levels.Length == 0)
+				levels = (LogItem.LogLevel[])Enum.GetValues(typeof(LogItem.LogLevel));
+			return LogSQLiteDatabaseHelper.Default.GetData<LogItem>(item => true, levels, startTime ?? DateTime.MinValue, endTime ?? DateTime.MaxValue).Result
+				.OrderBy(item => item.Id).ToList();
+		}
+
+		/// <summary>
+		/// The zipped log file: one text file per name, a line an entry (as the log store's text files
+		/// write them).
+		/// </summary>
+		internal static byte[] ZipLogFiles(IDictionary<string, List<LogItem>> files)
+		{
+			var zipped = new System.IO.MemoryStream();
+			using (var zip = new ZipOutputStream(zipped))
+			{
+				foreach (var file in files)
+				{
+					zip.PutNextEntry(new ZipEntry(file.Key));
+					var lines = file.Value.Select(log => string.Format(Logger.LogTextFormat, log.Level, log.LogTimeStamp, log.Source, log.Message, log.StackTrace) + Environment.NewLine);
+					var bytes = System.Text.Encoding.UTF8.GetBytes(string.Concat(lines));
+					zip.Write(bytes, 0, bytes.Length);
+					zip.CloseEntry();
+				}
+			}
+			return zipped.ToArray();
 		}
 
 		/// <summary>
@@ -249,10 +296,30 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		{
 			SessionKey = sessionKey;
 			(Transport as DirectMOM.Transport.MomServerTransport)?.Connect(sessionKey);
+			lock (ConnLock)
+			{
+				if (m_connectionTimer == null)
+				{
+					m_connectionTimer = new Timer(ConnectionInterval);
+					m_connectionTimer.Elapsed += m_connectionTimer_Elapsed;
+				}
+				m_connectionTimer.Start();
+			}
 		}
 
 		public void SendFeedbackApp(string deviceId, string comment, FeedbackRating rating)
 		{
+			Exchange(() => { Transport.ReportAppFeedback(deviceId, comment, ToMomRating(rating)); return true; });
+		}
+
+		/// <summary>
+		/// The message server rates the app positive (4 or 5 stars), neutral (3, or none) or negative.
+		/// </summary>
+		internal static MomServer.FeedbackRating ToMomRating(FeedbackRating rating)
+		{
+			return rating >= FeedbackRating.Good ? MomServer.FeedbackRating.Positive
+				: rating == FeedbackRating.Mediocre || rating == FeedbackRating.Invalid ? MomServer.FeedbackRating.Neutral
+				: MomServer.FeedbackRating.Negative;
 		}
 
 		/// <summary>
@@ -260,7 +327,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		/// </summary>
 		private void m_connectionTimer_Elapsed(object s, EventArgs e)
 		{
-			
+			OnConnectionStatusChanged(EventArgs.Empty);
 		}
 
 		private void m_pollTimer_Elapsed(object s, EventArgs e)

@@ -72,6 +72,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		#region region public OrderInformation Order
 		public OrderInformation Order
 		{
+			get
+			{
+				return m_order;
+			}
 			set
 			{
 				m_order = value;
@@ -81,7 +85,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		/// <summary>
 		/// Gives the job what its order line and order tell: number, route, sequence, service,
-		/// customer and address.
+		/// container and its type, customer, contact, waste and address.
 		/// </summary>
 		public Job Job
 		{
@@ -93,9 +97,17 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				value.RouteId = line.RouteUniqueIdReference ?? 0;
 				value.Sequence = line.SequenceNumber ?? 0;
 				value.ServiceDescription = line.ProductDescription ?? line.OrderDescription;
+				value.ContainerNumber = line.ContainerNumber;
+				// The container (bin) type is the order line's equipment type.
+				value.ContainerType = line.EquipmentType;
+				value.ContainerDesc = line.ContainerDescription;
+				value.ContainersToService = (int)(line.Amount ?? 0);
 				if (order == null)
 					return;
 				value.CustName = order.CustomerName;
+				value.CallInContact = order.CustomerContactName;
+				value.CallInPhone2 = order.ContactTelephoneNr;
+				value.WasteType = order.WasteDescription;
 				value.CustId = order.DebtorNoCustomer;
 				value.CustAddress1 = order.NavAddressName ?? order.CustomerAddressName;
 				value.CustCity = order.NavCityName;
@@ -115,7 +127,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			get { return m_eba; }
 			set
 			{
-				
+				m_eba = value;
 			}
 		}
 		#endregion
@@ -127,7 +139,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			get { return m_internalDisposal; }
 			set
 			{
-				
+				m_internalDisposal = value;
 			}
 		}
 		#endregion
@@ -139,7 +151,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			get { return m_addresId; }
 			set
 			{
-				
+				m_addresId = value;
 			}
 		}
 		#endregion
@@ -147,10 +159,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		#region containers
 		public List<Container> Containers
 		{
-			get { return m_containers; }
+			get { return m_containers ?? (m_containers = new List<Container>()); }
 			set
 			{
-				
+				m_containers = value;
 			}
 		}
 		#endregion

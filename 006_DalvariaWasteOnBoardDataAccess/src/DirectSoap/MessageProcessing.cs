@@ -118,8 +118,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			AddMessageHandler<RouteMessage>(MessageHandlers, ProcessRoute);
 			AddMessageHandler<OrderMessage>(MessageHandlers, ProcessOrder);
 			AddMessageHandler<OrderLineMessage>(MessageHandlers, ProcessOrderLine);
+			AddMessageHandler<MessageToMobileMessage>(MessageHandlers, ProcessMessageToMobile);
 			AddMessageHandler<ShiftPersonOnConfirmMessage>(MessageHandlers, ProcessShiftPersonOnConfirm);
 			AddMessageHandler<ShiftPersonOnRejectMessage>(MessageHandlers, ProcessShiftPersonOnReject);
+			AddMessageHandler<AcceptStartShiftMessage>(MessageHandlers, ProcessShiftAcceptance);
 		}
 
 		/// <summary>
@@ -167,6 +169,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			route.PreDrivenRouteId = message.PreDrivenRouteUniqueIdReference;
 			route.InfoLines = new[] { message.InfoLine1, message.InfoLine2 }.Where(l => !string.IsNullOrEmpty(l)).ToList();
 			SetRouteDisplayName(message.RouteDescription ?? message.RouteCode, dal.Session, route);
+			TakeRouteRecords(dal, message, route);
 			return true;
 		}
 
@@ -178,6 +181,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				dal.Orders[id] = order = new OrderInformation();
 			order.Order = message;
 			order.OrderState = OrderState.Received;
+			TakeOrderRecords(dal, message, order);
 			return true;
 		}
 
@@ -203,6 +207,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			extra.Job = job;
 			job.Extra = extra;
 			UpdateSequenceDisplayJobRouteBased(extra, job);
+			TakeOrderLineRecords(dal, message, order, extra, job);
 			var route = dal.Routes.FirstOrDefault(r => r.RouteUniqueId == job.RouteId);
 			if (route != null && added)
 			{
@@ -211,6 +216,31 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			}
 			if (operations != null)
 				operations.Add(new JobOperation(job, added ? OperationAction.Add : OperationAction.Modify));
+			return true;
+		}
+
+		/// <summary>
+		/// A broadcast is shown at once through the broadcast feature; any other text joins the
+		/// session's driver messages, unread.
+		/// </summary>
+		private static bool ProcessMessageToMobile(SessionDal dal, MessageToMobileMessage message, JobOperationCollection operations)
+		{
+			if (message.TextType == MessageType.Broadcast)
+			{
+				if (BroadCast != null)
+					BroadCast.ShowNotification(message.Title, message.MessageText);
+				return false;
+			}
+			var session = dal.Session;
+			if (session == null)
+				return false;
+			lock (session.DriverMessages.SyncRoot)
+				session.DriverMessages.Add(new DriverMessage(DriverMessageSource.Dispatcher, null, session.TruckNr)
+				{
+					Direction = DriverMessageDirection.Incoming, IsUnread = true, Text = message.MessageText,
+					Time = message.SendTime ?? DateTime.Now, Status = DriverMessageStatus.Delivered
+				});
+			session.UpdateUnreadMessage();
 			return true;
 		}
 

@@ -25,7 +25,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 	/// back is turned into routes and jobs by MessageProcessing.
 	/// </summary>
 	[Serializable]
-	public partial class SessionDal : ISessionDal, IDisposable
+	public partial class SessionDal : ISessionDal, IConnectionStatusSessionDal, IDisposable
 	{
 		private const string LogSource = "DcsSessionDal";
 
@@ -42,6 +42,14 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		[field: NonSerialized]
 		public event EventHandler<StatusReportArgs> StatusReport;
+
+		[field: NonSerialized]
+		public event EventHandler<JobRemoteUpdateRequestedEventArgs> JobRemoteUpdateRequested;
+
+		/// <summary>
+		/// The status each job was last reported to the back office with, by job number.
+		/// </summary>
+		private readonly Dictionary<string, JobStatus> m_reportedStatus = new Dictionary<string, JobStatus>();
 
 		/// <summary>
 		/// The routes and orders the back office sent, kept by MessageProcessing in the order they came.
@@ -77,7 +85,11 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			{
 				if (m_flushManager == null)
 				{
-					m_flushManager = new PollFlushManager { AutoDataSyncEnabled = m_autoDataSync };
+					// The message server's websocket carries each message as it is queued; a
+					// conventional back office is polled.
+					m_flushManager = m_server.ServerType == ServerType.Mom
+						? (IFlushManager)new DirectMOM.WsFlushManager { AutoDataSyncEnabled = m_autoDataSync }
+						: new PollFlushManager { AutoDataSyncEnabled = m_autoDataSync };
 					m_flushManager.FlushRequested += (s, e) => Flush();
 				}
 				return m_flushManager;
@@ -106,6 +118,40 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		{
 			if (SessionKey == null || m_disposed)
 				return false;
+			// One flush at a time: a flush the timer or a queued message asks for meanwhile waits, so
+			// no message goes out twice. The answer is taken in after.
+			List<DcsMessage> answer;
+			try
+			{
+				lock (FlushLock)
+					answer = SendQueued();
+			}
+			catch (Transport.SessionExpiredException)
+			{
+				if (Session != null)
+					Session.SetStatus(SessionStatus.Expired);
+				return false;
+			}
+			if (answer == null)
+				return false;
+			MessageProcessing.Process(this, answer, RemoteOperations);
+			HandOnRemoteOperations();
+			return true;
+		}
+
+		[NonSerialized]
+		private object m_flushLock;
+
+		private object FlushLock
+		{
+			get { return m_flushLock ?? (m_flushLock = new object()); }
+		}
+
+		/// <summary>
+		/// What the back office answered the queued messages with; null when it could not be reached.
+		/// </summary>
+		private List<DcsMessage> SendQueued()
+		{
 			List<DcsMessage> batch;
 			lock (Lock)
 				batch = m_queue.ToList();
@@ -117,19 +163,17 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			}
 			catch (Transport.SessionExpiredException)
 			{
-				// The back office ended the session key: nothing more goes out with it, and the session
-				// has expired (what is queued stays for the next log-on).
+				// The back office ended the session key: nothing more goes out with it (what is queued
+				// stays for the next log-on).
 				Disconnect();
-				if (Session != null)
-					Session.SetStatus(SessionStatus.Expired);
-				return false;
+				throw;
 			}
 			catch (Exception ex)
 			{
 				batch.ForEach(m => m.OnSendFailed(ex));
 				Logger.Error(LogSource, ex);
 				OnStatusReport(ex.Message);
-				return false;
+				return null;
 			}
 			lock (Lock)
 			{
@@ -140,8 +184,24 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 					m_archived.Add(message);
 				}
 			}
-			MessageProcessing.Process(this, answer, RemoteOperations);
-			return true;
+			return answer;
+		}
+
+		/// <summary>
+		/// The job changes the back office sent go to the session, once.
+		/// </summary>
+		private void HandOnRemoteOperations()
+		{
+			JobOperationCollection operations;
+			lock (Lock)
+			{
+				if (RemoteOperations.Count == 0)
+					return;
+				operations = new JobOperationCollection();
+				operations.AddRange(RemoteOperations);
+				RemoteOperations.Clear();
+			}
+			JobRemoteUpdateRequested?.Invoke(this, new JobRemoteUpdateRequestedEventArgs(operations));
 		}
 
 		/// <summary>
@@ -176,6 +236,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			}
 			lock (Lock)
 				m_archived.AddRange(messages);
+			HandOnRemoteOperations();
 			return true;
 		}
 
@@ -313,6 +374,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		public LogOffResult LogOff(bool isAutoLogoff, bool waitUntilReady)
 		{
 			LogoffTime = DateTime.Now;
+			// A session that never logged on has no shift to end.
+			if (SessionKey == null)
+				return new LogOffResult(true, null);
 			Queue(new EndShiftMessage
 			{
 				StartTime = Session == null ? null : Session.RunStartTime ?? Session.LoginDate,
@@ -341,6 +405,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		public void LoadSession()
 		{
 			Flush();
+			LoadCodeLists();
 		}
 
 		/// <summary>
@@ -416,6 +481,15 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		public OnlineState IsOnline()
 		{
 			return m_server.OnlineState;
+		}
+
+		/// <summary>
+		/// The back office connection's reports (kept with the connection, not with a stored session).
+		/// </summary>
+		public event EventHandler ConnectionStatusChanged
+		{
+			add { m_server.ConnectionStatusChanged += value; }
+			remove { m_server.ConnectionStatusChanged -= value; }
 		}
 
 		public DateTime? MileageCalibratedTime { get; set; }
@@ -511,12 +585,13 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		/// <summary>
 		/// A container picked up is put on the truck (ContainerOn), one delivered comes off it; true
-		/// when the back office took the registration.
+		/// when the back office took the registration (its ForceContainerExchange answer names no
+		/// reject reason).
 		/// </summary>
 		public bool RegisterContainer(Job job, string containerNumber, ContainerPickupType containerPickupType, AfterReject afterReject)
 		{
 			var line = OrderLineOf(job);
-			return SendNow(new ContainerExchangeMessage
+			var answer = Ask(new DcsMessage[] { new ContainerExchangeMessage
 			{
 				RouteUniqueIdReference = job.RouteId,
 				OrderUniqueIdReference = line == null ? null : line.OrderUniqueIdReference,
@@ -525,7 +600,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				ContainerOff = containerPickupType == ContainerPickupType.Pickup ? null : containerNumber,
 				RejectReason = (int)afterReject,
 				Time = DateTime.Now
-			});
+			} }, DcsNumber<ForceContainerExchangeMessage>());
+			return answer != null && !answer.OfType<ForceContainerExchangeMessage>().Any(m => m.RejectReason != null);
 		}
 
 		public bool ForceToRegisterContainer(Job job, string containerNumber, ContainerPickupType containerPickupType)
@@ -543,19 +619,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		}
 
 		/// <summary>
-		/// No DCS message is written yet for an exchange the model holds, a container's placement or
-		/// the trip registration: they hold when the back office answers now.
+		/// No DCS message is written yet for a container's placement or the trip registration: they
+		/// hold when the back office answers now.
 		/// </summary>
-		public bool ValidContainerExchange(ContainerExchange exchange)
-		{
-			return SendNow();
-		}
-
-		public bool ForceContainerExchange(ContainerExchange exchange)
-		{
-			return SendNow();
-		}
-
 		public bool RegisterContainerPlacement(Model.Dorbeno.JobAddress address)
 		{
 			return SendNow();
@@ -566,43 +632,127 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			return SendNow();
 		}
 
-		public void RegisterStartTimeOfExchange(ContainerExchange exchange)
-		{
-		}
-
-		public void RegisterEndTimeOfExchange(ContainerExchange exchange)
-		{
-		}
-
 		public void EndTripRegistration()
 		{
 		}
 
 		#endregion
 
-		#region Reports of later jobs (their DCS messages are not written yet)
+		#region Jobs
 
+		/// <summary>
+		/// What was added on the job (ReportJobItems), then the job's new status as its DCS messages:
+		/// started, its order line starts (its order with
+		/// its first line); paused, the line ends on hold; completed or failed (with the failure code
+		/// as the reason), the line ends, and the order ends with its last line. A status already
+		/// reported, or one the back office has no message for, sends nothing. A new weight of the
+		/// job goes out first (ReportWeight).
+		/// </summary>
 		public void UpdateExistingJob(Job job, out Exception error)
 		{
 			error = null;
+			ReportJobItems(job);
+			var line = OrderLineOf(job);
+			ReportWeight(job, line);
+			JobStatus reported;
+			if (line == null || (m_reportedStatus.TryGetValue(job.JobNumber, out reported) && reported == job.JobStatus))
+				return;
+			var order = ((JobExtra)job.Extra).Order;
+			var now = DateTime.Now;
+			switch (job.JobStatus)
+			{
+				case JobStatus.Processing:
+					if (order != null && order.OrderState == OrderState.Received)
+					{
+						order.OrderState = OrderState.Started;
+						Queue(new StartOrderMessage { RouteUniqueIdReference = job.RouteId, OrderUniqueIdReference = line.OrderUniqueIdReference, StartTime = now });
+					}
+					Queue(new StartOrderLineMessage { RouteUniqueIdReference = job.RouteId, OrderUniqueIdReference = line.OrderUniqueIdReference, OrderLineUniqueIdReference = line.OrderLineUniqueIdReference, StartTime = now });
+					break;
+				case JobStatus.Paused:
+					Queue(new EndOrderLineMessage { RouteUniqueIdReference = job.RouteId, OrderUniqueIdReference = line.OrderUniqueIdReference, OrderLineUniqueIdReference = line.OrderLineUniqueIdReference, EndTime = now, OnHold = IntBoolean.True });
+					break;
+				case JobStatus.Completed:
+				case JobStatus.Failed:
+					var failed = job.JobStatus == JobStatus.Failed;
+					Queue(new EndOrderLineMessage
+					{
+						RouteUniqueIdReference = job.RouteId, OrderUniqueIdReference = line.OrderUniqueIdReference, OrderLineUniqueIdReference = line.OrderLineUniqueIdReference,
+						EndTime = now, ReasonNot = failed ? job.FailureCode : null, NumberExecuted = failed ? 0 : line.Amount
+					});
+					var lines = Session == null ? new List<Job> { job } : Session.Jobs.Where(j => j.Extra is JobExtra && ((JobExtra)j.Extra).JobSiteUniqueId == line.OrderUniqueIdReference).ToList();
+					if (order != null && order.OrderState != OrderState.Ended && lines.All(j => j.JobStatus == JobStatus.Completed || j.JobStatus == JobStatus.Failed))
+					{
+						order.OrderState = OrderState.Ended;
+						var allFailed = lines.All(j => j.JobStatus == JobStatus.Failed);
+						Queue(new EndOrderMessage { RouteUniqueIdReference = job.RouteId, OrderUniqueIdReference = line.OrderUniqueIdReference, EndTime = now, ReasonNot = allFailed ? job.FailureCode : null, Remark = allFailed ? job.FailureText : null });
+					}
+					break;
+				default:
+					return;
+			}
+			m_reportedStatus[job.JobNumber] = job.JobStatus;
 		}
 
+		/// <summary>
+		/// The dispatcher is told that the job goes to the other truck (a remark on its order line);
+		/// when that cannot be sent and cancelOnFailure, the order is cancelled on this truck.
+		/// </summary>
 		public void ReassignJobToTruck(Job job, Truck toTruck, bool cancelOnFailure)
 		{
+			var line = OrderLineOf(job);
+			var remark = new RemarkMessage
+			{
+				RouteUniqueIdReference = job.RouteId, OrderUniqueIdReference = line == null ? null : line.OrderUniqueIdReference,
+				OrderLineUniqueIdReference = line == null ? null : line.OrderLineUniqueIdReference, Shift = ShiftCode,
+				RemarkType = "REASSIGN", Remark = toTruck.TruckNo, Time = DateTime.Now
+			};
+			if (!SendNow(remark) && cancelOnFailure)
+				Queue(CancelOrderOf(job));
 		}
 
-		public void CreateNewJob(Job job, out Exception error)
+		/// <summary>
+		/// The driver's request that the job's order is taken off this truck.
+		/// </summary>
+		private RequestCancelOrderMessage CancelOrderOf(Job job)
 		{
-			error = null;
+			var line = OrderLineOf(job);
+			var order = line == null || ((JobExtra)job.Extra).Order == null ? null : ((JobExtra)job.Extra).Order.Order;
+			return new RequestCancelOrderMessage
+			{
+				Shift = ShiftCode, OrderNumber = order == null ? job.JobNumber : order.OrderNumber,
+				SequenceNumber = order == null ? job.Sequence : order.SequenceNumber, CancelTime = DateTime.Now
+			};
 		}
 
-		public void ReportSignature(Job job)
-		{
-		}
+		#endregion
 
+		#region Reports of later jobs (their DCS messages are not written yet)
+
+		/// <summary>
+		/// The driver's answer to a dispatcher's change, as a remark on the job's order line
+		/// (ACCEPTED, REJECTED, ACKNOWLEDGED; a change that could not be applied gives its reason);
+		/// a new order refused is asked to be cancelled on this truck.
+		/// </summary>
 		public void ResponseJobOperation(JobOperation op, out Exception error)
 		{
 			error = null;
+			var job = op.NewJob;
+			var line = job == null ? null : OrderLineOf(job);
+			var rejected = op.Decision == OperationDecision.Rejected;
+			Queue(new RemarkMessage
+			{
+				RouteUniqueIdReference = job == null ? (int?)null : job.RouteId,
+				OrderUniqueIdReference = line == null ? null : line.OrderUniqueIdReference,
+				OrderLineUniqueIdReference = line == null ? null : line.OrderLineUniqueIdReference,
+				Shift = ShiftCode,
+				RemarkType = rejected ? "REJECTED" : op.Decision == OperationDecision.Acknowledged ? "ACKNOWLEDGED" : "ACCEPTED",
+				Remark = op.Action.ToString(),
+				ReasonNot = op.Error == OperationError.None ? null : op.Error.ToString(),
+				Time = DateTime.Now
+			});
+			if (rejected && op.Action == OperationAction.Add && job != null)
+				Queue(CancelOrderOf(job));
 		}
 
 		/// <summary>
@@ -621,43 +771,32 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			});
 		}
 
-		public void AddTipRecord(TipRecord rec)
-		{
-		}
-
-		public void DeleteTipRecord(TipRecord rec)
-		{
-		}
-
-		public void AddFuelStopRecord(FuelStopRecord rec)
-		{
-		}
-
-		public void DeleteFuelStopRecord(FuelStopRecord rec)
-		{
-		}
-
-		public void AddBinTrackingRecord(BinItem bin, BinMovement record)
-		{
-		}
-
+		/// <summary>
+		/// The driver's text goes out with the next flush; it is delivered once the back office took it.
+		/// </summary>
 		public void SendDriverMessageToDispatcher(DriverMessage msg)
 		{
+			Queue(new MessageFromMobileMessage(msg));
 		}
 
+		/// <summary>
+		/// Each job's new place in the route, as a remark (SEQUENCE) on its order line.
+		/// </summary>
 		public void UpdateSequences(List<Job> sequenceUpdatedJobs)
 		{
-		}
-
-		public void ActivatedEBA(bool activated, string documentId, int routeId, string wasteFlowNumber, int order = 0, int orderline = 0)
-		{
+			foreach (var job in sequenceUpdatedJobs)
+			{
+				var line = OrderLineOf(job);
+				Queue(new RemarkMessage
+				{
+					RouteUniqueIdReference = job.RouteId, OrderUniqueIdReference = line == null ? null : line.OrderUniqueIdReference,
+					OrderLineUniqueIdReference = line == null ? null : line.OrderLineUniqueIdReference, Shift = ShiftCode,
+					RemarkType = "SEQUENCE", RemarkAmount = job.Sequence, Time = DateTime.Now
+				});
+			}
 		}
 
 		public void RegisterFailedHouseHoldWaste(Job job, string reason)
-		{
-		}
-
-		public void RegisterGully(Model.Gully.Gully gully)
 		{
 		}
 
@@ -673,6 +812,11 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		public void ReportAppFeedback(string deviceId, string comment, FeedbackRating rating)
 		{
 			m_server.SendFeedbackApp(deviceId, comment, rating);
+		}
+
+		public void ReportErrorAndLogs(string deviceId, DateTime startTime, DateTime endTime)
+		{
+			m_server.ReportErrorsAndLogs(deviceId, startTime, endTime);
 		}
 
 		/// <summary>

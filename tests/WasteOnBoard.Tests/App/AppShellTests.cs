@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Xml.Linq;
+using Dalvaria.WasteOnBoard.DataAccess;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Config;
 using DcsBackOffice;
@@ -39,9 +40,16 @@ namespace WasteOnBoard.Tests.App
 				office.Start(0, file);
 				Thread loop = StartMainLoop();
 				AppDelegateCommon app = null;
+				var store = SessionManager.Instance;
+				var folder = Path.Combine(Path.GetTempPath(), "wob-shell-" + Guid.NewGuid().ToString("N"));
+				System.Collections.Generic.List<SessionInfo> kept = null;
 				try {
 					// made on the main thread, as UIApplication.Main makes it, then launched with the stand-in's address
 					UIApplication.MainLoop.Send(() => app = idiom == "phone" ? (AppDelegateCommon)new sellaLinRegular.AppDelegateIPhone() : new sellaLinRegular.AppDelegateIPad());
+					// a session store of its own: no session of another run to recover, none of this one left behind
+					kept = store.SessionInfoList.InfoItems.ToList();
+					store.LocalDataPath = folder;
+					store.SessionInfoList.InfoItems.Clear();
 					configs.ServerUrl = office.Url;
 					UIApplication.SharedApplication.Delegate = app;
 					// nothing on top of the screen, as UIApplication.Main starts it
@@ -56,7 +64,7 @@ namespace WasteOnBoard.Tests.App
 						Assert.True(loop.Join(5000));
 					}
 				} finally {
-					// the session ends, its traffic with it, so that the next start offers no recovery
+					// the session ends, its traffic with it; the store is the one of the tests' home again
 					if (app?.Session != null) {
 						if (!loop.IsAlive)
 							loop = StartMainLoop();
@@ -64,6 +72,11 @@ namespace WasteOnBoard.Tests.App
 						UIApplication.MainLoop.Post(UIApplication.MainLoop.Stop);
 						loop.Join(5000);
 					}
+					store.SessionInfoList.InfoItems.Clear();
+					store.SessionInfoList.InfoItems.AddRange(kept ?? Enumerable.Empty<SessionInfo>());
+					store.LocalDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Sessions");
+					if (Directory.Exists(folder))
+						Directory.Delete(folder, true);
 					configs.ServerUrl = null;
 					Environment.SetEnvironmentVariable("WOB_IDIOM", null);
 					File.Delete(file);

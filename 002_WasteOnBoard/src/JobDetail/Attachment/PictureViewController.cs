@@ -75,10 +75,15 @@ namespace WasteOnBoard.JobDetail.Attachment
         
         Dalvaria.WasteOnBoard.Model.Job m_job;
 
+        /// <summary>
+        /// The job shown; its pictures and whether one may be added are shown again.
+        /// </summary>
         public Dalvaria.WasteOnBoard.Model.Job Job
         {
             set { 
                 m_job = value;
+                if (IsViewLoaded)
+                    UpdateView();
             }
         }
         
@@ -106,9 +111,9 @@ namespace WasteOnBoard.JobDetail.Attachment
 
         void UpdateAddButton ()
         {
-            // The button is hidden when there is no job or the job is read-only; otherwise it
-            // stays visible and only its enabled state changes below.
-            btnAdd.Hidden = m_job == null || !m_job.AllowEdit;
+            // The button is hidden when there is no job or the job is read-only (its actions are
+            // blocked); otherwise it stays visible and only its enabled state changes below.
+            btnAdd.Hidden = m_job == null || m_job.ActionsBlocked;
                         
             // Pictures need the global setting on; a missing session counts as allowing them, so
             // only an explicit session denial blocks adding.
@@ -208,8 +213,8 @@ namespace WasteOnBoard.JobDetail.Attachment
                     string name = textField.Text;
                     // The job is reloaded by id so the attachment is added to the stored copy, not
                     // to the instance this controller was given.
-                    var jobs = AppDelegateCommon.SharedInstance.Session.Jobs;
-                    var job = jobs.First(j => j.JobNumber == m_job.JobNumber);
+                    var session = AppDelegateCommon.SharedInstance.Session;
+                    var job = session.Jobs.First(j => j.JobNumber == m_job.JobNumber);
                     char[] trimChars = {'\t','\r','\n',' '}; //trim tabs etc
                     // A title that is empty or only whitespace is replaced by the current time,
                     // e.g. "05-03-24-14:07:09".
@@ -221,9 +226,14 @@ namespace WasteOnBoard.JobDetail.Attachment
                         MimeType = "image/jpeg",
                         Data = bytes,
                     };
+                    // The picture is kept as a file in the session's attachment folder, which the
+                    // job's picture cell shows, and goes to the back office with the job.
+                    Directory.CreateDirectory(session.AttachmentDataPath);
+                    att.LocalFilename = Path.Combine(session.AttachmentDataPath, job.JobNumber + "-" + att.Id + ".jpg");
+                    File.WriteAllBytes(att.LocalFilename, bytes);
 
                     job.Pictures.Add(att);
-                    jobs.SaveJob(job);
+                    session.SaveModifiedJob(job);
 
                     // UpdateView already marshals to the main thread itself, so this extra wrap
                     // changes nothing.

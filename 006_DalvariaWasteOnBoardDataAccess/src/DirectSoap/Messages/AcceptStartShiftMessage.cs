@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
@@ -18,6 +20,18 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		public string OwnerId { get; set; }
 
+		/// <summary>
+		/// The reasons a job may not be done (REASON_NOT elements: the CODE attribute and the text),
+		/// which the driver picks from when failing a job.
+		/// </summary>
+		public List<Model.Code> ReasonsNot { get; } = new List<Model.Code>();
+
+		/// <summary>
+		/// The run's questionnaires (QUESTIONNAIRE elements, ALLOW_CUSTOM_VALUE true or false): each
+		/// QUESTION its TEXT, DESCRIPTION and the ANSWER elements to pick from.
+		/// </summary>
+		public List<Model.Questionnaire.Questionnaire> Questionnaires { get; } = new List<Model.Questionnaire.Questionnaire>();
+
 		void IXmlSerializable.ReadXml(XmlReader reader)
 		{
 			if (StartRead(reader, true))
@@ -32,10 +46,32 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 				{
 					case "PLATE_NUM": PlateNum = reader.ReadElementContentAsString(); break;
 					case "OWNER_ID": OwnerId = reader.ReadElementContentAsString(); break;
+					case "REASON_NOT":
+						var code = reader.GetAttribute("CODE");
+						ReasonsNot.Add(new Model.Code(code, reader.ReadElementContentAsString()));
+						break;
+					case "QUESTIONNAIRE":
+						Questionnaires.Add(ReadQuestionnaire((System.Xml.Linq.XElement)System.Xml.Linq.XNode.ReadFrom(reader)));
+						break;
 					default: reader.Skip(); break;
 				}
 			}
 			reader.ReadEndElement();
+		}
+
+		private static Model.Questionnaire.Questionnaire ReadQuestionnaire(System.Xml.Linq.XElement element)
+		{
+			var questionnaire = new Model.Questionnaire.Questionnaire { AllowCustomValue = (bool?)element.Attribute("ALLOW_CUSTOM_VALUE") ?? false };
+			foreach (var question in element.Elements("QUESTION"))
+			{
+				var answers = question.Elements("ANSWER").Select((a, i) => new Model.Questionnaire.Answer(i, a.Value)).ToList();
+				questionnaire.Questions.Add(new Model.Questionnaire.ListQuestion
+				{
+					Index = questionnaire.Questions.Count, Question = (string)question.Attribute("TEXT"), Description = (string)question.Attribute("DESCRIPTION"),
+					Questionnaire = questionnaire, Answers = answers.Count == 0 ? null : answers
+				});
+			}
+			return questionnaire;
 		}
 
 		void IXmlSerializable.WriteXml(XmlWriter writer)
@@ -43,29 +79,26 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 			StartWrite(writer);
 			WriteXmlElement(writer, "PLATE_NUM", PlateNum);
 			WriteXmlElement(writer, "OWNER_ID", OwnerId);
+			foreach (var reason in ReasonsNot)
+			{
+				writer.WriteStartElement("REASON_NOT");
+				writer.WriteAttributeString("CODE", reason.Id);
+				writer.WriteString(reason.Description);
+				writer.WriteEndElement();
+			}
 		}
 
 		void IJsonSerializable.ReadJson(JsonReader reader)
 		{
-			bool onRoot;
-			StartRead(reader, true, out onRoot);
-			while (onRoot && reader.Read() && reader.TokenType == JsonToken.PropertyName)
-			{
-				switch ((string)reader.Value)
-				{
-					case "PlateNum": PlateNum = reader.ReadAsString(); break;
-					case "OwnerId": OwnerId = reader.ReadAsString(); break;
-					default: reader.Skip(); break;
-				}
-			}
+			ReadJsonFields(reader);
 		}
 
 		void IJsonSerializable.WriteJson(JsonWriter writer)
 		{
 			StartWrite(writer);
-			writer.WritePropertyName("PlateNum");
+			writer.WritePropertyName("PLATE_NUM");
 			writer.WriteValue(PlateNum);
-			writer.WritePropertyName("OwnerId");
+			writer.WritePropertyName("OWNER_ID");
 			writer.WriteValue(OwnerId);
 		}
 	}
