@@ -419,6 +419,10 @@ namespace WasteOnBoard
                 case Model.SessionStatus.LoginSuccessful:
                 case Model.SessionStatus.NotYetKnown:
                     ShowStatusMessage (false, Resources.GetString ("LoginViewLoggedOn"), false);
+                    // The app goes on with the session logged on (home, job list), as after the other login
+                    // screen's log-on: its licence check and session store see it from now on.
+                    if (AppDelegateCommon.SharedInstance.Session != Session)
+                        AppDelegateCommon.SharedInstance.Session = Session;
                     break;
                 case Model.SessionStatus.Rejected:
                 case Model.SessionStatus.Expired:
@@ -580,9 +584,6 @@ namespace WasteOnBoard
 			Session.StatusUpdated += HandleM_sessionStatusUpdated;
 			Session.MultipleRouteFounded += HandleMSessionMultipleRouteFounded;
 			Session.AppUpgradeRequired += HandleAppUpgradeRequired;
-			// The app goes on with this session (home, job list), as with the other login screen's:
-			// its licence check and session store see this log-on too.
-			AppDelegateCommon.SharedInstance.Session = Session;
 			
 			Session.StartLogIn(new Model.DeviceLoginInfo { DriverId = CurrentSetting.DriverId, PinNumber = CurrentSetting.PinNumber,
 			              TruckNo = CurrentSetting.TruckNo, MaintPerformed = this.m_maintenanceCheck, AppVersion = Model.Device.AppVersion });

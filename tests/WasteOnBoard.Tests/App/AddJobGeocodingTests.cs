@@ -50,7 +50,7 @@ namespace WasteOnBoard.Tests.App
 					list.PresentViewController(new AddJobView(session, false, null, null), false, null);
 					TeamScreenTests.Drive(list, session,
 						"wait 1\ntype \"Customer Name\" Harbour Cafe\ntype Address Harbour Road 2\ntap Find\nwait 1\nrow 0.0\n"
-						+ "pick picker 1 0\npick picker 3 1\npick picker 1 2\ntap Save\nwait 1\n");
+						+ "pick picker 2 0\npick picker 3 1\npick picker 1 2\ntap Save\nwait 1\n");
 
 					var job = session.Jobs.Single(j => j.CustName == "Harbour Cafe");
 					Assert.Equal("2 Harbour Road", job.CustAddress1);

@@ -1,6 +1,8 @@
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
+using Dalvaria.WasteOnBoard.DataAccess;
 using Dalvaria.WasteOnBoard.Util;
 using UIKit;
 using WasteOnBoard.DORBENO.Login;
@@ -19,6 +21,12 @@ namespace WasteOnBoard.Tests.App
 		public void TypingAndTheMenuButtonShowOnTheLoginScreen()
 		{
 			var previous = UIApplication.SharedApplication.Delegate;
+			// the store's index read as the launch reads it, and emptied: no crashed session of another test to recover
+			var store = SessionManager.Instance;
+			store.LocalDataPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "Sessions");
+			store.Load();
+			var kept = store.SessionInfoList.InfoItems.ToList();
+			store.SessionInfoList.InfoItems.Clear();
 			var main = typeof(sellaLinRegular.Application).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
 			var app = new Thread(() => main.Invoke(null, new object[] { new string[0] })) { IsBackground = true };
 			app.Start();
@@ -34,6 +42,8 @@ namespace WasteOnBoard.Tests.App
 			var output = new StringWriter();
 			DeviceConsole.Run(new StringReader("type txtDriverID 7\ntype txtTruckID 12\ntap btnMenu\nscreen\ntap \"Release notes\"\nscreen\n"), output);
 			Assert.True(app.Join(5000));
+			store.SessionInfoList.InfoItems.Clear();
+			store.SessionInfoList.InfoItems.AddRange(kept);
 
 			var screen = output.ToString();
 			Assert.Contains("[screen] " + typeof(LoginViewController).FullName + " \"Log in\"", screen);

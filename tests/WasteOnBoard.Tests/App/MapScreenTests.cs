@@ -21,6 +21,8 @@ namespace WasteOnBoard.Tests.App
 				var second = new Job { JobNumber = "J2", GeoLatitude = 51.6, GeoLongitude = -0.2 };
 				session.Jobs.Add(first);
 				session.Jobs.Add(second);
+				// the app's session, which the job list shown from the map reads
+				new AppDelegateCommon { Session = session };
 
 				var controller = new MapViewController { Session = session };
 				var map = controller.View.Subviews.OfType<MKMapView>().Single();
