@@ -1,5 +1,5 @@
 // Stand-in for Xamarin.iOS: the device's display and touch screen, as a console. Each line read is one command,
-// carried out on the main loop: `screen` prints what is on the screen as text; `tap`, `type`, `return`, `row`,
+// carried out on the main loop: `screen` prints what is on the screen as text; `tap`, `doubletap`, `type`, `return`, `row`,
 // `switch`, `segment`, `date`, `pick`, `back` and `tab` touch it as a finger would; `wait N` lets N seconds pass;
 // `quit` or the end of input ends the program. Other code adds its own commands with AddCommand. Nothing is drawn.
 using System;
@@ -28,6 +28,7 @@ namespace UIKit
 		{
 			commands["screen"] = args => { foreach (var item in Screen().Where(i => i.Line != null)) Out.WriteLine(item.Line); };
 			commands["tap"] = Tap;
+			commands["doubletap"] = DoubleTap;
 			commands["type"] = args => { var name = Split(ref args); Type(name, args); };
 			commands["return"] = args => { var field = Find<UITextField>(args.Trim('"'), "return"); field?.ShouldReturn?.Invoke(field); };
 			commands["row"] = Row;
@@ -393,6 +394,20 @@ namespace UIKit
 			else if (item.Target is UITextField field) BeginEditing(field);
 			else if (item.Tap == null) Out.WriteLine("tap: \"{0}\" does nothing (not enabled)", name);
 			else item.Tap();
+		}
+
+		/// <summary>Two taps in quick succession: the second touch down is a repeated one (TouchDownRepeat).</summary>
+		static void DoubleTap(string name)
+		{
+			name = name.Trim('"');
+			var item = Find(name, i => i.Target is UIControl);
+			if (item == null) Out.WriteLine("doubletap: \"{0}\" is not on the screen", name);
+			else if (!((UIControl)item.Target).Enabled) Out.WriteLine("doubletap: \"{0}\" does nothing (not enabled)", name);
+			else {
+				var control = (UIControl)item.Target;
+				control.SendActionForControlEvents(UIControlEvent.TouchDown | UIControlEvent.TouchUpInside);
+				control.SendActionForControlEvents(UIControlEvent.TouchDown | UIControlEvent.TouchDownRepeat | UIControlEvent.TouchUpInside);
+			}
 		}
 
 		static UIView editing;
