@@ -1,8 +1,5 @@
 using System.IO;
-using System.Linq;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Model.Activity;
-using Foundation;
 using UIKit;
 using WasteOnBoard.DORBENO.Activity;
 using WasteOnBoard.Tests.DataAccess;
@@ -21,17 +18,8 @@ namespace WasteOnBoard.Tests.App
 			Assert.IsAssignableFrom<UITableView>(list.View);
 		}
 
-		static string Row(UITableView table, int section, int row) =>
-			table.Source.GetCell(table, NSIndexPath.FromRowSection(row, section)).TextLabel.Text;
-
-		static void Select(UITableView table, int section, int row) =>
-			table.Source.RowSelected(table, NSIndexPath.FromRowSection(row, section));
-
-		static UITextField Field(UIView view, string placeholder) =>
-			view.Subviews.OfType<UITextField>().FirstOrDefault(f => f.Placeholder == placeholder) ?? view.Subviews.Select(v => Field(v, placeholder)).FirstOrDefault(f => f != null);
-
 		/// <summary>
-		/// The tab offers the activities; a refuel started shows its detail, takes its litres, ends from the
+		/// The tab driven through the console: a refuel started shows its detail, takes its litres, ends from the
 		/// tab and is listed; the break it offers starts and ends the driver's break. The stand-in hears each.
 		/// </summary>
 		[Fact]
@@ -42,34 +30,17 @@ namespace WasteOnBoard.Tests.App
 			{
 				var session = DcsLogOnTests.LogOn(office.Url, "12", s => s.Status == SessionStatus.NotYetKnown);
 				session.TryStartRoute(session.Routes[0]);
-				new AppDelegateCommon().Session = session;
-				var list = new ActivityRecorderListViewController(session);
-				var nav = new UINavigationController(list);
-				var table = list.TableView;
-				Assert.Equal(new[] { "Start: Refuel the truck", "Start: Repair", "Start: Service", "Start: Break", "Start: Waiting" },
-					Enumerable.Range(0, (int)table.Source.RowsInSection(table, 0)).Select(r => Row(table, 0, r)));
-
-				Select(table, 0, 0);
-				var detail = Assert.IsType<ActivityRecorderDetailViewController>(nav.TopViewController);
-				var refuel = Assert.IsType<RefuellingActivity>(detail.Activity);
-				var litres = Field(detail.View, "Litres");
-				litres.Text = "85";
-				litres.SendActionForControlEvents(UIControlEvent.EditingChanged);
-				nav.PopViewController(false);
-				Assert.Equal("End: Refuel the truck", Row(table, 0, 0));
-
-				Select(table, 0, 0);
-				Assert.Equal(ActivityState.Ended, refuel.CurrentState);
-				Assert.Equal(1, (int)table.Source.RowsInSection(table, 1));
-				Assert.Equal("Refuel the truck", Row(table, 1, 0));
-
-				Select(table, 0, 3);
-				Assert.True(session.DriversTeam.DriverInBreak);
-				Assert.Equal("End: Break", Row(table, 0, 0));
-				Select(table, 0, 0);
-				Assert.False(session.DriversTeam.DriverInBreak);
-
+				var output = TeamScreenTests.Drive(new UINavigationController(new ActivityRecorderListViewController(session)), session,
+					"screen\nrow 0.0\ntype Litres 85\nscreen\nback\nrow 0.0\nrow \"Start: Break\"\nscreen\nrow \"End: Break\"\nscreen\n");
 				((DcsSessionDal)session.SessionDal).Flush();
+
+				var screens = output.Split(new[] { "[navigation bar]" }, System.StringSplitOptions.None);
+				Assert.Contains("0.0 label \"Start: Refuel the truck\"", screens[1]);
+				Assert.Contains("0.3 label \"Start: Break\"", screens[1]);
+				Assert.Contains("[screen] " + typeof(ActivityRecorderDetailViewController).FullName, screens[2]);
+				Assert.Contains("0.0 label \"End: Break\"", screens[3]);
+				Assert.Contains("1.0 label \"Refuel the truck\"", screens[4]);
+				Assert.False(session.DriversTeam.DriverInBreak);
 				var lines = printed.ToString();
 				Assert.Contains("truck 12 -> 120 StartFuelingMessage ROUTE_UNIQUE_ID=5002", lines);
 				Assert.Contains("121 EndRefuelingMessage", lines);

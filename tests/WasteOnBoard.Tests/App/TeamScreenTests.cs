@@ -3,7 +3,6 @@ using System.Reflection;
 using Dalvaria.WasteOnBoard.Model;
 using System.Threading;
 using UIKit;
-using WasteOnBoard.DORBENO.Team;
 using WasteOnBoard.Tests.DataAccess;
 using Xunit;
 
@@ -30,8 +29,9 @@ namespace WasteOnBoard.Tests.App
 		}
 
 		/// <summary>
-		/// The team screen driven as a user drives it: a co-driver's number typed and added is confirmed by the
-		/// back-office stand-in and gets its card; an unknown number is refused on the screen with its reason.
+		/// The team screen driven as a user drives it, from the home's Team card (a double touch): a co-driver's
+		/// number typed and added is confirmed by the back-office stand-in and gets its card; an unknown number is
+		/// refused on the screen with its reason.
 		/// </summary>
 		[Fact]
 		public void ACoDriverAddedIsConfirmedAndAnUnknownOneIsRefusedOnTheScreen()
@@ -40,10 +40,11 @@ namespace WasteOnBoard.Tests.App
 			using (var office = DcsLogOnTests.StartBackOffice(printed))
 			{
 				var session = DcsLogOnTests.LogOn(office.Url, "12", s => s.Status == SessionStatus.NotYetKnown);
-				var output = Drive(new UINavigationController(new TeamController(session.DriversTeam)), session,
-					"type \"Co-driver number\" 8\ntap Add\nscreen\ntype \"Co-driver number\" 99\ntap Add\nscreen\n");
+				var output = Drive(new UINavigationController(new DORBENO.Home.DORBENOHomeViewController(session)), session,
+					"doubletap Team\ntype \"Co-driver number\" 8\ntap Add\nscreen\ntype \"Co-driver number\" 99\ntap Add\nscreen\n");
 
 				var screens = output.Split(new[] { "[navigation bar]" }, System.StringSplitOptions.None);
+				Assert.Contains("[screen] " + typeof(DORBENO.Home.TeamInfoPopUp).FullName, screens[1]);
 				Assert.Contains("label \"Ann Helper\"", screens[1]);
 				Assert.Contains("btnAction: button \"Remove\"", screens[1]);
 				Assert.Contains("[alert] \"Add co-driver\": Person 99 is not known", screens[1]);
