@@ -188,7 +188,8 @@ namespace UIKit
 		static List<UIViewController> Layer(UIViewController root)
 		{
 			var shown = new List<UIViewController>();
-			for (var next = root; next != null; next = shown.Select(c => c.PresentedViewController).FirstOrDefault(p => p != null && p.Popover == null)) {
+			// a controller presented from one shown, or from a child controller whose view one shown holds
+			for (var next = root; next != null; next = shown.Concat(shown.SelectMany(c => c.ChildViewControllers)).Select(c => c.PresentedViewController).FirstOrDefault(p => p != null && p.Popover == null)) {
 				shown.Clear();
 				Open(next, shown);
 			}
