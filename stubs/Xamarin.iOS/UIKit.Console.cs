@@ -403,12 +403,19 @@ namespace UIKit
 			name = name.Trim('"');
 			var item = Find(name, i => i.Target is UIControl);
 			if (item == null) Out.WriteLine("doubletap: \"{0}\" is not on the screen", name);
-			else if (!((UIControl)item.Target).Enabled) Out.WriteLine("doubletap: \"{0}\" does nothing (not enabled)", name);
+			// a finger's touch reaches no control that is disabled or in a view that takes no touches
+			else if (!((UIControl)item.Target).Enabled || Enclosing((UIView)item.Target).Any(v => !v.UserInteractionEnabled))
+				Out.WriteLine("doubletap: \"{0}\" does nothing (not enabled)", name);
 			else {
 				var control = (UIControl)item.Target;
 				control.SendActionForControlEvents(UIControlEvent.TouchDown | UIControlEvent.TouchUpInside);
 				control.SendActionForControlEvents(UIControlEvent.TouchDown | UIControlEvent.TouchDownRepeat | UIControlEvent.TouchUpInside);
 			}
+		}
+
+		static IEnumerable<UIView> Enclosing(UIView view)
+		{
+			for (; view != null; view = view.Superview) yield return view;
 		}
 
 		static UIView editing;
