@@ -14,7 +14,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 	/// What the routes, orders and order lines tell of the records of the run: the disposal site
 	/// (a tip site, with the waste flow as its waste type, weighed in kg), the transport document
 	/// of the waste flow, the containers of an order line and its gully; and the run's
-	/// questionnaire that comes with the shift's acceptance.
+	/// questionnaire, depots and fuel stations that come with the shift's acceptance.
 	/// </summary>
 	public static partial class MessageProcessing
 	{
@@ -134,11 +134,17 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		}
 
 		/// <summary>
-		/// The questionnaire the back office gives the run with the shift's acceptance.
+		/// The questionnaire, depots and fuel stations the back office gives the run with the shift's acceptance.
 		/// </summary>
 		private static bool ProcessShiftAcceptance(SessionDal dal, AcceptStartShiftMessage message, JobOperationCollection operations)
 		{
-			if (dal.Session == null || message.Questionnaires.Count == 0)
+			if (dal.Session == null)
+				return false;
+			dal.Session.Depots.Clear();
+			dal.Session.Depots.AddRange(message.Depots);
+			dal.Session.FuelStations.Clear();
+			dal.Session.FuelStations.AddRange(message.FuelStations);
+			if (message.Questionnaires.Count == 0)
 				return false;
 			dal.Session.Questionnaires = message.Questionnaires;
 			return true;

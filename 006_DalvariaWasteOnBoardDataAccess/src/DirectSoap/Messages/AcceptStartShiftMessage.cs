@@ -32,6 +32,14 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 		/// </summary>
 		public List<Model.Questionnaire.Questionnaire> Questionnaires { get; } = new List<Model.Questionnaire.Questionnaire>();
 
+		/// <summary>
+		/// The depots and fuel stations of the day (Depots and FuelStations elements, rows as the
+		/// server XML readers read them).
+		/// </summary>
+		public List<Model.Depot> Depots { get; } = new List<Model.Depot>();
+
+		public List<Model.FuelStation> FuelStations { get; } = new List<Model.FuelStation>();
+
 		void IXmlSerializable.ReadXml(XmlReader reader)
 		{
 			if (StartRead(reader, true))
@@ -53,10 +61,21 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 					case "QUESTIONNAIRE":
 						Questionnaires.Add(ReadQuestionnaire((System.Xml.Linq.XElement)System.Xml.Linq.XNode.ReadFrom(reader)));
 						break;
+					case "Depots":
+						Xml.Depots.Load(Depots, ReadRows(reader));
+						break;
+					case "FuelStations":
+						Xml.FuelStations.Load(FuelStations, ReadRows(reader));
+						break;
 					default: reader.Skip(); break;
 				}
 			}
 			reader.ReadEndElement();
+		}
+
+		private static System.Xml.XPath.XPathDocument ReadRows(XmlReader reader)
+		{
+			return new System.Xml.XPath.XPathDocument(((System.Xml.Linq.XElement)System.Xml.Linq.XNode.ReadFrom(reader)).CreateReader());
 		}
 
 		private static Model.Questionnaire.Questionnaire ReadQuestionnaire(System.Xml.Linq.XElement element)
