@@ -3,6 +3,7 @@ using WasteOnBoard.DORBENO.CKControllers;
 using WasteOnBoard.DORBENO.Login;
 using System;
 using System.ComponentModel;
+using System.Linq;
 using UIKit;
 using Foundation;
 using WasteOnBoard.BinSerialTracking;
@@ -248,11 +249,12 @@ namespace WasteOnBoard
             {
                 m_dorbenoHomeViewController = new DORBENOHomeViewController(session) { ChangeDetail = ShowDetail };
                 m_sideTabViewController = new SideTabViewController { Title = LocalizableString.tabBarHome };
-                // Only the page of the selected tab shows.
+                // Only the page of the selected tab shows; it appears then (the GPS tracks fill their list).
                 m_sideTabViewController.SelectedItemChanged += (sender, e) => {
                     if (e.OldItem != null)
                         e.OldItem.ContentView.Hidden = true;
                     e.NewItem.ContentView.Hidden = false;
+                    m_sideTabViewController.ChildViewControllers.FirstOrDefault(c => c.View == e.NewItem.ContentView)?.ViewWillAppear(false);
                 };
                 AddSideTab(m_dorbenoHomeViewController, LocalizableString.tabBarHome);
                 AddSideTab(m_trackListViewController2, TextConstants.GetText("GPS tracks"));
@@ -431,6 +433,9 @@ namespace WasteOnBoard
 				return;
 			}
 			m_masterController.SelectedViewController = tab;
+			// The home is the side tab, also where the older home was shown under it.
+			if (target == HomeTab && session != null)
+				ShowHome();
 			if (target == ChatTab)
 				ShowDetail(new WasteOnBoard.DORBENO.Chat.ChatViewController { Session = session });
 		}

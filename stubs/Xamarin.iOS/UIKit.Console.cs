@@ -1,6 +1,6 @@
 // Stand-in for Xamarin.iOS: the device's display and touch screen, as a console. Each line read is one command,
 // carried out on the main loop: `screen` prints what is on the screen as text; `tap`, `type`, `return`, `row`,
-// `switch`, `segment`, `date`, `pick`, `back` and `tab` touch it as a finger would; `wait N` lets N seconds pass;
+// `switch`, `segment`, `date`, `pick`, `back`, `tab` and `doubletap` touch it as a finger would; `wait N` lets N seconds pass;
 // `quit` or the end of input ends the program. Other code adds its own commands with AddCommand. Nothing is drawn.
 using System;
 using System.Collections.Generic;
@@ -28,6 +28,7 @@ namespace UIKit
 		{
 			commands["screen"] = args => { foreach (var item in Screen().Where(i => i.Line != null)) Out.WriteLine(item.Line); };
 			commands["tap"] = Tap;
+			commands["doubletap"] = args => DoubleTap(Find<UIButton>(args.Trim('"'), "doubletap"));
 			commands["type"] = args => { var name = Split(ref args); Type(name, args); };
 			commands["return"] = args => { var field = Find<UITextField>(args.Trim('"'), "return"); field?.ShouldReturn?.Invoke(field); };
 			commands["row"] = Row;
@@ -393,6 +394,14 @@ namespace UIKit
 			else if (item.Target is UITextField field) BeginEditing(field);
 			else if (item.Tap == null) Out.WriteLine("tap: \"{0}\" does nothing (not enabled)", name);
 			else item.Tap();
+		}
+
+		/// <summary>Two quick taps on a button: the second touch is a repeated touch (TouchDownRepeat).</summary>
+		static void DoubleTap(UIButton button)
+		{
+			if (button == null) return;
+			foreach (var touch in new[] { UIControlEvent.TouchDown, UIControlEvent.TouchUpInside, UIControlEvent.TouchDownRepeat, UIControlEvent.TouchUpInside })
+				button.SendActionForControlEvents(touch);
 		}
 
 		static UIView editing;

@@ -32,7 +32,7 @@ namespace WasteOnBoard.GpsTrack
 		public MapAngle MapAngle { get; } = new MapAngle ();
 
 		/// <summary>
-		/// The track's cell, loaded from TrackItemView.xib when first shown.
+		/// The track's cell, loaded from TrackItemView.xib when first shown, showing the track.
 		/// </summary>
 		public UIView CardView {
 			get {
@@ -40,7 +40,11 @@ namespace WasteOnBoard.GpsTrack
 					var objects = Foundation.NSBundle.MainBundle.LoadNib ("TrackItemView", null, null);
 					for (nuint i = 0; i < objects.Count && m_view == null; i++)
 						m_view = objects.GetItem<Foundation.NSObject> (i) as TrackItemView;
+					// A saved track's points are read from its file when its card is first shown.
+					if (m_track.Points.Count == 0)
+						m_track.LoadData ();
 					m_view.Track = m_track;
+					m_view.UpdateView ();
 					m_view.ReplayMe += (sender, e) => Replay ();
 				}
 				return m_view;

@@ -133,7 +133,7 @@ namespace WasteOnBoard.GpsTrack
 			labLoading.Text = NSBundle.MainBundle.LocalizedString ("LblLoading", "LblLoading");
 			actLoading.StartAnimating ();
 
-			if (item != null && item.Track != null && item.Track.Info != null) {
+			if (item != null && item.Track != null && item.Track.SouthEast != null) {
 
                 // A zoom of zero marks a track whose view has not been set yet; it is centred
                 // using the track's distance as the radius.

@@ -603,6 +603,7 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 				{
 					point.Index = this.Points.Count;
 					this.Points.Add(point);
+					UpdateBoundingBox(point);
 				}
 
 				RemoveStationaryPoints();
