@@ -10,6 +10,11 @@ namespace WasteOnBoard.Map
 	public static class JobUtil
 	{
 		/// <summary>
+		/// The job list showing now: one at a time.
+		/// </summary>
+		static UIPopoverController s_popover;
+
+		/// <summary>
 		/// The job list with the session's selected job, pointing at the selected pin.
 		/// </summary>
 		public static void ShowJobPopOver (Session session, UIView view, CGRect frame, CGRect bounds)
@@ -19,8 +24,11 @@ namespace WasteOnBoard.Map
 
 		public static void ShowJobList (Session session, UIView view, CGRect frame, bool animated)
 		{
+			if (s_popover != null)
+				s_popover.Dismiss (false);
 			var controller = new JobList.JobListViewController { Session = session };
-			new UIPopoverController (controller).PresentFromRect (frame, view, UIPopoverArrowDirection.Any, animated);
+			s_popover = new UIPopoverController (controller);
+			s_popover.PresentFromRect (frame, view, UIPopoverArrowDirection.Any, animated);
 		}
 	}
 }
