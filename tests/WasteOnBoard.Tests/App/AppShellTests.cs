@@ -46,6 +46,8 @@ namespace WasteOnBoard.Tests.App
 				try {
 					// made on the main thread, as UIApplication.Main makes it, then launched with the stand-in's address
 					UIApplication.MainLoop.Send(() => app = idiom == "phone" ? (AppDelegateCommon)new sellaLinRegular.AppDelegateIPhone() : new sellaLinRegular.AppDelegateIPad());
+					// GPS tracks of its own too
+					Device.DataPath = folder;
 					// a session store of its own: no session of another run to recover, none of this one left behind
 					kept = store.SessionInfoList.InfoItems.ToList();
 					store.LocalDataPath = folder;
@@ -119,6 +121,43 @@ namespace WasteOnBoard.Tests.App
 			Assert.Contains("Open URL: wasteonboard://orders", screen);
 			Assert.Contains("*2 \"Jobs\"", screen);
 			Assert.Contains("[screen] " + typeof(DORBENO.Chat.ChatViewController).FullName, screen);
+		}
+
+		[Fact]
+		public void TheMapShowsTheShiftsDepotUntilTheMapSettingsTurnDepotsOff()
+		{
+			var screen = Run("pad", LogOn + "screen\ntab 0\nrow 3.0\nscreen\n");
+
+			var depot = "pin \"Northfield depot\" Harbour Road 1, Northfield (52.37900, 4.90000)";
+			var after = screen.Substring(screen.IndexOf("[screen] " + typeof(Map.MapSettingsViewController).FullName));
+			Assert.Contains(depot, screen.Substring(0, screen.Length - after.Length));
+			Assert.Contains("pin \"9001 Bakery Miller\"", after);
+			Assert.Contains("pin \"Harbour fuel\"", after);
+			Assert.DoesNotContain(depot, after);
+		}
+
+		[Fact]
+		public void PinsTappedOneAfterAnotherShowOneJobListAtATime()
+		{
+			var screen = Run("pad", LogOn + "tap \"9001 Bakery Miller\"\ntap \"9002 Corner Cafe\"\nscreen\n");
+
+			Assert.Single(System.Text.RegularExpressions.Regex.Matches(screen, @"\[popover\]\r?\n\[screen\] " + typeof(JobList.JobListViewController).FullName));
+		}
+
+		[Fact]
+		public void TenFixesOfTheRunAreSentAndMakeATrackTheGpsTracksPageShowsWithItsLengthAndReplays()
+		{
+			var fixes = string.Concat(GpsTrackTests.Street.Select(f => string.Format(System.Globalization.CultureInfo.InvariantCulture, "gps {0} {1} 8 270\nwait 0.1\n", f[0], f[1])));
+			string sent = null;
+			var screen = Run("pad", LogOn + "back\ntap btnStart\ntype txtOdometer 12345\ntap btnDone\nrow 0.0\ntap Save\nrow 0.0\nwait 1\n" + fixes
+				+ "wait 6\nopen wasteonboard://home\ndoubletap \"GPS tracks\"\nscreen\ntap Replay\nwait 4\nscreen\n", (app, office) => sent = office.Log.ToString());
+
+			Assert.Equal(10, sent.Split('\n').Count(l => l.Contains("-> 51 GpsLocationMessage")));
+			var page = screen.Substring(screen.IndexOf("[screen] " + typeof(GpsTrack.TrackListViewController2).FullName));
+			Assert.Contains("label \"1.1 km, ", page);
+			// the replay's marker ends at the track's last point
+			var last = page.Substring(page.LastIndexOf("[screen] " + typeof(GpsTrack.TrackListViewController2).FullName));
+			Assert.Contains("(52.38429, 4.87973)", last);
 		}
 
 		[Fact]
