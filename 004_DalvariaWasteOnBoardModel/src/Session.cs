@@ -639,6 +639,8 @@ namespace Dalvaria.WasteOnBoard.Model
                 m_statistics.HookupEvent();
             }
 
+            // A run that goes on hears the device's positions again.
+            UpdateGpsRecorder();
             CalibrateMilage(false);
 
             if (startDataSyncNow)
