@@ -318,7 +318,13 @@ namespace WasteOnBoard
 			AttachSession (new Session (new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal (configs.SelectedServer, configs.CurrentServerUrl, configs.DeviceId)) {
 				ServerType = configs.SelectedServer,
 				// the jobs' pictures and voice notes are kept under the documents folder
-				AttachmentDataPath = Environment.GetFolderPath (Environment.SpecialFolder.MyDocuments)
+				AttachmentDataPath = Environment.GetFolderPath (Environment.SpecialFolder.MyDocuments),
+				// the same back office's fleet services: the trucks to reassign a job to, a job's related
+				// jobs and its attachments; the device asks as itself
+				FleetManagerSessionDal = new Dalvaria.WasteOnBoard.DataAccess.WebService.Fleet.FleetManagerSessionDal {
+					ServerUrl = (configs.CurrentServerUrl ?? "").TrimEnd ('/'),
+					LoginInfo = new Dalvaria.WasteOnBoard.Model.Fleet.ManagerLoginInfo { MdtId = configs.DeviceId }
+				}
 			});
 
 			// The update check authenticates the device with the server configured at the time.

@@ -1639,6 +1639,10 @@ namespace Dalvaria.WasteOnBoard.Model
 			{
 				IPropUpdateExt(ref m_tipped, true, "IsRingIn"); // turn flag on
 			}
+			else if (propName == "RelatedJobsStatus")
+			{
+				RelatedJobsStatusChanged?.Invoke(this, EventArgs.Empty);
+			}
 			// fix for changing the failure to a successful operation
 			// also for changing operation from send in to standard
 			// covers both back-end and front-end
@@ -1724,6 +1728,7 @@ namespace Dalvaria.WasteOnBoard.Model
         {
             // The status notification follows a related-jobs change, because the UI reads both
             // together.
+            get { return m_relatedJobs; }
             set { if (IPropEqualCheckUpdateExt(ref m_relatedJobs, value, "RelatedJobs")) IPropUpdated("RelatedJobsStatus"); }
         }
 

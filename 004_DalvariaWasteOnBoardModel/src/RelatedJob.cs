@@ -4,8 +4,8 @@ using System.Diagnostics;
 namespace Dalvaria.WasteOnBoard.Model
 {
     /// <summary>
-    /// A job linked to another job number, with its status and waste type. The fields other than
-    /// the link are set only inside this assembly.
+    /// A job linked to another job number, with its status and waste type, as the back office
+    /// lists it.
     /// </summary>
     [Serializable]
     public class RelatedJob
@@ -48,7 +48,7 @@ namespace Dalvaria.WasteOnBoard.Model
             {
                 return _jobNumber;
             }
-            internal set
+            set
             {
                 _jobNumber = value;
             }
@@ -60,7 +60,7 @@ namespace Dalvaria.WasteOnBoard.Model
             {
                 return _routeNumber;
             }
-            internal set
+            set
             {
                 _routeNumber = value;
             }
@@ -72,7 +72,7 @@ namespace Dalvaria.WasteOnBoard.Model
             {
                 return _jobStatus;
             }
-            internal set
+            set
             {
                 _jobStatus = value;
             }
@@ -95,7 +95,7 @@ namespace Dalvaria.WasteOnBoard.Model
             {
                 return _wasteType;
             }
-            internal set
+            set
             {
                 _wasteType = value;
             }
@@ -107,7 +107,7 @@ namespace Dalvaria.WasteOnBoard.Model
             {
                 return _wasteTypeDesc;
             }
-            internal set
+            set
             {
                 _wasteTypeDesc = value;
             }

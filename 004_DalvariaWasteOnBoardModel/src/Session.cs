@@ -2539,9 +2539,21 @@ namespace Dalvaria.WasteOnBoard.Model
             }
             var trucks = new List<Truck>();
             result.Error = m_fleetManagerSessionDal.GetTruckList(trucks);
-            var group = new TruckGroup(R.SouceGet("Trucks"));
-            group.Trucks.AddRange(trucks.Where(t => !argument.ExcludeSelf || t.TruckNo != TruckNr));
-            result.TruckGroups.Add(group);
+            result.TruckGroups.AddRange(GroupTrucks(trucks.Where(t => !argument.ExcludeSelf || t.TruckNo != TruckNr)));
+        }
+
+        /// <summary>
+        /// The trucks in their groups: those logged on (they can take a job now) first, then those
+        /// logged off; a group with no truck is left out.
+        /// </summary>
+        public static List<TruckGroup> GroupTrucks(IEnumerable<Truck> trucks)
+        {
+            return trucks.GroupBy(t => t.IsLoggedOn).OrderByDescending(g => g.Key).Select(g =>
+            {
+                var group = new TruckGroup(g.Key ? "LoggedOn" : "LoggedOff") { Caption = R.SouceGet(g.Key ? "Logged on" : "Logged off") };
+                group.Trucks.AddRange(g);
+                return group;
+            }).ToList();
         }
 
         private void HandleGetTrucksInGroupsCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -2688,8 +2700,43 @@ namespace Dalvaria.WasteOnBoard.Model
             GetRelatedJobsAsync(job, false, onCompleted);
         }
 
+        /// <summary>
+        /// Asks the fleet back office for the jobs related to the job, in the background, unless they
+        /// were fetched already (forceUpdate: again); the job's status tells how it went.
+        /// </summary>
         public void GetRelatedJobsAsync(Job job, bool forceUpdate, EventHandler onCompleted)
         {
+            if (m_fleetManagerSessionDal == null || job.RelatedJobsStatus == RemoteDataStatus.Transferring
+                || (job.RelatedJobsStatus == RemoteDataStatus.Completed && !forceUpdate))
+                return;
+            job.RelatedJobsStatus = RemoteDataStatus.Transferring;
+            RunFleetRequest(() =>
+            {
+                List<RelatedJob> relatedJobs;
+                var error = m_fleetManagerSessionDal.GetRelatedJobs(this, job.JobNumber, out relatedJobs);
+                job.RelatedJobs = relatedJobs;
+                job.RelatedJobsStatus = error == null ? RemoteDataStatus.Completed : RemoteDataStatus.Failed;
+                return error;
+            }, job, onCompleted);
+        }
+
+        /// <summary>
+        /// Runs a request to the fleet back office on a worker; an error is logged, and onCompleted
+        /// (with the sender) follows either way.
+        /// </summary>
+        private void RunFleetRequest(Func<string> request, object sender, EventHandler onCompleted)
+        {
+            var worker = new BackgroundWorker();
+            worker.DoWork += (s, e) => e.Result = request();
+            worker.RunWorkerCompleted += (s, e) =>
+            {
+                var error = e.Error != null ? e.Error.Message : e.Result as string;
+                if (error != null)
+                    Logger.Error(LogSource, error);
+                if (onCompleted != null)
+                    onCompleted(sender, EventArgs.Empty);
+            };
+            worker.RunWorkerAsync();
         }
 
         public void GetOnlineAttachmentListAsync(Job job, EventHandler onCompleted)
@@ -2697,12 +2744,68 @@ namespace Dalvaria.WasteOnBoard.Model
             GetOnlineAttachmentListAsync(job, false, onCompleted);
         }
 
+        /// <summary>
+        /// Lists the attachments the fleet back office keeps for the job: the job's own, its customer's,
+        /// this vehicle's, its route's and the company's, in the background, unless listed already
+        /// (forceUpdate: again). The list's status tells how it went.
+        /// </summary>
         public void GetOnlineAttachmentListAsync(Job job, bool forceUpdate, EventHandler onCompleted)
         {
+            var list = job.OnlineAttachments;
+            if (m_fleetManagerSessionDal == null || list.Status == RemoteDataStatus.Transferring
+                || (list.Status == RemoteDataStatus.Completed && !forceUpdate))
+                return;
+            list.Status = RemoteDataStatus.Transferring;
+            RunFleetRequest(() =>
+            {
+                var dal = m_fleetManagerSessionDal;
+                var items = new List<OnlineAttachment>();
+                string error = null;
+                List<OnlineAttachment> part;
+                if (!string.IsNullOrEmpty(job.JobNumber))
+                    error = dal.GetOnlineAttachmentListByJobNumber(Key, job.JobNumber, out part) ?? Add(items, part);
+                if (error == null && !string.IsNullOrEmpty(job.CustId))
+                    error = dal.GetOnlineAttachmentListByCustomerId(Key, job.CustId, out part) ?? Add(items, part);
+                if (error == null && !string.IsNullOrEmpty(TruckNr))
+                    error = dal.GetOnlineAttachmentListByVehicle(Key, TruckNr, out part) ?? Add(items, part);
+                var route = Routes == null ? null : Routes.FirstOrDefault(r => r.RouteUniqueId == job.RouteId);
+                if (error == null && route != null && !string.IsNullOrEmpty(route.Number))
+                    error = dal.GetOnlineAttachmentListByRouteName(Key, route.Number, out part) ?? Add(items, part);
+                var companyId = dal.LoginInfo == null ? null : dal.LoginInfo.CompanyId;
+                if (error == null && !string.IsNullOrEmpty(companyId))
+                    error = dal.GetOnlineAttachmentListByCompanyId(Key, companyId, out part) ?? Add(items, part);
+                list.Items = items;
+                list.Status = error == null ? RemoteDataStatus.Completed : RemoteDataStatus.Failed;
+                return error;
+            }, list, onCompleted);
         }
 
+        private static string Add(List<OnlineAttachment> items, List<OnlineAttachment> found)
+        {
+            if (found != null)
+                items.AddRange(found);
+            return null;
+        }
+
+        /// <summary>
+        /// Downloads the attachment's file from the fleet back office into the attachment folder, in
+        /// the background, unless it is there already (forceUpdate: again); its status tells how it went.
+        /// </summary>
         public void DownloadOnlineAttachmentAsync(OnlineAttachment attachment, bool forceUpdate, EventHandler onCompleted)
         {
+            if (m_fleetManagerSessionDal == null || attachment.Status == RemoteDataStatus.Transferring
+                || (attachment.Status == RemoteDataStatus.Completed && !forceUpdate && System.IO.File.Exists(attachment.LocalFilename)))
+                return;
+            attachment.Status = RemoteDataStatus.Transferring;
+            RunFleetRequest(() =>
+            {
+                var folder = System.IO.Path.Combine(AttachmentDataPath, "Downloaded");
+                System.IO.Directory.CreateDirectory(folder);
+                attachment.LocalFilename = System.IO.Path.Combine(folder, attachment.RemoteUniqueKey + "-" + System.IO.Path.GetFileName(attachment.RemoteFilename));
+                var error = m_fleetManagerSessionDal.DownloadOnlineAttachment(Key, attachment);
+                attachment.Status = error == null ? RemoteDataStatus.Completed : RemoteDataStatus.Failed;
+                return error;
+            }, attachment, onCompleted);
         }
 
         /// <summary>

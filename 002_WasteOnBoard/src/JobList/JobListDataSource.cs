@@ -246,11 +246,12 @@ namespace WasteOnBoard.JobList
         }
 
         /// <summary>
-        /// The row of the job, or null when the list does not show it.
+        /// The row of the job, or null when the list does not show it; the rows are counted again,
+        /// as the session's groups may have changed (a job reassigned leaves them) since.
         /// </summary>
         public NSIndexPath IndexPathOf (Job job)
         {
-            RebuildRowIndices ();
+            RebuildRowIndices (true);
             for (int s = 0; s < _rowIndices.Count; s++)
                 for (int r = 0; r < _rowIndices [s].Count; r++)
                 {

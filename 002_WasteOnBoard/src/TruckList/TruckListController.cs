@@ -46,8 +46,14 @@ namespace WasteOnBoard.TruckList
 			}
 		}
 
+		/// <summary>
+		/// The row of the truck picked in the list is highlighted: that truck is the selection. A row
+		/// of another truck coming on the screen changes nothing.
+		/// </summary>
 		private void HandleDataSourceHighlightRow(object sender, TruckListDataSource.RowEventArgs e)
 		{
+			if (e.Data != null && e.Data == m_dataSource.SelectedItem && e.Data != m_selectedItem)
+				SelectedItem = e.Data;
 		}
 
 		/// <summary>
@@ -74,6 +80,7 @@ namespace WasteOnBoard.TruckList
 		{
 		    ViewLayoutHelper.LoadPortraitImage(this, @"Images/wrach_Container.png");
 			base.ViewDidLoad();
+			tableView.Source = m_dataSource;
 			// The flags must be set before the view loads; setting them later adds no buttons.
 			if (ShowCancelButton)
 			{

@@ -86,6 +86,7 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
 		/// <value>The index.</value>
 		public int Index
         {
+            get { return m_index; }
             set
             {
                 this.m_index = (value);
@@ -103,6 +104,7 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
 		/// <value>The local filename.</value>
 		public string LocalFilename
         {
+            get { return m_localFilename; }
             set
             {
                 this.m_localFilename = (value);
@@ -116,6 +118,7 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
 		/// <value>The remote unique key.</value>
 		public string RemoteUniqueKey
         {
+            get { return m_remoteUniqueKey; }
             set
             {
                 this.m_remoteUniqueKey = (value);
@@ -129,6 +132,7 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
 		/// <value>The remote path.</value>
 		public string RemoteFilename
         {
+            get { return m_remoteFilename; }
             set
             {
                 this.m_remoteFilename = (value);
@@ -142,6 +146,7 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
 		/// <value>The name of the document.</value>
 		public string DocumentName
         {
+            get { return m_documentName; }
             set
             {
                 this.m_documentName = (value);
@@ -169,6 +174,7 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
 		/// <value>The type of the MIME.</value>
 		public string MimeType
         {
+            get { return m_mimeType; }
             set
             {
                 this.m_mimeType = (value);

@@ -8,9 +8,9 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
     public class OnlineAttachmentList
     {
         /// <summary>
-        /// Never assigned in the shown code, so Items returns null until something sets this field.
+        /// Empty until the session lists the attachments.
         /// </summary>
-        private List<OnlineAttachment> m_items;
+        private List<OnlineAttachment> m_items = new List<OnlineAttachment>();
         private RemoteDataStatus m_status;
 
         public OnlineAttachmentList()
@@ -25,6 +25,10 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
             get
             {
                 return m_items;
+            }
+            internal set
+            {
+                m_items = value;
             }
         }
 

@@ -842,6 +842,7 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
         }
         public string Caption
         {
+            get { return m_caption; }
             set { m_caption = value; }
         }
 

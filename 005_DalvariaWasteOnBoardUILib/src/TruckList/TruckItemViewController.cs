@@ -74,6 +74,11 @@ namespace Dalvaria.WasteOnBoard.UILib.TruckList
 
 			btnLoadGpsTrail.TouchUpInside += new EventHandler(HandleTouchUpInsideLoadGpsTrail);
 			btnShowDetail.TouchUpInside += new EventHandler(HandleTouchUpInsideShowDetail);
+
+			// the count of the driver's unread messages, beside the truck's number
+			m_unreadMsgCountBadge = new CustomBadgeView(null, 1f, false) { Hidden = true };
+			m_unreadMsgCountBadge.Frame = new CoreGraphics.CGRect(labTruckNum.Frame.Right - 30, labTruckNum.Frame.Top, 30, labTruckNum.Frame.Height);
+			View.AddSubview(m_unreadMsgCountBadge);
 		}
 
 		void HandleTouchUpInsideShowDetail (object sender, EventArgs e)

@@ -97,6 +97,31 @@ namespace Dalvaria.WasteOnBoard.UILib.TruckList
 		
 		#region UITableViewSource
 
+		/// <summary>
+		/// A section a group, headed by its caption; a row a truck of the group.
+		/// </summary>
+		public override nint NumberOfSections(UITableView tableView)
+		{
+			return m_trucksInGroups.Count;
+		}
+
+		public override nint RowsInSection(UITableView tableView, nint section)
+		{
+			return m_trucksInGroups[(int)section].Trucks.Count;
+		}
+
+		public override string TitleForHeader(UITableView tableView, nint section)
+		{
+			return m_trucksInGroups[(int)section].Caption;
+		}
+
+		public override UITableViewCell GetCell(UITableView tableView, NSIndexPath indexPath)
+		{
+			var cell = tableView.DequeueReusableCell(TruckItemTableViewCell.ReusableId) as TruckItemTableViewCell ?? new TruckItemTableViewCell();
+			cell.UpdateCell(m_trucksInGroups[(int)indexPath.Section].Trucks[(int)indexPath.Row]);
+			return cell;
+		}
+
 		public override void WillDisplay(UITableView tableView, UITableViewCell cell, NSIndexPath indexPath)
 		{
 			// Guards against index paths that refer to a list that has since been replaced or

@@ -96,6 +96,37 @@ namespace Dalvaria.WasteOnBoard.DataAccess.MdtWebApi {
         
         /// <remarks/>
         public MDTWebAPIService(string url) {
+            this.Url = url;
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("urn:dalvaria-mdtwebapi/getAttachment", RequestNamespace="urn:dalvaria-mdtwebapi", ResponseNamespace="urn:dalvaria-mdtwebapi", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public getAttachment_ttAttachmentRow[] getAttachment(string SessionKey, string AttFrom, string UniqueKey, string FileName) {
+            object[] results = this.Invoke("getAttachment", new object[] {
+                        SessionKey,
+                        AttFrom,
+                        UniqueKey,
+                        FileName});
+            return ((getAttachment_ttAttachmentRow[])(results[0]));
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("urn:dalvaria-mdtwebapi/getAttachmentList", RequestNamespace="urn:dalvaria-mdtwebapi", ResponseNamespace="urn:dalvaria-mdtwebapi", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public getAttachmentList_ttAttachmentListRow[] getAttachmentList(string SessionKey, string AttFrom, string AttID) {
+            object[] results = this.Invoke("getAttachmentList", new object[] {
+                        SessionKey,
+                        AttFrom,
+                        AttID});
+            return ((getAttachmentList_ttAttachmentListRow[])(results[0]));
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("urn:dalvaria-mdtwebapi/getLinkedBookings", RequestNamespace="urn:dalvaria-mdtwebapi", ResponseNamespace="urn:dalvaria-mdtwebapi", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public getLinkedBookings_ttBookingsRow[] getLinkedBookings(string SessionKey, string BookingNo) {
+            object[] results = this.Invoke("getLinkedBookings", new object[] {
+                        SessionKey,
+                        BookingNo});
+            return ((getLinkedBookings_ttBookingsRow[])(results[0]));
         }
         
         /// <remarks/>

@@ -9,6 +9,7 @@ using System.Xml.Serialization;
 using Dalvaria.WasteOnBoard.Model.Fleet;
 using Dalvaria.WasteOnBoard.DataAccess.Xml;
 using Dalvaria.WasteOnBoard.DataAccess.TruckTracker;
+using Dalvaria.WasteOnBoard.DataAccess.MdtWebApi;
 using Dalvaria.WasteOnBoard.DataAccess.DirectHttp;
 
 #endregion
@@ -22,6 +23,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.WebService.Fleet
     public class FleetManagerSessionDal : IFleetManagerSessionDal
     {
         private string m_serverUrl;
+        private string m_mdtWebApiUrl;
 
         public FleetManagerSessionDal()
         {
@@ -30,7 +32,11 @@ namespace Dalvaria.WasteOnBoard.DataAccess.WebService.Fleet
         public string ServerUrl
         {
             get { return m_serverUrl; }
-            set { m_serverUrl = value + @"/TruckTracking/TruckTracker.asmx"; }
+            set
+            {
+                m_serverUrl = value + @"/TruckTracking/TruckTracker.asmx";
+                m_mdtWebApiUrl = value + @"/MdtWebApi/MDTWebAPI.asmx";
+            }
         }
 
         /// <summary>
@@ -112,48 +118,112 @@ namespace Dalvaria.WasteOnBoard.DataAccess.WebService.Fleet
 
         #endregion
 
-        #region Not offered by the truck tracking service
+        #region Related jobs and online attachments
 
-        // The service has no call for related jobs or online attachments: these are refused with
-        // the reason, as the interface's error strings allow.
+        // The back office's MDT web API keeps the bookings linked to a job and the files attached to
+        // a booking, customer, vehicle, route or company; it takes the device's session key.
 
-        private const string NotOffered = "The truck tracking service offers no {0}.";
+        /// <summary>
+        /// Runs one call on the MDT web API; returns null, or the error's text.
+        /// </summary>
+        private string CallMdtWebApi(Action<MDTWebAPIService> call)
+        {
+            try
+            {
+                using (var service = new MDTWebAPIService(m_mdtWebApiUrl))
+                    call(service);
+                return null;
+            }
+            catch (Exception ex)
+            {
+                return ex.Message;
+            }
+        }
 
+        /// <summary>
+        /// The bookings linked to the job, each a related job of it.
+        /// </summary>
         public string GetRelatedJobs(Model.Session session, string jobNumber, out List<RelatedJob> relatedJobs)
         {
-            relatedJobs = new List<RelatedJob>();
-            return string.Format(NotOffered, "related jobs");
+            var found = relatedJobs = new List<RelatedJob>();
+            return CallMdtWebApi(s =>
+            {
+                foreach (var row in s.getLinkedBookings(session.Key, jobNumber) ?? new getLinkedBookings_ttBookingsRow[0])
+                {
+                    JobStatus status;
+                    found.Add(new RelatedJob(jobNumber)
+                    {
+                        JobNumber = row.booking_no,
+                        RouteNumber = row.route_no,
+                        WasteTypeId = row.waste_type,
+                        WasteTypeDesc = row.serv_desc,
+                        JobStatus = Enum.TryParse(row.trans_status, true, out status) ? status : JobStatus.NotStarted,
+                    });
+                }
+            });
+        }
+
+        /// <summary>
+        /// The attachments kept for the owner (its kind and its id), numbered from 1.
+        /// </summary>
+        private string GetOnlineAttachmentList(string sessionKey, OnlineAttachmentSource from, string id, out List<OnlineAttachment> list)
+        {
+            var found = list = new List<OnlineAttachment>();
+            return CallMdtWebApi(s =>
+            {
+                foreach (var row in s.getAttachmentList(sessionKey, from.ToString(), id) ?? new getAttachmentList_ttAttachmentListRow[0])
+                    found.Add(new OnlineAttachment
+                    {
+                        Index = found.Count + 1,
+                        Source = from,
+                        RemoteUniqueKey = row.UniqueKey,
+                        RemoteFilename = row.FileName,
+                        DocumentName = row.DocName,
+                        MimeType = row.FileType,
+                        FileSizeInByte = (long)row.FileSize.GetValueOrDefault(),
+                    });
+            });
         }
 
         public string GetOnlineAttachmentListByCustomerId(string sessionKey, string custId, out List<OnlineAttachment> list)
         {
-            list = new List<OnlineAttachment>();
-            return string.Format(NotOffered, "online attachments");
+            return GetOnlineAttachmentList(sessionKey, OnlineAttachmentSource.Customer, custId, out list);
         }
 
         public string GetOnlineAttachmentListByJobNumber(string sessionKey, string jobNumber, out List<OnlineAttachment> list)
         {
-            return GetOnlineAttachmentListByCustomerId(sessionKey, null, out list);
+            return GetOnlineAttachmentList(sessionKey, OnlineAttachmentSource.Booking, jobNumber, out list);
         }
 
         public string GetOnlineAttachmentListByVehicle(string sessionKey, string truckNum, out List<OnlineAttachment> list)
         {
-            return GetOnlineAttachmentListByCustomerId(sessionKey, null, out list);
+            return GetOnlineAttachmentList(sessionKey, OnlineAttachmentSource.Vehicle, truckNum, out list);
         }
 
         public string GetOnlineAttachmentListByRouteName(string sessionKey, string routeName, out List<OnlineAttachment> list)
         {
-            return GetOnlineAttachmentListByCustomerId(sessionKey, null, out list);
+            return GetOnlineAttachmentList(sessionKey, OnlineAttachmentSource.Route, routeName, out list);
         }
 
         public string GetOnlineAttachmentListByCompanyId(string sessionKey, string companyId, out List<OnlineAttachment> list)
         {
-            return GetOnlineAttachmentListByCustomerId(sessionKey, null, out list);
+            return GetOnlineAttachmentList(sessionKey, OnlineAttachmentSource.Company, companyId, out list);
         }
 
+        /// <summary>
+        /// Fetches the attachment's file and writes it to its local file name.
+        /// </summary>
         public string DownloadOnlineAttachment(string sessionKey, OnlineAttachment attachment)
         {
-            return string.Format(NotOffered, "online attachments");
+            getAttachment_ttAttachmentRow[] rows = null;
+            var error = CallMdtWebApi(s => rows = s.getAttachment(sessionKey, attachment.Source.ToString(), attachment.RemoteUniqueKey, attachment.RemoteFilename));
+            if (error != null)
+                return error;
+            var row = rows == null ? null : Array.Find(rows, r => r.File != null);
+            if (row == null)
+                return "No such attachment: " + attachment.RemoteFilename;
+            System.IO.File.WriteAllBytes(attachment.LocalFilename, row.File);
+            return null;
         }
 
         #endregion

@@ -1,0 +1,158 @@
+// Part of the DCS back-office stand-in: the back office's fleet services, as the app's 006
+// WebService/Fleet/FleetManagerSessionDal calls them over SOAP. The truck tracking service at TruckTrackerPath
+// (006 TruckTracker proxy) takes Authenticate (a manager of the data file's FLEET: a session key; any other
+// user or a wrong password: an empty key, the refusal), GetTrucksData (a row a TRUCK; a manager's wrong
+// password is refused with a SOAP fault, a device asking with no user gets the rows) and SendMessageToDrivers.
+// The MDT web API at MdtWebApiPath (006 MdtWebApi proxy) takes the device's session key and answers
+// getLinkedBookings (the LINKED_BOOKINGs of a booking, the job's number), getAttachmentList (the ATTACHMENTs of
+// an owner: FROM Booking, Customer, Vehicle, Route or Company, and its ID) and getAttachment (one's file, its
+// text the content). Each call received is printed on one line.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Xml.Linq;
+using System.Xml.Serialization;
+using Dalvaria.WasteOnBoard.DataAccess.MdtWebApi;
+using Dalvaria.WasteOnBoard.DataAccess.TruckTracker;
+
+namespace DcsBackOffice
+{
+	public partial class BackOffice
+	{
+		public const string TruckTrackerPath = "/TruckTracking/TruckTracker.asmx";
+		public const string MdtWebApiPath = "/MdtWebApi/MDTWebAPI.asmx";
+
+		private XElement Fleet
+		{
+			get { return Day.Element("FLEET") ?? new XElement("FLEET"); }
+		}
+
+		/// <summary>
+		/// The data file's manager of that company, user name and password; null for any other.
+		/// </summary>
+		private XElement Manager(XElement operation)
+		{
+			return Fleet.Elements("MANAGER").FirstOrDefault(m => (string)m.Attribute("COMPANY") == Field(operation, "CompanyId")
+				&& (string)m.Attribute("USER") == Field(operation, "Username") && (string)m.Attribute("PASSWORD") == Field(operation, "Password"));
+		}
+
+		[Route(TruckTrackerPath)]
+		private void TruckTracker(HttpListenerContext context)
+		{
+			var envelope = ReadXml(context);
+			var operation = SoapOperation(envelope);
+			var user = Field(operation, "Username");
+			var caller = string.IsNullOrEmpty(user) ? "device" : "company " + Field(operation, "CompanyId") + " user " + user;
+			switch (operation.Name.LocalName)
+			{
+				case "Authenticate":
+					var manager = Manager(operation);
+					Print(string.Format("fleet Authenticate {0}: {1}", caller, manager == null ? "refused, wrong user or password" : "logged on"));
+					WriteSoapResult(context, envelope, operation, manager == null ? "" : Guid.NewGuid().ToString("N"));
+					break;
+				case "GetTrucksData":
+					if (!string.IsNullOrEmpty(user) && Manager(operation) == null)
+					{
+						Print(string.Format("fleet GetTrucksData {0}: refused, wrong user or password", caller));
+						WriteSoapFault(context, envelope, "Login refused: wrong user or password.");
+						break;
+					}
+					var trucks = Fleet.Elements("TRUCK").ToList();
+					Print(string.Format("fleet GetTrucksData {0}: {1} trucks", caller, trucks.Count));
+					XNamespace row = Namespace(typeof(GetTrucksData_TrucksDataRow));
+					WriteSoapResult(context, envelope, operation, trucks.Select(t => new XElement(operation.Name.Namespace + "GetTrucksData_TrucksDataRow",
+						Values(row, t, "TruckNo=NO", "DriverNo=DRIVER_NO", "DriverName=DRIVER_NAME", "RouteNo=ROUTE", "MDTNo=MDT", "LogoffReason=LOGOFF_REASON",
+							"LiftType=LIFT_TYPE", "ServCodes=SERV_CODES", "GeocodeX=LONGITUDE", "GeocodeY=LATITUDE"))));
+					break;
+				case "SendMessageToDrivers":
+					Print(string.Format("fleet SendMessageToDrivers {0}: truck {1} \"{2}\"", caller, Field(operation, "TruckNum"), Field(operation, "TextMessage")));
+					WriteSoapResult(context, envelope, operation);
+					break;
+				default:
+					Print("no operation " + operation.Name.LocalName + " at " + TruckTrackerPath);
+					context.Response.StatusCode = 500;
+					break;
+			}
+		}
+
+		[Route(MdtWebApiPath)]
+		private void MdtWebApi(HttpListenerContext context)
+		{
+			var envelope = ReadXml(context);
+			var operation = SoapOperation(envelope);
+			DeviceSession session;
+			lock (m_syncRoot)
+				m_sessions.TryGetValue(Field(operation, "SessionKey") ?? "", out session);
+			if (session == null)
+			{
+				Print(string.Format("fleet {0}: unknown session {1}", operation.Name.LocalName, Field(operation, "SessionKey")));
+				throw new UnauthorizedAccessException("unknown session");
+			}
+			var ns = operation.Name.Namespace;
+			switch (operation.Name.LocalName)
+			{
+				case "getLinkedBookings":
+					var bookings = Fleet.Elements("LINKED_BOOKING").Where(b => (string)b.Attribute("BOOKING") == Field(operation, "BookingNo")).ToList();
+					Print(string.Format("fleet truck {0} -> getLinkedBookings {1}: {2} linked", session.TruckNumber, Field(operation, "BookingNo"), bookings.Count));
+					XNamespace booking = Namespace(typeof(getLinkedBookings_ttBookingsRow));
+					WriteSoapResult(context, envelope, operation, bookings.Select(b => new XElement(ns + "getLinkedBookings_ttBookingsRow",
+						Values(booking, b, "booking_no=NO", "route_no=ROUTE", "truck_no=TRUCK", "waste_type=WASTE_TYPE", "serv_desc=SERVICE", "trans_status=STATUS"))));
+					break;
+				case "getAttachmentList":
+					var listed = Attachments(operation, "AttID").ToList();
+					Print(string.Format("fleet truck {0} -> getAttachmentList {1} {2}: {3} attachments", session.TruckNumber, Field(operation, "AttFrom"), Field(operation, "AttID"), listed.Count));
+					XNamespace item = Namespace(typeof(getAttachmentList_ttAttachmentListRow));
+					WriteSoapResult(context, envelope, operation, listed.Select(a => new XElement(ns + "getAttachmentList_ttAttachmentListRow",
+						Values(item, a, "UniqueKey=KEY", "DocName=NAME", "FileType=TYPE", "FileName=FILE"), new XElement(item + "FileSize", Encoding.UTF8.GetByteCount(a.Value)))));
+					break;
+				case "getAttachment":
+					var file = Attachments(operation, null).Where(a => (string)a.Attribute("KEY") == Field(operation, "UniqueKey")).ToList();
+					Print(string.Format("fleet truck {0} -> getAttachment {1} {2}: {3}", session.TruckNumber, Field(operation, "UniqueKey"), Field(operation, "FileName"),
+						file.Count == 0 ? "none" : Encoding.UTF8.GetByteCount(file[0].Value) + " bytes"));
+					XNamespace content = Namespace(typeof(getAttachment_ttAttachmentRow));
+					WriteSoapResult(context, envelope, operation, file.Select(a => new XElement(ns + "getAttachment_ttAttachmentRow",
+						Values(content, a, "UniqueKey=KEY", "DocName=NAME", "FileType=TYPE", "FileName=FILE"), new XElement(content + "File", Convert.ToBase64String(Encoding.UTF8.GetBytes(a.Value))))));
+					break;
+				default:
+					Print("no operation " + operation.Name.LocalName + " at " + MdtWebApiPath);
+					context.Response.StatusCode = 500;
+					break;
+			}
+		}
+
+		/// <summary>
+		/// The data file's attachments of the owner kind the call names (and of its id, when the field is named).
+		/// </summary>
+		private IEnumerable<XElement> Attachments(XElement operation, string idField)
+		{
+			return Fleet.Elements("ATTACHMENT").Where(a => (string)a.Attribute("FROM") == Field(operation, "AttFrom")
+				&& (idField == null || (string)a.Attribute("ID") == Field(operation, idField)));
+		}
+
+		/// <summary>
+		/// The elements of a row, "Member=ATTRIBUTE" each, for the attributes the data element has.
+		/// </summary>
+		private static IEnumerable<XElement> Values(XNamespace ns, XElement data, params string[] members)
+		{
+			return members.Select(m => m.Split('=')).Where(m => data.Attribute(m[1]) != null).Select(m => new XElement(ns + m[0], (string)data.Attribute(m[1])));
+		}
+
+		private static string Namespace(Type row)
+		{
+			return ((XmlTypeAttribute)Attribute.GetCustomAttribute(row, typeof(XmlTypeAttribute))).Namespace;
+		}
+
+		/// <summary>
+		/// A SOAP fault with the reason, which the client proxy raises as its exception's message.
+		/// </summary>
+		private static void WriteSoapFault(HttpListenerContext context, XElement envelope, string reason)
+		{
+			var soap = envelope.Name.Namespace;
+			context.Response.StatusCode = 500;
+			WriteXml(context, new XElement(soap + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", soap.NamespaceName), new XElement(soap + "Body", new XElement(soap + "Fault",
+				new XElement("faultcode", "soap:Client"), new XElement("faultstring", reason)))));
+		}
+	}
+}
