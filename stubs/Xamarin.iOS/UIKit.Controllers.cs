@@ -223,5 +223,30 @@ namespace UIKit
 
 	public partial class UIDocumentInteractionControllerDelegate : NSObject
 	{
+		/// <summary>The controller the preview is shown from; with none, no preview is shown.</summary>
+		public virtual UIViewController ViewControllerForPreview(UIDocumentInteractionController controller) => null;
+	}
+
+	/// <summary>
+	/// The document preview: the stand-in shows the file as one line on the console, its name, its size and the
+	/// start of its text.
+	/// </summary>
+	public partial class UIDocumentInteractionController : NSObject
+	{
+		public static UIDocumentInteractionController FromUrl(Foundation.NSUrl url) => new UIDocumentInteractionController { Url = url };
+		public Foundation.NSUrl Url { get; set; }
+		public string Name { get; set; }
+		public UIDocumentInteractionControllerDelegate Delegate { get; set; }
+
+		/// <summary>Shows the preview from the delegate's controller; false when there is none or the file is not there.</summary>
+		public bool PresentPreview(bool animated)
+		{
+			var path = Url?.Path;
+			if (Delegate?.ViewControllerForPreview(this) == null || path == null || !System.IO.File.Exists(path)) return false;
+			var text = System.IO.File.ReadAllText(path);
+			DeviceConsole.Out.WriteLine("Preview {0} ({1} bytes): {2}", Name ?? System.IO.Path.GetFileName(path), new System.IO.FileInfo(path).Length,
+				text.Length > 80 ? text.Substring(0, 80) + "..." : text);
+			return true;
+		}
 	}
 }

@@ -56,6 +56,7 @@ namespace WasteOnBoard.JobDetail
 
         private GenericSectionCell _checkListSection;
         private GenericSectionCell _onlineAttachmentsSection;
+        private readonly Dictionary<OnlineAttachment, WasteOnBoard.Attachment.OnlineAttachmentCell> _onlineAttachmentCells = new Dictionary<OnlineAttachment, WasteOnBoard.Attachment.OnlineAttachmentCell>();
         private GenericSectionCell _exchangeSection;
         private GenericSectionCell _containerDeliverySection;
         private GenericSectionCell _dumpLocationSection;
@@ -935,18 +936,45 @@ namespace WasteOnBoard.JobDetail
             AddCardSafely(_generalInfoSection);
         }
 
+        /// <summary>
+        /// The jobs the back office links to this one, a line each (number, route, service, state);
+        /// while there are none, how their fetching stands.
+        /// </summary>
         private void UpdateRelatedJobs()
         {
             if (_job.RelatedJobsStatus == RemoteDataStatus.NotReady)
                 return;
-            ShowSection(ref _sectionRelatedJobs, "Related jobs", TextConstants.GetText(_job.RelatedJobsStatus.ToString()));
+            if (_job.RelatedJobs == null || _job.RelatedJobs.Count == 0)
+                ShowSection(ref _sectionRelatedJobs, "Related jobs", TextConstants.GetText(_job.RelatedJobsStatus.ToString()));
+            else
+                ShowSection(ref _sectionRelatedJobs, "Related jobs", _job.RelatedJobs.Select(r => string.Format("{0} {1} {2}: {3}",
+                    r.JobNumber, r.RouteNumber, r.WasteTypeDesc, EnumDescriptionAttribute.TextOf(r.JobStatus))));
         }
 
+        /// <summary>
+        /// The attachments the back office keeps for the job, its customer, vehicle, route and company,
+        /// a cell each (a tap on its file downloads and opens it); while there are none, how their
+        /// listing stands.
+        /// </summary>
         private void UpdateOnlineAttachments()
         {
-            if (_job.OnlineAttachments.Status == RemoteDataStatus.NotReady)
+            var attachments = _job.OnlineAttachments;
+            if (attachments.Status == RemoteDataStatus.NotReady)
                 return;
-            ShowSection(ref _onlineAttachmentsSection, "Attachments", TextConstants.GetText(_job.OnlineAttachments.Status.ToString()));
+            ShowSection(ref _onlineAttachmentsSection, "Attachments", attachments.Items.Count == 0 ? TextConstants.GetText(attachments.Status.ToString()) : null);
+            foreach (var attachment in attachments.Items)
+            {
+                WasteOnBoard.Attachment.OnlineAttachmentCell cell;
+                if (!_onlineAttachmentCells.TryGetValue(attachment, out cell))
+                {
+                    cell = WasteOnBoard.Attachment.OnlineAttachmentCell.Nib.Instantiate(null, null).OfType<WasteOnBoard.Attachment.OnlineAttachmentCell>().First();
+                    cell.Session = _session;
+                    cell.Data = attachment;
+                    _onlineAttachmentCells[attachment] = cell;
+                }
+                _onlineAttachmentsSection.AddSubItem(new CardItemWrapper(cell));
+            }
+            _onlineAttachmentsSection.UpdateView();
         }
 
         private void UpdateAlternateRef()
