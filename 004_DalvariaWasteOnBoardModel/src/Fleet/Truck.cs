@@ -238,8 +238,14 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
 
         #region Methods
 
+        /// <summary>
+        /// A truck is stopped when its position reports no speed, or, without a speed, when it has not
+        /// moved since the position before.
+        /// </summary>
         private void UpdateSpeed()
         {
+            m_isStopped = m_location != null && (m_location.Speed.HasValue ? m_location.Speed.Value == 0
+                : m_prevLocation != null && m_prevLocation.Latitude == m_location.Latitude && m_prevLocation.Longitude == m_location.Longitude);
         }
 
 

@@ -84,21 +84,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.WebService.Fleet
                 return error;
             foreach (var row in rows ?? new GetTrucksData_TrucksDataRow[0])
             {
-                var truck = new Truck
-                {
-                    Index = trucks.Count,
-                    TruckNo = row.TruckNo,
-                    DriverNo = row.DriverNo,
-                    DriverName = row.DriverName,
-                    RouteNo = row.RouteNo,
-                    ServCodes = row.ServCodes,
-                    LiftType = row.LiftType,
-                    LogoffReason = row.LogoffReason,
-                    MDTNo = row.MDTNo,
-                    IsLoggedOn = string.IsNullOrEmpty(row.LogoffReason),
-                };
-                if (row.GeocodeX != null && row.GeocodeY != null)
-                    truck.Location = new LocationData((double)row.GeocodeY.Value, (double)row.GeocodeX.Value);
+                var truck = new Truck { Index = trucks.Count };
+                TruckDal.Instance.Parse(row, truck);
                 trucks.Add(truck);
             }
             return null;

@@ -63,6 +63,18 @@ namespace Dalvaria.WasteOnBoard.DataAccess.WebService.Fleet
         /// </summary>
         public void Parse(GetTrucksData_TrucksDataRow rawData, Truck truck)
         {
+            truck.TruckNo = rawData.TruckNo;
+            truck.DriverNo = rawData.DriverNo;
+            truck.DriverName = rawData.DriverName;
+            truck.RouteNo = rawData.RouteNo;
+            truck.ServCodes = rawData.ServCodes;
+            truck.LiftType = rawData.LiftType;
+            truck.LogoffReason = rawData.LogoffReason;
+            truck.MDTNo = rawData.MDTNo;
+            // a truck is logged on until the service gives the reason it logged off
+            truck.IsLoggedOn = string.IsNullOrEmpty(rawData.LogoffReason);
+            if (rawData.GeocodeX != null && rawData.GeocodeY != null)
+                truck.Location = new Model.Location.LocationData((double)rawData.GeocodeY.Value, (double)rawData.GeocodeX.Value);
         }
 
         #endregion
