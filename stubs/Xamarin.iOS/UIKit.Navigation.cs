@@ -116,6 +116,8 @@ namespace UIKit
 	{
 		public UIBarButtonItem[] RightBarButtonItems { get; set; }
 		public bool HidesBackButton { get; set; }
+		/// <summary>The back button stays beside the left buttons (else they take its place).</summary>
+		public bool LeftItemsSupplementBackButton { get; set; }
 
 		public void SetRightBarButtonItem(UIBarButtonItem item, bool animated)
 		{

@@ -428,6 +428,8 @@ namespace WasteOnBoard.JobDetail
             _btnNavBar = new UIBarButtonItem(_btnNav);
             NavigationItem.RightBarButtonItems = new[] { _btnNextBar, _btnPrevBar, _btnNavBar };
             NavigationItem.LeftBarButtonItems = new[] { new UIBarButtonItem(_btnMap), new UIBarButtonItem(_btnCalendar), new UIBarButtonItem(_btnCopy) };
+            // pushed over the job list (a phone), the way back to it stays beside them
+            NavigationItem.LeftItemsSupplementBackButton = true;
             _navButtonsInited = true;
         }
 
