@@ -2546,7 +2546,7 @@ namespace Dalvaria.WasteOnBoard.Model
         /// The trucks in their groups: those logged on (they can take a job now) first, then those
         /// logged off; a group with no truck is left out.
         /// </summary>
-        public static List<TruckGroup> GroupTrucks(IEnumerable<Truck> trucks)
+        private static List<TruckGroup> GroupTrucks(IEnumerable<Truck> trucks)
         {
             return trucks.GroupBy(t => t.IsLoggedOn).OrderByDescending(g => g.Key).Select(g =>
             {

@@ -174,7 +174,6 @@ namespace Dalvaria.WasteOnBoard.Model.Attachment
 		/// <value>The type of the MIME.</value>
 		public string MimeType
         {
-            get { return m_mimeType; }
             set
             {
                 this.m_mimeType = (value);
