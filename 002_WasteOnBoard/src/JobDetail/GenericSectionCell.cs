@@ -79,6 +79,11 @@ namespace WasteOnBoard.JobDetail
 			// While the card has sub-items, the detail text is blanked so only the children carry
 			// detail.
 			labDetail.Text = _cardHelper.SubCards.Count > 0 ? "" : Detail;
+			// The right item (an add button the owner gives) goes beside the title.
+			if (RightItem != null && RightItem.Superview != ContentView) {
+				RightItem.Frame = new CoreGraphics.CGRect (labTitle.Frame.Right + 5, labTitle.Frame.Y, 30, labTitle.Frame.Height);
+				ContentView.AddSubview (RightItem);
+			}
 			// The sub cards are shown one under the other below the labels, and the section grows to hold them.
 			var bottom = labDetail.Frame.Bottom;
 			foreach (var card in _cardHelper.SubCards) {

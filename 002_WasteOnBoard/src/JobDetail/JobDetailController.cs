@@ -659,7 +659,7 @@ namespace WasteOnBoard.JobDetail
 
         private GenericSectionCell _logSection;
 
-        private GenericSectionCell _alertsSection, _signatureSection, _paymentSection;
+        private GenericSectionCell _alertsSection;
 
         /// <summary>
         /// With gully cleaning on, the job's gully section: the last gully reported; a tap opens the history.
@@ -836,6 +836,10 @@ namespace WasteOnBoard.JobDetail
                 View.BringSubviewToFront(viewJobOperation);
         }
 
+        /// <summary>
+        /// The instruction screen goes over the job in its navigation, which it pops when it is saved
+        /// or deleted.
+        /// </summary>
         private void NavigateToInstructionDetail(int position)
         {
             var detail = new WasteOnBoard.DORBENO.JobDetail.Instruction.InstructionDetailViewController(_job.AllowCompleteOrFail)
@@ -845,7 +849,7 @@ namespace WasteOnBoard.JobDetail
                 PositionInstruction = position,
                 UpdateParentView = UpdateView,
             };
-            PresentViewController(new UINavigationController(detail), true, null);
+            NavigationController.PushViewController(detail, true);
         }
 
         /// <summary>
@@ -970,13 +974,18 @@ namespace WasteOnBoard.JobDetail
         }
 
         /// <summary>
-        /// The customer's signature, asked for on the jobs that take payment.
+        /// The customer's signature (its card, whose Sign opens the pad), asked for on the jobs
+        /// that take payment or where the configuration asks for it.
         /// </summary>
         private void UpdateCustomerSignature()
         {
-            if (!ShowPayment)
+            if (!ShowPayment && !Configs.ShowCustomerSignature)
                 return;
-            ShowSection(ref _signatureSection, "Customer signature", TextConstants.GetText(string.IsNullOrEmpty(_job.SignatureStr) ? "Not signed" : "Signed"));
+            if (_signatureCell == null)
+                _signatureCell = (SignatureCell)SignatureCell.Nib.Instantiate(null, null)[0];
+            _signatureCell.Session = _session;
+            _signatureCell.Job = _job;
+            AddCardSafely(_signatureCell);
         }
 
         private bool ShowPayment => _job.Category == JobCategory.PickupBin || _job.Category == JobCategory.MixedPickupBin;
@@ -1042,32 +1051,68 @@ namespace WasteOnBoard.JobDetail
         }
 
         /// <summary>
-        /// What the customer pays: the job's price, paid and due amounts.
+        /// What the customer pays: the job's price, paid and due amounts (its card, whose Edit
+        /// takes the payment on site), on the jobs that take payment or where the configuration
+        /// shows it.
         /// </summary>
         private void UpdatePaymentDetails()
         {
-            if (!ShowPayment)
+            if (!ShowPayment && !Configs.ShowPaymentSignatureInJobDetail)
                 return;
-            ShowSection(ref _paymentSection, "Payment", new[] {
-                TextConstants.GetText("Price") + ": " + _job.PayTotalPrice.ToString("0.00"),
-                TextConstants.GetText("Paid") + ": " + _job.PayAmountHasPaid.ToString("0.00"),
-                TextConstants.GetText("Due") + ": " + _job.PayAmountDue.ToString("0.00") });
+            if (_paymentDetailsCell == null)
+                _paymentDetailsCell = (PaymentDetailsCell)PaymentDetailsCell.Nib.Instantiate(null, null)[0];
+            _paymentDetailsCell.Session = _session;
+            _paymentDetailsCell.Job = _job;
+            AddCardSafely(_paymentDetailsCell);
         }
 
+        private static Dalvaria.WasteOnBoard.Model.Config.ConfigBundle Configs => Dalvaria.WasteOnBoard.Model.Config.ConfigManager.Instance.Configs;
+
         /// <summary>
-        /// The job's misc charges; while the job is worked on, the section's tap adds one.
+        /// The job's misc charges (shown where the configuration asks, else once there are some);
+        /// while the job is worked on, the section's add button adds one.
         /// </summary>
         private void UpdateMiscCharges()
         {
-            if (_job.MiscCharges == null || _job.MiscCharges.Count == 0)
+            if ((_job.MiscCharges == null || _job.MiscCharges.Count == 0) && !Configs.ShowMiscCharges)
                 return;
-            ShowSection(ref _miscChargeSection, "Misc charges", _job.MiscCharges.Select(c => c.Description + " " + c.TotalAmount.ToString("0.00")));
+            ShowSection(ref _miscChargeSection, "Misc charges", (_job.MiscCharges ?? new List<Dalvaria.WasteOnBoard.Model.MiscCharge.MiscChargeItem>()).Select(c => c.Description + " " + c.TotalAmount.ToString("0.00")));
+            ShowAddButton(_miscChargeSection, "btnAddMiscCharge", OnAddMiscChargeClicked);
         }
 
+        /// <summary>
+        /// A section's add button, on its right while the job is worked on.
+        /// </summary>
+        private void ShowAddButton(GenericSectionCell section, string name, EventHandler touched)
+        {
+            if (section.RightItem == null)
+            {
+                var button = new UIButton(UIButtonType.ContactAdd) { AccessibilityIdentifier = name };
+                button.TouchUpInside += touched;
+                section.RightItem = button;
+            }
+            section.RightItem.Hidden = !_job.AllowCompleteOrFail;
+            section.UpdateView();
+        }
+
+        /// <summary>
+        /// The editor fills a new charge; saved, the charge joins the job, which is kept (and the
+        /// charge reported).
+        /// </summary>
         private void OnAddMiscChargeClicked(object sender, EventArgs e)
         {
-            var editor = new MiscChargeEditorController();
-            PresentViewController(new UINavigationController(editor), true, null);
+            var charge = new Dalvaria.WasteOnBoard.Model.MiscCharge.MiscChargeItem();
+            var editor = new MiscChargeEditorController { Data = charge };
+            var navigation = new UINavigationController(editor);
+            editor.Saved += (s, a) =>
+            {
+                _job.AddMiscCharge(charge);
+                _session.SaveModifiedJob(_job);
+                navigation.DismissViewController(true, null);
+                UpdateView();
+            };
+            editor.Cancelled += (s, a) => navigation.DismissViewController(true, null);
+            PresentViewController(navigation, true, null);
         }
 
         void HandleDeleteMisChargeItem(object sender, EventArgs e)
@@ -1268,27 +1313,33 @@ namespace WasteOnBoard.JobDetail
         }
 
         /// <summary>
-        /// The job's instructions, each under its section; a tap opens the instructions.
+        /// The job's instructions, each under its section (shown where the configuration allows
+        /// instructions, else once there are some); a tap opens the instructions, the add button
+        /// writes a new one.
         /// </summary>
         private void UpdateJobInstructions()
         {
             var results = _job.InstructionResultSummaryTicket?.Results ?? new List<FieldResult>();
-            if (_job.Instructions.Count == 0 && results.Count == 0)
+            if (_job.Instructions.Count == 0 && results.Count == 0 && !Configs.AllowInstructions)
                 return;
             ShowSection(ref _jobInstructions, "Instructions", _job.Instructions.Select(i => i.Section + ": " + i.Description)
                 .Concat(results.Select(r => (r.Field as Instruction)?.DirectionOfUse + ": " + (r.Result as InstructionRecord)?.Text)));
             if (_jobInstructions.GestureRecognizers.Any() == false)
-                _jobInstructions.AddGestureRecognizer(new UITapGestureRecognizer(r => NavigateToInstructionDetail(0)));
+                _jobInstructions.AddGestureRecognizer(new UITapGestureRecognizer(r => { if (_job.Instructions.Count > 0) NavigateToInstructionDetail(0); }));
+            if (Configs.AllowInstructions)
+                ShowAddButton(_jobInstructions, "btnAddInstruction", (sender, e) => AddInstruction());
         }
 
         /// <summary>
-        /// What was done on the job, the newest first.
+        /// What was done on the job, the newest first, its notes among them; while the job is
+        /// worked on, the section's add button adds a note, picture or voice note.
         /// </summary>
         private void UpdateLogs()
         {
-            if (_job.Logs.Count == 0)
+            if (_job.Logs.Count == 0 && !_job.AllowCompleteOrFail)
                 return;
             ShowSection(ref _logSection, "Log", _job.Logs.Select(l => l.EventTime.ToString("HH:mm") + " " + l.Message));
+            ShowAddButton(_logSection, "btnAddAttachment", OnAddAttachmentButtonClicked);
         }
 
         private void OnAddAttachmentButtonClicked(object sender, EventArgs e)
@@ -1302,14 +1353,14 @@ namespace WasteOnBoard.JobDetail
         private void ShowNoteEditorInPopOver(UIView button)
         {
             DismissPopOverOrModalView();
-            var editor = new WasteOnBoard.JobDetail.MessageBox.SelectAttachmentTypeViewController();
+            var editor = new WasteOnBoard.JobDetail.MessageBox.SelectAttachmentTypeViewController { Job = _job, Session = _session };
             _popOver = new UIPopoverController(new UINavigationController(editor));
             _popOver.PresentFromRect(button?.Frame ?? View.Bounds, button?.Superview ?? View, UIPopoverArrowDirection.Any, true);
         }
 
         private void ShowNoteEditorInNavigation()
         {
-            PresentViewController(new UINavigationController(new WasteOnBoard.JobDetail.MessageBox.SelectAttachmentTypeViewController()), true, null);
+            PresentViewController(new UINavigationController(new WasteOnBoard.JobDetail.MessageBox.SelectAttachmentTypeViewController { Job = _job, Session = _session }), true, null);
         }
 
         private void DismissPopOverOrModalView()
