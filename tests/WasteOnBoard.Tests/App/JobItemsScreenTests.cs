@@ -3,14 +3,12 @@ using System.IO;
 using System.Linq;
 using Dalvaria.WasteOnBoard.DataAccess;
 using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.Config;
 using Dalvaria.WasteOnBoard.Model.MiscCharge;
 using Foundation;
 using UIKit;
-using WasteOnBoard.DORBENO.JobDetail.Instruction;
 using WasteOnBoard.JobDetail;
 using WasteOnBoard.JobDetail.Attachment;
-using WasteOnBoard.JobDetail.MessageBox;
-using WasteOnBoard.JobDetail.MiscCharge;
 using WasteOnBoard.Tests.DataAccess;
 using Xunit;
 using DcsSessionDal = Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal;
@@ -43,7 +41,7 @@ namespace WasteOnBoard.Tests.App
 		}
 
 		[Fact]
-		public void APictureASignatureAPaymentExtraWasteANoteAndAMiscChargeOnAJobAreKeptAndReported()
+		public void APictureAPaymentAndExtraWasteOnAJobAreKeptAndReported()
 		{
 			using (var office = new BackOfficeRun())
 			{
@@ -52,73 +50,80 @@ namespace WasteOnBoard.Tests.App
 				var photo = Path.GetTempFileName();
 				File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 1, 2, 3 });
 
-				// the job's picture card and its signature card
+				// the job's picture card, its extra waste and payment cards
 				var host = new UIViewController();
 				var pictures = new PictureViewController { Parent = host, Session = session, Job = job };
-				var signature = (SignatureCell)SignatureCell.Nib.Instantiate(null, null)[0];
-				signature.Session = session;
-				signature.Job = job;
 				var extraWaste = (WasteOnBoard.JobDetail.Cards.ExtraWasteCell)WasteOnBoard.JobDetail.Cards.ExtraWasteCell.Nib.Instantiate(null, null)[0];
 				extraWaste.Job = job;
 				var payment = (PaymentDetailsCell)PaymentDetailsCell.Nib.Instantiate(null, null)[0];
 				payment.Session = session;
 				payment.Job = job;
 				host.View.AddSubview(pictures.View);
-				host.View.AddSubview(signature);
 				host.View.AddSubview(extraWaste);
 				host.View.AddSubview(payment);
 				var output = TeamScreenTests.Drive(host, session, "tap btnAdd\nphoto " + photo + "\ntype \"Description of the photo\" Bin front\ntap OK\n"
-					+ "tap Sign\ndraw signature 10,10 60,40 120,15\ntype txtPrintName Ann Miller\ntap btnSave\nslider sliderWaste 2.6\n"
-					+ "tap Edit\ntype \"Amount paid\" 20\nsegment payMethod 1\ntype \"Cheque number\" 555\ntap btnNext\n");
+					+ "slider sliderWaste 2.6\ntap Edit\ntype \"Amount paid\" 20\nsegment payMethod 1\ntype \"Cheque number\" 555\ntap btnNext\n");
 				Assert.DoesNotContain("no ", output);
-
-				// a note, through the attachment type screen
-				TeamScreenTests.Drive(new UINavigationController(new SelectAttachmentTypeViewController { Job = job, Session = session }), session,
-					"row Note\ntap Save\ntype \"Note text\" Gate was locked\ntap OK\n");
-
-				// a misc charge, through its editor (the job screen adds what it saves)
-				var charge = new MiscChargeItem();
-				var editor = new MiscChargeEditorController { Data = charge };
-				editor.Saved += (s, e) => { job.AddMiscCharge(charge); session.SaveModifiedJob(job); };
-				TeamScreenTests.Drive(new UINavigationController(editor), session, "type Description Extra lift\ntype \"Unit price\" 12.5\ntype Quantity 2\ntap Save\n");
 
 				Assert.True(((DcsSessionDal)session.SessionDal).Flush());
 				var picture = Assert.Single(job.Pictures);
 				Assert.Equal("Bin front", picture.FileName);
 				Assert.True(File.Exists(picture.LocalFilename));
-				Assert.Equal("Ann Miller", job.SignatureStr);
-				Assert.Equal(3, job.Signature.Lines.Single().Count);
-				Assert.Equal(25f, Assert.Single(job.MiscCharges).TotalAmount);
 				Assert.Equal(20, job.PayAmountOnSite);
 				Assert.Equal(Job.PaymentMethod.Cheque, job.PayMethodOnSite);
 				Assert.Equal("555", job.PayRefOnSite);
 				var printed = office.Printed.ToString();
 				Assert.Contains("-> 300 RawFileMessage ROUTE_UNIQUE_ID=5002 ORDER_UNIQUE_ID=7101", printed);
 				Assert.Contains("FILE_NAME=Bin front TYPE=1 DATA=/9gBAgM=", printed);
-				Assert.Contains("-> 116 SignatureMessage ROUTE_UNIQUE_ID=5002 ORDER_UNIQUE_ID=7101", printed);
-				Assert.Contains("SIGNATURE_NAME=Ann Miller REMARKS=0.01", printed);
-				Assert.Contains("REMARK_TYPE=NOTE REMARK=Gate was locked", printed);
-				Assert.Contains("REMARK_TYPE=MISC_CHARGE REMARK=Extra lift 25.00", printed);
 				Assert.Contains("-> 17 ExtraWasteMessage ROUTE_UNIQUE_ID=5002 ORDER_UNIQUE_ID=7101", printed);
 				Assert.Contains("EXTRA_WASTE=3", printed);
 			}
 		}
 
+		/// <summary>
+		/// On the job detail of a job in progress (the configuration showing the signature and misc charges and
+		/// allowing instructions), the signature card's Sign, the log's, misc charges' and instructions' add
+		/// buttons open their screens; what is saved there shows on the job and goes to the back office.
+		/// </summary>
 		[Fact]
-		public void AnInstructionAddedOnTheJobIsSentAndJoinsTheJob()
+		public void TheJobDetailTakesASignatureANoteAMiscChargeAndAnInstructionAndSendsThem()
 		{
-			using (var office = new BackOfficeRun())
+			var configs = ConfigManager.Instance.Configs;
+			configs.ShowCustomerSignature = configs.ShowMiscCharges = configs.AllowInstructions = true;
+			try
 			{
-				Job job;
-				var session = LogOnAndStart(office, out job);
-				var detail = new InstructionDetailViewController(true) { Job = job, Session = session, PositionInstruction = -1, UpdateParentView = () => { } };
+				using (var office = new BackOfficeRun())
+				{
+					Job job;
+					var session = LogOnAndStart(office, out job);
+					var detail = new JobDetailController { Session = session, Job = job };
 
-				var output = TeamScreenTests.Drive(new UINavigationController(detail), session, "type Title Gate\ntype tvInput Code 1234 at the side gate\ntap Done\nwait 3\n");
+					var output = TeamScreenTests.Drive(new UINavigationController(detail), session,
+						"tap Sign\ndraw signature 10,10 60,40 120,15\ntype txtPrintName Ann Miller\ntap btnSave\n"
+						+ "tap btnAddAttachment\nrow Note\ntap Save\ntype \"Note text\" Gate was locked\ntap OK\n"
+						+ "tap btnAddMiscCharge\ntype Description Extra lift\ntype \"Unit price\" 12.5\ntype Quantity 2\ntap Save\n"
+						+ "tap btnAddInstruction\ntype Title Gate\ntype tvInput Code 1234 at the side gate\ntap Done\nwait 3\nscreen\n");
 
-				Assert.True(((DcsSessionDal)session.SessionDal).Flush());
-				var instruction = Assert.Single(job.Instructions);
-				Assert.Equal("Gate", instruction.Section);
-				Assert.Contains("-> 411 SendInstructionMessage ROUTE_UNIQUE_ID=5002 ORDER_UNIQUE_ID=7101 ORDER_LINE_UNIQUE_ID=9101 INSTRUCTION_UNIQUE_ID=-1 TITLE=Gate INSTRUCTION_DETAIL=Code 1234 at the side gate", office.Printed.ToString());
+					Assert.DoesNotContain("no ", output);
+					var screen = output.Substring(output.LastIndexOf("[screen] WasteOnBoard.JobDetail.JobDetailController"));
+					Assert.Contains("label \"Signed\"", screen);
+					Assert.Contains("label \"Extra lift 25.00\"", screen);
+					Assert.Contains("label \"Gate: Code 1234 at the side gate\"", screen);
+					Assert.Contains(" Gate was locked\"", screen);
+					Assert.True(((DcsSessionDal)session.SessionDal).Flush());
+					Assert.Equal(3, job.Signature.Lines.Single().Count);
+					Assert.Equal("Gate", Assert.Single(job.Instructions).Section);
+					var printed = office.Printed.ToString();
+					Assert.Contains("-> 116 SignatureMessage ROUTE_UNIQUE_ID=5002 ORDER_UNIQUE_ID=7101", printed);
+					Assert.Contains("SIGNATURE_NAME=Ann Miller REMARKS=0.01", printed);
+					Assert.Contains("REMARK_TYPE=NOTE REMARK=Gate was locked", printed);
+					Assert.Contains("REMARK_TYPE=MISC_CHARGE REMARK=Extra lift 25.00", printed);
+					Assert.Contains("-> 411 SendInstructionMessage ROUTE_UNIQUE_ID=5002 ORDER_UNIQUE_ID=7101 ORDER_LINE_UNIQUE_ID=9101 INSTRUCTION_UNIQUE_ID=-1 TITLE=Gate INSTRUCTION_DETAIL=Code 1234 at the side gate", printed);
+				}
+			}
+			finally
+			{
+				configs.ShowCustomerSignature = configs.ShowMiscCharges = configs.AllowInstructions = false;
 			}
 		}
 
