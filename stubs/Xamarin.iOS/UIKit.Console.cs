@@ -232,7 +232,7 @@ namespace UIKit
 			var item = top.NavigationItem;
 			if (!nav.NavigationBarHidden) {
 				items.Add(new Item { Line = Quote("[navigation bar]", item.Title ?? top.Title) });
-				if (nav.ViewControllers.Length > 1 && !item.HidesBackButton && item.LeftBarButtonItem == null) items.Add(new Item { Line = "  back" });
+				if (nav.ViewControllers.Length > 1 && item.ShowsBackButton) items.Add(new Item { Line = "  back" });
 				foreach (var bar in item.LeftBarButtonItems.Concat(item.RightBarButtonItems ?? (item.RightBarButtonItem == null ? new UIBarButtonItem[0] : new[] { item.RightBarButtonItem })))
 					AddBarButton(bar, NameOf(names, bar), items);
 			}
@@ -481,7 +481,7 @@ namespace UIKit
 		{
 			// the last navigation bar shown that has a back button (a split view shows two)
 			var nav = Shown().OfType<UINavigationController>().LastOrDefault(n => n.ViewControllers.Length > 1 && !n.NavigationBarHidden
-				&& !n.TopViewController.NavigationItem.HidesBackButton && n.TopViewController.NavigationItem.LeftBarButtonItem == null);
+				&& n.TopViewController.NavigationItem.ShowsBackButton);
 			if (nav == null)
 				Out.WriteLine("back: there is no back button on the screen");
 			else nav.PopViewController(true);

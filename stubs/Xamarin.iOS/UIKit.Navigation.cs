@@ -147,6 +147,12 @@ namespace UIKit
 			get { return leftBarButtonItems ?? (LeftBarButtonItem == null ? new UIBarButtonItem[0] : new[] { LeftBarButtonItem }); }
 			set { leftBarButtonItems = value; LeftBarButtonItem = value?.FirstOrDefault(); }
 		}
+
+		/// <summary>The left buttons come beside the back button rather than in its place.</summary>
+		public bool LeftItemsSupplementBackButton { get; set; }
+
+		/// <summary>Whether a pushed screen's bar shows its back button.</summary>
+		internal bool ShowsBackButton => !HidesBackButton && (LeftBarButtonItem == null || LeftItemsSupplementBackButton);
 	}
 
 	public partial class UINavigationItem

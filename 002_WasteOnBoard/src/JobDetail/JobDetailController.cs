@@ -410,7 +410,7 @@ namespace WasteOnBoard.JobDetail
 
         /// <summary>
         /// Previous, next and navigate go on the right of the navigation bar; map, calendar and
-        /// copy on the left.
+        /// copy on the left, after the back button.
         /// </summary>
         private void InitNavButtons()
         {
@@ -427,6 +427,8 @@ namespace WasteOnBoard.JobDetail
             _btnNavBar = new UIBarButtonItem(_btnNav);
             NavigationItem.RightBarButtonItems = new[] { _btnNextBar, _btnPrevBar, _btnNavBar };
             NavigationItem.LeftBarButtonItems = new[] { new UIBarButtonItem(_btnMap), new UIBarButtonItem(_btnCalendar), new UIBarButtonItem(_btnCopy) };
+            // pushed over the job list (a phone), the back button stays beside them
+            NavigationItem.LeftItemsSupplementBackButton = true;
             _navButtonsInited = true;
         }
 
