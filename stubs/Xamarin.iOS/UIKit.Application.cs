@@ -261,6 +261,9 @@ namespace UIKit
 		/// <summary>Shows the root view controller (its view is made) and prints one line: its type and title.</summary>
 		public void MakeKeyAndVisible()
 		{
+			// another window on top: what was shown over the last one is under it
+			if (UIApplication.SharedApplication.KeyWindow != this)
+				DeviceConsole.Clear();
 			UIApplication.SharedApplication.KeyWindow = this;
 			var _ = RootViewController?.View;
 			Console.WriteLine("[window] " + UIViewController.Describe(RootViewController));

@@ -74,6 +74,8 @@ namespace WasteOnBoard.Tests.App
 						UIApplication.MainLoop.Post(UIApplication.MainLoop.Stop);
 						loop.Join(5000);
 					}
+					// the saves still queued are written before the store goes
+					store.FlushPendingSave();
 					store.SessionInfoList.InfoItems.Clear();
 					store.SessionInfoList.InfoItems.AddRange(kept ?? Enumerable.Empty<SessionInfo>());
 					store.LocalDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Sessions");

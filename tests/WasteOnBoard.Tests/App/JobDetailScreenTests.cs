@@ -34,8 +34,6 @@ namespace WasteOnBoard.Tests.App
 			var printed = new StringWriter();
 			using (var office = DcsLogOnTests.StartBackOffice(printed)) {
 				var session = DcsLogOnTests.LogOn(office.Url, "12", s => s.Jobs.Count == 3);
-				// nothing of another test's left on top of the screen
-				typeof(DeviceConsole).GetMethod("Clear", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
 				var app = new AppDelegateCommon { Session = session };
 				var detail = new JobDetailController { Session = session, Job = session.Jobs[0] };
 				app.Window = new UIWindow(UIScreen.MainScreen.Bounds) { RootViewController = new UINavigationController(detail) };
