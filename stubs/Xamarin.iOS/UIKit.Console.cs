@@ -206,14 +206,20 @@ namespace UIKit
 		/// <summary>The outlets (as the nib loader sets them) of a controller and of the child controllers whose views it holds.</summary>
 		static void AddOutlets(UIViewController controller, List<KeyValuePair<string, object>> outlets)
 		{
-			for (var type = controller.GetType(); type != typeof(UIViewController); type = type.BaseType)
-				foreach (var property in type.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					var outlet = property.GetCustomAttributes(typeof(OutletAttribute), false).Cast<OutletAttribute>().FirstOrDefault();
-					var value = outlet == null || property.GetIndexParameters().Length > 0 || !property.CanRead ? null : property.GetValue(controller);
-					if (value != null) outlets.Add(new KeyValuePair<string, object>(outlet.Name ?? property.Name, value));
-				}
+			AddOutletsOf(controller, typeof(UIViewController), outlets);
 			if (!(controller is UINavigationController || controller is UITabBarController || controller is UISplitViewController))
 				foreach (var child in controller.ChildViewControllers) AddOutlets(child, outlets);
+		}
+
+		/// <summary>The outlets of a controller or of a view loaded from its nib (a cell), declared below the stand-in's type.</summary>
+		static void AddOutletsOf(object owner, Type stop, List<KeyValuePair<string, object>> outlets)
+		{
+			for (var type = owner.GetType(); type != null && type != stop && type.Assembly != stop.Assembly; type = type.BaseType)
+				foreach (var property in type.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+					var outlet = property.GetCustomAttributes(typeof(OutletAttribute), false).Cast<OutletAttribute>().FirstOrDefault();
+					var value = outlet == null || property.GetIndexParameters().Length > 0 || !property.CanRead ? null : property.GetValue(owner);
+					if (value != null) outlets.Add(new KeyValuePair<string, object>(outlet.Name ?? property.Name, value));
+				}
 		}
 
 		/// <summary>For a screen built in code: the names of the controller's fields that hold its views and buttons.</summary>
@@ -267,6 +273,11 @@ namespace UIKit
 				var own = new List<KeyValuePair<string, object>>();
 				AddOutlets(view.Controller, own);
 				outlets = (outlets ?? new List<KeyValuePair<string, object>>()).Concat(own).ToList();
+			} else if (view.GetType().Assembly != typeof(UIView).Assembly) {
+				// a cell of the app's own (a card from its nib) names what it holds by its outlets
+				var own = new List<KeyValuePair<string, object>>();
+				AddOutletsOf(view, typeof(UIView), own);
+				if (own.Count > 0) outlets = (outlets ?? new List<KeyValuePair<string, object>>()).Concat(own).ToList();
 			}
 			var what = Describe(view);
 			string title = null;

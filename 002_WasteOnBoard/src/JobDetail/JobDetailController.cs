@@ -662,14 +662,26 @@ namespace WasteOnBoard.JobDetail
         private GenericSectionCell _alertsSection, _signatureSection, _paymentSection;
 
         /// <summary>
-        /// With gully cleaning on, the job's gully section: the last gully reported; a tap opens the history.
+        /// With gully cleaning on or a gully to clean on the job, the job's gully section: the last
+        /// gully reported, or a card per gully of the job (cleaned or not, the reasons), each change
+        /// reported; a tap opens the history.
         /// </summary>
         private void UpdateGullySection()
         {
-            if (_session.Configuration?.AllowGully != true)
+            var gullies = _job.Gullies ?? new List<Dalvaria.WasteOnBoard.Model.Gully.Gully>();
+            if (_session.Configuration?.AllowGully != true && gullies.Count == 0)
                 return;
             var gully = _session.Gully;
             ShowSection(ref _gullySection, "Gullies", gully == null ? TextConstants.GetText("No gully reported") : gully.Id + ": " + TextConstants.GetText(gully.IsCleaned == true ? "Cleaned" : "Not cleaned"));
+            foreach (var jobGully in gullies)
+            {
+                var card = WasteOnBoard.Gully.GullyCleaningCell.Nib.Instantiate(null, null).OfType<WasteOnBoard.Gully.GullyCleaningCell>().First();
+                card.Enable = _job.AllowCompleteOrFail;
+                card.Gully = jobGully;
+                card.CardItemUpdated += (sender, e) => _session.ReportGully(jobGully);
+                _gullySection.AddSubItem(new CardItemWrapper(card));
+            }
+            _gullySection.UpdateView();
             if (_gullySection.GestureRecognizers.Any() == false)
                 _gullySection.AddGestureRecognizer(new UITapGestureRecognizer(r => ShowGullyHistory()));
         }
@@ -1011,6 +1023,19 @@ namespace WasteOnBoard.JobDetail
             if (_job.ContainerRegistrationType != ContainerRegistrationType.ExchangePickupAndDelivery)
                 return;
             UpdateContainerSubCards(ShowSection(ref _exchangeSection, "Container exchange", new string[0]), ContainerPickupType.Unknown);
+            if (_exchangeSection.GestureRecognizers.Any() == false)
+                _exchangeSection.AddGestureRecognizer(new UITapGestureRecognizer(r => ShowContainerExchange()));
+        }
+
+        /// <summary>
+        /// The job's container exchange (its last, else a new one) opens over the job.
+        /// </summary>
+        private void ShowContainerExchange()
+        {
+            var exchange = _job.ContainerExchanges?.LastOrDefault();
+            if (exchange == null)
+                _job.ContainerExchanges = new List<ContainerExchange> { (exchange = new ContainerExchange(_job)) };
+            NavigationController.PushViewController(new WasteOnBoard.DORBENO.Container.ContainerExchangeDetailViewController(_session) { Exchange = exchange }, true);
         }
 
         /// <summary>
