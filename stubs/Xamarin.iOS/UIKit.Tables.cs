@@ -44,6 +44,19 @@ namespace UIKit
 					cells[path] = cell;
 					AddSubview(cell);
 				}
+			PlaceCells();
+		}
+
+		/// <summary>The cells placed where IndexPathForRowAtPoint finds them: each section its header, its rows of RowHeight, its footer.</summary>
+		void PlaceCells()
+		{
+			nfloat y = 0;
+			for (nint s = 0; s < NumberOfSections(); s++) {
+				y += SectionHeaderHeight;
+				for (nint r = 0; r < NumberOfRowsInSection(s); r++, y += RowHeight)
+					if (cells.TryGetValue(NSIndexPath.FromRowSection(r, s), out var cell)) cell.Frame = new CGRect(cell.Frame.X, y, cell.Frame.Width, cell.Frame.Height);
+				y += SectionFooterHeight;
+			}
 		}
 
 		public void ReloadSections(NSIndexSet sections, UITableViewRowAnimation withRowAnimation) => ReloadData();
@@ -143,6 +156,7 @@ namespace UIKit
 				cells[path] = cell;
 				AddSubview(cell);
 			}
+			PlaceCells();
 		}
 	}
 

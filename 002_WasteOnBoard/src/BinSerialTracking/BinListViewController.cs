@@ -79,9 +79,22 @@ namespace WasteOnBoard.BinSerialTracking
 			public override UITableViewCell GetCell (UITableView tableView, NSIndexPath indexPath)
 			{
 				var bin = BinAt (indexPath);
-				var cell = tableView.DequeueReusableCell ("BinItem") ?? new UITableViewCell (UITableViewCellStyle.Subtitle, "BinItem");
+				var cell = tableView.DequeueReusableCell ("BinItem") ?? NewBinCell ();
 				cell.TextLabel.Text = bin.SerialNum;
 				cell.DetailTextLabel.Text = bin.BinTypeId;
+				return cell;
+			}
+
+			/// <summary>
+			/// A bin's row: its number and type, and its Edit button, which opens the bin's record.
+			/// </summary>
+			private UITableViewCell NewBinCell ()
+			{
+				var cell = new UITableViewCell (UITableViewCellStyle.Subtitle, "BinItem");
+				var edit = new UIButton (new CGRect (240, 5, 70, 34));
+				edit.SetTitle ("Edit", UIControlState.Normal);
+				edit.TouchUpInside += HandleEditButtonTouchUpInside;
+				cell.ContentView.AddSubview (edit);
 				return cell;
 			}
 

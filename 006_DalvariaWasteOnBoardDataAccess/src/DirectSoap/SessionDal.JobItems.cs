@@ -146,6 +146,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			Session.ServiceTypes = codes(lines.Select(l => l.ProductDescription)).Select(c => new ServiceType(c.Id, c.Description, ServiceTypeType.Unknown)).ToList();
 			Session.WasteTypes = codes(orders.Select(o => o.Order == null ? null : o.Order.WasteDescription));
 			Session.BinTypes = codes(lines.Select(l => l.ContainerDescription));
+			// The lines' containers are the standard bin types; the empty code is none.
+			Session.BinTypes.ForEach(c => c.ExtraInfo["Standard"] = c.Id == "" ? "false" : "true");
 		}
 
 		/// <summary>

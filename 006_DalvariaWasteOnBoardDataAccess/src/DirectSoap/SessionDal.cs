@@ -338,6 +338,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				else
 					result.Error = new TimeoutException("The back office did not answer the shift request.");
 				MessageProcessing.Process(this, answer, null);
+				// The code lists are those of the orders the log-on brought.
+				LoadCodeLists();
 				result.Routes.AddRange(Routes);
 			}
 			catch (Exception ex)

@@ -135,5 +135,25 @@ namespace WasteOnBoard.Tests.App
 				Assert.Contains("-> 55 ContainerExchangeMessage ON_OFF=ON CONTAINER_NO=B-7", printed.ToString());
 			}
 		}
+
+		[Fact]
+		public void ABinPutOnBoardIsDeliveredOnTheSelectedJobAndListedOffBoard()
+		{
+			var printed = new StringWriter();
+			using (var office = DcsLogOnTests.StartBackOffice(printed))
+			{
+				var session = DcsRecordsTests.LogOn(office);
+				session.SelectedJob = session.Jobs.Single(j => j.CustName == "Bakery Miller");
+				var list = new BinSerialTracking.BinListViewController { Session = session };
+				var output = TeamScreenTests.Drive(new UINavigationController(list), session,
+					"tap btnBinOn\ntype txtSerialNum B-7\ntap Save\ntap Edit\nrow 0.0\nscreen\nrow \"Container 1100 l\"\ntap Save\nscreen\n");
+				((DcsSessionDal)session.SessionDal).Flush();
+
+				Assert.Contains("button \"Bin off Board (1)\"", output);
+				Assert.Contains("1.0 label \"B-7\" | button \"Edit\"", output);
+				Assert.Contains("-> 55 ContainerExchangeMessage ON_OFF=OFF CONTAINER_NO=B-7", printed.ToString());
+				Assert.Contains("ORDERLINE_REF=9001", printed.ToString().Split('\n').Single(l => l.Contains("ON_OFF=OFF")));
+			}
+		}
 	}
 }
