@@ -1,9 +1,7 @@
 using System.IO;
 using System.Linq;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
 using UIKit;
-using WasteOnBoard.DORBENO.Container;
 using WasteOnBoard.JobDetail.Transport;
 using WasteOnBoard.Tests.DataAccess;
 using Xunit;
@@ -24,12 +22,13 @@ namespace WasteOnBoard.Tests.App
 			using (var office = DcsLogOnTests.StartBackOffice(printed))
 			{
 				var session = DcsRecordsTests.LogOn(office);
-				var exchange = new ContainerExchange(session.Jobs.Single(j => j.JobNumber == "9003"));
-				var output = TeamScreenTests.Drive(new UINavigationController(new ContainerExchangeDetailViewController(session) { Exchange = exchange }), session,
-					"type \"Set-up container\" SK-0999\ntap Exchange\nwait 1\nscreen\ntap \"Try again\"\ntap Force\nwait 1\ntap EXCHANGE\ntap SETUP\nscreen\n");
+				var job = session.Jobs.Single(j => j.JobNumber == "9003");
+				var output = TeamScreenTests.Drive(new UINavigationController(new JobDetail.JobDetailController { Session = session, Job = job }), session,
+					"tap Start\ntap _exchangeSection\ntype \"Set-up container\" SK-0999\ntap Exchange\nwait 1\nscreen\ntap \"Try again\"\ntap Force\nwait 1\ntap EXCHANGE\ntap SETUP\nscreen\n");
+				var exchange = Assert.Single(job.ContainerExchanges);
 				((DcsSessionDal)session.SessionDal).Flush();
 
-				var screens = output.Split(new[] { "[navigation bar]" }, System.StringSplitOptions.None);
+				var screens = output.Split(new[] { "[screen] WasteOnBoard.DORBENO.Container.ContainerExchangeDetailViewController" }, System.StringSplitOptions.None);
 				Assert.Contains("Reject Reason: SetupContainer. Set up container is not accepted", screens[1]);
 				Assert.Contains("button \"Force\"", screens[1]);
 				Assert.Contains("text field \"SK-0999\" (Set-up container)", screens[2]);
@@ -85,16 +84,13 @@ namespace WasteOnBoard.Tests.App
 			using (var office = DcsLogOnTests.StartBackOffice(printed))
 			{
 				var session = DcsRecordsTests.LogOn(office);
-				var gully = session.Jobs.Single(j => j.CustName == "Northfield Council").Gullies[0];
-				var cell = UINib.FromName("GullyCleaningCell", null).Instantiate(null, null).OfType<Gully.GullyCleaningCell>().First();
-				cell.Enable = true;
-				cell.Gully = gully;
-				cell.CardItemUpdated += (s, e) => session.ReportGully(gully);
-				var reason = (UISwitch)typeof(Gully.GullyCleaningCell).GetProperty("switchReason3", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(cell);
-				reason.On = true;
-				reason.SendActionForControlEvents(UIControlEvent.ValueChanged);
+				var job = session.Jobs.Single(j => j.CustName == "Northfield Council");
+				var gully = job.Gullies[0];
+				var output = TeamScreenTests.Drive(new UINavigationController(new JobDetail.JobDetailController { Session = session, Job = job }), session,
+					"tap Start\nswitch switchReason3 on\nscreen\n");
 				((DcsSessionDal)session.SessionDal).Flush();
 
+				Assert.Contains("switchReason3: switch on", output);
 				Assert.Equal(Dalvaria.WasteOnBoard.Model.Gully.GullyReasonType.RootGrowth, Assert.Single(gully.Reasons).Reason);
 				Assert.Contains("-> 223 GullyNotCleanedMessage", printed.ToString());
 				Assert.Contains("REMARK_NUMBER1=3 REMARK1=Root growth", printed.ToString());
@@ -153,6 +149,46 @@ namespace WasteOnBoard.Tests.App
 				Assert.Contains("1.0 label \"B-7\" | button \"Edit\"", output);
 				Assert.Contains("-> 55 ContainerExchangeMessage ON_OFF=OFF CONTAINER_NO=B-7", printed.ToString());
 				Assert.Contains("ORDERLINE_REF=9001", printed.ToString().Split('\n').Single(l => l.Contains("ON_OFF=OFF")));
+			}
+		}
+
+		[Fact]
+		public void ATipRecordWithItsWeightsAndAFuelStopAddedFromTheTipFuelTabAreListedAndSent()
+		{
+			var printed = new StringWriter();
+			using (var office = DcsLogOnTests.StartBackOffice(printed))
+			{
+				var session = DcsRecordsTests.LogOn(office);
+				var tips = new TipFuelRecordListViewController();
+				tips.ChangeToDetail = controller => tips.PresentViewController(new UINavigationController(controller), true, null);
+				var output = TeamScreenTests.Drive(new UINavigationController(tips), session,
+					"tap Tipping\ntype txtDocketNum T-1\ntype txtWeightIn 12500\ntype txtWeightOut 9000\ntap Save\n" +
+					"tap \"Fuel stops\"\ntype txtLocatioin Harbour fuel\ntype txtReceiptNum R-77\ntype txtOdometer 12400\ntype txtQty 85.5\ntype txtCost 140\ntap Save\nscreen\n");
+				((DcsSessionDal)session.SessionDal).Flush();
+
+				Assert.Contains("0.0 labDocketNum: label \"T-1\" | labName: label \"North transfer station\" | labLocation: label \"WF-101 Residual waste (kg)\" | labWeight: label \"3500(kg)\"", output);
+				Assert.Contains("labFuelStationName: label \"Harbour fuel\" | labQtyInLitres: label \" 85.50 Litres\"", output);
+				Assert.Contains("-> 4 WeighingDetailsWithoutOrderMessage ROUTE_UNIQUE_ID=5001", printed.ToString());
+				Assert.Contains("WEIGH_TICKET_NUMBER=T-1 WEIGHT=3500 WASTE_FLOW_NR=WF-101", printed.ToString());
+				Assert.Contains("-> 121 EndRefuelingMessage ODOMETER=12400", printed.ToString());
+			}
+		}
+
+		[Fact]
+		public void ATipRecordWithItsWeightsLeftEmptyIsSavedWithNoWeight()
+		{
+			var printed = new StringWriter();
+			using (var office = DcsLogOnTests.StartBackOffice(printed))
+			{
+				var session = DcsRecordsTests.LogOn(office);
+				var tips = new TipFuelRecordListViewController();
+				tips.ChangeToDetail = controller => tips.PresentViewController(new UINavigationController(controller), true, null);
+				var output = TeamScreenTests.Drive(new UINavigationController(tips), session,
+					"tap Tipping\ntype txtDocketNum T-2\ntype txtWeightIn\ntype txtWeightOut\ntap Save\nscreen\n");
+				((DcsSessionDal)session.SessionDal).Flush();
+
+				Assert.Contains("0.0 labDocketNum: label \"T-2\" | labName: label \"North transfer station\" | labLocation: label \"WF-101 Residual waste (kg)\" | labWeight: label \"0(kg)\"", output);
+				Assert.Contains("WEIGH_TICKET_NUMBER=T-2 WEIGHT=0 WASTE_FLOW_NR=WF-101", printed.ToString());
 			}
 		}
 	}
