@@ -50,6 +50,10 @@ namespace Foundation
 	public partial class NSNotificationCenter
 	{
 		public void RemoveObserver(NSObject observer, NSString aName, NSObject anObject) => RemoveObserver(observer);
+
+		/// <summary>An observer of the notifications of that name posted by fromObject only.</summary>
+		public NSObject AddObserver(NSString aName, Action<NSNotification> notify, NSObject fromObject) =>
+			AddObserver(aName, n => { if (fromObject == null || n.Object == fromObject) notify(n); });
 	}
 
 	public partial class NSNotificationCenter

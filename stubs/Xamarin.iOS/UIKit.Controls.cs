@@ -169,6 +169,7 @@ namespace UIKit
 	public partial class UITextField
 	{
 		public static readonly NSString TextDidEndEditingNotification = new NSString("UITextFieldTextDidEndEditingNotification");
+		public static readonly NSString TextFieldTextDidChangeNotification = new NSString("UITextFieldTextDidChangeNotification");
 
 		public NSObject WeakDelegate { get; set; }
 	}

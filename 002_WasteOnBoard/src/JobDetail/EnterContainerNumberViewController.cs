@@ -79,14 +79,23 @@ namespace WasteOnBoard.JobDetail
         #region Overrides
         public override void ViewDidLoad()
         {
+            base.ViewDidLoad();
+            btnOK.TouchUpInside += BtnOK_TouchUpInside;
+            _textValueChange = NSNotificationCenter.DefaultCenter.AddObserver(UITextField.TextFieldTextDidChangeNotification, TextChangedEvent, txtContainerNumber);
+            RegisterEvents();
+            UpdateView();
         }
 
         public override void ViewDidAppear(bool animated)
         {
+            base.ViewDidAppear(animated);
+            _destroyed = false;
         }
 
         public override void ViewDidDisappear(bool animated)
         {
+            base.ViewDidDisappear(animated);
+            _destroyed = true;
         }
 
         #endregion
@@ -96,6 +105,7 @@ namespace WasteOnBoard.JobDetail
         /// </summary>
         private void UpdateButton()
         {
+            btnOK.Enabled = !string.IsNullOrWhiteSpace(txtContainerNumber.Text) && !_myActionStarted && !_myBackendActionStarted;
         }
 
         /// <summary>
@@ -104,10 +114,22 @@ namespace WasteOnBoard.JobDetail
         /// <param name="notification">Notification.</param>
         private void TextChangedEvent(NSNotification notification)
         {
+            lblErrorMessage.Hidden = true;
+            UpdateButton();
         }
 
+        /// <summary>
+        /// The number typed is registered with the back office: delivered, or picked up (typed, so
+        /// added to the job's containers).
+        /// </summary>
         void BtnOK_TouchUpInside(object sender, EventArgs e)
         {
+            _myActionStarted = true;
+            UpdateButton();
+            if (_pickupType == ContainerPickupType.Pickup)
+                _model.PickUpContainer(true, true, txtContainerNumber.Text);
+            else
+                _model.DeliverContainer(txtContainerNumber.Text);
         }
 
         /// <summary>
@@ -116,6 +138,19 @@ namespace WasteOnBoard.JobDetail
         /// <param name="args">Args.</param>
         private void UpdateContainerState(ContainerRegisteredEventArgs args, ContainerPickupType ct)
         {
+            InvokeOnMainThread(() =>
+            {
+                if (_destroyed || ct != _pickupType || !_myActionStarted)
+                    return;
+                _myActionStarted = false;
+                lblErrorMessage.Text = args.Result ? SuccessAddedContainer ?? args.ContainerNumber + " " + TextConstants.GetText(ct == ContainerPickupType.Pickup ? "picked up" : "delivered")
+                    : args.ErrorType.HasValue ? Dalvaria.WasteOnBoard.Util.EnumDescriptionAttribute.TextOf(args.ErrorType.Value)
+                    : args.ContainerNumber + " " + TextConstants.GetText("is refused; OK registers it again");
+                lblErrorMessage.Hidden = false;
+                txtContainerNumber.Enabled = !args.Result;
+                UpdateButton();
+                btnOK.Hidden = args.Result;
+            });
         }
 
         #region ICardItem implementation
@@ -131,6 +166,10 @@ namespace WasteOnBoard.JobDetail
         /// <param name="e">E.</param>
         private void BackEndActionStarted(object sender, BackEndActionStartedEventArgs e)
         {
+            if (!_myActionStarted)
+                return;
+            _myBackendActionStarted = true;
+            InvokeOnMainThread(UpdateButton);
         }
 
         /// <summary>
@@ -140,6 +179,10 @@ namespace WasteOnBoard.JobDetail
         /// <param name="e">E.</param>
         private void BackEndActionStopped(object sender, EventArgs e)
         {
+            if (!_myBackendActionStarted)
+                return;
+            _myBackendActionStarted = false;
+            InvokeOnMainThread(UpdateButton);
         }
 
         /// <summary>
@@ -149,6 +192,7 @@ namespace WasteOnBoard.JobDetail
         /// <param name="e">E.</param>
         private void ContainerDelivered(object sender, ContainerRegisteredEventArgs e)
         {
+            UpdateContainerState(e, ContainerPickupType.Delivery);
         }
 
         /// <summary>
@@ -158,6 +202,7 @@ namespace WasteOnBoard.JobDetail
         /// <param name="e">E.</param>
         private void ContainerPickedUp(object sender, ContainerRegisteredEventArgs e)
         {
+            UpdateContainerState(e, ContainerPickupType.Pickup);
         }
 
         /// <summary>
@@ -165,6 +210,10 @@ namespace WasteOnBoard.JobDetail
         /// </summary>
         public void RegisterEvents()
         {
+            _model.BackEndActionStarted += BackEndActionStarted;
+            _model.BackEndActionStopped += BackEndActionStopped;
+            _model.ContainerDelivered += ContainerDelivered;
+            _model.ContainerPickedUp += ContainerPickedUp;
         }
 
         /// <summary>
@@ -172,6 +221,13 @@ namespace WasteOnBoard.JobDetail
         /// </summary>
         public void UnRegisterEvents()
         {
+            _model.BackEndActionStarted -= BackEndActionStarted;
+            _model.BackEndActionStopped -= BackEndActionStopped;
+            _model.ContainerDelivered -= ContainerDelivered;
+            _model.ContainerPickedUp -= ContainerPickedUp;
+            if (_textValueChange != null)
+                NSNotificationCenter.DefaultCenter.RemoveObserver(_textValueChange);
+            _textValueChange = null;
         }
 
 
@@ -199,8 +255,15 @@ namespace WasteOnBoard.JobDetail
         }
 
         #endregion
+        /// <summary>
+        /// The card's place among the job's containers and the number registered last of its kind.
+        /// </summary>
         private void UpdateView()
         {
+            lblContainerSequence.Text = _sequence.ToString();
+            txtContainerNumber.Text = _pickupType == ContainerPickupType.Pickup ? _model.OldContainerNumberPickup : _model.OldContainerNumberDelivery;
+            lblErrorMessage.Hidden = true;
+            UpdateButton();
         }
         #pragma warning disable 169
 
@@ -209,6 +272,22 @@ namespace WasteOnBoard.JobDetail
         /// </summary>
         void ReleaseDesignerOutlets()
         {
+            if (btnOK != null) {
+                btnOK.Dispose();
+                btnOK = null;
+            }
+            if (lblContainerSequence != null) {
+                lblContainerSequence.Dispose();
+                lblContainerSequence = null;
+            }
+            if (lblErrorMessage != null) {
+                lblErrorMessage.Dispose();
+                lblErrorMessage = null;
+            }
+            if (txtContainerNumber != null) {
+                txtContainerNumber.Dispose();
+                txtContainerNumber = null;
+            }
         }
         #pragma warning restore 169
 

@@ -1005,9 +1005,16 @@ namespace WasteOnBoard.JobDetail
                 type == ContainerPickupType.Unknown ? null : TextConstants.GetText(type.ToString()),
             };
             foreach (var card in section.SubCards.ToList())
+            {
+                (card as ICardViewEvents)?.UnRegisterEvents();
                 section.RemoveSubItem(card);
+            }
             foreach (var line in lines.Where(l => !string.IsNullOrEmpty(l)))
                 section.AddSubItem(new CardItemWrapper(new UILabel(new CoreGraphics.CGRect(0, 0, 300, 25)) { Text = line }));
+            // A pickup or delivery registers each container to service with its number typed.
+            if (type == ContainerPickupType.Pickup || type == ContainerPickupType.Delivery)
+                for (int sequence = 1; sequence <= Math.Max(1, _job.ContainersToService); sequence++)
+                    section.AddSubItem(new EnterContainerNumberViewController(sequence, type, _containerRegistrationModel, _session));
             (section as GenericSectionCell)?.UpdateView();
         }
 
@@ -1054,6 +1061,8 @@ namespace WasteOnBoard.JobDetail
                 return;
             if (_containerRegistrationModel == null)
                 _containerRegistrationModel = new ContainerRegistrationModel(_job);
+            _containerRegistrationModel.Job = _job;
+            _session.ContainerRegistration = _containerRegistrationModel;
             UpdateContainerSubCards(ShowSection(ref _containerPickupSection, "Container pickup", new string[0]), ContainerPickupType.Pickup);
         }
 
@@ -1063,6 +1072,8 @@ namespace WasteOnBoard.JobDetail
                 return;
             if (_containerRegistrationModel == null)
                 _containerRegistrationModel = new ContainerRegistrationModel(_job);
+            _containerRegistrationModel.Job = _job;
+            _session.ContainerRegistration = _containerRegistrationModel;
             UpdateContainerSubCards(ShowSection(ref _containerDeliverySection, "Container delivery", new string[0]), ContainerPickupType.Delivery);
         }
 
