@@ -398,7 +398,12 @@ namespace WasteOnBoard.Helper
 		/// </summary>
 		internal static void PushViewController(this Session session, UIViewController controller, bool animated = true)
 		{
-			AppDelegateCommon.SharedInstance.ShowAlert(controller);
+			var top = AppDelegateCommon.SharedInstance.TopController;
+			var navigation = (top as UITabBarController)?.SelectedViewController as UINavigationController ?? top as UINavigationController;
+			if (navigation != null)
+				navigation.PushViewController(controller, animated);
+			else
+				AppDelegateCommon.SharedInstance.ShowAlert(controller);
 		}
 
         #region -- MyDocumentInteractionControllerDelegate -- 
