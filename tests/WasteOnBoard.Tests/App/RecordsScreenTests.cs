@@ -191,5 +191,23 @@ namespace WasteOnBoard.Tests.App
 				Assert.Contains("WEIGH_TICKET_NUMBER=T-2 WEIGHT=0 WASTE_FLOW_NR=WF-101", printed.ToString());
 			}
 		}
+
+		[Fact]
+		public void AContainerDeliveredWithItsNumberTypedIsRefusedUnlessTheYardHasIt()
+		{
+			var printed = new StringWriter();
+			using (var office = DcsLogOnTests.StartBackOffice(printed))
+			{
+				var session = DcsRecordsTests.LogOn(office);
+				var job = session.Jobs.Single(j => j.JobNumber == "9004");
+				var output = TeamScreenTests.Drive(new UINavigationController(new JobDetail.JobDetailController { Session = session, Job = job }), session,
+					"tap Start\ntype txtContainerNumber SK-0999\ntap OK\nwait 1\nscreen\ntype txtContainerNumber SK-0521\ntap OK\nwait 1\nscreen\n");
+
+				Assert.Contains("lblErrorMessage: label \"SK-0999 is refused; OK registers it again\"", output);
+				Assert.Contains("txtContainerNumber: text field \"SK-0521\" (Container number) (disabled)", output);
+				Assert.Contains("lblErrorMessage: label \"SK-0521 delivered\"", output);
+				Assert.Contains("-> 55 ContainerExchangeMessage ON_OFF=OFF CONTAINER_NO=SK-0521", printed.ToString());
+			}
+		}
 	}
 }
