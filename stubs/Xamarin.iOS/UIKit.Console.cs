@@ -267,17 +267,18 @@ namespace UIKit
 		{
 			if (view == null || view.Hidden || view.Alpha <= 0) return;
 			if (childViews.TryGetValue(view, out var held)) items.Add(new Item { Line = indent + "[screen] " + UIViewController.Describe(held) });
-			var name = NameOf(outlets, view) ?? view.AccessibilityIdentifier;
+			var name = NameOf(outlets, view) ?? view.AccessibilityIdentifier ?? NameOf(cellOutlets, view);
+			var outerCellOutlets = cellOutlets;
 			// a card that is another controller's view names what it holds by that controller's outlets
 			if (view.Controller != null) {
 				var own = new List<KeyValuePair<string, object>>();
 				AddOutlets(view.Controller, own);
 				outlets = (outlets ?? new List<KeyValuePair<string, object>>()).Concat(own).ToList();
 			} else if (view.GetType().Assembly != typeof(UIView).Assembly) {
-				// a cell of the app's own (a card from its nib) names what it holds by its outlets
+				// a cell of the app's own (a card from its nib) names what it holds by its outlets, after their own names
 				var own = new List<KeyValuePair<string, object>>();
 				AddOutletsOf(view, typeof(UIView), own);
-				if (own.Count > 0) outlets = (outlets ?? new List<KeyValuePair<string, object>>()).Concat(own).ToList();
+				if (own.Count > 0) cellOutlets = (cellOutlets ?? new List<KeyValuePair<string, object>>()).Concat(own).ToList();
 			}
 			var what = Describe(view);
 			string title = null;
@@ -296,7 +297,11 @@ namespace UIKit
 			else if (view is UIToolbar toolbar) foreach (var bar in toolbar.Items ?? new UIBarButtonItem[0]) AddBarButton(bar, NameOf(outlets, bar), items);
 			else if (!(view is UITextField || view is UIPickerView || view is UIDatePicker || view is UISegmentedControl))
 				foreach (var sub in Ordered(view.Subviews)) AddView(sub, outlets, indent, items);
+			cellOutlets = outerCellOutlets;
 		}
+
+		/// <summary>The outlets of the app's cells that hold the view being listed.</summary>
+		[ThreadStatic] static List<KeyValuePair<string, object>> cellOutlets;
 
 		static string Describe(UIView view)
 		{

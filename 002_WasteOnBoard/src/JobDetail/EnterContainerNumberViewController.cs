@@ -143,9 +143,11 @@ namespace WasteOnBoard.JobDetail
                 if (_destroyed || ct != _pickupType || !_myActionStarted)
                     return;
                 _myActionStarted = false;
-                lblErrorMessage.Text = args.Result ? SuccessAddedContainer ?? args.ContainerNumber + " " + TextConstants.GetText(ct == ContainerPickupType.Pickup ? "picked up" : "delivered")
+                // Done, a number not taken, or the back office's refusal of the container to set up
+                // (delivered) or take on (picked up).
+                lblErrorMessage.Text = args.Result ? Dalvaria.WasteOnBoard.Util.EnumDescriptionAttribute.TextOf(ct)
                     : args.ErrorType.HasValue ? Dalvaria.WasteOnBoard.Util.EnumDescriptionAttribute.TextOf(args.ErrorType.Value)
-                    : args.ContainerNumber + " " + TextConstants.GetText("is refused; OK registers it again");
+                    : Dalvaria.WasteOnBoard.Util.EnumDescriptionAttribute.TextOf(ct == ContainerPickupType.Pickup ? RejectReason.DepositedContainer : RejectReason.SetupContainer);
                 lblErrorMessage.Hidden = false;
                 txtContainerNumber.Enabled = !args.Result;
                 UpdateButton();

@@ -338,8 +338,6 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				else
 					result.Error = new TimeoutException("The back office did not answer the shift request.");
 				MessageProcessing.Process(this, answer, null);
-				// The code lists are those of the orders the log-on brought.
-				LoadCodeLists();
 				result.Routes.AddRange(Routes);
 			}
 			catch (Exception ex)
@@ -525,6 +523,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		public void StartRoute(Route route)
 		{
 			Queue(new StartRouteMessage { RouteUniqueIdReference = route.RouteUniqueId, StartTime = route.StartTime ?? DateTime.Now, OdoMeter = route.OdoMeter });
+			// The code lists (the bin types among them) are those of the orders of the run started.
+			LoadCodeLists();
 		}
 
 		public void EndRoute(Route route)

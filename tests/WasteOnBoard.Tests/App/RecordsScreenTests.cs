@@ -203,9 +203,9 @@ namespace WasteOnBoard.Tests.App
 				var output = TeamScreenTests.Drive(new UINavigationController(new JobDetail.JobDetailController { Session = session, Job = job }), session,
 					"tap Start\ntype txtContainerNumber SK-0999\ntap OK\nwait 1\nscreen\ntype txtContainerNumber SK-0521\ntap OK\nwait 1\nscreen\n");
 
-				Assert.Contains("lblErrorMessage: label \"SK-0999 is refused; OK registers it again\"", output);
+				Assert.Contains("lblErrorMessage: label \"Set up container is not accepted\"", output);
 				Assert.Contains("txtContainerNumber: text field \"SK-0521\" (Container number) (disabled)", output);
-				Assert.Contains("lblErrorMessage: label \"SK-0521 delivered\"", output);
+				Assert.Contains("lblErrorMessage: label \"The container was delivered successfully\"", output);
 				Assert.Contains("-> 55 ContainerExchangeMessage ON_OFF=OFF CONTAINER_NO=SK-0521", printed.ToString());
 			}
 		}
