@@ -262,8 +262,13 @@ namespace WasteOnBoard.BinSerialTracking
 			txtSerialNum.Text = args.Text;
 		}
 
+        /// <summary>
+        /// Back from a list pushed over it, the editor shows the type or place picked there.
+        /// </summary>
         public override void ViewWillAppear(bool animated)
         {
+            base.ViewWillAppear(animated);
+            tableView.ReloadData();
         }
 
 		private void HandleBtnSaveClicked (object sender, EventArgs e)
