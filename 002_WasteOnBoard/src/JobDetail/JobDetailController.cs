@@ -665,14 +665,26 @@ namespace WasteOnBoard.JobDetail
         private GenericSectionCell _alertsSection;
 
         /// <summary>
-        /// With gully cleaning on, the job's gully section: the last gully reported; a tap opens the history.
+        /// With gully cleaning on or a gully to clean on the job, the job's gully section: the last
+        /// gully reported, or a card per gully of the job (cleaned or not, the reasons), each change
+        /// reported; a tap opens the history.
         /// </summary>
         private void UpdateGullySection()
         {
-            if (_session.Configuration?.AllowGully != true)
+            var gullies = _job.Gullies ?? new List<Dalvaria.WasteOnBoard.Model.Gully.Gully>();
+            if (_session.Configuration?.AllowGully != true && gullies.Count == 0)
                 return;
             var gully = _session.Gully;
             ShowSection(ref _gullySection, "Gullies", gully == null ? TextConstants.GetText("No gully reported") : gully.Id + ": " + TextConstants.GetText(gully.IsCleaned == true ? "Cleaned" : "Not cleaned"));
+            foreach (var jobGully in gullies)
+            {
+                var card = WasteOnBoard.Gully.GullyCleaningCell.Nib.Instantiate(null, null).OfType<WasteOnBoard.Gully.GullyCleaningCell>().First();
+                card.Enable = _job.AllowCompleteOrFail;
+                card.Gully = jobGully;
+                card.CardItemUpdated += (sender, e) => _session.ReportGully(jobGully);
+                _gullySection.AddSubItem(new CardItemWrapper(card));
+            }
+            _gullySection.UpdateView();
             if (_gullySection.GestureRecognizers.Any() == false)
                 _gullySection.AddGestureRecognizer(new UITapGestureRecognizer(r => ShowGullyHistory()));
         }
@@ -1032,9 +1044,16 @@ namespace WasteOnBoard.JobDetail
                 type == ContainerPickupType.Unknown ? null : TextConstants.GetText(type.ToString()),
             };
             foreach (var card in section.SubCards.ToList())
+            {
+                (card as ICardViewEvents)?.UnRegisterEvents();
                 section.RemoveSubItem(card);
+            }
             foreach (var line in lines.Where(l => !string.IsNullOrEmpty(l)))
                 section.AddSubItem(new CardItemWrapper(new UILabel(new CoreGraphics.CGRect(0, 0, 300, 25)) { Text = line }));
+            // A pickup or delivery registers each container to service with its number typed.
+            if (type == ContainerPickupType.Pickup || type == ContainerPickupType.Delivery)
+                for (int sequence = 1; sequence <= Math.Max(1, _job.ContainersToService); sequence++)
+                    section.AddSubItem(new EnterContainerNumberViewController(sequence, type, _containerRegistrationModel, _session));
             (section as GenericSectionCell)?.UpdateView();
         }
 
@@ -1050,6 +1069,19 @@ namespace WasteOnBoard.JobDetail
             if (_job.ContainerRegistrationType != ContainerRegistrationType.ExchangePickupAndDelivery)
                 return;
             UpdateContainerSubCards(ShowSection(ref _exchangeSection, "Container exchange", new string[0]), ContainerPickupType.Unknown);
+            if (_exchangeSection.GestureRecognizers.Any() == false)
+                _exchangeSection.AddGestureRecognizer(new UITapGestureRecognizer(r => ShowContainerExchange()));
+        }
+
+        /// <summary>
+        /// The job's container exchange (its last, else a new one) opens over the job.
+        /// </summary>
+        private void ShowContainerExchange()
+        {
+            var exchange = _job.ContainerExchanges?.LastOrDefault();
+            if (exchange == null)
+                _job.ContainerExchanges = new List<ContainerExchange> { (exchange = new ContainerExchange(_job)) };
+            NavigationController.PushViewController(new WasteOnBoard.DORBENO.Container.ContainerExchangeDetailViewController(_session) { Exchange = exchange }, true);
         }
 
         /// <summary>
@@ -1068,6 +1100,8 @@ namespace WasteOnBoard.JobDetail
                 return;
             if (_containerRegistrationModel == null)
                 _containerRegistrationModel = new ContainerRegistrationModel(_job);
+            _containerRegistrationModel.Job = _job;
+            _session.ContainerRegistration = _containerRegistrationModel;
             UpdateContainerSubCards(ShowSection(ref _containerPickupSection, "Container pickup", new string[0]), ContainerPickupType.Pickup);
         }
 
@@ -1077,6 +1111,8 @@ namespace WasteOnBoard.JobDetail
                 return;
             if (_containerRegistrationModel == null)
                 _containerRegistrationModel = new ContainerRegistrationModel(_job);
+            _containerRegistrationModel.Job = _job;
+            _session.ContainerRegistration = _containerRegistrationModel;
             UpdateContainerSubCards(ShowSection(ref _containerDeliverySection, "Container delivery", new string[0]), ContainerPickupType.Delivery);
         }
 

@@ -523,6 +523,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		public void StartRoute(Route route)
 		{
 			Queue(new StartRouteMessage { RouteUniqueIdReference = route.RouteUniqueId, StartTime = route.StartTime ?? DateTime.Now, OdoMeter = route.OdoMeter });
+			// The code lists (the bin types among them) are those of the orders of the run started.
+			LoadCodeLists();
 		}
 
 		public void EndRoute(Route route)
