@@ -25,8 +25,11 @@ namespace WasteOnBoard.Tests.App
 			var store = SessionManager.Instance;
 			store.LocalDataPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "Sessions");
 			store.Load();
+			store.FlushPendingSave();
 			var kept = store.SessionInfoList.InfoItems.ToList();
 			store.SessionInfoList.InfoItems.Clear();
+			// the server type is written on the first login screen of a start, as in a new process
+			typeof(LoginViewController).GetField("ServerSettingsModified", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
 			var main = typeof(sellaLinRegular.Application).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
 			var app = new Thread(() => main.Invoke(null, new object[] { new string[0] })) { IsBackground = true };
 			app.Start();
