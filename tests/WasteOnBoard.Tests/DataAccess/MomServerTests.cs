@@ -49,6 +49,35 @@ namespace WasteOnBoard.Tests.DataAccess
 		}
 
 		[Fact]
+		public void ACoDriverJoinsOverTheMessageServerWithTheNumberAndNameTheConfirmationCarries()
+		{
+			using (var office = DcsLogOnTests.StartBackOffice(new StringWriter()))
+			{
+				office.StartMom(0);
+				try
+				{
+					SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+					var session = new Session(new DcsSessionDal(ServerType.Mom, office.MomUrl, "D-1"));
+					session.MultipleRouteFounded += (s, e) => e.SelectedRoute = e.Routes.Single(r => r.Number == "PAPER-S");
+					session.StartLogIn(new DeviceLoginInfo { TruckNo = "12", DriverId = "7" });
+					for (int i = 0; i < 200 && session.Status != SessionStatus.NotYetKnown; i++)
+						Thread.Sleep(50);
+					Assert.True(session.TryStartRoute(session.Routes[0]));
+
+					var added = new ManualResetEventSlim();
+					session.DriversTeam.CoDriverAdded += (s, e) => added.Set();
+					session.DriversTeam.AddCoDriver(new Dalvaria.WasteOnBoard.Model.DriversTeam.Driver(2, 8, null, false));
+					Assert.True(added.Wait(10000));
+					Assert.Equal("8 Ann Helper", Assert.Single(session.DriversTeam.ValidCoDrivers).DisplayName);
+				}
+				finally
+				{
+					office.StopMom();
+				}
+			}
+		}
+
+		[Fact]
 		public void ADcsMessageTravelsAsFlatJsonAndReadsBackThroughItsOwnReader()
 		{
 			var sent = new MessageToMobileMessage { MessageText = "Call the office", TextType = MessageType.Broadcast, Title = "Depot", SendTime = new DateTime(2026, 5, 4, 3, 2, 1, DateTimeKind.Utc) };

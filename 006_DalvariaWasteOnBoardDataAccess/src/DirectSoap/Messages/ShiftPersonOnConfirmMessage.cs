@@ -81,6 +81,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		void IJsonSerializable.ReadJson(Newtonsoft.Json.JsonReader reader)
 		{
+			ReadJsonFields(reader);
 		}
 
 		void IJsonSerializable.WriteJson(Newtonsoft.Json.JsonWriter writer)
