@@ -81,7 +81,21 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 	/// the session, as the transport is.
 	/// </summary>
 	[Serializable]
-	internal class SendQueue : ConcurrentQueue<DcsMessage>
+	internal class SendQueue
 	{
+		private readonly Queue<DcsMessage> m_items = new Queue<DcsMessage>();
+
+		public void Enqueue(DcsMessage message)
+		{
+			lock (m_items)
+				m_items.Enqueue(message);
+		}
+
+		public bool TryDequeue(out DcsMessage message)
+		{
+			lock (m_items)
+				message = m_items.Count > 0 ? m_items.Dequeue() : null;
+			return message != null;
+		}
 	}
 }
