@@ -115,6 +115,24 @@ namespace WasteOnBoard.Tests.App
 			Assert.Contains("button \"Log off\"", screen);
 		}
 
+		/// <summary>
+		/// The older home's log-off (no run started) puts the older login form in the home tab; a wrong PIN shows the
+		/// HTTP back office's refusal, the right one logs on and the app's screens go on with that session's jobs.
+		/// </summary>
+		[Fact]
+		public void TheOlderFormLogsOnAgainAfterTheHomesLogOffAndTheJobListHasTheRoutesJobs()
+		{
+			string sent = null;
+			var screen = Run("pad", LogOn + "back\ntap btnLogOff\nwait 2\ntype driverId 7\ntype driverPin 9999\ntype truckNum 12\ntap loginButton\nwait 3\nscreen\n"
+				+ "type driverPin 1234\ntap loginButton\nwait 3\ntab 2\nscreen\n", (app, office) => sent = office.Log.ToString());
+
+			Assert.Contains("[screen] " + typeof(LoginView).FullName, screen);
+			Assert.Contains("statusMessage: label \"Wrong driver ID or PIN\"", screen);
+			Assert.Contains("labCustName: label \"Bakery Miller\"", screen.Substring(screen.LastIndexOf("[screen] " + typeof(JobList.JobListViewController).FullName)));
+			Assert.Contains("http log-on refused: Wrong driver ID or PIN", sent);
+			Assert.Contains("http (no session) -> LOGIN", sent);
+		}
+
 		[Fact]
 		public void ALinkOpensTheTabItNames()
 		{
