@@ -22,6 +22,9 @@ namespace WasteOnBoard.Tests.App
 	{
 		const string LogOn = "type txtTruckID 12\ntype txtDriverID 7\ntap btnAction\nwait 3\n";
 
+		/// <summary>The documents (sessions, GPS tracks) of the app that Run started last.</summary>
+		static string documents;
+
 		/// <summary>
 		/// Runs the app on the main loop, the commands on the console, and between the two parts what a test does
 		/// (given the app); gives what the console printed.
@@ -41,7 +44,7 @@ namespace WasteOnBoard.Tests.App
 				Thread loop = StartMainLoop();
 				AppDelegateCommon app = null;
 				var store = SessionManager.Instance;
-				var folder = Path.Combine(Path.GetTempPath(), "wob-shell-" + Guid.NewGuid().ToString("N"));
+				var folder = documents = Path.Combine(Path.GetTempPath(), "wob-shell-" + Guid.NewGuid().ToString("N"));
 				System.Collections.Generic.List<SessionInfo> kept = null;
 				try {
 					// made on the main thread, as UIApplication.Main makes it, then launched with the stand-in's address
@@ -61,6 +64,8 @@ namespace WasteOnBoard.Tests.App
 					Assert.True(loop.Join(5000));
 					if (between != null) {
 						between(app, office);
+						// the app started again in between is the one to end
+						app = (AppDelegateCommon)UIApplication.SharedApplication.Delegate;
 						loop = StartMainLoop();
 						DeviceConsole.Run(new StringReader(more), output);
 						Assert.True(loop.Join(5000));
@@ -98,6 +103,65 @@ namespace WasteOnBoard.Tests.App
 			loop.Start();
 			running.Wait();
 			return loop;
+		}
+
+		/// <summary>
+		/// The app started again as after it was killed (nothing told): a new delegate for the idiom over the same
+		/// documents, the store's index read anew from them, the screen's commands given; gives what they printed.
+		/// </summary>
+		static string StartAgain(string idiom, string commands)
+		{
+			var store = SessionManager.Instance;
+			var folder = documents;
+			AppDelegateCommon app = null;
+			UIApplication.MainLoop.Send(() => app = idiom == "phone" ? (AppDelegateCommon)new sellaLinRegular.AppDelegateIPhone() : new sellaLinRegular.AppDelegateIPad());
+			Device.DataPath = folder;
+			store.LocalDataPath = folder;
+			typeof(SessionManager).GetField("m_sessionInfoList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(store, null);
+			store.Load(true);
+			UIApplication.SharedApplication.Delegate = app;
+			typeof(DeviceConsole).GetMethod("Clear", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+			UIApplication.MainLoop.Send(() => app.FinishedLaunching(UIApplication.SharedApplication, new NSDictionary()));
+			var output = new StringWriter();
+			DeviceConsole.Run(new StringReader(commands), output);
+			return output.ToString();
+		}
+
+		/// <summary>
+		/// Killed during its run without the log-off, the app offers at its next start to recover the session; the
+		/// recovery logs on again and, once the connection holds, the stored session goes on with its started run,
+		/// its route and its jobs.
+		/// </summary>
+		[Fact]
+		public void ASessionNotLoggedOffIsRecoveredAtTheNextStartWithItsRunRouteAndJobs()
+		{
+			string offered = null;
+			Session killed = null, recovered = null;
+			var screen = Run("pad", LogOn + "back\ntap btnStart\ntype txtOdometer 12345\ntap btnDone\nrow 0.0\ntap Save\nrow 0.0\n", (app, office) => {
+				// killed: what was saved stays, its traffic ends
+				killed = app.Session;
+				SessionManager.Instance.FlushPendingSave();
+				killed.SessionDal.Disconnect();
+				var loop = StartMainLoop();
+				offered = StartAgain("pad", "screen\ntap OK\n");
+				Assert.True(loop.Join(5000));
+				loop = StartMainLoop();
+				var started = (AppDelegateCommon)UIApplication.SharedApplication.Delegate;
+				for (int i = 0; i < 300 && (started.Session == null || !started.Session.IsRunStarted); i++)
+					Thread.Sleep(100);
+				recovered = started.Session;
+				UIApplication.MainLoop.Post(UIApplication.MainLoop.Stop);
+				Assert.True(loop.Join(5000));
+			}, "screen\ntab 2\nscreen\n");
+
+			Assert.Contains("[alert] \"\": Sorry, the app seems to have crashed", offered);
+			Assert.Contains("btnAction: button \"Recover session\"", offered);
+			Assert.NotSame(killed, recovered);
+			Assert.True(recovered.IsRunStarted);
+			Assert.Contains("[screen] " + typeof(DORBENO.Home.DORBENOHomeViewController).FullName, screen);
+			Assert.Contains("label \"REST-N - Residual waste, north\"", screen);
+			Assert.Contains("-- REST-N - Residual waste, north (0 of ", screen);
+			Assert.Contains("labCustName: label \"Bakery Miller\"", screen);
 		}
 
 		[Theory]

@@ -693,11 +693,13 @@ namespace WasteOnBoard.DORBENO.Login
                     Session.StatusUpdated -= HandleLoginStatusUpdated;
                     InvokeOnMainThread(() =>
                     {
+                        // A recovery's own handler shows the status; it goes on with the stored session
+                        // once the connection holds.
+                        if (_crashedSession != null)
+                            return;
                         if (!string.IsNullOrEmpty(e.Message))
                             UpdateSessionStatus(e.Message);
-                        // A recovery goes on with the stored session once the connection holds.
-                        if (_crashedSession == null)
-                            Success?.Invoke(this, EventArgs.Empty);
+                        Success?.Invoke(this, EventArgs.Empty);
                     });
                     break;
                 case SessionStatus.Rejected:
