@@ -140,9 +140,9 @@ namespace WasteOnBoard.Tests.App
 			var screen = Run("pad", LogOn + "back\ntap btnStart\ntype txtOdometer 12345\ntap btnDone\nrow 0.0\ntap Save\nrow 0.0\n", (app, office) => {
 				// killed: what was saved stays, its traffic ends
 				killed = app.Session;
+				var loop = StartMainLoop();
 				SessionManager.Instance.FlushPendingSave();
 				killed.SessionDal.Disconnect();
-				var loop = StartMainLoop();
 				offered = StartAgain("pad", "screen\ntap OK\n");
 				Assert.True(loop.Join(5000));
 				loop = StartMainLoop();
