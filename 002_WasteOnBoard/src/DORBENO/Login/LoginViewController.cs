@@ -1270,7 +1270,7 @@ namespace WasteOnBoard.DORBENO.Login
 
                             switch (e1.ButtonIndex)
                             {
-                                case 0:
+                                case 1:
                                     if (!UserInterfaceIdiomIsPhone)
                                     {
                                         var popover = new UIPopoverController(nav)
@@ -1285,7 +1285,7 @@ namespace WasteOnBoard.DORBENO.Login
                                         UIApplication.SharedApplication.OpenUrl(new NSUrl(ReleaseNotesAddres));
                                     }
                                     break;
-                                case 1:
+                                case 2:
                                     var popover1 = new UIPopoverController(new SendReleaseNotePopUp(ReleaseNotesAddres))
                                     {
                                         PopoverContentSize = new CGSize(320f, 0f),
