@@ -72,7 +72,7 @@ namespace Dalvaria.WasteOnBoard.Model
 
         private FuelStopRecordCollection m_fuelStopRecords;
 
-        private List<Route> m_routes;
+        private List<Route> m_routes = new List<Route>();
 
         private BinManager m_binManager;
 
