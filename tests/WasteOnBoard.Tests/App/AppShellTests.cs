@@ -197,6 +197,16 @@ namespace WasteOnBoard.Tests.App
 			Assert.Contains("http (no session) -> LOGIN", sent);
 		}
 
+		/// <summary>The older form's Standalone goes on without a back office: the home and an empty job list.</summary>
+		[Fact]
+		public void TheOlderFormsStandaloneShowsTheHomeAndNoJobs()
+		{
+			var screen = Run("pad", LogOn + "back\ntap btnLogOff\nwait 2\ntap btnStandaloneMode\nwait 2\nscreen\ntab 2\nscreen\n");
+
+			Assert.Contains("[screen] " + typeof(DORBENO.Home.DORBENOHomeViewController).FullName, screen);
+			Assert.Contains("labMessage: label \"No jobs\"", screen);
+		}
+
 		[Fact]
 		public void ALinkOpensTheTabItNames()
 		{
