@@ -152,6 +152,14 @@ namespace WasteOnBoard.Tests.App
 			}
 		}
 
+		/// <summary>The Tip/Fuel tab's list, its editors opened over it as the tab opens them, driven by the commands.</summary>
+		static string DriveTipList(Session session, string commands)
+		{
+			var tips = new TipFuelRecordListViewController();
+			tips.ChangeToDetail = controller => tips.PresentViewController(new UINavigationController(controller), true, null);
+			return TeamScreenTests.Drive(new UINavigationController(tips), session, commands);
+		}
+
 		[Fact]
 		public void ATipRecordWithItsWeightsAndAFuelStopAddedFromTheTipFuelTabAreListedAndSent()
 		{
@@ -159,9 +167,7 @@ namespace WasteOnBoard.Tests.App
 			using (var office = DcsLogOnTests.StartBackOffice(printed))
 			{
 				var session = DcsRecordsTests.LogOn(office);
-				var tips = new TipFuelRecordListViewController();
-				tips.ChangeToDetail = controller => tips.PresentViewController(new UINavigationController(controller), true, null);
-				var output = TeamScreenTests.Drive(new UINavigationController(tips), session,
+				var output = DriveTipList(session,
 					"tap Tipping\ntype txtDocketNum T-1\ntype txtWeightIn 12500\ntype txtWeightOut 9000\ntap Save\n" +
 					"tap \"Fuel stops\"\ntype txtLocatioin Harbour fuel\ntype txtReceiptNum R-77\ntype txtOdometer 12400\ntype txtQty 85.5\ntype txtCost 140\ntap Save\nscreen\n");
 				((DcsSessionDal)session.SessionDal).Flush();
@@ -181,9 +187,7 @@ namespace WasteOnBoard.Tests.App
 			using (var office = DcsLogOnTests.StartBackOffice(printed))
 			{
 				var session = DcsRecordsTests.LogOn(office);
-				var tips = new TipFuelRecordListViewController();
-				tips.ChangeToDetail = controller => tips.PresentViewController(new UINavigationController(controller), true, null);
-				var output = TeamScreenTests.Drive(new UINavigationController(tips), session,
+				var output = DriveTipList(session,
 					"tap Tipping\ntype txtDocketNum T-2\ntype txtWeightIn\ntype txtWeightOut\ntap Save\nscreen\n");
 				((DcsSessionDal)session.SessionDal).Flush();
 
