@@ -57,8 +57,7 @@ namespace WasteOnBoard.Tests.App
 					store.SessionInfoList.InfoItems.Clear();
 					configs.ServerUrl = office.Url;
 					UIApplication.SharedApplication.Delegate = app;
-					// nothing on top of the screen, as UIApplication.Main starts it
-					typeof(DeviceConsole).GetMethod("Clear", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+					// launched, its window made key: nothing of another test's on top of the screen
 					UIApplication.MainLoop.Send(() => app.FinishedLaunching(UIApplication.SharedApplication, new NSDictionary()));
 					DeviceConsole.Run(new StringReader(commands), output);
 					Assert.True(loop.Join(5000));
@@ -122,7 +121,6 @@ namespace WasteOnBoard.Tests.App
 			typeof(SessionManager).GetField("m_sessionInfoList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(store, null);
 			store.Load(true);
 			UIApplication.SharedApplication.Delegate = app;
-			typeof(DeviceConsole).GetMethod("Clear", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
 			UIApplication.MainLoop.Send(() => app.FinishedLaunching(UIApplication.SharedApplication, new NSDictionary()));
 			var output = new StringWriter();
 			DeviceConsole.Run(new StringReader(commands), output);

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using Dalvaria.WasteOnBoard.Model;
 using System.Threading;
 using UIKit;
@@ -16,7 +15,6 @@ namespace WasteOnBoard.Tests.App
 		/// </summary>
 		internal static string Drive(UIViewController root, Session session, string commands)
 		{
-			typeof(DeviceConsole).GetMethod("Clear", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
 			var window = new UIWindow(UIScreen.MainScreen.Bounds) { RootViewController = root };
 			new AppDelegateCommon { Session = session, Window = window };
 			window.MakeKeyAndVisible();
