@@ -2955,13 +2955,15 @@ namespace Dalvaria.WasteOnBoard.Model
 
         private void ContainerRegistration_ContainerDelivering(object sender, ContainerRegisteringEventArgs e)
         {
-            var registered = RegisterContainer(e.Job, e.ContainerNumber, e.ContainerPickupType, e.AfterReject);
+            var registered = e.AfterReject == AfterReject.AfterReject ? m_sessionDal.ForceToRegisterContainer(e.Job, e.ContainerNumber, e.ContainerPickupType)
+                : RegisterContainer(e.Job, e.ContainerNumber, e.ContainerPickupType, e.AfterReject);
             ((ContainerRegistrationModel)sender).OnContainerDelivered(registered, e.ContainerNumber, null);
         }
 
         private void ContainerRegistration_ContainerPickingUp(object sender, ContainerRegisteringEventArgs e)
         {
-            var registered = RegisterContainer(e.Job, e.ContainerNumber, e.ContainerPickupType, e.AfterReject);
+            var registered = e.AfterReject == AfterReject.AfterReject ? m_sessionDal.ForceToRegisterContainer(e.Job, e.ContainerNumber, e.ContainerPickupType)
+                : RegisterContainer(e.Job, e.ContainerNumber, e.ContainerPickupType, e.AfterReject);
             ((ContainerRegistrationModel)sender).OnContainerPickedUp(registered, e.ContainerNumber, null);
         }
 

@@ -44,9 +44,7 @@ namespace WasteOnBoard.BinSerialTracking
 				// find the location of the cell
 				var cgPoint = ((UIButton)sender).Superview.Superview.ConvertPointToView(CGPoint.Empty, m_controller.tableView);
 				var indexPath = m_controller.tableView.IndexPathForRowAtPoint(cgPoint);
-				// Section 0 maps row N to bin N, any other section to bin N+1, the same offset
-				// RowSelected uses; the two must stay in step.
-				var selectedBin = m_controller.Session.Bins.ItemsArray[indexPath.Section == 0? indexPath.Row : indexPath.Row + 1];
+				var selectedBin = BinAt(indexPath);
 				if (selectedBin.isTemp)
 				{
 					m_controller.ShowAddBinItemEditor(selectedBin.SerialNum);
@@ -101,7 +99,7 @@ namespace WasteOnBoard.BinSerialTracking
 			public override void RowSelected (UITableView tableView, NSIndexPath indexPath)
 			{
 				// invoke the editor powerpanel                
-				var selectedBin = m_controller.Session.Bins.ItemsArray[indexPath.Section == (int)Sections.BinsOnBoard? indexPath.Row : indexPath.Row + 1];
+				var selectedBin = BinAt(indexPath);
 				// Temp bins came from a scan with no matching saved bin, so they open the add
 				// editor keyed by serial number rather than the move editor.
 				if (selectedBin.isTemp)

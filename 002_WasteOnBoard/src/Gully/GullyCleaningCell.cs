@@ -194,10 +194,8 @@ namespace WasteOnBoard.Gully
                     txtOther.ShouldBeginEditing = x => false;
                 }
             }
-            // Model reasons and selected reasons are added together, so a reason in both is
-            // counted twice; for example 3 in the model and the same 3 selected gives 6, which is
-            // over 5.
-            var count = _gully.Reasons.Count(r => r.Reason != GullyReasonType.CarOnGully) + SelectedReasons.Count(r => r != GullyReasonType.CarOnGully && r != GullyReasonType.None);
+            // A reason on the gully and selected counts once.
+            var count = _gully.Reasons.Select(r => r.Reason).Union(SelectedReasons).Count(r => r != GullyReasonType.CarOnGully && r != GullyReasonType.None);
             // Only a switch turned on can push the count over the cap; a count of 0 also shows the
             // error and returns before EnableForm and CardItemUpdated.
             if ((@switch.On && count > MaxSelectedReason) || count == 0)
@@ -228,7 +226,7 @@ namespace WasteOnBoard.Gully
         private void EnableForm()
         {
             btnCommit.Enabled = ( _gully.Reasons.Count(r => r.Reason != GullyReasonType.CarOnGully) + SelectedReasons.Count(r => r != GullyReasonType.CarOnGully && r != GullyReasonType.None) ) > 0;
-            var count = _gully.Reasons.Count(r => r.Reason != GullyReasonType.CarOnGully) + SelectedReasons.Count(r => r != GullyReasonType.CarOnGully && r != GullyReasonType.None);
+            var count = _gully.Reasons.Select(r => r.Reason).Union(SelectedReasons).Count(r => r != GullyReasonType.CarOnGully && r != GullyReasonType.None);
             if (count == 0)
             {
                 switchReason1.Enabled = switchReason2.Enabled = switchReason3.Enabled =

@@ -290,14 +290,14 @@ namespace WasteOnBoard.Tip
 		{
 			var tipSites = _session.GetRouteOnlyTipSites.Where(ts => ts.Active == true);
 			// SelectedIndex indexes the active-site array, which must match the order the list was
-			// built from.
-			var site = tipSites.ToArray()[m_simpleList.SelectedIndex];
-			tipRecord.TipSiteId = site.Id;
+			// built from; with no site the record has none.
+			var site = tipSites.ElementAtOrDefault(m_simpleList.SelectedIndex);
+			tipRecord.TipSiteId = site?.Id;
 
 			tipRecord.Uom = labUOM.Text;
 			// The waste type weighed: the site's one in the unit chosen, else its first.
 			var uom = labUOM.Text;
-			tipRecord.WasteTypeUom = site.WasteTypeUoms.FirstOrDefault (u => u.UOM == uom) ?? site.WasteTypeUoms.FirstOrDefault ();
+			tipRecord.WasteTypeUom = site?.WasteTypeUoms.FirstOrDefault (u => u.UOM == uom) ?? site?.WasteTypeUoms.FirstOrDefault ();
 			tipRecord.DocketNum = txtDocketNum.Text;
 
 			// Empty text keeps the follow-up number already stored on the record.
@@ -347,8 +347,8 @@ namespace WasteOnBoard.Tip
 			tipRecord = _session.CurrentTipRecord;
 			FetchData (ref tipRecord);
 
-			// Saved is raised only when the session reports the record as Saved; any other status
-			// raises nothing.
+			// Saved is raised only when the session reports the record as Saved; a refusal shows
+			// on the editor.
 			if (_session.SaveTipRecord (tipRecord) == RecordStatus.Saved)
 			{
 				if (Saved != null)
@@ -356,6 +356,8 @@ namespace WasteOnBoard.Tip
 					Saved (this, EventArgs.Empty);
 				}
 			}
+			else
+				lblError.Text = "Not saved: no tip site";
 		}
 
 		[Outlet]

@@ -44,10 +44,10 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 		public Job Job { set { _job = value; } }
 
 		/// <summary>
-		/// A registration of that kind was refused: the next one is sent as a retry after the
+		/// The number of that kind refused: confirmed again, it is sent as a retry after the
 		/// refusal.
 		/// </summary>
-		bool _deliveryRefused, _pickupRefused;
+		string _deliveryRefused, _pickupRefused;
 
         /// <summary>
         /// The setter is private, so only this model updates the previous pickup number.
@@ -90,7 +90,7 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 			}
 			BackEndActionStarted?.Invoke(this, new BackEndActionStartedEventArgs("Delivering container " + containerNumber));
 			ContainerDelivering?.Invoke(this, new ContainerRegisteringEventArgs(_job, containerNumber, ContainerPickupType.Delivery,
-				_deliveryRefused ? AfterReject.AfterReject : AfterReject.FirstTime));
+				_deliveryRefused == containerNumber ? AfterReject.AfterReject : AfterReject.FirstTime));
 		}
 
 		/// <summary>
@@ -101,7 +101,7 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 			string containerNumber,
 			ContainerRegistrationErrorType? errorType)
 		{
-			_deliveryRefused = !result && errorType == null;
+			_deliveryRefused = !result && errorType == null ? containerNumber : null;
 			if (result)
 				OldContainerNumberDelivery = containerNumber;
 			BackEndActionStopped?.Invoke(this, EventArgs.Empty);
@@ -126,7 +126,7 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 				AddContainer(new Container { ContainerNumber = containerNumber });
 			BackEndActionStarted?.Invoke(this, new BackEndActionStartedEventArgs("Picking up container " + containerNumber));
 			ContainerPickingUp?.Invoke(this, new ContainerRegisteringEventArgs(_job, containerNumber, ContainerPickupType.Pickup,
-				_pickupRefused ? AfterReject.AfterReject : AfterReject.FirstTime));
+				_pickupRefused == containerNumber ? AfterReject.AfterReject : AfterReject.FirstTime));
 		}
 
 		/// <summary>
@@ -137,7 +137,7 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
 			string containerNumber,
 			ContainerRegistrationErrorType? errorType)
 		{
-			_pickupRefused = !result && errorType == null;
+			_pickupRefused = !result && errorType == null ? containerNumber : null;
 			if (result)
 			{
 				OldContainerNumberPickup = containerNumber;

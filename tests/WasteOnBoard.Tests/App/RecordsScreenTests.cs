@@ -87,11 +87,13 @@ namespace WasteOnBoard.Tests.App
 				var job = session.Jobs.Single(j => j.CustName == "Northfield Council");
 				var gully = job.Gullies[0];
 				var output = TeamScreenTests.Drive(new UINavigationController(new JobDetail.JobDetailController { Session = session, Job = job }), session,
-					"tap Start\nswitch switchReason3 on\nscreen\n");
+					"tap Start\nswitch switchReason3 on\nscreen\nswitch switchReason1 on\nswitch switchReason4 on\nswitch switchReason5 on\nswitch switchReason6 on\nswitch switchReason7 on\n");
 				((DcsSessionDal)session.SessionDal).Flush();
 
 				Assert.Contains("switchReason3: switch on", output);
-				Assert.Equal(Dalvaria.WasteOnBoard.Model.Gully.GullyReasonType.RootGrowth, Assert.Single(gully.Reasons).Reason);
+				Assert.Equal(Dalvaria.WasteOnBoard.Model.Gully.GullyReasonType.RootGrowth, gully.Reasons[0].Reason);
+				Assert.Equal(5, gully.Reasons.Count);
+				Assert.Contains("switch: \"switchReason7\" is not enabled", output);
 				Assert.Contains("-> 223 GullyNotCleanedMessage", printed.ToString());
 				Assert.Contains("REMARK_NUMBER1=3 REMARK1=Root growth", printed.ToString());
 			}
@@ -142,11 +144,13 @@ namespace WasteOnBoard.Tests.App
 				session.SelectedJob = session.Jobs.Single(j => j.CustName == "Bakery Miller");
 				var list = new BinSerialTracking.BinListViewController { Session = session };
 				var output = TeamScreenTests.Drive(new UINavigationController(list), session,
-					"tap btnBinOn\ntype txtSerialNum B-7\ntap Save\ntap Edit\nrow 0.0\nscreen\nrow \"Container 1100 l\"\ntap Save\nscreen\n");
+					"tap btnBinOn\ntype txtSerialNum B-5\ntap Save\ntap btnBinOn\ntype txtSerialNum B-6\ntap Save\ntap btnBinOn\ntype txtSerialNum B-7\ntap Save\n" +
+					"tap Edit\nrow 0.0\nscreen\nrow \"Container 1100 l\"\ntap Save\nscreen\nrow 1.0\nscreen\n");
 				((DcsSessionDal)session.SessionDal).Flush();
 
 				Assert.Contains("button \"Bin off Board (1)\"", output);
 				Assert.Contains("1.0 label \"B-7\" | button \"Edit\"", output);
+				Assert.Contains("txtSerialNum: text field \"B-7\"", output.Substring(output.LastIndexOf("[screen]")));
 				Assert.Contains("-> 55 ContainerExchangeMessage ON_OFF=OFF CONTAINER_NO=B-7", printed.ToString());
 				Assert.Contains("ORDERLINE_REF=9001", printed.ToString().Split('\n').Single(l => l.Contains("ON_OFF=OFF")));
 			}
@@ -197,7 +201,17 @@ namespace WasteOnBoard.Tests.App
 		}
 
 		[Fact]
-		public void AContainerDeliveredWithItsNumberTypedIsRefusedUnlessTheYardHasIt()
+		public void ATipRecordOnARouteWithNoTipSiteIsRefusedOnTheEditor()
+		{
+			var session = new Session(Model.FakeSessionDal.Create());
+			var output = DriveTipList(session, "tap Tipping\ntype txtWeightIn 12500\ntap Save\nscreen\n");
+
+			Assert.Contains("lblError: label \"Not saved: no tip site\"", output);
+			Assert.Empty(session.TipRecords);
+		}
+
+		[Fact]
+		public void AContainerDeliveredWithItsNumberTypedIsRefusedUnlessTheYardHasItAndForcedWhenConfirmedAgain()
 		{
 			var printed = new StringWriter();
 			using (var office = DcsLogOnTests.StartBackOffice(printed))
@@ -205,12 +219,13 @@ namespace WasteOnBoard.Tests.App
 				var session = DcsRecordsTests.LogOn(office);
 				var job = session.Jobs.Single(j => j.JobNumber == "9004");
 				var output = TeamScreenTests.Drive(new UINavigationController(new JobDetail.JobDetailController { Session = session, Job = job }), session,
-					"tap Start\ntype txtContainerNumber SK-0999\ntap OK\nwait 1\nscreen\ntype txtContainerNumber SK-0521\ntap OK\nwait 1\nscreen\n");
+					"tap Start\ntype txtContainerNumber SK-0999\ntap OK\nwait 1\nscreen\ntype txtContainerNumber SK-0998\ntap OK\nwait 1\ntap OK\nwait 1\nscreen\n");
 
 				Assert.Contains("lblErrorMessage: label \"Set up container is not accepted\"", output);
-				Assert.Contains("txtContainerNumber: text field \"SK-0521\" (Container number) (disabled)", output);
+				Assert.Contains("txtContainerNumber: text field \"SK-0998\" (Container number) (disabled)", output);
 				Assert.Contains("lblErrorMessage: label \"The container was delivered successfully\"", output);
-				Assert.Contains("-> 55 ContainerExchangeMessage ON_OFF=OFF CONTAINER_NO=SK-0521", printed.ToString());
+				Assert.Contains("-> 55 ContainerExchangeMessage ON_OFF=OFF CONTAINER_NO=SK-0998 REJECT_REASON=0", printed.ToString());
+				Assert.Contains("-> 56 ForceContainerExchangeMessage ON_OFF=OFF CONTAINER_NO=SK-0998", printed.ToString());
 			}
 		}
 	}
