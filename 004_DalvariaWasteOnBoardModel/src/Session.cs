@@ -590,6 +590,7 @@ namespace Dalvaria.WasteOnBoard.Model
             }
             this.CommitVir(baseViRs.ToArray());
             VirReport.OdoMeter = odometer;
+            VehicleDefectsFrom = start;
         }
 
         /// <summary>
@@ -921,14 +922,22 @@ namespace Dalvaria.WasteOnBoard.Model
         }
 
         /// <summary>
-        /// The activity started or ended goes to the back office; it is the session's current one.
+        /// The activity started or ended goes to the back office; it is the session's current one and
+        /// is kept among its activities.
         /// </summary>
         public void ReportActivity(BaseActivity ba)
         {
             if (ba == null) throw new ArgumentNullException("ba");
             m_sessionDal.ReportActivity(ba);
             CurrentActivity = ba;
+            if (!Activities.Contains(ba))
+                Activities.Add(ba);
         }
+
+        /// <summary>
+        /// The activities reported during the session.
+        /// </summary>
+        public List<BaseActivity> Activities { get; } = new List<BaseActivity>();
 
         private void SaveJob(Job job)
         {

@@ -20,7 +20,8 @@ namespace WasteOnBoard.Tests.App
 
 		/// <summary>
 		/// The tab driven through the console: a refuel started shows its detail, takes its litres, ends from the
-		/// tab and is listed; the break it offers starts and ends the driver's break. The stand-in hears each.
+		/// tab and is listed, and stays listed when a repair follows; the break it offers starts and ends the
+		/// driver's break. The stand-in hears each.
 		/// </summary>
 		[Fact]
 		public void ARefuelAndABreakAreStartedAndEndedFromTheTabAndTheRefuelIsListed()
@@ -31,7 +32,7 @@ namespace WasteOnBoard.Tests.App
 				var session = DcsLogOnTests.LogOn(office.Url, "12", s => s.Status == SessionStatus.NotYetKnown);
 				session.TryStartRoute(session.Routes[0]);
 				var output = TeamScreenTests.Drive(new UINavigationController(new ActivityRecorderListViewController(session)), session,
-					"screen\nrow 0.0\ntype Litres 85\nscreen\nback\nrow 0.0\nrow \"Start: Break\"\nscreen\nrow \"End: Break\"\nscreen\n");
+					"screen\nrow 0.0\ntype Litres 85\nscreen\nback\nrow 0.0\nrow \"Start: Break\"\nscreen\nrow \"End: Break\"\nscreen\nrow \"Start: Repair\"\nback\nrow 0.0\nscreen\n");
 				((DcsSessionDal)session.SessionDal).Flush();
 
 				var screens = output.Split(new[] { "[navigation bar]" }, System.StringSplitOptions.None);
@@ -40,6 +41,8 @@ namespace WasteOnBoard.Tests.App
 				Assert.Contains("[screen] " + typeof(ActivityRecorderDetailViewController).FullName, screens[2]);
 				Assert.Contains("0.0 label \"End: Break\"", screens[3]);
 				Assert.Contains("1.0 label \"Refuel the truck\"", screens[4]);
+				Assert.Contains("1.0 label \"Refuel the truck\"", screens[5]);
+				Assert.Contains("1.1 label \"Repair\"", screens[5]);
 				Assert.False(session.DriversTeam.DriverInBreak);
 				var lines = printed.ToString();
 				Assert.Contains("truck 12 -> 120 StartFuelingMessage ROUTE_UNIQUE_ID=5002", lines);

@@ -11,7 +11,7 @@ namespace WasteOnBoard.Tests.App
 		/// <summary>
 		/// The start-of-run checklist's vehicle inspection driven through the console: a check found broken and
 		/// the damage seen are reported; the defect goes to the back-office stand-in as a VIR message and stays
-		/// with the vehicle, described with its damage.
+		/// with the vehicle, described with its damage; the older home's "More" lists it by name.
 		/// </summary>
 		[Fact]
 		public void ADefectWithItsDamageIsReportedAtTheStartOfRunCheck()
@@ -30,6 +30,10 @@ namespace WasteOnBoard.Tests.App
 				var defect = Assert.Single(session.VehicleDefects.DefectItems);
 				Assert.Equal("Lighting: Problem - Vehicle: Cracked rear light", defect.Code.Description);
 				Assert.Contains("truck 12 -> 1 VIRMessage TYPE=6 PROBLEM=2", printed.ToString());
+				Assert.NotNull(session.VehicleDefectsFrom);
+				var more = TeamScreenTests.Drive(new UINavigationController(new DORBENO.Home.VisibleInspectionController(session, 0)), session, "screen\n");
+				Assert.Contains("label \"Lighting: Problem\"", more);
+				Assert.Contains("label \"Vehicle: Cracked rear light\"", more);
 			}
 		}
 	}

@@ -12,7 +12,7 @@ namespace WasteOnBoard.DORBENO.Activity
 	/// <summary>
 	/// The activities tab: the activities the truck can start (refuel, repair, maintenance, a break of
 	/// the team, waiting with a reason), or the end of the one running, then the activities of the
-	/// session's jobs and its current one. A selected activity goes to ActivitySelected when it is set
+	/// session's jobs and those it reported. A selected activity goes to ActivitySelected when it is set
 	/// (the iPad detail panel), else its detail is pushed.
 	/// </summary>
 	[Register ("ActivityRecorderListViewController")]
@@ -41,7 +41,7 @@ namespace WasteOnBoard.DORBENO.Activity
 		}
 
 		/// <summary>
-		/// The activities of the session's jobs and the current one, in start-time order.
+		/// The activities of the session's jobs and those it reported, in start-time order.
 		/// </summary>
 		public List<BaseActivity> Activities {
 			get {
@@ -51,8 +51,7 @@ namespace WasteOnBoard.DORBENO.Activity
 					return list;
 				if (session.Jobs != null)
 					list.AddRange (session.Jobs.SelectMany (j => j.Activities));
-				if (session.CurrentActivity != null && !list.Contains (session.CurrentActivity))
-					list.Add (session.CurrentActivity);
+				list.AddRange (session.Activities.Where (a => !list.Contains (a)));
 				list.Sort ();
 				return list;
 			}

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.VIRForm;
 using WasteOnBoard.DORBENO.Team;
 using WasteOnBoard.UIViewControllers;
 
@@ -107,8 +108,8 @@ namespace WasteOnBoard.DORBENO.Home
 			_odometer = odometer;
 			AddCard (new UILabel { Text = "Odometer: " + _odometer });
 			if (_session.VirReport != null)
-				foreach (var vir in _session.VirReport)
-					AddCard (new UILabel { Text = vir.ToString () });
+				foreach (var vir in _session.VirReport.Where (v => v is DamageItem ? v.IsValid () : (v as VirItem)?.Problem == Problem.Broken))
+					AddCard (new UILabel { Text = vir is DamageItem ? ((DamageItem)vir).Type + ": " + vir.Answer : vir.Answer });
 			NavigationItem.LeftBarButtonItem = new UIBarButtonItem ("Back", UIBarButtonItemStyle.Plain, (sender, e) => BackButtonPressed ());
 			NavigationItem.RightBarButtonItem = new UIBarButtonItem (UIBarButtonSystemItem.Done, (sender, e) => Finished ());
 		}
