@@ -590,6 +590,7 @@ namespace Dalvaria.WasteOnBoard.Model
             }
             this.CommitVir(baseViRs.ToArray());
             VirReport.OdoMeter = odometer;
+            VehicleDefectsFrom = start;
         }
 
         /// <summary>
@@ -921,14 +922,22 @@ namespace Dalvaria.WasteOnBoard.Model
         }
 
         /// <summary>
-        /// The activity started or ended goes to the back office; it is the session's current one.
+        /// The activity started or ended goes to the back office; it is the session's current one and
+        /// is kept among its activities.
         /// </summary>
         public void ReportActivity(BaseActivity ba)
         {
             if (ba == null) throw new ArgumentNullException("ba");
             m_sessionDal.ReportActivity(ba);
             CurrentActivity = ba;
+            if (!Activities.Contains(ba))
+                Activities.Add(ba);
         }
+
+        /// <summary>
+        /// The activities reported during the session.
+        /// </summary>
+        public List<BaseActivity> Activities { get; } = new List<BaseActivity>();
 
         private void SaveJob(Job job)
         {
@@ -2955,13 +2964,15 @@ namespace Dalvaria.WasteOnBoard.Model
 
         private void ContainerRegistration_ContainerDelivering(object sender, ContainerRegisteringEventArgs e)
         {
-            var registered = RegisterContainer(e.Job, e.ContainerNumber, e.ContainerPickupType, e.AfterReject);
+            var registered = e.AfterReject == AfterReject.AfterReject ? m_sessionDal.ForceToRegisterContainer(e.Job, e.ContainerNumber, e.ContainerPickupType)
+                : RegisterContainer(e.Job, e.ContainerNumber, e.ContainerPickupType, e.AfterReject);
             ((ContainerRegistrationModel)sender).OnContainerDelivered(registered, e.ContainerNumber, null);
         }
 
         private void ContainerRegistration_ContainerPickingUp(object sender, ContainerRegisteringEventArgs e)
         {
-            var registered = RegisterContainer(e.Job, e.ContainerNumber, e.ContainerPickupType, e.AfterReject);
+            var registered = e.AfterReject == AfterReject.AfterReject ? m_sessionDal.ForceToRegisterContainer(e.Job, e.ContainerNumber, e.ContainerPickupType)
+                : RegisterContainer(e.Job, e.ContainerNumber, e.ContainerPickupType, e.AfterReject);
             ((ContainerRegistrationModel)sender).OnContainerPickedUp(registered, e.ContainerNumber, null);
         }
 
