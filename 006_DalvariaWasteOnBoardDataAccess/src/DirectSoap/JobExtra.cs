@@ -85,7 +85,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 
 		/// <summary>
 		/// Gives the job what its order line and order tell: number, route, sequence, service,
-		/// container and its type, customer, contact, waste and address.
+		/// container and its type, customer, contact, waste, address and schedule.
 		/// </summary>
 		public Job Job
 		{
@@ -112,6 +112,15 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				value.CustAddress1 = order.NavAddressName ?? order.CustomerAddressName;
 				value.CustCity = order.NavCityName;
 				value.CustZip = order.CustomerPostalCode;
+				// One schedule a job: the order's window, else its start and end time (an end after its start).
+				if (order.StartTime.HasValue)
+					value.ScheduledStartTime = order.StartTime;
+				if (order.StartTime.HasValue && order.EndTime.HasValue)
+					value.ScheduledEndTime = order.EndTime;
+				if (order.StartTimeWindow.HasValue)
+					value.ScheduledStartWindow = order.StartTimeWindow;
+				if (order.StartTimeWindow.HasValue && order.EndTimeWindow.HasValue)
+					value.ScheduledEndWindow = order.EndTimeWindow;
 				// The place to drive to, in millionths of a degree (X the longitude, Y the latitude).
 				if (order.NavXCoordinate.HasValue && order.NavYCoordinate.HasValue)
 				{
