@@ -137,7 +137,7 @@ namespace WasteOnBoard.JobList
                 {
                     _rowIndices.Add (new List<RowInfo> ());
 
-                    _rowIndices [s].Add (new RowInfo (-1, 0) { ViewMode = JobItemViewMode.SiteOnly });
+                    _rowIndices [s].Add (new RowInfo (-1, 0) { Visible = true, ViewMode = JobItemViewMode.SiteOnly });
 
                     for (int i = 0; i < _jobSiteGroups[s].JobSites.Count; i++)
                     {
