@@ -271,7 +271,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		/// </summary>
 		private static void UpdateSequenceDisplayJobRouteBased(JobExtra jobExtra, Job job)
 		{
-			job.SequenceDisplay = job.Sequence.ToString(System.Globalization.CultureInfo.InvariantCulture);
+			job.SequenceDisplay = jobExtra.JobSiteSequence.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>
