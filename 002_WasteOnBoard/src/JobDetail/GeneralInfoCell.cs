@@ -248,6 +248,8 @@ namespace WasteOnBoard.JobDetail
 				DocketNum = value.DocketNumber;
 				JobNum = value.JobNumber;
 				AddressLine1 = value.CustAddress1;
+				// An empty string is shown when the waste type is missing.
+				labWasteType.Text = value.WasteType ?? string.Empty;
 				Session = AppDelegateCommon.SharedInstance.Session;
 
 				var info = value;
@@ -260,9 +262,6 @@ namespace WasteOnBoard.JobDetail
 				// The navigate button (attached once, WireUpEvents) goes to the job shown last.
 				m_lat = value.GeoLatitude;
 				m_lng = value.GeoLongitude;
-
-				// An empty string is shown when the waste type is missing.
-				labWasteType.Text = value.WasteType ?? string.Empty;
 			}
 		}
 
