@@ -112,15 +112,15 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				value.CustAddress1 = order.NavAddressName ?? order.CustomerAddressName;
 				value.CustCity = order.NavCityName;
 				value.CustZip = order.CustomerPostalCode;
-				// One schedule a job: the order's window, else its start and end time (an end after its start).
-				if (order.StartTime.HasValue)
-					value.ScheduledStartTime = order.StartTime;
-				if (order.StartTime.HasValue && order.EndTime.HasValue)
-					value.ScheduledEndTime = order.EndTime;
+				// One schedule a job: the order's start and end time, else its window (an end after its start).
 				if (order.StartTimeWindow.HasValue)
 					value.ScheduledStartWindow = order.StartTimeWindow;
 				if (order.StartTimeWindow.HasValue && order.EndTimeWindow.HasValue)
 					value.ScheduledEndWindow = order.EndTimeWindow;
+				if (order.StartTime.HasValue)
+					value.ScheduledStartTime = order.StartTime;
+				if (order.StartTime.HasValue && order.EndTime.HasValue)
+					value.ScheduledEndTime = order.EndTime;
 				// The place to drive to, in millionths of a degree (X the longitude, Y the latitude).
 				if (order.NavXCoordinate.HasValue && order.NavYCoordinate.HasValue)
 				{
