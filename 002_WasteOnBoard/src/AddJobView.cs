@@ -338,7 +338,7 @@ namespace WasteOnBoard
 			if (m_jobDetailPickerModel != null)
 			{
 				if (m_jobDetailPickerModel.SelectedServiceType > 0)
-					m_job.ServiceType = m_session.ServiceTypes[m_jobDetailPickerModel.SelectedServiceType];
+					m_job.ServiceDescription = (m_job.ServiceType = m_session.ServiceTypes[m_jobDetailPickerModel.SelectedServiceType]).Description;
 				if (m_jobDetailPickerModel.SelectedWasteType > 0)
 					m_job.WasteType = m_session.WasteTypes[m_jobDetailPickerModel.SelectedWasteType].Id;
 				if (m_jobDetailPickerModel.SelectedBinType > 0)

@@ -980,9 +980,14 @@ namespace Dalvaria.WasteOnBoard.Model
             if (job == null)
                 throw new ArgumentNullException("job");
             Exception error;
+            if (CurrentRoute != null)
+                job.RouteId = CurrentRoute.RouteUniqueId;
             m_sessionDal.CreateNewJob(job, out error);
             if (error == null)
+            {
                 m_jobs.Add(job);
+                CurrentRoute?.Jobs.Add(job);
+            }
             else
                 Logger.Error("Session", "AddJob: " + error.Message);
             done(error == null);
