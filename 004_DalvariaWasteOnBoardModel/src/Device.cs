@@ -169,13 +169,15 @@ namespace Dalvaria.WasteOnBoard.Model
 		}
 
 		/// <summary>
-		/// The app's data folder; the GPS tracks are kept in its GpsTrack folder.
+		/// The app's data folder; the GPS tracks are kept in its GpsTrack folder. The device's temporary
+		/// folder is set with it.
 		/// </summary>
 		public static string DataPath
 		{
 			set
 			{
 				_dataPath = value;
+				TmpDir = System.IO.Path.GetTempPath();
 				_gpsTrackManager = new TrackManager(System.IO.Path.Combine(value, "GpsTrack"));
 				_gpsRecorder = null;
 				InitGpsTrackRecorder();
