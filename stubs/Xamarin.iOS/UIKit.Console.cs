@@ -290,10 +290,11 @@ namespace UIKit
 				if (button.Enabled) tap = () => button.SendActionForControlEvents(UIControlEvent.TouchUpInside);
 			} else if (view.GestureRecognizers.OfType<UITapGestureRecognizer>().Any())
 				tap = () => { foreach (var r in view.GestureRecognizers.OfType<UITapGestureRecognizer>().ToList()) r.TapAt(new CGPoint(view.Bounds.Width / 2, view.Bounds.Height / 2)); };
-			// a named view that takes a tap, or a finger's touches (a drawing pad: `draw`), is shown as a view
+			// a named view that takes a tap, or a finger's touches (a drawing pad: `draw`), is shown as a view;
+			// a label that takes a tap goes by its text too
 			if (what == null && name != null && (tap != null || view.GetType().GetMethod("TouchesBegan").DeclaringType.Assembly != typeof(UIView).Assembly)) what = "view";
 			if (what != null)
-				items.Add(new Item { Line = indent + (name == null ? "" : name + ": ") + what, Name = name, Title = title ?? (view as UITextField)?.Placeholder, Target = view, Tap = tap });
+				items.Add(new Item { Line = indent + (name == null ? "" : name + ": ") + what, Name = name, Title = title ?? (view as UITextField)?.Placeholder ?? (tap == null ? null : (view as UILabel)?.Text), Target = view, Tap = tap });
 			if (view is UITableView table) AddRows(table, indent + "  ", items);
 			else if (view is MapKit.MKMapView map) AddPins(map, indent + "  ", items);
 			else if (view is UIToolbar toolbar) foreach (var bar in toolbar.Items ?? new UIBarButtonItem[0]) AddBarButton(bar, NameOf(outlets, bar), items);

@@ -247,6 +247,11 @@ namespace UIKit
 
 	public partial class UITextView
 	{
+		public static readonly NSString TextDidChangeNotification = new NSString("UITextViewTextDidChangeNotification");
+	}
+
+	public partial class UITextView
+	{
 		public event EventHandler Ended;
 
 		/// <summary>Ending the edit raises Ended, as the keyboard going away would.</summary>

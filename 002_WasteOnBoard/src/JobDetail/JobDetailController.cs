@@ -1380,8 +1380,8 @@ namespace WasteOnBoard.JobDetail
 
         /// <summary>
         /// The job's instructions, each under its section (shown where the configuration allows
-        /// instructions, else once there are some); a tap opens the instructions, the add button
-        /// writes a new one.
+        /// instructions, else once there are some); a tap on one opens it, the add button writes a
+        /// new one.
         /// </summary>
         private void UpdateJobInstructions()
         {
@@ -1390,8 +1390,14 @@ namespace WasteOnBoard.JobDetail
                 return;
             ShowSection(ref _jobInstructions, "Instructions", _job.Instructions.Select(i => i.Section + ": " + i.Description)
                 .Concat(results.Select(r => (r.Field as Instruction)?.DirectionOfUse + ": " + (r.Result as InstructionRecord)?.Text)));
-            if (_jobInstructions.GestureRecognizers.Any() == false)
-                _jobInstructions.AddGestureRecognizer(new UITapGestureRecognizer(r => { if (_job.Instructions.Count > 0) NavigateToInstructionDetail(0); }));
+            // Each instruction's line (made anew above) opens that instruction.
+            for (int i = 0; i < _job.Instructions.Count; i++)
+            {
+                var position = i;
+                var line = _jobInstructions.SubCards[i].CardView;
+                line.UserInteractionEnabled = true;
+                line.AddGestureRecognizer(new UITapGestureRecognizer(r => NavigateToInstructionDetail(position)));
+            }
             if (Configs.AllowInstructions)
                 ShowAddButton(_jobInstructions, "btnAddInstruction", (sender, e) => AddInstruction());
         }

@@ -232,7 +232,7 @@ namespace WasteOnBoard.UIViewControllers
 			View.AutosizesSubviews = false;
 
 			View.LayoutSubviews();
-
+			_waitingCards.ForEach(AddCard);
 		}
 
 		/// <summary>
@@ -282,14 +282,20 @@ namespace WasteOnBoard.UIViewControllers
 		}
 
 		/// <summary>
-		/// Adds the card at the end; getting View loads the view, which sets up the card view.
+		/// Adds the card at the end; one added before the view is loaded waits for the card view made on load.
 		/// </summary>
 		internal void AddCard(UIView item)
 		{
-			var view = View;
+			if (_cardsView == null)
+			{
+				_waitingCards.Add(item);
+				return;
+			}
 			_cardsView.InsertCard(_cardsView.Items.Count, AsCard(item));
-			view.LayoutSubviews();
+			View.LayoutSubviews();
 		}
+
+		readonly List<UIView> _waitingCards = new List<UIView>();
 
 		/// <summary>
 		/// The view of the card at the index.

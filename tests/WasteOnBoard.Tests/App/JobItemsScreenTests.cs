@@ -83,7 +83,8 @@ namespace WasteOnBoard.Tests.App
 		/// <summary>
 		/// On the job detail of a job in progress (the configuration showing the signature and misc charges and
 		/// allowing instructions), the signature card's Sign, the log's, misc charges' and instructions' add
-		/// buttons open their screens; what is saved there shows on the job and goes to the back office.
+		/// buttons open their screens; what is saved there shows on the job and goes to the back office; an
+		/// instruction's row opens that instruction, whose screen deletes it.
 		/// </summary>
 		[Fact]
 		public void TheJobDetailTakesASignatureANoteAMiscChargeAndAnInstructionAndSendsThem()
@@ -97,12 +98,21 @@ namespace WasteOnBoard.Tests.App
 					Job job;
 					var session = LogOnAndStart(office, out job);
 					var detail = new JobDetailController { Session = session, Job = job };
+					var navigation = new UINavigationController(detail);
+					var photo = Path.GetTempFileName();
+					File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 1 });
 
-					var output = TeamScreenTests.Drive(new UINavigationController(detail), session,
+					var output = TeamScreenTests.Drive(navigation, session,
 						"tap Sign\ndraw signature 10,10 60,40 120,15\ntype txtPrintName Ann Miller\ntap btnSave\n"
 						+ "tap btnAddAttachment\nrow Note\ntap Save\ntype \"Note text\" Gate was locked\ntap OK\n"
+						+ "tap btnAddAttachment\nrow Picture\ntap Save\nphoto " + photo + "\n"
 						+ "tap btnAddMiscCharge\ntype Description Extra lift\ntype \"Unit price\" 12.5\ntype Quantity 2\ntap Save\n"
-						+ "tap btnAddInstruction\ntype Title Gate\ntype tvInput Code 1234 at the side gate\ntap Done\nwait 3\nscreen\n");
+						+ "tap btnAddInstruction\ntype Title Gate\ntype tvInput Code 1234 at the side gate\ntap saveBarButtonItem\nwait 3\n"
+						+ "tap btnAddInstruction\ntype Title Dog\ntype tvInput Beware of the dog\ntap saveBarButtonItem\nwait 3\nscreen\n"
+						+ "tap \"Dog: Beware of the dog\"\nscreen\n");
+					// back on the job, the first instruction's own row, deleted from its screen
+					navigation.PopViewController(false);
+					output += TeamScreenTests.Drive(navigation, session, "tap \"Gate: Code 1234 at the side gate\"\ntap deleteImageBarButtonItem\ntap Yes\nwait 3\n");
 
 					Assert.DoesNotContain("no ", output);
 					var screen = output.Substring(output.LastIndexOf("[screen] WasteOnBoard.JobDetail.JobDetailController"));
@@ -110,15 +120,20 @@ namespace WasteOnBoard.Tests.App
 					Assert.Contains("label \"Extra lift 25.00\"", screen);
 					Assert.Contains("label \"Gate: Code 1234 at the side gate\"", screen);
 					Assert.Contains(" Gate was locked\"", screen);
+					var instruction = output.Substring(output.LastIndexOf("[navigation bar] \"Details\""));
+					Assert.Contains("tvInput: text view \"Beware of the dog\"", instruction);
+					Assert.Contains("deleteImageBarButtonItem: bar button", instruction);
 					Assert.True(((DcsSessionDal)session.SessionDal).Flush());
 					Assert.Equal(3, job.Signature.Lines.Single().Count);
-					Assert.Equal("Gate", Assert.Single(job.Instructions).Section);
+					Assert.Equal("Dog", Assert.Single(job.Instructions).Section);
 					var printed = office.Printed.ToString();
 					Assert.Contains("-> 116 SignatureMessage ROUTE_UNIQUE_ID=5002 ORDER_UNIQUE_ID=7101", printed);
 					Assert.Contains("SIGNATURE_NAME=Ann Miller REMARKS=0.01", printed);
 					Assert.Contains("REMARK_TYPE=NOTE REMARK=Gate was locked", printed);
 					Assert.Contains("REMARK_TYPE=MISC_CHARGE REMARK=Extra lift 25.00", printed);
 					Assert.Contains("-> 411 SendInstructionMessage ROUTE_UNIQUE_ID=5002 ORDER_UNIQUE_ID=7101 ORDER_LINE_UNIQUE_ID=9101 INSTRUCTION_UNIQUE_ID=-1 TITLE=Gate INSTRUCTION_DETAIL=Code 1234 at the side gate", printed);
+					Assert.Contains("REMARK_TYPE=INSTRUCTION_DELETED REMARK=Gate: Code 1234 at the side gate", printed);
+					Assert.Contains("FILE_NAME=attachment-", printed);
 				}
 			}
 			finally

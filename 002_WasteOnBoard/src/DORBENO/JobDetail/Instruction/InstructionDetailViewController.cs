@@ -113,6 +113,10 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
             AddCardSafely(new ImageAddCardView(_pictureCell.View, AddPicture));
 
             UpdateView();
+            // The save button follows what is typed: enabled while there is something to save.
+            Action<NSNotification> typed = n => { if (NavigationController?.TopViewController == this) UpdateBackButton(InstructionState != ExitState.Na); };
+            NSNotificationCenter.DefaultCenter.AddObserver(UITextField.TextFieldTextDidChangeNotification, typed);
+            NSNotificationCenter.DefaultCenter.AddObserver(UITextView.TextDidChangeNotification, typed);
         }
 
         public override void ViewDidAppear(bool animated)
@@ -169,9 +173,6 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
         /// </summary>
         private void UpdateView()
         {
-            // The base class loads the view while it is made, before the job is given.
-            if (Job == null)
-                return;
             CreateOrUpdateTitleCell();
             CreateOrUpdateInstructionCell();
             UpdateBackButton(InstructionState != ExitState.Na);
@@ -320,20 +321,22 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
             AddCardSafely(new DialogViewController(root).View);
         }
 
+        private UIBarButtonItem saveBarButtonItem, deleteImageBarButtonItem;
+
         /// <summary>
         /// The save button takes the left slot, where the base class places its back button. The
         /// delete button is added only in edit mode.
         /// </summary>
         private void SetupNavBarButton()
         {
-            var saveBarButtonItem = new UIBarButtonItem(UIImage.FromBundle("save_normal.png"), UIBarButtonItemStyle.Plain, (sender, args) =>
+            saveBarButtonItem = new UIBarButtonItem(UIImage.FromBundle("save_normal.png"), UIBarButtonItemStyle.Plain, (sender, args) =>
             SaveInstruction()
                 );
             insertButton(saveBarButtonItem, ButtonLocations.LeftButton);
 
             if (_enabled)
             {
-                var deleteImageBarButtonItem = new UIBarButtonItem(UIImage.FromBundle("detail_delete_normal.png"), UIBarButtonItemStyle.Plain,
+                deleteImageBarButtonItem = new UIBarButtonItem(UIImage.FromBundle("detail_delete_normal.png"), UIBarButtonItemStyle.Plain,
                                                                    (sender, args) =>
                                                                    DeleteLastInstruction());
                 insertButton(deleteImageBarButtonItem);
