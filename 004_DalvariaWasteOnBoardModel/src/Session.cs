@@ -3190,14 +3190,16 @@ namespace Dalvaria.WasteOnBoard.Model
         }
 
         /// <summary>
-        /// The job is completed with the disposal its waste went to: a disposal with weighings is
-        /// recorded as the job's.
+        /// The job is completed with the disposal its waste went to: a disposal with weighings, or at
+        /// its site (weighed with the job's weight), is recorded as the job's.
         /// </summary>
         public void CompleteJob(Job job, WasteDisposalInformation info)
         {
             CompleteJob(job);
-            if (info == null || info.TipRecords.Count == 0)
+            if (info == null || info.TipRecords.Count == 0 && info.WasteDisposalLocation == null)
                 return;
+            if (info.TipRecords.Count == 0)
+                info.TipRecords.Add(new TipRecord(null) { WeightInFloat = job.WeightInKg });
             info.Job = job;
             WasteDisposalModel.StartWasteDisposal(info);
             WasteDisposalModel.EndWasteDisposal(info);

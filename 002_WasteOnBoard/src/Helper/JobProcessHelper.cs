@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Foundation;
 using UIKit;
 using Dalvaria.WasteOnBoard.Model;
@@ -36,7 +37,7 @@ namespace WasteOnBoard.Helper
 			} else {
 				// Materials take precedence over containers; when there are materials nothing
 				// happens here, and only containers call onValid.
-				if (job.MiscCharges.Count > 0) {
+				if (job.MiscCharges?.Count > 0) {
 					//we have materials
 				} else if (job.ContainersToService > 0) {
 					//we have containers
@@ -95,7 +96,7 @@ namespace WasteOnBoard.Helper
         {
 			if (session == null)
 				throw new ArgumentNullException(nameof(session));
-			var nav = new JobDetailController();
+			var nav = new JobDetailController { Session = session };
 
 			// Not-started jobs and requests first ask for the odometer, then start, then collect,
 			// and only then show the last-job screen; this order means the screen never opens
@@ -394,12 +395,14 @@ namespace WasteOnBoard.Helper
 		}
 
 		/// <summary>
-		/// Screens a job opens go over the app's top screen, as the session's navigation stack.
+		/// Screens a job opens go over the app's top screen, as the session's navigation stack (on an
+		/// iPad the split view's detail panel).
 		/// </summary>
 		internal static void PushViewController(this Session session, UIViewController controller, bool animated = true)
 		{
 			var top = AppDelegateCommon.SharedInstance.TopController;
-			var navigation = (top as UITabBarController)?.SelectedViewController as UINavigationController ?? top as UINavigationController;
+			var navigation = (top as UITabBarController)?.SelectedViewController as UINavigationController
+				?? (top as UISplitViewController)?.ViewControllers.LastOrDefault() as UINavigationController ?? top as UINavigationController;
 			if (navigation != null)
 				navigation.PushViewController(controller, animated);
 			else

@@ -195,7 +195,7 @@ namespace WasteOnBoard.JobDetail
 			var job = CurrentJob;
 			RunJobOperation(ActionCompleteJob, () => {
 				CheckCompleteOrFail(job);
-				m_session.CompleteJob(job);
+				Helper.JobProcessHelper.TryToCompleteJob(job, m_session, WasteInformation, job.WasteFlowNumber);
 			});
 		}
 

@@ -153,7 +153,7 @@ namespace WasteOnBoard.JobDetail
                     _session?.GetRelatedJobsAsync(_job, null);
                     _session?.GetOnlineAttachmentListAsync(_job, null);
                 }
-                WasteInformation = new WasteDisposalInformation(_session) { Job = _job };
+                WasteInformation = new WasteDisposalInformation(_session) { Job = _job, WasteDisposalType = WasteDisposalType.Job, WasteDisposalLocation = _job?.Extra?.TipSites?.FirstOrDefault() };
                 UpdateView(true);
             }
         }
