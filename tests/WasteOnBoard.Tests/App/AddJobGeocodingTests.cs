@@ -57,7 +57,9 @@ namespace WasteOnBoard.Tests.App
 					Assert.Equal("Northfield", job.CustCity);
 					Assert.Equal(52.3915, job.GeoLatitude, 4);
 					Assert.Equal(4.9088, job.GeoLongitude, 4);
-					Assert.Equal("Empty container", job.ServiceType.Description);
+					Assert.Equal("Empty container", job.ServiceDescription);
+					Assert.Contains(job, session.Routes[0].Jobs);
+					Assert.Equal(session.Routes[0].RouteUniqueId, job.RouteId);
 					Assert.Equal("Residual waste", job.WasteType);
 					Assert.Equal("Container 1100 l", job.ContainerType);
 					Assert.Contains("-> 106 RequestNewOrderMessage XCOORD=4908800 YCOORD=52391500 ROUTE_CODE=PAPER-S", printed.ToString());

@@ -50,6 +50,7 @@ namespace WasteOnBoard.Tests.App
 			var docket = table.Source.GetCell(table, NSIndexPath.FromRowSection(3, 0));
 			Assert.Equal("Docket", docket.TextLabel.Text);
 			Assert.Equal("D-4", docket.DetailTextLabel.Text);
+			Assert.Equal("Green", table.Source.GetCell(table, NSIndexPath.FromRowSection(9, 0)).DetailTextLabel.Text);
 		}
 	}
 }

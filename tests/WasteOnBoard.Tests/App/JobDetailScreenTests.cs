@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Dalvaria.WasteOnBoard.Model;
 using UIKit;
@@ -39,7 +40,7 @@ namespace WasteOnBoard.Tests.App
 				app.Window = new UIWindow(UIScreen.MainScreen.Bounds) { RootViewController = new UINavigationController(detail) };
 				app.Window.MakeKeyAndVisible();
 
-				var screen = Touch("screen\ntap Next\nscreen\ntap Previous\ntap Start\ntap Complete\nscreen\nwait 1\n");
+				var screen = Touch("screen\ntap Next\nscreen\ntap Previous\ntap Start\ntap Complete\ntap Ja\nscreen\nwait 1\n");
 				Assert.Contains("[navigation bar] \"Southbridge School\"", screen);
 				Assert.Contains("label \"Southbridge School : Empty container\"", screen);
 				Assert.Contains("label \"Not started\"", screen);
@@ -59,6 +60,44 @@ namespace WasteOnBoard.Tests.App
 				Assert.Equal(JobStatus.Failed, session.Jobs[1].JobStatus);
 				Assert.Equal("1", session.Jobs[1].FailureCode);
 				Assert.Contains("label \"Failed\"", screen);
+			}
+		}
+
+		/// <summary>
+		/// A started job of an order with a disposal site, completed from its header, is disposed of there: the
+		/// order's disposal goes to the back office and is the session's last.
+		/// </summary>
+		[Fact]
+		public void AJobCompletedFromItsHeaderReportsItsOrdersDisposal()
+		{
+			var printed = new StringWriter();
+			using (var office = DcsLogOnTests.StartBackOffice(printed)) {
+				var session = DcsRecordsTests.LogOn(office);
+				var bakery = session.Jobs.Single(j => j.CustName == "Bakery Miller");
+				session.StartJob(bakery);
+				var app = new AppDelegateCommon { Session = session };
+				app.Window = new UIWindow(UIScreen.MainScreen.Bounds) { RootViewController = new UINavigationController(new JobDetailController { Session = session, Job = bakery }) };
+				app.Window.MakeKeyAndVisible();
+
+				Touch("tap Complete\ntap Ja\nwait 1\n");
+				Assert.True(((Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal)session.SessionDal).Flush());
+				Assert.Equal("North transfer station", session.WasteDisposalModel.Last.WasteDisposalLocation.Name);
+				Assert.Contains("-> 24 StartDisposalFromOrderMessage ROUTE_UNIQUE_ID=5001 ORDER_UNIQUE_ID=7001", printed.ToString());
+				Assert.Contains("-> 40 WeighingDetailsForOrderMessage ROUTE_UNIQUE_ID=5001 ORDER_UNIQUE_ID=7001 WEIGHT=0", printed.ToString());
+				Assert.Contains("-> 25 EndDisposalFromOrderMessage ROUTE_UNIQUE_ID=5001 ORDER_UNIQUE_ID=7001", printed.ToString());
+			}
+		}
+
+		/// <summary>A group's row folds its jobs to their sites on one tap and unfolds them on the next.</summary>
+		[Fact]
+		public void AGroupRowFoldsItsJobsOnOneTapAndUnfoldsThemOnTheNext()
+		{
+			using (var office = DcsLogOnTests.StartBackOffice(new StringWriter())) {
+				var session = DcsLogOnTests.LogOn(office.Url, "12", s => s.Jobs.Count == 3);
+				var output = TeamScreenTests.Drive(new UINavigationController(new JobList.JobListViewController { Session = session }), session, "row 0.0\nscreen\nrow 0.0\nscreen\n");
+				var unfolded = output.LastIndexOf("[screen]");
+				Assert.DoesNotContain("labServiceDesc", output.Substring(0, unfolded));
+				Assert.Contains("labServiceDesc: label \"Empty container (3): Not started\"", output.Substring(unfolded));
 			}
 		}
 	}

@@ -107,7 +107,10 @@ namespace WasteOnBoard.Tests.DataAccess
 				// The session takes the back office's changes on the main thread.
 				WasteOnBoard.Tests.App.MainLoopRun.Run("the new order", () =>
 				{
-					office.Execute("send " + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "new-order.xml"));
+					// the order with its start time (the line is the order's first, the order the route's fourth)
+					var order = Path.GetTempFileName();
+					File.WriteAllText(order, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "new-order.xml")).Replace("ORDER_NUMBER=", "START_TIME=\"2026-12-03T09:30:00\" ORDER_NUMBER="));
+					office.Execute("send " + order);
 					Flush(session);
 
 					var library = JobOf(session, "Library Southbridge");
@@ -115,6 +118,8 @@ namespace WasteOnBoard.Tests.DataAccess
 					Assert.Equal(JobStatus.PendingToAdd, library.JobStatus);
 					Assert.Equal(1, session.RemoteUpdateUnreadCount);
 					Assert.Equal(OperationAction.Add, library.LastOperation.Action);
+					Assert.Equal(new DateTime(2026, 12, 3, 9, 30, 0), library.ScheduledStartTime);
+					Assert.Equal("4", library.SequenceDisplay);
 
 					library.LastOperation.Decision = OperationDecision.Accepted;
 					session.CommitJobOperations();
