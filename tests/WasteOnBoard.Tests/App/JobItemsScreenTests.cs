@@ -105,7 +105,7 @@ namespace WasteOnBoard.Tests.App
 					var output = TeamScreenTests.Drive(navigation, session,
 						"tap Sign\ndraw signature 10,10 60,40 120,15\ntype txtPrintName Ann Miller\ntap btnSave\n"
 						+ "tap btnAddAttachment\nrow Note\ntap Save\ntype \"Note text\" Gate was locked\ntap OK\n"
-						+ "tap btnAddAttachment\nrow Picture\ntap Save\nphoto " + photo + "\n"
+						+ "tap btnAddAttachment\nrow Picture\nphoto " + photo + "\n"
 						+ "tap btnAddMiscCharge\ntype Description Extra lift\ntype \"Unit price\" 12.5\ntype Quantity 2\ntap Save\n"
 						+ "tap btnAddInstruction\ntype Title Gate\ntype tvInput Code 1234 at the side gate\ntap saveBarButtonItem\nwait 3\n"
 						+ "tap btnAddInstruction\ntype Title Dog\ntype tvInput Beware of the dog\ntap saveBarButtonItem\nwait 3\nscreen\n"
