@@ -192,6 +192,9 @@ namespace WasteOnBoard
 				_session.StatusUpdated += SessionStatusUpdated;
 				_session.JobRemoteUpdateRequested += HandleSessionJobRemoteUpdateRequested;
 				_session.ConnectionStatusChanged += HandleConnectionStatusChanged;
+				// A held refusal stops a session made elsewhere too (the older login form's).
+				if (_licenseRefusal != null)
+					StopRefusedSession (_session);
 			}
 		}
 

@@ -1966,6 +1966,9 @@ namespace Dalvaria.WasteOnBoard.Model
                     // Cancelling after success stops any further scheduled retries from running
                     // DoLogin again.
                     m_loginAutoRetry.Cancel();
+                    // A result that comes when the session no longer logs in (cancelled, refused) is dropped.
+                    if (Status != SessionStatus.LoggingIn)
+                        break;
 
                     var progress = args.Arg as LoginResult;
 

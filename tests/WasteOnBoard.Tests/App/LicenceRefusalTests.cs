@@ -40,6 +40,14 @@ namespace WasteOnBoard.Tests.App
 					Assert.Equal(SessionStatus.Rejected, app.Session.Status);
 					Assert.Contains("refused, InvalidDeviceId", printed.ToString());
 					Assert.DoesNotContain("logged on", printed.ToString());
+
+					// a session logged on elsewhere (the older login form's) is logged off once the app takes it
+					var other = new Session(new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal(ServerType.ClearAfvalris, office.Url, "D-1"));
+					other.SetStatus(SessionStatus.LoginSuccessful);
+					app.Session = other;
+					for (int i = 0; i < 100 && other.Status != SessionStatus.LoggedOffSucc; i++)
+						Thread.Sleep(50);
+					Assert.Equal(SessionStatus.LoggedOffSucc, other.Status);
 				}
 				finally
 				{

@@ -60,6 +60,25 @@ namespace WasteOnBoard.Tests.DataAccess
 			}
 		}
 
+		/// <summary>A log-on cancelled (as a licence refusal does) while its try runs drops the try's result.</summary>
+		[Fact]
+		public void ALogOnCancelledWhileItsTryRunsTakesNoRouteOrJobs()
+		{
+			var printed = new StringWriter();
+			using (var office = StartBackOffice(printed))
+			{
+				var session = LogOn(office.Url, "12", s => {
+					if (s.Status == SessionStatus.LoggingIn)
+						s.CancelLogIn();
+					return printed.ToString().Contains("queued for truck 12");
+				});
+				Thread.Sleep(1000);
+
+				Assert.Equal(SessionStatus.Init, session.Status);
+				Assert.Empty(session.Jobs);
+			}
+		}
+
 		[Fact]
 		public void AnUnknownTruckIsRejectedWithTheBackOfficesReason()
 		{
