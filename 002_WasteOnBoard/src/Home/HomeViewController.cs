@@ -268,10 +268,10 @@ namespace WasteOnBoard.Home
 		/// The driver chose to save the run's instructions ("Save Always" keeps the choice); the
 		/// run then starts.
 		/// </summary>
-		private void SaveRouteData(int odometer, bool always)
+		private void SaveRouteData(int odometer, bool always, Route route)
 		{
 			Device.Configuration.SaveRoute = true;
-			this.ConfirmAndStartRun(odometer);
+			this.ConfirmAndStartRun(odometer, route);
 			if (!always)
 				Device.Configuration.SaveRoute = null;
 		}
@@ -629,11 +629,9 @@ namespace WasteOnBoard.Home
 									{
 										Logger.Info(LogSource, "Route {0} with {1} points was selected.", r.Number, r.JobSections.Count);
 
-										AppDelegateCommon.SharedInstance.Session.StartRoute(r);
-
 										// The checklist odometer is used only when start
-										// kilometres are enabled; otherwise 0 is passed.
-										this.ConfirmAndStartRun(Device.Configuration.DisableStartOdoMeter == false ? checklist.Odometer : 0);
+										// kilometres are enabled; otherwise 0 is passed. The route starts with the run.
+										this.ConfirmAndStartRun(Device.Configuration.DisableStartOdoMeter == false ? checklist.Odometer : 0, r);
 									}
 
 								};
@@ -695,7 +693,7 @@ namespace WasteOnBoard.Home
 			}
 		}
 
-		private void ConfirmAndStartRun(int odometer)
+		private void ConfirmAndStartRun(int odometer, Route route = null)
 		{
 			var saveRouteEnabled = Session != null && Session.AllowSaveRouteData;
 			var saveRoute = Device.Configuration.SaveRoute;
@@ -735,7 +733,7 @@ namespace WasteOnBoard.Home
 					{
 						if (b != "Cancel")
 						{
-							SaveRouteData(odometer, b == "Save Always");
+							SaveRouteData(odometer, b == "Save Always", route);
 						}
 						else
 						{
@@ -745,6 +743,8 @@ namespace WasteOnBoard.Home
 			}
 			else
 			{
+				if (route != null)
+					AppDelegateCommon.SharedInstance.Session.StartRoute(route);
 				if (Device.Configuration.DisableStartOdoMeter == false)
 				{
 					AppDelegateCommon.SharedInstance.Session.StartRun(Convert.ToInt32(odometer), startTime: DateTime.Now);
@@ -994,14 +994,10 @@ namespace WasteOnBoard.Home
 					Logger.Info(LogSource, "<Loggoff Cancel Button> has been pressed!!");
 				});
 
-			// With no session, a run not started, or no exit confirmation, the app goes straight to
-			// driver login.
-			if (Session == null)
-			{
-				var driverLoginController = new LoginView();
-				NavigationController.SetViewControllers(new UIViewController[] { driverLoginController }, true);
-			}
-			else if (Session.IsRunStarted == false)
+			// With no session the app goes straight to driver login, else it logs off (asking first where the
+			// configuration says so); the app's session, as the home holds one only once its run started.
+			// The first commit also skipped the log-off for a chat-only board with its daily schedule off.
+			if (AppDelegateCommon.SharedInstance.Session == null)
 			{
 				var driverLoginController = new LoginView();
 				NavigationController.SetViewControllers(new UIViewController[] { driverLoginController }, true);

@@ -178,16 +178,21 @@ namespace WasteOnBoard.Tests.App
 		}
 
 		/// <summary>
-		/// The older home's log-off (no run started) puts the older login form in the home tab; a wrong PIN shows the
-		/// HTTP back office's refusal, the right one logs on and the app's screens go on with that session's jobs.
+		/// A start of run whose odometer is refused starts no route. The older home's log-off (no run started) ends the
+		/// shift and puts the older login form in the home tab; a wrong PIN shows the HTTP back office's refusal, the
+		/// right one logs on and the app's screens go on with that session's jobs.
 		/// </summary>
 		[Fact]
 		public void TheOlderFormLogsOnAgainAfterTheHomesLogOffAndTheJobListHasTheRoutesJobs()
 		{
 			string sent = null;
-			var screen = Run("pad", LogOn + "back\ntap btnLogOff\nwait 2\ntype driverId 7\ntype driverPin 9999\ntype truckNum 12\ntap loginButton\nwait 3\nscreen\n"
+			var screen = Run("pad", LogOn + "back\ntap btnStart\ntype txtOdometer -5\ntap btnDone\nrow 0.0\ntap Save\nrow 0.0\nscreen\ntap Confirm\n"
+				+ "tap btnLogOff\nwait 2\ntype driverId 7\ntype driverPin 9999\ntype truckNum 12\ntap loginButton\nwait 3\nscreen\n"
 				+ "type driverPin 1234\ntap loginButton\nwait 3\ntab 2\nscreen\n", (app, office) => sent = office.Log.ToString());
 
+			Assert.Contains("[alert] \"\": Odo reading should be from 0 to 9999999.", screen);
+			Assert.DoesNotContain("-> 22 StartRouteMessage", sent);
+			Assert.Contains("truck 12 -> 119 EndShiftMessage", sent);
 			Assert.Contains("[screen] " + typeof(LoginView).FullName, screen);
 			Assert.Contains("statusMessage: label \"Wrong driver ID or PIN\"", screen);
 			Assert.Contains("labCustName: label \"Bakery Miller\"", screen.Substring(screen.LastIndexOf("[screen] " + typeof(JobList.JobListViewController).FullName)));
