@@ -316,6 +316,7 @@ namespace WasteOnBoard
 		{
 			var configs = Dalvaria.WasteOnBoard.Model.Config.ConfigManager.Instance.Configs;
 			Device.AppVersion = typeof (AppDelegateCommon).Assembly.GetName ().Version.ToString ();
+			Device.ApplicationName = typeof (AppDelegateCommon).Assembly.GetName ().Name;
 			Device.ServerType = configs.SelectedServer;
 			Device.SessionType = SessionType.Soap;
 			AttachSession (new Session (new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal (configs.SelectedServer, configs.CurrentServerUrl, configs.DeviceId)) {

@@ -54,7 +54,10 @@ namespace UIKit
 		public virtual void DidReceiveMemoryWarning() { }
 
 		public UIViewController PresentedViewController { get; internal set; }
-		public UIViewController PresentingViewController { get; internal set; }
+		UIViewController presenting;
+		/// <summary>As on iOS: the controller that presented this one, else the one that presented its nearest presented
+		/// ancestor (the navigation controller a page is in), whose dismissal this controller's DismissViewController asks for.</summary>
+		public UIViewController PresentingViewController { get => presenting ?? ParentViewController?.PresentingViewController; internal set => presenting = value; }
 		/// <summary>The popover this controller is the content of, while it shows.</summary>
 		internal UIPopoverController Popover;
 

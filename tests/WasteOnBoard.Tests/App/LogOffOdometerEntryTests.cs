@@ -14,7 +14,8 @@ namespace WasteOnBoard.Tests.App
 			var reading = -1;
 			var host = new UIViewController();
 			var entry = new MyBaseControllerViewController<int>(1, odo => reading = odo);
-			host.PresentViewController(entry, false, null);
+			// presented as the log-off and the inspection present it, in a navigation controller (its Done shows)
+			host.PresentViewController(new UINavigationController(entry), false, null);
 			entry.Value = 123456;
 
 			Assert.NotNull(entry.View);

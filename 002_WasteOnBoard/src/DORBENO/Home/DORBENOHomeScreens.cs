@@ -62,7 +62,7 @@ namespace WasteOnBoard.DORBENO.Home
 
 		public void ShowOnController (UIViewController host)
 		{
-			host.PresentViewController (this, true, null);
+			host.PresentViewController (new UINavigationController (this), true, null);
 		}
 	}
 

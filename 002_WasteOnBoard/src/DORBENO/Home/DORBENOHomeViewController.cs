@@ -184,7 +184,7 @@ namespace WasteOnBoard.DORBENO.Home
                     DismissModalViewController(true);
                     EnableAutoLock(true);
                 };
-                PresentModalViewController(virssvv, true);
+                PresentModalViewController(new UINavigationController(virssvv), true);
             });
         }
 

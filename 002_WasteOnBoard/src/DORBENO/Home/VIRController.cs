@@ -80,7 +80,7 @@ namespace WasteOnBoard.DORBENO
 
 		public void ContinueLogoutWithVIR (UIView view)
 		{
-			AppDelegateCommon.SharedInstance.ShowAlert (AskOdometer ());
+			AppDelegateCommon.SharedInstance.ShowAlert (new UINavigationController (AskOdometer ()));
 		}
 
 		/// <summary>
@@ -88,7 +88,7 @@ namespace WasteOnBoard.DORBENO
 		/// </summary>
 		public void ShowReportController (UIViewController host, UIViewController reportController = null)
 		{
-			host.PresentViewController (reportController ?? AskOdometer (), true, null);
+			host.PresentViewController (new UINavigationController (reportController ?? AskOdometer ()), true, null);
 		}
 
 		UIViewController AskOdometer ()

@@ -596,7 +596,8 @@ namespace WasteOnBoard.DORBENO.Login
                 _popOver.Dismiss(true);
             }
 
-            if (!UserInterfaceIdiomIsPhone && PresentedViewController != null)
+            // The login menu's page is presented on a phone too; it closes as on an iPad.
+            if (PresentedViewController != null)
             {
                 PresentedViewController.DismissViewControllerAsync(true);
             }
