@@ -1997,6 +1997,8 @@ namespace Dalvaria.WasteOnBoard.Model
                             m_routes = (routes ?? new List<Route>()).Where(r => selectedRoute == null || r.ShiftNumber == selectedRoute.ShiftNumber).ToList();
                             LoadData();
                             SetStatus(SessionStatus.LoginSuccessful);
+                            // The log-on process ends: the shift is accepted and its route chosen.
+                            LoginProcess?.Invoke(this, EventArgs.Empty);
                         }
                         catch (Exception ex)
                         {

@@ -19,6 +19,8 @@ namespace UIKit
 		public NSBundle NibBundle { get; }
 		public virtual string Title { get; set; }
 		public bool IsViewLoaded => view != null;
+		/// <summary>Makes the view now, as its first access would.</summary>
+		public void LoadViewIfNeeded() { var _ = View; }
 
 		/// <summary>The view a storyboard scene gives the controller, loaded on the controller's first access of View.</summary>
 		internal UIView SceneView;

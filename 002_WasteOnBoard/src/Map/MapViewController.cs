@@ -94,7 +94,40 @@ namespace WasteOnBoard.Map
         }
 
         Session _session;
-        public Session Session { set { _session = value; } }
+        public Session Session { set { var old = _session; _session = value; if (IsViewLoaded && old != null && old != value) OnSessionReplaced(old); } }
+
+        /// <summary>
+        /// A later log-on's session, once the map is loaded: the map hears it and pins its jobs, depots, fuel stations
+        /// and tip sites instead of the last one's.
+        /// </summary>
+        void OnSessionReplaced(Session old)
+        {
+            old.SelectedJobChanged -= SessionOnSelectedJobChanged;
+            old.TotalWeightInKgChanged -= SessionOnTotalWeightInKgChanged;
+            old.JobSequenceChanged -= SessionOnJobSequenceChanged;
+            old.JobGeoLocationChanged -= SessionOnJobGeoLocationChanged;
+            old.OnRouteTrailUpdate -= HighlightingCurrentJobLine;
+            HookSession();
+            RemoveAnnotations<DepotAnnotation>();
+            ReloadTipSiteAnnotations();
+            ReloadFuelStationAnnotations();
+            TryToShowDepots();
+            ReloadAllJobAnnotations();
+        }
+
+        /// <summary>
+        /// The session's changes the map follows.
+        /// </summary>
+        void HookSession()
+        {
+			_session.SelectedJobChanged += SessionOnSelectedJobChanged;
+			_session.OnRouteTrailUpdate += (sender, e) => InvokeOnMainThread(ReloadPreDrivenRoutes);
+			_session.TotalWeightInKgChanged += SessionOnTotalWeightInKgChanged;
+			_session.JobSequenceChanged += SessionOnJobSequenceChanged;
+			_session.JobGeoLocationChanged += SessionOnJobGeoLocationChanged;
+			_session.Jobs.CollectionUpdated += (sender, e) => UpdateTipSitesAnnotation(e.Items);
+			_session.OnRouteTrailUpdate += HighlightingCurrentJobLine;
+        }
         /// <summary>
         /// Must be set, or Session provided, before ViewDidLoad. With null settings ViewDidLoad
         /// creates them from _session.DriverId.
@@ -159,8 +192,8 @@ namespace WasteOnBoard.Map
 			// restores from that same object.
 			_oldMapSettings = this.MapSettings;
 
-			// Subscribed here and removed in ViewDidDisappear. The session and device handlers
-			// added below are never removed.
+			// Subscribed here and removed in ViewDidDisappear. The device handler added below is
+			// never removed; the session's ones are moved to a later session (OnSessionReplaced).
 			_mapSettings.Updated += MapSettingsOnUpdated;	
 			
 			ShowGpsTrail(_gpsTrack != null);
@@ -171,11 +204,7 @@ namespace WasteOnBoard.Map
 				CreateNavigationButtons();
 			}
 			
-			_session.SelectedJobChanged += SessionOnSelectedJobChanged;
-			_session.OnRouteTrailUpdate += (sender, e) => InvokeOnMainThread(ReloadPreDrivenRoutes);
-			_session.TotalWeightInKgChanged += SessionOnTotalWeightInKgChanged;
-			_session.JobSequenceChanged += SessionOnJobSequenceChanged;
-			_session.JobGeoLocationChanged += SessionOnJobGeoLocationChanged;
+			HookSession();
 
 			// Map setup order: first the view is fitted to the jobs, then centred on the
 			// annotations, then overlays and annotations are added.
@@ -199,13 +228,8 @@ namespace WasteOnBoard.Map
 			
 			ReloadAllJobAnnotations();
 			UpdateResJobListOverlay();
-					
-			_session.OnRouteTrailUpdate += HighlightingCurrentJobLine;
 			
 			UpdateTotalWeightInKg();
-			
-			// This lambda is added every time the view loads and is never removed.
-			_session.Jobs.CollectionUpdated += (sender, e) => UpdateTipSitesAnnotation(e.Items);
 		}
 
         public override void ViewDidAppear(bool animated)

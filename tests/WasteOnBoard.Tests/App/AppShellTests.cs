@@ -175,6 +175,9 @@ namespace WasteOnBoard.Tests.App
 			Assert.Contains("label \"REST-N - Residual waste, north\"", screen);
 			Assert.Contains("label \"Route Not Started\"", screen);
 			Assert.Contains("button \"Log off\"", screen);
+			// the log-on's end enables the Start card
+			Assert.Contains("btn: button \"Start\"", screen);
+			Assert.DoesNotContain("button \"Start\" (disabled)", screen);
 		}
 
 		/// <summary>

@@ -53,7 +53,25 @@ namespace WasteOnBoard.DORBENO.Home
         public Action<UIViewController> ChangeDetail;
         public Action BackPress;
 
-        public Session Session { set; get; }
+        Session _session;
+
+        /// <summary>
+        /// The session the cards show (a later log-on's too); the end of its log-on process enables the Start card.
+        /// </summary>
+        public Session Session
+        {
+            get { return _session; }
+            set
+            {
+                if (_session != null)
+                    _session.LoginProcess -= StartButtonEnableHandler;
+                _session = value;
+                if (_session != null)
+                    _session.LoginProcess += StartButtonEnableHandler;
+                if (_shiftInfoCell != null)
+                    HandCardsSession();
+            }
+        }
 
         /// <summary>
         /// The cards show the session as it is now.
@@ -98,8 +116,8 @@ namespace WasteOnBoard.DORBENO.Home
         }
 
         /// <summary>
-        /// Cards are built once and each receives the same Session; assign Session before calling
-        /// this.
+        /// Cards are built once and each receives the Session (again when another one is assigned);
+        /// assign Session before calling this.
         /// </summary>
         void CreateViews()
         {
@@ -118,15 +136,20 @@ namespace WasteOnBoard.DORBENO.Home
             _logoffcell             = (DORBENOCards.LogOffCell)DORBENOCards.LogOffCell.Nib.Instantiate(null, null)[0];
             _chatcell               = (DORBENOCards.ChatMessageCell)DORBENOCards.ChatMessageCell.Nib.Instantiate(null, null)[0];
 
+            HandCardsSession();
+
+            // The start button stays disabled until StartButtonEnableHandler turns it on.
+            _startbuttonCell.EnableCell(false); // start button should be disabled at first
+        }
+
+        void HandCardsSession()
+        {
             _chatcell.Session       = Session;
             _shiftInfoCell.Session  = Session;
             _currentRouteInfo.Session = Session;
             _startbuttonCell.Session = Session;
             _virButtonCell.Session = Session;
             _logoffcell.Session     = Session;
-
-            // The start button stays disabled until StartButtonEnableHandler turns it on.
-            _startbuttonCell.EnableCell(false); // start button should be disabled at first
             _teamCell.Session       = Session;
             _dispositCell.Session   = Session;
             _feedbackCell.Session   = Session;
@@ -586,7 +609,8 @@ namespace WasteOnBoard.DORBENO.Home
 
         void StartButtonEnableHandler(object sender, EventArgs e)
         {
-            _startbuttonCell.EnableCell(true);
+            // the cards come with the view, which a phone's home makes only when it shows
+            InvokeOnMainThread(() => { LoadViewIfNeeded(); _startbuttonCell.EnableCell(true); });
         }
 
         void ReleaseDesignerOutlets()
