@@ -334,7 +334,7 @@ namespace WasteOnBoard
 			// The update check authenticates the device with the server configured at the time.
 			if (configs.AllowCheckForUpdates && !Device.Features.Contains (Feature.UpdateCheck))
 				Device.Features.Add (new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Updates.UpdateCheckFeature (
-					() => new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal (configs.SelectedServer, configs.CurrentServerUrl, configs.DeviceId).AuthenticateDevice (null)));
+					() => new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal (configs.SelectedServer, configs.CurrentServerUrl, configs.DeviceId)));
 			// The message server refusing the session sends the driver back to the login screen.
 			if (configs.SelectedServer == Dalvaria.WasteOnBoard.Model.Config.ServerType.Mom && !Device.Features.Contains (Feature.ConnectionErrorMom))
 				Device.Features.Add (new DORBENO.MomServer.ConnectionErrorFeature ());

@@ -79,6 +79,22 @@ namespace WasteOnBoard.Tests.DataAccess
 			}
 		}
 
+		/// <summary>A newer version the back office names comes with its address: the manifest a required upgrade gets.</summary>
+		[Fact]
+		public void TheUpdateCheckGivesTheNewerVersionWithItsAddress()
+		{
+			using (var office = StartBackOffice(new StringWriter()))
+			{
+				office.LatestVersion = "2.5";
+				var check = new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Updates.UpdateCheckFeature(() => new DcsSessionDal(ServerType.ClearAfvalris, office.Url, "D-1"));
+
+				var latest = check.GetLatestVersion();
+
+				Assert.Equal("2.5", latest.Version);
+				Assert.StartsWith("itms-services://?action=download-manifest&url=" + office.Url + "manifest.jspa?", latest.Url);
+			}
+		}
+
 		[Fact]
 		public void AnUnknownTruckIsRejectedWithTheBackOfficesReason()
 		{

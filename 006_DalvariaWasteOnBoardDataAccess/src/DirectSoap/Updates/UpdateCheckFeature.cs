@@ -12,14 +12,16 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Updates
 	/// </summary>
 	public class UpdateCheckFeature : Model.Features.UpdateCheckFeature
 	{
-		private readonly Func<IosSessionInformation> _authenticate;
+		private readonly Func<SessionDal> _sessionDal;
+		/// <summary>The DAL whose device authentication answered last.</summary>
+		private SessionDal _answered;
 
 		/// <summary>
-		/// authenticate asks the back office (the device authentication of the session's DAL).
+		/// sessionDal makes the DAL that asks the back office (its device authentication).
 		/// </summary>
-		public UpdateCheckFeature(Func<IosSessionInformation> authenticate)
+		public UpdateCheckFeature(Func<SessionDal> sessionDal)
 		{
-			_authenticate = authenticate;
+			_sessionDal = sessionDal;
 		}
 
 		public IosSessionInformation SessionInformation { get; set; }
@@ -31,7 +33,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Updates
 		{
 			try
 			{
-				SessionInformation = _authenticate();
+				var dal = _sessionDal();
+				SessionInformation = dal.AuthenticateDevice(null);
+				_answered = dal;
 			}
 			catch (Exception ex)
 			{
@@ -40,7 +44,10 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Updates
 			var upgrade = SessionInformation == null ? null : SessionInformation.Upgrade;
 			if (upgrade == null)
 				return new UpdateCheckResult(Device.AppVersion, null);
-			return new UpdateCheckResult(upgrade.Version, upgrade.Files == null ? null : upgrade.Files.FirstOrDefault())
+			// Without a file named, the address is the one a required upgrade gets (the server's manifest of the version).
+			var info = new UpgradeInfo();
+			_answered.LoadUpgradeInfo(info);
+			return new UpdateCheckResult(upgrade.Version, upgrade.Files == null ? info.DownloadLocation : upgrade.Files.FirstOrDefault())
 			{
 				ForceUpdate = SessionInformation.UpgradeRequiredSpecified && SessionInformation.UpgradeRequired
 			};
