@@ -192,6 +192,9 @@ namespace WasteOnBoard
 				_session.StatusUpdated += SessionStatusUpdated;
 				_session.JobRemoteUpdateRequested += HandleSessionJobRemoteUpdateRequested;
 				_session.ConnectionStatusChanged += HandleConnectionStatusChanged;
+				// A held refusal stops a session made elsewhere too (the older login form's).
+				if (_licenseRefusal != null)
+					StopRefusedSession (_session);
 			}
 		}
 
@@ -313,6 +316,7 @@ namespace WasteOnBoard
 		{
 			var configs = Dalvaria.WasteOnBoard.Model.Config.ConfigManager.Instance.Configs;
 			Device.AppVersion = typeof (AppDelegateCommon).Assembly.GetName ().Version.ToString ();
+			Device.ApplicationName = typeof (AppDelegateCommon).Assembly.GetName ().Name;
 			Device.ServerType = configs.SelectedServer;
 			Device.SessionType = SessionType.Soap;
 			AttachSession (new Session (new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal (configs.SelectedServer, configs.CurrentServerUrl, configs.DeviceId)) {
@@ -330,7 +334,7 @@ namespace WasteOnBoard
 			// The update check authenticates the device with the server configured at the time.
 			if (configs.AllowCheckForUpdates && !Device.Features.Contains (Feature.UpdateCheck))
 				Device.Features.Add (new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Updates.UpdateCheckFeature (
-					() => new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal (configs.SelectedServer, configs.CurrentServerUrl, configs.DeviceId).AuthenticateDevice (null)));
+					() => new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal (configs.SelectedServer, configs.CurrentServerUrl, configs.DeviceId)));
 			// The message server refusing the session sends the driver back to the login screen.
 			if (configs.SelectedServer == Dalvaria.WasteOnBoard.Model.Config.ServerType.Mom && !Device.Features.Contains (Feature.ConnectionErrorMom))
 				Device.Features.Add (new DORBENO.MomServer.ConnectionErrorFeature ());

@@ -1980,6 +1980,9 @@ namespace Dalvaria.WasteOnBoard.Model
                     // Cancelling after success stops any further scheduled retries from running
                     // DoLogin again.
                     m_loginAutoRetry.Cancel();
+                    // A result that comes when the session no longer logs in (cancelled, refused) is dropped.
+                    if (Status != SessionStatus.LoggingIn)
+                        break;
 
                     var progress = args.Arg as LoginResult;
 
@@ -2008,6 +2011,8 @@ namespace Dalvaria.WasteOnBoard.Model
                             m_routes = (routes ?? new List<Route>()).Where(r => selectedRoute == null || r.ShiftNumber == selectedRoute.ShiftNumber).ToList();
                             LoadData();
                             SetStatus(SessionStatus.LoginSuccessful);
+                            // The log-on process ends: the shift is accepted and its route chosen.
+                            LoginProcess?.Invoke(this, EventArgs.Empty);
                         }
                         catch (Exception ex)
                         {

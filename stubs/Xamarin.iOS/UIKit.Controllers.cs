@@ -19,6 +19,8 @@ namespace UIKit
 		public NSBundle NibBundle { get; }
 		public virtual string Title { get; set; }
 		public bool IsViewLoaded => view != null;
+		/// <summary>Makes the view now, as its first access would.</summary>
+		public void LoadViewIfNeeded() { var _ = View; }
 
 		/// <summary>The view a storyboard scene gives the controller, loaded on the controller's first access of View.</summary>
 		internal UIView SceneView;
@@ -54,7 +56,10 @@ namespace UIKit
 		public virtual void DidReceiveMemoryWarning() { }
 
 		public UIViewController PresentedViewController { get; internal set; }
-		public UIViewController PresentingViewController { get; internal set; }
+		UIViewController presenting;
+		/// <summary>As on iOS: the controller that presented this one, else the one that presented its nearest presented
+		/// ancestor (the navigation controller a page is in), whose dismissal this controller's DismissViewController asks for.</summary>
+		public UIViewController PresentingViewController { get => presenting ?? ParentViewController?.PresentingViewController; internal set => presenting = value; }
 		/// <summary>The popover this controller is the content of, while it shows.</summary>
 		internal UIPopoverController Popover;
 

@@ -60,6 +60,41 @@ namespace WasteOnBoard.Tests.DataAccess
 			}
 		}
 
+		/// <summary>A log-on cancelled (as a licence refusal does) while its try runs drops the try's result.</summary>
+		[Fact]
+		public void ALogOnCancelledWhileItsTryRunsTakesNoRouteOrJobs()
+		{
+			var printed = new StringWriter();
+			using (var office = StartBackOffice(printed))
+			{
+				var session = LogOn(office.Url, "12", s => {
+					if (s.Status == SessionStatus.LoggingIn)
+						s.CancelLogIn();
+					return printed.ToString().Contains("queued for truck 12");
+				});
+				Thread.Sleep(1000);
+
+				Assert.Equal(SessionStatus.Init, session.Status);
+				Assert.Empty(session.Jobs);
+			}
+		}
+
+		/// <summary>A newer version the back office names comes with its address: the manifest a required upgrade gets.</summary>
+		[Fact]
+		public void TheUpdateCheckGivesTheNewerVersionWithItsAddress()
+		{
+			using (var office = StartBackOffice(new StringWriter()))
+			{
+				office.LatestVersion = "2.5";
+				var check = new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Updates.UpdateCheckFeature(() => new DcsSessionDal(ServerType.ClearAfvalris, office.Url, "D-1"));
+
+				var latest = check.GetLatestVersion();
+
+				Assert.Equal("2.5", latest.Version);
+				Assert.StartsWith("itms-services://?action=download-manifest&url=" + office.Url + "manifest.jspa?", latest.Url);
+			}
+		}
+
 		[Fact]
 		public void AnUnknownTruckIsRejectedWithTheBackOfficesReason()
 		{
