@@ -340,7 +340,9 @@ namespace WasteOnBoard
 				Device.Features.Add (new DORBENO.MomServer.ConnectionErrorFeature ());
 			if (!string.IsNullOrEmpty (configs.SystemId) && !Device.Features.Contains (Feature.LicenseManager))
 				Device.Features.Add (new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.LicenseManagement.LicenseManagerFeature ());
-			if (Device.Features.Contains (Feature.LicenseManager) && LicenseSession == null)
+			if (Device.Features.Contains (Feature.LicenseManager) && LicenseSession == null) {
+				// Until the licence server answers, no answer is held: a log-on is refused as the checks refuse none.
+				_licenseRefusal = Dalvaria.WasteOnBoard.DataAccess.DirectSoap.LicenseManagement.LicenseManagerFeature.NoResponce;
 				LicenseSession = ((LicenseManagerFeature)Device.Features [Feature.LicenseManager]).CreateSession (configs.DeviceId, configs.SystemId, Device.AppVersion,
 					e => {
 						if (e == null)
@@ -348,6 +350,7 @@ namespace WasteOnBoard
 						else
 							HandleLicenseVerificationFailure (e.Message);
 					});
+			}
 		}
 
 		/// <summary>

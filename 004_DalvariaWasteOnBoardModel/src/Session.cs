@@ -1947,7 +1947,9 @@ namespace Dalvaria.WasteOnBoard.Model
             m_loginAutoRetry.Finished -= m_loginAutoRetry_Finished;
             CreateLoginAutoRetry();
             SetStatus(SessionStatus.LoggingIn);
-            m_loginAutoRetry.Start();
+            // A log-on stopped as it begins (a licence refusal held) makes no try.
+            if (Status == SessionStatus.LoggingIn)
+                m_loginAutoRetry.Start();
         }
 
         /// <summary>

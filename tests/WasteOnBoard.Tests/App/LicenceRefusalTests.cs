@@ -28,18 +28,19 @@ namespace WasteOnBoard.Tests.App
 				configs.SystemId = "SYS-1";
 				try
 				{
+					// the log-on asked for before the licence server answers
 					app.Launch();
-					app.LicenseSession.ForceCheck();
-					for (int i = 0; i < 100 && app.Session.StatusText == null; i++)
-						Thread.Sleep(50);
-
 					app.Session.StartLogIn(new DeviceLoginInfo { TruckNo = "T1", DriverId = "42" });
+					app.LicenseSession.ForceCheck();
+					for (int i = 0; i < 100 && app.Session.StatusText != "InvalidDeviceId"; i++)
+						Thread.Sleep(50);
 					Thread.Sleep(500);
 
 					Assert.Equal("InvalidDeviceId", app.Session.StatusText);
 					Assert.Equal(SessionStatus.Rejected, app.Session.Status);
 					Assert.Contains("refused, InvalidDeviceId", printed.ToString());
 					Assert.DoesNotContain("logged on", printed.ToString());
+					Assert.DoesNotContain("101", printed.ToString());
 
 					// a session logged on elsewhere (the older login form's) is logged off once the app takes it
 					var other = new Session(new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal(ServerType.ClearAfvalris, office.Url, "D-1"));
