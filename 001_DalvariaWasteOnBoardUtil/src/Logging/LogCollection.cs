@@ -15,11 +15,6 @@ namespace Dalvaria.WasteOnBoard.Web.Data.CommonMessage
 	{
 		private readonly ConditionalWeakTable<LogItem, LoggedEntry> m_entries = new ConditionalWeakTable<LogItem, LoggedEntry>();
 
-		/// <summary>
-		/// Sends the entries of one device and time range; set by the data layer that talks to the back office.
-		/// </summary>
-		public static Func<string, DateTime, DateTime, IList<LogItem>, Task> Uploader { get; set; }
-
 		public List<LogItem> Logs { get; set; } = new List<LogItem>();
 
 		public Info[] Infos
@@ -39,29 +34,6 @@ namespace Dalvaria.WasteOnBoard.Web.Data.CommonMessage
 		{
 			Logs.Add(item);
 			return Task.FromResult(true);
-		}
-
-		/// <summary>
-		/// Every entry, each followed by the entries attached to it.
-		/// </summary>
-		public IList<LogItem> Flatten()
-		{
-			var all = new List<LogItem>();
-			foreach (LogItem log in Logs) {
-				all.Add(log);
-				LoggedEntry entry;
-				if (m_entries.TryGetValue(log, out entry))
-					all.AddRange(entry.Warns.Flatten());
-			}
-			return all;
-		}
-
-		public Task UpLoad(string deviceId, DateTime startUtcTime, DateTime endUtcTime)
-		{
-			Func<string, DateTime, DateTime, IList<LogItem>, Task> uploader = Uploader;
-			if (uploader == null)
-				throw new InvalidOperationException("No log uploader is set");
-			return uploader(deviceId, startUtcTime, endUtcTime, Flatten());
 		}
 	}
 

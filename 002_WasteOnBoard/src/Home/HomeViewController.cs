@@ -197,7 +197,7 @@ namespace WasteOnBoard.Home
 							// starts at 2000.
 							int startLineNum = Math.Max(errSummaryOrNull.Id - 3000, 0);
 
-						latestSession.SendLogAndError(Logger.GetLineTime(startLineNum), DateTime.UtcNow, CommonUtilSettings.Default.deviceId);
+						latestSession.SendLogAndError(Logger.GetLineTime(startLineNum), DateTime.UtcNow, latestSession.LoginInfo.DriverId);
 
 						// The follow-up question is asked only while the preference is still
 						// unset; any answer other than the two known labels leaves it unset, so it

@@ -253,6 +253,15 @@ namespace WasteOnBoard.Tests.App
 		}
 
 		[Fact]
+		public void TheHomesReportCardSendsTheLogsThroughTheSessionUnderItsDriver()
+		{
+			string sent = null;
+			Run("pad", LogOn + "doubletap Report\nwait 2\ntap Send\nwait 3\n", (app, office) => sent = office.Log.ToString());
+
+			Assert.Contains("log file of 7: Logs_7_", sent);
+		}
+
+		[Fact]
 		public void ASessionTheBackOfficeEndsGoesBackToTheLoginScreenWithItsMessage()
 		{
 			var screen = Run("phone", LogOn, (app, office) => {

@@ -88,16 +88,16 @@ namespace WasteOnBoard.DORBENO
 		public class LogSender
 		{
 			/// <summary>
-			/// Uploads the app's log entries of the last day to the back office for this truck.
+			/// Sends the errors and the log of the last day to the back office through the session,
+			/// under its driver; the task fails when they could not be sent.
 			/// </summary>
 			public Task<bool> SendLog (FileHelper.LogFiles logs)
 			{
 				var session = AppDelegateCommon.SharedInstance.Session;
-				var deviceId = session == null ? null : session.TruckNr;
 				return Task.Run (() =>
 				{
 					Logger.Info (LogUploaderSource, "Sending logs " + logs.Name);
-					Logger.UpLoadAllLogs (DateTime.UtcNow.AddDays (-1), DateTime.UtcNow, deviceId);
+					session.SendLogAndError (DateTime.UtcNow.AddDays (-1), DateTime.UtcNow, session.LoginInfo.DriverId);
 					return true;
 				});
 			}
