@@ -65,12 +65,18 @@ namespace DcsBackOffice
 
 		/// <summary>
 		/// Logs the device on and gives the fields of its session information, in the namespace of the device
-		/// information's fields: the new session key, and the upgrade when a latest version is set.
+		/// information's fields: the new session key, and the upgrade when a latest version is set. A device the
+		/// data file lists as INACTIVE_DEVICE is refused (DeviceInactive) instead.
 		/// </summary>
 		private List<XElement> SessionInformation(XElement device)
 		{
-			var session = LogOn(Field(device, "DeviceId"), Field(device, "TruckNumber"), Field(device, "DriverId"));
 			var ns = device.Elements().Select(e => e.Name.Namespace).FirstOrDefault() ?? device.Name.Namespace;
+			if (Day.Elements("INACTIVE_DEVICE").Any(d => (string)d.Attribute("ID") == Field(device, "DeviceId")))
+			{
+				Print(string.Format("device {0} is inactive: refused", Field(device, "DeviceId")));
+				return new List<XElement> { new XElement(ns + "RejectReason", "DeviceInactive") };
+			}
+			var session = LogOn(Field(device, "DeviceId"), Field(device, "TruckNumber"), Field(device, "DriverId"));
 			var fields = new List<XElement> { new XElement(ns + "SessionKey", session.Key) };
 			if (LatestVersion != null)
 				fields.Add(new XElement(ns + "Upgrade", new XElement(ns + "Version", LatestVersion)));

@@ -305,6 +305,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				if (session.RejectReasonSpecified && session.RejectReason != MomServer.IosSessionRejectReason.Success)
 				{
 					result.UpgradeRequired = session.RejectReason == MomServer.IosSessionRejectReason.UpgradeRequired;
+					Session.DeviceBlocked = session.RejectReason == MomServer.IosSessionRejectReason.DeviceInactive;
 					result.Error = new Exception(session.RejectReason.ToString());
 					return result;
 				}

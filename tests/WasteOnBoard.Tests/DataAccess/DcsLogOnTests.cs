@@ -23,10 +23,10 @@ namespace WasteOnBoard.Tests.DataAccess
 			return office;
 		}
 
-		internal static Session LogOn(string url, string truck, Func<Session, bool> done, EventHandler<StatusChangedEventArgs> statusUpdated = null)
+		internal static Session LogOn(string url, string truck, Func<Session, bool> done, EventHandler<StatusChangedEventArgs> statusUpdated = null, string device = "D-1")
 		{
 			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
-			var session = new Session(new DcsSessionDal(ServerType.ClearAfvalris, url, "D-1"));
+			var session = new Session(new DcsSessionDal(ServerType.ClearAfvalris, url, device));
 			session.StatusUpdated += statusUpdated;
 			session.MultipleRouteFounded += (s, e) => e.SelectedRoute = e.Routes.Single(r => r.Number == "PAPER-S");
 			session.StartLogIn(new DeviceLoginInfo { TruckNo = truck, DriverId = "7" });
@@ -71,6 +71,18 @@ namespace WasteOnBoard.Tests.DataAccess
 				Assert.Equal(SessionStatus.Rejected, session.Status);
 				Assert.Equal("No shift today for truck 13, driver 7", rejected.Message);
 				Assert.Empty(session.Jobs);
+				Assert.False(session.DeviceBlocked);
+			}
+		}
+
+		[Fact]
+		public void ADeviceTheBackOfficeListsAsInactiveIsRefusedAndBlocked()
+		{
+			using (var office = StartBackOffice(new StringWriter()))
+			{
+				var session = LogOn(office.Url, "12", s => s.Status == SessionStatus.Rejected, device: "IPAD-9");
+
+				Assert.True(session.DeviceBlocked);
 			}
 		}
 	}

@@ -707,6 +707,7 @@ namespace WasteOnBoard.DORBENO.Login
                 case SessionStatus.UpdateRequired:
                     Session.StatusUpdated -= HandleLoginStatusUpdated;
                     SessionInlogError(e.Message);
+                    InvokeOnMainThread(() => ProcessDeviceBlocked(Session.DeviceBlocked, ""));
                     break;
                 default:
                     if (!string.IsNullOrEmpty(e.Message))
@@ -1178,7 +1179,6 @@ namespace WasteOnBoard.DORBENO.Login
             foreach (var note in notes)
             {
                 ProcessStickyNote(note);
-                Session.DeviceBlocked |= note.Status == StatusType.Inactive;
                 ProcessDeviceBlocked(Session.DeviceBlocked, "");
             }
 
