@@ -331,9 +331,6 @@ namespace WasteOnBoard
 			if (configs.AllowCheckForUpdates && !Device.Features.Contains (Feature.UpdateCheck))
 				Device.Features.Add (new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Updates.UpdateCheckFeature (
 					() => new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal (configs.SelectedServer, configs.CurrentServerUrl, configs.DeviceId).AuthenticateDevice (null)));
-			// The message server refusing the session sends the driver back to the login screen.
-			if (configs.SelectedServer == Dalvaria.WasteOnBoard.Model.Config.ServerType.Mom && !Device.Features.Contains (Feature.ConnectionErrorMom))
-				Device.Features.Add (new DORBENO.MomServer.ConnectionErrorFeature ());
 			if (!string.IsNullOrEmpty (configs.SystemId) && !Device.Features.Contains (Feature.LicenseManager))
 				Device.Features.Add (new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.LicenseManagement.LicenseManagerFeature ());
 			if (Device.Features.Contains (Feature.LicenseManager) && LicenseSession == null)

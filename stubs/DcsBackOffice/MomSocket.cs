@@ -3,10 +3,10 @@
 // opens ws://host:port/?session=KEY (the key its device authentication got) and sends each DCS message as
 // one JSON text (the flat form of 006 DirectMOM MomMessage); each is taken as a DCS message of the session,
 // and what the session's queue holds goes back as one JSON array, at once and every half second (so
-// `send FILE` reaches the device). An unknown session is closed with 1008 (policy violation). Mono's HttpListener
-// cannot accept a websocket, so this port is a small TCP server that does the websocket handshake and
-// framing (RFC 6455) itself; any other request on it (the MOM SOAP service) is handed on to the stand-in's
-// HTTP address as it is.
+// `send FILE` reaches the device). An unknown session, or one whose key ends (expire), is closed with 1008
+// (policy violation). Mono's HttpListener cannot accept a websocket, so this port is a small TCP server that
+// does the websocket handshake and framing (RFC 6455) itself; any other request on it (the MOM SOAP service)
+// is handed on to the stand-in's HTTP address as it is.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -177,16 +177,37 @@ namespace DcsBackOffice
 			lock (m_syncRoot)
 				m_sessions.TryGetValue(key, out session);
 			var sendLock = new object();
-			if (session == null)
+			var ended = session == null;
+			Action close = () =>
 			{
 				Print("MOM websocket of unknown session " + key + ": closed");
 				WriteFrame(stream, sendLock, 8, BitConverter.GetBytes((short)IPAddress.HostToNetworkOrder((short)1008)).Concat(Encoding.UTF8.GetBytes("unknown session")).ToArray());
+			};
+			if (ended)
+			{
+				close();
 				return;
 			}
 			Print(string.Format("MOM websocket opened for truck {0} (session {1})", session.TruckNumber, key));
+			// a session whose key ended (expire) is closed as an unknown one; the device's close ends the loop
 			Action<IEnumerable<XElement>> exchange = received =>
 			{
-				var answer = Exchange(key, received);
+				List<XElement> answer;
+				lock (sendLock)
+				{
+					if (ended)
+						return;
+					try
+					{
+						answer = Exchange(key, received);
+					}
+					catch (UnauthorizedAccessException)
+					{
+						ended = true;
+						close();
+						return;
+					}
+				}
 				if (answer.Count > 0)
 					WriteFrame(stream, sendLock, 1, Encoding.UTF8.GetBytes("[" + string.Join(",", answer.Select(MomMessage.ToJson)) + "]"));
 			};

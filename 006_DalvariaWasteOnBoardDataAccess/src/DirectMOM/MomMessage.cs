@@ -115,11 +115,12 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 		private const string TextName = "#text";
 
 		/// <summary>
-		/// A field's value; an element with attributes is an object of them, its text under TextName.
+		/// A field's value; an element with attributes or child elements is an object of them (a repeated
+		/// child as an array, a child that is an object's member always an object), its text under TextName.
 		/// </summary>
-		private static void WriteField(Newtonsoft.Json.JsonWriter writer, XElement field)
+		private static void WriteField(Newtonsoft.Json.JsonWriter writer, XElement field, bool member = false)
 		{
-			if (!field.HasAttributes)
+			if (!field.HasAttributes && !field.HasElements && !member)
 			{
 				int number;
 				if (int.TryParse(field.Value, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out number) && number.ToString(CultureInfo.InvariantCulture) == field.Value)
@@ -134,8 +135,21 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 				writer.WritePropertyName(attribute.Name.LocalName);
 				WriteString(writer, new XElement(attribute.Name.LocalName, attribute.Value));
 			}
-			writer.WritePropertyName(TextName);
-			WriteString(writer, field);
+			foreach (var children in field.Elements().GroupBy(e => e.Name.LocalName))
+			{
+				writer.WritePropertyName(children.Key);
+				if (children.Count() > 1)
+					writer.WriteStartArray();
+				foreach (var child in children)
+					WriteField(writer, child, children.Count() == 1);
+				if (children.Count() > 1)
+					writer.WriteEndArray();
+			}
+			if (!field.HasElements)
+			{
+				writer.WritePropertyName(TextName);
+				WriteString(writer, field);
+			}
 			writer.WriteEndObject();
 		}
 
@@ -211,19 +225,28 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 			{
 				var name = (string)reader.Value;
 				Consume((Newtonsoft.Json.JsonTextReader)reader);
-				if (reader.TokenType != Newtonsoft.Json.JsonToken.StartArray)
-					ReadField((Newtonsoft.Json.JsonTextReader)reader, message, name);
-				else
-					for (Consume((Newtonsoft.Json.JsonTextReader)reader); reader.TokenType != Newtonsoft.Json.JsonToken.EndArray; Consume((Newtonsoft.Json.JsonTextReader)reader))
-						ReadField((Newtonsoft.Json.JsonTextReader)reader, message, name);
+				ReadFields((Newtonsoft.Json.JsonTextReader)reader, message, name);
 				Consume((Newtonsoft.Json.JsonTextReader)reader);
 			}
 			return message;
 		}
 
 		/// <summary>
+		/// A field (the reader on its value), or each of an array of them, into the element.
+		/// </summary>
+		private static void ReadFields(Newtonsoft.Json.JsonTextReader reader, XElement element, string name)
+		{
+			if (reader.TokenType != Newtonsoft.Json.JsonToken.StartArray)
+				ReadField(reader, element, name);
+			else
+				for (Consume(reader); reader.TokenType != Newtonsoft.Json.JsonToken.EndArray; Consume(reader))
+					ReadField(reader, element, name);
+		}
+
+		/// <summary>
 		/// One field (the reader on its value) into the message: a header value as its attribute,
-		/// anything else as a child element; an object is an element with attributes.
+		/// anything else as a child element; an object is an element with attributes (its plain
+		/// values) and child elements (its objects and arrays).
 		/// </summary>
 		private static void ReadField(Newtonsoft.Json.JsonTextReader reader, XElement message, string name)
 		{
@@ -234,6 +257,11 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 					var partName = (string)reader.Value;
 					var part = new XElement(name);
 					Consume(reader);
+					if (reader.TokenType == Newtonsoft.Json.JsonToken.StartObject || reader.TokenType == Newtonsoft.Json.JsonToken.StartArray)
+					{
+						ReadFields(reader, field, partName);
+						continue;
+					}
 					ReadValue(reader, part, name);
 					if (partName == TextName)
 						field.Value = part.Value;
@@ -242,7 +270,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 				}
 			else
 				ReadValue(reader, field, name);
-			if (!field.IsEmpty && IgnoreList.Contains(name))
+			if (!field.IsEmpty && IgnoreList.Contains(name) && message.Name.LocalName == "DCS_MESSAGE")
 				message.SetAttributeValue(name, field.Value);
 			else if (!field.IsEmpty || field.HasAttributes)
 				message.Add(field);

@@ -8,6 +8,7 @@ using Dalvaria.WasteOnBoard.DataAccess.DirectSoap;
 using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Config;
+using Dalvaria.WasteOnBoard.Model.Questionnaire;
 using Newtonsoft.Json;
 using Xunit;
 using DcsSessionDal = Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal;
@@ -32,14 +33,27 @@ namespace WasteOnBoard.Tests.DataAccess
 					Assert.Equal("Brake check at the depot before the first run", note.Title);
 
 					session.MultipleRouteFounded += (s, e) => e.SelectedRoute = e.Routes.Single(r => r.Number == "PAPER-S");
-					session.StartLogIn(new DeviceLoginInfo { TruckNo = "12", DriverId = "7" });
-					for (int i = 0; i < 200 && session.Status != SessionStatus.NotYetKnown; i++)
-						Thread.Sleep(50);
+					// a refused log-on, then one under a new key on its own websocket
+					foreach (var truck in new[] { "13", "12" })
+					{
+						session.StartLogIn(new DeviceLoginInfo { TruckNo = truck, DriverId = "7" });
+						for (int i = 0; i < 200 && session.Status != SessionStatus.NotYetKnown && session.Status != SessionStatus.Rejected; i++)
+							Thread.Sleep(50);
+					}
 
 					Assert.Equal("BX-104-K", session.TruckPlateNumber);
 					Assert.Equal(new[] { "9101", "9102", "9103" }, session.Jobs.Select(j => j.JobNumber));
 					Assert.Contains("MOM websocket opened for truck 12", printed.ToString());
 					Assert.Contains("truck 12 -> 101 RequestStartShiftMessage", printed.ToString());
+					// the acceptance's nested parts came over as JSON objects and arrays
+					Assert.Equal("Northfield depot", Assert.Single(session.Depots).Name);
+					Assert.Equal(new[] { "Yes", "No" }, ((ListQuestion)session.Questionnaires.Single().Questions.Single()).Answers.Select(a => a.Value));
+
+					// the back office ends the key: it closes the websocket (1008) and the session expires
+					office.Execute("expire");
+					for (int i = 0; i < 200 && session.Status != SessionStatus.Expired; i++)
+						Thread.Sleep(50);
+					Assert.Equal(SessionStatus.Expired, session.Status);
 				}
 				finally
 				{

@@ -112,15 +112,23 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 		MomConnection m_connection;
 
 		/// <summary>
-		/// Opens the websocket of this session on the server (http becomes ws, https wss); the
-		/// messages queued meanwhile go out once it is open.
+		/// The session key of the connection, and the one the server refused (its session expired).
+		/// </summary>
+		[NonSerialized]
+		string m_connectionKey, m_expiredKey;
+
+		/// <summary>
+		/// Opens the websocket of this session on the server (http becomes ws, https wss), closing
+		/// the one of another session key; the messages queued meanwhile go out once it is open.
 		/// </summary>
 		public void Connect(string sessionKey)
 		{
 			lock (m_syncRoot)
 			{
-				if (m_connection != null)
+				if (m_connection != null && m_connectionKey == sessionKey)
 					return;
+				CloseConnection();
+				m_connectionKey = sessionKey;
 				m_connection = new MomConnection("ws" + ServerUrl.Substring(ServerUrl.IndexOf(':')) + "?session=" + Uri.EscapeDataString(sessionKey));
 				m_connection.DataError += Connection_DataError;
 				m_connection.ConnectionStateChanged += Connection_ConnectionStateChanged;
@@ -155,13 +163,13 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 
 		/// <summary>
 		/// A close by the server for a policy violation is its refusal of the session (an unknown or
-		/// expired key): the connection error feature takes the driver back to the login screen.
+		/// expired key): the session has expired, and the next exchange under that key says so.
 		/// </summary>
 		private void Connection_ConnectionStateChanged(object sender, EventArgs e)
 		{
 			var closed = e as MomEndpointClosedEventArgs;
-			if (closed != null && closed.Code == Square.SocketRocket.StatusCode.PolicyViolation && Device.Features != null && Device.Features.Contains(Feature.ConnectionErrorMom))
-				((Model.Features.IConnectionError)Device.Features[Feature.ConnectionErrorMom]).ShowLoginScreen(closed.Reason);
+			if (closed != null && closed.Code == Square.SocketRocket.StatusCode.PolicyViolation)
+				m_expiredKey = m_connectionKey;
 			var connection = (MomConnection)sender;
 			IsOnline = connection.IsConnected ? Model.OnlineState.Online : Model.OnlineState.Offline;
 			// A closed connection is let go; the next exchange opens a new one.
@@ -222,6 +230,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 		/// </summary>
 		public List<DcsMessage> SendAndWait(string sessionKey, IList<DcsMessage> inMessages, IList<int> expectedResponse)
 		{
+			if (sessionKey == m_expiredKey)
+				throw new SessionExpiredException();
 			foreach (var message in inMessages)
 				m_sendQueue.Enqueue(message);
 			Connect(sessionKey);
