@@ -157,6 +157,9 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 
 		void OnLocationUpdated(object sender, LocationUpdatedEventAgrs e)
 		{
+			// A fix that is not a number is passed over: the track goes on from the last valid one.
+			if (!e.NewLocation.IsValid)
+				return;
 			// A fix less accurate than the limit reuses the last point's location; if there is no
 			// point yet, the fix is ignored.
 			if (e.NewLocation.HorizontalAccuracy > _maxHoriAccuracy)

@@ -60,9 +60,11 @@ namespace Dalvaria.WasteOnBoard.Model.Location
             get { return m_location; }
             protected set
             {
-                // The previous value is captured so handlers receive both ends of the move.
+                // The previous value is captured so handlers receive both ends of the move. A fix
+                // that is not a number is passed over: the last valid one stays the location.
                 var oldLoc = m_location;
-                m_location = value;
+                if (value == null || value.IsValid)
+                    m_location = value;
 
                 Logger.Debug(LogSource, "Location changed from {0} to {1}", oldLoc, value);
 
@@ -72,7 +74,7 @@ namespace Dalvaria.WasteOnBoard.Model.Location
                 CheckMovingOrStopped();
 
                 // Raised on every assignment, even when the same instance is assigned again.
-                OnLocationUpdated(oldLoc, m_location);
+                OnLocationUpdated(oldLoc, value);
             }
         }
 

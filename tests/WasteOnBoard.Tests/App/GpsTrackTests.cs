@@ -32,7 +32,8 @@ namespace WasteOnBoard.Tests.App
 			using (var office = DcsLogOnTests.StartBackOffice(printed)) {
 				var session = DcsLogOnTests.LogOn(office.Url, "12", s => s.Status == SessionStatus.NotYetKnown);
 				session.StartRun(null, DateTime.Now);
-				foreach (var fix in Street) {
+				// a fix that is not a number, amid them, is passed over
+				foreach (var fix in Street.Take(5).Append(new[] { double.NaN, 4.9 }).Concat(Street.Skip(5))) {
 					CLLocationManager.FeedDevice(fix[0], fix[1], 8, 270);
 					Thread.Sleep(5);
 				}
