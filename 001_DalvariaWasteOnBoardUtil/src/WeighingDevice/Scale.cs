@@ -17,7 +17,7 @@ namespace Dalvaria.WasteOnBoard.Util.WeighingDevice
 		private UnitOfMessure m_targetUnit;
 		
 		/// <summary>
-		/// Subscribes to both the binary and text events of the provider; the provider must be
+		/// Subscribes to the binary and text events and the status of the provider; the provider must be
 		/// non-null or this throws before any field is usable.
 		/// </summary>
 		public Scale(DataProvider dataProvider)
@@ -25,6 +25,27 @@ namespace Dalvaria.WasteOnBoard.Util.WeighingDevice
 			m_dataProvider = dataProvider;
 			dataProvider.BinaryDataReceived += HandleBinaryDataReceived;
 			dataProvider.TextReceived += new EventHandler<TextReadyEventArgs>(m_dataProvider_DataReceived);
+			dataProvider.StatusChanged += DataProvider_StatusChanged;
+		}
+
+		/// <summary>
+		/// The scale is OK while its provider is connected and in error once it is disconnected or
+		/// failed; in between its state is unknown.
+		/// </summary>
+		private void DataProvider_StatusChanged(object sender, EventArgs e)
+		{
+			switch (DataProvider.Status) {
+			case PeripheryDeviceStatus.Connected:
+				State = ScaleState.OK;
+				break;
+			case PeripheryDeviceStatus.Disconnected:
+			case PeripheryDeviceStatus.ErrorOccured:
+				State = ScaleState.Error;
+				break;
+			default:
+				State = ScaleState.Unknown;
+				break;
+			}
 		}
 
 		/// <summary>
@@ -186,6 +207,7 @@ namespace Dalvaria.WasteOnBoard.Util.WeighingDevice
 			EnsureNotDisposed();
 			m_dataProvider.BinaryDataReceived -= HandleBinaryDataReceived;
 			m_dataProvider.TextReceived -= m_dataProvider_DataReceived;
+			m_dataProvider.StatusChanged -= DataProvider_StatusChanged;
 			m_dataProvider.Dispose();
 		}
 	}

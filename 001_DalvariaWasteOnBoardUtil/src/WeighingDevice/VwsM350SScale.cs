@@ -31,7 +31,6 @@ namespace Dalvaria.WasteOnBoard.Util.WeighingDevice
 		public VwsM350SScale(DataProvider dataProvider) : base(dataProvider)
 		{
 			ScaleType = ScaleType.VwsM350S;
-			dataProvider.StatusChanged += DataProvider_StatusChanged;
 		}
 
 		/// <summary>
@@ -54,26 +53,6 @@ namespace Dalvaria.WasteOnBoard.Util.WeighingDevice
 				State = ScaleState.OK;
 				RestartNoDataTimer();
 				OnWeightUpdated(new WeightUpdatedEventArgs(Weight));
-			}
-		}
-
-		/// <summary>
-		/// The scale is OK while its provider is connected and in error once it is disconnected or
-		/// failed; in between its state is unknown.
-		/// </summary>
-		private void DataProvider_StatusChanged(object sender, EventArgs e)
-		{
-			switch (DataProvider.Status) {
-			case PeripheryDeviceStatus.Connected:
-				State = ScaleState.OK;
-				break;
-			case PeripheryDeviceStatus.Disconnected:
-			case PeripheryDeviceStatus.ErrorOccured:
-				State = ScaleState.Error;
-				break;
-			default:
-				State = ScaleState.Unknown;
-				break;
 			}
 		}
 
