@@ -177,13 +177,13 @@ namespace DcsBackOffice
 			lock (m_syncRoot)
 				m_sessions.TryGetValue(key, out session);
 			var sendLock = new object();
-			var ended = session == null;
+			var ended = false;
 			Action close = () =>
 			{
 				Print("MOM websocket of unknown session " + key + ": closed");
 				WriteFrame(stream, sendLock, 8, BitConverter.GetBytes((short)IPAddress.HostToNetworkOrder((short)1008)).Concat(Encoding.UTF8.GetBytes("unknown session")).ToArray());
 			};
-			if (ended)
+			if (session == null)
 			{
 				close();
 				return;
