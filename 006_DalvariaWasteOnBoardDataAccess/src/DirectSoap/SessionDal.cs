@@ -622,17 +622,19 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		}
 
 		/// <summary>
-		/// No DCS message is written yet for a container's placement or the trip registration: they
-		/// hold when the back office answers now.
+		/// No DCS message is written for a container's placement or the trip registration: nothing is
+		/// registered.
 		/// </summary>
 		public bool RegisterContainerPlacement(Model.Dorbeno.JobAddress address)
 		{
-			return SendNow();
+			Logger.Info(LogSource, "No DCS message registers a container's placement: not registered.");
+			return false;
 		}
 
 		public bool StartTripRegistration()
 		{
-			return SendNow();
+			Logger.Info(LogSource, "No DCS message registers a trip: not registered.");
+			return false;
 		}
 
 		public void EndTripRegistration()
@@ -803,6 +805,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		{
 		}
 
+		// The DCS back office serves no documents, and no caller waits on this.
 		public void DownloadDocument(int fileId, Action callback)
 		{
 		}
