@@ -232,6 +232,14 @@ namespace Dalvaria.WasteOnBoard.Util
 			LogOutput("Debug", source, msg, stacktrace);
 		}
 
+		/// <summary>
+		/// Logs the entry into the calling method, under the caller's source.
+		/// </summary>
+		public static void TraceMethod(string source, [System.Runtime.CompilerServices.CallerMemberName] string member = "")
+		{
+			Debug(source, "Entered " + member);
+		}
+
 		public static void DataError(string source, string message)
 		{
 			LogOutput("DataError", source, message, null);

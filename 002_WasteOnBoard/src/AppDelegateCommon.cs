@@ -9,7 +9,13 @@ using BigTed;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Features;
 using Dalvaria.WasteOnBoard.Model.WasteDisposal;
+using Dalvaria.WasteOnBoard.Model.Config;
+using Dalvaria.WasteOnBoard.Model.Fleet;
+using Dalvaria.WasteOnBoard.Model.GpsTrack;
 using Dalvaria.WasteOnBoard.DataAccess;
+using Dalvaria.WasteOnBoard.DataAccess.DirectSoap;
+using Dalvaria.WasteOnBoard.DataAccess.WebService.Fleet;
+using Dalvaria.WasteOnBoard.Util;
 using WasteOnBoard.Interfaces;
 using WasteOnBoard.JobOperationList;
 using WasteOnBoard.UIViewControllers;
@@ -62,17 +68,17 @@ namespace WasteOnBoard
 		{
 			SharedInstance = this;
 			// The app logs into its log store from the start (Logger's database under the documents).
-			Dalvaria.WasteOnBoard.Util.Logger.Init ();
+			Logger.Init ();
 			// A broadcast from the back office is shown as the broadcast feature says.
-			Dalvaria.WasteOnBoard.DataAccess.DirectSoap.MessageProcessing.BroadCast = new DORBENO.MomServer.BroadCastFeature ();
+			MessageProcessing.BroadCast = new DORBENO.MomServer.BroadCastFeature ();
 			// The settings bundle's defaults are written on the first start only (they replace
 			// what is stored), so the settings changed later are kept.
-			if (!Dalvaria.WasteOnBoard.Util.CommonUtilSettings.Default.AppStarted) {
-				Dalvaria.WasteOnBoard.Util.IOSSettings.RegisterDefaultsFromSettingsBundle ();
-				Dalvaria.WasteOnBoard.Util.CommonUtilSettings.Default.AppStarted = true;
-				Dalvaria.WasteOnBoard.Util.CommonUtilSettings.Default.Save ();
+			if (!CommonUtilSettings.Default.AppStarted) {
+				IOSSettings.RegisterDefaultsFromSettingsBundle ();
+				CommonUtilSettings.Default.AppStarted = true;
+				CommonUtilSettings.Default.Save ();
 			}
-			Dalvaria.WasteOnBoard.Model.Config.ConfigManager.Instance.GetValuesFromIosUserSettings ();
+			ConfigManager.Instance.GetValuesFromIosUserSettings ();
 			// The sessions are kept in the app's documents; the index is read at launch, so the
 			// login screen can tell whether the last session ended without its log off.
 			SessionManager.Instance.LocalDataPath = System.IO.Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.MyDocuments), "Sessions");
@@ -116,7 +122,7 @@ namespace WasteOnBoard
 		/// </summary>
 		public override void OnActivated (UIApplication application)
 		{
-			Dalvaria.WasteOnBoard.Model.Config.ConfigManager.Instance.GetValuesFromIosUserSettings ();
+			ConfigManager.Instance.GetValuesFromIosUserSettings ();
 		}
 
 		/// <summary>
@@ -167,7 +173,7 @@ namespace WasteOnBoard
 			if (target == LoginScreen || target == SessionTimeOut)
 				ShowLoginScreen (target == SessionTimeOut ? TextConstants.GetText (ExpiredMessage) : null);
 			else
-				Dalvaria.WasteOnBoard.Util.Logger.Info (LogSource, "No screen for the link " + deeplink);
+				Logger.Info (LogSource, "No screen for the link " + deeplink);
 		}
 
 		public Session Session
@@ -236,7 +242,7 @@ namespace WasteOnBoard
 		/// <summary>
 		/// The GPS track being recorded now, told to the track screens.
 		/// </summary>
-		protected Dalvaria.WasteOnBoard.Model.GpsTrack.Track CurrentGpsTrack
+		protected Track CurrentGpsTrack
 		{
 			get { return Device.GpsRecorder?.Track; }
 		}
@@ -314,27 +320,27 @@ namespace WasteOnBoard
 		/// </summary>
 		protected void CreateSession ()
 		{
-			var configs = Dalvaria.WasteOnBoard.Model.Config.ConfigManager.Instance.Configs;
+			var configs = ConfigManager.Instance.Configs;
 			Device.AppVersion = typeof (AppDelegateCommon).Assembly.GetName ().Version.ToString ();
 			Device.ApplicationName = typeof (AppDelegateCommon).Assembly.GetName ().Name;
 			Device.ServerType = configs.SelectedServer;
 			Device.SessionType = SessionType.Soap;
-			AttachSession (new Session (new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal (configs.SelectedServer, configs.CurrentServerUrl, configs.DeviceId)) {
+			AttachSession (new Session (new SessionDal (configs.SelectedServer, configs.CurrentServerUrl, configs.DeviceId)) {
 				ServerType = configs.SelectedServer,
 				// the jobs' pictures and voice notes are kept under the documents folder
 				AttachmentDataPath = Environment.GetFolderPath (Environment.SpecialFolder.MyDocuments),
 				// the same back office's fleet services: the trucks to reassign a job to, a job's related
 				// jobs and its attachments; the device asks as itself
-				FleetManagerSessionDal = new Dalvaria.WasteOnBoard.DataAccess.WebService.Fleet.FleetManagerSessionDal {
+				FleetManagerSessionDal = new FleetManagerSessionDal {
 					ServerUrl = (configs.CurrentServerUrl ?? "").TrimEnd ('/'),
-					LoginInfo = new Dalvaria.WasteOnBoard.Model.Fleet.ManagerLoginInfo { MdtId = configs.DeviceId }
+					LoginInfo = new ManagerLoginInfo { MdtId = configs.DeviceId }
 				}
 			});
 
 			// The update check authenticates the device with the server configured at the time.
 			if (configs.AllowCheckForUpdates && !Device.Features.Contains (Feature.UpdateCheck))
 				Device.Features.Add (new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Updates.UpdateCheckFeature (
-					() => new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal (configs.SelectedServer, configs.CurrentServerUrl, configs.DeviceId)));
+					() => new SessionDal (configs.SelectedServer, configs.CurrentServerUrl, configs.DeviceId)));
 			if (!string.IsNullOrEmpty (configs.SystemId) && !Device.Features.Contains (Feature.LicenseManager))
 				Device.Features.Add (new Dalvaria.WasteOnBoard.DataAccess.DirectSoap.LicenseManagement.LicenseManagerFeature ());
 			if (Device.Features.Contains (Feature.LicenseManager) && LicenseSession == null) {

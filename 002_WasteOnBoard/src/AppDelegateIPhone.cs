@@ -6,6 +6,7 @@ using UIKit;
 using Foundation;
 using CoreGraphics;
 using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.WasteDisposal;
 using Dalvaria.WasteOnBoard.Util;
 using WasteOnBoard.BinSerialTracking;
 using WasteOnBoard.DORBENO.Activity;
@@ -407,7 +408,7 @@ namespace WasteOnBoard
         /// The job the disposal was made for, the first selected one of its list, as the session
         /// holds it now.
         /// </summary>
-        Dalvaria.WasteOnBoard.Model.Job DisposalJob(Dalvaria.WasteOnBoard.Model.WasteDisposal.WasteDisposalInformation information)
+        Job DisposalJob(WasteDisposalInformation information)
         {
             var jobNumber = information.WasteDisposalJobList.First(j => j.IsSelected).Job.JobNumber;
             return session.Jobs.First(j => j.JobNumber == jobNumber);
@@ -416,14 +417,14 @@ namespace WasteOnBoard
         /// <summary>
         /// Opens the bins tab, where the driver rearranges the bins after the job's last exchange.
         /// </summary>
-        void ShowReorderBinsForContainerExchange(int lastExcPosition, Dalvaria.WasteOnBoard.Model.WasteDisposal.WasteDisposalInformation information)
+        void ShowReorderBinsForContainerExchange(int lastExcPosition, WasteDisposalInformation information)
         {
             Logger.Info(LogSource, "Reorder bins after exchange position {0} at {1}", lastExcPosition, information.WasteDisposalLocation?.Name);
             m_binsNavigationController.PopToRootViewController(false);
             m_mainController.SelectedViewController = m_binsNavigationController;
         }
 
-        void LogContainerExchangeCode(Dalvaria.WasteOnBoard.Model.WasteDisposal.WasteDisposalInformation information)
+        void LogContainerExchangeCode(WasteDisposalInformation information)
         {
             Logger.Info(LogSource, "Disposal at {0} takes exchange position {1}", information.WasteDisposalLocation?.Name, information.JobPosition);
         }

@@ -170,25 +170,25 @@ namespace WasteOnBoard.JobList
 
         void HandleJobSiteCollectionUpdated(object sender, CollectionUpdatedArgs e)
         {
-            Tool.EntryPoint();
+            Logger.TraceMethod(LogSource);
             ScheduleReload();
         }
 
         void HandleSessionJobRemoteUpdateRequested(object sender, EventArgs e)
         {
-            Tool.EntryPoint();
+            Logger.TraceMethod(LogSource);
             ScheduleReload();
         }
 
         void HandleSessionDataSyncStarted(object sender, DataSyncStartedEventArgs e)
         {
-            Tool.EntryPoint();
+            Logger.TraceMethod(LogSource);
             InvokeOnMainThread(() => actDataSyncStatus?.StartAnimating());
         }
 
         void HandleSessionDataSyncEnded(object sender, DataSyncEndedEventArgs e)
         {
-            Tool.EntryPoint();
+            Logger.TraceMethod(LogSource);
             InvokeOnMainThread(() => actDataSyncStatus?.StopAnimating());
         }
 
@@ -203,7 +203,7 @@ namespace WasteOnBoard.JobList
         /// </summary>
 	    void HandleJobListDataSourceJobSelected(object sender, JobListDataSource.JobSelectedEventArgs e)
         {
-            Tool.EntryPoint();
+            Logger.TraceMethod(LogSource);
             var job = ModelData.GetJob(m_session, e.SiteGroupIndex, e.SiteIndex, e.JobIndex);
             m_session.SelectedJob = job;
             if (UserInterfaceIdiomIsPhone)
@@ -226,7 +226,7 @@ namespace WasteOnBoard.JobList
 
         void HandleSessionJobsItemPropertyUpdated(object sender, ItemPropertyUpdatedEventArgs e)
         {
-            Tool.EntryPoint();
+            Logger.TraceMethod(LogSource);
             // Only Job items are forwarded; property updates for any other item type are traced
             // and otherwise ignored.
             if (e.Item is Job)
@@ -235,13 +235,13 @@ namespace WasteOnBoard.JobList
 
         void HandleSessionJobsCollectionUpdated(object sender, CollectionUpdatedArgs e)
         {
-            Tool.EntryPoint();
+            Logger.TraceMethod(LogSource);
             ScheduleReload();
         }
 
         void HandleSessionSelectedJobChanged(object sender, EventArgs e)
         {
-            Tool.EntryPoint();
+            Logger.TraceMethod(LogSource);
             InvokeOnMainThread(() => HighlightSelectedJob(true));
         }
 
@@ -310,7 +310,7 @@ namespace WasteOnBoard.JobList
 
         private void UpdateJob(Job job)
         {
-            Tool.EntryPoint();
+            Logger.TraceMethod(LogSource);
             // Debug.Print output appears only in debug builds.
             Debug.Print("UPDATING JOB...");
             ScheduleReload();
@@ -334,7 +334,7 @@ namespace WasteOnBoard.JobList
         /// </summary>
         private void UpdateList(object obj, EventArgs e)
         {
-            Tool.EntryPoint();
+            Logger.TraceMethod(LogSource);
             ScheduleReload();
         }
 
@@ -371,7 +371,7 @@ namespace WasteOnBoard.JobList
 
         void HandleConfigsUpdated(object sender, EventArgs e)
         {
-            Tool.EntryPoint();
+            Logger.TraceMethod(LogSource);
             InvokeOnMainThread(UpdateNavButtons);
         }
 
