@@ -1,6 +1,5 @@
-// Part of the DCS back-office stand-in: the conventional server as the app's 006 DirectSoap transports call
-// it. The SOAP service at ServicePath takes AuthenticateIosDevice and Request, and also a DCS_MESSAGES
-// document posted as it is; the REST adapter takes cmom.authenticate (the device information as XML) and
+// Part of the DCS back-office stand-in: the conventional server as the app's 006 DirectSoap REST transport
+// calls it. The REST adapter takes cmom.authenticate (the device information as XML) and
 // cmom.postqueue (a DCS_MESSAGES document whose SESSION attribute is the session key). A shift request
 // (RequestStartShift 101) is answered from the data file; `send FILE` queues the DCS messages of a file.
 using System.Collections.Generic;
@@ -12,38 +11,10 @@ namespace DcsBackOffice
 {
 	public partial class BackOffice
 	{
-		public const string ServicePath = "/MobileService.svc";
-
 		/// <summary>
 		/// The version the update check of a log-on is answered with; none: no upgrade is offered.
 		/// </summary>
 		public string LatestVersion { get; set; }
-
-		[Route(ServicePath)]
-		private void MobileService(HttpListenerContext context)
-		{
-			var document = ReadXml(context);
-			if (document.Name.LocalName != "Envelope")
-			{
-				WriteXml(context, PostQueue(document));
-				return;
-			}
-			var operation = SoapOperation(document);
-			switch (operation.Name.LocalName)
-			{
-				case "AuthenticateIosDevice":
-					WriteSoapResult(context, document, operation, SessionInformation(operation.Elements().First()));
-					break;
-				case "Request":
-					var answer = Exchange(Field(operation, "sessionKey"), DcsMessages(operation));
-					WriteSoapResult(context, document, operation, answer.Select(m => new XElement(operation.Name.Namespace + "DCS_MESSAGESDCS_MESSAGES", m)));
-					break;
-				default:
-					Print("no operation " + operation.Name.LocalName + " at " + ServicePath);
-					context.Response.StatusCode = 500;
-					break;
-			}
-		}
 
 		[Route("/rest/clear/adapter?p=cmom.authenticate")]
 		private void RestAuthenticate(HttpListenerContext context)

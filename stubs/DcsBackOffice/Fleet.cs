@@ -1,8 +1,6 @@
 // Part of the DCS back-office stand-in: the back office's fleet services, as the app's 006
 // WebService/Fleet/FleetManagerSessionDal calls them over SOAP. The truck tracking service at TruckTrackerPath
-// (006 TruckTracker proxy) takes Authenticate (a manager of the data file's FLEET: a session key; any other
-// user or a wrong password: an empty key, the refusal), GetTrucksData (a row a TRUCK; a manager's wrong
-// password is refused with a SOAP fault, a device asking with no user gets the rows) and SendMessageToDrivers.
+// (006 TruckTracker proxy) takes GetTrucksData (a row a TRUCK of the data file's FLEET).
 // The MDT web API at MdtWebApiPath (006 MdtWebApi proxy) takes the device's session key and answers
 // getLinkedBookings (the LINKED_BOOKINGs of a booking, the job's number), getAttachmentList (the ATTACHMENTs of
 // an owner: FROM Booking, Customer, Vehicle, Route or Company, and its ID) and getAttachment (one's file, its
@@ -29,46 +27,20 @@ namespace DcsBackOffice
 			get { return Day.Element("FLEET") ?? new XElement("FLEET"); }
 		}
 
-		/// <summary>
-		/// The data file's manager of that company, user name and password; null for any other.
-		/// </summary>
-		private XElement Manager(XElement operation)
-		{
-			return Fleet.Elements("MANAGER").FirstOrDefault(m => (string)m.Attribute("COMPANY") == Field(operation, "CompanyId")
-				&& (string)m.Attribute("USER") == Field(operation, "Username") && (string)m.Attribute("PASSWORD") == Field(operation, "Password"));
-		}
-
 		[Route(TruckTrackerPath)]
 		private void TruckTracker(HttpListenerContext context)
 		{
 			var envelope = ReadXml(context);
 			var operation = SoapOperation(envelope);
-			var user = Field(operation, "Username");
-			var caller = string.IsNullOrEmpty(user) ? "device" : "company " + Field(operation, "CompanyId") + " user " + user;
 			switch (operation.Name.LocalName)
 			{
-				case "Authenticate":
-					var manager = Manager(operation);
-					Print(string.Format("fleet Authenticate {0}: {1}", caller, manager == null ? "refused, wrong user or password" : "logged on"));
-					WriteSoapResult(context, envelope, operation, manager == null ? "" : Guid.NewGuid().ToString("N"));
-					break;
 				case "GetTrucksData":
-					if (!string.IsNullOrEmpty(user) && Manager(operation) == null)
-					{
-						Print(string.Format("fleet GetTrucksData {0}: refused, wrong user or password", caller));
-						WriteSoapFault(context, envelope, "Login refused: wrong user or password.");
-						break;
-					}
 					var trucks = Fleet.Elements("TRUCK").ToList();
-					Print(string.Format("fleet GetTrucksData {0}: {1} trucks", caller, trucks.Count));
+					Print(string.Format("fleet GetTrucksData device: {0} trucks", trucks.Count));
 					XNamespace row = Namespace(typeof(GetTrucksData_TrucksDataRow));
 					WriteSoapResult(context, envelope, operation, trucks.Select(t => new XElement(operation.Name.Namespace + "GetTrucksData_TrucksDataRow",
 						Values(row, t, "TruckNo=NO", "DriverNo=DRIVER_NO", "DriverName=DRIVER_NAME", "RouteNo=ROUTE", "MDTNo=MDT", "LogoffReason=LOGOFF_REASON",
 							"LiftType=LIFT_TYPE", "ServCodes=SERV_CODES", "GeocodeX=LONGITUDE", "GeocodeY=LATITUDE"))));
-					break;
-				case "SendMessageToDrivers":
-					Print(string.Format("fleet SendMessageToDrivers {0}: truck {1} \"{2}\"", caller, Field(operation, "TruckNum"), Field(operation, "TextMessage")));
-					WriteSoapResult(context, envelope, operation);
 					break;
 				default:
 					Print("no operation " + operation.Name.LocalName + " at " + TruckTrackerPath);
@@ -142,17 +114,6 @@ namespace DcsBackOffice
 		private static string Namespace(Type row)
 		{
 			return ((XmlTypeAttribute)Attribute.GetCustomAttribute(row, typeof(XmlTypeAttribute))).Namespace;
-		}
-
-		/// <summary>
-		/// A SOAP fault with the reason, which the client proxy raises as its exception's message.
-		/// </summary>
-		private static void WriteSoapFault(HttpListenerContext context, XElement envelope, string reason)
-		{
-			var soap = envelope.Name.Namespace;
-			context.Response.StatusCode = 500;
-			WriteXml(context, new XElement(soap + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", soap.NamespaceName), new XElement(soap + "Body", new XElement(soap + "Fault",
-				new XElement("faultcode", "soap:Client"), new XElement("faultstring", reason)))));
 		}
 	}
 }

@@ -33,8 +33,8 @@ namespace DcsBackOffice
 			{
 				office.Start(port, dataFile);
 				office.StartMom(momPort ?? port + 1);
-				office.Print(string.Format("DCS back office at {0} (service {1}, licence server {2}), data file {3}",
-					office.Url, BackOffice.ServicePath, BackOffice.LicensePath, dataFile));
+				office.Print(string.Format("DCS back office at {0} (licence server {1}), data file {2}",
+					office.Url, BackOffice.LicensePath, dataFile));
 				office.Print(string.Format("MOM server at {0} (service {1}, websocket ws{2}?session=KEY)", office.MomUrl, BackOffice.MomServicePath, office.MomUrl.Substring(4)));
 				string line;
 				while ((line = Console.ReadLine()) != null)
