@@ -256,9 +256,26 @@ namespace UIKit
 	{
 		public UIWindow() { }
 		public UIWindow(CGRect frame) : base(frame) { }
-		public virtual UIViewController RootViewController { get; set; }
+		UIViewController rootViewController;
+		bool visible;
 
-		/// <summary>Shows the root view controller (its view is made) and prints one line: its type and title.</summary>
+		/// <summary>A root set on a window shown takes the screen from the last one (the appearance calls).</summary>
+		public virtual UIViewController RootViewController {
+			get => rootViewController;
+			set {
+				var root = rootViewController;
+				rootViewController = value;
+				if (visible) UIViewController.Swap(root, value, false);
+			}
+		}
+
+		/// <summary>The root of the window, once it shows.</summary>
+		internal UIViewController ShownRoot => visible ? rootViewController : null;
+
+		/// <summary>
+		/// Shows the root view controller (its view is made) and prints one line: its type and title. As on iOS, the root
+		/// appears at the next turn of the main loop, unless a controller presented over it by then covers it.
+		/// </summary>
 		public void MakeKeyAndVisible()
 		{
 			// another window on top: what was shown over the last one is under it
@@ -267,6 +284,10 @@ namespace UIKit
 			UIApplication.SharedApplication.KeyWindow = this;
 			var _ = RootViewController?.View;
 			Console.WriteLine("[window] " + UIViewController.Describe(RootViewController));
+			UIApplication.MainLoop.Post(() => {
+				visible = true;
+				if (rootViewController?.PresentedViewController == null) UIViewController.Swap(null, rootViewController, false);
+			});
 		}
 	}
 }

@@ -1,7 +1,8 @@
 // Stand-in for Xamarin.iOS: UIKit's view controller: it makes its view on first access (LoadView, then ViewDidLoad), keeps its
-// children and presents and dismisses controllers (presenting prints one line). Nothing is drawn.
+// children, presents and dismisses controllers (presenting prints one line) and raises the appearance calls. Nothing is drawn.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using CoreGraphics;
 using Foundation;
@@ -65,27 +66,83 @@ namespace UIKit
 			controller.PresentingViewController = this;
 			var _ = controller.View;
 			Console.WriteLine("[present] " + Describe(controller));
-			controller.ViewWillAppear(animated);
-			controller.ViewDidAppear(animated);
+			controller.WillAppear(true, animated);
+			controller.DidAppear(true, animated);
 			completionHandler?.Invoke();
 		}
 
+		/// <summary>As iOS: dismisses what this controller or the nearest of its parents presented, else the one of them presented.</summary>
 		public virtual void DismissViewController(bool animated, Action completionHandler)
 		{
-			var target = PresentedViewController != null ? this : PresentingViewController;
+			UIViewController target = null;
+			for (var c = this; c != null && target == null; c = c.ParentViewController)
+				target = c.PresentedViewController != null ? c : c.PresentingViewController;
 			var dismissed = target?.PresentedViewController;
 			if (dismissed?.Popover != null) dismissed.Popover.Dismiss(animated);
 			else if (dismissed != null) {
-				dismissed.ViewWillDisappear(animated);
+				// the window's root it covered comes back
+				var covered = target == UIApplication.SharedApplication.KeyWindow?.ShownRoot ? target : null;
+				dismissed.WillAppear(false, animated);
+				covered?.WillAppear(true, animated);
 				dismissed.PresentingViewController = null;
 				target.PresentedViewController = null;
-				dismissed.ViewDidDisappear(animated);
+				dismissed.DidAppear(false, animated);
+				covered?.DidAppear(true, animated);
 			}
 			completionHandler?.Invoke();
 		}
 
 		internal static string Describe(UIViewController controller) =>
 			controller == null ? "(none)" : controller.GetType().FullName + (string.IsNullOrEmpty(controller.Title) ? "" : " \"" + controller.Title + "\"");
+	}
+
+	/// <summary>
+	/// The appearance calls, as iOS makes them: a controller coming on the screen gets ViewWillAppear, then ViewDidAppear,
+	/// one leaving ViewWillDisappear, then ViewDidDisappear, once each; a container passes them on to the controllers it shows.
+	/// </summary>
+	public partial class UIViewController
+	{
+		enum Appearance { Gone, Coming, Shown, Going }
+		Appearance appearance;
+
+		/// <summary>On the screen: from its ViewWillAppear until its ViewWillDisappear.</summary>
+		internal bool OnScreen => appearance == Appearance.Coming || appearance == Appearance.Shown;
+
+		/// <summary>The controllers whose views this one shows (a navigation controller's top one, say).</summary>
+		internal virtual IEnumerable<UIViewController> Showing => new UIViewController[0];
+
+		/// <summary>ViewWillAppear (coming) or ViewWillDisappear, on this controller and then on those it shows.</summary>
+		internal void WillAppear(bool coming, bool animated)
+		{
+			if (OnScreen == coming) return;
+			appearance = coming ? Appearance.Coming : Appearance.Going;
+			if (coming) { var _ = View; ViewWillAppear(animated); } else ViewWillDisappear(animated);
+			foreach (var shown in Showing.ToArray()) shown.WillAppear(coming, animated);
+		}
+
+		/// <summary>ViewDidAppear (coming) or ViewDidDisappear, after WillAppear.</summary>
+		internal void DidAppear(bool coming, bool animated)
+		{
+			if (appearance != (coming ? Appearance.Coming : Appearance.Going)) return;
+			appearance = coming ? Appearance.Shown : Appearance.Gone;
+			if (coming) ViewDidAppear(animated); else ViewDidDisappear(animated);
+			foreach (var shown in Showing.ToArray()) shown.DidAppear(coming, animated);
+		}
+
+		/// <summary>While this container is on the screen, one controller it shows leaves and another comes, in iOS's order.</summary>
+		internal void Replace(UIViewController leaving, UIViewController coming, bool animated)
+		{
+			if (OnScreen) Swap(leaving, coming, animated);
+		}
+
+		internal static void Swap(UIViewController leaving, UIViewController coming, bool animated)
+		{
+			if (leaving == coming) return;
+			leaving?.WillAppear(false, animated);
+			coming?.WillAppear(true, animated);
+			leaving?.DidAppear(false, animated);
+			coming?.DidAppear(true, animated);
+		}
 	}
 
 	public partial class UIViewController

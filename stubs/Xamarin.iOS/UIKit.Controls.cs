@@ -154,7 +154,7 @@ namespace UIKit
 	{
 		public UITextField() { }
 		public UITextField(CGRect frame) : base(frame) { }
-		public virtual string Text { get; set; }
+		public virtual string Text { get; set; } = "";
 		public virtual string Placeholder { get; set; }
 		public virtual UIColor TextColor { get; set; }
 		public virtual UIFont Font { get; set; }
@@ -239,7 +239,7 @@ namespace UIKit
 	{
 		public UITextView() { }
 		public UITextView(CGRect frame) : base(frame) { }
-		public virtual string Text { get; set; }
+		public virtual string Text { get; set; } = "";
 		public virtual UIColor TextColor { get; set; }
 		public virtual UIFont Font { get; set; }
 		public virtual bool Editable { get; set; } = true;

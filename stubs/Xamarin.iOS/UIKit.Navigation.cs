@@ -1,6 +1,8 @@
 // Stand-in for Xamarin.iOS: UIKit containers and bars: navigation controllers, bars and items, bar button items, toolbars, tab bar
-// and split view controllers. They keep their controllers, items and what is set; nothing is drawn.
+// and split view controllers. They keep their controllers, items and what is set, and, on the screen, raise the appearance
+// calls of the controllers they show and hide; nothing is drawn.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using CoreGraphics;
 using Foundation;
@@ -14,17 +16,29 @@ namespace UIKit
 
 		public UIViewController[] ViewControllers {
 			get => ChildViewControllers;
-			set { foreach (var c in ChildViewControllers) c.RemoveFromParentViewController(); foreach (var c in value ?? new UIViewController[0]) AddChildViewController(c); }
+			set {
+				var top = TopViewController;
+				foreach (var c in ChildViewControllers) c.RemoveFromParentViewController();
+				foreach (var c in value ?? new UIViewController[0]) AddChildViewController(c);
+				Replace(top, TopViewController, false);
+			}
 		}
 		public UIViewController TopViewController => ChildViewControllers.LastOrDefault();
 		public UIViewController VisibleViewController => PresentedViewController ?? TopViewController;
+		internal override IEnumerable<UIViewController> Showing => ChildViewControllers.Reverse().Take(1);
 
-		public virtual void PushViewController(UIViewController viewController, bool animated) => AddChildViewController(viewController);
+		public virtual void PushViewController(UIViewController viewController, bool animated)
+		{
+			var top = TopViewController;
+			AddChildViewController(viewController);
+			Replace(top, viewController, animated);
+		}
 
 		public virtual UIViewController PopViewController(bool animated)
 		{
 			var top = ChildViewControllers.Length > 1 ? TopViewController : null;
 			top?.RemoveFromParentViewController();
+			Replace(top, top == null ? null : TopViewController, animated);
 			return top;
 		}
 
@@ -44,6 +58,7 @@ namespace UIKit
 		{
 			var popped = ChildViewControllers.Skip(1).ToArray();
 			foreach (var c in popped) c.RemoveFromParentViewController();
+			Replace(popped.LastOrDefault(), popped.Length == 0 ? null : TopViewController, animated);
 			return popped;
 		}
 	}
@@ -74,6 +89,7 @@ namespace UIKit
 			var index = Array.IndexOf(ChildViewControllers, viewController);
 			var popped = index < 0 ? new UIViewController[0] : ChildViewControllers.Skip(index + 1).ToArray();
 			foreach (var c in popped) c.RemoveFromParentViewController();
+			Replace(popped.LastOrDefault(), popped.Length == 0 ? null : TopViewController, animated);
 			return popped;
 		}
 	}
@@ -221,12 +237,24 @@ namespace UIKit
 
 	public partial class UITabBarController : UIViewController
 	{
+		nint selectedIndex;
+
 		public UIViewController[] ViewControllers {
 			get => ChildViewControllers;
-			set { foreach (var c in ChildViewControllers) c.RemoveFromParentViewController(); foreach (var c in value ?? new UIViewController[0]) AddChildViewController(c); }
+			set {
+				var selected = SelectedViewController;
+				foreach (var c in ChildViewControllers) c.RemoveFromParentViewController();
+				foreach (var c in value ?? new UIViewController[0]) AddChildViewController(c);
+				Replace(selected, SelectedViewController, false);
+			}
 		}
 
-		public nint SelectedIndex { get; set; }
+		/// <summary>Selecting a tab on the screen: the tab shown leaves, the one selected comes.</summary>
+		public nint SelectedIndex {
+			get => selectedIndex;
+			set { var selected = SelectedViewController; selectedIndex = value; Replace(selected, SelectedViewController, false); }
+		}
+		internal override IEnumerable<UIViewController> Showing => new[] { SelectedViewController }.Where(c => c != null);
 
 		public UIViewController SelectedViewController {
 			get => SelectedIndex >= 0 && SelectedIndex < ChildViewControllers.Length ? ChildViewControllers[(int)SelectedIndex] : null;
@@ -246,6 +274,7 @@ namespace UIKit
 			set { foreach (var c in ChildViewControllers) c.RemoveFromParentViewController(); foreach (var c in value ?? new UIViewController[0]) AddChildViewController(c); }
 		}
 		public UISplitViewControllerDisplayMode PreferredDisplayMode { get; set; }
+		internal override IEnumerable<UIViewController> Showing => ChildViewControllers;
 	}
 
 	public enum UISplitViewControllerDisplayMode { Automatic, PrimaryHidden, AllVisible, PrimaryOverlay }

@@ -31,8 +31,8 @@ namespace UIKit
 			ContentViewController.Popover = this;
 			var _ = ContentViewController.View;
 			Console.WriteLine("[popover] " + UIViewController.Describe(ContentViewController));
-			ContentViewController.ViewWillAppear(animated);
-			ContentViewController.ViewDidAppear(animated);
+			ContentViewController.WillAppear(true, animated);
+			ContentViewController.DidAppear(true, animated);
 		}
 
 		public void Dismiss(bool animated)
@@ -43,8 +43,8 @@ namespace UIKit
 			ContentViewController.Popover = null;
 			var presenter = ContentViewController.PresentingViewController;
 			if (presenter?.PresentedViewController == ContentViewController) presenter.PresentedViewController = ContentViewController.PresentingViewController = null;
-			ContentViewController.ViewWillDisappear(animated);
-			ContentViewController.ViewDidDisappear(animated);
+			ContentViewController.WillAppear(false, animated);
+			ContentViewController.DidAppear(false, animated);
 		}
 	}
 

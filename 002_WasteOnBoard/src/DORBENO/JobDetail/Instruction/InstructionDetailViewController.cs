@@ -126,6 +126,18 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
                 ShowInstructionNoPictures();
             }
             base.ViewDidAppear(animated);
+            // While the screen shows, its save button follows what is typed.
+            _textChanged = new[] { "UITextFieldTextDidChangeNotification", "UITextViewTextDidChangeNotification" }.Select(name =>
+                NSNotificationCenter.DefaultCenter.AddObserver(new NSString(name), n => UpdateBackButton(InstructionState != ExitState.Na))).ToArray();
+        }
+
+        private NSObject[] _textChanged = new NSObject[0];
+
+        public override void ViewWillDisappear(bool animated)
+        {
+            base.ViewWillDisappear(animated);
+            foreach (var observer in _textChanged)
+                NSNotificationCenter.DefaultCenter.RemoveObserver(observer);
         }
 
         #region Enabled
@@ -271,6 +283,7 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
             _titleCell.InputText = (PositionInstruction == -1)
                                        ? null
                                        : Job.Instructions[PositionInstruction].Section;
+            _titleCell.UpdateView();
 
             _titleCell.Enabled = _enabled;
         }
