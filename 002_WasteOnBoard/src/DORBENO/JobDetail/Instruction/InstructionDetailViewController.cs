@@ -343,6 +343,8 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
             SaveInstruction()
                 );
             insertButton(saveBarButtonItem, ButtonLocations.LeftButton);
+            // The back button stays beside it: the save button is enabled only with something to save.
+            NavigationItem.LeftItemsSupplementBackButton = true;
 
             if (_enabled)
             {
