@@ -274,7 +274,8 @@ namespace UIKit
 
 		/// <summary>
 		/// Shows the root view controller (its view is made) and prints one line: its type and title. As on iOS, the root
-		/// appears at the next turn of the main loop, unless a controller presented over it by then covers it.
+		/// appears at the next turn of the main loop, unless by then a controller presented over it covers it or another
+		/// window is shown.
 		/// </summary>
 		public void MakeKeyAndVisible()
 		{
@@ -285,6 +286,7 @@ namespace UIKit
 			var _ = RootViewController?.View;
 			Console.WriteLine("[window] " + UIViewController.Describe(RootViewController));
 			UIApplication.MainLoop.Post(() => {
+				if (UIApplication.SharedApplication.KeyWindow != this) return;
 				visible = true;
 				if (rootViewController?.PresentedViewController == null) UIViewController.Swap(null, rootViewController, false);
 			});

@@ -115,8 +115,10 @@ namespace UIKit
 		internal void WillAppear(bool coming, bool animated)
 		{
 			if (OnScreen == coming) return;
+			// the view is made first (a container's ViewDidLoad may fill it)
+			var _ = coming ? View : null;
 			appearance = coming ? Appearance.Coming : Appearance.Going;
-			if (coming) { var _ = View; ViewWillAppear(animated); } else ViewWillDisappear(animated);
+			if (coming) ViewWillAppear(animated); else ViewWillDisappear(animated);
 			foreach (var shown in Showing.ToArray()) shown.WillAppear(coming, animated);
 		}
 

@@ -29,6 +29,7 @@ namespace WasteOnBoard.Tests.App
 			var table = controller.View.Subviews.OfType<UITableView>().Single();
 			controller.Session = session;
 			Assert.Equal(1, (int)table.NumberOfRowsInSection(0));
+			// nothing in the program shows this screen, so no push raises its appearance: the test raises it
 			controller.ViewDidAppear(false);
 			Assert.Equal(0, session.DriverMessages.AmountOfUnreadMessage);
 

@@ -59,6 +59,8 @@ namespace WasteOnBoard.Tests.App
 			var detail = new JobDetailController { Session = session, Job = job };
 			app.Window = new UIWindow(UIScreen.MainScreen.Bounds) { RootViewController = new UINavigationController(detail) };
 			app.Window.MakeKeyAndVisible();
+			// the root appears at the main loop's next turn, before the commands
+			UIApplication.MainLoop.RunPending();
 			return job;
 		}
 

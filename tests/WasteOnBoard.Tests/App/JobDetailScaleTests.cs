@@ -39,7 +39,8 @@ namespace WasteOnBoard.Tests.App
 			session.StartJob(job);
 			var detail = new JobDetailController { Session = session };
 			try {
-				detail.ViewDidAppear(false);
+				var navigation = Shown.Navigation();
+				navigation.PushViewController(detail, false);
 				Assert.IsType<LoadRiteLR920Scale>(Device.ScaleDevice);
 				var accept = listener.AcceptTcpClientAsync();
 				Assert.True(accept.Wait(5000));
@@ -53,7 +54,7 @@ namespace WasteOnBoard.Tests.App
 					}
 				}
 				Assert.Equal(69.5f, job.WeightInKg);
-				detail.ViewDidDisappear(false);
+				navigation.PopViewController(false);
 			} finally {
 				ConfigManager.Instance.Configs.Scale = null;
 				Device.ResetScaleDevice();

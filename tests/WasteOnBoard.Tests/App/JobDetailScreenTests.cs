@@ -38,6 +38,8 @@ namespace WasteOnBoard.Tests.App
 				var detail = new JobDetailController { Session = session, Job = session.Jobs[0] };
 				app.Window = new UIWindow(UIScreen.MainScreen.Bounds) { RootViewController = new UINavigationController(detail) };
 				app.Window.MakeKeyAndVisible();
+				// the root appears at the main loop's next turn, before the commands
+				UIApplication.MainLoop.RunPending();
 
 				var screen = Touch("screen\ntap Next\nscreen\ntap Previous\ntap Start\ntap Complete\nscreen\nwait 1\n");
 				Assert.Contains("[navigation bar] \"Southbridge School\"", screen);

@@ -16,7 +16,7 @@ namespace WasteOnBoard.Tests.App
 			var job = new Job { JobNumber = "J7", GeoLatitude = 51.5, GeoLongitude = -0.1 };
 			var controller = new LocateOnMapController { Job = job, Annotation = new JobAnnotation(job) };
 			var view = controller.View;
-			controller.ViewDidAppear(false);
+			Shown.Navigation().PushViewController(controller, true);
 
 			var map = view.Subviews.OfType<MKMapView>().Single();
 			Assert.Equal(51.5, map.CenterCoordinate.Latitude, 6);

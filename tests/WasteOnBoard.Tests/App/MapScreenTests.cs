@@ -26,7 +26,6 @@ namespace WasteOnBoard.Tests.App
 
 				var controller = new MapViewController { Session = session };
 				var map = controller.View.Subviews.OfType<MKMapView>().Single();
-				controller.ViewDidAppear(false);
 
 				var pins = map.Annotations.OfType<JobAnnotation>().ToList();
 				Assert.Equal(new[] { "J1", "J2" }, pins.Select(p => p.Job.JobNumber).OrderBy(n => n));
@@ -92,7 +91,6 @@ namespace WasteOnBoard.Tests.App
 				settings.Retrieve(() => { });
 				var controller = new MapViewController { Session = session, MapSettings = settings };
 				var map = controller.View.Subviews.OfType<MKMapView>().Single();
-				controller.ViewDidAppear(false);
 				Assert.Single(map.Annotations.OfType<JobAnnotation>());
 				Assert.Equal("D1", map.Annotations.OfType<DepotAnnotation>().Single().Depot.Id);
 				Assert.Single(map.Annotations.OfType<FuelStationAnnotation>());

@@ -82,7 +82,8 @@ namespace WasteOnBoard.Tests.App
 					Assert.Equal(new[] { "Depot", "Road closed at the bridge" }, new[] { alert.Title, alert.Message });
 					Assert.Equal(2, session.DriverMessages.Count);
 
-					chat.ViewDidAppear(false);
+					// shown as the home's chat card shows it
+					Shown.Navigation().PushViewController(chat, true);
 					Assert.Equal(new[] { 0, 0 }, new[] { session.DriverMessages.AmountOfUnreadMessage, session.RemoteUpdateUnreadCount });
 					Assert.Equal(2, (int)Views<UITableView>(chat.View).Single().NumberOfRowsInSection(0));
 				});

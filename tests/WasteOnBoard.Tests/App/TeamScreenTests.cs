@@ -18,6 +18,8 @@ namespace WasteOnBoard.Tests.App
 			var window = new UIWindow(UIScreen.MainScreen.Bounds) { RootViewController = root };
 			new AppDelegateCommon { Session = session, Window = window };
 			window.MakeKeyAndVisible();
+			// the root appears at the main loop's next turn, before the commands
+			UIApplication.MainLoop.RunPending();
 			var loop = new Thread(() => UIApplication.MainLoop.Run());
 			loop.Start();
 			var output = new StringWriter();

@@ -11,14 +11,16 @@ namespace WasteOnBoard.Tests.App
 	public class TruckListScreenTests
 	{
 		[Fact]
-		public void DoneGoesToItsListenerAndCancelClearsTheSelection()
+		public void DoneGoesToItsListenerAndCancelClosesTheListAndClearsTheSelection()
 		{
 			var group = new TruckGroup("North");
 			var truck = new Truck();
 			group.Trucks.Add(truck);
 			var source = new TruckListDataSource(new List<TruckGroup> { group });
 			var controller = new TruckListController { ShowDoneButton = true, ShowCancelButton = true, DataSource = source };
-			var view = controller.View;
+			// as the job detail's Reassign shows it: in a navigation controller presented
+			var presenter = new UIViewController();
+			presenter.PresentViewController(new UINavigationController(controller), false, null);
 
 			source.RowSelected(new UITableView(), NSIndexPath.FromRowSection(0, 0));
 			Assert.Same(truck, source.SelectedItem);
@@ -31,7 +33,7 @@ namespace WasteOnBoard.Tests.App
 			var cancelled = 0;
 			controller.Cancelled += (s, e) => cancelled++;
 			controller.NavigationItem.LeftBarButtonItem.SendClicked();
-			controller.ViewDidDisappear(false);
+			Assert.Null(presenter.PresentedViewController);
 			Assert.Equal(1, cancelled);
 			Assert.Null(source.SelectedItem);
 		}
