@@ -191,6 +191,8 @@ namespace WasteOnBoard.DORBENO.Home
         public override void ViewDidDisappear(bool animated)
         {
             base.ViewDidDisappear(animated);
+            // ViewDidAppear subscribes each time; gone from its navigation the bar it colours is gone too
+            ApplicationContext.Current.ConnectionStatusChanged -= this.ConnectionStatusChanged;
         }
 
         // 0001963: Online driver name has too many characters for the side menu's list
