@@ -25,7 +25,7 @@ namespace UIKit
 		}
 		public UIViewController TopViewController => ChildViewControllers.LastOrDefault();
 		public UIViewController VisibleViewController => PresentedViewController ?? TopViewController;
-		internal override IEnumerable<UIViewController> Showing => ChildViewControllers.Reverse().Take(1);
+		internal override IEnumerable<UIViewController> Showing => new[] { TopViewController }.Where(c => c != null);
 
 		public virtual void PushViewController(UIViewController viewController, bool animated)
 		{
@@ -38,7 +38,7 @@ namespace UIKit
 		{
 			var top = ChildViewControllers.Length > 1 ? TopViewController : null;
 			top?.RemoveFromParentViewController();
-			Replace(top, top == null ? null : TopViewController, animated);
+			Replace(top, TopViewController, animated);
 			return top;
 		}
 
@@ -58,7 +58,7 @@ namespace UIKit
 		{
 			var popped = ChildViewControllers.Skip(1).ToArray();
 			foreach (var c in popped) c.RemoveFromParentViewController();
-			Replace(popped.LastOrDefault(), popped.Length == 0 ? null : TopViewController, animated);
+			Replace(popped.LastOrDefault(), TopViewController, animated);
 			return popped;
 		}
 	}
@@ -89,7 +89,7 @@ namespace UIKit
 			var index = Array.IndexOf(ChildViewControllers, viewController);
 			var popped = index < 0 ? new UIViewController[0] : ChildViewControllers.Skip(index + 1).ToArray();
 			foreach (var c in popped) c.RemoveFromParentViewController();
-			Replace(popped.LastOrDefault(), popped.Length == 0 ? null : TopViewController, animated);
+			Replace(popped.LastOrDefault(), TopViewController, animated);
 			return popped;
 		}
 	}
