@@ -247,11 +247,6 @@ namespace UIKit
 
 	public partial class UITextView
 	{
-		public static readonly NSString TextDidChangeNotification = new NSString("UITextViewTextDidChangeNotification");
-	}
-
-	public partial class UITextView
-	{
 		public event EventHandler Ended;
 
 		/// <summary>Ending the edit raises Ended, as the keyboard going away would.</summary>

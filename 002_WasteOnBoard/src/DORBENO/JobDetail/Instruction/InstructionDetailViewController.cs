@@ -113,10 +113,6 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
             AddCardSafely(new ImageAddCardView(_pictureCell.View, AddPicture));
 
             UpdateView();
-            // The save button follows what is typed: enabled while there is something to save.
-            Action<NSNotification> typed = n => { if (NavigationController?.TopViewController == this) UpdateBackButton(InstructionState != ExitState.Na); };
-            NSNotificationCenter.DefaultCenter.AddObserver(UITextField.TextFieldTextDidChangeNotification, typed);
-            NSNotificationCenter.DefaultCenter.AddObserver(UITextView.TextDidChangeNotification, typed);
         }
 
         public override void ViewDidAppear(bool animated)
