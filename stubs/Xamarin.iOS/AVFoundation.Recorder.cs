@@ -10,8 +10,6 @@ namespace AVFoundation
 	public partial class AudioSettings
 	{
 		public AudioToolbox.AudioFormatType? Format { get; set; }
-		public float? SampleRate { get; set; }
-		public int? NumberChannels { get; set; }
 	}
 
 	/// <summary>A recorder into a local file: recording, it waits to be fed; fed, the file holds the recording and it stops.</summary>
@@ -34,7 +32,6 @@ namespace AVFoundation
 
 		public event EventHandler<AVStatusEventArgs> FinishedRecording;
 
-		public bool PrepareToRecord() => true;
 
 		public bool Record()
 		{

@@ -22,8 +22,6 @@ namespace AVFoundation
 		public event EventHandler BeginInterruption;
 		public event EventHandler EndInterruption;
 
-		/// <summary>Raises BeginInterruption or EndInterruption, as a call or alarm would.</summary>
-		public void SendInterruption(bool began) => (began ? BeginInterruption : EndInterruption)?.Invoke(this, EventArgs.Empty);
 	}
 
 	public partial class AVStatusEventArgs : EventArgs
@@ -58,11 +56,5 @@ namespace AVFoundation
 		public event EventHandler BeginInterruption;
 		public event EventHandler EndInterruption;
 
-		/// <summary>Ends playback and raises FinishedPlaying, as reaching the end of the sound would.</summary>
-		public void SendFinishedPlaying(bool successfully)
-		{
-			Playing = false;
-			FinishedPlaying?.Invoke(this, new AVStatusEventArgs(successfully));
-		}
 	}
 }

@@ -28,7 +28,6 @@ namespace CoreAnimation
 
 		public void AddAnimation(CAAnimation animation, string key) => animations[key ?? Guid.NewGuid().ToString()] = animation;
 		public void RemoveAllAnimations() => animations.Clear();
-		public string[] AnimationKeys => animations.Count == 0 ? null : new List<string>(animations.Keys).ToArray();
 	}
 
 	public partial class CAAnimation : NSObject

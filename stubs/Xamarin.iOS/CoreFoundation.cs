@@ -7,7 +7,6 @@ namespace CoreFoundation
 	{
 		public static CFRunLoop Current { get; } = new CFRunLoop();
 		public static CFRunLoop Main { get; } = new CFRunLoop();
-		public static string ModeDefault => "kCFRunLoopDefaultMode";
 	}
 
 	/// <summary>Dispatch queues: the main queue is the main loop, others the thread pool.</summary>
@@ -16,16 +15,10 @@ namespace CoreFoundation
 		readonly bool isMain;
 		DispatchQueue(bool isMain) { this.isMain = isMain; }
 		public static DispatchQueue MainQueue { get; } = new DispatchQueue(true);
-		public static DispatchQueue DefaultGlobalQueue { get; } = new DispatchQueue(false);
 		public void DispatchAsync(Action action)
 		{
 			if (isMain) UIKit.UIApplication.MainLoop.Post(action);
 			else System.Threading.ThreadPool.QueueUserWorkItem(_ => action());
-		}
-		public void DispatchSync(Action action)
-		{
-			if (isMain) UIKit.UIApplication.MainLoop.Send(action);
-			else action();
 		}
 	}
 }

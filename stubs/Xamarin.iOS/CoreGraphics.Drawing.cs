@@ -92,7 +92,6 @@ namespace CoreGraphics
 		readonly List<List<CGPoint>> subpaths = new List<List<CGPoint>>();
 
 		public bool IsEmpty => subpaths.Count == 0;
-		public IReadOnlyList<List<CGPoint>> Subpaths => subpaths;
 
 		public void MoveToPoint(CGPoint point) => subpaths.Add(new List<CGPoint> { point });
 

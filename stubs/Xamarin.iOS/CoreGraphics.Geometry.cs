@@ -96,7 +96,6 @@ namespace CoreGraphics
 		public CGSize Size { get => new CGSize(Width, Height); set { Width = value.Width; Height = value.Height; } }
 		public bool IsEmpty => Width <= 0 || Height <= 0;
 		public bool Contains(CGPoint p) => p.X >= X && p.X < X + Width && p.Y >= Y && p.Y < Y + Height;
-		public CGRect Inset(nfloat dx, nfloat dy) => new CGRect(X + dx, Y + dy, Width - 2 * dx, Height - 2 * dy);
 		public static bool operator ==(CGRect a, CGRect b) => a.Equals(b);
 		public static bool operator !=(CGRect a, CGRect b) => !a.Equals(b);
 		public bool Equals(CGRect o) => X == o.X && Y == o.Y && Width == o.Width && Height == o.Height;

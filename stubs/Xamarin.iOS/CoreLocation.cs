@@ -141,12 +141,6 @@ namespace CoreLocation
 			UpdatedHeading?.Invoke(this, new CLHeadingUpdatedEventArgs(heading));
 		}
 
-		/// <summary>Reports a failure, as the device would.</summary>
-		public void FeedError(NSError error)
-		{
-			Delegate?.Failed(this, error);
-			Failed?.Invoke(this, new NSErrorEventArgs(error));
-		}
 	}
 
 	public class CLLocationsUpdatedEventArgs : EventArgs

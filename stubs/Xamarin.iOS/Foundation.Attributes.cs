@@ -54,8 +54,6 @@ namespace Foundation
 	[AttributeUsage(AttributeTargets.All)]
 	public sealed class PreserveAttribute : Attribute
 	{
-		public bool AllMembers;
-		public bool Conditional;
 	}
 
 	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface)]

@@ -14,7 +14,6 @@ namespace Foundation
 		public NSBundle(string path) { BundlePath = path; }
 
 		public string BundlePath { get; }
-		public string ResourcePath => BundlePath;
 
 		Dictionary<string, Dictionary<string, string>> stringTables;
 
@@ -83,7 +82,6 @@ namespace Foundation
 		public void SetString(string value, string key) => Set(key, value);
 		public void SetBool(bool value, string key) => Set(key, value.ToString());
 		public void SetInt(nint value, string key) => Set(key, value.ToString());
-		public void SetDouble(double value, string key) => Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		public void SetValueForKey(NSObject value, NSString key) => Set(key, value?.ToString());
 		public void RemoveObject(string key) { lock (values) values.Remove(key); }
 

@@ -117,7 +117,6 @@ namespace Foundation
 		public static explicit operator NSString(string str) => str == null ? null : new NSString(str);
 
 		public static IntPtr CreateNative(string str) => str == null ? IntPtr.Zero : new NSString(str).Handle;
-		public static string FromHandle(IntPtr handle) => (Runtime.GetNSObject(handle) as NSString)?.value;
 
 		public int Length => value.Length;
 		public override string ToString() => value;
@@ -151,10 +150,6 @@ namespace Foundation
 	{
 		readonly object value;
 		public NSNumber(object value) { this.value = value; }
-		public static NSNumber FromBoolean(bool value) => new NSNumber(value);
-		public static NSNumber FromInt32(int value) => new NSNumber(value);
-		public static NSNumber FromDouble(double value) => new NSNumber(value);
-		public bool BoolValue => Convert.ToBoolean(value);
 		public int Int32Value => Convert.ToInt32(value);
 		public double DoubleValue => Convert.ToDouble(value);
 		public override string ToString() => Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
@@ -166,10 +161,8 @@ namespace Foundation
 	{
 		readonly object value;
 		NSValue(object value) { this.value = value; }
-		public static NSValue FromCGRect(CGRect rect) => new NSValue(rect);
 		public static NSValue FromCGPoint(CGPoint point) => new NSValue(point);
 		public CGRect CGRectValue => value is CGRect r ? r : CGRect.Empty;
-		public CGPoint CGPointValue => value is CGPoint p ? p : CGPoint.Empty;
 		public override string ToString() => value.ToString();
 	}
 
@@ -190,7 +183,6 @@ namespace Foundation
 		protected readonly List<NSObject> items = new List<NSObject>();
 		public NSArray() { }
 		public NSArray(IEnumerable<NSObject> values) { items.AddRange(values); }
-		public static NSArray FromObjects(params NSObject[] values) => new NSArray(values);
 		public nuint Count => (nuint)items.Count;
 		public IntPtr ValueAt(nuint index) => items[(int)index].Handle;
 		public T GetItem<T>(nuint index) where T : NSObject => (T)items[(int)index];

@@ -42,9 +42,7 @@ namespace MapKit
 		public virtual IMKAnnotation Annotation { get; set; }
 		public string ReuseIdentifier { get; }
 		public virtual bool Selected { get; set; }
-		public virtual bool CanShowCallout { get; set; }
 		public virtual UIImage Image { get; set; }
-		public virtual UIView RightCalloutAccessoryView { get; set; }
 	}
 
 	public partial class MKPlacemark : CoreLocation.CLPlacemark

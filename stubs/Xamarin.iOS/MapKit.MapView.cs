@@ -58,7 +58,6 @@ namespace MapKit
 		public void RemoveAnnotations(params IMKAnnotation[] items) { foreach (var a in items) RemoveAnnotation(a); }
 
 		public void AddOverlay(IMKOverlay overlay) { if (overlay != null) overlays.Add(overlay); }
-		public void AddOverlays(params IMKOverlay[] items) { foreach (var o in items) AddOverlay(o); }
 		public void RemoveOverlay(IMKOverlay overlay) => overlays.Remove(overlay);
 		public void RemoveOverlays(params IMKOverlay[] items) { foreach (var o in items) overlays.Remove(o); }
 
@@ -95,8 +94,6 @@ namespace MapKit
 			DidDeselectAnnotationView?.Invoke(this, new MKAnnotationViewEventArgs(view));
 		}
 
-		/// <summary>A tap on an annotation view's callout control.</summary>
-		public void TapCalloutAccessoryControl(IMKAnnotation annotation, UIControl control) => Delegate?.CalloutAccessoryControlTapped(this, ViewForAnnotation(annotation), control);
 
 		/// <summary>Feeds the device's position, as the location service would; null tells the search failed.</summary>
 		public void UpdateUserLocation(CLLocation location)

@@ -27,8 +27,6 @@ namespace MessageUI
 
 	public partial class MFMailComposeViewController : UINavigationController
 	{
-		/// <summary>The stand-in device has a mail account.</summary>
-		public static bool CanSendMail => true;
 
 		public string[] ToRecipients { get; private set; } = new string[0];
 		public string Subject { get; private set; }

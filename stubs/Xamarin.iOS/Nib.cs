@@ -271,15 +271,6 @@ namespace UIKit
 			return controller;
 		}
 
-		public UIViewController InstantiateInitialViewController()
-		{
-			var doc = XDocument.Load(path);
-			var id = (string)doc.Root.Attribute("initialViewController");
-			var scene = doc.Descendants("scene").Select(s => s.Element("objects")).First(o => o.Elements().Any(e => (string)e.Attribute("id") == id));
-			var controller = NibLoader.Load(scene, null).OfType<UIViewController>().First();
-			controller.Storyboard = this;
-			return controller;
-		}
 	}
 
 	/// <summary>Objects told when their nib has been loaded.</summary>

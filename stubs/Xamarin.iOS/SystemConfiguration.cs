@@ -16,8 +16,6 @@ namespace SystemConfiguration
 	{
 		public delegate void Notification(NetworkReachabilityFlags flags);
 
-		Notification notification;
-
 		public NetworkReachability(string host) { Host = host; }
 		public NetworkReachability(System.Net.IPAddress address) { Host = address.ToString(); }
 
@@ -29,11 +27,6 @@ namespace SystemConfiguration
 				? NetworkReachabilityFlags.Reachable | NetworkReachabilityFlags.IsDirect : 0;
 			return true;
 		}
-
-		public bool SetNotification(Notification callback) { notification = callback; return true; }
-
-		/// <summary>Tells the notification the current flags, as a network change would.</summary>
-		public void Notify() { if (TryGetFlags(out var f)) notification?.Invoke(f); }
 
 		public bool Schedule() => true;
 		public bool Schedule(CoreFoundation.CFRunLoop runLoop, string mode) => true;

@@ -187,7 +187,6 @@ namespace UIKit
 		public string SystemVersion { get; set; } = "12.0";
 		public string Model => UserInterfaceIdiom == UIUserInterfaceIdiom.Phone ? "iPhone" : "iPad";
 		public string Name { get; set; } = Environment.MachineName;
-		public string SystemName => "iOS";
 	}
 
 	public partial class UIDevice

@@ -109,7 +109,6 @@ namespace UIKit
 		readonly Dictionary<UIControlState, UIImage> images = new Dictionary<UIControlState, UIImage>();
 
 		public void SetImage(UIImage image, UIControlState forState) { images[forState] = image; if (forState == UIControlState.Normal) ImageView.Image = image; }
-		public UIImage ImageForState(UIControlState state) => images.TryGetValue(state, out var i) ? i : null;
 	}
 
 	public partial class UIButton
@@ -137,9 +136,7 @@ namespace UIKit
 		public virtual UIEdgeInsets ContentEdgeInsets { get; set; }
 
 		public void SetTitleColor(UIColor color, UIControlState forState) { titleColors[forState] = color; if (forState == UIControlState.Normal) TitleLabel.TextColor = color; }
-		public UIColor TitleColor(UIControlState state) => titleColors.TryGetValue(state, out var c) ? c : null;
 		public void SetBackgroundImage(UIImage image, UIControlState forState) => backgroundImages[forState] = image;
-		public UIImage BackgroundImageForState(UIControlState state) => backgroundImages.TryGetValue(state, out var i) ? i : null;
 	}
 
 	public enum UIButtonType { Custom, RoundedRect, DetailDisclosure, InfoLight, InfoDark, ContactAdd, System = RoundedRect }
@@ -158,7 +155,6 @@ namespace UIKit
 		public virtual string Placeholder { get; set; }
 		public virtual UIColor TextColor { get; set; }
 		public virtual UIFont Font { get; set; }
-		public virtual UIView LeftView { get; set; }
 	}
 
 	public partial class UITextField
@@ -354,8 +350,6 @@ namespace UIKit
 		public UIStepper(CGRect frame) : base(frame) { }
 		public double Value { get; set; }
 		public double MinimumValue { get; set; }
-		public double MaximumValue { get; set; } = 100;
-		public double StepValue { get; set; } = 1;
 	}
 
 	public partial class UIDatePicker : UIControl
@@ -406,7 +400,6 @@ namespace UIKit
 		}
 
 		public void ReloadAllComponents() { }
-		public void ReloadComponent(nint component) { }
 	}
 
 	public partial class UIPickerViewModel : NSObject

@@ -77,7 +77,6 @@ namespace UIKit
 		public static UIFont FromName(string name, nfloat size) => new UIFont(name, size);
 		public static UIFont SystemFontOfSize(nfloat size) => new UIFont("System", size);
 		public static UIFont BoldSystemFontOfSize(nfloat size) => new UIFont("System-Bold", size);
-		public UIFont WithSize(nfloat size) => new UIFont(Name, size);
 	}
 
 	public partial class UIFont

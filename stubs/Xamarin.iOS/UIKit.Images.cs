@@ -92,7 +92,6 @@ namespace UIKit
 		public UIImagePickerControllerSourceType SourceType { get; set; }
 		public UIImagePickerControllerCameraCaptureMode CameraCaptureMode { get; set; }
 		public string[] MediaTypes { get; set; }
-		public bool AllowsEditing { get; set; }
 
 		public event EventHandler<UIImagePickerMediaPickedEventArgs> FinishedPickingMedia;
 		public event EventHandler Canceled;

@@ -49,7 +49,6 @@ namespace UIKit
 		readonly List<UIView> arranged = new List<UIView>();
 		readonly Dictionary<UIView, nfloat> spacing = new Dictionary<UIView, nfloat>();
 
-		public UIView[] ArrangedSubviews => arranged.ToArray();
 
 		public void AddArrangedSubview(UIView view)
 		{
@@ -60,7 +59,6 @@ namespace UIKit
 		/// <summary>The space after the arranged view.</summary>
 		public void SetCustomSpacing(nfloat spacing, UIView arrangedSubview) => this.spacing[arrangedSubview] = spacing;
 
-		public nfloat GetCustomSpacing(UIView arrangedSubview) => spacing.TryGetValue(arrangedSubview, out var value) ? value : 0;
 	}
 
 	[Flags] public enum UIRectEdge : ulong { None = 0, Top = 1, Left = 2, Bottom = 4, Right = 8, All = 15 }

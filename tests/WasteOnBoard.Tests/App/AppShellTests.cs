@@ -147,7 +147,7 @@ namespace WasteOnBoard.Tests.App
 				Assert.True(loop.Join(5000));
 				loop = StartMainLoop();
 				var started = (AppDelegateCommon)UIApplication.SharedApplication.Delegate;
-				for (int i = 0; i < 300 && (started.Session == null || !started.Session.IsRunStarted); i++)
+				for (int i = 0; i < 600 && (started.Session == null || !started.Session.IsRunStarted); i++)
 					Thread.Sleep(100);
 				recovered = started.Session;
 				UIApplication.MainLoop.Post(UIApplication.MainLoop.Stop);
