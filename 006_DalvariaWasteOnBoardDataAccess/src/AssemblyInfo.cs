@@ -30,6 +30,3 @@ using System.Runtime.InteropServices;
 //
 [assembly: AssemblyVersion("1.0.0.0")]
 [assembly: AssemblyFileVersion("1.0.0.0")]
-
-// The tests reach the internal request messages.
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("WasteOnBoard.Tests")]

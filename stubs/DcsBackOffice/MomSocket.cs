@@ -43,14 +43,6 @@ namespace DcsBackOffice
 			new Thread(AcceptMom) { IsBackground = true }.Start(m_momListener);
 		}
 
-		public void StopMom()
-		{
-			var listener = m_momListener;
-			m_momListener = null;
-			if (listener != null)
-				listener.Stop();
-		}
-
 		private void AcceptMom(object state)
 		{
 			var listener = (TcpListener)state;

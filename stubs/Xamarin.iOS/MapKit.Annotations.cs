@@ -1,6 +1,5 @@
 // Stand-in for Xamarin.iOS: MapKit annotations, annotation views, placemarks and the reverse geocoder. Annotations keep what
-// is set. There is no geocoding service here: a lookup finds a place only when one is fed (Resolve), else it fails.
-using System;
+// is set. A lookup finds the place the geocoding service gives (MapKit.ReverseGeocoding.cs), else it fails.
 using System.Linq;
 using CoreLocation;
 using Foundation;
@@ -63,15 +62,12 @@ namespace MapKit
 	{
 		public MKReverseGeocoder(CLLocationCoordinate2D coordinate) { Coordinate = coordinate; }
 
-		/// <summary>Feeds the lookup: the placemark for a coordinate, or null when none is known.</summary>
-		public static Func<CLLocationCoordinate2D, MKPlacemark> Resolve { get; set; }
-
 		public CLLocationCoordinate2D Coordinate { get; }
 		public MKReverseGeocoderDelegate Delegate { get; set; }
 
 		public void Start()
 		{
-			var placemark = Resolve?.Invoke(Coordinate);
+			var placemark = AskGeocodingService(Coordinate);
 			if (placemark != null)
 				Delegate?.FoundWithPlacemark(this, placemark);
 			else

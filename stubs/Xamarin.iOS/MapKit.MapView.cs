@@ -50,7 +50,6 @@ namespace MapKit
 
 		public IMKAnnotation[] Annotations => annotations.ToArray();
 		public IMKOverlay[] Overlays => overlays.ToArray();
-		public IMKAnnotation[] SelectedAnnotations => selected.ToArray();
 
 		public void AddAnnotation(IMKAnnotation annotation) { if (annotation != null && !annotations.Contains(annotation)) annotations.Add(annotation); }
 		public void AddAnnotations(params IMKAnnotation[] items) { foreach (var a in items) AddAnnotation(a); }

@@ -13,11 +13,6 @@ namespace MapKit
 {
 	public partial class MKReverseGeocoder
 	{
-		static MKReverseGeocoder()
-		{
-			Resolve = AskGeocodingService;
-		}
-
 		/// <summary>The place the service gives for the coordinate; null when it gives none or can't be asked.</summary>
 		static MKPlacemark AskGeocodingService(CLLocationCoordinate2D coordinate)
 		{

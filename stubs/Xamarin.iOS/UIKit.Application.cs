@@ -63,13 +63,6 @@ namespace UIKit
 				mainThreadId = previous;
 			}
 		}
-
-		/// <summary>Runs what is queued now, on the calling thread (for a caller that owns the main thread).</summary>
-		public void RunPending()
-		{
-			while (queue.TryTake(out var action))
-				action();
-		}
 	}
 
 	public partial class UIApplication : UIResponder

@@ -207,16 +207,6 @@ namespace UIKit
 		public virtual UIKeyboardType KeyboardType { get; set; }
 		public virtual bool AdjustsFontSizeToFitWidth { get; set; }
 		public UITextFieldChange ShouldChangeCharacters { get; set; }
-
-		/// <summary>Types the text at the end, as the keyboard would: kept only when ShouldChangeCharacters allows it.</summary>
-		public bool SendTyped(string text)
-		{
-			var current = Text ?? "";
-			if (ShouldChangeCharacters != null && !ShouldChangeCharacters(this, new NSRange(current.Length, 0), text)) return false;
-			Text = current + text;
-			SendActionForControlEvents(UIControlEvent.EditingChanged);
-			return true;
-		}
 	}
 
 	public partial class UITextFieldDelegate : NSObject { }

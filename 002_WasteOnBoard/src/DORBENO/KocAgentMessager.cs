@@ -21,12 +21,6 @@ namespace WasteOnBoard.Helper
 				_registrations.Add(Tuple.Create(new WeakReference(recipient), typeof(T), (Delegate)action));
 		}
 
-		public void Unregister(object recipient)
-		{
-			lock (_syncRoot)
-				_registrations.RemoveAll(r => !r.Item1.IsAlive || r.Item1.Target == recipient);
-		}
-
 		/// <summary>
 		/// Calls, on the calling thread, each action registered for <typeparamref name="T"/> or a base of it.
 		/// </summary>

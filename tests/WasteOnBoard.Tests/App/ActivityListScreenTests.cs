@@ -10,14 +10,6 @@ namespace WasteOnBoard.Tests.App
 {
 	public class ActivityListScreenTests
 	{
-		[Fact]
-		public void TheStoryboardMakesTheActivitiesTab()
-		{
-			var list = UIStoryboard.FromName("WasteOnBoard", null).InstantiateViewController("ActivityRecorderListViewController");
-			Assert.IsType<ActivityRecorderListViewController>(list);
-			Assert.IsAssignableFrom<UITableView>(list.View);
-		}
-
 		/// <summary>
 		/// The tab driven through the console: a refuel started shows its detail, takes its litres, ends from the
 		/// tab and is listed, and stays listed when a repair follows; the break it offers starts and ends the
@@ -47,7 +39,7 @@ namespace WasteOnBoard.Tests.App
 				var lines = printed.ToString();
 				Assert.Contains("truck 12 -> 120 StartFuelingMessage ROUTE_UNIQUE_ID=5002", lines);
 				Assert.Contains("121 EndRefuelingMessage", lines);
-				Assert.Contains("LITRES=85", lines);
+				Assert.Contains("ITEM_REFUELED=0 LITRES=85", lines);
 				Assert.Contains("truck 12 -> 122 StartBreakMessage", lines);
 				Assert.Contains("truck 12 -> 123 EndBreakMessage", lines);
 			}

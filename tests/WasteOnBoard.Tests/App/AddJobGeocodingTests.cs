@@ -18,8 +18,11 @@ namespace WasteOnBoard.Tests.App
 	/// </summary>
 	public class AddJobGeocodingTests
 	{
-		/// <summary>Runs the body with the geocoding stand-in on a free port as the app's geocoding service.</summary>
-		static void WithGeocoder(Action body)
+		/// <summary>
+		/// Runs the body with the geocoding stand-in on a free port as the app's geocoding service (WOB_GEOCODER_URL,
+		/// which the device's reverse geocoder reads too).
+		/// </summary>
+		internal static void WithGeocoder(Action body)
 		{
 			var port = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
 			port.Start();
@@ -28,9 +31,11 @@ namespace WasteOnBoard.Tests.App
 			var google = GoogleMaps.Program.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "addresses.txt"), prefix);
 			var service = Artem.Google.Net.GeoClient.ServiceUrl;
 			Artem.Google.Net.GeoClient.ServiceUrl = prefix + "maps/api/geocode/xml";
+			Environment.SetEnvironmentVariable("WOB_GEOCODER_URL", Artem.Google.Net.GeoClient.ServiceUrl);
 			try {
 				body();
 			} finally {
+				Environment.SetEnvironmentVariable("WOB_GEOCODER_URL", null);
 				Artem.Google.Net.GeoClient.ServiceUrl = service;
 				google.Close();
 			}

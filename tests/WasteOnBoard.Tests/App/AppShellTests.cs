@@ -22,6 +22,9 @@ namespace WasteOnBoard.Tests.App
 	{
 		const string LogOn = "type txtTruckID 12\ntype txtDriverID 7\ntap btnAction\nwait 3\n";
 
+		/// <summary>A text shown as its key (words joined by underscores), which has no English text.</summary>
+		internal const string Key = "\"[a-z]+(_[a-z0-9]+)+\"";
+
 		/// <summary>The documents (sessions, GPS tracks) of the app that Run started last.</summary>
 		static string documents;
 
@@ -41,7 +44,7 @@ namespace WasteOnBoard.Tests.App
 			var output = new StringWriter();
 			using (var office = new BackOffice { Log = new StringWriter() }) {
 				office.Start(0, file);
-				Thread loop = StartMainLoop();
+				Thread loop = MainLoopRun.Start();
 				AppDelegateCommon app = null;
 				var store = SessionManager.Instance;
 				var folder = documents = Path.Combine(Path.GetTempPath(), "wob-shell-" + Guid.NewGuid().ToString("N"));
@@ -65,7 +68,7 @@ namespace WasteOnBoard.Tests.App
 						between(app, office);
 						// the app started again in between is the one to end
 						app = (AppDelegateCommon)UIApplication.SharedApplication.Delegate;
-						loop = StartMainLoop();
+						loop = MainLoopRun.Start();
 						DeviceConsole.Run(new StringReader(more), output);
 						Assert.True(loop.Join(5000));
 					}
@@ -73,7 +76,7 @@ namespace WasteOnBoard.Tests.App
 					// the session ends, its traffic with it; the store is the one of the tests' home again
 					if (app?.Session != null) {
 						if (!loop.IsAlive)
-							loop = StartMainLoop();
+							loop = MainLoopRun.Start();
 						app.Session.LogOff(false, false);
 						UIApplication.MainLoop.Post(UIApplication.MainLoop.Stop);
 						loop.Join(5000);
@@ -91,19 +94,6 @@ namespace WasteOnBoard.Tests.App
 				}
 			}
 			return output.ToString();
-		}
-
-		/// <summary>A thread that runs the main loop, once it runs it.</summary>
-		static Thread StartMainLoop()
-		{
-			var running = new ManualResetEventSlim();
-			var loop = new Thread(() => {
-				UIApplication.MainLoop.Post(running.Set);
-				UIApplication.MainLoop.Run();
-			});
-			loop.Start();
-			running.Wait();
-			return loop;
 		}
 
 		/// <summary>
@@ -140,12 +130,12 @@ namespace WasteOnBoard.Tests.App
 			var screen = Run("pad", LogOn + "back\ntap btnStart\ntype txtOdometer 12345\ntap btnDone\nrow 0.0\ntap Save\nrow 0.0\n", (app, office) => {
 				// killed: what was saved stays, its traffic ends
 				killed = app.Session;
-				var loop = StartMainLoop();
+				var loop = MainLoopRun.Start();
 				SessionManager.Instance.FlushPendingSave();
 				killed.SessionDal.Disconnect();
 				offered = StartAgain("pad", "screen\ntap OK\n");
 				Assert.True(loop.Join(5000));
-				loop = StartMainLoop();
+				loop = MainLoopRun.Start();
 				var started = (AppDelegateCommon)UIApplication.SharedApplication.Delegate;
 				for (int i = 0; i < 300 && (started.Session == null || !started.Session.IsRunStarted); i++)
 					Thread.Sleep(100);
@@ -178,6 +168,7 @@ namespace WasteOnBoard.Tests.App
 			// the log-on's end enables the Start card
 			Assert.Contains("btn: button \"Start\"", screen);
 			Assert.DoesNotContain("button \"Start\" (disabled)", screen);
+			Assert.DoesNotMatch(Key, screen);
 		}
 
 		/// <summary>
@@ -244,15 +235,24 @@ namespace WasteOnBoard.Tests.App
 			Assert.Single(System.Text.RegularExpressions.Regex.Matches(screen, @"\[popover\]\r?\n\[screen\] " + typeof(JobList.JobListViewController).FullName));
 		}
 
+		/// <summary>Ten fixes along one street, about 120 m apart, heading west.</summary>
+		static readonly double[][] Street = Enumerable.Range(0, 10).Select(i => new[] { 52.38051 + i * 0.00042, 4.89521 - i * 0.00172 }).ToArray();
+
+		/// <summary>
+		/// The run's ten fixes are sent (in millionths of a degree) and make the track the GPS tracks page lists with
+		/// its length and replays to its last point; a fix that is not a number, amid them, is passed over.
+		/// </summary>
 		[Fact]
 		public void TenFixesOfTheRunAreSentAndMakeATrackTheGpsTracksPageShowsWithItsLengthAndReplays()
 		{
-			var fixes = string.Concat(GpsTrackTests.Street.Select(f => string.Format(System.Globalization.CultureInfo.InvariantCulture, "gps {0} {1} 8 270\nwait 0.1\n", f[0], f[1])));
+			var fixes = Street.Take(5).Append(new[] { double.NaN, 4.9 }).Concat(Street.Skip(5))
+				.Select(f => string.Format(System.Globalization.CultureInfo.InvariantCulture, "gps {0} {1} 8 270\nwait 0.1\n", f[0], f[1]));
 			string sent = null;
-			var screen = Run("pad", LogOn + "back\ntap btnStart\ntype txtOdometer 12345\ntap btnDone\nrow 0.0\ntap Save\nrow 0.0\nwait 1\n" + fixes
+			var screen = Run("pad", LogOn + "back\ntap btnStart\ntype txtOdometer 12345\ntap btnDone\nrow 0.0\ntap Save\nrow 0.0\nwait 1\n" + string.Concat(fixes)
 				+ "wait 6\nopen wasteonboard://home\ndoubletap \"GPS tracks\"\nscreen\ntap Replay\nwait 4\nscreen\n", (app, office) => sent = office.Log.ToString());
 
 			Assert.Equal(10, sent.Split('\n').Count(l => l.Contains("-> 51 GpsLocationMessage")));
+			Assert.Contains("XCOORD=4895210 YCOORD=523805", sent);
 			var page = screen.Substring(screen.IndexOf("[screen] " + typeof(GpsTrack.TrackListViewController2).FullName));
 			Assert.Contains("label \"1.1 km, ", page);
 			// the replay's marker ends at the track's last point

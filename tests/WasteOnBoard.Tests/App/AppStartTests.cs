@@ -11,15 +11,14 @@ namespace WasteOnBoard.Tests.App
 	{
 
 		/// <summary>
-		/// Main picks the delegate for the device idiom; the stand-in makes 008's registered class, launches it
-		/// and the login screen comes up with its outlets from LoginViewController.xib.
+		/// On a phone Main picks the phone's delegate; the stand-in makes 008's registered class, launches it and the
+		/// login screen comes up with its outlets from LoginViewController.xib (the iPad's start: LoginScreenConsoleTests).
 		/// </summary>
-		[Theory]
-		[InlineData("pad", "AppDelegateIPad")]
-		[InlineData("phone", "AppDelegateIPhone")]
-		public void MainStartsTheAppOnTheLoginScreen(string idiom, string delegateName)
+		[Fact]
+		public void MainStartsThePhonesAppOnTheLoginScreen()
 		{
-			Environment.SetEnvironmentVariable("WOB_IDIOM", idiom);
+			const string delegateName = "AppDelegateIPhone";
+			Environment.SetEnvironmentVariable("WOB_IDIOM", "phone");
 			var main = typeof(sellaLinRegular.Application).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
 			Exception failure = null;
 			var app = new Thread(() => {

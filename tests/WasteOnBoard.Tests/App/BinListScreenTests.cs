@@ -22,9 +22,8 @@ namespace WasteOnBoard.Tests.App
 			session.BinManager.AddNewBin(bin);
 
 			var list = new BinListViewController { Session = session };
-			var nav = new UINavigationController(list);
-			Assert.NotNull(list.View);
-			list.ViewWillAppear(false);
+			var nav = Shown.Navigation();
+			nav.PushViewController(list, false);
 			list.ViewDidLayoutSubviews();
 			Assert.Equal("Bin on Board (1)", list.View.Subviews.OfType<UIButton>().First().Title(UIControlState.Normal));
 			var table = list.View.Subviews.OfType<UITableView>().Single();

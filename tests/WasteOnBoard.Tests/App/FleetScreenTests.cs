@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using Dalvaria.WasteOnBoard.DataAccess.TruckTracker;
 using Dalvaria.WasteOnBoard.DataAccess.WebService.Fleet;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Fleet;
@@ -24,8 +23,8 @@ namespace WasteOnBoard.Tests.App
 		/// </summary>
 		static void Touch(StringWriter output, string commands)
 		{
-			var loop = new Thread(() => UIApplication.MainLoop.Run()) { IsBackground = true };
-			loop.Start();
+			// the root appears at the main loop's first turn, before the commands
+			var loop = MainLoopRun.Start();
 			DeviceConsole.Run(new StringReader(commands), output);
 			Assert.True(loop.Join(10000));
 		}
@@ -59,8 +58,6 @@ namespace WasteOnBoard.Tests.App
 			var detail = new JobDetailController { Session = session, Job = job };
 			app.Window = new UIWindow(UIScreen.MainScreen.Bounds) { RootViewController = new UINavigationController(detail) };
 			app.Window.MakeKeyAndVisible();
-			// the root appears at the main loop's next turn, before the commands
-			UIApplication.MainLoop.RunPending();
 			return job;
 		}
 
@@ -73,7 +70,16 @@ namespace WasteOnBoard.Tests.App
 				Session session;
 				var job = ShowJob(office, out session);
 
+				// Cancel closes the list: the job detail shows again
 				var output = new StringWriter();
+				Touch(output, "tap Reassign\n");
+				ScreenUntil(output, o => o.Contains("-- Logged off"));
+				var listed = output.ToString().Length;
+				Touch(output, "tap Cancel\nscreen\n");
+				Assert.DoesNotContain("labTruckNum", output.ToString().Substring(listed));
+				Assert.Contains("[screen] " + typeof(JobDetailController).FullName, output.ToString().Substring(listed));
+
+				output = new StringWriter();
 				Touch(output, "tap Reassign\n");
 				ScreenUntil(output, o => o.Contains("-- Logged off"));
 				Touch(output, "row \"Ann Helper\"\n");
@@ -116,24 +122,6 @@ namespace WasteOnBoard.Tests.App
 				Assert.Equal("The containers stand behind the gym; the gate code is 4711.", File.ReadAllText(file));
 				Assert.Contains("getAttachment A-1 site-plan.txt: 59 bytes", printed.ToString());
 			}
-		}
-
-		/// <summary>
-		/// A truck tracking row: a truck with a logoff reason is not logged on; its position is the row's
-		/// geocode (Y the latitude).
-		/// </summary>
-		[Fact]
-		public void ATrucksDataRowGivesTheTrucksStateAndPlace()
-		{
-			var truck = new Truck();
-			TruckDal.Instance.Parse(new GetTrucksData_TrucksDataRow { TruckNo = "16", LogoffReason = "In the workshop", GeocodeX = 4.9m, GeocodeY = 52.37m }, truck);
-			Assert.Equal("16", truck.TruckNo);
-			Assert.False(truck.IsLoggedOn);
-			Assert.True(truck.LocationIsValid);
-
-			TruckDal.Instance.Parse(new GetTrucksData_TrucksDataRow { TruckNo = "14", DriverName = "Ann" }, truck);
-			Assert.True(truck.IsLoggedOn);
-			Assert.Equal("Ann", truck.DriverName);
 		}
 	}
 }

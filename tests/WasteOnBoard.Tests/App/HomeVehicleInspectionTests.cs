@@ -20,7 +20,7 @@ namespace WasteOnBoard.Tests.App
 			{
 				OnCompleted_NavigateToNextPage = odo => session.CompleteVehicleInspection(odo)
 			};
-			Assert.NotNull(entry.View);
+			entry.LoadViewIfNeeded();
 			entry.Value = 1200;
 			entry.NavigationItem.RightBarButtonItem.SendClicked();
 

@@ -43,7 +43,7 @@ namespace WasteOnBoard.Tests.App
 			var app = new AppDelegateCommon { Session = loggedOn ? session : null };
 			var home = new HomeViewController();
 			app.Window = new UIWindow(UIScreen.MainScreen.Bounds) { RootViewController = new UINavigationController(home) };
-			Assert.NotNull(home.View);
+			home.LoadViewIfNeeded();
 			home.ViewDidLayoutSubviews();
 			return (app.Window.RootViewController.PresentedViewController as UIAlertController)?.Title;
 		}

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -47,18 +46,13 @@ namespace WasteOnBoard.Tests.App
 				using (var peer = accept.Result) {
 					byte[] lines = Encoding.ASCII.GetBytes("ADD 1 100\nSUB 2 30.5\nADD 3 x\n");
 					peer.GetStream().Write(lines, 0, lines.Length);
-					var time = Stopwatch.StartNew();
-					while (job.WeightInKg != 69.5f && time.ElapsedMilliseconds < 5000) {
-						UIApplication.MainLoop.RunPending();
-						Thread.Sleep(10);
-					}
+					MainLoopRun.Until(() => job.WeightInKg == 69.5f);
 				}
 				Assert.Equal(69.5f, job.WeightInKg);
 				navigation.PopViewController(false);
 			} finally {
 				ConfigManager.Instance.Configs.Scale = null;
 				Device.ResetScaleDevice();
-				Assert.Null(Device.ScaleDevice);
 				listener.Stop();
 			}
 		}

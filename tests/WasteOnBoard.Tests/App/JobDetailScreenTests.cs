@@ -17,8 +17,8 @@ namespace WasteOnBoard.Tests.App
 		static string Touch(string commands)
 		{
 			var output = new StringWriter();
-			var loop = new Thread(() => UIApplication.MainLoop.Run()) { IsBackground = true };
-			loop.Start();
+			// the root appears at the main loop's first turn, before the commands
+			var loop = MainLoopRun.Start();
 			DeviceConsole.Run(new StringReader(commands), output);
 			Assert.True(loop.Join(10000));
 			return output.ToString();
@@ -39,8 +39,6 @@ namespace WasteOnBoard.Tests.App
 				var detail = new JobDetailController { Session = session, Job = session.Jobs[0] };
 				app.Window = new UIWindow(UIScreen.MainScreen.Bounds) { RootViewController = new UINavigationController(detail) };
 				app.Window.MakeKeyAndVisible();
-				// the root appears at the main loop's next turn, before the commands
-				UIApplication.MainLoop.RunPending();
 
 				var screen = Touch("screen\ntap Next\nscreen\ntap Previous\ntap Start\ntap Complete\ntap Ja\nscreen\nwait 1\n");
 				Assert.Contains("[navigation bar] \"Southbridge School\"", screen);
@@ -48,6 +46,7 @@ namespace WasteOnBoard.Tests.App
 				Assert.Contains("label \"Not started\"", screen);
 				Assert.Contains("label \"School Lane 1\"", screen);
 				Assert.Contains("label \"Service Id\" | label \"Empty container\"", screen);
+				Assert.Contains("0.9 label \"Waste Type\" | label \"Paper and cardboard\"", screen);
 				Assert.Contains("[navigation bar] \"Print Shop Ink\"", screen);
 				Assert.Equal(JobStatus.Completed, session.Jobs[0].JobStatus);
 				Assert.Contains("label \"Completed\"", screen);

@@ -13,14 +13,14 @@ namespace WasteOnBoard.Tests.App
 		[Fact]
 		public void TapMovesThePinAndFindAddressShowsThePlaceFound()
 		{
-			var job = new Job { JobNumber = "J7", GeoLatitude = 51.5, GeoLongitude = -0.1 };
+			var job = new Job { JobNumber = "J7", GeoLatitude = 52.38, GeoLongitude = 4.895 };
 			var controller = new LocateOnMapController { Job = job, Annotation = new JobAnnotation(job) };
 			var view = controller.View;
 			Shown.Navigation().PushViewController(controller, true);
 
 			var map = view.Subviews.OfType<MKMapView>().Single();
-			Assert.Equal(51.5, map.CenterCoordinate.Latitude, 6);
-			map.SetRegion(new MKCoordinateRegion(new CoreLocation.CLLocationCoordinate2D(51.5, -0.1), new MKCoordinateSpan(0.02, 0.02)), false);
+			Assert.Equal(52.38, map.CenterCoordinate.Latitude, 6);
+			map.SetRegion(new MKCoordinateRegion(new CoreLocation.CLLocationCoordinate2D(52.38, 4.895), new MKCoordinateSpan(0.02, 0.02)), false);
 
 			// a tap right of the centre moves the pin east, keeping the job number
 			var tap = (UITapGestureRecognizer)map.GestureRecognizers.Last();
@@ -28,16 +28,11 @@ namespace WasteOnBoard.Tests.App
 			var pin = (JobAnnotation)map.Annotations.Single();
 			Assert.Same(pin, controller.Annotation);
 			Assert.Equal("J7", pin.Job.JobNumber);
-			Assert.True(pin.Coordinate.Longitude > -0.1);
+			Assert.True(pin.Coordinate.Longitude > 4.895);
 
-			MKReverseGeocoder.Resolve = c => new MKPlacemark { SubThoroughfare = "5", Thoroughfare = "Main St", PostalCode = "1234", Locality = "Town", Coordinate = c };
-			try {
-				var btnMyLocation = view.Subviews.OfType<UIButton>().Last();
-				btnMyLocation.SendActionForControlEvents(UIControlEvent.TouchUpInside);
-			} finally {
-				MKReverseGeocoder.Resolve = null;
-			}
-			Assert.Equal("5 Main St, 1234 Town", controller.FullAddress);
+			// the place the geocoding stand-in finds nearest to the pin
+			AddJobGeocodingTests.WithGeocoder(() => view.Subviews.OfType<UIButton>().Last().SendActionForControlEvents(UIControlEvent.TouchUpInside));
+			Assert.Equal("2 Mill Street, 1011 AB Northfield", controller.FullAddress);
 			Assert.Equal(2, map.Annotations.Length);
 		}
 	}

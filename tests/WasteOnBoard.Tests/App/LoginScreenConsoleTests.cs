@@ -13,9 +13,10 @@ namespace WasteOnBoard.Tests.App
 	public class LoginScreenConsoleTests
 	{
 		/// <summary>
-		/// The started app's login screen driven as a user drives it, through the screen's commands: what is typed
-		/// stands in its fields, its title, buttons and server type show their English texts, its menu button opens
-		/// the menu on top of it, and a menu option's page shows over it (the release notes without the settings).
+		/// The app started by Main on an iPad, its login screen driven as a user drives it, through the screen's commands:
+		/// what is typed stands in its fields, its title, buttons and server type show their English texts (no key), its
+		/// menu button opens the menu on top of it, and a menu option's page shows over it (the release notes without the
+		/// settings).
 		/// </summary>
 		[Fact]
 		public void TypingAndTheMenuButtonShowOnTheLoginScreen()
@@ -41,6 +42,8 @@ namespace WasteOnBoard.Tests.App
 				login = root as LoginViewController ?? root?.PresentedViewController as LoginViewController;
 			}
 			Assert.NotNull(login);
+			// 008's delegate for the iPad
+			Assert.Equal(typeof(sellaLinRegular.AppDelegateIPad), UIApplication.SharedApplication.Delegate.GetType());
 
 			var output = new StringWriter();
 			DeviceConsole.Run(new StringReader("type txtDriverID 7\ntype txtTruckID 12\ntap btnMenu\nscreen\ntap \"Release notes\"\nscreen\n"), output);
@@ -58,6 +61,7 @@ namespace WasteOnBoard.Tests.App
 			Assert.Contains("[action sheet] \"" + R.SouceGet("dialog_menu_title") + "\"", screen);
 			Assert.Contains("button \"" + R.SouceGet("dialog_menu_option_about") + "\"", screen);
 			Assert.Contains("[navigation bar] \"Release notes\"\n  bar button \"Action\"\n[screen]", screen);
+			Assert.DoesNotMatch(AppShellTests.Key, screen);
 		}
 	}
 }

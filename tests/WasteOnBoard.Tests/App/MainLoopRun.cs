@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Threading;
 using UIKit;
 using Xunit;
@@ -30,6 +31,29 @@ namespace WasteOnBoard.Tests.App
 			Assert.True(thread.Join(TimeSpan.FromSeconds(60)));
 			if (error != null)
 				throw new Exception(what + " failed", error);
+		}
+
+		/// <summary>A thread that runs the main loop, once it runs it (what was posted before runs first).</summary>
+		public static Thread Start()
+		{
+			var running = new ManualResetEventSlim();
+			var loop = new Thread(() => {
+				UIApplication.MainLoop.Post(running.Set);
+				UIApplication.MainLoop.Run();
+			});
+			loop.Start();
+			running.Wait();
+			return loop;
+		}
+
+		/// <summary>The main loop run until what is waited for came (at most 10 s), then stopped after what was posted.</summary>
+		public static void Until(Func<bool> done)
+		{
+			var loop = Start();
+			for (var time = Stopwatch.StartNew(); !done() && time.ElapsedMilliseconds < 10000;)
+				Thread.Sleep(10);
+			UIApplication.MainLoop.Post(UIApplication.MainLoop.Stop);
+			Assert.True(loop.Join(5000));
 		}
 	}
 }

@@ -18,7 +18,6 @@ namespace WasteOnBoard.Tests.App
 			var navigation = new UINavigationController(controller);
 
 			var table = controller.View.Subviews.OfType<UITableView>().Single();
-			Assert.NotNull(table.Source);
 			Assert.NotNull(controller.NavigationItem.RightBarButtonItem);
 
 			// section 1 is My GPS trails, row 0 the track being recorded

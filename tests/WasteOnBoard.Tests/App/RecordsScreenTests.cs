@@ -35,7 +35,9 @@ namespace WasteOnBoard.Tests.App
 				Assert.Contains("button \"EXCHANGED\" (disabled)", screens[2]);
 				Assert.NotNull(exchange.EndRegistrationTime);
 				Assert.Contains("-> 56 ForceContainerExchangeMessage ON_OFF=OFF CONTAINER_NO=SK-0999 REJECT_REASON=2", printed.ToString());
-				Assert.Contains("-> 148 EndMiscelleneousActionsMessage", printed.ToString());
+				var lines = printed.ToString().Split('\n');
+				Assert.Contains(lines, l => l.Contains("-> 147 StartMiscelleneousActionsMessage") && l.Contains("ORDER_UNIQUE_ID=7003") && l.Contains("REASON=CONTAINER EXCHANGE"));
+				Assert.Contains(lines, l => l.Contains("-> 148 EndMiscelleneousActionsMessage") && l.Contains("REMARKS=SK-0431 / SK-0999"));
 			}
 		}
 
@@ -55,7 +57,7 @@ namespace WasteOnBoard.Tests.App
 				Assert.Contains("Consignee North transfer station, Harbour Road 2, Northfield Order Bakery Miller, Mill Street 4 Northfield: Empty container", output);
 				Assert.Contains("Status: Active", output);
 				Assert.Contains("button \"Deactivate\"", output);
-				Assert.Contains("-> 307 EbaActivateMessage DOCUMENT_ID=WF-301 ACTIVATED=1", printed.ToString());
+				Assert.Contains("-> 307 EbaActivateMessage DOCUMENT_ID=WF-301 ACTIVATED=1 SESSIONROUTE_REF=5001 ORDERLINE_REF=9001 ORDER_REF=7001", printed.ToString());
 			}
 		}
 
@@ -94,7 +96,7 @@ namespace WasteOnBoard.Tests.App
 				Assert.Equal(Dalvaria.WasteOnBoard.Model.Gully.GullyReasonType.RootGrowth, gully.Reasons[0].Reason);
 				Assert.Equal(5, gully.Reasons.Count);
 				Assert.Contains("switch: \"switchReason7\" is not enabled", output);
-				Assert.Contains("-> 223 GullyNotCleanedMessage", printed.ToString());
+				Assert.Contains(printed.ToString().Split('\n'), l => l.Contains("-> 223 GullyNotCleanedMessage") && l.Contains("ORDER_UNIQUE_ID=7004 ORDER_LINE_UNIQUE_ID=9005"));
 				Assert.Contains("REMARK_NUMBER1=3 REMARK1=Root growth", printed.ToString());
 			}
 		}

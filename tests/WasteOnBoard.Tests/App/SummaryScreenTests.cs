@@ -82,7 +82,7 @@ namespace WasteOnBoard.Tests.App
 				var app = new AppDelegateCommon { Session = session };
 				var home = new HomeViewController { Session = session };
 				app.Window = new UIWindow(UIScreen.MainScreen.Bounds) { RootViewController = new UINavigationController(home) };
-				Assert.NotNull(home.View);
+				home.LoadViewIfNeeded();
 
 				session.StartJob(jobs[1]);
 				session.CompleteJob(jobs[1]);

@@ -18,10 +18,8 @@ namespace WasteOnBoard.Tests.App
 			var window = new UIWindow(UIScreen.MainScreen.Bounds) { RootViewController = root };
 			new AppDelegateCommon { Session = session, Window = window };
 			window.MakeKeyAndVisible();
-			// the root appears at the main loop's next turn, before the commands
-			UIApplication.MainLoop.RunPending();
-			var loop = new Thread(() => UIApplication.MainLoop.Run());
-			loop.Start();
+			// the root appears at the main loop's first turn, before the commands
+			var loop = MainLoopRun.Start();
 			var output = new StringWriter();
 			DeviceConsole.Run(new StringReader(commands), output);
 			Assert.True(loop.Join(5000));
@@ -50,6 +48,7 @@ namespace WasteOnBoard.Tests.App
 				Assert.Contains("[alert] \"Add co-driver\": Person 99 is not known", screens[1]);
 				Assert.Equal(2, session.DriversTeam.QuantityValidDrivers);
 				Assert.Contains("truck 12 -> 109 ShiftPersonOnMessage", printed.ToString());
+				Assert.Contains("DRIVER_SEQUENCE=2 DRIVER_NUMBER=8", printed.ToString());
 			}
 		}
 	}

@@ -24,8 +24,8 @@ namespace WasteOnBoard.Tests.App
 
 			var controller = new TrackListViewController2();
 			var cards = controller.View.Subviews.OfType<MyCardsView>().Single();
-			controller.ViewWillAppear(false);
-			UIApplication.MainLoop.RunPending();
+			Shown.Navigation().PushViewController(controller, false);
+			MainLoopRun.Until(() => cards.Items.Count == 2);
 
 			var items = cards.Items.Cast<TrackItem>().ToList();
 			Assert.Equal(new[] { "Route 2", "Route 1" }, items.Select(i => i.Track.Info.RouteName));

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -10,7 +9,6 @@ using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Config;
 using Dalvaria.WasteOnBoard.Util.ArmLift;
 using Dalvaria.WasteOnBoard.Util.SerialPort;
-using UIKit;
 using Xunit;
 using DcsSessionDal = Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal;
 
@@ -54,11 +52,11 @@ namespace WasteOnBoard.Tests.DataAccess
 					using (var peer = accept.Result) {
 						var lines = Encoding.ASCII.GetBytes("0\r\n1\r\n1\r\n");
 						peer.GetStream().Write(lines, 0, lines.Length);
-						for (var time = Stopwatch.StartNew(); Device.ArmLiftSensor.LiftCount == 0 && time.ElapsedMilliseconds < 5000; Thread.Sleep(10))
-							UIApplication.MainLoop.RunPending();
+						App.MainLoopRun.Until(() => Device.ArmLiftSensor.LiftCount > 0);
 					}
+					// the lift's registration goes to the main loop after the count
 					Thread.Sleep(100);
-					UIApplication.MainLoop.RunPending();
+					App.MainLoopRun.Until(() => true);
 					session.EndRun();
 					Assert.True(((DcsSessionDal)session.SessionDal).Flush());
 

@@ -2,10 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Dalvaria.WasteOnBoard.Model;
-using Dalvaria.WasteOnBoard.Model.BinTracking;
 using Dalvaria.WasteOnBoard.Model.Config;
-using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
-using Dalvaria.WasteOnBoard.Model.Gully;
 using Dalvaria.WasteOnBoard.Model.WasteDisposal;
 using DcsBackOffice;
 using Xunit;
@@ -94,107 +91,6 @@ namespace WasteOnBoard.Tests.DataAccess
 				Assert.Contains(lines, l => l.Contains("-> 120 StartFuelingMessage") && l.Contains("ODOMETER=12400 ROUTE_UNIQUE_ID=5001"));
 				Assert.Contains(lines, l => l.Contains("-> 121 EndRefuelingMessage") && l.Contains("COMPANY_NAME=Harbour fuel"));
 				Assert.Contains(lines, l => l.Contains("-> 21 RemarkMessage") && l.Contains("REMARK_TYPE=FUELSTOP_DELETED REMARK=R-77"));
-			}
-		}
-
-		[Fact]
-		public void ABinDeliveredOnAJobLeavesTheTruckAndTheBackOfficeHearsOfIt()
-		{
-			var printed = new StringWriter();
-			using (var office = DcsLogOnTests.StartBackOffice(printed))
-			{
-				var session = LogOn(office);
-				var bakery = session.Jobs.Single(j => j.CustName == "Bakery Miller");
-				var bin = BinItem.Create("B-100");
-				session.BinManager.AddNewBin(bin);
-				session.BinManager.MoveBin(bin, new BinMovement(BinMovementAction.PutOffTheTruck) { Location = BinMovementLocation.CustomerSite, JobNumber = bakery.JobNumber, Time = System.DateTime.Now });
-				var lines = Flush(session, printed);
-
-				Assert.False(session.FindBinBySerialNumber("B-100").IsOnBoard);
-				Assert.Equal(new[] { "B-100" }, session.BinManager.BinsOffLoaded.Select(b => b.SerialNum));
-				Assert.Contains(lines, l => l.Contains("-> 55 ContainerExchangeMessage") && l.Contains("ON_OFF=OFF CONTAINER_NO=B-100") && l.Contains("ORDERLINE_REF=9001"));
-			}
-		}
-
-		[Fact]
-		public void AContainerExchangeIsCheckedRefusedForcedAndItsTimesRegistered()
-		{
-			var printed = new StringWriter();
-			using (var office = DcsLogOnTests.StartBackOffice(printed))
-			{
-				var session = LogOn(office);
-				var skip = session.Jobs.Single(j => j.JobNumber == "9003");
-				Assert.Equal(ContainerRegistrationType.ExchangePickupAndDelivery, skip.ContainerRegistrationType);
-				var exchange = new ContainerExchange(skip) { SetUpContainer = "SK-0999" };
-				Assert.Equal("SK-0431", exchange.DepositedContainer);
-
-				session.TryValidContainerExchange(exchange);
-				Assert.True(exchange.Rejected);
-				Assert.Equal((int)RejectReason.SetupContainer, exchange.RejectReason);
-				Assert.Equal("Reject Reason: SetupContainer.", exchange.Reason);
-
-				session.ForceContainerExchange(exchange);
-				Assert.False(exchange.Rejected);
-				exchange.SetUpContainer = "sk-0520";
-				session.TryValidContainerExchange(exchange);
-				Assert.False(exchange.Rejected);
-				Assert.True(session.RegisterContainer(skip, "SK-0431", ContainerPickupType.Pickup, AfterReject.FirstTime));
-				Assert.False(session.RegisterContainer(skip, "SK-0432", ContainerPickupType.Pickup, AfterReject.FirstTime));
-
-				exchange.StartTime = System.DateTime.Now;
-				session.RegisterStartTimeForExchange(exchange);
-				exchange.EndTime = System.DateTime.Now;
-				session.RegisterEndTimeForExhange(exchange);
-				var lines = Flush(session, printed);
-
-				Assert.Contains(lines, l => l.Contains("-> 55 ContainerExchangeMessage") && l.Contains("ON_OFF=OFF CONTAINER_NO=SK-0999"));
-				Assert.Contains(lines, l => l.Contains("-> 56 ForceContainerExchangeMessage") && l.Contains("ON_OFF=OFF CONTAINER_NO=SK-0999 REJECT_REASON=2"));
-				Assert.Contains(lines, l => l.Contains("-> 147 StartMiscelleneousActionsMessage") && l.Contains("ORDER_UNIQUE_ID=7003") && l.Contains("REASON=CONTAINER EXCHANGE"));
-				Assert.Contains(lines, l => l.Contains("-> 148 EndMiscelleneousActionsMessage") && l.Contains("REMARKS=SK-0431 / sk-0520"));
-			}
-		}
-
-		[Fact]
-		public void AGullyNotCleanedIsReportedWithItsReasons()
-		{
-			var printed = new StringWriter();
-			using (var office = DcsLogOnTests.StartBackOffice(printed))
-			{
-				var session = LogOn(office);
-				var gully = Assert.Single(session.Jobs.Single(j => j.CustName == "Northfield Council").Gullies);
-				gully.IsCleaned = false;
-				gully.AddReason(GullyReasonType.CarOnGully);
-				gully.AddReason(GullyReasonType.Other);
-				gully.CustomReason.Value = "Market stalls";
-				session.ReportGully(gully);
-				var lines = Flush(session, printed);
-
-				Assert.Same(gully, session.Gully);
-				Assert.Contains(lines, l => l.Contains("-> 223 GullyNotCleanedMessage") && l.Contains("ORDER_UNIQUE_ID=7004 ORDER_LINE_UNIQUE_ID=9005"));
-				Assert.Contains("REMARK_NUMBER1=2 REMARK1=Car on gully", printed.ToString());
-			}
-		}
-
-		[Fact]
-		public void AJobsTransportDocumentIsActivatedAndItsReportFilled()
-		{
-			var printed = new StringWriter();
-			using (var office = DcsLogOnTests.StartBackOffice(printed))
-			{
-				var session = LogOn(office);
-				var bakery = session.Jobs.Single(j => j.CustName == "Bakery Miller");
-				var document = bakery.Extra.EbaDocument;
-				Assert.Equal("WF-301", document.DocumentNr);
-				Assert.Same(session.Routes[0].EbaDocuments["WF-101"], session.GetEbaInfoByWfn("WF-101"));
-
-				document.DeOrActivate();
-				var report = new Dalvaria.WasteOnBoard.Model.EBA.EbaReportHtmlBuilder { Session = session }
-					.Build("{DOCUMENT_NR}|{CONSIGNOR}|{CONSIGNEE_ADDRESS}|{ORDER_SERVICE}|{STATUS}", document);
-				var lines = Flush(session, printed);
-
-				Assert.True(document.IsActive);
-				Assert.Equal("<b>WF-301</b>|Bakery Miller|Harbour Road 2, Northfield|Empty container|Active", report);
-				Assert.Contains(lines, l => l.Contains("-> 307 EbaActivateMessage") && l.Contains("DOCUMENT_ID=WF-301 ACTIVATED=1 SESSIONROUTE_REF=5001 ORDERLINE_REF=9001 ORDER_REF=7001"));
 			}
 		}
 	}

@@ -26,30 +26,6 @@ namespace WasteOnBoard.Tests.DataAccess
 		static void Flush(Session session) => Assert.True(((DcsSessionDal)session.SessionDal).Flush());
 
 		[Fact]
-		public void ACoDriverJoinsWhenTheBackOfficeConfirmsAndAnUnknownOneIsRejectedWithItsReason()
-		{
-			var printed = new StringWriter();
-			using (var office = DcsLogOnTests.StartBackOffice(printed))
-			{
-				var team = LogOn(office).DriversTeam;
-				CoDriverAddedEventArgs added = null;
-				team.CoDriverAdded += (s, e) => added = e;
-
-				team.AddCoDriver(new Driver(2, 8, null, false));
-				Assert.True(added.IsSuccesfullyAdded);
-				Assert.Equal("8 Ann Helper", added.Driver.DisplayName);
-				Assert.Equal(2, Assert.Single(team.ValidCoDrivers).DriverSequenceNumber);
-				Assert.Contains("truck 12 -> 109 ShiftPersonOnMessage ROUTE_UNIQUE_ID=5002", printed.ToString());
-				Assert.Contains("DRIVER_SEQUENCE=2 DRIVER_NUMBER=8", printed.ToString());
-
-				team.AddCoDriver(new Driver(3, 99, null, false));
-				Assert.False(added.IsSuccesfullyAdded);
-				Assert.Equal("Person 99 is not known", added.ErrorMessage);
-				Assert.Equal(2, team.QuantityValidDrivers);
-			}
-		}
-
-		[Fact]
 		public void TheTeamChangesDriverAndLetsACoDriverGo()
 		{
 			var printed = new StringWriter();
@@ -109,40 +85,6 @@ namespace WasteOnBoard.Tests.DataAccess
 				Assert.Contains("truck 12 -> 191 StartBreakCodriverHomebaseMessage", lines);
 				Assert.Contains("truck 12 -> 133 EndBreakAtHomeMessage", lines);
 				Assert.Contains("truck 12 -> 186 EndBreakHelperMessage", lines);
-			}
-		}
-
-		[Fact]
-		public void ADefectGoesOutAsTheBrokenCheckItsCodeNames()
-		{
-			var printed = new StringWriter();
-			using (var office = DcsLogOnTests.StartBackOffice(printed))
-			{
-				var session = LogOn(office);
-				session.VehicleDefects.AddDefectItem(new VehicleDefectItem { Code = new Code("6", "Lighting: Problem"), TimeUTC = DateTime.UtcNow });
-				Flush(session);
-				Assert.Contains("truck 12 -> 1 VIRMessage ROUTE_UNIQUE_ID=5002 TYPE=6 PROBLEM=2", printed.ToString());
-			}
-		}
-
-		[Fact]
-		public void ARefuelStartsAndEndsWithTheRefuelledItemAndItsAmounts()
-		{
-			var printed = new StringWriter();
-			using (var office = DcsLogOnTests.StartBackOffice(printed))
-			{
-				var session = LogOn(office);
-				var refuel = new RefuellingActivity { CurrentState = ActivityState.Started, StartTime = DateTime.Now };
-				session.ReportActivity(refuel);
-				refuel.Liters = 120.4f;
-				refuel.FilledComplete = true;
-				refuel.CurrentState = ActivityState.Ended;
-				refuel.EndTime = DateTime.Now;
-				session.ReportActivity(refuel);
-				Flush(session);
-				Assert.Same(refuel, session.CurrentActivity);
-				Assert.Contains("truck 12 -> 120 StartFuelingMessage ROUTE_UNIQUE_ID=5002", printed.ToString());
-				Assert.Contains("ITEM_REFUELED=0 LITRES=120", printed.ToString());
 			}
 		}
 

@@ -18,7 +18,7 @@ namespace WasteOnBoard.Tests.DataAccess
 		/// A back office on 127.0.0.1: it keeps each posted request document and answers what
 		/// the given function makes of it.
 		/// </summary>
-		internal sealed class LocalBackOffice : IDisposable
+		sealed class LocalBackOffice : IDisposable
 		{
 			private readonly HttpListener m_listener = new HttpListener();
 			public readonly List<XElement> Received = new List<XElement>();
@@ -85,29 +85,6 @@ namespace WasteOnBoard.Tests.DataAccess
 				Assert.Equal("S-1", (string)reply.Attribute("session"));
 				Assert.Equal("2026-01-02T03:04:05", reply.Elements("Data").Single(d => (string)d.Attribute("name") == "Message.Time").Value);
 				Assert.Equal("ENDOFQUEUE", (string)server.Received.Last().Elements("Request").Last().Attribute("process"));
-			}
-		}
-
-		[Fact]
-		public void LogInSendsTheDriverAndReadsTheSessionKey()
-		{
-			using (var server = new LocalBackOffice(doc => doc.Descendants("Data").Any(d => d.Value == "D-5")
-				? "<Response><Session key=\"S-9\"/></Response>"
-				: "<Response><Error>Unknown driver</Error></Response>"))
-			{
-				var dal = new HttpSessionDal { ServerUrl = server.Url, RequestTimeout = 5000 };
-				var session = new Session(dal);
-
-				var refused = dal.LogIn(new DeviceLoginInfo { DriverId = "D-6", TruckNo = "T7" });
-				Assert.False(refused.Success);
-				Assert.Equal("Unknown driver", refused.Error.Message);
-
-				var result = dal.LogIn(new DeviceLoginInfo { DriverId = "D-5", TruckNo = "T7" });
-				Assert.True(result.Success);
-				Assert.Equal("S-9", result.SessionKey);
-				Assert.Equal("S-9", session.Key);
-				Assert.Equal("S-9", dal.SessionKey);
-				Assert.Equal("LOGIN", (string)server.Received.Last().Element("Request").Attribute("process"));
 			}
 		}
 

@@ -24,41 +24,34 @@ namespace WasteOnBoard.Tests.DataAccess
 			using (var office = DcsLogOnTests.StartBackOffice(printed))
 			{
 				office.StartMom(0);
-				try
+				SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+				var session = new Session(new DcsSessionDal(ServerType.Mom, office.MomUrl, "D-1"));
+
+				var note = Assert.Single(session.ReceiveStickyNotes("12").Result);
+				Assert.Equal("Brake check at the depot before the first run", note.Title);
+
+				session.MultipleRouteFounded += (s, e) => e.SelectedRoute = e.Routes.Single(r => r.Number == "PAPER-S");
+				// a refused log-on, then one under a new key on its own websocket
+				foreach (var truck in new[] { "13", "12" })
 				{
-					SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
-					var session = new Session(new DcsSessionDal(ServerType.Mom, office.MomUrl, "D-1"));
-
-					var note = Assert.Single(session.ReceiveStickyNotes("12").Result);
-					Assert.Equal("Brake check at the depot before the first run", note.Title);
-
-					session.MultipleRouteFounded += (s, e) => e.SelectedRoute = e.Routes.Single(r => r.Number == "PAPER-S");
-					// a refused log-on, then one under a new key on its own websocket
-					foreach (var truck in new[] { "13", "12" })
-					{
-						session.StartLogIn(new DeviceLoginInfo { TruckNo = truck, DriverId = "7" });
-						for (int i = 0; i < 200 && session.Status != SessionStatus.NotYetKnown && session.Status != SessionStatus.Rejected; i++)
-							Thread.Sleep(50);
-					}
-
-					Assert.Equal("BX-104-K", session.TruckPlateNumber);
-					Assert.Equal(new[] { "9101", "9102", "9103" }, session.Jobs.Select(j => j.JobNumber));
-					Assert.Contains("MOM websocket opened for truck 12", printed.ToString());
-					Assert.Contains("truck 12 -> 101 RequestStartShiftMessage", printed.ToString());
-					// the acceptance's nested parts came over as JSON objects and arrays
-					Assert.Equal("Northfield depot", Assert.Single(session.Depots).Name);
-					Assert.Equal(new[] { "Yes", "No" }, ((ListQuestion)session.Questionnaires.Single().Questions.Single()).Answers.Select(a => a.Value));
-
-					// the back office ends the key: it closes the websocket (1008) and the session expires
-					office.Execute("expire");
-					for (int i = 0; i < 200 && session.Status != SessionStatus.Expired; i++)
+					session.StartLogIn(new DeviceLoginInfo { TruckNo = truck, DriverId = "7" });
+					for (int i = 0; i < 200 && session.Status != SessionStatus.NotYetKnown && session.Status != SessionStatus.Rejected; i++)
 						Thread.Sleep(50);
-					Assert.Equal(SessionStatus.Expired, session.Status);
 				}
-				finally
-				{
-					office.StopMom();
-				}
+
+				Assert.Equal("BX-104-K", session.TruckPlateNumber);
+				Assert.Equal(new[] { "9101", "9102", "9103" }, session.Jobs.Select(j => j.JobNumber));
+				Assert.Contains("MOM websocket opened for truck 12", printed.ToString());
+				Assert.Contains("truck 12 -> 101 RequestStartShiftMessage", printed.ToString());
+				// the acceptance's nested parts came over as JSON objects and arrays
+				Assert.Equal("Northfield depot", Assert.Single(session.Depots).Name);
+				Assert.Equal(new[] { "Yes", "No" }, ((ListQuestion)session.Questionnaires.Single().Questions.Single()).Answers.Select(a => a.Value));
+
+				// the back office ends the key: it closes the websocket (1008) and the session expires
+				office.Execute("expire");
+				for (int i = 0; i < 200 && session.Status != SessionStatus.Expired; i++)
+					Thread.Sleep(50);
+				Assert.Equal(SessionStatus.Expired, session.Status);
 			}
 		}
 
@@ -68,26 +61,19 @@ namespace WasteOnBoard.Tests.DataAccess
 			using (var office = DcsLogOnTests.StartBackOffice(new StringWriter()))
 			{
 				office.StartMom(0);
-				try
-				{
-					SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
-					var session = new Session(new DcsSessionDal(ServerType.Mom, office.MomUrl, "D-1"));
-					session.MultipleRouteFounded += (s, e) => e.SelectedRoute = e.Routes.Single(r => r.Number == "PAPER-S");
-					session.StartLogIn(new DeviceLoginInfo { TruckNo = "12", DriverId = "7" });
-					for (int i = 0; i < 200 && session.Status != SessionStatus.NotYetKnown; i++)
-						Thread.Sleep(50);
-					Assert.True(session.TryStartRoute(session.Routes[0]));
+				SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+				var session = new Session(new DcsSessionDal(ServerType.Mom, office.MomUrl, "D-1"));
+				session.MultipleRouteFounded += (s, e) => e.SelectedRoute = e.Routes.Single(r => r.Number == "PAPER-S");
+				session.StartLogIn(new DeviceLoginInfo { TruckNo = "12", DriverId = "7" });
+				for (int i = 0; i < 200 && session.Status != SessionStatus.NotYetKnown; i++)
+					Thread.Sleep(50);
+				Assert.True(session.TryStartRoute(session.Routes[0]));
 
-					var added = new ManualResetEventSlim();
-					session.DriversTeam.CoDriverAdded += (s, e) => added.Set();
-					session.DriversTeam.AddCoDriver(new Dalvaria.WasteOnBoard.Model.DriversTeam.Driver(2, 8, null, false));
-					Assert.True(added.Wait(10000));
-					Assert.Equal("8 Ann Helper", Assert.Single(session.DriversTeam.ValidCoDrivers).DisplayName);
-				}
-				finally
-				{
-					office.StopMom();
-				}
+				var added = new ManualResetEventSlim();
+				session.DriversTeam.CoDriverAdded += (s, e) => added.Set();
+				session.DriversTeam.AddCoDriver(new Dalvaria.WasteOnBoard.Model.DriversTeam.Driver(2, 8, null, false));
+				Assert.True(added.Wait(10000));
+				Assert.Equal("8 Ann Helper", Assert.Single(session.DriversTeam.ValidCoDrivers).DisplayName);
 			}
 		}
 

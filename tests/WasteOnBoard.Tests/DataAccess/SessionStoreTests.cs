@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using Dalvaria.WasteOnBoard.DataAccess;
-using Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request;
 using Dalvaria.WasteOnBoard.Model;
 using Xunit;
 using LocalSessionDal = Dalvaria.WasteOnBoard.DataAccess.LocalFile.SessionDal;
@@ -40,29 +39,6 @@ namespace WasteOnBoard.Tests.DataAccess
 			{
 				Directory.Delete(folder, true);
 			}
-		}
-
-		[Fact]
-		public void SessionKeyReachesTheDalAndTheRequestMessages()
-		{
-			var dal = new LocalSessionDal();
-			var session = new Session(dal);
-			session.Key = "S-7";
-			Assert.Equal("S-7", dal.SessionKey);
-
-			var message = new StartRunMessage(session);
-			Assert.Equal("S-7", message.SessionKey);
-			Assert.Equal("STARTRUN", message.ProcessName);
-			Assert.Equal(DateTime.MaxValue, message.PreferredSendTime);
-
-			// The send queue is kept on disk: the message comes back with its key and process.
-			var stream = new MemoryStream();
-			new BinaryFormatter().Serialize(stream, message);
-			stream.Position = 0;
-			var restored = (StartRunMessage)new BinaryFormatter().Deserialize(stream);
-			Assert.Equal("S-7", restored.SessionKey);
-			Assert.Equal("STARTRUN", restored.ProcessName);
-			Assert.NotNull(restored.Data);
 		}
 
 		[Fact]

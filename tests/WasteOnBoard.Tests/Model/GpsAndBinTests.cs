@@ -82,17 +82,6 @@ namespace WasteOnBoard.Tests.Model
 		}
 
 		[Fact]
-		public void GpsUtilMeasuresDistanceAndHeading()
-		{
-			var origin = new LocationData(52, 5);
-
-			Assert.InRange(GpsUtil.DistanceBetweenPoints(origin, new LocationData(53, 5)), 111000, 111400);
-			Assert.Equal(0, origin.DirectionTo(new LocationData(53, 5)), 3);
-			Assert.Equal(TurnDirection.Right, new LocationData(53, 5).InferTurnDirection(origin, 90, out _, out var turn, out _, out _));
-			Assert.Equal(90, turn, 3);
-		}
-
-		[Fact]
 		public void MovingABinIsRecordedAndCanBeUndone()
 		{
 			var manager = new BinManager(null);

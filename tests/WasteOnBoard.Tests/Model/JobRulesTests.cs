@@ -31,6 +31,7 @@ namespace WasteOnBoard.Tests.Model
 			var notStarted = Assert.Throws<ArgumentException>(() => session.CompleteJob(job));
 			Assert.StartsWith("Job 1 is NotStarted: it cannot become Completed.", notStarted.Message);
 			session.StartJob(job);
+			Assert.True(job.AllowCompleteOrFail);
 			session.CompleteJob(job);
 			var logs = job.Logs.Count;
 
@@ -38,6 +39,13 @@ namespace WasteOnBoard.Tests.Model
 			Assert.Throws<ArgumentException>(() => session.StartJob(job));
 			Assert.Equal(JobStatus.Completed, job.JobStatus);
 			Assert.Equal(logs, job.Logs.Count);
+
+			// a job failed as not put out may be reset to uncompleted
+			var notOut = NewJob("2", "Jones", "York");
+			session.Jobs.Add(notOut);
+			session.StartJob(notOut);
+			session.FailJob(notOut, "N", "Not out");
+			Assert.True(notOut.CanAllowResetToUncompleted);
 		}
 
 		[Fact]

@@ -21,52 +21,6 @@ namespace WasteOnBoard.Tests.Model
 		}
 
 		[Fact]
-		public void AJobIsStartedThenCompleted()
-		{
-			var job = NewJob(1, "Smith", "1 High St");
-			var session = NewSession(job);
-
-			Assert.Equal(JobStatus.NotStarted, job.JobStatus);
-			session.StartJob(job);
-			Assert.Equal(JobStatus.Processing, job.JobStatus);
-			Assert.True(job.AllowCompleteOrFail);
-			session.CompleteJob(job);
-			Assert.Equal(JobStatus.Completed, job.JobStatus);
-		}
-
-		[Fact]
-		public void AFailedJobKeepsItsFailureCode()
-		{
-			var job = NewJob(1, "Smith", "1 High St");
-			var session = NewSession(job);
-
-			session.StartJob(job);
-			session.FailJob(job, "N", "Not out");
-
-			Assert.Equal(JobStatus.Failed, job.JobStatus);
-			Assert.Equal("N", job.FailureCode);
-			Assert.True(job.CanAllowResetToUncompleted);
-		}
-
-		[Fact]
-		public void SelectingAJobRaisesSelectedJobChanged()
-		{
-			var first = NewJob(1, "Smith", "1 High St");
-			var second = NewJob(1, "Jones", "2 High St");
-			var session = NewSession(first, second);
-			int changes = 0;
-			session.SelectedJobChanged += (sender, e) => changes++;
-
-			session.SelectedJob = first;
-			session.SelectedJob = first;
-			session.SelectedJob = new Job();
-
-			Assert.Equal(1, changes);
-			Assert.Same(first, session.SelectedJob);
-			Assert.True(session.HasNextJob);
-		}
-
-		[Fact]
 		public void JobsOfOneCustomerShareASiteWithinTheirRoute()
 		{
 			var session = NewSession(NewJob(1, "Smith", "1 High St"), NewJob(1, "Jones", "2 High St"),

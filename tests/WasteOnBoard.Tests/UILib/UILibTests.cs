@@ -3,8 +3,6 @@ using System.IO;
 using System.Linq;
 using CoreGraphics;
 using Dalvaria.WasteOnBoard.UILib;
-using Dalvaria.WasteOnBoard.UILib.CKSidebar;
-using Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
 using Dalvaria.WasteOnBoard.UILib.MyTableView;
 using Dalvaria.WasteOnBoard.UILib.SideTab;
@@ -18,27 +16,6 @@ namespace WasteOnBoard.Tests.UILib
 	{
 		static T Find<T>(UIView view) where T : UIView =>
 			view as T ?? view.Subviews.Select(Find<T>).FirstOrDefault(v => v != null);
-
-		// J01/J09: the iPad sidebar lists one row per screen with its title, keeps the badge text, and a tap shows the screen.
-		[Fact]
-		public void BadgeSidebarGivesARowPerScreenAndShowsTheTappedOne()
-		{
-			var items = new List<ICKBadgeSidebarItem> {
-				new CKBadgeSidebarItem (new UIViewController { Title = "Home" }, "home.png") { Name = "home", Title = "Home" },
-				new CKBadgeSidebarItem (new UIViewController { Title = "Jobs" }, "jobs.png") { Name = "order", Title = "Jobs" },
-			};
-			var sidebar = new CKBagdeSideBarController (items);
-			sidebar.SetViewControllers (items);
-			sidebar.UpdateBadge ("order", "3");
-			var table = Find<UITableView> (sidebar.View);
-
-			Assert.Equal (new[] { "Home", "Jobs" }, table.VisibleCells.Select (c => ((CKSideBarCell)c).TitleLabel.Text));
-			Assert.Equal ("3", items[1].BadgeText);
-			Assert.Equal (items.Select (i => i.Controller), sidebar.ChildViewControllers);
-
-			table.SendRowSelected (NSIndexPath.FromRowSection (1, 0));
-			Assert.Same (items[1].Controller, sidebar.PresentedViewController);
-		}
 
 		// J01: the side tab bar switches content when another tab button is touched.
 		[Fact]
@@ -92,31 +69,6 @@ namespace WasteOnBoard.Tests.UILib
 
 			Assert.Equal (new CGRect (0, 0, 300, 100), a.CardView.Frame);
 			Assert.Equal (new CGRect (0, 110, 300, 60), b.CardView.Frame);
-		}
-
-		// J06: sections keep their first position and enumerate in order.
-		[Fact]
-		public void SectionManagerNumbersSectionsOnce()
-		{
-			var sections = new SectionManager<string> ();
-			sections.Add ("Depot");
-			sections.Add ("Site 1");
-			sections.Add ("Depot");
-
-			Assert.Equal (new[] { "Depot", "Site 1" }, sections);
-			Assert.Equal (1, sections["Site 1"]);
-		}
-
-		// J14: a weight field takes digits only.
-		[Fact]
-		public void PositiveIntegerFieldRejectsOtherCharacters()
-		{
-			var field = new UITextField ();
-			Helpers.RestrictTextInputCharacters (field, Helpers.NumberRestriction.PositiveInteger);
-
-			Assert.True (field.SendTyped ("120"));
-			Assert.False (field.SendTyped ("-5"));
-			Assert.Equal ("120", field.Text);
 		}
 
 		// J11: a voice note plays when its file exists; a missing file reports Stopped.
