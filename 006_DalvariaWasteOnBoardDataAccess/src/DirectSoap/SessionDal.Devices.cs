@@ -20,7 +20,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		private void ReportWeight(Job job, OrderLineMessage line)
 		{
 			float reported;
-			m_reportedWeight.TryGetValue(job.JobNumber, out reported);
+			m_reportedWeight.TryGetValue(job.JobNumber ?? "", out reported);
 			if (line == null || job.WeightInKg == reported)
 				return;
 			Queue(new WeighDataFromOBSMessage
@@ -28,7 +28,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				RouteUniqueIdReference = job.RouteId, OrderUniqueIdReference = line.OrderUniqueIdReference, OrderLineUniqueIdReference = line.OrderLineUniqueIdReference,
 				Weight = (int)Math.Round(job.WeightInKg - reported), Weightime = DateTime.Now
 			});
-			m_reportedWeight[job.JobNumber] = job.WeightInKg;
+			m_reportedWeight[job.JobNumber ?? ""] = job.WeightInKg;
 		}
 
 		/// <summary>

@@ -660,7 +660,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 			var line = OrderLineOf(job);
 			ReportWeight(job, line);
 			JobStatus reported;
-			if (line == null || (m_reportedStatus.TryGetValue(job.JobNumber, out reported) && reported == job.JobStatus))
+			if (line == null || (m_reportedStatus.TryGetValue(job.JobNumber ?? "", out reported) && reported == job.JobStatus))
 				return;
 			var order = ((JobExtra)job.Extra).Order;
 			var now = DateTime.Now;
@@ -696,7 +696,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				default:
 					return;
 			}
-			m_reportedStatus[job.JobNumber] = job.JobStatus;
+			m_reportedStatus[job.JobNumber ?? ""] = job.JobStatus;
 		}
 
 		/// <summary>

@@ -51,6 +51,7 @@ namespace WasteOnBoard.Tests.App
 					Assert.True(session.TryStartRoute(session.Routes[0]));
 
 					// the form as the job list opens it
+					new AppDelegateCommon { Session = session };
 					var list = new UIViewController();
 					list.PresentViewController(new AddJobView(session, false, null, null), false, null);
 					TeamScreenTests.Drive(list, session,
@@ -69,6 +70,8 @@ namespace WasteOnBoard.Tests.App
 					Assert.Equal("Container 1100 l", job.ContainerType);
 					Assert.Contains("-> 106 RequestNewOrderMessage XCOORD=4908800 YCOORD=52391500 ROUTE_CODE=PAPER-S", printed.ToString());
 					Assert.Contains("REMARK_TYPE=NEW_ORDER REMARK=Harbour Cafe, 2 Harbour Road, Northfield, Empty container", printed.ToString());
+					// it is worked as the day's jobs are (it has no job number yet)
+					session.StartJob(job);
 				}
 			});
 		}
