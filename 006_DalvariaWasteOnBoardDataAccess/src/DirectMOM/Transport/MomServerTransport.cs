@@ -120,12 +120,13 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 		/// <summary>
 		/// Opens the websocket of this session on the server (http becomes ws, https wss), closing
 		/// the one of another session key; the messages queued meanwhile go out once it is open.
+		/// An expired key opens none.
 		/// </summary>
 		public void Connect(string sessionKey)
 		{
 			lock (m_syncRoot)
 			{
-				if (m_connection != null && m_connectionKey == sessionKey)
+				if (m_connection != null && m_connectionKey == sessionKey || sessionKey == m_expiredKey)
 					return;
 				CloseConnection();
 				m_connectionKey = sessionKey;
