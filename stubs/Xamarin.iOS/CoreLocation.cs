@@ -1,5 +1,5 @@
 // Stand-in for Xamarin.iOS: CoreLocation: coordinates, locations, headings, placemarks and the location manager. The manager
-// delivers nothing unless fed: Feed and FeedHeading hand a fix or heading to its delegate and events while updating is on.
+// delivers nothing unless fed: Feed hands a fix to its delegate and events while updating is on.
 using System;
 using Foundation;
 
@@ -131,16 +131,6 @@ namespace CoreLocation
 			LocationsUpdated?.Invoke(this, new CLLocationsUpdatedEventArgs(new[] { location }));
 			UpdatedLocation?.Invoke(this, new CLLocationUpdatedEventArgs(location, oldLocation));
 		}
-
-		/// <summary>Feeds one heading, as the compass would; ignored while heading updates are off.</summary>
-		public void FeedHeading(CLHeading heading)
-		{
-			if (!IsUpdatingHeading)
-				return;
-			Delegate?.UpdatedHeading(this, heading);
-			UpdatedHeading?.Invoke(this, new CLHeadingUpdatedEventArgs(heading));
-		}
-
 	}
 
 	public class CLLocationsUpdatedEventArgs : EventArgs
