@@ -2976,16 +2976,21 @@ namespace Dalvaria.WasteOnBoard.Model
 
         private void ContainerRegistration_ContainerDelivering(object sender, ContainerRegisteringEventArgs e)
         {
-            var registered = e.AfterReject == AfterReject.AfterReject ? m_sessionDal.ForceToRegisterContainer(e.Job, e.ContainerNumber, e.ContainerPickupType)
-                : RegisterContainer(e.Job, e.ContainerNumber, e.ContainerPickupType, e.AfterReject);
-            ((ContainerRegistrationModel)sender).OnContainerDelivered(registered, e.ContainerNumber, null);
+            ((ContainerRegistrationModel)sender).OnContainerDelivered(RegisterOrForceContainer(e), e.ContainerNumber, null);
         }
 
         private void ContainerRegistration_ContainerPickingUp(object sender, ContainerRegisteringEventArgs e)
         {
-            var registered = e.AfterReject == AfterReject.AfterReject ? m_sessionDal.ForceToRegisterContainer(e.Job, e.ContainerNumber, e.ContainerPickupType)
+            ((ContainerRegistrationModel)sender).OnContainerPickedUp(RegisterOrForceContainer(e), e.ContainerNumber, null);
+        }
+
+        /// <summary>
+        /// A card's container is registered; confirmed again after its refusal, it is forced.
+        /// </summary>
+        private bool RegisterOrForceContainer(ContainerRegisteringEventArgs e)
+        {
+            return e.AfterReject == AfterReject.AfterReject ? m_sessionDal.ForceToRegisterContainer(e.Job, e.ContainerNumber, e.ContainerPickupType)
                 : RegisterContainer(e.Job, e.ContainerNumber, e.ContainerPickupType, e.AfterReject);
-            ((ContainerRegistrationModel)sender).OnContainerPickedUp(registered, e.ContainerNumber, null);
         }
 
         #endregion Container Registration
