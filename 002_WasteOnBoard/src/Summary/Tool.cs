@@ -10,7 +10,7 @@ namespace WasteOnBoard
 	{
 		public static void EntryPoint([CallerMemberName] string member = "", [CallerFilePath] string file = "")
 		{
-			Logger.Debug(System.IO.Path.GetFileNameWithoutExtension(file), "Entered " + member);
+			Logger.TraceMethod(System.IO.Path.GetFileNameWithoutExtension(file), member);
 		}
 	}
 }
