@@ -137,12 +137,13 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 			}
 			foreach (var children in field.Elements().GroupBy(e => e.Name.LocalName))
 			{
+				var repeated = children.Count() > 1;
 				writer.WritePropertyName(children.Key);
-				if (children.Count() > 1)
+				if (repeated)
 					writer.WriteStartArray();
 				foreach (var child in children)
-					WriteField(writer, child, children.Count() == 1);
-				if (children.Count() > 1)
+					WriteField(writer, child, !repeated);
+				if (repeated)
 					writer.WriteEndArray();
 			}
 			if (!field.HasElements)
