@@ -71,8 +71,7 @@ namespace UIKit
 			controller.PresentingViewController = this;
 			var _ = controller.View;
 			Console.WriteLine("[present] " + Describe(controller));
-			controller.WillAppear(true, animated);
-			controller.DidAppear(true, animated);
+			Swap(null, controller, animated);
 			completionHandler?.Invoke();
 		}
 

@@ -31,8 +31,7 @@ namespace UIKit
 			ContentViewController.Popover = this;
 			var _ = ContentViewController.View;
 			Console.WriteLine("[popover] " + UIViewController.Describe(ContentViewController));
-			ContentViewController.WillAppear(true, animated);
-			ContentViewController.DidAppear(true, animated);
+			UIViewController.Swap(null, ContentViewController, animated);
 		}
 
 		public void Dismiss(bool animated)
@@ -43,8 +42,7 @@ namespace UIKit
 			ContentViewController.Popover = null;
 			var presenter = ContentViewController.PresentingViewController;
 			if (presenter?.PresentedViewController == ContentViewController) presenter.PresentedViewController = ContentViewController.PresentingViewController = null;
-			ContentViewController.WillAppear(false, animated);
-			ContentViewController.DidAppear(false, animated);
+			UIViewController.Swap(ContentViewController, null, animated);
 		}
 	}
 
