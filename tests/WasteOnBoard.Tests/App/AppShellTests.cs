@@ -46,18 +46,16 @@ namespace WasteOnBoard.Tests.App
 				office.Start(0, file);
 				Thread loop = MainLoopRun.Start();
 				AppDelegateCommon app = null;
-				var store = SessionManager.Instance;
+				var home = SessionManager.Instance;
+				SessionManager store = null;
 				var folder = documents = Path.Combine(Path.GetTempPath(), "wob-shell-" + Guid.NewGuid().ToString("N"));
-				System.Collections.Generic.List<SessionInfo> kept = null;
 				try {
 					// made on the main thread, as UIApplication.Main makes it, then launched with the stand-in's address
 					UIApplication.MainLoop.Send(() => app = idiom == "phone" ? (AppDelegateCommon)new sellaLinRegular.AppDelegateIPhone() : new sellaLinRegular.AppDelegateIPad());
 					// GPS tracks of its own too
 					Device.DataPath = folder;
 					// a session store of its own: no session of another run to recover, none of this one left behind
-					kept = store.SessionInfoList.InfoItems.ToList();
-					store.LocalDataPath = folder;
-					store.SessionInfoList.InfoItems.Clear();
+					store = NewStore(folder);
 					configs.ServerUrl = office.Url;
 					UIApplication.SharedApplication.Delegate = app;
 					// launched, its window made key: nothing of another test's on top of the screen
@@ -81,11 +79,10 @@ namespace WasteOnBoard.Tests.App
 						UIApplication.MainLoop.Post(UIApplication.MainLoop.Stop);
 						loop.Join(5000);
 					}
-					// the saves still queued are written before the store goes
-					store.FlushPendingSave();
-					store.SessionInfoList.InfoItems.Clear();
-					store.SessionInfoList.InfoItems.AddRange(kept ?? Enumerable.Empty<SessionInfo>());
-					store.LocalDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Sessions");
+					// the saves still queued are written before the store goes; the store is the one of the tests' home again
+					foreach (var started in new[] { store, SessionManager.Instance }.Distinct())
+						started?.FlushPendingSave();
+					Singleton.SetValue(null, home);
 					if (Directory.Exists(folder))
 						Directory.Delete(folder, true);
 					configs.ServerUrl = null;
@@ -96,20 +93,32 @@ namespace WasteOnBoard.Tests.App
 			return output.ToString();
 		}
 
+		static readonly FieldInfo Singleton = typeof(SessionManager).GetField("s_singltonInstance", BindingFlags.NonPublic | BindingFlags.Static);
+
+		/// <summary>
+		/// A session store of the app's own over the folder, read from it as at the app's start: the sessions of
+		/// other tests and of a killed app, still hooked to the store they were saved in, are saved there, not here.
+		/// </summary>
+		static SessionManager NewStore(string folder)
+		{
+			var store = (SessionManager)Activator.CreateInstance(typeof(SessionManager), true);
+			store.LocalDataPath = folder;
+			store.Load(true);
+			Singleton.SetValue(null, store);
+			return store;
+		}
+
 		/// <summary>
 		/// The app started again as after it was killed (nothing told): a new delegate for the idiom over the same
-		/// documents, the store's index read anew from them, the screen's commands given; gives what they printed.
+		/// documents, a session store of its own read from them, the screen's commands given; gives what they printed.
 		/// </summary>
 		static string StartAgain(string idiom, string commands)
 		{
-			var store = SessionManager.Instance;
 			var folder = documents;
 			AppDelegateCommon app = null;
 			UIApplication.MainLoop.Send(() => app = idiom == "phone" ? (AppDelegateCommon)new sellaLinRegular.AppDelegateIPhone() : new sellaLinRegular.AppDelegateIPad());
 			Device.DataPath = folder;
-			store.LocalDataPath = folder;
-			typeof(SessionManager).GetField("m_sessionInfoList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(store, null);
-			store.Load(true);
+			NewStore(folder);
 			UIApplication.SharedApplication.Delegate = app;
 			UIApplication.MainLoop.Send(() => app.FinishedLaunching(UIApplication.SharedApplication, new NSDictionary()));
 			var output = new StringWriter();
