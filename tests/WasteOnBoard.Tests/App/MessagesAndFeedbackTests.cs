@@ -37,6 +37,7 @@ namespace WasteOnBoard.Tests.App
 		{
 			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
 			var session = new Session(dal);
+			DataAccess.DcsLogOnTests.Made.Add(session);
 			session.MultipleRouteFounded += (s, e) => e.SelectedRoute = e.Routes[0];
 			session.StartLogIn(new DeviceLoginInfo { TruckNo = "12", DriverId = "7" });
 			for (int i = 0; i < 200 && session.Status != SessionStatus.NotYetKnown; i++)
@@ -98,6 +99,7 @@ namespace WasteOnBoard.Tests.App
 			{
 				SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
 				var session = new Session(new DcsSessionDal(ServerType.ClearAfvalris, office.Url, "D-1"));
+				DataAccess.DcsLogOnTests.Made.Add(session);
 				var app = new AppDelegateCommon { Window = new UIWindow { RootViewController = new UIViewController() } };
 				var form = new AppFeedbackViewController(session);
 				MainLoopRun.Run("the feedback form", () =>

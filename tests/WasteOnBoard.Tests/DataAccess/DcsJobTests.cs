@@ -20,6 +20,7 @@ namespace WasteOnBoard.Tests.DataAccess
 		{
 			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
 			var session = new Session(new DcsSessionDal(ServerType.ClearAfvalris, office.Url, "D-1"));
+			DcsLogOnTests.Made.Add(session);
 			session.MultipleRouteFounded += (s, e) => e.SelectedRoute = e.Routes.Single(r => r.Number == "PAPER-S");
 			session.StartLogIn(new DeviceLoginInfo { TruckNo = "12", DriverId = "7" });
 			for (int i = 0; i < 200 && session.Status != SessionStatus.NotYetKnown; i++)

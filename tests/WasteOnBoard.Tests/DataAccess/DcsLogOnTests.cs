@@ -23,10 +23,14 @@ namespace WasteOnBoard.Tests.DataAccess
 			return office;
 		}
 
+		/// <summary>The back-office sessions the tests logged on; the app's shell ends them before it starts, as a new device has none.</summary>
+		internal static readonly System.Collections.Concurrent.ConcurrentBag<Session> Made = new System.Collections.Concurrent.ConcurrentBag<Session>();
+
 		internal static Session LogOn(string url, string truck, Func<Session, bool> done, EventHandler<StatusChangedEventArgs> statusUpdated = null, string device = "D-1")
 		{
 			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
 			var session = new Session(new DcsSessionDal(ServerType.ClearAfvalris, url, device));
+			Made.Add(session);
 			session.StatusUpdated += statusUpdated;
 			session.MultipleRouteFounded += (s, e) => e.SelectedRoute = e.Routes.Single(r => r.Number == "PAPER-S");
 			session.StartLogIn(new DeviceLoginInfo { TruckNo = truck, DriverId = "7" });

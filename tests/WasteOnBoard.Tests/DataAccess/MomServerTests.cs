@@ -26,6 +26,7 @@ namespace WasteOnBoard.Tests.DataAccess
 				office.StartMom(0);
 				SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
 				var session = new Session(new DcsSessionDal(ServerType.Mom, office.MomUrl, "D-1"));
+				DcsLogOnTests.Made.Add(session);
 
 				var note = Assert.Single(session.ReceiveStickyNotes("12").Result);
 				Assert.Equal("Brake check at the depot before the first run", note.Title);
@@ -63,6 +64,7 @@ namespace WasteOnBoard.Tests.DataAccess
 				office.StartMom(0);
 				SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
 				var session = new Session(new DcsSessionDal(ServerType.Mom, office.MomUrl, "D-1"));
+				DcsLogOnTests.Made.Add(session);
 				session.MultipleRouteFounded += (s, e) => e.SelectedRoute = e.Routes.Single(r => r.Number == "PAPER-S");
 				session.StartLogIn(new DeviceLoginInfo { TruckNo = "12", DriverId = "7" });
 				for (int i = 0; i < 200 && session.Status != SessionStatus.NotYetKnown; i++)
