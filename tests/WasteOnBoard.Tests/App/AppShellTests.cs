@@ -35,9 +35,7 @@ namespace WasteOnBoard.Tests.App
 		static string Run(string idiom, string commands, Action<AppDelegateCommon, BackOffice> between = null, string more = "")
 		{
 			Environment.SetEnvironmentVariable("WOB_IDIOM", idiom);
-			// the sessions other tests logged on and left end, as a new device has none: none of them reports or is saved here
-			foreach (var made in DataAccess.DcsLogOnTests.Made)
-				made.SessionDal.Disconnect();
+			DataAccess.DcsLogOnTests.EndMade();
 			var configs = ConfigManager.Instance.Configs;
 			var day = XElement.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "day.xml"));
 			// the sample day's first route alone: one shift, so no route to choose

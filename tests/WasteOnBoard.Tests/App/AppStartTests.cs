@@ -19,6 +19,7 @@ namespace WasteOnBoard.Tests.App
 		{
 			const string delegateName = "AppDelegateIPhone";
 			Environment.SetEnvironmentVariable("WOB_IDIOM", "phone");
+			DataAccess.DcsLogOnTests.EndMade();
 			var main = typeof(sellaLinRegular.Application).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
 			Exception failure = null;
 			var app = new Thread(() => {

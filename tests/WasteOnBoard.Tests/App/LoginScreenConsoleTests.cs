@@ -22,6 +22,7 @@ namespace WasteOnBoard.Tests.App
 		public void TypingAndTheMenuButtonShowOnTheLoginScreen()
 		{
 			var previous = UIApplication.SharedApplication.Delegate;
+			DataAccess.DcsLogOnTests.EndMade();
 			// the store's index read as the launch reads it, and emptied: no crashed session of another test to recover
 			var store = SessionManager.Instance;
 			store.LocalDataPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "Sessions");

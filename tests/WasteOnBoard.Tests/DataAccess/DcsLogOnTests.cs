@@ -23,8 +23,18 @@ namespace WasteOnBoard.Tests.DataAccess
 			return office;
 		}
 
-		/// <summary>The back-office sessions the tests logged on; the app's shell ends them before it starts, as a new device has none.</summary>
+		/// <summary>The back-office sessions the tests logged on; EndMade ends them before an app starts.</summary>
 		internal static readonly System.Collections.Concurrent.ConcurrentBag<Session> Made = new System.Collections.Concurrent.ConcurrentBag<Session>();
+
+		/// <summary>
+		/// Ends the sessions the tests logged on and left, as a new device has none: none of them reports (its flush to a
+		/// back office that is gone), so none is saved into the store of an app started after.
+		/// </summary>
+		internal static void EndMade()
+		{
+			foreach (var made in Made)
+				made.SessionDal.Disconnect();
+		}
 
 		internal static Session LogOn(string url, string truck, Func<Session, bool> done, EventHandler<StatusChangedEventArgs> statusUpdated = null, string device = "D-1")
 		{
