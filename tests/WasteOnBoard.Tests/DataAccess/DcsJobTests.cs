@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Config;
 using DcsBackOffice;
@@ -18,13 +17,7 @@ namespace WasteOnBoard.Tests.DataAccess
 	{
 		static Session LogOn(BackOffice office)
 		{
-			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
-			var session = new Session(new DcsSessionDal(ServerType.ClearAfvalris, office.Url, "D-1"));
-			DcsLogOnTests.Made.Add(session);
-			session.MultipleRouteFounded += (s, e) => e.SelectedRoute = e.Routes.Single(r => r.Number == "PAPER-S");
-			session.StartLogIn(new DeviceLoginInfo { TruckNo = "12", DriverId = "7" });
-			for (int i = 0; i < 200 && session.Status != SessionStatus.NotYetKnown; i++)
-				Thread.Sleep(50);
+			var session = DcsLogOnTests.LogOn(office.Url, "12", s => s.Status == SessionStatus.NotYetKnown);
 			Assert.Equal(SessionStatus.NotYetKnown, session.Status);
 			Assert.True(session.TryStartRoute(session.Routes[0]));
 			return session;

@@ -36,13 +36,14 @@ namespace WasteOnBoard.Tests.DataAccess
 				made.SessionDal.Disconnect();
 		}
 
-		internal static Session LogOn(string url, string truck, Func<Session, bool> done, EventHandler<StatusChangedEventArgs> statusUpdated = null, string device = "D-1")
+		internal static Session LogOn(string url, string truck, Func<Session, bool> done, EventHandler<StatusChangedEventArgs> statusUpdated = null, string device = "D-1",
+			string route = "PAPER-S", ServerType serverType = ServerType.ClearAfvalris)
 		{
 			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
-			var session = new Session(new DcsSessionDal(ServerType.ClearAfvalris, url, device));
+			var session = new Session(new DcsSessionDal(serverType, url, device));
 			Made.Add(session);
 			session.StatusUpdated += statusUpdated;
-			session.MultipleRouteFounded += (s, e) => e.SelectedRoute = e.Routes.Single(r => r.Number == "PAPER-S");
+			session.MultipleRouteFounded += (s, e) => e.SelectedRoute = e.Routes.Single(r => r.Number == route);
 			session.StartLogIn(new DeviceLoginInfo { TruckNo = truck, DriverId = "7" });
 			for (int i = 0; i < 200 && !done(session); i++)
 				Thread.Sleep(50);

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Config;
 using Dalvaria.WasteOnBoard.Model.WasteDisposal;
@@ -19,13 +18,7 @@ namespace WasteOnBoard.Tests.DataAccess
 	{
 		internal static Session LogOn(BackOffice office)
 		{
-			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
-			var session = new Session(new DcsSessionDal(ServerType.ClearAfvalris, office.Url, "D-1"));
-			DcsLogOnTests.Made.Add(session);
-			session.MultipleRouteFounded += (s, e) => e.SelectedRoute = e.Routes.Single(r => r.Number == "REST-N");
-			session.StartLogIn(new DeviceLoginInfo { TruckNo = "12", DriverId = "7" });
-			for (int i = 0; i < 200 && session.Status != SessionStatus.NotYetKnown; i++)
-				Thread.Sleep(50);
+			var session = DcsLogOnTests.LogOn(office.Url, "12", s => s.Status == SessionStatus.NotYetKnown, route: "REST-N");
 			Assert.True(session.TryStartRoute(session.Routes[0]));
 			return session;
 		}

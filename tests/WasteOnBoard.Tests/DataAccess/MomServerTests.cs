@@ -62,13 +62,7 @@ namespace WasteOnBoard.Tests.DataAccess
 			using (var office = DcsLogOnTests.StartBackOffice(new StringWriter()))
 			{
 				office.StartMom(0);
-				SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
-				var session = new Session(new DcsSessionDal(ServerType.Mom, office.MomUrl, "D-1"));
-				DcsLogOnTests.Made.Add(session);
-				session.MultipleRouteFounded += (s, e) => e.SelectedRoute = e.Routes.Single(r => r.Number == "PAPER-S");
-				session.StartLogIn(new DeviceLoginInfo { TruckNo = "12", DriverId = "7" });
-				for (int i = 0; i < 200 && session.Status != SessionStatus.NotYetKnown; i++)
-					Thread.Sleep(50);
+				var session = DcsLogOnTests.LogOn(office.MomUrl, "12", s => s.Status == SessionStatus.NotYetKnown, serverType: ServerType.Mom);
 				Assert.True(session.TryStartRoute(session.Routes[0]));
 
 				var added = new ManualResetEventSlim();
