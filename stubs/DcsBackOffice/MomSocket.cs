@@ -1,9 +1,9 @@
 // Part of the DCS back-office stand-in: the message server's (MOM) address, on a port of its own (MomUrl).
 // It carries the same DCS traffic as the conventional form over a websocket: the app's MomServerTransport
 // opens ws://host:port/?session=KEY (the key its device authentication got) and sends each DCS message as
-// one JSON text (the flat form of 006 DirectMOM MomMessage); each is taken as a DCS message of the session,
-// and what the session's queue holds goes back as one JSON array, at once and every half second (so
-// `send FILE` reaches the device). An unknown session, or one whose key ends (expire), is closed with 1008
+// one JSON text (the flat form of 006 DirectMOM MomMessage); every half second the texts received (a batch: none
+// for 100 ms after) are taken as DCS messages of the session, and what the session's queue holds goes back as one
+// JSON array (so `send FILE` reaches the device). An unknown session, or one whose key ends (expire), is closed with 1008
 // (policy violation). Mono's HttpListener cannot accept a websocket, so this port is a small TCP server that
 // does the websocket handshake and framing (RFC 6455) itself; any other request on it (the MOM SOAP service)
 // is handed on to the stand-in's HTTP address as it is.
@@ -203,7 +203,12 @@ namespace DcsBackOffice
 				if (answer.Count > 0)
 					WriteFrame(stream, sendLock, 1, Encoding.UTF8.GetBytes("[" + string.Join(",", answer.Select(MomMessage.ToJson)) + "]"));
 			};
-			using (new Timer(state => { try { exchange(new XElement[0]); } catch (Exception) { } }, null, 500, 500))
+			// what the device sent together (its texts, none for 100 ms after) is taken in as one batch, as the conventional
+			// form posts it, and answered together
+			var pending = new List<XElement>();
+			var lastText = DateTime.MinValue;
+			Func<XElement[]> takePending = () => { lock (pending) { var sent = DateTime.UtcNow - lastText < TimeSpan.FromMilliseconds(100) ? new XElement[0] : pending.ToArray(); pending.RemoveRange(0, sent.Length); return sent; } };
+			using (new Timer(state => { try { exchange(takePending()); } catch (Exception) { } }, null, 500, 500))
 			{
 				while (true)
 				{
@@ -213,18 +218,23 @@ namespace DcsBackOffice
 					if (frame.Item1 == 9)
 						WriteFrame(stream, sendLock, 10, frame.Item2);
 					else if (frame.Item1 == 1)
-						exchange(DcsMessages(XElement.Parse(MomMessage.ToXml(Encoding.UTF8.GetString(frame.Item2)).Xml)).Select(AsSent));
+						lock (pending)
+						{
+							pending.AddRange(DcsMessages(XElement.Parse(MomMessage.ToXml(Encoding.UTF8.GetString(frame.Item2)).Xml)).Select(AsSent));
+							lastText = DateTime.UtcNow;
+						}
 				}
 			}
 			Print(string.Format("MOM websocket closed for truck {0}", session.TruckNumber));
 		}
 
 		/// <summary>
-		/// A message the device sent, with its fields as attributes, as the conventional form carries them.
+		/// A message the device sent, with its fields as attributes (one with elements of its own as that element), as
+		/// the conventional form carries them.
 		/// </summary>
 		private static XElement AsSent(XElement message)
 		{
-			return new XElement(message.Name, message.Attributes(), message.Elements().Select(field => new XAttribute(field.Name, field.Value)));
+			return new XElement(message.Name, message.Attributes(), message.Elements().Select(field => field.HasElements ? (object)field : new XAttribute(field.Name, field.Value)));
 		}
 
 		/// <summary>

@@ -62,14 +62,15 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectMOM.Transport
 		/// </summary>
 		public static string ToJson(DcsMessage message)
 		{
-			var document = new XDocument();
-			using (var writer = document.CreateWriter())
+			// written as text, as the conventional form carries it (a picture's bytes as base64)
+			var text = new StringWriter(CultureInfo.InvariantCulture);
+			using (var writer = XmlWriter.Create(text, new XmlWriterSettings { OmitXmlDeclaration = true }))
 			{
 				writer.WriteStartElement("DCS_MESSAGE");
 				((System.Xml.Serialization.IXmlSerializable)message).WriteXml(writer);
 				writer.WriteEndElement();
 			}
-			return ToJson(document.Root);
+			return ToJson(XElement.Parse(text.ToString()));
 		}
 
 		/// <summary>

@@ -8,6 +8,7 @@ using Dalvaria.WasteOnBoard.DataAccess.DirectSoap;
 using Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Config;
+using Dalvaria.WasteOnBoard.Model.ContainerRegistration;
 using Dalvaria.WasteOnBoard.Model.Questionnaire;
 using Newtonsoft.Json;
 using Xunit;
@@ -56,13 +57,19 @@ namespace WasteOnBoard.Tests.DataAccess
 			}
 		}
 
+		/// <summary>
+		/// Over the message server as over the conventional form: a co-driver joins with the number and name the
+		/// confirmation carries, a job's picture goes once with its bytes, and the back office's refusal of an exchange's
+		/// set-up container is the exchange's.
+		/// </summary>
 		[Fact]
-		public void ACoDriverJoinsOverTheMessageServerWithTheNumberAndNameTheConfirmationCarries()
+		public void ACoDriverJoinsAPictureGoesOnceAndAContainerIsRefusedOverTheMessageServer()
 		{
-			using (var office = DcsLogOnTests.StartBackOffice(new StringWriter()))
+			var printed = new StringWriter();
+			using (var office = DcsLogOnTests.StartBackOffice(printed))
 			{
 				office.StartMom(0);
-				var session = DcsLogOnTests.LogOn(office.MomUrl, "12", s => s.Status == SessionStatus.NotYetKnown, serverType: ServerType.Mom);
+				var session = DcsLogOnTests.LogOn(office.MomUrl, "12", s => s.Status == SessionStatus.NotYetKnown, route: "REST-N", serverType: ServerType.Mom);
 				Assert.True(session.TryStartRoute(session.Routes[0]));
 
 				var added = new ManualResetEventSlim();
@@ -70,6 +77,25 @@ namespace WasteOnBoard.Tests.DataAccess
 				session.DriversTeam.AddCoDriver(new Dalvaria.WasteOnBoard.Model.DriversTeam.Driver(2, 8, null, false));
 				Assert.True(added.Wait(10000));
 				Assert.Equal("8 Ann Helper", Assert.Single(session.DriversTeam.ValidCoDrivers).DisplayName);
+
+				var job = session.Jobs.Single(j => j.JobNumber == "9003");
+				session.StartJob(job);
+				var photo = Path.GetTempFileName();
+				File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 1, 2, 3 });
+				session.AttachmentDataPath = Path.Combine(Path.GetTempPath(), "wob-mom-" + Guid.NewGuid().ToString("N"));
+				Exception error;
+				session.AddPictureAttachmentTo(job, photo, out error);
+				Assert.True(((DcsSessionDal)session.SessionDal).Flush());
+				Assert.True(((DcsSessionDal)session.SessionDal).Flush());
+				// taken in at the back office's next half second
+				for (int i = 0; i < 40 && !printed.ToString().Contains("-> 300 RawFileMessage"); i++)
+					Thread.Sleep(50);
+				Thread.Sleep(1000);
+				Assert.Single(printed.ToString().Split('\n'), l => l.Contains("-> 300 RawFileMessage") && l.Contains("TYPE=1 DATA=/9gBAgM="));
+
+				var exchange = new ContainerExchange(job) { SetUpContainer = "SK-9999" };
+				session.TryValidContainerExchange(exchange);
+				Assert.Equal((int)RejectReason.SetupContainer, exchange.RejectReason);
 			}
 		}
 

@@ -153,6 +153,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap.Messages
 
 		void IJsonSerializable.ReadJson(JsonReader reader)
 		{
+			ReadJsonFields(reader);
 		}
 
 		/// <summary>
