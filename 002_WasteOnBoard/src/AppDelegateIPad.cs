@@ -462,6 +462,8 @@ namespace WasteOnBoard
 				}
 
 				m_splitViewController.ModalPresentationStyle = UIModalPresentationStyle.FullScreen;
+				// what the last session opened in the detail panel ends with it
+				m_detailPanel.PopToRootViewController(false);
 				m_gmtloginViewController.Success +=
                     (sender, args) => InvokeOnMainThread(() => m_splitViewController.DismissViewController(true, null));
 

@@ -229,6 +229,9 @@ namespace WasteOnBoard
 				{
 					tabController.RemoveFromParentViewController();
 					loggedIn = false;
+					// what the last session opened over the home ends with it
+					if (m_homeNavigationController.ViewControllers.Contains(m_dorbenoHomeViewController))
+						m_homeNavigationController.PopToViewController(m_dorbenoHomeViewController, false);
 				}
 
                 if (m_wasteDisposalNavigationController != null)

@@ -339,7 +339,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				else
 					result.Error = new TimeoutException("The back office did not answer the shift request.");
 				MessageProcessing.Process(this, answer, null);
-				result.Routes.AddRange(Routes);
+				result.Routes.AddRange(Routes.Where(r => r.SessionKey == SessionKey));
 			}
 			catch (Exception ex)
 			{

@@ -167,9 +167,15 @@ namespace WasteOnBoard.Tests.App
 		[Theory]
 		[InlineData("pad")]
 		[InlineData("phone")]
-		public void AfterTheLogOnTheHomeShowsTheDriversShiftAndRoute(string idiom)
+		public void AfterTheLogOnTheHomeShowsTheDriversShiftAndRouteAndItsLogOffCardShowsTheLoginScreenAgain(string idiom)
 		{
-			var screen = Run(idiom, LogOn + "screen\n");
+			var output = Run(idiom, LogOn + "screen\ndoubletap \"Log off\"\ntype _valueField 12345\ntap Done\ntype _valueField 12400\ntap Done\ntap btnDone\nwait 5\n"
+				+ "screen\n" + LogOn + "screen\n");
+			var login = output.IndexOf("[screen] " + typeof(DORBENO.Login.LoginViewController).FullName);
+			var screen = output.Substring(0, login);
+			// logged off, the login screen logs on again: the home with the truck's shift
+			Assert.Contains("lblTruck: label \"12\"", output.Substring(output.LastIndexOf("[screen] " + typeof(DORBENO.Home.DORBENOHomeViewController).FullName)));
+			Assert.True(login < output.LastIndexOf("[screen] " + typeof(DORBENO.Home.DORBENOHomeViewController).FullName));
 
 			Assert.Contains("[screen] " + typeof(DORBENO.Home.DORBENOHomeViewController).FullName, screen);
 			Assert.Contains("label \"REST-N - Residual waste, north\"", screen);
@@ -200,6 +206,8 @@ namespace WasteOnBoard.Tests.App
 			Assert.Contains("[screen] " + typeof(LoginView).FullName, screen);
 			Assert.Contains("statusMessage: label \"Wrong driver ID or PIN\"", screen);
 			Assert.Contains("labCustName: label \"Bakery Miller\"", screen.Substring(screen.LastIndexOf("[screen] " + typeof(JobList.JobListViewController).FullName)));
+			// the job's place from its order
+			Assert.Contains("pin \"9001 Bakery Miller\" Mill Street 4 (52.38040, 4.89330)", screen.Substring(screen.LastIndexOf("[screen] " + typeof(JobList.JobListViewController).FullName)));
 			Assert.Contains("http log-on refused: Wrong driver ID or PIN", sent);
 			Assert.Contains("http (no session) -> LOGIN", sent);
 		}

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Xml.Linq;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Config;
 using DcsBackOffice;
@@ -54,8 +55,17 @@ namespace WasteOnBoard.Tests.DataAccess
 		public void ALogOnTakesTheChosenRouteWithItsJobsAndTheLogOffEndsTheShift()
 		{
 			var printed = new StringWriter();
-			using (var office = StartBackOffice(printed))
+			// driver 7 has a shift of truck 14 too: the first route alone
+			var day = XElement.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "day.xml"));
+			var shift = new XElement(day.Element("SHIFT"));
+			shift.SetAttributeValue("TRUCK", "14");
+			shift.Elements().Where(m => ((string)m.Attribute("ROUTE_UNIQUE_ID") ?? (string)m.Element("ROUTE_UNIQUE_REFERENCE")) == "5002").Remove();
+			day.Add(shift);
+			var file = Path.GetTempFileName();
+			day.Save(file);
+			using (var office = new BackOffice { Log = printed })
 			{
+				office.Start(0, file);
 				var session = LogOn(office.Url, "12", s => s.Status == SessionStatus.NotYetKnown);
 
 				Assert.Equal(SessionStatus.NotYetKnown, session.Status);
@@ -72,7 +82,14 @@ namespace WasteOnBoard.Tests.DataAccess
 				Assert.Equal(SessionStatus.LoggedOffSucc, session.Status);
 				Assert.Contains("truck 12 -> 22 StartRouteMessage ROUTE_UNIQUE_ID=5002", printed.ToString());
 				Assert.Contains("truck 12 -> 119 EndShiftMessage", printed.ToString());
+
+				// logged on again with the other truck: its one route, not the last log-on's too
+				session.StartLogIn(new DeviceLoginInfo { TruckNo = "14", DriverId = "7" });
+				for (int i = 0; i < 200 && session.Status != SessionStatus.NotYetKnown; i++)
+					Thread.Sleep(50);
+				Assert.Equal("REST-N - Residual waste, north", Assert.Single(session.Routes).DisplayName);
 			}
+			File.Delete(file);
 		}
 
 		/// <summary>A log-on cancelled (as a licence refusal does) while its try runs drops the try's result.</summary>

@@ -105,12 +105,12 @@ namespace WasteOnBoard.DORBENO
 			}
 
 			/// <summary>
-			/// The logged-off session stops being the app's current session.
+			/// The logged-off session is over: the login screen shows, and logs on again through it.
 			/// </summary>
 			public void Logout (Session session)
 			{
 				if (AppDelegateCommon.SharedInstance != null && AppDelegateCommon.SharedInstance.Session == session)
-					AppDelegateCommon.SharedInstance.Session = null;
+					AppDelegateCommon.SharedInstance.ShowLoginScreen (null);
 			}
 		}
 
