@@ -1,7 +1,8 @@
 // Stand-in for Xamarin.iOS: the device's display and touch screen, as a console. Each line read is one command,
 // carried out on the main loop: `screen` prints what is on the screen as text; `tap`, `doubletap`, `type`, `return`, `row`,
 // `switch`, `segment`, `date`, `pick`, `back` and `tab` touch it as a finger would; `wait N` lets N seconds pass;
-// `quit` or the end of input ends the program. Other code adds its own commands with AddCommand. Nothing is drawn.
+// `quit` or the end of input ends the program. A touch outside the popover on top closes it first. Other code adds its own
+// commands with AddCommand. Nothing is drawn.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -95,10 +96,35 @@ namespace UIKit
 
 		internal static void Hidden(NSObject overlay) { lock (onTop) onTop.Remove(overlay); }
 
+		/// <summary>The commands that touch the screen.</summary>
+		static readonly string[] touches = { "tap", "doubletap", "type", "return", "row", "switch", "segment", "date", "pick", "slider", "draw", "back", "tab" };
+
+		/// <summary>While set, the screen is this popover alone: what a touch inside it reaches.</summary>
+		static UIPopoverController within;
+
 		static void Execute(string name, string args)
 		{
-			if (commands.TryGetValue(name, out var command)) command(args);
-			else Out.WriteLine("unknown command \"{0}\" (commands: {1}, wait, quit)", name, string.Join(", ", commands.Keys));
+			if (commands.TryGetValue(name, out var command)) {
+				if (touches.Contains(name)) CloseIfTouchedOutside(name, args);
+				command(args);
+			} else Out.WriteLine("unknown command \"{0}\" (commands: {1}, wait, quit)", name, string.Join(", ", commands.Keys));
+		}
+
+		/// <summary>A touch whose target is not in the popover on top closes it first, as a touch outside it does on the device.</summary>
+		static void CloseIfTouchedOutside(string name, string args)
+		{
+			UIPopoverController popover;
+			lock (onTop) popover = onTop.LastOrDefault() as UIPopoverController;
+			if (popover == null) return;
+			bool inside;
+			within = popover;
+			try {
+				var rest = args;
+				var first = Split(ref rest);
+				inside = name == "row" ? RowOf(args.Trim('"')) != null : name == "back" ? BackBar() != null : name == "tab" ? TabBar() != null
+					: name == "pick" && rest == "" ? Find(null, i => i.Target is UIPickerView) != null : Find(first, i => true) != null;
+			} finally { within = null; }
+			if (!inside) popover.TouchedOutside();
 		}
 
 		/// <summary>Takes the first word (or "quoted words") off the line and returns it.</summary>
@@ -128,9 +154,9 @@ namespace UIKit
 		static List<Item> Screen()
 		{
 			var items = new List<Item>();
-			AddControllers(UIApplication.SharedApplication.KeyWindow?.RootViewController, items);
+			if (within == null) AddControllers(UIApplication.SharedApplication.KeyWindow?.RootViewController, items);
 			NSObject[] overlays;
-			lock (onTop) overlays = onTop.ToArray();
+			lock (onTop) overlays = within == null ? onTop.ToArray() : new NSObject[] { within };
 			foreach (var overlay in overlays) {
 				if (overlay is UIPopoverController popover) {
 					items.Add(new Item { Line = "[popover]" });
@@ -510,18 +536,27 @@ namespace UIKit
 		static void Row(string which)
 		{
 			which = which.Trim('"');
-			var rows = Reachable().Where(i => i.Row != null).ToList();
-			var row = rows.FirstOrDefault(i => i.Row.Section + "." + i.Row.Row == which) ?? rows.FirstOrDefault(i => i.Line.Contains("\"" + which + "\""))
-				?? rows.FirstOrDefault(i => i.Line.IndexOf(which, StringComparison.OrdinalIgnoreCase) >= 0);
+			var row = RowOf(which);
 			if (row == null) Out.WriteLine("row: no row \"{0}\" on the screen", which);
 			else ((UITableView)row.Target).SendRowSelected(row.Row);
 		}
 
+		static Item RowOf(string which)
+		{
+			var rows = Reachable().Where(i => i.Row != null).ToList();
+			return rows.FirstOrDefault(i => i.Row.Section + "." + i.Row.Row == which) ?? rows.FirstOrDefault(i => i.Line.Contains("\"" + which + "\""))
+				?? rows.FirstOrDefault(i => i.Line.IndexOf(which, StringComparison.OrdinalIgnoreCase) >= 0);
+		}
+
+		// the last navigation bar shown that has a back button (a split view shows two)
+		static UINavigationController BackBar() => Shown().OfType<UINavigationController>().LastOrDefault(n => n.ViewControllers.Length > 1 && !n.NavigationBarHidden
+			&& n.TopViewController.NavigationItem.ShowsBackButton);
+
+		static UITabBarController TabBar() => Shown().OfType<UITabBarController>().LastOrDefault();
+
 		static void Back()
 		{
-			// the last navigation bar shown that has a back button (a split view shows two)
-			var nav = Shown().OfType<UINavigationController>().LastOrDefault(n => n.ViewControllers.Length > 1 && !n.NavigationBarHidden
-				&& n.TopViewController.NavigationItem.ShowsBackButton);
+			var nav = BackBar();
 			if (nav == null)
 				Out.WriteLine("back: there is no back button on the screen");
 			else nav.PopViewController(true);
@@ -529,7 +564,7 @@ namespace UIKit
 
 		static void Tab(string args)
 		{
-			var tabs = Shown().OfType<UITabBarController>().LastOrDefault();
+			var tabs = TabBar();
 			if (tabs == null) Out.WriteLine("tab: there is no tab bar on the screen");
 			else if (!int.TryParse(args, out var index) || index < 0 || index >= tabs.ViewControllers.Length) Out.WriteLine("tab: there is no tab \"{0}\"", args);
 			else tabs.SelectedIndex = index;
@@ -538,8 +573,8 @@ namespace UIKit
 		/// <summary>The controllers on the screen, as AddControllers finds them (a popover's last).</summary>
 		static List<UIViewController> Shown()
 		{
-			var roots = new List<UIViewController> { UIApplication.SharedApplication.KeyWindow?.RootViewController };
-			lock (onTop) roots.AddRange(onTop.OfType<UIPopoverController>().Select(p => p.ContentViewController));
+			var roots = new List<UIViewController> { within == null ? UIApplication.SharedApplication.KeyWindow?.RootViewController : null };
+			lock (onTop) roots.AddRange(onTop.OfType<UIPopoverController>().Where(p => within == null || p == within).Select(p => p.ContentViewController));
 			return roots.SelectMany(Layer).ToList();
 		}
 	}

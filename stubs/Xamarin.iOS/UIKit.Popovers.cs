@@ -73,6 +73,13 @@ namespace UIKit
 	{
 		/// <summary>Raised when the user closes the popover by a tap outside it (not by Dismiss).</summary>
 		public event EventHandler DidDismiss;
+
+		/// <summary>A touch outside the popover closes it, as on the device.</summary>
+		internal void TouchedOutside()
+		{
+			Dismiss(true);
+			DidDismiss?.Invoke(this, EventArgs.Empty);
+		}
 	}
 
 	public partial class UIPopoverController

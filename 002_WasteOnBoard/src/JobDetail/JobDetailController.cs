@@ -480,7 +480,7 @@ namespace WasteOnBoard.JobDetail
         /// </summary>
         private void HandleBtnCopyClicked(object sender, EventArgs e)
         {
-            PresentViewController(new AddJobView(_session, true, _job, null), true, null);
+            JobList.JobListViewController.DoAddJob(this, _session, _job);
         }
 
         /// <summary>

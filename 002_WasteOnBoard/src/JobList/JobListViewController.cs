@@ -110,7 +110,7 @@ namespace WasteOnBoard.JobList
             m_btnStateFilter = new UIBarButtonItem(TextConstants.GetText("All"), UIBarButtonItemStyle.Plain, (sender, e) => ActionBtnMenu());
             m_btnFilter = new UIBarButtonItem(TextConstants.GetText("Filter"), UIBarButtonItemStyle.Plain, ShowFilterOptions);
             m_btnReOrder = new UIBarButtonItem(TextConstants.GetText("Reorder"), UIBarButtonItemStyle.Plain, (sender, e) => StartJobEditing());
-            m_btnAddJob = new UIBarButtonItem(UIBarButtonSystemItem.Add, (sender, e) => DoAddJob(null));
+            m_btnAddJob = new UIBarButtonItem(UIBarButtonSystemItem.Add, (sender, e) => DoAddJob(this, m_session, null));
             m_btnRefresh = new UIBarButtonItem(UIBarButtonSystemItem.Refresh, (sender, e) => ForceReload());
             m_doneButton = new UIBarButtonItem(UIBarButtonSystemItem.Done, (sender, e) => DoneJobListEditing(true));
             m_cancelButton = new UIBarButtonItem(UIBarButtonSystemItem.Cancel, (sender, e) => DoneJobListEditing(false));
@@ -579,22 +579,22 @@ namespace WasteOnBoard.JobList
         }
 
         /// <summary>
-        /// Opens the form for a new job (a copy of the job given, when one is): the iPad's form, or
-        /// the phone's.
+        /// Opens the form for a new job (a copy of the job given, when one is) over the presenter: the
+        /// iPad's form, or the phone's.
         /// </summary>
-        private void DoAddJob(Job copyFrom)
+        internal static void DoAddJob(UIViewController presenter, Session session, Job copyFrom)
         {
-            if (m_session == null)
+            if (session == null)
                 return;
             if (UserInterfaceIdiomIsPhone)
             {
-                var form = new AddJobIPhoneViewController { Session = m_session };
+                var form = new AddJobIPhoneViewController { Session = session };
                 if (copyFrom != null)
                     form.CopyFromJob = copyFrom;
-                PresentViewController(form, true, null);
+                presenter.PresentViewController(form, true, null);
             }
             else
-                PresentViewController(new AddJobView(m_session, copyFrom != null, copyFrom, null), true, null);
+                presenter.PresentViewController(new AddJobView(session, copyFrom != null, copyFrom, null), true, null);
         }
 	}
 }
