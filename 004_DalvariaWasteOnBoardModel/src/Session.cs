@@ -492,7 +492,7 @@ namespace Dalvaria.WasteOnBoard.Model
             RunStartTime = startTime;
             if (odometer.HasValue)
             {
-                StartOdometer = odometer.Value;
+                StartOdometer = CurrentOdoMeter = odometer.Value;
                 m_sessionDal.StartRun(odometer.Value);
             }
             else

@@ -37,7 +37,7 @@ namespace WasteOnBoard.Helper
 			} else {
 				// Materials take precedence over containers; when there are materials nothing
 				// happens here, and only containers call onValid.
-				if (job.MiscCharges?.Count > 0) {
+				if (job.CustomerMaterials?.Count > 0) {
 					//we have materials
 				} else if (job.ContainersToService > 0) {
 					//we have containers

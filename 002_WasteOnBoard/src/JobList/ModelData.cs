@@ -14,7 +14,12 @@ namespace WasteOnBoard.JobList
 		{
 			var group = session.JobSiteGroups[siteGroupIndex];
 			// A group header row has no site of its own; it shows its first site.
-			return new JobSiteData(group, group.JobSites[Math.Max(siteIndex, 0)], isToSite);
+			if (siteIndex < 0)
+				return new JobSiteData(group, group.JobSites[0], isToSite);
+			// A site's row shows its own site's times: the site in a group of its own.
+			var own = new JobSiteGroup(group.GroupBy) { RouteId = group.RouteId, Name = group.Name, Date = group.Date };
+			own.JobSites.Add(group.JobSites[siteIndex]);
+			return new JobSiteData(own, own.JobSites[0], isToSite);
 		}
 
 		/// <summary>

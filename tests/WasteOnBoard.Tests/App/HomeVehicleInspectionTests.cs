@@ -15,6 +15,9 @@ namespace WasteOnBoard.Tests.App
 			var job = new Job { RouteId = 1, CustName = "Smith", CustAddress1 = "1 High St" };
 			var session = new Session(FakeSessionDal.Create());
 			session.Jobs.AddRange(new[] { job });
+			// the start of run's reading is the truck's current one
+			session.StartRun(1100, System.DateTime.Now);
+			Assert.Equal(1100, session.CurrentOdoMeter);
 
 			var entry = new VirOdometerController(odo => session.UpdateStartOdometerOnZeroStops(odo))
 			{

@@ -37,6 +37,8 @@ namespace WasteOnBoard.Tests.App
 				var session = DcsLogOnTests.LogOn(office.Url, "12", s => s.Jobs.Count == 3);
 				var app = new AppDelegateCommon { Session = session };
 				var detail = new JobDetailController { Session = session, Job = session.Jobs[0] };
+				// a misc charge is no material: the job completes as any other
+				session.Jobs[0].AddMiscCharge(new Dalvaria.WasteOnBoard.Model.MiscCharge.MiscChargeItem { Description = "Extra lift", UnitPrice = 12.5f, Quantity = 2 });
 				app.Window = new UIWindow(UIScreen.MainScreen.Bounds) { RootViewController = new UINavigationController(detail) };
 				app.Window.MakeKeyAndVisible();
 
