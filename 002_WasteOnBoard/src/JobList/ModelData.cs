@@ -17,7 +17,7 @@ namespace WasteOnBoard.JobList
 			if (siteIndex < 0)
 				return new JobSiteData(group, group.JobSites[0], isToSite);
 			// A site's row shows its own site's times: the site in a group of its own.
-			var own = new JobSiteGroup(group.GroupBy) { RouteId = group.RouteId, Name = group.Name, Date = group.Date };
+			var own = new JobSiteGroup(group.GroupBy);
 			own.JobSites.Add(group.JobSites[siteIndex]);
 			return new JobSiteData(own, own.JobSites[0], isToSite);
 		}

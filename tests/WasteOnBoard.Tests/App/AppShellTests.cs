@@ -39,7 +39,7 @@ namespace WasteOnBoard.Tests.App
 			var configs = ConfigManager.Instance.Configs;
 			var day = XElement.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "day.xml"));
 			// the sample day's first route alone: one shift, so no route to choose
-			day.Descendants("DCS_MESSAGE").Where(m => ((string)m.Attribute("ROUTE_UNIQUE_ID") ?? (string)m.Element("ROUTE_UNIQUE_REFERENCE")) == "5002").Remove();
+			day.Descendants("DCS_MESSAGE").Where(m => DataAccess.DcsLogOnTests.OfRoute(m, "5002")).Remove();
 			var file = Path.GetTempFileName();
 			day.Save(file);
 			var output = new StringWriter();
@@ -174,8 +174,9 @@ namespace WasteOnBoard.Tests.App
 			var login = output.IndexOf("[screen] " + typeof(DORBENO.Login.LoginViewController).FullName);
 			var screen = output.Substring(0, login);
 			// logged off, the login screen logs on again: the home with the truck's shift
-			Assert.Contains("lblTruck: label \"12\"", output.Substring(output.LastIndexOf("[screen] " + typeof(DORBENO.Home.DORBENOHomeViewController).FullName)));
-			Assert.True(login < output.LastIndexOf("[screen] " + typeof(DORBENO.Home.DORBENOHomeViewController).FullName));
+			var home = output.LastIndexOf("[screen] " + typeof(DORBENO.Home.DORBENOHomeViewController).FullName);
+			Assert.Contains("lblTruck: label \"12\"", output.Substring(home));
+			Assert.True(login < home);
 
 			Assert.Contains("[screen] " + typeof(DORBENO.Home.DORBENOHomeViewController).FullName, screen);
 			Assert.Contains("label \"REST-N - Residual waste, north\"", screen);

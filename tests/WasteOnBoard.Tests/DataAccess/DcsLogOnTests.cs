@@ -24,6 +24,10 @@ namespace WasteOnBoard.Tests.DataAccess
 			return office;
 		}
 
+		/// <summary>A DCS message of the data file that belongs to the route (its unique id).</summary>
+		internal static bool OfRoute(XElement message, string route) =>
+			((string)message.Attribute("ROUTE_UNIQUE_ID") ?? (string)message.Element("ROUTE_UNIQUE_REFERENCE")) == route;
+
 		/// <summary>The back-office sessions the tests logged on; EndMade ends them before an app starts.</summary>
 		internal static readonly System.Collections.Concurrent.ConcurrentBag<Session> Made = new System.Collections.Concurrent.ConcurrentBag<Session>();
 
@@ -59,7 +63,7 @@ namespace WasteOnBoard.Tests.DataAccess
 			var day = XElement.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "day.xml"));
 			var shift = new XElement(day.Element("SHIFT"));
 			shift.SetAttributeValue("TRUCK", "14");
-			shift.Elements().Where(m => ((string)m.Attribute("ROUTE_UNIQUE_ID") ?? (string)m.Element("ROUTE_UNIQUE_REFERENCE")) == "5002").Remove();
+			shift.Elements().Where(m => OfRoute(m, "5002")).Remove();
 			day.Add(shift);
 			var file = Path.GetTempFileName();
 			day.Save(file);
