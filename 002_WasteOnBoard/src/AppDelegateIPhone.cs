@@ -183,6 +183,9 @@ namespace WasteOnBoard
                 m_dorbenoHomeViewController = new DORBENOHomeViewController(session) { ChangeDetail = ShowDetail };
             m_dorbenoHomeViewController.Session = session;
             m_dorbenoHomeViewController.UpdateView();
+            // the older home is under it, also where the older form's log-on had taken its place
+            if (m_homeNavigationController.ViewControllers[0] != m_homeViewController)
+                m_homeNavigationController.SetViewControllers(new UIViewController[] { m_homeViewController }, false);
             if (m_homeNavigationController.TopViewController != m_dorbenoHomeViewController)
                 m_homeNavigationController.PushViewController(m_dorbenoHomeViewController, false);
             m_mainController.SelectedViewController = m_homeNavigationController;

@@ -13,6 +13,7 @@ namespace WasteOnBoard
 			IsLoggingOff = true;
 			Session = AppDelegateCommon.SharedInstance.Session;
 			Odometer = Session.CurrentOdoMeter;
+			CheckItemGroups = Session.EndRunChecklist;
 			Done += (sender, e) => onValid (Odometer);
 			Cancelled += (sender, e) => onCancelled (Odometer);
 		}

@@ -580,7 +580,9 @@ namespace WasteOnBoard
         /// settings, not from the text fields.
         /// </summary>
         void CreateSessionAndLogin () {
-			Session = new Model.Session(new DataAccess.DirectHttp.SessionDal { ServerUrl = Model.Config.ConfigManager.Instance.Configs.ServerUrl });
+			Session = new Model.Session(new DataAccess.DirectHttp.SessionDal { ServerUrl = Model.Config.ConfigManager.Instance.Configs.ServerUrl }) {
+				// the jobs' pictures are kept under the documents folder, as the app's own session keeps them
+				AttachmentDataPath = Environment.GetFolderPath (Environment.SpecialFolder.MyDocuments) };
 			Session.StatusUpdated += HandleM_sessionStatusUpdated;
 			Session.MultipleRouteFounded += HandleMSessionMultipleRouteFounded;
 			Session.AppUpgradeRequired += HandleAppUpgradeRequired;

@@ -2041,7 +2041,7 @@ namespace Dalvaria.WasteOnBoard.Model
             {
                 Key = result.SessionKey;
                 TruckPlateNumber = result.PlateNum;
-                m_failureCodes = result.FailureCodes ?? new List<Code>();
+                m_failureCodes = result.FailureCodes ?? m_failureCodes ?? new List<Code>();
                 LoginDate = DateTime.Now;
                 args.Result = AutoRetryOperation.OperationResult.Succ;
                 return;

@@ -390,8 +390,9 @@ namespace UIKit
 					AddView(table.CellAt(path), null, "", texts);
 					AddView(table.CellAt(path)?.AccessoryView, null, "", texts);
 					items.Add(new Item { Line = string.Format("{0}{1}.{2} {3}", indent, path.Section, path.Row, string.Join(" | ", texts.Select(t => t.Line))), Target = table, Row = path });
-					// the row's fields and controls take typing and touches too (they print with the row)
-					items.AddRange(texts.Where(t => t.Target is UIControl || t.Target is UITextView).Select(t => new Item { Name = t.Name, Title = t.Title, Target = t.Target, Tap = t.Tap }));
+					// the row's fields and controls take typing and touches too (they print with the row), also as "S.R NAME"
+					items.AddRange(texts.Where(t => t.Target is UIControl || t.Target is UITextView).SelectMany(t => new[] { t.Name, path.Section + "." + path.Row + " " + t.Name }
+						.Select(name => new Item { Name = name, Title = t.Title, Target = t.Target, Tap = t.Tap })));
 				}
 			}
 			AddView(table.TableFooterView, null, indent, items);

@@ -59,6 +59,16 @@ namespace Dalvaria.WasteOnBoard.UILib.CustomChecklist
 			return m_checkItemGroups [(int)section].Items.Count;
 		}
 
+		/// <summary>
+		/// An item a row: its number, its text and its check box.
+		/// </summary>
+		public override UITableViewCell GetCell (UITableView tableView, NSIndexPath indexPath)
+		{
+			var cell = tableView.DequeueReusableCell (SimpleCheckItemCell.ReusableId) as SimpleCheckItemCell ?? new SimpleCheckItemCell ();
+			cell.UpdateCell ((int)indexPath.Row + 1, m_checkItemGroups [(int)indexPath.Section].Items [(int)indexPath.Row], true);
+			return cell;
+		}
+
 		public override void WillDisplay(UITableView tableView, UITableViewCell cell, NSIndexPath indexPath)
 		{
 		}

@@ -6,6 +6,7 @@ using System.Xml.XPath;
 using System.Xml.Serialization;
 using Dalvaria.WasteOnBoard.DataAccess.LocalFile;
 using System.Collections.Generic;
+using System.Linq;
 using System.Collections.Concurrent;
 using Dalvaria.WasteOnBoard.DataAccess.Xml;
 using Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request;
@@ -85,24 +86,30 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp
 
         /// <summary>
         /// Posts the request XML to the server and reads its XML answer; one exchange at a time.
+        /// The files of the batch's attachments go first.
         /// </summary>
-        public XPathDocument Send(string requestXml)
+        public XPathDocument Send(string requestXml, List<Message> batch)
         {
             lock (m_connLock)
             {
-                var req = (HttpWebRequest)WebRequest.Create(m_serverUrl);
-                req.Method = "POST";
-                req.ContentType = "text/xml; charset=utf-8";
-                req.Timeout = m_requestTimeout;
-                req.ReadWriteTimeout = m_requestTimeout;
-                var body = System.Text.Encoding.UTF8.GetBytes(requestXml);
-                req.ContentLength = body.Length;
-                using (var stream = req.GetRequestStream())
-                    stream.Write(body, 0, body.Length);
-                using (var resp = req.GetResponse())
+                UploadFileToImageManager(batch);
+                using (var resp = Post(m_serverUrl, "text/xml; charset=utf-8", System.Text.Encoding.UTF8.GetBytes(requestXml)))
                 using (var stream = resp.GetResponseStream())
                     return new XPathDocument(stream);
             }
+        }
+
+        private WebResponse Post(string url, string contentType, byte[] body)
+        {
+            var req = (HttpWebRequest)WebRequest.Create(url);
+            req.Method = "POST";
+            req.ContentType = contentType;
+            req.Timeout = m_requestTimeout;
+            req.ReadWriteTimeout = m_requestTimeout;
+            req.ContentLength = body.Length;
+            using (var stream = req.GetRequestStream())
+                stream.Write(body, 0, body.Length);
+            return req.GetResponse();
         }
 
         /// <summary>
@@ -129,6 +136,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp
         /// </summary>
         private void UploadFileToImageManager(List<Message> messages)
         {
+            foreach (var attachment in messages.OfType<JobAttachmentMessage>().Where(a => System.IO.File.Exists(a.FilePath)))
+                Post(m_serverUrlImageMgr + "?session=" + Uri.EscapeDataString(attachment.SessionKey ?? "") + "&job=" + Uri.EscapeDataString(attachment.JobNumber ?? "")
+                    + "&file=" + Uri.EscapeDataString(attachment.ShortFileName), "application/octet-stream", System.IO.File.ReadAllBytes(attachment.FilePath)).Close();
         }
 
         #endregion

@@ -53,6 +53,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp {
 
         // archived messages log for debug purpose
         private List<Request.Message> m_msgArchived;
+        // the ids of the jobs' pictures queued
+        private HashSet<long> m_sentPictures = new HashSet<long>();
 
         // automatic sending timer
         [NonSerialized] private System.Threading.Timer m_timer;
@@ -157,7 +159,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp {
                 m_server.RequestTimeout = RequestTimeout;
             m_onlineState = OnlineState.Connecting;
             try {
-                var doc = m_server.Send(ToXml(batch));
+                var doc = m_server.Send(ToXml(batch), batch);
                 m_onlineState = OnlineState.Online;
                 return doc;
             } catch (Exception) {
@@ -336,7 +338,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp {
         public Session Session { get; set; }
         public string SessionKey { get; set; }
         public string ShiftCode { get; set; }
-        public bool AutoDataSyncEnabled { get; set; }
+        public bool AutoDataSyncEnabled { get; set; } = true;
         public DateTime? MileageCalibratedTime { get; set; }
         public DateTime? LogoffTime { get; set; }
         public bool IsDisposed { get { return m_isDisposed; } }
@@ -487,6 +489,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp {
 
         public void UpdateExistingJob(Job job, out Exception error) {
             Queue(new JobMessage(Session, job), out error, "Job", job);
+            // a picture taken on the job goes once, its file to the images address with the batch
+            foreach (var picture in job.Pictures.Where(p => p.Id.HasValue && m_sentPictures.Add(p.Id.Value)))
+                Queue(new JobAttachmentMessage(Session, job, picture));
         }
 
         public void CreateNewJob(Job job, out Exception error) {

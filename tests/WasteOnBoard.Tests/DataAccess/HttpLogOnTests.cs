@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
 using DcsBackOffice;
 using Dalvaria.WasteOnBoard.Model;
 using Xunit;
@@ -10,9 +13,10 @@ namespace WasteOnBoard.Tests.DataAccess
 	public class HttpLogOnTests
 	{
 		[Fact]
-		public void AnOutdatedAppIsRefusedTheOlderFormsLogOnAndToldItsUpgrade()
+		public void AnOutdatedAppIsRefusedTheOlderFormsLogOnAndToldItsUpgradeAndTheAppInUseKeepsTheCodesAndSendsOnItsTimer()
 		{
-			using (var office = new BackOffice { Log = new StringWriter() })
+			var printed = new StringWriter();
+			using (var office = new BackOffice { Log = printed })
 			{
 				office.Start(0, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "day.xml"));
 				var dal = new HttpSessionDal { ServerUrl = office.Url, RequestTimeout = 5000 };
@@ -24,6 +28,19 @@ namespace WasteOnBoard.Tests.DataAccess
 				Assert.True(outdated.UpgradeRequired);
 				Assert.Equal("9.9", outdated.Upgrade.Version);
 				Assert.Equal("Version 9.9 of the app is required", outdated.Error.Message);
+
+				// the log-on as the older form starts it; the timer's minute shortened
+				office.LatestVersion = null;
+				typeof(HttpSessionDal).GetField("m_interval", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dal, 200);
+				session.StartLogIn(session.LoginInfo);
+				for (int i = 0; i < 100 && session.Status != SessionStatus.LoginSuccessful; i++)
+					Thread.Sleep(50);
+				Assert.Equal(new[] { "Bin not put out", "Access blocked" }, session.FailureCodes.Select(c => c.Description));
+				session.StartRun(12345, DateTime.Now);
+				for (int i = 0; i < 100 && !printed.ToString().Contains("http truck 12 -> STARTRUN"); i++)
+					Thread.Sleep(50);
+				Assert.Contains("http truck 12 -> STARTRUN OdoMeter=12345", printed.ToString());
+				dal.Dispose();
 			}
 		}
 	}

@@ -53,6 +53,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp.Request
             // Ties the send time to the job's assigned time, so this message never uses the base
             // default of DateTime.MaxValue.
             PreferredSendTime = job.ScheduledStartTime ?? DateTime.MaxValue;
+            m_jobNumber = job.JobNumber;
+            m_filePath = attachment.LocalFilename;
+            m_shortFilename = System.IO.Path.GetFileName(m_filePath);
         }
 
         #endregion
