@@ -65,6 +65,7 @@ namespace Dalvaria.WasteOnBoard.Model
 			Session.Jobs.CollectionUpdated += (sender, e) => Update();
 			Session.Jobs.ItemPropertyUpdated += (sender, e) => Update();
 			Session.TipRecords.CollectionUpdated += (sender, e) => Update();
+			Session.FuelStopRecords.CollectionUpdated += (sender, e) => Update();
 		}
 
 		/// <summary>

@@ -34,6 +34,11 @@ namespace Dalvaria.WasteOnBoard.Model
 		[NonSerialized]
 		public TipSite Site;
 
+		/// <summary>
+		/// The owning site's name, kept so that a record still names its site after a recovery.
+		/// </summary>
+		public readonly string SiteName;
+
 
 		public string WasteTypeCode
 		{
@@ -72,6 +77,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		public TipSiteWasteTypeUom(TipSite site)
 		{
 			Site = site;
+			SiteName = site?.Name;
 		}
 
 		/// <summary>

@@ -53,8 +53,7 @@ namespace WasteOnBoard.Tip
         {
             labDocketNum.Text = m_data.DocketNum;
 
-            var site = m_data.WasteTypeUom == null ? null : m_data.WasteTypeUom.Site;
-            labName.Text = site == null ? null : site.Name;
+            labName.Text = m_data.WasteTypeUom == null ? null : m_data.WasteTypeUom.SiteName;
             labLocation.Text = m_data.WasteTypeUom == null ? "" : m_data.WasteTypeUom.FullUom;
 
             // Onsite weight

@@ -78,7 +78,10 @@ namespace WasteOnBoard.Tests.DataAccess
 			{
 				var session = LogOn(office);
 				var stop = new FuelStopRecord { FuelStationName = "Harbour fuel", FuelStopAt = System.DateTime.Now, OdometerInt = 12400, QtyInLitresFloat = 85.4f, CostFloat = 131.6f, ReceiptNum = "R-77" };
+				var fuelStops = -1;
+				session.Statistics.Updated += (sender, e) => fuelStops = session.FuelStopRecords.Count;
 				session.FuelStopRecords.Add(stop);
+				Assert.Equal(1, fuelStops);
 				session.FuelStopRecords.Remove(stop);
 				var lines = Flush(session, printed);
 
