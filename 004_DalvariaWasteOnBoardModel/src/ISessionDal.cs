@@ -143,6 +143,10 @@ namespace Dalvaria.WasteOnBoard.Model
 		/// </summary>
 		event EventHandler<JobRemoteUpdateRequestedEventArgs> JobRemoteUpdateRequested;
 		/// <summary>
+		/// A flush the back office took ended (the session is stored then).
+		/// </summary>
+		event EventHandler<DataSyncEndedEventArgs> DataSyncEnded;
+		/// <summary>
 		/// The key of the session the traffic belongs to.
 		/// </summary>
 		string SessionKey { get; set; }

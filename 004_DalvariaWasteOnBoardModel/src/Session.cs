@@ -1129,7 +1129,7 @@ namespace Dalvaria.WasteOnBoard.Model
         public FuelStopRecord CurrentFuelStop { get; set; }
 
         /// <summary>
-        /// A fuel stop added or deleted is told to the back office.
+        /// A fuel stop added or deleted is told to the back office and kept with the session.
         /// </summary>
         private void HandleFuelStopsCollectionUpdated(object sender, CollectionUpdatedArgs e)
         {
@@ -1137,6 +1137,7 @@ namespace Dalvaria.WasteOnBoard.Model
                 m_sessionDal.AddFuelStopRecord((FuelStopRecord)e.NewItem);
             else if (e.Type == CollectionUpdateType.Removed)
                 m_sessionDal.DeleteFuelStopRecord((FuelStopRecord)e.OldItem);
+            OnUpdated();
         }
 
         public List<Route> Routes
@@ -1873,7 +1874,8 @@ namespace Dalvaria.WasteOnBoard.Model
         }
 
         /// <summary>
-        /// A tip record added (a disposal with its weighing) or deleted is told to the back office.
+        /// A tip record added (a disposal with its weighing) or deleted is told to the back office and kept
+        /// with the session.
         /// </summary>
         private void HandleTipRecordsCollectionUpdated(object sender, CollectionUpdatedArgs e)
         {
@@ -1881,6 +1883,7 @@ namespace Dalvaria.WasteOnBoard.Model
                 m_sessionDal.AddTipRecord((TipRecord)e.NewItem);
             else if (e.Type == CollectionUpdateType.Removed)
                 m_sessionDal.DeleteTipRecord((TipRecord)e.OldItem);
+            OnUpdated();
         }
 
         public FleetInfo FleetInfo

@@ -108,18 +108,16 @@ namespace Dalvaria.WasteOnBoard.DataAccess
         {
             session.Updated += session_Updated;
             session.StatusUpdated += session_StatusUpdated;
-            var localDal = session.SessionDal as SessionDal;
-            if (localDal != null)
-                localDal.DataSyncEnded += SessionDal_DataSyncEnded;
+            if (session.SessionDal != null)
+                session.SessionDal.DataSyncEnded += SessionDal_DataSyncEnded;
         }
 
         private void UnHookEvents(Model.Session session)
         {
             session.Updated -= session_Updated;
             session.StatusUpdated -= session_StatusUpdated;
-            var localDal = session.SessionDal as SessionDal;
-            if (localDal != null)
-                localDal.DataSyncEnded -= SessionDal_DataSyncEnded;
+            if (session.SessionDal != null)
+                session.SessionDal.DataSyncEnded -= SessionDal_DataSyncEnded;
         }
 
         /// <summary>
@@ -127,7 +125,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess
         /// </summary>
         private void SessionDal_DataSyncEnded(object sender, DataSyncEndedEventArgs e)
         {
-            SaveSession(((SessionDal)sender).Session);
+            SaveSession(((ISessionDal)sender).Session);
         }
 
         private void session_Updated(object sender, EventArgs e)

@@ -41,6 +41,8 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp {
         public event System.EventHandler<JobRemoteUpdateRequestedEventArgs> JobRemoteUpdateRequested;
         [field: NonSerialized]
         public event System.EventHandler<DataSyncStartedEventArgs> DataSyncStarted;
+        [field: NonSerialized]
+        public event System.EventHandler<DataSyncEndedEventArgs> DataSyncEnded;
 
         // Message buffer for saving unsent outgoing messages
         private List<Request.Message> m_msgBuff;
@@ -238,6 +240,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectHttp {
                     return false;
                 }
                 HandleAnswer(doc, batch);
+                DataSyncEnded?.Invoke(this, new DataSyncEndedEventArgs(null, null));
                 return true;
             }
         }

@@ -46,6 +46,9 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 		[field: NonSerialized]
 		public event EventHandler<JobRemoteUpdateRequestedEventArgs> JobRemoteUpdateRequested;
 
+		[field: NonSerialized]
+		public event EventHandler<DataSyncEndedEventArgs> DataSyncEnded;
+
 		/// <summary>
 		/// The status each job was last reported to the back office with, by job number.
 		/// </summary>
@@ -136,6 +139,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.DirectSoap
 				return false;
 			MessageProcessing.Process(this, answer, RemoteOperations);
 			HandOnRemoteOperations();
+			DataSyncEnded?.Invoke(this, new DataSyncEndedEventArgs(null, null));
 			return true;
 		}
 

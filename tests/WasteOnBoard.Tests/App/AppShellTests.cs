@@ -130,15 +130,18 @@ namespace WasteOnBoard.Tests.App
 		/// <summary>
 		/// Killed during its run without the log-off, the app offers at its next start to recover the session; the
 		/// recovery logs on again and, once the connection holds, the stored session goes on with its started run,
-		/// its route and its jobs.
+		/// its route and its jobs, the fuel stop added before the kill, and sends nothing the back office took.
 		/// </summary>
 		[Fact]
 		public void ASessionNotLoggedOffIsRecoveredAtTheNextStartWithItsRunRouteAndJobs()
 		{
 			string offered = null;
 			Session killed = null, recovered = null;
-			var screen = Run("pad", LogOn + "back\ntap btnStart\ntype txtOdometer 12345\ntap btnDone\nrow 0.0\ntap Save\nrow 0.0\n", (app, office) => {
+			TextWriter sent = null;
+			var screen = Run("pad", LogOn + "back\ntap btnStart\ntype txtOdometer 12345\ntap btnDone\nrow 0.0\ntap Save\nrow 0.0\n"
+				+ "tab 3\ntap \"Fuel stops\"\ntype txtLocatioin Harbour fuel\ntype txtQty 85.5\ntap Save\nwait 6\n", (app, office) => {
 				// killed: what was saved stays, its traffic ends
+				sent = office.Log;
 				killed = app.Session;
 				var loop = MainLoopRun.Start();
 				SessionManager.Instance.FlushPendingSave();
@@ -152,7 +155,7 @@ namespace WasteOnBoard.Tests.App
 				recovered = started.Session;
 				UIApplication.MainLoop.Post(UIApplication.MainLoop.Stop);
 				Assert.True(loop.Join(5000));
-			}, "screen\ntab 2\nscreen\n");
+			}, "screen\ntab 2\nscreen\ntab 3\nscreen\n");
 
 			Assert.Contains("[alert] \"\": Sorry, the app seems to have crashed", offered);
 			Assert.Contains("btnAction: button \"Recover session\"", offered);
@@ -162,6 +165,8 @@ namespace WasteOnBoard.Tests.App
 			Assert.Contains("label \"REST-N - Residual waste, north\"", screen);
 			Assert.Contains("-- REST-N - Residual waste, north (0 of ", screen);
 			Assert.Contains("labCustName: label \"Bakery Miller\"", screen);
+			Assert.Contains("labFuelStationName: label \"Harbour fuel\"", screen.Substring(screen.LastIndexOf("[screen] " + typeof(TipFuelRecordListViewController).FullName)));
+			Assert.Single(System.Text.RegularExpressions.Regex.Matches(sent.ToString(), "-> 22 StartRouteMessage"));
 		}
 
 		[Theory]
