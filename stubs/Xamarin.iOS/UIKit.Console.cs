@@ -1,8 +1,8 @@
 // Stand-in for Xamarin.iOS: the device's display and touch screen, as a console. Each line read is one command,
 // carried out on the main loop: `screen` prints what is on the screen as text; `tap`, `doubletap`, `type`, `return`, `row`,
 // `switch`, `segment`, `date`, `pick`, `back` and `tab` touch it as a finger would; `wait N` lets N seconds pass;
-// `quit` or the end of input ends the program. A touch outside the popover on top closes it first. Other code adds its own
-// commands with AddCommand. Nothing is drawn.
+// `quit` or the end of input ends the program. A touch outside the popover on top (and outside an alert over it) closes
+// it first. Other code adds its own commands with AddCommand. Nothing is drawn.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -110,20 +110,22 @@ namespace UIKit
 			} else Out.WriteLine("unknown command \"{0}\" (commands: {1}, wait, quit)", name, string.Join(", ", commands.Keys));
 		}
 
-		/// <summary>A touch whose target is not in the popover on top closes it first, as a touch outside it does on the device.</summary>
+		/// <summary>A touch whose target is not in the popover on top, nor on what is presented over the screen, closes it first, as on the device.</summary>
 		static void CloseIfTouchedOutside(string name, string args)
 		{
 			UIPopoverController popover;
 			lock (onTop) popover = onTop.LastOrDefault() as UIPopoverController;
 			if (popover == null) return;
+			var rest = args;
+			var first = Split(ref rest);
+			Func<bool> found = () => name == "row" ? RowOf(args.Trim('"')) != null : name == "back" ? BackBar() != null : name == "tab" ? TabBar() != null
+				: name == "pick" && rest == "" ? Find(null, i => i.Target is UIPickerView) != null : Find(first, i => true) != null;
 			bool inside;
 			within = popover;
-			try {
-				var rest = args;
-				var first = Split(ref rest);
-				inside = name == "row" ? RowOf(args.Trim('"')) != null : name == "back" ? BackBar() != null : name == "tab" ? TabBar() != null
-					: name == "pick" && rest == "" ? Find(null, i => i.Target is UIPickerView) != null : Find(first, i => true) != null;
-			} finally { within = null; }
+			try { inside = found(); } finally { within = null; }
+			// a controller presented over the screen (an alert) is above the popover too: a touch on it leaves the popover
+			var root = UIApplication.SharedApplication.KeyWindow?.RootViewController;
+			if (!inside && !Layer(root).Contains(root)) inside = found();
 			if (!inside) popover.TouchedOutside();
 		}
 
