@@ -33,7 +33,8 @@ namespace WasteOnBoard.Tests.DataAccess
 				office.LatestVersion = null;
 				typeof(HttpSessionDal).GetField("m_interval", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dal, 200);
 				session.StartLogIn(session.LoginInfo);
-				for (int i = 0; i < 100 && session.Status != SessionStatus.LoginSuccessful; i++)
+				// with no VIR report yet, a log-on that succeeded leaves the status not yet known
+				for (int i = 0; i < 100 && session.Status != SessionStatus.NotYetKnown; i++)
 					Thread.Sleep(50);
 				Assert.Equal(new[] { "Bin not put out", "Access blocked" }, session.FailureCodes.Select(c => c.Description));
 				session.StartRun(12345, DateTime.Now);
