@@ -109,10 +109,10 @@ namespace Dalvaria.WasteOnBoard.Util.Geocoder
 					if (-1 != ind2) {
 						state = items[1].Substring(0, ind2).Trim();
 						zip = items[1].Substring(ind2 + 1).Trim();
+						suburb = items[1].Substring(0, ind2).Trim();
 					} else {
 						Logger.Error("ReceiptLineForm.GetAddress", new FormatException("Invalid format for google response, no blank between state and zipcode"));
 					}
-					suburb = items[1].Substring(0, ind2).Trim();
 				}
 			}
 		}
@@ -205,6 +205,13 @@ namespace Dalvaria.WasteOnBoard.Util.Geocoder
 		{
 			m_worker.Dispose();
 			m_worker = null;
+
+			if (null != e.Error) {
+				LastErrorMessage = e.Error.Message;
+				Status = PlaceFinderStatus.NoResult;
+				SearchResult = null;
+				return;
+			}
 
 			SearchResult = (GeoResponse)e.Result;
 
