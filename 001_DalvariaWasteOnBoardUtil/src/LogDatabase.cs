@@ -12,9 +12,8 @@ namespace Dalvaria.WasteOnBoard.Util
 		public async void RemoveOldLogs (int olderThanDays)
 		{
 			Debug.WriteLine ("Remove Old Logs");
-			// The day count is bound as a single SQLite modifier string, so 5 becomes "5 days";
-			// datetime('now', ...) works in UTC.
-			await Connection.ExecuteAsync("delete from LogItem where Log_Date <= datetime('now', ?)", olderThanDays + " days");
+			// UtcTime is stored as ticks, so the cut-off is bound as a DateTime.
+			await Connection.ExecuteAsync("delete from LogItem where UtcTime <= ?", DateTime.UtcNow.AddDays(-olderThanDays));
 		}
 
 		public void Commit ()
