@@ -19,7 +19,7 @@ namespace Dalvaria.WasteOnBoard.Util
 
 		public static void TranslateView(UIViewController controller)
 		{
-			TranslateView(controller.View);
+			TranslateView(Assembly.GetCallingAssembly(), controller.View, null);
 		}
 
 		public static void TranslateView(UIView view)
@@ -113,7 +113,7 @@ namespace Dalvaria.WasteOnBoard.Util
 				if (!TryTranslate(label.Text, group, out trans))
 					return;
 
-				label.Text = trans;
+				view.SetTitle(trans, UIControlState.Normal);
 			});
 
 			AddTranslator<UIToolbar>((UIToolbar view, string group) => {
