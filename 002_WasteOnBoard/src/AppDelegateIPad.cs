@@ -367,7 +367,7 @@ namespace WasteOnBoard
 				controller.AddCompletionCallback(controller, new EventHandler<CancelEventArgs>((s, e) =>
 				{
 					__mt_mySplit.ModalInPopover = false;
-					__mt_mySplit.View.RemoveFromSuperview();
+					controller.View.RemoveFromSuperview();
 				}));
 				controller.AddCompletionCallback(splitChild, new EventHandler<CancelEventArgs>((s, e) =>
 				{
@@ -464,7 +464,7 @@ namespace WasteOnBoard
 					m_gmtloginViewController = new LoginViewController();
 				}
 
-				m_splitViewController.ModalPresentationStyle = UIModalPresentationStyle.FullScreen;
+				m_gmtloginViewController.ModalPresentationStyle = UIModalPresentationStyle.FullScreen;
 				// what the last session opened in the detail panel ends with it
 				m_detailPanel.PopToRootViewController(false);
 				m_gmtloginViewController.Success +=

@@ -498,7 +498,7 @@ namespace WasteOnBoard
 				controller.AddCompletionCallback(controller, new EventHandler<CancelEventArgs>((s, e) =>
 				{
 					m_homeViewController.NavigationController.ModalInPopover = false;
-					m_homeViewController.NavigationController.View.RemoveFromSuperview();
+					controller.View.RemoveFromSuperview();
 				}));
 				controller.AddCompletionCallback(m_homeViewController, new EventHandler<CancelEventArgs>((s, e) =>
 				{
