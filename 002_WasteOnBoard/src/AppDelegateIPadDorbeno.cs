@@ -140,9 +140,8 @@ namespace WasteOnBoard
                 var badgeSidebarItem = controller.ViewControllers.FirstOrDefault() as ICKBadgeSidebarItem;
                 if (badgeSidebarItem == null)
                     continue;
-                // Compares against the whole deeplink string, so a multi-segment link only matches
-                // here if an item's Name equals the full string.
-                if (badgeSidebarItem.Name == deeplink)
+                // Compares against the first segment, which names the sidebar item.
+                if (badgeSidebarItem.Name == deeplinks[0])
                 {
                     _mainController.SelectedIndex = Array.IndexOf(_mainController.ViewControllers, controller);
                     // A single-segment link only selects the screen.
