@@ -38,8 +38,8 @@ namespace WasteOnBoard.ConfigEditor
 		}
 
 		/// <summary>
-		/// Done keeps the id and description typed into the code; Done and Cancel both only pop
-		/// the view, neither raises Saved or Cancelled.
+		/// Done keeps the id and description typed into the code and raises Saved; Cancel raises
+		/// Cancelled. The listener closes the editor.
 		/// </summary>
 		private void HandleBtnDoneClicked (object sender, EventArgs e)
 		{
@@ -47,12 +47,12 @@ namespace WasteOnBoard.ConfigEditor
 				m_code.Id = txtId.Text;
 				m_code.Description = txtDescription.Text;
 			}
-			this.NavigationController.PopViewControllerAnimated (true);
+			Saved?.Invoke (this, EventArgs.Empty);
 		}
 		
 		private void HandleBtnCancelClicked (object sender, EventArgs e)
 		{
-			this.NavigationController.PopViewControllerAnimated (true);
+			Cancelled?.Invoke (this, EventArgs.Empty);
 		}
 		
 		public override void ViewDidUnload ()

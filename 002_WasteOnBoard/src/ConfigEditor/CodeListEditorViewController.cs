@@ -66,9 +66,15 @@ namespace WasteOnBoard.ConfigEditor
 			if (this.codeListTableView.Source is CodeListDataSource)
 			{
 				List<Code> codeList = (this.codeListTableView.Source as CodeListDataSource).CodeList;
-				// A new code starts with the last code's Id, or "0" for an empty list; it is not
-				// made unique here.
-				code1.Id = codeList.Count > 0 ? codeList[codeList.Count-1].Id : "0";
+				// A new code gets one more than the highest numeric Id, or "0" for an empty list.
+				int maxId = -1;
+				foreach (var existing in codeList)
+				{
+					int parsed;
+					if (int.TryParse (existing.Id, out parsed) && parsed > maxId)
+						maxId = parsed;
+				}
+				code1.Id = (maxId + 1).ToString ();
 			}
 			this.ShowCodeEditor (code1);
 		}
@@ -81,6 +87,12 @@ namespace WasteOnBoard.ConfigEditor
 				this.NavigationController.PopViewControllerAnimated (true);
 			};
 			editor.Saved += delegate(object a, EventArgs c) {
+				CodeListDataSource source = this.codeListTableView.Source as CodeListDataSource;
+				if (source != null && !source.CodeList.Contains (code))
+				{
+					source.CodeList.Add (code);
+					this.codeListTableView.ReloadData ();
+				}
 				this.NavigationController.PopViewControllerAnimated (true);
 			};
 			
