@@ -71,7 +71,7 @@ namespace WasteOnBoard.DORBENO.Cards
 		public void ResizeCell ()
 		{
 			// Get the actual size required for the text at the width of the label
-			var expectedSize = lblContent.StringSize (_content, lblContent.Font, lblContent.Frame.Width, UILineBreakMode.WordWrap);
+			var expectedSize = lblContent.StringSize (_content ?? string.Empty, lblContent.Font, lblContent.Frame.Width, UILineBreakMode.WordWrap);
 
 			var padding = 15;
 			
