@@ -81,6 +81,9 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 
 	    private void ShowRoutes(Session session, UIView view)
 	    {
+			if (session == null)
+				return;
+
 			// While the GPS reports movement, the driver has to confirm before the screen is
 			// opened; any answer other than Yes leaves things as they are.
 			if (Device.LocationProvider != null && !Device.LocationProvider.IsStopped) 
@@ -92,7 +95,7 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 							// For route type "N" the first route is preselected. For any other
 							// type no route is passed and the detail screen decides.
 							if(session.Trip.RouteType == "N")
-								ShowRouteDetail(session, session.Routes[0]);
+								ShowRouteDetail(session, session.Routes.FirstOrDefault());
 							else
 								ShowRouteDetail(session, null);
 						}
@@ -105,7 +108,7 @@ namespace WasteOnBoard.DORBENO.Home.Cards
 			else
 			{
 				if(session.Trip.RouteType == "N")
-					ShowRouteDetail(session, session.Routes[0]);
+					ShowRouteDetail(session, session.Routes.FirstOrDefault());
 				else
 					ShowRouteDetail(session, null);
 
