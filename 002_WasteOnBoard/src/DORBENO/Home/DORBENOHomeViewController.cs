@@ -344,7 +344,7 @@ namespace WasteOnBoard.DORBENO.Home
                                     // Passing in onCompeleted to make sure the whole call hirarachy has completed.
                                     new VIRController(_currentRouteInfo.Route, onCompleted).ShowReportController(this, reportController);
                                 }
-                            };
+                            }.ShowOnController(this);
                         }
                         else
                         {
