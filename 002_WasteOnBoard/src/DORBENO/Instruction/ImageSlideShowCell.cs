@@ -19,7 +19,7 @@ namespace WasteOnBoard.DORBENO.Instruction
 		#region Fields
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private List<string> _pictures;
+		private List<string> _pictures = new List<string>();
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private bool _enabled;
@@ -202,7 +202,15 @@ namespace WasteOnBoard.DORBENO.Instruction
 			else
 			{
 				UpdateDeleteButton();
-				ShowPrevImage();
+				if (_positionImage == 0)
+				{
+					UpdateNavigationButton();
+					UpdateView();
+				}
+				else
+				{
+					ShowPrevImage();
+				}
 			}
 
 		}
@@ -265,6 +273,7 @@ namespace WasteOnBoard.DORBENO.Instruction
 			{
 				_imgContent.Image = IPhoneUtility.LoadImageFromDocuments(DefaultImage);
 			}
+			_imgContent.Hidden = false;
 
 		}
 
