@@ -15,11 +15,11 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
         {
         }
 
-        public InstructionView(CGRect bounds)
+        public InstructionView(CGRect bounds) : base(bounds)
         {
         }
 
-        public InstructionView(IntPtr handle)
+        public InstructionView(IntPtr handle) : base(handle)
         {
         }
 
