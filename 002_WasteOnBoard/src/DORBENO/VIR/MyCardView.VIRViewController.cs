@@ -64,10 +64,10 @@ namespace WasteOnBoard.DORBENO.VIR
       _btnBack = new UIBarButtonItem();
       // Bar images are loaded by path from the bundle; if a path does not resolve, the button is
       // shown with no image.
-      _btnBack.Image = UIImage.FromBundle("..\\back");
+      _btnBack.Image = UIImage.FromBundle("../back");
       _btnBack.Clicked += (sender, e) => CloseVIRForm();
       _btnSubmit = new UIBarButtonItem();
-      _btnSubmit.Image = UIImage.FromBundle("images\\done.png");
+      _btnSubmit.Image = UIImage.FromBundle("images/done.png");
       _btnSubmit.Clicked += (sender, e) => SubmitForm();
 
       this.NavigationItem.LeftBarButtonItem = _btnBack;
