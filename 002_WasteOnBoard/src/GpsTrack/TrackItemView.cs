@@ -122,9 +122,10 @@ namespace WasteOnBoard.GpsTrack
 		public void UpdateView ()
 		{
 			var item = m_trackItem;
+			// A cell with no track assigned is left as it is.
+			if (item == null || item.Track == null)
+				return;
 
-			// These lines read item before the null check below, so a cell with no track assigned
-			// fails here.
 			labTitle.Text = item.Track.Info.RouteName;
 			labDate.Text = item.Date;
 			labDuration.Text = item.Duration;
