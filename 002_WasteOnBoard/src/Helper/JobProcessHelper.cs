@@ -329,6 +329,7 @@ namespace WasteOnBoard.Helper
 				docController.ModalPresentationStyle = UIModalPresentationStyle.CurrentContext;
 
 				var navController = new UINavigationController(docController);
+				navController.ModalPresentationStyle = UIModalPresentationStyle.Popover;
 
 				var presentationController = navController.PopoverPresentationController;
 				if (presentationController != null)
