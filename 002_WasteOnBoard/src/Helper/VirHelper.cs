@@ -108,7 +108,7 @@ namespace WasteOnBoard.Helper
             };
 
             // These values are set again further down from the stored vehicle when one exists, so
-            // for a known vehicle the later assignment wins.
+            // for a known vehicle the later assignment wins unless the log-on's readings are used.
             if (!resetVir)
             {
                 vehicleDetailController.KmReadingLabel.Text = session.LoginVehicle?.Kilometreage.ToString();
@@ -213,16 +213,19 @@ namespace WasteOnBoard.Helper
             // Get Kilometers & HRs Reading from local saved reading
             if (session.LoginVehicle != null)
             {
-                vehicleDetailController.KmReadingLabel.Text = session.LoginVehicle.Kilometreage.ToString();
-                vehicleDetailController.HourMeterReadingLabel.Text = session.LoginVehicle.HourReading.ToString();
-                // Zero or negative readings show "-" rather than a number.
-                if (session.LoginVehicle.Kilometreage <= 0)
+                if (!resetVir || session.LoginInfo?.Odometer == null)
                 {
-                    vehicleDetailController.KmReadingLabel.Text = "-";
-                }
-                if (session.LoginVehicle.HourReading <= 0)
-                {
-                    vehicleDetailController.HourMeterReadingLabel.Text = "-";
+                    vehicleDetailController.KmReadingLabel.Text = session.LoginVehicle.Kilometreage.ToString();
+                    vehicleDetailController.HourMeterReadingLabel.Text = session.LoginVehicle.HourReading.ToString();
+                    // Zero or negative readings show "-" rather than a number.
+                    if (session.LoginVehicle.Kilometreage <= 0)
+                    {
+                        vehicleDetailController.KmReadingLabel.Text = "-";
+                    }
+                    if (session.LoginVehicle.HourReading <= 0)
+                    {
+                        vehicleDetailController.HourMeterReadingLabel.Text = "-";
+                    }
                 }
             }
             else
