@@ -42,7 +42,7 @@ namespace WasteOnBoard.JobDetail.BinContent
 		/// </summary>
 		void UpdateView(ContentItem data)
 		{
-			labMaterial.Text = data.MaterialId;
+			labMaterial.Text = data.MaterialId ?? string.Empty;
             labMaterial.Font = ThemeProvider.Current.Font;
 			if (labMaterial.Text.Length == 0) {
 				labMaterial.Text = "-";
@@ -60,7 +60,7 @@ namespace WasteOnBoard.JobDetail.BinContent
 				labQuantity.Text = "-";
 			}
 
-			labNote.Text = data.Description;
+			labNote.Text = data.Description ?? string.Empty;
 			labNote.Font = ThemeProvider.Current.Font;
 			if (labNote.Text.Length == 0) {
 				labNote.Text = "-";
@@ -284,6 +284,7 @@ namespace WasteOnBoard.JobDetail.BinContent
 				this.TopViewController.View = dv.View;
 
 				this.ViewControllers = new UIViewController[]{ dv };
+				dv.NavigationItem.RightBarButtonItem = m_btnSave;
 
 				// Only the first UIImageView subview of the table is removed.
 				foreach (var view in dv.TableView.Subviews) {
