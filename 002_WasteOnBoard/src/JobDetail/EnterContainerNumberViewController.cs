@@ -42,10 +42,9 @@ namespace WasteOnBoard.JobDetail
         }
 
         /// <summary>
-        /// Setting true hides the view, so the name reads opposite to its effect: IsEnabled = true
-        /// makes the card invisible.
+        /// Setting false hides the card.
         /// </summary>
-        public bool IsEnabled { set { View.Hidden = value; } }
+        public bool IsEnabled { set { View.Hidden = !value; } }
 
 
         #endregion
