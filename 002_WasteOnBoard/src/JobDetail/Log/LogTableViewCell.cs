@@ -50,8 +50,6 @@ namespace WasteOnBoard.JobDetail.Log
 		
 		public void UpdateCell(JobLog log)
 		{
-			// The value is not stored by the controller; setting it only refreshes the shown last
-			// log.
 			this.m_dataView.Log = log;
 			this.SetNeedsLayout ();
 		}

@@ -27,8 +27,11 @@ namespace WasteOnBoard.JobDetail.Log
 			base.ViewDidLoad ();
 		}
 		
+		private JobLog m_log;
+
 		public JobLog Log {
 			set {
+				this.m_log = value;
 				this.UpdateView();
 			}
 		}
@@ -39,7 +42,7 @@ namespace WasteOnBoard.JobDetail.Log
 			if (this.m_session != null) {
 				if (this.m_session.Status == SessionStatus.Running) {
 					var job = m_session.SelectedJob;
-					var log = Util.MyHelper.LastLog;
+					var log = this.m_log ?? Util.MyHelper.LastLog;
 					// In a begun session without a job or log the labels also keep their earlier
 					// text.
 					if (job != null && log != null) {
