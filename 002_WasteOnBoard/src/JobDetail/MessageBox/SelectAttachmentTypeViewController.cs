@@ -86,7 +86,7 @@ namespace WasteOnBoard.JobDetail.MessageBox
 			}
 		}
 		
-		private void ShowImagePicker()
+		private void ShowImagePicker(UIImagePickerControllerSourceType source = UIImagePickerControllerSourceType.PhotoLibrary)
 		{
 			if (this.m_imagePicker != null)
 			{
@@ -99,7 +99,7 @@ namespace WasteOnBoard.JobDetail.MessageBox
 			{
 				Util.MyHelper.SharedPickerController.ImageSaved -= HandleImageSaved;
 				Util.MyHelper.SharedPickerController.ImageSaved += HandleImageSaved;
-				Util.MyHelper.SharedPickerController.ShowInController(this);
+				Util.MyHelper.SharedPickerController.ShowInController(this, source);
 			}
 		}
 
@@ -243,7 +243,8 @@ namespace WasteOnBoard.JobDetail.MessageBox
 				{
 					UIAlertAction alert_camera;
 					alert_camera = UIAlertAction.Create("Camera", UIAlertActionStyle.Default, delegate(UIAlertAction action) {
-						this.ShowImagePicker ();
+						this.m_selectedType = AttachmentType.Picture;
+						this.ShowImagePicker (UIImagePickerControllerSourceType.Camera);
 					});
 					actionAlert.AddAction(alert_camera);
 				}
