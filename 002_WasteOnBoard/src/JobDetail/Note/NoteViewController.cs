@@ -38,21 +38,24 @@ namespace WasteOnBoard.JobDetail.Note
 			base.ViewDidUnload ();
 		}
 
+		JobLog noteLog;
+
 		public JobLog NoteLog
 		{
 			set {
+				this.noteLog = value;
 				this.UpdateView();
 			}
 		}
 
 		public void UpdateView()
 		{
-			// The note shown comes from the shared session's last log, not from the value passed
-			// to NoteLog.
+			// The note shown comes from the value passed to NoteLog, or the shared session's last
+			// log when none was passed.
 			var session = AppDelegateCommon.SharedInstance.Session;
 			if (session != null) {
 				var job = session.SelectedJob;
-				var log = Util.MyHelper.LastLog;
+				var log = this.noteLog ?? Util.MyHelper.LastLog;
 				if (job != null && log != null) {
 					this.labTime.Text = log.EventTime.ToString("g");
 					// Text longer than 100 characters is cut to 100 plus "...".
