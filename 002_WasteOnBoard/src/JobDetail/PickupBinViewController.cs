@@ -51,9 +51,10 @@ namespace WasteOnBoard.JobDetail
 		{
 			// Releases the view if it doesn't have a superview.
 			Logger.Warn (LogSource, "DidReceiveMemoryWarning.");
-			// Outlets are disposed and nulled here, so any later handler that touches them must
-			// run only after the view is loaded again.
-			ReleaseDesignerOutlets ();
+			// Outlets are disposed and nulled only while the view is not loaded, so the handlers
+			// and UpdateView keep working on a loaded card.
+			if (!this.IsViewLoaded)
+				ReleaseDesignerOutlets ();
 			
 			base.DidReceiveMemoryWarning ();
 		}
@@ -101,16 +102,13 @@ namespace WasteOnBoard.JobDetail
 			};
 			// The value is saved only when the touch ends, so dragging updates the label but not
 			// the job.
-			this.sliderBinFull.TouchUpInside += delegate(object a, EventArgs c) {
+			this.sliderBinFull.AddTarget (delegate(object a, EventArgs c) {
 				int iValue = Convert.ToInt32 ((a as UISlider).Value * 100);
 				ModifyBinFull (iValue);
-			};
-			// ShowWeight is read when the view loads; UpdateView sets it later, so a setting
-			// changed after load does not add or remove this handler.
-			if (this.ShowWeight)
-			{
-				this.txtWeight.EditingChanged += HandleWeightValueChanged;
-			}
+			}, UIControlEvent.TouchUpInside | UIControlEvent.TouchUpOutside);
+			// The handler is always attached and checks ShowWeight itself, so a setting that
+			// UpdateView reads after load still takes effect.
+			this.txtWeight.EditingChanged += HandleWeightValueChanged;
 		}
 		
 		public event EventHandler ExtraServiceAdded;
