@@ -204,6 +204,31 @@ namespace WasteOnBoard.JobDetail.SimpleBinTracking
             UpdateScannerStatus ();           
         }
         
+        public override void ViewWillAppear (bool animated)
+        {
+            base.ViewWillAppear (animated);
+            InitExternalScanner ();
+        }
+
+        public override void ViewDidDisappear (bool animated)
+        {
+            base.ViewDidDisappear (animated);
+            ReleaseExternalScanner ();
+        }
+
+        void ReleaseExternalScanner ()
+        {
+            if (!m_scannerInited || m_scanHelper == null)
+                return;
+
+            m_scanHelper.ErrorOccured -= OnScannerErrorOccured;
+            m_scanHelper.DeviceConnected -= OnScannerConnected;
+            m_scanHelper.DeviceDisconnected -= OnScannerDisconnected;
+            m_scanHelper.ScanSucceed -= OnScannerScanSucceed;
+
+            m_scannerInited = false;
+        }
+        
         void OnScannerErrorOccured (object sender, Dalvaria.WasteOnBoard.Util.BarcodeScanner.ScannerErrorEventArgs e)
         {
             UpdateScannerErrorStatus (e.Error);
