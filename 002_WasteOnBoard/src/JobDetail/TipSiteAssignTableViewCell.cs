@@ -51,7 +51,7 @@ namespace WasteOnBoard.JobDetail
 			// Add to display
 			m_dataView.UpdateView();
 			// This starting frame is temporary, since LayoutSubviews moves the card to y 0 with
-			// the fixed height.
+			// at least the fixed height.
 			m_dataView.CardView.Frame = new CGRect(0, 416, ContentView.Frame.Width, 350);
 			ContentView.AddSubview(m_dataView.CardView);			
 		}				
@@ -81,9 +81,10 @@ namespace WasteOnBoard.JobDetail
 
 			SetNeedsDisplay();
 			m_dataView.View.SetNeedsDisplay();
-			// The card frame is reset on every layout pass to the fixed height 44*4 - 18 = 158,
-			// which overrides any height set in the CardItemUpdated handler.
-			m_dataView.CardView.Frame = new CGRect(0, 0, ContentView.Frame.Width, height);            
+			// The card frame is set on every layout pass to the cell height, with the fixed
+			// height 44*4 - 18 = 158 as the minimum.
+			nfloat cardHeight = CellHeight > height ? CellHeight : height;
+			m_dataView.CardView.Frame = new CGRect(0, 0, ContentView.Frame.Width, cardHeight);            
             m_dataView.CardView.BackgroundColor = MyColorManager.FromUIColor(ColorConst.DefaultBackgroundColor);
 			
 			base.LayoutSubviews ();
