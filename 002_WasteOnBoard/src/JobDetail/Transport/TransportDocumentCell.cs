@@ -20,11 +20,16 @@ namespace WasteOnBoard.JobDetail.Transport
             
 		}
 
+		private void OnShowDocument(object sender, EventArgs e)
+		{
+			JobProcessHelper.ShowTransportDocument(_info, btnShowDocument);
+		}
+
 		public void UpdateView()
 		{
-			// A new handler is added on every call, so repeated UpdateView calls open the document
-			// several times per tap.
-			btnShowDocument.TouchUpInside += (s, e) => JobProcessHelper.ShowTransportDocument(_info, btnShowDocument);
+			// Detached first, so repeated UpdateView calls still open the document once per tap.
+			btnShowDocument.TouchUpInside -= OnShowDocument;
+			btnShowDocument.TouchUpInside += OnShowDocument;
 			CardView.Frame = new CGRect(CardView.Frame.X, CardView.Frame.Y,
                                       184f, 84);
 		}
