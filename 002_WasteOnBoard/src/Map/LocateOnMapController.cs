@@ -47,7 +47,7 @@ namespace WasteOnBoard.Map
 			base.ViewDidLoad ();
             
 			btnAction.Hidden = true;
-			btnMyLocation.TouchUpInside += HandleTouchUpInsideAction;            
+			btnAction.TouchUpInside += HandleTouchUpInsideAction;            
 			actSearching.StopAnimating ();
 		}
 				

@@ -31,7 +31,7 @@ namespace WasteOnBoard.Tests.App
 			Assert.True(pin.Coordinate.Longitude > 4.895);
 
 			// the place the geocoding stand-in finds nearest to the pin
-			AddJobGeocodingTests.WithGeocoder(() => view.Subviews.OfType<UIButton>().Last().SendActionForControlEvents(UIControlEvent.TouchUpInside));
+			AddJobGeocodingTests.WithGeocoder(() => view.Subviews.OfType<UIButton>().First().SendActionForControlEvents(UIControlEvent.TouchUpInside));
 			Assert.Equal("2 Mill Street, 1011 AB Northfield", controller.FullAddress);
 			Assert.Equal(2, map.Annotations.Length);
 		}
