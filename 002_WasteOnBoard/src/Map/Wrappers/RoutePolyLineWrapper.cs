@@ -126,12 +126,12 @@ namespace WasteOnBoard.Map.Wrappers
 				// Width and height in map points come from the corner differences; a single point
 				// gives a zero-size rect at that point.
 				var top = p2.X - p1.X;
-				var right = p3.Y - p2.Y;
+				var right = p2.Y - p3.Y;
 
 				BoundingMapRect = new MKMapRect
 				{
 					Size = new MKMapSize(top, right),
-					Origin = new MKMapPoint(p1.X, p1.Y)
+					Origin = new MKMapPoint(p1.X, p3.Y)
 				};
 			}
 		}
