@@ -42,7 +42,8 @@ namespace WasteOnBoard
             // apply even when the location is null.
             if (UIDevice.CurrentDevice.CheckSystemVersion(8, 0))
             {
-                m_locationManager.AllowsBackgroundLocationUpdates = true;
+                if (UIDevice.CurrentDevice.CheckSystemVersion(9, 0))
+                    m_locationManager.AllowsBackgroundLocationUpdates = true;
                 m_locationManager.PausesLocationUpdatesAutomatically = true;
             }
             // A null fix leaves the last known position, accuracy and altitude untouched.
