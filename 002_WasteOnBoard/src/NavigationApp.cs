@@ -1,3 +1,4 @@
+using System.Globalization;
 using CoreLocation;
 using Foundation;
 using MapKit;
@@ -27,7 +28,7 @@ namespace WasteOnBoard
         {
             // Start Navigation
 
-            var googleMapQuery = string.Format("http://maps.google.com/maps?f=d&daddr={0},{1}&dirflg=d", lat, lng);
+            var googleMapQuery = string.Format(CultureInfo.InvariantCulture, "http://maps.google.com/maps?f=d&daddr={0},{1}&dirflg=d", lat, lng);
                        
             var success = UIApplication.SharedApplication.OpenUrl (NSUrl.FromString (googleMapQuery));
             if (!success)
