@@ -57,7 +57,8 @@ namespace WasteOnBoard.WasteDisposalList
             source.Add(0, new NSArray());// for TableCaption
             source.Add(1, groupedWasteDisposal); // for WasteDisposal List
             source.EnableSelection = true;
-            // The handler is added on every CreateSource call and is never removed in this class.
+            // The handler is removed before it is added, so repeated CreateSource calls keep a single subscription.
+            Session.WasteDisposalModel.WasteDisposalListChanged -= Session_WasteDisposalModel_WasteDisposalListChanged;
             Session.WasteDisposalModel.WasteDisposalListChanged += Session_WasteDisposalModel_WasteDisposalListChanged;
             source.Load();
         }
