@@ -226,7 +226,7 @@ namespace Dalvaria.WasteOnBoard.Model.Features
         public static readonly IFeature FollowUpSheet = new SimpleFeature(Feature.FollowUpSheet);
 		public static readonly IFeature ReportPreDeterminedRoute = new SimpleFeature(Feature.ReportPreDeterminedRoute);
 		public static readonly IFeature PreDeterminedRoute = new SimpleFeature(Feature.PreDeterminedRoute);
-		public static readonly IFeature DisableRefueling = null;
+		public static readonly IFeature DisableRefueling = new SimpleFeature(Feature.DisableRefueling);
 		
 		
 		/// <summary>
