@@ -714,8 +714,6 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 		void GenerateGroups()
 		{
 			List<PointGroup> groups = new List<PointGroup>();
-			GpsPoint previousPoint = null;
-
 			PointGroup currentGroup = null;
 			PointGroup previousGroup = null;
 
@@ -723,14 +721,8 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 			{
 				foreach (GpsPoint point in Points)
 				{
-					if (previousPoint == null)
-					{
-						previousPoint = point;
-						continue;
-					}
-
 					//create a new group
-					if (point.Group == null || point.Group.ActivityType != point.ActivityType)
+					if (previousGroup == null || previousGroup.ActivityType != point.ActivityType)
 					{
 						currentGroup = new PointGroup();
 
@@ -757,7 +749,6 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 							}
 						}
 					}
-					previousPoint = point;
 				}
 			}
 
@@ -955,9 +946,9 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 					{
 						Index = wayPointIndex++,
 						Direction = direction,
-						GpsPointIndex = gpsPoint.Index,
-						Longitude = _points[gpsPoint.Index].Location.Longitude,
-						Latitude = _points[gpsPoint.Index].Location.Latitude,
+						GpsPointIndex = gpsPointIndex,
+						Longitude = _points[gpsPointIndex].Location.Longitude,
+						Latitude = _points[gpsPointIndex].Location.Latitude,
 						Angle = turnAngle,
 						EntryHeadingAngle = entryHeadingAngle,
 						ExitHeadingAngle = exitHeadingAngle,

@@ -39,8 +39,8 @@ namespace WasteOnBoard.Tests.Model
 		[Fact]
 		public void AnalysingATrackFindsItsRightTurn()
 		{
-			// north along one street, then east along another, each point heading for the next
-			var points = new[] { Point(52.000, 5.000), Point(52.001, 5.000), Point(52.002, 5.000), Point(52.002, 5.0015), Point(52.002, 5.003) };
+			// standing at the start, north along one street, then east along another, each point heading for the next
+			var points = new[] { Point(52.000, 5.000), Point(52.000, 5.000), Point(52.001, 5.000), Point(52.002, 5.000), Point(52.002, 5.0015), Point(52.002, 5.003) };
 			for (int i = 0; i + 1 < points.Length; i++)
 				points[i].Direction = points[i].Location.DirectionTo(points[i + 1].Location);
 			var track = new Track();
