@@ -1633,11 +1633,11 @@ namespace Dalvaria.WasteOnBoard.Model
         /// <param name="oldValue"> Old value of the property</param>
         public void OnPropertyUpdated(string propName, object oldValue)
 		{
-            // A change to Tipped also raises a notification named IsRingIn, setting m_tipped back
-            // to true. The public IsRingIn field itself is not written here.
+            // A change to Tipped also turns the public IsRingIn field on and raises a notification
+            // named IsRingIn.
             if (propName == "Tipped")
 			{
-				IPropUpdateExt(ref m_tipped, true, "IsRingIn"); // turn flag on
+				IPropUpdateExt(ref IsRingIn, true, "IsRingIn"); // turn flag on
 			}
 			else if (propName == "RelatedJobsStatus")
 			{
