@@ -3,7 +3,7 @@ using System;
 namespace Dalvaria.WasteOnBoard.Model
 {
 	/// <summary>
-	/// Flags enum, so values can be combined with bitwise OR; None is 0 and All is 7.
+	/// Flags enum, so values can be combined with bitwise OR; None is 0 and All is 15.
 	/// </summary>
 	[Flags]
 	public enum JobCopyOptions
@@ -11,8 +11,8 @@ namespace Dalvaria.WasteOnBoard.Model
 		None = 0,
 		CheckList = 1,
 		Payment = 2,
-		Signature = 3,
+		Signature = 8,
 		Pictures = 4,
-		All = 7,
+		All = 15,
 	}
 }
