@@ -76,10 +76,6 @@ namespace Dalvaria.WasteOnBoard.Model.Location
 
         protected override void OnEnabledChanged()
         {
-            // Clears the position before the state changes, which also raises ErrorOccured every
-            // time Enabled toggles.
-            UpdateLocation(null);
-
             if (Enabled)
             {
                 _locationManager.StartUpdatingLocation();
