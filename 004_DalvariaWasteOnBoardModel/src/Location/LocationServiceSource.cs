@@ -11,7 +11,7 @@ namespace Dalvaria.WasteOnBoard.Model.Location
 		None = 0, 
 		Gps = 1, 
 		WiFi = 2,
-		GSM = 3,
+		GSM = 16,
 		Other = 4,
 		/// <summary>
 		/// Replayed from a recorded track.
