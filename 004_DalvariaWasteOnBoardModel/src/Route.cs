@@ -91,7 +91,7 @@ namespace Dalvaria.WasteOnBoard.Model
         public string Registration { get; set; }
         public int? PreDrivenRouteId { get; set; }
         public int Sequence { get; set; }
-        public bool IsFinished { get; }
+        public bool IsFinished => CurrentState == RouteState.Finished;
         public BoardComputerDialog.Type RouteType { get; set; }
         public List<string> WasteFlowNumbers 
         {
