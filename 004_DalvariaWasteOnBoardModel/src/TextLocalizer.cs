@@ -79,6 +79,11 @@ namespace Dalvaria.WasteOnBoard.Model
                 var sb = view as UISearchBar;
                 sb.Placeholder = sb.Placeholder.Localize();
             }
+            else if (view is UILabel)
+            {
+                var lbl = view as UILabel;
+                lbl.Text = lbl.Text.Localize();
+            }
             else
             {
                 view.Description.Localize();
