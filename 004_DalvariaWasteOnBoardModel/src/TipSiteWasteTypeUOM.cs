@@ -176,7 +176,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		[System.Runtime.Serialization.OnDeserialized]
 		private void OnDeserialized(System.Runtime.Serialization.StreamingContext context)
 		{
-			if (_address != null)
+			if (_address != null && !_componentsReady)
 				ExtractComponents();
 		}
 
