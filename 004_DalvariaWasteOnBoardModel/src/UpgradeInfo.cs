@@ -72,7 +72,7 @@ namespace Dalvaria.WasteOnBoard.Model
 		public void GetDownloadLocation()
 		{
 			string requestLink = string.Format(UrlFormat, ServerUrl, AppBundle, Version);
-			DownloadLocation = UpgradeUrlPadding + requestLink;
+			DownloadLocation = UpgradeUrlPadding + requestLink.Replace("&", "%26");
 		}
         }
 }

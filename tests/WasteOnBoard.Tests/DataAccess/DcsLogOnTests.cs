@@ -128,6 +128,7 @@ namespace WasteOnBoard.Tests.DataAccess
 
 				Assert.Equal("2.5", latest.Version);
 				Assert.StartsWith("itms-services://?action=download-manifest&url=" + office.Url + "manifest.jspa?", latest.Url);
+				Assert.EndsWith("%26version=2.5", latest.Url);
 			}
 		}
 
