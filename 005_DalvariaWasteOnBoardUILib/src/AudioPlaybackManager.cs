@@ -96,7 +96,9 @@ namespace Dalvaria.WasteOnBoard.UILib
             }
 
 			// we receive the event notifications from the AVAudioSession object
+			m_audioSession.BeginInterruption -= HandleBeginInterruption;
 			m_audioSession.BeginInterruption += HandleBeginInterruption;
+            m_audioSession.EndInterruption -= HandleEndInterruption;
             m_audioSession.EndInterruption += HandleEndInterruption;
 
 			m_player.BeginInterruption += (sender, e) => Logger.Info(LogSource, "BeginInterruption on audio player");
