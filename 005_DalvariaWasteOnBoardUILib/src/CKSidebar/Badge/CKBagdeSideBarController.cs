@@ -72,12 +72,14 @@ namespace Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge
     }
     
     /// <summary>
-    /// Leaves _source null. Only the list constructor assigns it, and selection, badge updates,
+    /// Starts _source with an empty list. The list constructor replaces it, and selection, badge updates,
     /// SetViewControllers and Dispose all use it.
     /// </summary>
     public CKBagdeSideBarController (float ckSideBarWith, float y = 64)
     {
       MenuWidth = ckSideBarWith;
+      _source = new CKBadgeTableSource (new List<ICKBadgeSidebarItem> ());
+      _source.OnSelectedBarItem += OnRowSelected;
 
       // The container starts 40 points down but is as tall as the whole screen.
       _containerView = new UIView (new CGRect (0, 40, ckSideBarWith, UIScreen.MainScreen.Bounds.Height));
@@ -189,17 +191,16 @@ namespace Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge
     }
     
     /// <summary>
-    /// -1 and out-of-range values are ignored. The controller at the index must itself implement
-    /// ICKBadgeSidebarItem, or the casts throw InvalidCastException.
+    /// -1 and out-of-range values are ignored. The item at the index is taken from the source list.
     /// </summary>
     public int SelectedIndex {
       set {
         if (value != -1) {
           if (ViewControllers.Length > value) {
             _prevSelectedItem = _selectedSidebarItem;
-            _selectedSidebarItem = (ICKBadgeSidebarItem)ViewControllers [value];
+            _selectedSidebarItem = _source.Controllers [value];
             _sideBarView.SelectRow (NSIndexPath.FromRowSection (value, 0), true, UITableViewScrollPosition.None);
-            _source.SelectedBarItem = (ICKBadgeSidebarItem)ViewControllers [value];
+            _source.SelectedBarItem = _source.Controllers [value];
           }
         }
       }
