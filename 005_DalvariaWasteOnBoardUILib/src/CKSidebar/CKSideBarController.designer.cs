@@ -69,6 +69,9 @@ namespace Dalvaria.WasteOnBoard.UILib.CKSidebar
         AutoresizingMask = UIViewAutoresizing.FlexibleHeight
       };
       _containerView.InsertSubview (_sideBarView, 0);
+      
+      _source = new CKTableSource (new List<ICKSidebarItem> ());
+      _source.OnSelectedBarItem += OnRowSelected;
     }
     
     #endregion
