@@ -99,12 +99,12 @@ namespace Dalvaria.WasteOnBoard.UILib.CKSidebar
       base.LayoutSubviews ();
       
       if (GlowView != null) {
-        // Setup adds no subviews to GlowView, so this is 0 * 28 + 6 + 13 = 19.
-        var totalHeight = GlowView.Subviews.Length * (CKSideBarController.CKSideBarImageEdgeLength) + Spacing + 13;
+        // Icon edge length plus spacing plus title height: 28 + 6 + 13 = 47.
+        var totalHeight = CKSideBarController.CKSideBarImageEdgeLength + Spacing + 13;
         
         if (GlowView.Superview != null) {
           // start with half the frame
-          var frame = new CGRect (0, GlowView.Superview.Frame.Height / 2, CKSideBarController.CKSideBarWith, CKSideBarController.CKSideBarButtonHeight);
+          var frame = new CGRect (GlowView.Superview.Frame.Width / 2, GlowView.Superview.Frame.Height / 2, CKSideBarController.CKSideBarWith, CKSideBarController.CKSideBarButtonHeight);
           // move the origin to the center of the glow view by substracting off half of the width & height of the view
           frame.Offset (-frame.Width / 2, -frame.Height / 2);
           
@@ -113,16 +113,16 @@ namespace Dalvaria.WasteOnBoard.UILib.CKSidebar
         // Rinse and repeat...
         if (IconView != null) {
           // IconView must already be in a view, since Superview is read without a check. For a
-          // height of 84: X -14, Y 42 - 9.5 = 32.5.
-          var frame = new CGRect (0, IconView.Superview.Frame.Height / 2, CKSideBarController.CKSideBarImageEdgeLength, CKSideBarController.CKSideBarImageEdgeLength);
+          // height of 84: X half the cell width minus 14, Y 42 - 23.5 = 18.5.
+          var frame = new CGRect (IconView.Superview.Frame.Width / 2, IconView.Superview.Frame.Height / 2, CKSideBarController.CKSideBarImageEdgeLength, CKSideBarController.CKSideBarImageEdgeLength);
           frame.Offset (-frame.Width / 2, -totalHeight / 2);
           
           IconView.Frame = frame;
         }
         if (TitleLabel != null) {
           // Also relies on IconView and GlowView. For a height of 84 and a glow width of 84: width
-          // 80, X -40, Y 42 - 9.5 + 28 + 6 = 66.5.
-          var frame = new CGRect (0, IconView.Superview.Frame.Height / 2, GlowView.Frame.Width - 4, 24);
+          // 80, X half the cell width minus 40, Y 42 - 23.5 + 28 + 6 = 52.5.
+          var frame = new CGRect (IconView.Superview.Frame.Width / 2, IconView.Superview.Frame.Height / 2, GlowView.Frame.Width - 4, 24);
           frame.Offset (-frame.Width / 2, (-totalHeight / 2) + CKSideBarController.CKSideBarImageEdgeLength + Spacing);
           TitleLabel.Frame = frame;
         }
