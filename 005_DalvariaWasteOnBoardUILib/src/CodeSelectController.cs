@@ -164,7 +164,7 @@ namespace Dalvaria.WasteOnBoard.UILib
     void UpdateView()
     {
       //Reset table view
-      if (!ShowTableView && tableView.IndexPathForSelectedRow != null)
+      if (ShowTableView && tableView != null && tableView.IndexPathForSelectedRow != null)
         tableView.DeselectRow(tableView.IndexPathForSelectedRow, false);
       
       //Reset custom entry box
