@@ -177,8 +177,8 @@ namespace Dalvaria.WasteOnBoard.UILib.CustomChecklist
 				// Multiple selection keeps a comma-joined list such as "0,2". Single selection
 				// stores one position.
 				if (m_checkItem.MultipleSel) {
-						if (curVal.Contains (clicked.ToString ())) {
-							curVal = curVal.Replace (clicked.ToString (), "");			
+						if (curVal.Split (',').Contains (clicked.ToString ())) {
+							curVal = string.Join (",", curVal.Split (',').Where (s => s != clicked.ToString ()));
 						} else {
 							curVal = curVal + "," + clicked;
 						}
