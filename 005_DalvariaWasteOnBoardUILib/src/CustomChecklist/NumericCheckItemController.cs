@@ -46,9 +46,8 @@ namespace Dalvaria.WasteOnBoard.UILib.CustomChecklist
 			get{
 				//Calculate label's text height.
 				UIFont font = labLabel.Font;
-				// Unlike the other item types, the measured height is capped at the label's
-				// current frame height.
-				var framSize = new CoreGraphics.CGSize(labLabel.Frame.Width, labLabel.Frame.Height);
+				// Measured at the label's width, with no height limit.
+				var framSize = new CoreGraphics.CGSize(labLabel.Frame.Width, nfloat.MaxValue);
 				var options = NSStringDrawingOptions.UsesFontLeading | NSStringDrawingOptions.UsesLineFragmentOrigin;
 				string text = labLabel.Text;
 				CoreGraphics.CGSize textSize = new NSString(text).GetBoundingRect(framSize, options, new UIStringAttributes {Font=font}, null).Size;
@@ -61,6 +60,7 @@ namespace Dalvaria.WasteOnBoard.UILib.CustomChecklist
 			Enabled = enabled;
 			m_index = index;
 			m_checkItem = checkItem;
+			UpdateView();
 		}
 		
 		private bool m_enabled = false;
