@@ -42,6 +42,7 @@ namespace Dalvaria.WasteOnBoard.UILib
         private readonly NSObject m_keyboardUpObserver;
         private readonly NSObject m_keyboardHideObserver;
         private bool m_disposed;
+        private CGRect? m_originalFrame;
 
         #region IDisposable implementation
 
@@ -87,7 +88,15 @@ namespace Dalvaria.WasteOnBoard.UILib
                 return;
             UIView view;
             if((MovableContainerView != null) && MovableContainerView.TryGetTarget(out view))
+            {
+                if (m_originalFrame.HasValue)
+                {
+                    view.Frame = m_originalFrame.Value;
+                    m_originalFrame = null;
+                }
                 ResetTheView( view );
+                ResetTheView( view.Superview );
+            }
         }
 
         protected void KeyboardUpNotification (NSNotification notification)
@@ -104,8 +113,10 @@ namespace Dalvaria.WasteOnBoard.UILib
             UIView view;
             if((MovableContainerView != null) && MovableContainerView.TryGetTarget(out view))
             {
-                CGSize avSize = view.Frame.Size; 	// m_container's view available height in its superview
-                CGRect newFrame = view.Frame; 
+                if (!m_originalFrame.HasValue)
+                    m_originalFrame = view.Frame;
+                CGSize avSize = m_originalFrame.Value.Size; 	// m_container's view available height in its superview
+                CGRect newFrame = m_originalFrame.Value; 
                 // Only the height changes. For example, height 768 with a 352-point keyboard gives
                 // 416.
                 newFrame.Size = new CGSize(avSize.Width, avSize.Height - keyboardFrame.Height);
