@@ -146,9 +146,11 @@ namespace Dalvaria.WasteOnBoard.UILib.GpsTrail
 						context.MoveTo (x, y);
 					} else {
 		                context.AddLineToPoint (x, y);
+						context.StrokePath ();
 					}
 					context.AddEllipseInRect (new CGRect (x - 5, y - 5, 10, 10));
 					context.FillPath ();
+					context.MoveTo (x, y);
 				i++;
 			}
 		}
