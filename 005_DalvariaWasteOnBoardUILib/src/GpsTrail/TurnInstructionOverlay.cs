@@ -50,10 +50,10 @@ namespace Dalvaria.WasteOnBoard.UILib.GpsTrail
 					maxLng = Math.Max(maxLng, point.Location.Longitude);
 				}
 
-				// Returns a zero-size rect at the middle point of the box around the trail points,
-				// with latitude and longitude passed straight in as map point values.
-				var center = new CLLocationCoordinate2D((minLat + maxLat) / 2.0, (minLng + maxLng) / 2.0);
-				return new MKMapRect(center.Latitude, center.Longitude, 0, 0);
+				// Returns the box around the trail points, converted from coordinates to map points.
+				var topLeft = MKMapPoint.FromCoordinate(new CLLocationCoordinate2D(maxLat, minLng));
+				var bottomRight = MKMapPoint.FromCoordinate(new CLLocationCoordinate2D(minLat, maxLng));
+				return new MKMapRect(topLeft.X, topLeft.Y, bottomRight.X - topLeft.X, bottomRight.Y - topLeft.Y);
 			}
 		}
 	}
