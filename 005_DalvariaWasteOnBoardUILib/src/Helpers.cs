@@ -285,8 +285,8 @@ namespace Dalvaria.WasteOnBoard.UILib
 		}
 
 		/// <summary>
-		/// MasksToBounds is true, so the layer clips to its bounds. The shadow path is taken from
-		/// the bounds at call time.
+		/// MasksToBounds is false, so the shadow is drawn outside the bounds. The shadow path is
+		/// taken from the bounds at call time.
 		/// </summary>
 		public static void CreateCurveAndShadow(UIView view, float cornerRadius, float shadowRadius, float offsetX, float offsetY)
 		{		
@@ -294,7 +294,8 @@ namespace Dalvaria.WasteOnBoard.UILib
 			view.Layer.ShadowRadius = shadowRadius;
 			view.Layer.ShadowColor = UIColor.FromRGB(106, 125, 171).CGColor;
 			view.Layer.ShadowOffset = new CGSize (offsetX, offsetY);
-			view.Layer.MasksToBounds = true;
+			view.Layer.ShadowOpacity = 1.0f;
+			view.Layer.MasksToBounds = false;
 			view.Layer.ShadowPath = UIBezierPath.FromRect(view.Bounds).CGPath;
 		}
 
@@ -477,12 +478,11 @@ namespace Dalvaria.WasteOnBoard.UILib
 
 		public static void FlowLayoutSubviewsVert(UIView view, UIView[] subViews, nfloat space, UIControlContentHorizontalAlignment alignment, bool labelWordWrap, bool resizeView)
 		{
-			// Content height starts at the current view height minus the two padding spaces. Each
-			// subview's height is then added.
+			// Content height starts at zero. Each subview's height is then added.
 			if (subViews == null || subViews.Length == 0 || view.Subviews.Length == 0)
 				return;
 			//when this method is called, all existing views are treated needs re-layout.
-			var offset = view.Frame.Size.Height - 2 * space;
+			nfloat offset = 0;
 			foreach (var sv in subViews)
 			{
 				if (sv is UILabel && labelWordWrap) 

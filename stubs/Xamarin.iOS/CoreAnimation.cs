@@ -25,6 +25,7 @@ namespace CoreAnimation
 		public CGColor ShadowColor { get; set; }
 		public CGSize ShadowOffset { get; set; } = new CGSize(0, -3);
 		public CGPath ShadowPath { get; set; }
+		public float ShadowOpacity { get; set; }
 
 		public void AddAnimation(CAAnimation animation, string key) => animations[key ?? Guid.NewGuid().ToString()] = animation;
 		public void RemoveAllAnimations() => animations.Clear();

@@ -467,7 +467,8 @@ namespace Dalvaria.WasteOnBoard.UILib.MyCardView
 			view.Layer.ShadowRadius = shadowRadius;
 			view.Layer.ShadowColor = shadowColor.CGColor;
 			view.Layer.ShadowOffset = new CGSize (offsetX, offsetY);
-			view.Layer.MasksToBounds = true;
+			view.Layer.ShadowOpacity = 1.0f;
+			view.Layer.MasksToBounds = false;
 			view.Layer.ShadowPath = UIBezierPath.FromRect(view.Bounds).CGPath;
 		}
 
