@@ -215,8 +215,10 @@ namespace Dalvaria.WasteOnBoard.UILib.MyTableView
 
 		private void SelectSingleRow(Row rowToSelect)
 		{
-			// The row is added even if it is already selected, and rows picked before stay in the
-			// list.
+			// Rows picked before are deselected and removed, so the list holds only this row.
+			foreach (var selectedRow in m_selectedRows)
+				selectedRow.Selected = false;
+			m_selectedRows.Clear();
 			rowToSelect.Selected = true;
 			m_selectedRows.Add(rowToSelect);
 			OnSelectedRowsChanged();
