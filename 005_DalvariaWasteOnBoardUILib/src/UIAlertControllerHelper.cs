@@ -149,7 +149,7 @@ namespace Dalvaria.WasteOnBoard.UILib
                         } 
                     }
                 }
-                else
+                else if (alert.PopoverPresentationController != null)
                 {
                     // With no anchor object, the popover is anchored to vc's view with an empty
                     // rect.
