@@ -83,7 +83,8 @@ namespace Dalvaria.WasteOnBoard.UILib
 		{
             // A blank or null bkgrndImage falls back to ButtonOrange.png.
             key.AddStateColors(string.IsNullOrWhiteSpace(bkgrndImage) ? "ButtonOrange.png" : bkgrndImage, ForeColor, ForeColorAlpha);
-            key.AddStateColors(disabledBkgrndImage, ForeColorAlpha, ForeColorAlpha);
+            key.SetTitleColor(ForeColorAlpha, UIControlState.Disabled);
+            key.StrechableButtonImage(disabledBkgrndImage, UIControlState.Disabled);
             key.TitleLabel.AdjustsFontSizeToFitWidth = adjustFontSizeToWidth;
         }
 
