@@ -42,6 +42,8 @@ namespace Dalvaria.WasteOnBoard.UILib
             TitleEdgeInsets = new UIEdgeInsets (ImageView.Image.Size.Height + TitleLabel.Font.LineHeight, -ImageView.Image.Size.Width, 0, 0);
 
             ContentEdgeInsets = new UIEdgeInsets (0, 0, TitleLabel.Font.LineHeight, 0);;
+
+            base.LayoutSubviews ();
         }
     }
 }
