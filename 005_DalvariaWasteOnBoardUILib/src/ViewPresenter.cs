@@ -35,7 +35,7 @@ namespace Dalvaria.WasteOnBoard.UILib
                 {
                     root = root.PresentedViewController;
                 }
-                if (root != null && _currentPresenterController != null)
+                if (root != null && _currentPresenterController != null && root.Handle != viewController.Handle)
                 {
                     root.PresentViewController(viewController, animated, null);
                 }
@@ -86,7 +86,8 @@ namespace Dalvaria.WasteOnBoard.UILib
 					{
 						root = root.PresentedViewController;
 					}
-					root.PresentViewController(viewController, true, () => { });
+					if (root.Handle != viewController.Handle)
+						root.PresentViewController(viewController, true, () => { });
 				}
 			});
 		}
