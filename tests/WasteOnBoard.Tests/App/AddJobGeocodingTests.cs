@@ -14,7 +14,7 @@ namespace WasteOnBoard.Tests.App
 {
 	/// <summary>
 	/// Adding a job through the add forms, its address looked up by the geocoding stand-in (its sample table), and
-	/// navigating to a job (J10, J12).
+	/// navigating to a job.
 	/// </summary>
 	public class AddJobGeocodingTests
 	{

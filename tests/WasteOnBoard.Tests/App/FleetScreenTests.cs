@@ -13,7 +13,7 @@ using Xunit;
 namespace WasteOnBoard.Tests.App
 {
 	/// <summary>
-	/// The job detail's fleet parts (J28) driven through the console, with the DCS data access, the fleet data access
+	/// The job detail's fleet parts driven through the console, with the DCS data access, the fleet data access
 	/// and the back-office stand-in (truck 12, driver 7, route PAPER-S; its FLEET: trucks 14 and 15 logged on, 16 off).
 	/// </summary>
 	public class FleetScreenTests

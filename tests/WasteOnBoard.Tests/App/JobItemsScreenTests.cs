@@ -16,7 +16,7 @@ using DcsSessionDal = Dalvaria.WasteOnBoard.DataAccess.DirectSoap.SessionDal;
 namespace WasteOnBoard.Tests.App
 {
 	/// <summary>
-	/// What a driver adds on a job and does from it (J10-J13), on the screens driven through the console, with the
+	/// What a driver adds on a job and does from it, on the screens driven through the console, with the
 	/// DCS data access and the back-office stand-in (truck 12, driver 7, route PAPER-S).
 	/// </summary>
 	public class JobItemsScreenTests

@@ -10,7 +10,7 @@ namespace WasteOnBoard.Tests.UILib
 {
 	public class GpsTrailOverlayTests
 	{
-		// J27: a replayed trail's overlay covers its points and shows its turn points and long stops as events;
+		// A replayed trail's overlay covers its points and shows its turn points and long stops as events;
 		// a trail still being recorded covers the world.
 		[Fact]
 		public void GpsTrailOverlayCoversTheTrailAndShowsTurnsAndStops()

@@ -17,7 +17,7 @@ namespace WasteOnBoard.Tests.UILib
 		static T Find<T>(UIView view) where T : UIView =>
 			view as T ?? view.Subviews.Select(Find<T>).FirstOrDefault(v => v != null);
 
-		// J01: the side tab bar switches content when another tab button is touched.
+		// The side tab bar switches content when another tab button is touched.
 		[Fact]
 		public void SideTabsSwitchToTheTouchedTab()
 		{
@@ -38,7 +38,7 @@ namespace WasteOnBoard.Tests.UILib
 			Assert.Same (second.ContentView, tabs.View.Subviews.Last ());
 		}
 
-		// J19/J22: a table of sections gives a row per entry; in multiple mode a tap toggles the row's selection.
+		// A table of sections gives a row per entry; in multiple mode a tap toggles the row's selection.
 		[Fact]
 		public void MyTableViewShowsARowPerEntryAndTogglesSelection()
 		{
@@ -57,7 +57,7 @@ namespace WasteOnBoard.Tests.UILib
 			Assert.Empty (list.SelectedRows);
 		}
 
-		// J07/J33: cards are stacked top to bottom with the item space between them.
+		// Cards are stacked top to bottom with the item space between them.
 		[Fact]
 		public void CardsViewStacksTheCards()
 		{
@@ -71,7 +71,7 @@ namespace WasteOnBoard.Tests.UILib
 			Assert.Equal (new CGRect (0, 110, 300, 60), b.CardView.Frame);
 		}
 
-		// J11: a voice note plays when its file exists; a missing file reports Stopped.
+		// A voice note plays when its file exists; a missing file reports Stopped.
 		[Fact]
 		public void AudioPlaybackReportsPlayingOrStopped()
 		{

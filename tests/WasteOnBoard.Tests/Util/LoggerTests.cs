@@ -27,7 +27,7 @@ namespace WasteOnBoard.Tests.Util
 		}
 
 		/// <summary>
-		/// J25: logs are offered for upload only when an error was stored in the day window; the
+		/// Logs are offered for upload only when an error was stored in the day window; the
 		/// upload starts up to 3000 entries before the first such error.
 		/// </summary>
 		[Fact]
