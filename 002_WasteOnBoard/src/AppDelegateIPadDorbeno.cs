@@ -125,10 +125,10 @@ namespace WasteOnBoard
                     continue;
                 if (!badgeSidebarItem.IsSelected)
                     continue;
-                var nd = badgeSidebarItem as CKOrderController;
+                var orderController = badgeSidebarItem as CKOrderController;
                 // ToList forces every segment to be offered before Contains checks for true, so no
                 // segment is skipped after a match.
-                if (nd != null && deeplinks.Select(s => nd.ProcessDeeplink(s)).ToList().Contains(true))
+                if (orderController != null && deeplinks.Select(s => orderController.ProcessDeeplink(s)).ToList().Contains(true))
                     return;
             }
 

@@ -3565,11 +3565,11 @@ namespace Dalvaria.WasteOnBoard.Model
         /// <summary>
         /// The customer signed the job: the signature goes to the back office and the job is saved.
         /// </summary>
-        public void ReportSignature(Job j)
+        public void ReportSignature(Job job)
         {
-            CheckJobParameter(j);
-            m_sessionDal.ReportSignature(j);
-            SaveJob(j);
+            CheckJobParameter(job);
+            m_sessionDal.ReportSignature(job);
+            SaveJob(job);
         }
 
         public System.Collections.Generic.List<Dalvaria.WasteOnBoard.Model.Questionnaire.Questionnaire> Questionnaires { get; set; }

@@ -180,9 +180,9 @@ namespace Dalvaria.WasteOnBoard.Util.SerialPort
 			}
 		}
 
-		public int Read(byte[] buff, int i, int bytesToRead)
+		public int Read(byte[] buff, int offset, int bytesToRead)
 		{
-			return s_rscMgr.Read(buff, i, bytesToRead);
+			return s_rscMgr.Read(buff, offset, bytesToRead);
 		}
 
 		/// <summary>

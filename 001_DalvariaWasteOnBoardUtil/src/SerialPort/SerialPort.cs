@@ -59,9 +59,9 @@ namespace Dalvaria.WasteOnBoard.Util.SerialPort
         void Close();
 
         /// <summary>
-        /// Reads up to bytesToRead bytes into buff starting at index i; returns the count read.
+        /// Reads up to bytesToRead bytes into buff starting at index offset; returns the count read.
         /// </summary>
-        int Read(byte[] buff, int i, int bytesToRead);
+        int Read(byte[] buff, int offset, int bytesToRead);
 
         SerialPortStatus Status
         {

@@ -141,8 +141,8 @@ namespace WasteOnBoard.FuelStop
 
 					// SelectedIndex is used directly against Session.FuelStations, so the list
 					// rows and that collection must keep the same order.
-					var tipSite = Session.FuelStations[m_selectedFuelStationIndex];
-					txtLocatioin.Text = tipSite.Name;
+					var fuelStation = Session.FuelStations[m_selectedFuelStationIndex];
+					txtLocatioin.Text = fuelStation.Name;
 				}
 			};
 

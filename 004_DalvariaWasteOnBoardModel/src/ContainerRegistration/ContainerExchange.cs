@@ -297,9 +297,9 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
           // refreshed too.
           if (session.SelectedJob != null)
             session.Jobs.RaiseItemPropertyUpdatedEvent(new ItemPropertyUpdatedEventArgs(session.SelectedJob, null));
-          Job h = unfinished.ElementAtOrDefault(unfinished.IndexOf(session.SelectedJob) + 1);
-          if (h == null) break;
-          session.SelectedJob = h;
+          Job nextJob = unfinished.ElementAtOrDefault(unfinished.IndexOf(session.SelectedJob) + 1);
+          if (nextJob == null) break;
+          session.SelectedJob = nextJob;
         }
 
         // Continues only when the exchange belongs to an order; it is registered on the job
@@ -308,14 +308,14 @@ namespace Dalvaria.WasteOnBoard.Model.ContainerRegistration
         {
           // Setup jobs are completed first so StartJob can start the exchange job.
           session.AutoCompleteContainerJobSetups();
-          Job d = session.SelectedJob;
-          session.StartJob(d);
+          Job job = session.SelectedJob;
+          session.StartJob(job);
           // Starts a reload on the job list, so observers get one Reloaded notice for
           // both registrations.
           session.Jobs.BeginReload();
           // The pickup is registered before the delivery, both as first attempts.
-          session.RegisterContainer(d ,mDepositedContainer,ContainerPickupType.Pickup,AfterReject.FirstTime);
-          session.RegisterContainer(d, mSetUpContainer , ContainerPickupType.Delivery, AfterReject.FirstTime);
+          session.RegisterContainer(job ,mDepositedContainer,ContainerPickupType.Pickup,AfterReject.FirstTime);
+          session.RegisterContainer(job, mSetUpContainer , ContainerPickupType.Delivery, AfterReject.FirstTime);
           session.Jobs.EndReload();
         }
       }

@@ -684,7 +684,7 @@ namespace Dalvaria.WasteOnBoard.DataAccess.LocalFile
         /// <summary>
         /// Reports the signature captured on the job.
         /// </summary>
-        public void ReportSignature(Job j)
+        public void ReportSignature(Job job)
         {
         }
 

@@ -417,9 +417,9 @@ namespace WasteOnBoard.JobDetail.Attachment
             btnAdd.SetImage (image, UIControlState.Highlighted | UIControlState.Selected);
         }
 
-        void SetButtonEnabled (bool hl)
+        void SetButtonEnabled (bool enabled)
         {           
-            btnAdd.Enabled = hl;
+            btnAdd.Enabled = enabled;
         }
 
         void SetButtonHighlighted (UIControlState state)
