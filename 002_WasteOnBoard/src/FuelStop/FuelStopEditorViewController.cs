@@ -146,8 +146,7 @@ namespace WasteOnBoard.FuelStop
 				}
 			};
 
-			var vv = View;
-			vv.AddSubview (list.View);
+			View.AddSubview (list.View);
 
 			txtLocatioin.EditingChanged += OnTextChanged;
 			txtLocatioin.EditingDidBegin += OnTextEditingBegan;

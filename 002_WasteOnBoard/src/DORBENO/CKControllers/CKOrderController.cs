@@ -85,8 +85,7 @@ namespace WasteOnBoard.DORBENO.CKControllers
         /// </summary>
         public void RefreshList()
         {
-            var vc = ViewControllers;
-            var nvc = vc[0] as UINavigationController;
+            var nvc = ViewControllers[0] as UINavigationController;
             var jlvc = nvc.ViewControllers[0] as JobListViewController;
             jlvc.ForceReload();
         }
