@@ -109,10 +109,10 @@ namespace WasteOnBoard.FuelStop
 			scrollView.ContentSize = new CGSize(size.Width, size.Height-50);
 
 			labCost.Frame = new CGRect(0,0,320,50);
-			var observa=labCost.Frame;
+			var costFrame=labCost.Frame;
 			// Keeps the label's origin and height from the frame set just above and stretches only
 			// its width to the view, so on a 375-wide screen it becomes 0,0,375,50.
-			labCost.Frame = new CGRect(observa.X, observa.Y, this.View.Bounds.Width,observa.Height);
+			labCost.Frame = new CGRect(costFrame.X, costFrame.Y, this.View.Bounds.Width,costFrame.Height);
 			labCost.BackgroundColor = UIColor.Black;
 			labCost.Alpha = 0.5f;
 

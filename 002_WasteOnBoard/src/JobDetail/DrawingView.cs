@@ -24,7 +24,7 @@ namespace WasteOnBoard.JobDetail
 		
 		#region "ctor's"
 
-		public DrawingView (IntPtr p) : base (p)
+		public DrawingView (IntPtr handle) : base (handle)
 		{
 			path = new CGPath();
 		}

@@ -145,13 +145,13 @@ namespace WasteOnBoard.JobList
                         if (_showJobSiteOnly)
                             break;
                         
-                        for (int rss = 0; rss < _jobSiteGroups[s].JobSites[i].Jobs.Count; rss++)
+                        for (int jobIndex = 0; jobIndex < _jobSiteGroups[s].JobSites[i].Jobs.Count; jobIndex++)
                         {
                             // Collapsed sites add no job rows, but the group still keeps its header.
                             if (!_jobSiteGroups[s].JobSites[i].Expanded)
                                 continue;
 
-                            _rowIndices [s].Add (new RowInfo (i, rss) { Visible = true, ViewMode = rss == 0 ? JobItemViewMode.SiteAndJob : JobItemViewMode.JobOnly });
+                            _rowIndices [s].Add (new RowInfo (i, jobIndex) { Visible = true, ViewMode = jobIndex == 0 ? JobItemViewMode.SiteAndJob : JobItemViewMode.JobOnly });
                         }
                     }
                 }

@@ -33,7 +33,7 @@ namespace WasteOnBoard.UIViewControllers
 		private bool _transparent;
 
 
-		protected UICardsViewController(IntPtr intpr) : base(intpr) { }
+		protected UICardsViewController(IntPtr handle) : base(handle) { }
         protected UICardsViewController(string layout, int itemSpace, string viewName, UIColor background, NSBundle bundle) : base(layout, bundle)
 		{
 			Init(itemSpace, viewName);

@@ -195,19 +195,19 @@ namespace WasteOnBoard.DORBENO.Home
         {
             this.ShowVir(odo =>
             {
-                var virssvv = new VisibleInspectionController(Session, odo);
-                virssvv.Finished =() => 
+                var inspectionController = new VisibleInspectionController(Session, odo);
+                inspectionController.Finished =() => 
                 { 
                     DismissModalViewController(true);
                     EnableAutoLock(true);
                 };
 
-                virssvv.BackButtonPressed =() =>
+                inspectionController.BackButtonPressed =() =>
                 {
                     DismissModalViewController(true);
                     EnableAutoLock(true);
                 };
-                PresentModalViewController(new UINavigationController(virssvv), true);
+                PresentModalViewController(new UINavigationController(inspectionController), true);
             });
         }
 

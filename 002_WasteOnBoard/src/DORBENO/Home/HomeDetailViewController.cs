@@ -23,7 +23,7 @@ namespace WasteOnBoard.DORBENO.Home
 
             // Keeps Session in step with sessions sent through the messenger, so later UpdateView
             // calls build cards from the latest one.
-            KocAgentMessager.Instance.Register<Session>(this, sesin => this.Session = sesin);
+            KocAgentMessager.Instance.Register<Session>(this, session => this.Session = session);
         }
 
         public void UpdateView()

@@ -181,15 +181,15 @@ namespace WasteOnBoard.DORBENO.Team
 			
 				if (user.ActiveHomebase != null)
 					homebaseName = user.ActiveHomebase.Name;
-				foreach (var coil in Model.ValidCoDrivers) {
+				foreach (var coDriver in Model.ValidCoDrivers) {
 				
 					// Cards are keyed by the model's codriver key, so a duplicate key in the model
 					// makes SortedList.Add throw.
-					CoDriverCard coDriverCard = new CoDriverCard (Model, coil.DriverSequenceNumber, homebaseName, coil);
+					CoDriverCard coDriverCard = new CoDriverCard (Model, coDriver.DriverSequenceNumber, homebaseName, coDriver);
 					coDriverCard.RemoveEventHandlerFromCard = RemoveEventHandlerFromModel;
 					coDriverCard.CloseTeamController = CloseTeamController;
 					
-					_codriverCards.Add (coil.DriverSequenceNumber, coDriverCard);
+					_codriverCards.Add (coDriver.DriverSequenceNumber, coDriverCard);
 				}
 
 				// While the team has room, a card with no driver adds one at the first free sequence.
@@ -250,12 +250,12 @@ namespace WasteOnBoard.DORBENO.Team
 				var user = Session.LoginInfo;
 				string homebaseName = "";
 				if (user != null && user.ActiveHomebase != null) { homebaseName = user.ActiveHomebase.Name; }
-				foreach (var coil in Model.ValidCoDrivers) {
+				foreach (var coDriver in Model.ValidCoDrivers) {
 					// Only codrivers that already have a card are refreshed; a codriver without a
 					// card is skipped here.
-					if (_codriverCards.ContainsKey (coil.DriverSequenceNumber)) {
+					if (_codriverCards.ContainsKey (coDriver.DriverSequenceNumber)) {
 					
-						var coDriverCard = _codriverCards [coil.DriverSequenceNumber];
+						var coDriverCard = _codriverCards [coDriver.DriverSequenceNumber];
 						coDriverCard.ClearView ();
 						coDriverCard.UpdateAvailableCoDrivers (homebaseName);
 						coDriverCard.UpdateView ();

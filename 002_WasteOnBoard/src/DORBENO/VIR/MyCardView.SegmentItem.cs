@@ -23,7 +23,7 @@ namespace WasteOnBoard.DORBENO.VIR
     /// <summary>
     /// Called when the view is recreated from native code or a nib.
     /// </summary>
-    public SegmentItem(IntPtr h) : base(h)
+    public SegmentItem(IntPtr handle) : base(handle)
     {
 
       
