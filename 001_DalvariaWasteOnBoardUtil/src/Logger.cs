@@ -85,7 +85,7 @@ namespace Dalvaria.WasteOnBoard.Util
 				// SQLiteIsInstalled = false and saved.
 				LogSQLiteDatabaseHelper.Default.CreateTable<LogItem>();
 				_logDbInited = true;
-				int tempSQlite = SQLite.SQLite3.LibVersionNumber();
+				SQLite.SQLite3.LibVersionNumber();
 			}
 			catch (Exception ex)
 			{
