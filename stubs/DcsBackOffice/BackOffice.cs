@@ -1,5 +1,5 @@
 // Stand-in for the DCS back office, a dispatch server: a plain stand-in that lets the app's DCS data access
-// (006 DirectSoap) run against it. It listens on 127.0.0.1, answers a device authentication with a new session
+// (DalvariaWasteOnBoardDataAccess DirectSoap) run against it. It listens on 127.0.0.1, answers a device authentication with a new session
 // key, prints one line per DCS message received, answers a shift request from its data file, keeps one
 // outgoing queue per session that the app's polling collects, and takes console commands.
 // Its parts join through three tables, filled from the methods of this partial class that carry

@@ -1,4 +1,4 @@
-// Part of the DCS back-office stand-in: the conventional server as the app's 006 DirectSoap REST transport
+// Part of the DCS back-office stand-in: the conventional server as the app's DalvariaWasteOnBoardDataAccess DirectSoap REST transport
 // calls it. The REST adapter takes cmom.authenticate (the device information as XML) and
 // cmom.postqueue (a DCS_MESSAGES document whose SESSION attribute is the session key). A shift request
 // (RequestStartShift 101) is answered from the data file; `send FILE` queues the DCS messages of a file.

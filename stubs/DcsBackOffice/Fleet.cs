@@ -1,7 +1,7 @@
-// Part of the DCS back-office stand-in: the back office's fleet services, as the app's 006
+// Part of the DCS back-office stand-in: the back office's fleet services, as the app's DalvariaWasteOnBoardDataAccess
 // WebService/Fleet/FleetManagerSessionDal calls them over SOAP. The truck tracking service at TruckTrackerPath
-// (006 TruckTracker proxy) takes GetTrucksData (a row a TRUCK of the data file's FLEET).
-// The MDT web API at MdtWebApiPath (006 MdtWebApi proxy) takes the device's session key and answers
+// (DalvariaWasteOnBoardDataAccess TruckTracker proxy) takes GetTrucksData (a row a TRUCK of the data file's FLEET).
+// The MDT web API at MdtWebApiPath (DalvariaWasteOnBoardDataAccess MdtWebApi proxy) takes the device's session key and answers
 // getLinkedBookings (the LINKED_BOOKINGs of a booking, the job's number), getAttachmentList (the ATTACHMENTs of
 // an owner: FROM Booking, Customer, Vehicle, Route or Company, and its ID) and getAttachment (one's file, its
 // text the content). Each call received is printed on one line.

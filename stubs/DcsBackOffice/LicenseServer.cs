@@ -1,4 +1,4 @@
-// Stand-in for the licence server: the BravoZaLicenseManagement SOAP service that 006
+// Stand-in for the licence server: the BravoZaLicenseManagement SOAP service that DalvariaWasteOnBoardDataAccess
 // DirectSoap/LicenseManagement/LicenseManagerFeature asks. It always refuses: every operation is answered
 // with a ServiceResult whose Type is InvalidDeviceId (this server knows no device). It runs in the
 // back-office stand-in's program, at its own path.

@@ -1,4 +1,4 @@
-// Part of the DCS back-office stand-in: the message server's (MOM) SOAP service as the app's 006 MomServer
+// Part of the DCS back-office stand-in: the message server's (MOM) SOAP service as the app's DalvariaWasteOnBoardDataAccess MomServer
 // MomApiService calls it, at MomServicePath: AuthenticateIosDevice (a log-on, as on the conventional
 // server), RetrieveStickyAlerts (the data file's sticky notes), RegisterLog, RegisterError and
 // RegisterFeedback (printed). The conventional server's REST adapter takes the same calls as adapter

@@ -1,7 +1,7 @@
 // Part of the DCS back-office stand-in: the message server's (MOM) address, on a port of its own (MomUrl).
 // It carries the same DCS traffic as the conventional form over a websocket: the app's MomServerTransport
 // opens ws://host:port/?session=KEY (the key its device authentication got) and sends each DCS message as
-// one JSON text (the flat form of 006 DirectMOM MomMessage); every half second the texts received (a batch: none
+// one JSON text (the flat form of DalvariaWasteOnBoardDataAccess DirectMOM MomMessage); every half second the texts received (a batch: none
 // for 100 ms after) are taken as DCS messages of the session, and what the session's queue holds goes back as one
 // JSON array (so `send FILE` reaches the device). An unknown session, or one whose key ends (expire), is closed with 1008
 // (policy violation). Mono's HttpListener cannot accept a websocket, so this port is a small TCP server that

@@ -1,4 +1,4 @@
-// Stand-in for the classes the binding generator makes from 009_GrabbaBinding/src/ApiDefinition.cs (the Grabba sled and its delegates).
+// Stand-in for the classes the binding generator makes from GrabbaBinding/src/ApiDefinition.cs (the Grabba sled and its delegates).
 using System;
 using System.Linq;
 using Foundation;

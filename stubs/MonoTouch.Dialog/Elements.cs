@@ -98,7 +98,7 @@ namespace MonoTouch.Dialog
 		}
 	}
 
-	// What the bin content editor (002 ContentItemEditorViewController) builds and calls.
+	// What the bin content editor (WasteOnBoard ContentItemEditorViewController) builds and calls.
 	public partial class RootElement
 	{
 		public RootElement(string caption, Section section) : this(caption) { Add(section); }

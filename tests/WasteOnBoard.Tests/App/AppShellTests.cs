@@ -15,7 +15,7 @@ using Xunit;
 namespace WasteOnBoard.Tests.App
 {
 	/// <summary>
-	/// The app as it starts (008's delegate for the idiom), pointed at the back-office stand-in, driven through
+	/// The app as it starts (sellaLinRegular's delegate for the idiom), pointed at the back-office stand-in, driven through
 	/// the screen's commands: the log-on, then what the shell shows.
 	/// </summary>
 	public class AppShellTests

@@ -11,7 +11,7 @@ namespace WasteOnBoard.Tests.App
 	{
 
 		/// <summary>
-		/// On a phone Main picks the phone's delegate; the stand-in makes 008's registered class, launches it and the
+		/// On a phone Main picks the phone's delegate; the stand-in makes sellaLinRegular's registered class, launches it and the
 		/// login screen comes up with its outlets from LoginViewController.xib (the iPad's start: LoginScreenConsoleTests).
 		/// </summary>
 		[Fact]

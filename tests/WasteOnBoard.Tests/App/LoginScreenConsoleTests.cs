@@ -43,7 +43,7 @@ namespace WasteOnBoard.Tests.App
 				login = root as LoginViewController ?? root?.PresentedViewController as LoginViewController;
 			}
 			Assert.NotNull(login);
-			// 008's delegate for the iPad
+			// sellaLinRegular's delegate for the iPad
 			Assert.Equal(typeof(sellaLinRegular.AppDelegateIPad), UIApplication.SharedApplication.Delegate.GetType());
 
 			var output = new StringWriter();
