@@ -65,19 +65,22 @@ namespace Dalvaria.WasteOnBoard.Util.SerialPort
 				Logger.Debug(LogSource, "Created RscMgr instance");
 			}
 
-			// Only 8 data bits, one stop bit and no parity are accepted. The baud rate is already
-			// set when these checks throw.
+			// Only 8 data bits, one stop bit and no parity are accepted; anything else is reported
+			// as an error status. The baud rate is already set when these checks fail.
 			s_rscMgr.SetBaud((uint) BaudRate);
 			if (DataBits != 8) {
-				throw new NotSupportedException("DataBits not supported");
+				ChangeStatus(SerialPortStatus.ErrorOccured, "DataBits not supported");
+				return;
 			}
 
 			if (StopBits != StopBits.One) {
-				throw new NotSupportedException("StopBits not supported");
+				ChangeStatus(SerialPortStatus.ErrorOccured, "StopBits not supported");
+				return;
 			}
 
 			if (Parity != Parity.None) {
-				throw new NotSupportedException("Parity not supported and parity checking not enabled");
+				ChangeStatus(SerialPortStatus.ErrorOccured, "Parity not supported and parity checking not enabled");
+				return;
 			}
 
 			Logger.Debug(LogSource, "Opening port " + this.PortName);

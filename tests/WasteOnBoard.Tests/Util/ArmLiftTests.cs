@@ -3,6 +3,7 @@ using System.Text;
 using Beltetec;
 using Dalvaria.WasteOnBoard.Util.ArmLift;
 using Dalvaria.WasteOnBoard.Util.Periphery;
+using Dalvaria.WasteOnBoard.Util.SerialPort;
 using Xunit;
 
 namespace WasteOnBoard.Tests.Util
@@ -41,6 +42,11 @@ namespace WasteOnBoard.Tests.Util
 				Assert.Equal(1, lineSwitch.FaultySignalCount);
 				genv.ResetLiftCount();
 				Assert.Equal(0, genv.LiftCount);
+
+				// a port of seven data bits on the same cable reports that as its error status
+				var sevenBits = new BeltetecSerialPort { DataBits = 7 };
+				sevenBits.Open();
+				Assert.Equal(SerialPortStatus.ErrorOccured, sevenBits.Status);
 			} finally {
 				genv.Dispose();
 			}
