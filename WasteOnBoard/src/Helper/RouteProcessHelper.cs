@@ -74,9 +74,8 @@ namespace WasteOnBoard.Helper
 							Logger.Debug("RouteProcessHelper", logMessage, "");
 						}
 					}
-					// The route is always passed as null, so StartRoute's null check throws on
-					// this path.
-					TryToStartRoute(session, routeId, complete, null);
+					// The route of the given id is the one started.
+					TryToStartRoute(session, routeId, complete, session.Routes?.Find(r => r.RouteUniqueId == routeId));
 				});
 		}
 

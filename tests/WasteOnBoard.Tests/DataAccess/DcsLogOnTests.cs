@@ -79,6 +79,11 @@ namespace WasteOnBoard.Tests.DataAccess
 				Assert.Equal(new[] { "Southbridge School", "Print Shop Ink", "Town Hall Southbridge" }, session.Jobs.Select(j => j.CustName));
 				Assert.Contains("truck 12 -> 101 RequestStartShiftMessage", printed.ToString());
 
+				// the route state changed by the route's id starts that route
+				session.LastLocation = new Dalvaria.WasteOnBoard.Model.Location.LocationData(52.3412, 4.9185);
+				var started = false;
+				WasteOnBoard.Helper.RouteProcessHelper.ChangeRouteState(session, session.Routes[0].RouteUniqueId, "test", false, () => started = true);
+				Assert.True(started);
 				Assert.True(session.TryStartRoute(session.Routes[0]));
 				session.FinishRun(1300);
 				session.LogOff(false, true);
