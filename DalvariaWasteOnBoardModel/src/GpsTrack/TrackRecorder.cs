@@ -103,6 +103,7 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 			trackManager.SaveTrackList();
 
 			track = null;
+			_lastPoint = null;
 
             // Clearing the id lets this track appear in the list from now on.
             WobConfigFactory.Instance.GlobalSettings.LastTrackId = string.Empty;
@@ -189,6 +190,7 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 			var point = new GpsPoint();
 			point.UpdateWith(e, currentActivity);
 			AppendData(point);
+			_lastPoint = point;
 		}
 
 

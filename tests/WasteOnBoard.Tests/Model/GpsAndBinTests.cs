@@ -76,6 +76,20 @@ namespace WasteOnBoard.Tests.Model
 			session.EndRun();
 		}
 
+		[Fact]
+		public void AFixCloseToTheLastPointOfAJobMovesThatPoint()
+		{
+			var provider = new WasteOnBoard.MonoTouchLocationProvider { Enabled = true };
+			var recorder = new TrackRecorder(provider, new TrackManager(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "wob-track-" + System.Guid.NewGuid().ToString("N"))));
+			recorder.Start(new Session(FakeSessionDal.Create()), System.DateTime.Now);
+			recorder.RecordActivity(TrackActivity.JobStart);
+			// the second fix 4 m from the first, the third 1 km on
+			foreach (var latitude in new[] { 52.0, 52.00004, 52.009 })
+				CoreLocation.CLLocationManager.FeedDevice(latitude, 5.0, 10, 0);
+			Assert.Equal(new[] { 52.00004, 52.009 }, recorder.Track.Points.ConvertAll(p => System.Math.Round(p.Location.Latitude, 5)));
+			recorder.Stop();
+		}
+
 		static GpsPoint Point(double latitude, double longitude)
 		{
 			return new GpsPoint { Location = new LocationData(latitude, longitude) };
