@@ -60,6 +60,7 @@ namespace WasteOnBoard
                 textField.Text = DateFormatter == null ? m_picker.SelectedDate.ToString () : m_picker.SelectedDate.ToString (DateFormatter);
             };
             m_picker.Cancelled += (object a, EventArgs c) => {
+                EditingEnded (textField);
                 if (m_popOver!= null) {
                     m_popOver.Dismiss (true);
                     m_popOver.Dispose ();
@@ -68,6 +69,7 @@ namespace WasteOnBoard
             };
 
             m_picker.Done += (object a, EventArgs c) => {
+                EditingEnded (textField);
                 // Saved fires only while a popover is open; on the phone path no popover is
                 // created, so Done does not fire Saved there.
                 if (m_popOver!= null) {
@@ -112,6 +114,7 @@ namespace WasteOnBoard
 		public override void EditingEnded (UITextField textField)
 		{
             textField.ResignFirstResponder();
+            textField.Enabled = true;
 		}
 	}
 }

@@ -203,13 +203,15 @@ namespace WasteOnBoard.Tests.App
 		{
 			string sent = null;
 			var screen = Run("pad", LogOn + "back\ntap btnStart\ntype txtOdometer -5\ntap btnDone\nrow 0.0\ntap Save\nrow 0.0\nscreen\ntap Confirm\n"
-				+ "tap btnLogOff\nwait 2\ntype driverId 7\ntype driverPin 9999\ntype truckNum 12\ntap loginButton\nwait 3\nscreen\n"
+				+ "tap btnLogOff\nwait 2\ntap textRunDate\ntap Done\ntap textRunDate\nscreen\ntype driverId 7\ntype driverPin 9999\ntype truckNum 12\ntap loginButton\nwait 3\nscreen\n"
 				+ "type driverPin 1234\ntap loginButton\nwait 3\ntab 2\nscreen\n", (app, office) => sent = office.Log.ToString());
 
 			Assert.Contains("[alert] \"\": Odo reading should be from 0 to 9999999.", screen);
 			Assert.DoesNotContain("-> 22 StartRouteMessage", sent);
 			Assert.Contains("truck 12 -> 119 EndShiftMessage", sent);
 			Assert.Contains("[screen] " + typeof(LoginView).FullName, screen);
+			// the run date's picker opens again after its Done
+			Assert.Contains("datePicker: date", screen);
 			Assert.Contains("statusMessage: label \"Wrong driver ID or PIN\"", screen);
 			Assert.Contains("labCustName: label \"Bakery Miller\"", screen.Substring(screen.LastIndexOf("[screen] " + typeof(JobList.JobListViewController).FullName)));
 			// the job's place from its order
