@@ -12,6 +12,7 @@ namespace WasteOnBoard
 		private string m_titleText;
         private SimplePickerView m_picker;
         private UIPopoverController m_popOver;
+        private UIViewController m_phonePicker;
 
 		public DateTimeTextFieldDelegate ()
 		{
@@ -66,6 +67,8 @@ namespace WasteOnBoard
                     m_popOver.Dispose ();
                     m_popOver = null;
                 }
+                m_phonePicker?.DismissViewController (true, null);
+                m_phonePicker = null;
             };
 
             m_picker.Done += (object a, EventArgs c) => {
@@ -79,6 +82,8 @@ namespace WasteOnBoard
                     m_popOver.Dispose ();
                     m_popOver = null;
                 }
+                m_phonePicker?.DismissViewController (true, null);
+                m_phonePicker = null;
             };
             m_picker.TitleText = m_titleText;
 
@@ -95,6 +100,7 @@ namespace WasteOnBoard
 
                 vc.View.AddSubview (m_picker.View);
                 ((AppDelegateCommon)AppDelegateCommon.SharedInstance).ShowAlert (vc);
+                m_phonePicker = vc;
             }
             else
             {

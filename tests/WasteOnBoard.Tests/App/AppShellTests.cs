@@ -220,6 +220,15 @@ namespace WasteOnBoard.Tests.App
 			Assert.Contains("http (no session) -> LOGIN", sent);
 		}
 
+		/// <summary>On a phone the older form's run date picker closes with its Done.</summary>
+		[Fact]
+		public void OnAPhoneTheOlderFormsRunDatePickerClosesWithItsDone()
+		{
+			var screen = Run("phone", LogOn + "back\ntap btnLogOff\nwait 2\ntap textRunDate\ntap Done\nscreen\n");
+
+			Assert.Contains("[screen] " + typeof(LoginView).FullName, screen);
+		}
+
 		/// <summary>The older form's Standalone goes on without a back office: the home and an empty job list.</summary>
 		[Fact]
 		public void TheOlderFormsStandaloneShowsTheHomeAndNoJobs()
