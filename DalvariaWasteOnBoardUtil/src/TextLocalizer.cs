@@ -156,11 +156,12 @@ namespace Dalvaria.WasteOnBoard.Util
 		{
 			Action<UIView, string> translator;
 			// Lookup uses the exact runtime type, so subclasses of the registered views are not
-			// translated. Subviews are not visited.
-			if (!_translators.TryGetValue(view.GetType(), out translator))
-				return;
+			// translated. The subviews are translated after the view.
+			if (_translators.TryGetValue(view.GetType(), out translator))
+				translator(view, group);
 
-			translator(view, group);
+			foreach (UIView subview in view.Subviews)
+				TranslateView(subview, group);
 		}
 
 		private static readonly string LogSource = null;

@@ -50,5 +50,18 @@ namespace WasteOnBoard.Tests.App
 			foreach (var outlet in new[] { "txtDriverID", "txtTruckID", "btnAction", "tvStatus" })
 				Assert.NotNull(typeof(LoginViewController).GetProperty(outlet, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(login));
 		}
+
+		/// <summary>A screen's labels inside its plain root view are translated (App/Translations.xml).</summary>
+		[Fact]
+		public void TheLabelsInsideAScreensViewAreTranslated()
+		{
+			var label = new UILabel { Text = "Start" };
+			var screen = new UIViewController();
+			screen.View.AddSubview(label);
+
+			Dalvaria.WasteOnBoard.Util.TextLocalizer.TranslateView(screen);
+
+			Assert.Equal("Begin", label.Text);
+		}
 	}
 }
