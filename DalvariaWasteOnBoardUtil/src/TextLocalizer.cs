@@ -35,11 +35,11 @@ namespace Dalvaria.WasteOnBoard.Util
 			{
 				m_asmTrans.Clear();
 
-				// An assembly is skipped when its name starts with one of these prefixes or equals
-				// one of these names.
+				// An assembly is skipped when it is generated at run time (it has no resources), or
+				// its name starts with one of these prefixes or equals one of these names.
 				var builtinNamespaces = new[] { "MonoTouch", "System", "Mono" };
 				var builtinAssemblies = new[] { "mscorlib", "CfNetwork", "Xamarin.iOS", "MonoTouch.Dialog-1" };
-				var interestingAssemblies = AppDomain.CurrentDomain.GetAssemblies().Where(arg =>
+				var interestingAssemblies = AppDomain.CurrentDomain.GetAssemblies().Where(arg => !arg.IsDynamic &&
 				                   !builtinNamespaces.Any(n => arg.GetName().Name.StartsWith(n)) &&
 				                   !builtinAssemblies.Contains(arg.GetName().Name));
 				foreach (var asm in interestingAssemblies)

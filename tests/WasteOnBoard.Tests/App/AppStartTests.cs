@@ -51,10 +51,14 @@ namespace WasteOnBoard.Tests.App
 				Assert.NotNull(typeof(LoginViewController).GetProperty(outlet, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(login));
 		}
 
-		/// <summary>A screen's labels inside its plain root view are translated (App/Translations.xml).</summary>
+		/// <summary>
+		/// A screen's labels inside its plain root view are translated (App/Translations.xml), also after a run's end
+		/// saved the GPS track list (its serializer's code is generated).
+		/// </summary>
 		[Fact]
 		public void TheLabelsInsideAScreensViewAreTranslated()
 		{
+			new Dalvaria.WasteOnBoard.Model.GpsTrack.TrackManager(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "wob-texts-" + Guid.NewGuid().ToString("N"))).SaveTrackList();
 			var label = new UILabel { Text = "Start" };
 			var screen = new UIViewController();
 			screen.View.AddSubview(label);
