@@ -44,5 +44,24 @@ namespace WasteOnBoard.Tests.App
 				Assert.Contains("truck 12 -> 123 EndBreakMessage", lines);
 			}
 		}
+
+		/// <summary>
+		/// The break screen's cards built again (on a rotation) are on it once: the driver's card and the
+		/// location card.
+		/// </summary>
+		[Fact]
+		public void TheBreakScreensCardsBuiltAgainOnARotationAreShownOnce()
+		{
+			using (var office = DcsLogOnTests.StartBackOffice(new StringWriter()))
+			{
+				var session = DcsLogOnTests.LogOn(office.Url, "12", s => s.Status == SessionStatus.NotYetKnown);
+				new AppDelegateCommon { Session = session };
+				var breaks = new WasteOnBoard.DORBENO.Break.BreakViewController();
+				MainLoopRun.Run("rotation", () => { var view = breaks.View; breaks.WillAnimateRotation(UIInterfaceOrientation.LandscapeLeft, 0); });
+				var output = TeamScreenTests.Drive(new UINavigationController(breaks), session, "screen\n");
+				Assert.Equal(2, output.Split(new[] { "lblDriverNumber: label \"7 7\"" }, System.StringSplitOptions.None).Length);
+				Assert.Equal(2, output.Split(new[] { "segmentBreakLocation:" }, System.StringSplitOptions.None).Length);
+			}
+		}
 	}
 }

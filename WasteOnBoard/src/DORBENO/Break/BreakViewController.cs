@@ -223,8 +223,8 @@ namespace WasteOnBoard.DORBENO.Break
         }
    
         /// <summary>
-        /// Clears only the views kept in _cardViews. InitCards never fills that list, so the
-        /// driver-card dictionary has to be cleared separately.
+        /// Removes the card views InitCards kept in _cardViews. The driver-card dictionary has to
+        /// be cleared separately.
         /// </summary>
         private void CleanDriverCards()
         {
@@ -302,6 +302,7 @@ namespace WasteOnBoard.DORBENO.Break
             lock (_syncRoot)
             {
                 CleanDriverCards();
+                _cardViews = new List<UIView>();
 
                 foreach (var driver in DriversTeamModel.ValidDrivers.OrderBy(driver => driver.DriverSequenceNumber))
                 {
@@ -313,11 +314,13 @@ namespace WasteOnBoard.DORBENO.Break
                     var card = new DriverBreakCard(driver, DriversTeamModel) { BreakResult = breakResult };
 
                     AddCardSafely(card.View);
+                    _cardViews.Add(card.View);
                     _driverBreakCards.Add(driver.DriverSequenceNumber, card);
                 }
 
                 _locationCard = new BreakLocationCard(DriversTeamModel);
                 AddCardSafely( _locationCard.View);
+                _cardViews.Add(_locationCard.View);
                 DriversTeamModel.PropertyChanged += LocationChange;
                 // A spinner is shown until the location arrives. When the location is already
                 // known, a success toast is shown for 2 seconds instead.
