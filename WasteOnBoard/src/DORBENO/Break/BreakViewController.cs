@@ -415,7 +415,7 @@ namespace WasteOnBoard.DORBENO.Break
 
         /// <summary>
         /// Passes the accept URI to the selected driver's card. It then refreshes the card for the
-        /// first current break; First() throws if DriverBreaksCurrent is empty.
+        /// first current break, if a break is running.
         /// </summary>
         private void OnCurrentDriverSelected(object sender, DriverBreakEventArgs e)
         {
@@ -430,6 +430,8 @@ namespace WasteOnBoard.DORBENO.Break
                     Logger.Debug("StartBreakViewController", "InitCards PCD new AS Driver Break Card UriAcceptDriver assign " + DateTime.UtcNow.ToString() + " " + (driverCar4 != null ? driverCar4.Name : string.Empty));
                     driverBreakCard.UriAcceptDriver = e.UriAcceptDriver;
                 }
+                if (!DriversTeamModel.DriverBreaksCurrent.Any())
+                    return;
                 _driverBreakCards.TryGetValue(DriversTeamModel.DriverBreaksCurrent.First().Driver.DriverSequenceNumber, out driverBreakCard);
                 if (driverBreakCard != null)
                 {
