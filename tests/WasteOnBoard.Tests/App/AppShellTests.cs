@@ -318,5 +318,18 @@ namespace WasteOnBoard.Tests.App
 			Assert.Contains("[screen] " + typeof(DORBENO.Login.LoginViewController).FullName, screen);
 			Assert.Contains("label \"Your login has expired. Please log in again.\"", screen);
 		}
+
+		/// <summary>
+		/// The home's split view asked to show the home list has its empty detail beside it again.
+		/// </summary>
+		[Fact]
+		public void TheHomeSplitViewShowingTheHomeListKeepsADetail()
+		{
+			var session = new Session(Model.FakeSessionDal.Create());
+			var split = new DORBENO.CKControllers.CKHomeController(session);
+			split.ShowViewController(new DORBENO.Home.DORBENOHomeViewController(session), null);
+
+			Assert.Same(split.Detail, split.ViewControllers[1]);
+		}
 	}
 }

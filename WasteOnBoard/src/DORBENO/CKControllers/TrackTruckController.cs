@@ -343,13 +343,13 @@ namespace WasteOnBoard.DORBENO.CKControllers
         }
 
         /// <summary>
-        /// A home request passes null as the new detail. Unless a route view is currently on top,
-        /// this replaces slot 1 with null.
+        /// A home request puts the empty placeholder back as the detail, unless a route view is
+        /// currently on top.
         /// </summary>
         public override void ShowViewController(UIViewController vc, Foundation.NSObject sender)
         {
             if (vc is DORBENOHomeViewController)
-                ChangeDetail(null);
+                ChangeDetail(Detail);
         }
     }
 }
