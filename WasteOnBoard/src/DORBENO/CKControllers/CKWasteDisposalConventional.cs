@@ -27,7 +27,7 @@ namespace WasteOnBoard.DORBENO.CKControllers
         private string _badgeText;
         private string _name;
 
-		public UIViewController Controller { get; }
+		public UIViewController Controller { get { return this; } }
 
 		public bool IsSelected
         {
