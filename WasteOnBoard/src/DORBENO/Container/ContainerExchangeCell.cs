@@ -154,8 +154,7 @@ namespace WasteOnBoard.DORBENO.Container
 
         /// <summary>
         /// Fills the fields from the current exchange and sets accessibility identifiers for UI
-        /// automation. Because this runs from AwakeFromNib, an exchange that is assigned later is
-        /// not shown in the fields.
+        /// automation. It runs again when the exchange is assigned after the nib awoke.
         /// </summary>
         void SetupTextFields()
         {
@@ -209,8 +208,8 @@ namespace WasteOnBoard.DORBENO.Container
         }
 
         /// <summary>
-        /// Reads exchange through SetupTextFields and UpdateErrorLabel, so exchange must already be
-        /// assigned when the nib awakes.
+        /// Reads exchange through SetupTextFields and UpdateErrorLabel, which skip it while it is not
+        /// assigned yet.
         /// </summary>
         public override void AwakeFromNib()
         {
