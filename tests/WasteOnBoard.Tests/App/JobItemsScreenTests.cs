@@ -110,9 +110,10 @@ namespace WasteOnBoard.Tests.App
 						+ "tap btnAddInstruction\ntype Title Gate\ntype tvInput Code 1234 at the side gate\ntap saveBarButtonItem\nwait 3\n"
 						+ "tap btnAddInstruction\ntype Title Dog\ntype tvInput Beware of the dog\ntap saveBarButtonItem\nwait 3\nscreen\n"
 						+ "tap \"Dog: Beware of the dog\"\nscreen\n");
-					// back on the job, the first instruction's own row, deleted from its screen
+					// back on the job, a new instruction deleted before it is saved, then the first instruction's own row, deleted from its screen
 					navigation.PopViewController(false);
-					output += TeamScreenTests.Drive(navigation, session, "tap \"Gate: Code 1234 at the side gate\"\ntap deleteImageBarButtonItem\ntap Yes\nwait 3\n");
+					output += TeamScreenTests.Drive(navigation, session, "tap btnAddInstruction\ntap deleteImageBarButtonItem\ntap Yes\n"
+						+ "tap \"Gate: Code 1234 at the side gate\"\ntap deleteImageBarButtonItem\ntap Yes\nwait 3\n");
 
 					Assert.DoesNotContain("no ", output);
 					var screen = output.Substring(output.LastIndexOf("[screen] WasteOnBoard.JobDetail.JobDetailController"));

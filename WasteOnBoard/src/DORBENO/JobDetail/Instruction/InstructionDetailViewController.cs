@@ -437,11 +437,16 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
 
         /// <summary>
         /// Sends only the file to delete for this instruction. The picture is removed locally only
-        /// after the server accepts the change.
+        /// after the server accepts the change; a new instruction's is only on the screen.
         /// </summary>
         private void DeleteImageFromInstruction(string imageFile)
         {
             var btApi = Session;
+            if (PositionInstruction == -1)
+            {
+                _pictureCell.DeleteImage(imageFile);
+                return;
+            }
       
             btApi.UpdateInstructionAsync(new UpdateInstructionParam
             {
@@ -510,13 +515,18 @@ namespace WasteOnBoard.DORBENO.JobDetail.Instruction
         }
 
         /// <summary>
-        /// Requires PositionInstruction to be a valid index. The entry is removed locally only
-        /// after the server succeeds, and then the screen closes.
+        /// A new instruction (-1) is not on the job yet: the screen just closes. Otherwise the entry
+        /// is removed locally only after the server succeeds, and then the screen closes.
         /// </summary>
         private void DeleteInstruction()
         {
             var btApi = Session;
             Logger.Debug("Postion of Instruction", PositionInstruction.ToString());
+            if (PositionInstruction == -1)
+            {
+                TopViewController.PopViewController(true);
+                return;
+            }
 
             BTProgressHUD.Show(ActionNewInstruction, UiConstants.BtProgressHudOptions);
             btApi.UpdateInstructionAsync(new UpdateInstructionParam
