@@ -80,6 +80,16 @@ namespace WasteOnBoard.Tests.App
 		}
 
 		[Fact]
+		public void AFreeAnswerTypedAgainReplacesTheTextUpTo255Characters()
+		{
+			var question = new Dalvaria.WasteOnBoard.Model.Questionnaire.ListQuestion { Question = "Remarks", Questionnaire = new Dalvaria.WasteOnBoard.Model.Questionnaire.Questionnaire { AllowCustomValue = true } };
+			var output = TeamScreenTests.Drive(new UINavigationController(new DORBENO.Questionnaire.ListQuestionViewController(question)), null,
+				"type txtCustom Gate open\ntype txtCustom Gate closed\ntype txtCustom " + new string('x', 256) + "\nscreen\n");
+
+			Assert.Contains("txtCustom: text field \"Gate closed\"", output);
+		}
+
+		[Fact]
 		public void AGullyMarkedNotCleanedWithAReasonIsReported()
 		{
 			var printed = new StringWriter();

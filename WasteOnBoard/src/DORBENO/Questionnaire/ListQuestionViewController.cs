@@ -125,12 +125,12 @@ namespace WasteOnBoard.DORBENO.Questionnaire
 						}
 						else
 						{
-							textfield.Text += replacementString;
+							return newLength <= 255;
 						}
 						return false;
 					}
 
-					// Single-character edits are capped at 255 characters in total.
+					// Other edits replace their range, capped at 255 characters in total.
 					return newLength <= 255;
 				};
 			}
