@@ -140,8 +140,14 @@ namespace WasteOnBoard.JobDetail
 			          .ContinueWith(t =>
 								BeginInvokeOnMainThread(() =>
 				{
-					// The task result is not checked; the UI updates the same way whether the call
-					// succeeded or failed.
+					// A failed call changes nothing: the job stays as it was and the button is
+					// enabled again.
+					if (t.IsFaulted)
+					{
+						button.Enabled = true;
+						BTProgressHUD.Dismiss();
+						return;
+					}
 					if(Session.Jobs[Session.Jobs.Count - 1] == Job)
 					{
 						imgJobStatusIcon.Image = UIImage.FromFile("Images/icon_blank.png");
@@ -221,6 +227,12 @@ namespace WasteOnBoard.JobDetail
 					  .ContinueWith(t => 
 			              BeginInvokeOnMainThread(() =>
 				{
+					if (t.IsFaulted)
+					{
+						btnFail.Enabled = true;
+						BTProgressHUD.Dismiss();
+						return;
+					}
 					if(Session.Jobs[Session.Jobs.Count - 1] == Job)
 					{
 						imgJobStatusIcon.Image = UIImage.FromFile("Images/icon_blank.png");
