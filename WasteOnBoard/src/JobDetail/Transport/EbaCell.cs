@@ -67,7 +67,7 @@ namespace WasteOnBoard.JobDetail.Transport
 
 					// The document takes the opposite of the current button state, then the button
 					// flips to match it.
-					_info.Deactivated = (!btnActivated.Selected);
+					_info.Deactivated = btnActivated.Selected;
                     
 					btnActivated.Selected = !btnActivated.Selected;
 
