@@ -21,6 +21,7 @@ namespace WasteOnBoard.JobDetail
 
 		public GenericSectionCell (IntPtr handle) : base (handle)
 		{
+			_cardHelper = new HierarchyCardHelper ();
 		}
 
 		public GenericSectionCell (string title)

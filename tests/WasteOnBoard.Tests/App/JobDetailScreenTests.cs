@@ -91,6 +91,15 @@ namespace WasteOnBoard.Tests.App
 			}
 		}
 
+		/// <summary>A section cell the runtime makes from its handle keeps its sub cards too.</summary>
+		[Fact]
+		public void ASectionMadeFromItsHandleTakesSubCards()
+		{
+			var section = new GenericSectionCell(System.IntPtr.Zero);
+			section.AddSubItem(new GenericSectionCell("Child"));
+			Assert.Single(section.SubCards);
+		}
+
 		/// <summary>A group's row folds its jobs to their sites on one tap and unfolds them on the next.</summary>
 		[Fact]
 		public void AGroupRowFoldsItsJobsOnOneTapAndUnfoldsThemOnTheNext()
