@@ -192,7 +192,7 @@ namespace WasteOnBoard.Map
 			// restores from that same object.
 			_oldMapSettings = this.MapSettings;
 
-			// Subscribed here and removed in ViewDidDisappear. The device handler added below is
+			// Subscribed here and again in ViewDidAppear, removed in ViewDidDisappear. The device handler added below is
 			// never removed; the session's ones are moved to a later session (OnSessionReplaced).
 			_mapSettings.Updated += MapSettingsOnUpdated;	
 			
@@ -245,6 +245,9 @@ namespace WasteOnBoard.Map
             TryToShowAllJobs();
             TryToShowDepots();
             HighlightSelectedJobAnnotation();
+
+            _mapSettings.Updated -= MapSettingsOnUpdated;
+            _mapSettings.Updated += MapSettingsOnUpdated;
         }
 
         public override void ViewDidDisappear(bool animated)

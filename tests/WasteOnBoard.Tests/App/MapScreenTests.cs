@@ -19,6 +19,7 @@ namespace WasteOnBoard.Tests.App
 				var second = new Job { JobNumber = "J2", GeoLatitude = 51.6, GeoLongitude = -0.2 };
 				session.Jobs.Add(first);
 				session.Jobs.Add(second);
+				session.FuelStations.Add(new FuelStation { Id = "F1", Name = "Harbour fuel", Latitude = 51.55, Longitude = -0.15 });
 				// the app's session, which the job list shown from the map reads
 				new AppDelegateCommon { Session = session };
 
@@ -33,6 +34,13 @@ namespace WasteOnBoard.Tests.App
 
 				session.SelectedJob = second;
 				Assert.Equal("J2", map.Annotations.OfType<JobAnnotation>().Single(p => map.ViewForAnnotation(p).Selected).Job.JobNumber);
+
+				// the map left and shown again still follows its settings
+				controller.ViewDidDisappear(false);
+				controller.ViewDidAppear(false);
+				Assert.Single(map.Annotations.OfType<FuelStationAnnotation>());
+				controller.MapSettings.ShowFuelStops = false;
+				Assert.Empty(map.Annotations.OfType<FuelStationAnnotation>());
 			});
 		}
 
