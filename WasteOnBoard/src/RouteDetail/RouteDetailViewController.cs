@@ -170,6 +170,7 @@ namespace WasteOnBoard.RouteDetail
             UpdateCard(_headwayHeader);
             UpdateCard(_progressBar);
             _jobsSection = new GenericSectionCell("Awaiting");
+            _jobsSection.OnFilterChanged += JobFilterChanged;
 
 			try
 			{
