@@ -303,12 +303,11 @@ namespace WasteOnBoard
 			newJob.Description = elemInstruction.Value;
             
             var wasteCodes = Session.WasteTypes;
-            // A waste index of -1 throws here, because an item must be selected in each list
-            // before saving.
-            newJob.WasteType = (wasteCodes == null ? null : wasteCodes [((RadioGroup)((RootElement)elemWasteType).Group).Selected].Id);
+            // A list with nothing chosen (index -1) leaves its code unset, as the service type is.
+            newJob.WasteType = (wasteCodes == null || ((RadioGroup)((RootElement)elemWasteType).Group).Selected < 0 ? null : wasteCodes [((RadioGroup)((RootElement)elemWasteType).Group).Selected].Id);
             
             var codes = Session.BinTypes;
-            newJob.ContainerType = (codes == null ? null : codes [((RadioGroup)((RootElement)elemBinType).Group).Selected].Id);
+            newJob.ContainerType = (codes == null || ((RadioGroup)((RootElement)elemBinType).Group).Selected < 0 ? null : codes [((RadioGroup)((RootElement)elemBinType).Group).Selected].Id);
             newJob.ContainersToService = _lastSelectedBinCount;
             
             newJob.ServiceType = _lastSelectedServiceTypeId;

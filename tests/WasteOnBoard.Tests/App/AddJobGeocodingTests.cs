@@ -97,6 +97,10 @@ namespace WasteOnBoard.Tests.App
 				using (var office = DcsLogOnTests.StartBackOffice(printed)) {
 					var session = DcsLogOnTests.LogOn(office.Url, "12", s => s.Status == SessionStatus.NotYetKnown);
 					new AppDelegateCommon { Session = session };
+					// saved with no waste or bin type chosen, the job has none
+					TeamScreenTests.Drive(new AddJobIPhoneViewController { Session = session }, session,
+						"wait 1\ntype \"Customer Name\" Harbour Cafe\ntype Address Harbour Road 2\ntype Suburb Northfield\ntap Save\nwait 1\n");
+					Assert.Null(session.Jobs.Single(j => j.CustName == "Harbour Cafe").WasteType);
 					var form = new AddJobIPhoneViewController { Session = session };
 
 					TeamScreenTests.Drive(form, session, "wait 1\ntype \"Customer Name\" Bakery Miller\ntype Address Mill Street 6\ntype Suburb Northfield\n"
