@@ -130,9 +130,10 @@ namespace WasteOnBoard.Map
         }
         /// <summary>
         /// Must be set, or Session provided, before ViewDidLoad. With null settings ViewDidLoad
-        /// creates them from _session.DriverId.
+        /// creates them from _session.DriverId. Settings set once the map is loaded (a later
+        /// log-on's) are the ones the map follows from then on.
         /// </summary>
-        public MapSettings MapSettings { get { return _mapSettings; } set { _mapSettings = value; } }
+        public MapSettings MapSettings { get { return _mapSettings; } set { if (IsViewLoaded && _mapSettings != null) { _mapSettings.Updated -= MapSettingsOnUpdated; value.Updated += MapSettingsOnUpdated; } _mapSettings = value; } }
 
         public override void ViewDidLoad()
         {

@@ -41,6 +41,11 @@ namespace WasteOnBoard.Tests.App
 				Assert.Single(map.Annotations.OfType<FuelStationAnnotation>());
 				controller.MapSettings.ShowFuelStops = false;
 				Assert.Empty(map.Annotations.OfType<FuelStationAnnotation>());
+				// a later log-on's settings are the ones it follows
+				var later = new MapSettings { ShowFuelStops = false };
+				controller.MapSettings = later;
+				later.ShowFuelStops = true;
+				Assert.Single(map.Annotations.OfType<FuelStationAnnotation>());
 			});
 		}
 
