@@ -193,8 +193,9 @@ namespace WasteOnBoard.Map
 			// restores from that same object.
 			_oldMapSettings = this.MapSettings;
 
-			// Subscribed here and again in ViewDidAppear, removed in ViewDidDisappear. The device handler added below is
-			// never removed; the session's ones are moved to a later session (OnSessionReplaced).
+			// Subscribed here and again in ViewDidAppear, removed in ViewDidDisappear. The device
+			// handler added below is never removed; the session's ones are moved to a later session
+			// (OnSessionReplaced).
 			_mapSettings.Updated += MapSettingsOnUpdated;	
 			
 			ShowGpsTrail(_gpsTrack != null);
