@@ -94,13 +94,13 @@ namespace WasteOnBoard.Tests.App
 			return output.ToString();
 		}
 
-		static readonly FieldInfo Singleton = typeof(SessionManager).GetField("s_singltonInstance", BindingFlags.NonPublic | BindingFlags.Static);
+		internal static readonly FieldInfo Singleton = typeof(SessionManager).GetField("s_singltonInstance", BindingFlags.NonPublic | BindingFlags.Static);
 
 		/// <summary>
 		/// A session store of the app's own over the folder, read from it as at the app's start: the sessions of
 		/// other tests and of a killed app, still hooked to the store they were saved in, are saved there, not here.
 		/// </summary>
-		static SessionManager NewStore(string folder)
+		internal static SessionManager NewStore(string folder)
 		{
 			var store = (SessionManager)Activator.CreateInstance(typeof(SessionManager), true);
 			store.LocalDataPath = folder;

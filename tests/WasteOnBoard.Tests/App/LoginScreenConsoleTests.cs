@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Dalvaria.WasteOnBoard.DataAccess;
@@ -23,13 +22,11 @@ namespace WasteOnBoard.Tests.App
 		{
 			var previous = UIApplication.SharedApplication.Delegate;
 			DataAccess.DcsLogOnTests.EndMade();
-			// the store's index read as the launch reads it, and emptied: no crashed session of another test to recover
-			var store = SessionManager.Instance;
-			store.LocalDataPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "Sessions");
-			store.Load();
-			store.FlushPendingSave();
-			var kept = store.SessionInfoList.InfoItems.ToList();
-			store.SessionInfoList.InfoItems.Clear();
+			// a session store of the app's own, empty: no crashed session of another test to recover, and the sessions
+			// other tests left, still hooked to the tests' store, are saved there, not here
+			var home = SessionManager.Instance;
+			var folder = Path.Combine(Path.GetTempPath(), "wob-login-" + System.Guid.NewGuid().ToString("N"));
+			AppShellTests.NewStore(folder);
 			// the server type is written on the first login screen of a start, as in a new process
 			typeof(LoginViewController).GetField("ServerSettingsModified", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
 			var main = typeof(sellaLinRegular.Application).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
@@ -49,8 +46,7 @@ namespace WasteOnBoard.Tests.App
 			var output = new StringWriter();
 			DeviceConsole.Run(new StringReader("type txtDriverID 7\ntype txtTruckID 12\ntap btnMenu\nscreen\ntap \"Release notes\"\nscreen\n"), output);
 			Assert.True(app.Join(5000));
-			store.SessionInfoList.InfoItems.Clear();
-			store.SessionInfoList.InfoItems.AddRange(kept);
+			AppShellTests.Singleton.SetValue(null, home);
 
 			var screen = output.ToString();
 			Assert.Contains("[screen] " + typeof(LoginViewController).FullName + " \"Log in\"", screen);
