@@ -100,13 +100,13 @@ namespace Dalvaria.WasteOnBoard.Util
 						OnStopped(m_param);
 						break;
 
-					// Requeues this method on the thread pool at once, with no delay between
+					// Runs this method again at once on the same thread, with no delay between
 					// tries.
 					case OperationResult.FailedAndRetryImmediatly:
 						if (m_thread == null) // if we are stopping/stopped, just exit from thread
 							return;
 						m_state = State.Trying;
-						ThreadPool.QueueUserWorkItem(this.InvokeOperation, m_param);
+						InvokeOperation(m_param);
 						break;
 
 					case OperationResult.FailedAndRetryLater:

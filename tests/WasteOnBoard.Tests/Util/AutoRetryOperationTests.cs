@@ -57,6 +57,30 @@ namespace WasteOnBoard.Tests.Util
 		}
 
 		[Fact]
+		public void AnImmediateRetryRunsBeforeTheOperationFinishes()
+		{
+			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+			int calls = 0;
+			var states = new List<AutoRetryOperation.OperationState>();
+			var finished = new ManualResetEventSlim();
+			var stopped = new ManualResetEventSlim();
+			var retry = new AutoRetryOperation(param => {
+				if (++calls == 1)
+					return AutoRetryOperation.OperationResult.FailedAndRetryImmediatly;
+				stopped.Wait(1000); // the retry still runs if the operation is told stopped meanwhile
+				return AutoRetryOperation.OperationResult.Succ;
+			}, null, false);
+			retry.Stopped += (sender, args) => { states.Add(args.State); stopped.Set(); };
+			retry.Finished += (sender, args) => { states.Add(args.State); finished.Set(); };
+
+			retry.Start();
+
+			Assert.True(finished.Wait(60000));
+			Assert.Equal(2, calls);
+			Assert.Equal(AutoRetryOperation.OperationState.Finished, Assert.Single(states));
+		}
+
+		[Fact]
 		public void StopsAfterTheMaximalAttempts()
 		{
 			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
