@@ -195,8 +195,8 @@ namespace Dalvaria.WasteOnBoard.Model.Location
                 return;
             }
             // The first usable fix becomes the reference point and nothing is raised for it.
-            // m_prevLocation is never updated after that, so each distance is measured from that
-            // first fix.
+            // After that each fix becomes the reference, so each distance is measured from the
+            // fix before.
             if (m_prevLocation == null)
             {
                 Logger.Info(LogSource, "PrevLocation is null");
@@ -225,6 +225,7 @@ namespace Dalvaria.WasteOnBoard.Model.Location
                 OnStopped();
 
             }
+            m_prevLocation = Location;
         }
 
 		/// <summary>

@@ -90,6 +90,18 @@ namespace WasteOnBoard.Tests.Model
 			recorder.Stop();
 		}
 
+		[Fact]
+		public void ATruckThatHaltsAfterDrivingIsStopped()
+		{
+			var provider = new WasteOnBoard.MonoTouchLocationProvider { Enabled = true };
+			// 1 km north (0.009 degrees of latitude), then a fix at the same place
+			foreach (var latitude in new[] { 52.0, 52.009 })
+				CoreLocation.CLLocationManager.FeedDevice(latitude, 5.0, 10, 0);
+			Assert.False(provider.IsStopped);
+			CoreLocation.CLLocationManager.FeedDevice(52.009, 5.0, 0, 0);
+			Assert.True(provider.IsStopped);
+		}
+
 		static GpsPoint Point(double latitude, double longitude)
 		{
 			return new GpsPoint { Location = new LocationData(latitude, longitude) };
