@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -59,6 +60,39 @@ namespace WasteOnBoard.Tests.App
 			Assert.Contains("button \"" + R.SouceGet("dialog_menu_option_about") + "\"", screen);
 			Assert.Contains("[navigation bar] \"Release notes\"\n  bar button \"Action\"\n[screen]", screen);
 			Assert.DoesNotMatch(AppShellTests.Key, screen);
+		}
+
+		/// <summary>
+		/// The app started as a program of its own, pointed at the back office through its user defaults: the driver of
+		/// two shifts cancels the route picker, and the app ends instead of hanging.
+		/// </summary>
+		[Fact]
+		public void CancellingTheRoutePickerClosesTheApp()
+		{
+			var folder = Path.Combine(Path.GetTempPath(), "wob-picker-" + System.Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			using (var office = DataAccess.DcsLogOnTests.StartBackOffice(new StringWriter())) {
+				var defaults = Path.Combine(folder, "userdefaults.txt");
+				File.WriteAllText(defaults, "AppStarted=True\nServerUrl=" + System.Uri.EscapeDataString(office.Url) + "\nDeviceId=IPAD-1\n");
+				var start = new ProcessStartInfo("mono", "\"" + Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "sellaLinRegular.exe") + "\"") {
+					UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
+				start.EnvironmentVariables["HOME"] = folder;
+				start.EnvironmentVariables["WOB_DEFAULTS"] = defaults;
+				using (var app = Process.Start(start)) {
+					var output = app.StandardOutput.ReadToEndAsync();
+					var log = app.StandardError.ReadToEndAsync();
+					app.StandardInput.Write("type txtTruckID 12\ntype txtDriverID 7\ntap btnAction\nwait 4\nscreen\ntap Cancel\nwait 60\nscreen\n");
+					app.StandardInput.Flush();
+					var ended = app.WaitForExit(30000);
+					if (!ended)
+						app.Kill();
+					Assert.True(ended);
+					Assert.Equal(0, app.ExitCode);
+					Assert.Contains("picker *0 \"REST-N - Residual waste, north\"", output.Result);
+					Assert.Contains("User closing app", log.Result);
+				}
+			}
+			Directory.Delete(folder, true);
 		}
 	}
 }

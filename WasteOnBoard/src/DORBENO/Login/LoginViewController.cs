@@ -645,7 +645,7 @@ namespace WasteOnBoard.DORBENO.Login
         private static void Exit()
         {
             Logger.Info(LogSource, "User closing app: " + DateTime.Now.ToString(Format.DateTimeFormat));
-            Thread.CurrentThread.Suspend();
+            Environment.Exit(0);
         }
 
         /// <summary>
@@ -1012,8 +1012,7 @@ namespace WasteOnBoard.DORBENO.Login
             {
                 ManagePanelVisibility(IsVisible);
                 ClearNotifications();
-                // Cancelling the picker suspends the current thread rather than returning to
-                // login.
+                // Cancelling the picker closes the app rather than returning to login.
                 Exit();
             });
         }
