@@ -301,6 +301,8 @@ namespace WasteOnBoard.Helper
         {
 			if (session == null)
 				throw new ArgumentNullException(nameof(session));
+			if (session.CurrentRoute == null)
+				return;
 
             if (route == null || session.CurrentRoute.RouteUniqueId == route.RouteUniqueId)
             {

@@ -79,6 +79,12 @@ namespace WasteOnBoard.Tests.DataAccess
 				Assert.Equal(new[] { "Southbridge School", "Print Shop Ink", "Town Hall Southbridge" }, session.Jobs.Select(j => j.CustName));
 				Assert.Contains("truck 12 -> 101 RequestStartShiftMessage", printed.ToString());
 
+				// the route cancelled before any runs ends nothing
+				var ended = false;
+				WasteOnBoard.Helper.RouteProcessHelper.CancelRoute(session.Routes[0], session, () => ended = true);
+				Assert.False(ended);
+				Assert.Equal(Route.RouteState.NotStarted, session.Routes[0].CurrentState);
+
 				// the route state changed by the route's id starts that route
 				session.LastLocation = new Dalvaria.WasteOnBoard.Model.Location.LocationData(52.3412, 4.9185);
 				var started = false;
