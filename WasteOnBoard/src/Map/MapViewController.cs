@@ -52,7 +52,7 @@ namespace WasteOnBoard.Map
 
         /// <summary>
         /// Route ids already drawn, so ReloadPreDrivenRoutes does not add the same route twice.
-        /// Entries are removed only when the session has no routes.
+        /// Entries are removed when the session has no routes and when the map settings clear the map.
         /// </summary>
         readonly Dictionary<int, bool> _preDrivenRoutesDrawn = new Dictionary<int, bool>();
         /// <summary>
@@ -817,8 +817,9 @@ namespace WasteOnBoard.Map
 
             InvokeOnMainThread(delegate() {
                 // This removes every overlay, including the GPS trail; that trail is not redrawn
-                // here.
+                // here. The routes' ids go with their lines, so the routes are drawn again.
                 map.RemoveOverlays(map.Overlays);
+                _preDrivenRoutesDrawn.Clear();
 
                 ReloadPreDrivenRoutes();
                 ReloadPredefinedRoute();

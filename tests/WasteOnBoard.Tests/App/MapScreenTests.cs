@@ -59,10 +59,12 @@ namespace WasteOnBoard.Tests.App
 					settings.Retrieve(() => { });
 					var controller = new MapViewController { Session = session, MapSettings = settings };
 					var map = controller.View.Subviews.OfType<MKMapView>().Single();
+					var told = false;
+					session.OnRouteTrailUpdate += (s, e) => told = true;
 
 					// the map asks the session for the route's legs; they come from the route service
 					var route = session.Routes[0];
-					MainLoopRun.Until(() => route.WayPoints != null);
+					MainLoopRun.Until(() => told);
 					Assert.Equal(new[] { "9101,9102", "9102,9103" }, route.WayPoints.Keys);
 					// straight legs: the line the map draws for the route runs through the jobs
 					var line = new WasteOnBoard.Map.Wrappers.RoutePolyLineWrapper(route);
@@ -71,6 +73,14 @@ namespace WasteOnBoard.Tests.App
 					Assert.Equal(school.GeoLatitude, line.Coordinates[0].Latitude, 5);
 					Assert.Equal(school.GeoLongitude, line.Coordinates[0].Longitude, 5);
 					Assert.Equal(System.Math.Round(route.WayPoints["9101,9102"].Distance * 1000 / (30 / 3.6)), route.WayPoints["9101,9102"].DurationInSec, 0);
+
+					// the routes turned off and on again in the map settings: the route's line is drawn again
+					System.Func<bool> drawn = () => map.Overlays.OfType<WasteOnBoard.Map.Wrappers.RoutePolyLineWrapper>().Any();
+					settings.ShowPreDrivenRoutes = false;
+					Assert.False(drawn());
+					settings.ShowPreDrivenRoutes = true;
+					MainLoopRun.Until(drawn);
+					Assert.True(drawn());
 				}
 			});
 		}
