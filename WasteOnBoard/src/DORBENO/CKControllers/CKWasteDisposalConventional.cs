@@ -165,9 +165,9 @@ namespace WasteOnBoard.DORBENO.CKControllers
                     });
                 }
 
-                // Detail follows the last navigation controller shown, even when its root is not a
-                // single card.
-                Detail = vc;
+                // Detail follows the single card last shown; a navigation controller whose root is
+                // not one leaves it.
+                Detail = viewController2 ?? Detail;
             }
             else
             {
