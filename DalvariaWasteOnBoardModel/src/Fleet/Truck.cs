@@ -621,14 +621,19 @@ namespace Dalvaria.WasteOnBoard.Model.Fleet
 
         public void StartLogin(ManagerLoginInfo info, EventHandler<LoginEventArgs> onCompleted)
         {
-            // The worker is never cleared after a login, so a second call on the same session
-            // throws even after the first one finishes.
+            // The worker is cleared when the login ends, so only a login still running makes a
+            // second call throw.
             if (m_backgroundWorker == null)
             {
                 m_backgroundWorker = new BackgroundWorker();
                 m_backgroundWorker.DoWork += DoLogin;
+                m_backgroundWorker.RunWorkerCompleted += (s, e) =>
+                {
+                    m_backgroundWorker = null;
+                    if (onCompleted != null)
+                        onCompleted(this, new LoginEventArgs(e.Error == null, e.Error == null ? null : e.Error.Message));
+                };
 
-                // The onCompleted handler is not attached to the worker.
                 m_backgroundWorker.RunWorkerAsync(info);
             }
             else

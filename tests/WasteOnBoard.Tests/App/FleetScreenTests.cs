@@ -123,5 +123,19 @@ namespace WasteOnBoard.Tests.App
 				Assert.Contains("getAttachment A-1 site-plan.txt: 59 bytes", printed.ToString());
 			}
 		}
+
+		[Fact]
+		public void AManagerLoginTellsItsHandlerWhenDoneAndALaterLoginRuns()
+		{
+			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+			var fleet = new FleetManagerSession(null);
+			var done = new SemaphoreSlim(0);
+			EventHandler<FleetManagerSession.LoginEventArgs> onCompleted = (sender, args) => done.Release();
+
+			fleet.StartLogin(new ManagerLoginInfo(), onCompleted);
+			Assert.True(done.Wait(10000));
+			fleet.StartLogin(new ManagerLoginInfo(), onCompleted);
+			Assert.True(done.Wait(10000));
+		}
 	}
 }
