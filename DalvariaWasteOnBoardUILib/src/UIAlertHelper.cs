@@ -73,17 +73,18 @@ namespace Dalvaria.WasteOnBoard.UILib
 				};
 				actionSheet.ShowInView(UIApplication.SharedApplication.KeyWindow);
 			} else {
-				// In the alert fallback, every action runs right away, one after another, without
-				// waiting for a tap.
+				// In the alert fallback, each action is a button after OK, and runs when its button
+				// is tapped.
 				var alert = new UIAlertView (avm.Title, avm.Message, null, "OK", null);
-				alert.Show ();
 				if(avm.Buttons != null && avm.Buttons.Any())
 				{
 					foreach(var a in avm.Buttons)
 					{
-						ButtonHandler (a.ButtonClick);
+						alert.AddButton (a.Title);
 					}
+					alert.Clicked += (sender, e) => { if (e.ButtonIndex > 0) ButtonHandler (avm.Buttons[(int)e.ButtonIndex - 1].ButtonClick); };
 				}
+				alert.Show ();
 			}
 		}
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using CoreGraphics;
+using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
 using Dalvaria.WasteOnBoard.UILib.MyTableView;
@@ -69,6 +70,21 @@ namespace WasteOnBoard.Tests.UILib
 
 			Assert.Equal (new CGRect (0, 0, 300, 100), a.CardView.Frame);
 			Assert.Equal (new CGRect (0, 110, 300, 60), b.CardView.Frame);
+		}
+
+		// An alert of more actions than an action sheet holds runs none of them until one's button is tapped.
+		[Fact]
+		public void AnAlertOfManyActionsRunsOnlyTheTappedOne()
+		{
+			var ran = new List<int> ();
+			var avm = new AlertViewModel { Buttons = Enumerable.Range (0, 10).Select (i => new AlertButton { Title = "Choice " + i, Sequence = i, ButtonClick = () => ran.Add (i) }).ToList () };
+
+			UIAlertHelper.ShowAlertView (avm);
+			Assert.Empty (ran);
+			var loop = App.MainLoopRun.Start ();
+			DeviceConsole.Run (new StringReader ("tap \"Choice 3\"\n"), new StringWriter ());
+			Assert.True (loop.Join (5000));
+			Assert.Equal (new[] { 3 }, ran);
 		}
 
 		// A voice note plays when its file exists; a missing file reports Stopped.
