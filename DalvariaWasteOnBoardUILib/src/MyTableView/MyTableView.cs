@@ -147,8 +147,9 @@ namespace Dalvaria.WasteOnBoard.UILib.MyTableView
 
 		public void EnsureVisible(Row row)
 		{
-			// Row.Section must be set and belong to this table, or IndexOf returns -1.
-			m_tableView.ScrollToRow(NSIndexPath.FromRowSection(row.Section.Rows.IndexOf(row), m_sections.IndexOf(row.Section)), UITableViewScrollPosition.Bottom, false);
+			// The row's section is the one of this table that holds it.
+			var section = m_sections.Find(s => s != null && s.Rows.Contains(row));
+			m_tableView.ScrollToRow(NSIndexPath.FromRowSection(section.Rows.IndexOf(row), m_sections.IndexOf(section)), UITableViewScrollPosition.Bottom, false);
 		}
 
 		public int DefaultRowHeight

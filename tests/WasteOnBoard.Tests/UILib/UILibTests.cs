@@ -39,7 +39,8 @@ namespace WasteOnBoard.Tests.UILib
 			Assert.Same (second.ContentView, tabs.View.Subviews.Last ());
 		}
 
-		// A table of sections gives a row per entry; in multiple mode a tap toggles the row's selection.
+		// A table of sections gives a row per entry; in multiple mode a tap toggles the row's selection. A row
+		// just added to a section can be scrolled to.
 		[Fact]
 		public void MyTableViewShowsARowPerEntryAndTogglesSelection()
 		{
@@ -56,6 +57,9 @@ namespace WasteOnBoard.Tests.UILib
 			Assert.Same (section.Rows[1], Assert.Single (list.SelectedRows));
 			table.SendRowSelected (NSIndexPath.FromRowSection (1, 0));
 			Assert.Empty (list.SelectedRows);
+			var added = new Row (new UIView (new CGRect (0, 0, 100, 40)));
+			section.Rows.Add (added);
+			list.EnsureVisible (added);
 		}
 
 		// Cards are stacked top to bottom with the item space between them.
