@@ -149,11 +149,12 @@ namespace Dalvaria.WasteOnBoard.UILib.MyCardView
 
 		private void OnCardRemoved (ICardItem item)
 		{
+            // A removed card is hidden, during a batch update too. Outside one it is also taken
+            // from the list here. Reload then skips it.
+            item.CardView.Hidden = true;
 			if (m_batchUpdateInProgress)
 				return;
 
-            // A removed card is hidden and also taken from the list here. Reload then skips it.
-            item.CardView.Hidden = true;
 			RemoveSubItemsRecursive (item);
 			LayoutItems();
 		}

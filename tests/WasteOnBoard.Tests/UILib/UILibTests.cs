@@ -62,7 +62,7 @@ namespace WasteOnBoard.Tests.UILib
 			list.EnsureVisible (added);
 		}
 
-		// Cards are stacked top to bottom with the item space between them.
+		// Cards are stacked top to bottom with the item space between them; one removed in a batch update is hidden.
 		[Fact]
 		public void CardsViewStacksTheCards()
 		{
@@ -74,6 +74,10 @@ namespace WasteOnBoard.Tests.UILib
 
 			Assert.Equal (new CGRect (0, 0, 300, 100), a.CardView.Frame);
 			Assert.Equal (new CGRect (0, 110, 300, 60), b.CardView.Frame);
+			cards.BeginBatchUpdate ();
+			cards.RemoveCard (a);
+			cards.EndBatchUpdate ();
+			Assert.True (a.CardView.Hidden);
 		}
 
 		// An alert of more actions than an action sheet holds runs none of them until one's button is tapped.
