@@ -4,6 +4,8 @@ using System.Linq;
 using CoreGraphics;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.UILib;
+using Dalvaria.WasteOnBoard.UILib.CKSidebar;
+using Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
 using Dalvaria.WasteOnBoard.UILib.MyTableView;
 using Dalvaria.WasteOnBoard.UILib.SideTab;
@@ -78,6 +80,21 @@ namespace WasteOnBoard.Tests.UILib
 			cards.RemoveCard (a);
 			cards.EndBatchUpdate ();
 			Assert.True (a.CardView.Hidden);
+		}
+
+		// A badge sidebar made with its items lists them and a tap on one asks to show its controller.
+		[Fact]
+		public void ABadgeSidebarMadeWithItsItemsShowsThemAndAnswersATap()
+		{
+			var first = new CKBadgeSidebarItem (new UIViewController (), new CKSideBarItem ()) { Title = "Home" };
+			var second = new CKBadgeSidebarItem (new UIViewController (), new CKSideBarItem ()) { Title = "Jobs" };
+			UIViewController asked = null;
+			var sidebar = new CKBagdeSideBarController (new[] { first, second }) { ShowDetail = c => { asked = c; return false; } };
+			var table = Find<UITableView> (sidebar.View);
+
+			Assert.Equal (2, (int)table.NumberOfRowsInSection (0));
+			table.SendRowSelected (NSIndexPath.FromRowSection (1, 0));
+			Assert.Same (second.Controller, asked);
 		}
 
 		// An alert of more actions than an action sheet holds runs none of them until one's button is tapped.

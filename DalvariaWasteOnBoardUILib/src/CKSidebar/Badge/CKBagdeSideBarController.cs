@@ -69,6 +69,7 @@ namespace Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge
       
       // Unsubscribed in Dispose.
       _source.OnSelectedBarItem += OnRowSelected;
+      _sideBarView.Source = _source;
     }
     
     /// <summary>
@@ -185,7 +186,6 @@ namespace Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge
         scrollView.ScrollEnabled = false;
       }
       
-      // Only here does the table get its source, so rows appear after the first call.
       _sideBarView.Source = _source;
       _sideBarView.ReloadData ();
     }
