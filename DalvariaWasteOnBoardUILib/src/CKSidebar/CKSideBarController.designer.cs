@@ -38,6 +38,7 @@ namespace Dalvaria.WasteOnBoard.UILib.CKSidebar
       }
       
       _source.OnSelectedBarItem += OnRowSelected;
+      _sideBarView.Source = _source;
     }
     
     #region Constructors

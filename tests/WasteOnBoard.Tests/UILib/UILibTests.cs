@@ -82,9 +82,9 @@ namespace WasteOnBoard.Tests.UILib
 			Assert.True (a.CardView.Hidden);
 		}
 
-		// A badge sidebar made with its items lists them and a tap on one asks to show its controller.
+		// A sidebar, with badges or without, made with its items lists them and a tap on one shows its controller.
 		[Fact]
-		public void ABadgeSidebarMadeWithItsItemsShowsThemAndAnswersATap()
+		public void ASidebarMadeWithItsItemsShowsThemAndAnswersATap()
 		{
 			var first = new CKBadgeSidebarItem (new UIViewController (), new CKSideBarItem ()) { Title = "Home" };
 			var second = new CKBadgeSidebarItem (new UIViewController (), new CKSideBarItem ()) { Title = "Jobs" };
@@ -95,6 +95,11 @@ namespace WasteOnBoard.Tests.UILib
 			Assert.Equal (2, (int)table.NumberOfRowsInSection (0));
 			table.SendRowSelected (NSIndexPath.FromRowSection (1, 0));
 			Assert.Same (second.Controller, asked);
+			var plain = new CKSideBarController (new ICKSidebarItem[] { first, second });
+			table = Find<UITableView> (plain.View);
+			Assert.Equal (2, (int)table.NumberOfRowsInSection (0));
+			table.SendRowSelected (NSIndexPath.FromRowSection (1, 0));
+			Assert.Same (second.Controller, plain.PresentedViewController);
 		}
 
 		// An alert of more actions than an action sheet holds runs none of them until one's button is tapped.
