@@ -41,7 +41,10 @@ namespace WasteOnBoard
 			get { return m_picker?.DatePicker; }
 		}
 
-        public DateTime SelectedDateTime { set { m_picker.SelectedDate = value;} }
+        /// <summary>
+        /// A date set before the first edit makes the picker that edit then shows.
+        /// </summary>
+        public DateTime SelectedDateTime { set { m_picker = m_picker ?? new SimplePickerView (UIDatePickerMode.DateAndTime, new RectangleF (0, 0, 320, 216)); m_picker.SelectedDate = value;} }
 
         public string TitleText { set { m_titleText = value; } }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
@@ -93,6 +94,20 @@ namespace WasteOnBoard.Tests.App
 				}
 			}
 			Directory.Delete(folder, true);
+		}
+
+		/// <summary>
+		/// The run date field's picker shows the date set before the field is first edited.
+		/// </summary>
+		[Fact]
+		public void TheRunDatePickerShowsADateSetBeforeTheFirstEdit()
+		{
+			var type = typeof(LoginViewController).Assembly.GetType("WasteOnBoard.DateTimeTextFieldDelegate");
+			var runDate = Activator.CreateInstance(type, new UITextField());
+			var date = new DateTime(2024, 3, 5, 7, 30, 0);
+
+			type.GetProperty("SelectedDateTime").SetValue(runDate, date);
+			Assert.Equal(date, (DateTime)((UIDatePicker)type.GetProperty("DatePicker").GetValue(runDate)).Date);
 		}
 	}
 }
