@@ -76,11 +76,10 @@ namespace WasteOnBoard
 
             m_picker.Done += (object a, EventArgs c) => {
                 EditingEnded (textField);
-                // Saved fires only while a popover is open; on the phone path no popover is
-                // created, so Done does not fire Saved there.
+                // Saved fires while the popover or the phone's picker is open.
+                if (Saved != null && (m_popOver != null || m_phonePicker != null))
+                    Saved (m_picker, EventArgs.Empty);
                 if (m_popOver!= null) {
-					if (Saved != null)
-						Saved (m_picker, EventArgs.Empty);
                     m_popOver.Dismiss (true);
                     m_popOver.Dispose ();
                     m_popOver = null;

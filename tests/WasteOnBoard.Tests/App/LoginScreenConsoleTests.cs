@@ -97,17 +97,35 @@ namespace WasteOnBoard.Tests.App
 		}
 
 		/// <summary>
-		/// The run date field's picker shows the date set before the field is first edited.
+		/// The run date field's picker shows the date set before the field is first edited; on a phone its Done
+		/// tells that the date is saved and closes it.
 		/// </summary>
 		[Fact]
-		public void TheRunDatePickerShowsADateSetBeforeTheFirstEdit()
+		public void TheRunDatePickerShowsADateSetBeforeTheFirstEditAndOnAPhoneItsDoneSaves()
 		{
 			var type = typeof(LoginViewController).Assembly.GetType("WasteOnBoard.DateTimeTextFieldDelegate");
-			var runDate = Activator.CreateInstance(type, new UITextField());
+			var field = new UITextField();
+			var runDate = (UITextFieldDelegate)Activator.CreateInstance(type, field);
 			var date = new DateTime(2024, 3, 5, 7, 30, 0);
 
 			type.GetProperty("SelectedDateTime").SetValue(runDate, date);
 			Assert.Equal(date, (DateTime)((UIDatePicker)type.GetProperty("DatePicker").GetValue(runDate)).Date);
+
+			var saved = 0;
+			type.GetEvent("Saved").AddEventHandler(runDate, new EventHandler((s, e) => saved++));
+			var root = new UIViewController();
+			new AppDelegateCommon { Window = new UIWindow { RootViewController = root } };
+			Environment.SetEnvironmentVariable("WOB_IDIOM", "phone");
+			try {
+				runDate.EditingStarted(field);
+				Assert.NotNull(root.PresentedViewController);
+				var picker = type.GetField("m_picker", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(runDate);
+				((UIBarButtonItem)picker.GetType().GetProperty("btnDone", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(picker)).SendClicked();
+			} finally {
+				Environment.SetEnvironmentVariable("WOB_IDIOM", null);
+			}
+			Assert.Equal(1, saved);
+			Assert.Null(root.PresentedViewController);
 		}
 	}
 }
