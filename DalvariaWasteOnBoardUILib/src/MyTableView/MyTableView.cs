@@ -167,9 +167,9 @@ namespace Dalvaria.WasteOnBoard.UILib.MyTableView
 			foreach(Section section in m_sections)
 			{
 				if (section != null){
-					// Without a default height, each section sets the height from the first row's
-					// view, which needs at least one row. The last section's value wins.
-					m_tableView.RowHeight = m_defaultRowHeight > 0? m_defaultRowHeight : section.Rows[0].View.Frame.Size.Height;
+					// Without a default height, each section with rows sets the height from the first
+					// row's view. The last such section's value wins.
+					m_tableView.RowHeight = m_defaultRowHeight > 0? m_defaultRowHeight : section.Rows.Count > 0? section.Rows[0].View.Frame.Size.Height : m_tableView.RowHeight;
 					m_tableView.ReloadSections(NSIndexSet.FromIndex(index++), UITableViewRowAnimation.Automatic);
 				}
 			}

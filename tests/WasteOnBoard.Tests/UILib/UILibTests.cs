@@ -41,8 +41,8 @@ namespace WasteOnBoard.Tests.UILib
 			Assert.Same (second.ContentView, tabs.View.Subviews.Last ());
 		}
 
-		// A table of sections gives a row per entry; in multiple mode a tap toggles the row's selection. A row
-		// just added to a section can be scrolled to.
+		// A table of sections gives a row per entry, none for an empty section; in multiple mode a tap toggles the
+		// row's selection. A row just added to a section can be scrolled to.
 		[Fact]
 		public void MyTableViewShowsARowPerEntryAndTogglesSelection()
 		{
@@ -62,6 +62,9 @@ namespace WasteOnBoard.Tests.UILib
 			var added = new Row (new UIView (new CGRect (0, 0, 100, 40)));
 			section.Rows.Add (added);
 			list.EnsureVisible (added);
+			list.Sections.Add (new Section ("Empty", null, null));
+			list.Reload ();
+			Assert.Equal (3, table.VisibleCells.Length);
 		}
 
 		// Cards are stacked top to bottom with the item space between them; one removed in a batch update is hidden.
