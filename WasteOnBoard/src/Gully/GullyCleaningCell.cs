@@ -196,9 +196,9 @@ namespace WasteOnBoard.Gully
             }
             // A reason on the gully and selected counts once.
             var count = _gully.Reasons.Select(r => r.Reason).Union(SelectedReasons).Count(r => r != GullyReasonType.CarOnGully && r != GullyReasonType.None);
-            // Only a switch turned on can push the count over the cap; a count of 0 also shows the
-            // error and returns before EnableForm and CardItemUpdated.
-            if ((@switch.On && count > MaxSelectedReason) || count == 0)
+            // Only a switch turned on can push the count over the cap; that shows the error and
+            // returns before EnableForm and CardItemUpdated.
+            if (@switch.On && count > MaxSelectedReason)
             {
                 ShowErrorForMaxReason();
                 return;

@@ -112,6 +112,24 @@ namespace WasteOnBoard.Tests.App
 		}
 
 		[Fact]
+		public void AGullysOnlyReasonSwitchedOffAgainIsReportedWithNoWarning()
+		{
+			var printed = new StringWriter();
+			using (var office = DcsLogOnTests.StartBackOffice(printed))
+			{
+				var session = DcsRecordsTests.LogOn(office);
+				var job = session.Jobs.Single(j => j.CustName == "Northfield Council");
+				var output = TeamScreenTests.Drive(new UINavigationController(new JobDetail.JobDetailController { Session = session, Job = job }), session,
+					"tap Start\nswitch switchReason3 on\nswitch switchReason3 off\nscreen\n");
+				((DcsSessionDal)session.SessionDal).Flush();
+
+				Assert.DoesNotContain("At most 5 reasons", output);
+				Assert.Empty(job.Gullies[0].Reasons);
+				Assert.Equal(2, printed.ToString().Split('\n').Count(l => l.Contains("-> 223 GullyNotCleanedMessage")));
+			}
+		}
+
+		[Fact]
 		public void ATipRecordsRowShowsItsDocketSiteAndNetWeightAFuelStopsItsStationAndLitres()
 		{
 			var site = new TipSite("Harbour Road 2, Northfield", "North transfer station");
