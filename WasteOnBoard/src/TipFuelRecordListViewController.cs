@@ -191,14 +191,14 @@ namespace WasteOnBoard
 				if (this.m_tipRecordEditor == null)
 				{
 					this.m_tipRecordEditor = UIStoryboard.FromName("WasteOnBoard", null).InstantiateViewController("TipRecordEditor2") as TipRecordEditorViewController2;
+					// The tip editor is kept and reused; its finalized handler is added once, when it
+					// is created.
+					this.m_tipRecordEditor.OnFinalized += (a, c) => this.DismissPopOverOrModalView();
 				}
 
-				// The finalized handler is added on every new edit of the reused editor, so
-				// handlers pile up across edits.
 				if (this.m_tipRecordEditor.IsContentEditing == false)
 				{
 					this.m_tipRecordEditor.StartEditing(null);
-					this.m_tipRecordEditor.OnFinalized += (a, c) => this.DismissPopOverOrModalView();					
 				}
 
 				this.ChangeDetail(this.m_tipRecordEditor);

@@ -215,6 +215,24 @@ namespace WasteOnBoard.Tests.App
 		}
 
 		[Fact]
+		public void ASecondTipRecordSavedClosesOnlyItsEditorNotTheListShownOverAnotherScreen()
+		{
+			using (var office = DcsLogOnTests.StartBackOffice(new StringWriter()))
+			{
+				var session = DcsRecordsTests.LogOn(office);
+				var host = new UIViewController();
+				var tips = new TipFuelRecordListViewController();
+				tips.ChangeToDetail = controller => tips.PresentViewController(new UINavigationController(controller), true, null);
+				host.PresentViewController(new UINavigationController(tips), false, null);
+				TeamScreenTests.Drive(host, session, "tap Tipping\ntype txtDocketNum T-1\ntap Save\ntap Tipping\ntype txtDocketNum T-2\ntap Save\n");
+
+				Assert.Equal(2, session.TipRecords.Count);
+				Assert.Null(tips.PresentedViewController);
+				Assert.NotNull(host.PresentedViewController);
+			}
+		}
+
+		[Fact]
 		public void ATipRecordWithItsWeightsLeftEmptyIsSavedWithNoWeight()
 		{
 			var printed = new StringWriter();
