@@ -138,9 +138,8 @@ namespace WasteOnBoard.GpsTrack
 						section = 3;
 					}
 			
-					// The first row of that section is selected, not the row of the selected track
-					// itself.
-					row = this.tableView.NumberOfRowsInSection(section) > 0 ? 0 : -1;
+					// The row of the selected track in that section is selected.
+					row = this.m_dataSource.RowOf(section, this.m_dataSource.SelectedTrack.Id);
 					if (row >= 0) {
 						var selectedTrackIndex = NSIndexPath.FromItemSection((int)row, (int)section);
 				

@@ -125,6 +125,14 @@ namespace WasteOnBoard.GpsTrack
 			this.m_selectedTrack = this.m_sections == null ? null : this.m_sections.SelectMany(x => x).FirstOrDefault(x => x.Id == trackId);
 		}
 		
+		/// <summary>
+		/// The row of the track with this id in the section, -1 when it is not listed there.
+		/// </summary>
+		public int RowOf(int section, string trackId)
+		{
+			return this.m_sections == null ? -1 : this.m_sections[section].FindIndex(x => x.Id == trackId);
+		}
+
 		public override void RowSelected (UITableView tableView, NSIndexPath indexPath)
 		{
 			int section = (int)indexPath.Section;

@@ -33,5 +33,23 @@ namespace WasteOnBoard.Tests.App
 			Assert.Equal("2:30", items[1].Duration);
 			Assert.IsType<TrackItemView>(items[0].CardView);
 		}
+
+		[Fact]
+		public void TheSelectedTrackStaysTheHighlightedRowWhenTheListIsUpdated()
+		{
+			Device.LocationProvider = new MonoTouchLocationProvider();
+			Device.DataPath = Path.Combine(Path.GetTempPath(), "wob-tracks-" + Guid.NewGuid().ToString("N"));
+			var manager = Device.GpsTrackManager;
+			manager.LoadTrackList();
+			manager.TrackInfoList.Add(new TrackInfo { Id = "a", RouteName = "Route 1", StartTime = new DateTime(2020, 1, 2, 7, 0, 0), EndTime = new DateTime(2020, 1, 2, 9, 0, 0) });
+			manager.TrackInfoList.Add(new TrackInfo { Id = "b", RouteName = "Route 2", StartTime = new DateTime(2020, 1, 5, 7, 0, 0), EndTime = new DateTime(2020, 1, 5, 9, 0, 0) });
+
+			var list = new TrackListViewController(new Session(Model.FakeSessionDal.Create()));
+			var table = list.View.Subviews.OfType<UITableView>().Single();
+			list.SetTrackAsSelected("a");
+			list.UpdateList();
+
+			Assert.Equal(Foundation.NSIndexPath.FromRowSection(1, 3), table.IndexPathForSelectedRow);
+		}
 	}
 }
