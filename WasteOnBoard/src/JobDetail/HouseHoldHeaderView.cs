@@ -247,9 +247,6 @@ namespace WasteOnBoard.JobDetail
 						ButtonState(btnFail, false);
 
                         lblSequence.Enabled = false;
-                        // A failed job is recorded with the Evacuated status, the same as an
-                        // evacuation.
-                        job.SetAsCompleteForHouseHold();
 						lblJobState.Text = btnFail.Hidden ? "None" : "Fail";
 
 						var index = Session.Jobs.IndexOf(Job);
@@ -267,8 +264,7 @@ namespace WasteOnBoard.JobDetail
 
 						Session.UndoJobDetail.JobIndex.Add(new Tuple<string, int>(Job.SequenceDisplay, lastIndex + 1));
 						Session.UndoJobDetail.Timestamp.Add(DateTime.UtcNow);
-                        // The undo history also records Evacuated for a failure.
-                        Session.UndoJobDetail.StatusType.Add(JobStatus.Completed);
+                        Session.UndoJobDetail.StatusType.Add(job.JobStatus);
 
                         while (++index < Session.Jobs.Count)
 						{
