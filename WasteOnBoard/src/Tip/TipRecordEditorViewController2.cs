@@ -253,13 +253,13 @@ namespace WasteOnBoard.Tip
 
 		void UpdateWeightNet()
 		{
-			int weightIn, weightOut;
+			Decimal weightIn, weightOut;
 			Decimal weightInAmount, weightOutAmount;
 			int weightDiff;
 
-			// Whole numbers only here, so text that fails to parse, such as "12.5", counts as 0
-			// for the net figure.
-			if (Int32.TryParse (txtWeightIn.Text, out weightIn))
+			// Decimals are accepted, as FetchData accepts them; text that fails to parse counts
+			// as 0 for the net figure.
+			if (Decimal.TryParse (txtWeightIn.Text, out weightIn))
 			{
 				weightInAmount = (Decimal) weightIn;
 			}
@@ -268,7 +268,7 @@ namespace WasteOnBoard.Tip
 				weightInAmount = (Decimal) 0;
 			}
 
-			if (Int32.TryParse (txtWeightOut.Text, out weightOut))
+			if (Decimal.TryParse (txtWeightOut.Text, out weightOut))
 			{
 				weightOutAmount = (Decimal) weightOut;
 			}
@@ -280,11 +280,11 @@ namespace WasteOnBoard.Tip
 			// Out minus in, scaled by 100 and rounded up at half; for example 120 minus 20 gives
 			// 10000.
 			weightDiff = (int)((weightOutAmount-weightInAmount)*100+0.5m);
-			// Clamped to the range 0 to 10000. A negative difference shows 0, and anything at or
-			// above 100 units shows 10000.
-			weightDiff=((float)weightDiff/100>=100)?10000:((float)weightDiff/100<0)?0:weightDiff;
+			// A negative difference shows 0.
+			weightDiff=((float)weightDiff/100<0)?0:weightDiff;
 
-			labNetWeight.Text = WeightConvert.GetWeightValue((int)(weightDiff));
+			// Unscaled and turned into kilograms, which GetWeightValue takes: 10000 shows 100.
+			labNetWeight.Text = WeightConvert.GetWeightValue((float)WeightConvert.ToSaveWeight(weightDiff/100m));
 		}
 		void FetchData(ref TipRecord tipRecord)
 		{
@@ -306,7 +306,7 @@ namespace WasteOnBoard.Tip
 				tipRecord.FolluwUpNumber = txtFollowUp.Text;
 			}
 			Decimal weightInAmount, weightOutAmount;
-			// Unlike UpdateWeightNet, decimals are accepted here; they are converted for storage
+			// As in UpdateWeightNet, decimals are accepted here; they are converted for storage
 			// and then cut to an int.
 			if (Decimal.TryParse (txtWeightIn.Text, out weightInAmount))
 			{

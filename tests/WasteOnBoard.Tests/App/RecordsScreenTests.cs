@@ -259,6 +259,18 @@ namespace WasteOnBoard.Tests.App
 		}
 
 		[Fact]
+		public void ATipRecordEditedShowsItsNetWeightWithItsDecimalsAndOver100()
+		{
+			var session = new Session(Model.FakeSessionDal.Create());
+			var editor = (Tip.TipRecordEditorViewController2)UIStoryboard.FromName("WasteOnBoard", null).InstantiateViewController("TipRecordEditor2");
+			editor.SetData(session, null);
+			editor.StartEditing(new TipRecord(null) { WeightInFloat = 20.5f, WeightOutFloat = 150 });
+			var output = TeamScreenTests.Drive(new UINavigationController(editor), session, "screen\n");
+
+			Assert.Contains("labNetWeight: label \"129.5\"", output);
+		}
+
+		[Fact]
 		public void AContainerDeliveredWithItsNumberTypedIsRefusedUnlessTheYardHasItAndForcedWhenConfirmedAgain()
 		{
 			var printed = new StringWriter();
