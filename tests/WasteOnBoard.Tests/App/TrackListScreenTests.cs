@@ -37,6 +37,7 @@ namespace WasteOnBoard.Tests.App
 		[Fact]
 		public void TheSelectedTrackStaysTheHighlightedRowWhenTheListIsUpdated()
 		{
+			var provider = Device.LocationProvider;
 			Device.LocationProvider = new MonoTouchLocationProvider();
 			Device.DataPath = Path.Combine(Path.GetTempPath(), "wob-tracks-" + Guid.NewGuid().ToString("N"));
 			var manager = Device.GpsTrackManager;
@@ -46,10 +47,14 @@ namespace WasteOnBoard.Tests.App
 
 			var list = new TrackListViewController(new Session(Model.FakeSessionDal.Create()));
 			var table = list.View.Subviews.OfType<UITableView>().Single();
+			Device.LocationProvider = provider;
 			list.SetTrackAsSelected("a");
 			list.UpdateList();
 
 			Assert.Equal(Foundation.NSIndexPath.FromRowSection(1, 3), table.IndexPathForSelectedRow);
+			// the list, still listening to the recorder and the provider, lets go of its session: a later test's
+			// fix or recording refills nothing
+			list.Session = null;
 		}
 	}
 }
