@@ -304,10 +304,12 @@ namespace WasteOnBoard
             
             var wasteCodes = Session.WasteTypes;
             // A list with nothing chosen (index -1) leaves its code unset, as the service type is.
-            newJob.WasteType = (wasteCodes == null || ((RadioGroup)((RootElement)elemWasteType).Group).Selected < 0 ? null : wasteCodes [((RadioGroup)((RootElement)elemWasteType).Group).Selected].Id);
+            var wasteIndex = ((RadioGroup)((RootElement)elemWasteType).Group).Selected;
+            newJob.WasteType = (wasteCodes == null || wasteIndex < 0 ? null : wasteCodes [wasteIndex].Id);
             
             var codes = Session.BinTypes;
-            newJob.ContainerType = (codes == null || ((RadioGroup)((RootElement)elemBinType).Group).Selected < 0 ? null : codes [((RadioGroup)((RootElement)elemBinType).Group).Selected].Id);
+            var binIndex = ((RadioGroup)((RootElement)elemBinType).Group).Selected;
+            newJob.ContainerType = (codes == null || binIndex < 0 ? null : codes [binIndex].Id);
             newJob.ContainersToService = _lastSelectedBinCount;
             
             newJob.ServiceType = _lastSelectedServiceTypeId;
