@@ -129,9 +129,9 @@ namespace Dalvaria.WasteOnBoard.UILib.TruckList
 		{
 			base.ViewDidUnload();
 			
-			ReleaseDesignerOutlets();
-
 			btnLoadGpsTrail.TouchUpInside -= new EventHandler(HandleTouchUpInsideLoadGpsTrail);			
+
+			ReleaseDesignerOutlets();
 		}
 
 

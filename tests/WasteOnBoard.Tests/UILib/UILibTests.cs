@@ -9,6 +9,7 @@ using Dalvaria.WasteOnBoard.UILib.CKSidebar.Badge;
 using Dalvaria.WasteOnBoard.UILib.MyCardView;
 using Dalvaria.WasteOnBoard.UILib.MyTableView;
 using Dalvaria.WasteOnBoard.UILib.SideTab;
+using Dalvaria.WasteOnBoard.UILib.TruckList;
 using Foundation;
 using UIKit;
 using Xunit;
@@ -118,6 +119,16 @@ namespace WasteOnBoard.Tests.UILib
 			DeviceConsole.Run (new StringReader ("tap \"Choice 3\"\n"), new StringWriter ());
 			Assert.True (loop.Join (5000));
 			Assert.Equal (new[] { 3 }, ran);
+		}
+
+		// A truck row whose view is unloaded lets its button's handler and its outlets go.
+		[Fact]
+		public void ATruckRowsViewUnloads()
+		{
+			var row = new TruckItemViewController ();
+			Assert.NotNull (row.View);
+
+			Assert.Null (Record.Exception (() => row.ViewDidUnload ()));
 		}
 
 		// A voice note plays when its file exists; a missing file reports Stopped.
