@@ -129,6 +129,8 @@ namespace Dalvaria.WasteOnBoard.Model.GpsTrack
 			foreach (var track in from track in _trackInfoList where shouldBeRemove(track) select track)
 			{
 				DirectoryInfo di = new DirectoryInfo(track.DataPath);
+				if (!di.Exists)
+					continue;
 
 				foreach (FileInfo file in di.GetFiles())
 				{

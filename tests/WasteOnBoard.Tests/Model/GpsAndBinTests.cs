@@ -91,6 +91,27 @@ namespace WasteOnBoard.Tests.Model
 		}
 
 		[Fact]
+		public void RemovingTheHistoryPassesOverATrackWhoseFolderIsGone()
+		{
+			var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "wob-history-" + System.Guid.NewGuid().ToString("N"));
+			var manager = new TrackManager(path);
+			manager.LoadTrackList();
+			var kept = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(path, "kept"));
+			System.IO.File.WriteAllText(System.IO.Path.Combine(kept.FullName, "track.xml"), "<Track/>");
+			manager.TrackInfoList.Add(new TrackInfo { Id = "gone", DataPath = System.IO.Path.Combine(path, "gone") });
+			manager.TrackInfoList.Add(new TrackInfo { Id = "kept", DataPath = kept.FullName });
+			manager.SaveTrackList();
+
+			manager.RemoveHistoryData();
+
+			Assert.False(System.IO.Directory.Exists(kept.FullName));
+			var reloaded = new TrackManager(path);
+			reloaded.LoadTrackList();
+			Assert.Empty(reloaded.TrackInfoList);
+			System.IO.Directory.Delete(path, true);
+		}
+
+		[Fact]
 		public void ATruckThatHaltsAfterDrivingIsStopped()
 		{
 			var provider = new WasteOnBoard.MonoTouchLocationProvider { Enabled = true };
