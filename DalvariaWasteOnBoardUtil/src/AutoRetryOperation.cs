@@ -7,8 +7,8 @@ namespace Dalvaria.WasteOnBoard.Util
 	public partial class AutoRetryOperation : IDisposable
 	{
 		/// <summary>
-		/// Start moves Idle to Started, a success or stop-trying result returns to Idle, and Stop
-		/// moves to Finished. Only Idle accepts the configuration setters.
+		/// Start moves Idle to Started, a success, a stop-trying result or an exception returns to
+		/// Idle, and Stop moves to Finished. Only Idle accepts the configuration setters.
 		/// </summary>
 		public enum State { Idle, Started, Trying, Waiting, Finished };
 
@@ -114,9 +114,12 @@ namespace Dalvaria.WasteOnBoard.Util
 						break;
 				}
 			} catch (Exception ex) {
-				// An exception from the operation or from a handler is logged and swallowed, and
-				// m_state is left as it was.
+				// An exception from the operation or from a handler is logged and ends the tries as a
+				// stop-trying result does: the Stop that follows raises Stopped and Finished.
 				Logger.Error("AutoRetryOperation.InvokeOperation", ex);
+				if (m_operationState == OperationState.Running)
+					m_operationState = OperationState.RetryFinished;
+				m_state = State.Idle;
 			}
 		}
 

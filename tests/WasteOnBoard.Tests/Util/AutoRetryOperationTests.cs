@@ -81,6 +81,23 @@ namespace WasteOnBoard.Tests.Util
 		}
 
 		[Fact]
+		public void AnOperationThatThrowsEndsAndTellsItsSubscribers()
+		{
+			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+			var states = new List<AutoRetryOperation.OperationState>();
+			var finished = new ManualResetEventSlim();
+			var retry = new AutoRetryOperation(param => { throw new System.IO.IOException("no network"); }, null, false);
+			retry.Stopped += (sender, args) => states.Add(args.State);
+			retry.Finished += (sender, args) => { states.Add(args.State); finished.Set(); };
+
+			retry.Start();
+
+			Assert.True(finished.Wait(60000));
+			Assert.Equal(new List<AutoRetryOperation.OperationState> { AutoRetryOperation.OperationState.RetryFinished, AutoRetryOperation.OperationState.RetryFinished }, states);
+			Assert.Equal(AutoRetryOperation.State.Finished, retry.CurrState);
+		}
+
+		[Fact]
 		public void StopsAfterTheMaximalAttempts()
 		{
 			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
