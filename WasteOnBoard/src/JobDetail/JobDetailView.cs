@@ -204,12 +204,15 @@ namespace WasteOnBoard.JobDetail
                     m_session.TotalWeightInKgChanged += HandleSessionTotalWeightInKgChanged;
                     m_session.TipRecords.CollectionUpdated += HandleSessionTipRecordsCollectionUpdated;
 
-                    // The weight title and tip record row are refreshed at once, so the screen
-                    // reflects the new session without waiting for its next change event. The
-                    // outlets must already be loaded when the session is set.
-                    btnTotalWeight.Title = m_session.TotalWeightInKgFormatted;
-                    NSIndexPath rowToReload = NSIndexPath.FromRowSection(0, (int)TableViewSource.Sections.TipRecord);
-                    tableView.ReloadRows(new[] { rowToReload }, UITableViewRowAnimation.None);
+                    // Once the view is loaded, the weight title and tip record row are refreshed at
+                    // once, so the screen reflects the new session without waiting for its next
+                    // change event; before that, ViewWillAppear sets both.
+                    if (IsViewLoaded)
+                    {
+                        btnTotalWeight.Title = m_session.TotalWeightInKgFormatted;
+                        NSIndexPath rowToReload = NSIndexPath.FromRowSection(0, (int)TableViewSource.Sections.TipRecord);
+                        tableView.ReloadRows(new[] { rowToReload }, UITableViewRowAnimation.None);
+                    }
 			    }
 			}
         }

@@ -5,6 +5,7 @@ using Dalvaria.WasteOnBoard.Model;
 using UIKit;
 using WasteOnBoard.JobDetail;
 using WasteOnBoard.Tests.DataAccess;
+using WasteOnBoard.Tests.Model;
 using Xunit;
 
 namespace WasteOnBoard.Tests.App
@@ -89,6 +90,14 @@ namespace WasteOnBoard.Tests.App
 				Assert.Contains("-> 40 WeighingDetailsForOrderMessage ROUTE_UNIQUE_ID=5001 ORDER_UNIQUE_ID=7001 WEIGHT=0", printed.ToString());
 				Assert.Contains("-> 25 EndDisposalFromOrderMessage ROUTE_UNIQUE_ID=5001 ORDER_UNIQUE_ID=7001", printed.ToString());
 			}
+		}
+
+		/// <summary>The job detail given its session before its view loads, as it is before it is shown, takes it.</summary>
+		[Fact]
+		public void TheDetailTakesItsSessionBeforeItsViewLoads()
+		{
+			var detail = new JobDetailView { Session = new Session(FakeSessionDal.Create()) };
+			Assert.False(detail.IsViewLoaded);
 		}
 
 		/// <summary>A section cell the runtime makes from its handle keeps its sub cards too.</summary>
