@@ -224,6 +224,11 @@ namespace WasteOnBoard.JobDetail
 	        UpdateView();
         }
 
+        void HandleSessionAuthorizationRequired(object sender, EventArgs e)
+        {
+            Util.UIFunctions.OpenLoginScreen(this);
+        }
+
         void HandleSessionTotalWeightInKgChanged (object sender, EventArgs e)
         {
             btnTotalWeight.Title = m_session.TotalWeightInKgFormatted;
@@ -876,6 +881,7 @@ namespace WasteOnBoard.JobDetail
             m_session.ScaleDeviceProxyWeightAdded -= HandleScaleDeviceWeightAdded;
             m_session.ScaleDeviceProxyWeightSubtraced -= HandleScaleDeviceWeightSubtraced;                  
             m_session.Updated -= HandleConfigsUpdated;
+            m_session.AuthorizationRequired -= HandleSessionAuthorizationRequired;
             
             m_session.IsViewingJobDetail = false;
             
@@ -884,12 +890,8 @@ namespace WasteOnBoard.JobDetail
         public override void ViewWillAppear(bool animated)
         {
             base.ViewWillAppear(animated);
-            // This anonymous handler cannot be removed, so each appearance adds another login
-            // callback to the session.
-            m_session.AuthorizationRequired += delegate
-            {
-                Util.UIFunctions.OpenLoginScreen(this);
-            };
+            // Removed again in ViewWillDisappear, so appearances do not stack login callbacks.
+            m_session.AuthorizationRequired += HandleSessionAuthorizationRequired;
             
             GAI.SharedInstance.DefaultTracker.Set(GAIConstants.ScreenName, "JobDetail");
             GAI.SharedInstance.DefaultTracker.Send(GAIDictionaryBuilder.CreateScreenView().Build());

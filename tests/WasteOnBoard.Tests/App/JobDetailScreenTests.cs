@@ -1,7 +1,10 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Dalvaria.WasteOnBoard.Model;
+using Foundation;
 using UIKit;
 using WasteOnBoard.JobDetail;
 using WasteOnBoard.Tests.DataAccess;
@@ -98,6 +101,28 @@ namespace WasteOnBoard.Tests.App
 		{
 			var detail = new JobDetailView { Session = new Session(FakeSessionDal.Create()) };
 			Assert.False(detail.IsViewLoaded);
+		}
+
+		/// <summary>
+		/// The job detail shown and left twice keeps no login callback on its session: a later expiry opens no
+		/// login from a screen that is gone.
+		/// </summary>
+		[Fact]
+		public void TheDetailLeftTwiceKeepsNoLoginCallbackOnItsSession()
+		{
+			var session = new Session(FakeSessionDal.Create());
+			var detail = new JobDetailView { View = new UIView(UIScreen.MainScreen.Bounds) };
+			// the outlets its nib would connect
+			foreach (var outlet in typeof(JobDetailView).GetProperties(BindingFlags.Instance | BindingFlags.NonPublic).Where(p => p.GetCustomAttribute<OutletAttribute>() != null))
+				outlet.SetValue(detail, Activator.CreateInstance(outlet.PropertyType));
+			detail.View.AddSubview((UIView)typeof(JobDetailView).GetProperty("viewJobOperation", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(detail));
+			detail.Session = session;
+			new UINavigationController(detail);
+			for (int i = 0; i < 2; i++) {
+				detail.ViewWillAppear(false);
+				detail.ViewWillDisappear(false);
+			}
+			Assert.Null(typeof(Session).GetField("AuthorizationRequired", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(session));
 		}
 
 		/// <summary>A section cell the runtime makes from its handle keeps its sub cards too.</summary>
