@@ -70,7 +70,8 @@ namespace WasteOnBoard.Map
         }
 
         /// <summary>
-        /// Setting the track redraws the trail at once, even before the view has loaded.
+        /// Setting the track redraws the trail at once when the view has loaded; a track set
+        /// before that is drawn by ViewDidLoad.
         /// </summary>
         public Track GpsTrack
         {
@@ -78,7 +79,8 @@ namespace WasteOnBoard.Map
             set
             {
                  _gpsTrack = value;
-                 ShowGpsTrail(true);
+                 if (IsViewLoaded)
+                     ShowGpsTrail(true);
             }
         }
 

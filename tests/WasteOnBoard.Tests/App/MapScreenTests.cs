@@ -1,5 +1,8 @@
 using System.Linq;
 using Dalvaria.WasteOnBoard.Model;
+using Dalvaria.WasteOnBoard.Model.GpsTrack;
+using Dalvaria.WasteOnBoard.Model.Location;
+using Dalvaria.WasteOnBoard.UILib.GpsTrail;
 using MapKit;
 using WasteOnBoard.Map;
 using WasteOnBoard.Tests.Model;
@@ -46,6 +49,22 @@ namespace WasteOnBoard.Tests.App
 				controller.MapSettings = later;
 				later.ShowFuelStops = true;
 				Assert.Single(map.Annotations.OfType<FuelStationAnnotation>());
+			});
+		}
+
+		[Fact]
+		public void ATrackGivenBeforeTheMapLoadsIsDrawnWhenItLoads()
+		{
+			MainLoopRun.Run("map track", () => {
+				var track = new Track();
+				track.AppendData(new GpsPoint { Location = new LocationData(52.0, 4.0) });
+				var controller = new MapViewController { Session = new Session(FakeSessionDal.Create()), GpsTrack = track };
+				try {
+					var map = controller.View.Subviews.OfType<MKMapView>().Single();
+					Assert.Single(map.Overlays.OfType<GpsTrailOverlay>());
+				} finally {
+					Device.CurrentGpsTrackChanged -= (System.EventHandler)System.Delegate.CreateDelegate(typeof(System.EventHandler), controller, "DeviceOnCurrentGpsTrackChanged");
+				}
 			});
 		}
 
