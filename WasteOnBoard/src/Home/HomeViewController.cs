@@ -513,6 +513,7 @@ namespace WasteOnBoard.Home
 					viewStatistics.Frame = viewStatisF;
 
 					this.viewOperations.Center = new CGPoint(this.viewOperations.Center.X, 374.5f);
+					this.viewOperations.Hidden = false;
 				}
 				else
 				{

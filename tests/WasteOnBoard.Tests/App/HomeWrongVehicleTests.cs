@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using Dalvaria.WasteOnBoard.Model;
 using Dalvaria.WasteOnBoard.Model.Config;
 using Dalvaria.WasteOnBoard.Model.DriversTeam;
@@ -32,6 +33,28 @@ namespace WasteOnBoard.Tests.App
 					configs.AlertVehicle = false;
 					configs.DeviceId = deviceId;
 				}
+			});
+		}
+
+		/// <summary>
+		/// The home first shown without a session, then given one whose vehicle defects panel shows, shows its
+		/// operations panel too.
+		/// </summary>
+		[Fact]
+		public void TheOperationsPanelShowsWithTheDefectsPanelOnceASessionComes()
+		{
+			MainLoopRun.Run("home operations panel", () => {
+				var session = new Session(FakeSessionDal.Create(), new DeviceLoginInfo { TruckNo = "12", DriverId = "7" });
+				session.DriversTeam = new DriversTeamModel("T1", 7, "Ann");
+				session.VehicleDefectsFrom = System.DateTime.Now.Date;
+				var app = new AppDelegateCommon();
+				var home = new HomeViewController();
+				app.Window = new UIWindow(UIScreen.MainScreen.Bounds) { RootViewController = new UINavigationController(home) };
+				home.LoadViewIfNeeded();
+				home.Session = null;
+				home.Session = session;
+				var operations = (UIView)typeof(HomeViewController).GetProperty("viewOperations", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(home);
+				Assert.False(operations.Hidden);
 			});
 		}
 
