@@ -186,12 +186,12 @@ namespace WasteOnBoard.Gully
             {
                 _gully.RemoveReason(reason);
 
-                // Turning off OtherTreeRoot clears the free text and blocks further editing of
-                // txtOther.
+                // Turning off the Other reason clears the free text and blocks editing of txtOther
+                // until its switch is on again.
                 if (reason == GullyReasonType.Other)
                 {
                     txtOther.Text = null;
-                    txtOther.ShouldBeginEditing = x => false;
+                    txtOther.ShouldBeginEditing = x => @switch.On;
                 }
             }
             // A reason on the gully and selected counts once.
