@@ -247,10 +247,12 @@ namespace WasteOnBoard.Gully
 
         /// <summary>
         /// true hides the seven reason rows and shrinks the cell; false shows them and grows it.
-        /// Calls must alternate, or the height keeps drifting.
+        /// Rows already hidden or shown as asked are left so, and the height with them.
         /// </summary>
         private void ShowCarGully(bool hidden)
         {
+            if (switchReason7.Hidden == hidden)
+                return;
             lblReason1.Hidden = lblReason2.Hidden = lblReason3.Hidden = lblReason4.Hidden =
                 lblReason5.Hidden = lblReason6.Hidden = lblReason7.Hidden =
                 switchReason1.Hidden = switchReason2.Hidden = switchReason3.Hidden = switchReason4.Hidden =

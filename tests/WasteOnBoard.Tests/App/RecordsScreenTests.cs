@@ -130,6 +130,52 @@ namespace WasteOnBoard.Tests.App
 		}
 
 		[Fact]
+		public void AGullyCardMarkedAsACarGullyAndCommittedKeepsItsHeight()
+		{
+			using (var office = DcsLogOnTests.StartBackOffice(new StringWriter()))
+			{
+				var session = DcsRecordsTests.LogOn(office);
+				var job = session.Jobs.Single(j => j.CustName == "Northfield Council");
+				job.Gullies[0].AddReason(Dalvaria.WasteOnBoard.Model.Gully.GullyReasonType.RootGrowth);
+				var controller = new JobDetail.JobDetailController { Session = session, Job = job };
+				var output = TeamScreenTests.Drive(new UINavigationController(controller), session,
+					"tap Start\nswitch switchCarGully on\ntap Commit\ntap Commit\nscreen\n");
+
+				Assert.Contains("switchCarGully: switch on", output);
+				Assert.Contains("switchReason3: switch on", output);
+				Assert.Equal(NewGullyCard().ContentView.Frame.Height, GullyCard(controller.View).ContentView.Frame.Height);
+			}
+		}
+
+		[Fact]
+		public void AGullyCardCommittedTwiceHidesItsReasonsAndShrinksOnce()
+		{
+			using (var office = DcsLogOnTests.StartBackOffice(new StringWriter()))
+			{
+				var session = DcsRecordsTests.LogOn(office);
+				var job = session.Jobs.Single(j => j.CustName == "Northfield Council");
+				var controller = new JobDetail.JobDetailController { Session = session, Job = job };
+				var output = TeamScreenTests.Drive(new UINavigationController(controller), session,
+					"tap Start\nswitch switchReason3 on\ntap Commit\ntap Commit\nscreen\n");
+
+				Assert.DoesNotContain("switchReason3", output);
+				// the reason rows in the nib: from the last switch (y 298, 31 high) to the text field (y 368), and 20
+				Assert.Equal(NewGullyCard().ContentView.Frame.Height - 59, GullyCard(controller.View).ContentView.Frame.Height);
+			}
+		}
+
+		static Gully.GullyCleaningCell NewGullyCard()
+		{
+			return Gully.GullyCleaningCell.Nib.Instantiate(null, null).OfType<Gully.GullyCleaningCell>().First();
+		}
+
+		/// <summary>The gully card shown in the view, found among all the views it holds.</summary>
+		static Gully.GullyCleaningCell GullyCard(UIView view)
+		{
+			return view as Gully.GullyCleaningCell ?? view.Subviews.Select(GullyCard).FirstOrDefault(c => c != null);
+		}
+
+		[Fact]
 		public void ATipRecordsRowShowsItsDocketSiteAndNetWeightAFuelStopsItsStationAndLitres()
 		{
 			var site = new TipSite("Harbour Road 2, Northfield", "North transfer station");
