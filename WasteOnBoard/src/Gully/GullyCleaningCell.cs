@@ -158,9 +158,8 @@ namespace WasteOnBoard.Gully
             }
             else
             {
-                // Where is lazy and RemoveReason changes _gully.Reasons inside the foreach, so the
-                // enumeration runs over a collection that is being changed.
-                var unselectedReasons = _gully.Reasons.Where(r => !SelectedReasons.Any(s => s == r.Reason));
+                // Taken into a list first, as RemoveReason changes _gully.Reasons inside the foreach.
+                var unselectedReasons = _gully.Reasons.Where(r => !SelectedReasons.Any(s => s == r.Reason)).ToList();
                 foreach (var unselectedReason in unselectedReasons)
                 {
                     _gully.RemoveReason(unselectedReason.Reason);

@@ -164,6 +164,21 @@ namespace WasteOnBoard.Tests.App
 			}
 		}
 
+		[Fact]
+		public void AGullyCardWithAReasonAndAnOtherReasonTypedIsCommitted()
+		{
+			using (var office = DcsLogOnTests.StartBackOffice(new StringWriter()))
+			{
+				var session = DcsRecordsTests.LogOn(office);
+				var job = session.Jobs.Single(j => j.CustName == "Northfield Council");
+				var output = TeamScreenTests.Drive(new UINavigationController(new JobDetail.JobDetailController { Session = session, Job = job }), session,
+					"tap Start\nswitch switchReason3 on\ntype txtOther \"Grate stuck\"\ntap Commit\nscreen\n");
+
+				Assert.DoesNotContain("switchReason3", output);
+				Assert.Contains(job.Gullies[0].Reasons, r => r.Reason == Dalvaria.WasteOnBoard.Model.Gully.GullyReasonType.RootGrowth);
+			}
+		}
+
 		static Gully.GullyCleaningCell NewGullyCard()
 		{
 			return Gully.GullyCleaningCell.Nib.Instantiate(null, null).OfType<Gully.GullyCleaningCell>().First();
