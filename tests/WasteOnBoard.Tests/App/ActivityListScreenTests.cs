@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Dalvaria.WasteOnBoard.Model;
 using UIKit;
 using WasteOnBoard.DORBENO.Activity;
@@ -61,6 +62,37 @@ namespace WasteOnBoard.Tests.App
 				var output = TeamScreenTests.Drive(new UINavigationController(breaks), session, "screen\n");
 				Assert.Equal(2, output.Split(new[] { "lblDriverNumber: label \"7 7\"" }, System.StringSplitOptions.None).Length);
 				Assert.Equal(2, output.Split(new[] { "segmentBreakLocation:" }, System.StringSplitOptions.None).Length);
+			}
+		}
+
+		/// <summary>
+		/// The break screen left with its Back button no longer answers the team's breaks (a break started then
+		/// reaches neither it nor the list it enables), and answers them again when it is shown again.
+		/// </summary>
+		[Fact]
+		public void TheBreakScreenLeftWithBackAnswersTheTeamsBreaksOnlyWhileItShows()
+		{
+			using (var office = DcsLogOnTests.StartBackOffice(new StringWriter()))
+			{
+				var session = DcsLogOnTests.LogOn(office.Url, "12", s => s.Status == SessionStatus.NotYetKnown);
+				new AppDelegateCommon { Session = session };
+				var breaks = new WasteOnBoard.DORBENO.Break.BreakViewController();
+				var enabled = 0;
+				breaks.SetEnableList(e => enabled++);
+				var navigation = new UINavigationController(new UIViewController());
+				navigation.PushViewController(new UIViewController(), false);
+				navigation.PushViewController(breaks, false);
+				TeamScreenTests.Drive(navigation, session, "tap Back\n");
+				var driver = session.DriversTeam.ValidDrivers.First();
+				enabled = 0;
+				MainLoopRun.Run("a break while the screen is closed", () => session.DriversTeam.RegisterDriverBreakStarted(driver, System.DateTime.Now, null));
+				Assert.Equal(0, enabled);
+
+				MainLoopRun.Run("the screen again and a break", () => {
+					navigation.PushViewController(breaks, false);
+					session.DriversTeam.RegisterDriverBreakEnded(driver, System.DateTime.Now, null);
+				});
+				Assert.Equal(1, enabled);
 			}
 		}
 	}

@@ -58,8 +58,8 @@ namespace WasteOnBoard.DORBENO.Break
         }
 
         /// <summary>
-        /// The model events are subscribed here and unsubscribed in ViewDidUnload. Any other path
-        /// that drops the view leaves the handlers attached.
+        /// The model events are subscribed here and again each time the view appears, and
+        /// unsubscribed when it disappears.
         /// </summary>
         private BreakViewController(DriversTeamModel model, bool center = false)
         {
@@ -76,9 +76,13 @@ namespace WasteOnBoard.DORBENO.Break
 
         private void SubscribeModelEndEvents()
         {
+            DriversTeamModel.DriverBreakStarted -= DriverBreakStarted;
             DriversTeamModel.DriverBreakStarted += DriverBreakStarted;
+            DriversTeamModel.TeamBreakStarted -= TeamBreakStarted;
             DriversTeamModel.TeamBreakStarted += TeamBreakStarted;
+            DriversTeamModel.DriverBreakEnded -= DriverBreakEnded;
             DriversTeamModel.DriverBreakEnded += DriverBreakEnded;
+            DriversTeamModel.TeamBreakEnded -= TeamBreakEnded;
             DriversTeamModel.TeamBreakEnded += TeamBreakEnded;          
         }
       
@@ -113,12 +117,16 @@ namespace WasteOnBoard.DORBENO.Break
         }
 
         /// <summary>
-        /// The timer is stopped when the view leaves the screen, so the per-second refresh does not
-        /// run while hidden.
+        /// The timer is stopped and the model events unsubscribed when the view leaves the screen,
+        /// so neither the per-second refresh nor the break events reach it while hidden.
         /// </summary>
         public override void ViewDidDisappear(bool animated)
         {
             StopTimer();
+            DriversTeamModel.DriverBreakStarted -= DriverBreakStarted;
+            DriversTeamModel.TeamBreakStarted -= TeamBreakStarted;
+            DriversTeamModel.DriverBreakEnded -= DriverBreakEnded;
+            DriversTeamModel.TeamBreakEnded -= TeamBreakEnded;
             base.ViewDidDisappear(animated);
         }
 
@@ -126,7 +134,7 @@ namespace WasteOnBoard.DORBENO.Break
         {
             UpdateView(true);
             StartTimer();
-            
+            SubscribeModelEndEvents();
            
             base.ViewDidAppear(animated);
         }
