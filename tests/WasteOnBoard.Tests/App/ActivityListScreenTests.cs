@@ -90,9 +90,38 @@ namespace WasteOnBoard.Tests.App
 
 				MainLoopRun.Run("the screen again and a break", () => {
 					navigation.PushViewController(breaks, false);
+					enabled = 0;
 					session.DriversTeam.RegisterDriverBreakEnded(driver, System.DateTime.Now, null);
 				});
 				Assert.Equal(1, enabled);
+			}
+		}
+
+		/// <summary>
+		/// The break screen left with its Back button leaves no location spinner on the screen it goes back to;
+		/// shown again, it has its cards, once each, and its spinner again.
+		/// </summary>
+		[Fact]
+		public void TheBreakScreenLeftWithBackLeavesNoSpinnerAndShowsItsCardsAgain()
+		{
+			using (var office = DcsLogOnTests.StartBackOffice(new StringWriter()))
+			{
+				var session = DcsLogOnTests.LogOn(office.Url, "12", s => s.Status == SessionStatus.NotYetKnown);
+				new AppDelegateCommon { Session = session };
+				var breaks = new WasteOnBoard.DORBENO.Break.BreakViewController();
+				var navigation = new UINavigationController(new UIViewController());
+				navigation.PushViewController(new UIViewController(), false);
+				navigation.PushViewController(breaks, false);
+				TeamScreenTests.Drive(navigation, session, "tap Back\n");
+
+				Assert.Equal(2, navigation.ViewControllers.Length);
+				Assert.False(BigTed.BTProgressHUD.IsVisible);
+
+				MainLoopRun.Run("the screen again", () => navigation.PushViewController(breaks, false));
+				var output = TeamScreenTests.Drive(navigation, session, "screen\n");
+				Assert.True(BigTed.BTProgressHUD.IsVisible);
+				Assert.Equal(2, output.Split(new[] { "lblDriverNumber: label \"7 7\"" }, System.StringSplitOptions.None).Length);
+				Assert.Equal(2, output.Split(new[] { "segmentBreakLocation:" }, System.StringSplitOptions.None).Length);
 			}
 		}
 	}

@@ -132,6 +132,13 @@ namespace WasteOnBoard.DORBENO.Break
 
         public override void ViewDidAppear(bool animated)
         {
+            // The cards removed when the screen was closed are built again when it shows again. The
+            // card dictionary is cleared first, because Add would throw on positions already present.
+            if (_cardViews == null)
+            {
+                _driverBreakCards.Clear();
+                InitCards();
+            }
             UpdateView(true);
             StartTimer();
             SubscribeModelEndEvents();
@@ -231,8 +238,8 @@ namespace WasteOnBoard.DORBENO.Break
         }
    
         /// <summary>
-        /// Removes the card views InitCards kept in _cardViews. The driver-card dictionary has to
-        /// be cleared separately.
+        /// Removes the card views InitCards kept in _cardViews and the model handlers it added with
+        /// them. The driver-card dictionary has to be cleared separately.
         /// </summary>
         private void CleanDriverCards()
         {
@@ -241,6 +248,8 @@ namespace WasteOnBoard.DORBENO.Break
                 foreach (var view in _cardViews)
                     RemoveCardSafely(view);
                 _cardViews = null;
+                DriversTeamModel.PropertyChanged -= LocationChange;
+                DriversTeamModel.DriverBreakStarting -= OnCurrentDriverSelected;
             }
         }
         
@@ -301,9 +310,8 @@ namespace WasteOnBoard.DORBENO.Break
         #region ViewSetup
 
         /// <summary>
-        /// Rebuilds the cards under the lock, ordered by position. Each call adds another
-        /// PropertyChanged handler and another CurrentDriverSelected handler, so repeated calls
-        /// fire LocationChange more than once.
+        /// Rebuilds the cards under the lock, ordered by position, with their PropertyChanged and
+        /// DriverBreakStarting handlers; CleanDriverCards removes the earlier ones first.
         /// </summary>
         private void InitCards()
         {
@@ -459,8 +467,8 @@ namespace WasteOnBoard.DORBENO.Break
         }
 
         /// <summary>
-        /// The timer and spinner are stopped before navigating. The card dictionary is cleared just
-        /// before InitCards, because Add would throw on positions that are already present.
+        /// The timer and spinner are stopped and the cards removed before navigating; ViewDidAppear
+        /// builds the cards again if the screen shows again.
         /// </summary>
         private void CloseStartBreakViewController(bool sendMessages)
         {
@@ -476,8 +484,6 @@ namespace WasteOnBoard.DORBENO.Break
             {
                 DriversTeamModel.RegisterBreaks();
             }
-            _driverBreakCards.Clear();
-            InitCards();
 
             
         }
