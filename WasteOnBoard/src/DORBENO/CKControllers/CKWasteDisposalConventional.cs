@@ -117,10 +117,14 @@ namespace WasteOnBoard.DORBENO.CKControllers
             };
         }
 
+        private NSObject _deleteCollectObserver;
+
         public override void ViewDidAppear (bool animated)
 		{
-            // Every appearance adds one more observer for the delete-collect notification.
-            NSNotificationCenter.DefaultCenter.AddObserver(ControllerEvents.Events.DeleteCollect, ReleaseLogOffController);
+            // One observer for the delete-collect notification, added at the first appearance, so
+            // that log off dismisses what this controller presents.
+            if (_deleteCollectObserver == null)
+                _deleteCollectObserver = NSNotificationCenter.DefaultCenter.AddObserver(ControllerEvents.Events.DeleteCollect, ReleaseLogOffController);
 
             base.ViewDidAppear (animated);
 		}
