@@ -124,11 +124,13 @@ namespace WasteOnBoard.Tip
 			ShowPanel (scrollView.Frame, scrollView, m_simpleList);
 		}
 
+		NSObject _keyboardWillShow, _textDidEndEditing;
+
 		public override void ViewWillAppear (bool animated)
 		{
 			base.ViewWillAppear (animated);
-			// Adds a new observer every time the view appears, and none are removed here.
-			NSNotificationCenter.DefaultCenter.AddObserver (UIKeyboard.WillShowNotification, (notification) =>
+			// Added each time the view appears and removed when it disappears.
+			_keyboardWillShow = NSNotificationCenter.DefaultCenter.AddObserver (UIKeyboard.WillShowNotification, (notification) =>
 			{
 				var r = UIKeyboard.FrameEndFromNotification (notification);
 				((UIScrollView)((UIView)scrollView).Subviews [0]).ContentInset = new UIEdgeInsets (0, 0, r.Height, 0);
@@ -201,9 +203,9 @@ namespace WasteOnBoard.Tip
 		public override void ViewDidAppear (bool animated)
 		{
 			txtFollowUp.WeakDelegate = this;
-			// Registered on each appearance and with no sender filter, so PostFollowUp runs
-			// whenever any text field finishes editing.
-			NSNotificationCenter.DefaultCenter.AddObserver(UITextField.TextDidEndEditingNotification,PostFollowUp);
+			// Registered while the view shows and with no sender filter, so PostFollowUp runs
+			// whenever any text field finishes editing then.
+			_textDidEndEditing = NSNotificationCenter.DefaultCenter.AddObserver(UITextField.TextDidEndEditingNotification,PostFollowUp);
 
 			this.TrackEvent (CommunityCategory.App, CommunityEventAction.AppStarted, CommunityEventLabel.AppStarted);
 
@@ -212,6 +214,10 @@ namespace WasteOnBoard.Tip
 		public override void ViewDidDisappear (bool animated)
 		{
 			this.TrackScreen (CommunityScreenName.AddWeightReceipt, scrollView);
+			if (_keyboardWillShow != null)
+				NSNotificationCenter.DefaultCenter.RemoveObserver (_keyboardWillShow);
+			if (_textDidEndEditing != null)
+				NSNotificationCenter.DefaultCenter.RemoveObserver (_textDidEndEditing);
 
 
 		}

@@ -331,6 +331,39 @@ namespace WasteOnBoard.Tests.App
 			Assert.Contains("labNetWeight: label \"129.5\"", output);
 		}
 
+		/// <summary>
+		/// The tip editor, closed with a follow-up number typed, no longer checks that number when a text field of
+		/// another screen ends its editing; shown again, it checks it again.
+		/// </summary>
+		[Fact]
+		public void ATipEditorClosedNoLongerChecksItsFollowUpNumberWhenAnotherFieldEndsItsEditing()
+		{
+			using (var office = DcsLogOnTests.StartBackOffice(new StringWriter()))
+			{
+				var session = DcsRecordsTests.LogOn(office);
+				var editor = (Tip.TipRecordEditorViewController2)UIStoryboard.FromName("WasteOnBoard", null).InstantiateViewController("TipRecordEditor2");
+				editor.SetData(session, null);
+				editor.StartEditing(null);
+				var host = new UIViewController();
+				editor.OnFinalized += (sender, e) => host.DismissViewController(true, null);
+				host.PresentViewController(new UINavigationController(editor), false, null);
+				TeamScreenTests.Drive(host, session, "row 0.0\ntype txtFollowUp 5\ntap Cancel\n");
+				MainLoopRun.Run("another field's editing ends", () =>
+					Foundation.NSNotificationCenter.DefaultCenter.PostNotificationName(UITextField.TextDidEndEditingNotification, null));
+
+				Assert.Null(host.PresentedViewController);
+				var error = (UILabel)typeof(Tip.TipRecordEditorViewController2).GetProperty("lblError", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(editor);
+				Assert.Equal("", error.Text);
+
+				MainLoopRun.Run("the editor again and its field's editing ends", () => {
+					host.PresentViewController(new UINavigationController(editor), false, null);
+					Foundation.NSNotificationCenter.DefaultCenter.PostNotificationName(UITextField.TextDidEndEditingNotification, null);
+					host.DismissViewController(false, null);
+				});
+				Assert.Equal("Next North transfer station Tip Sheet/Portion Number 0", error.Text);
+			}
+		}
+
 		[Fact]
 		public void AContainerDeliveredWithItsNumberTypedIsRefusedUnlessTheYardHasItAndForcedWhenConfirmedAgain()
 		{
