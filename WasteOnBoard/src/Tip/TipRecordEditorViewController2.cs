@@ -245,8 +245,10 @@ namespace WasteOnBoard.Tip
 				||txtFollowUp.Text==null
 				||txtFollowUp.Text.Trim().Length==0 )
 				return;
-			// First throws if the record's tip site is missing or inactive.
-			var tipSites = _session.GetRouteOnlyTipSites.First(ts => ts.Id == _session.CurrentTipRecord.TipSiteId && ts.Active == true);
+			// Not checked while the record has no active tip site (a new record's until one is chosen).
+			var tipSites = _session.GetRouteOnlyTipSites.FirstOrDefault(ts => ts.Id == _session.CurrentTipRecord.TipSiteId && ts.Active == true);
+			if (tipSites == null)
+				return;
 			string tipSiteName = tipSites.Name;
 
 			int previousPortion;

@@ -364,6 +364,34 @@ namespace WasteOnBoard.Tests.App
 			}
 		}
 
+		/// <summary>
+		/// A follow-up number typed on a new tip record before its site is chosen from the list is not checked
+		/// when its editing ends (there is no site to check it against yet), and the editor goes on.
+		/// </summary>
+		[Fact]
+		public void AFollowUpNumberTypedBeforeTheTipSiteIsChosenIsLeftUnchecked()
+		{
+			using (var office = DcsLogOnTests.StartBackOffice(new StringWriter()))
+			{
+				var session = DcsRecordsTests.LogOn(office);
+				var editor = (Tip.TipRecordEditorViewController2)UIStoryboard.FromName("WasteOnBoard", null).InstantiateViewController("TipRecordEditor2");
+				editor.SetData(session, null);
+				editor.StartEditing(null);
+				var host = new UIViewController();
+				host.PresentViewController(new UINavigationController(editor), false, null);
+				TeamScreenTests.Drive(host, session, "type txtFollowUp 5\n");
+				try {
+					MainLoopRun.Run("the follow-up number's editing ends", () =>
+						Foundation.NSNotificationCenter.DefaultCenter.PostNotificationName(UITextField.TextDidEndEditingNotification, null));
+				} finally {
+					MainLoopRun.Run("the editor closed", () => host.DismissViewController(false, null));
+				}
+
+				var error = (UILabel)typeof(Tip.TipRecordEditorViewController2).GetProperty("lblError", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(editor);
+				Assert.Equal("", error.Text);
+			}
+		}
+
 		[Fact]
 		public void AContainerDeliveredWithItsNumberTypedIsRefusedUnlessTheYardHasItAndForcedWhenConfirmedAgain()
 		{
