@@ -134,9 +134,12 @@ namespace WasteOnBoard.DORBENO.Logoff
             // Navigation starts disabled on each appearance. UpdateView enables it only after the
             // user has entered a value.
             UpdateNavigation(false);
-            // Each appearance adds another observer for the delete-progress notification.
-            NSNotificationCenter.DefaultCenter.AddObserver(ControllerEvents.Events.DeleteViewProgress, ReleaseLogOffController);
+            // One observer for the delete-progress notification, added at the first appearance.
+            if (_deleteViewProgressObserver == null)
+                _deleteViewProgressObserver = NSNotificationCenter.DefaultCenter.AddObserver(ControllerEvents.Events.DeleteViewProgress, ReleaseLogOffController);
         }
+
+        private NSObject _deleteViewProgressObserver;
 
         private void UpdateView()
         {
