@@ -79,10 +79,7 @@ namespace WasteOnBoard.Tests.App
 				var breaks = new WasteOnBoard.DORBENO.Break.BreakViewController();
 				var enabled = 0;
 				breaks.SetEnableList(e => enabled++);
-				var navigation = new UINavigationController(new UIViewController());
-				navigation.PushViewController(new UIViewController(), false);
-				navigation.PushViewController(breaks, false);
-				TeamScreenTests.Drive(navigation, session, "tap Back\n");
+				var navigation = LeftWithBack(breaks, session);
 				var driver = session.DriversTeam.ValidDrivers.First();
 				enabled = 0;
 				MainLoopRun.Run("a break while the screen is closed", () => session.DriversTeam.RegisterDriverBreakStarted(driver, System.DateTime.Now, null));
@@ -109,10 +106,7 @@ namespace WasteOnBoard.Tests.App
 				var session = DcsLogOnTests.LogOn(office.Url, "12", s => s.Status == SessionStatus.NotYetKnown);
 				new AppDelegateCommon { Session = session };
 				var breaks = new WasteOnBoard.DORBENO.Break.BreakViewController();
-				var navigation = new UINavigationController(new UIViewController());
-				navigation.PushViewController(new UIViewController(), false);
-				navigation.PushViewController(breaks, false);
-				TeamScreenTests.Drive(navigation, session, "tap Back\n");
+				var navigation = LeftWithBack(breaks, session);
 
 				Assert.Equal(2, navigation.ViewControllers.Length);
 				Assert.False(BigTed.BTProgressHUD.IsVisible);
@@ -123,6 +117,16 @@ namespace WasteOnBoard.Tests.App
 				Assert.Equal(2, output.Split(new[] { "lblDriverNumber: label \"7 7\"" }, System.StringSplitOptions.None).Length);
 				Assert.Equal(2, output.Split(new[] { "segmentBreakLocation:" }, System.StringSplitOptions.None).Length);
 			}
+		}
+
+		/// <summary>The break screen pushed third on a navigation and left with its Back button.</summary>
+		static UINavigationController LeftWithBack(WasteOnBoard.DORBENO.Break.BreakViewController breaks, Session session)
+		{
+			var navigation = new UINavigationController(new UIViewController());
+			navigation.PushViewController(new UIViewController(), false);
+			navigation.PushViewController(breaks, false);
+			TeamScreenTests.Drive(navigation, session, "tap Back\n");
+			return navigation;
 		}
 	}
 }

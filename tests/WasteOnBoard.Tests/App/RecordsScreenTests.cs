@@ -323,12 +323,23 @@ namespace WasteOnBoard.Tests.App
 		public void ATipRecordEditedShowsItsNetWeightWithItsDecimalsAndOver100()
 		{
 			var session = new Session(Model.FakeSessionDal.Create());
-			var editor = (Tip.TipRecordEditorViewController2)UIStoryboard.FromName("WasteOnBoard", null).InstantiateViewController("TipRecordEditor2");
-			editor.SetData(session, null);
-			editor.StartEditing(new TipRecord(null) { WeightInFloat = 20.5f, WeightOutFloat = 150 });
+			var editor = NewTipEditor(session, new TipRecord(null) { WeightInFloat = 20.5f, WeightOutFloat = 150 });
 			var output = TeamScreenTests.Drive(new UINavigationController(editor), session, "screen\n");
 
 			Assert.Contains("labNetWeight: label \"129.5\"", output);
+		}
+
+		static Tip.TipRecordEditorViewController2 NewTipEditor(Session session, TipRecord record)
+		{
+			var editor = (Tip.TipRecordEditorViewController2)UIStoryboard.FromName("WasteOnBoard", null).InstantiateViewController("TipRecordEditor2");
+			editor.SetData(session, null);
+			editor.StartEditing(record);
+			return editor;
+		}
+
+		static UILabel ErrorLabel(Tip.TipRecordEditorViewController2 editor)
+		{
+			return (UILabel)typeof(Tip.TipRecordEditorViewController2).GetProperty("lblError", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(editor);
 		}
 
 		/// <summary>
@@ -341,9 +352,7 @@ namespace WasteOnBoard.Tests.App
 			using (var office = DcsLogOnTests.StartBackOffice(new StringWriter()))
 			{
 				var session = DcsRecordsTests.LogOn(office);
-				var editor = (Tip.TipRecordEditorViewController2)UIStoryboard.FromName("WasteOnBoard", null).InstantiateViewController("TipRecordEditor2");
-				editor.SetData(session, null);
-				editor.StartEditing(null);
+				var editor = NewTipEditor(session, null);
 				var host = new UIViewController();
 				editor.OnFinalized += (sender, e) => host.DismissViewController(true, null);
 				host.PresentViewController(new UINavigationController(editor), false, null);
@@ -352,7 +361,7 @@ namespace WasteOnBoard.Tests.App
 					Foundation.NSNotificationCenter.DefaultCenter.PostNotificationName(UITextField.TextDidEndEditingNotification, null));
 
 				Assert.Null(host.PresentedViewController);
-				var error = (UILabel)typeof(Tip.TipRecordEditorViewController2).GetProperty("lblError", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(editor);
+				var error = ErrorLabel(editor);
 				Assert.Equal("", error.Text);
 
 				MainLoopRun.Run("the editor again and its field's editing ends", () => {
@@ -374,9 +383,7 @@ namespace WasteOnBoard.Tests.App
 			using (var office = DcsLogOnTests.StartBackOffice(new StringWriter()))
 			{
 				var session = DcsRecordsTests.LogOn(office);
-				var editor = (Tip.TipRecordEditorViewController2)UIStoryboard.FromName("WasteOnBoard", null).InstantiateViewController("TipRecordEditor2");
-				editor.SetData(session, null);
-				editor.StartEditing(null);
+				var editor = NewTipEditor(session, null);
 				var host = new UIViewController();
 				host.PresentViewController(new UINavigationController(editor), false, null);
 				TeamScreenTests.Drive(host, session, "type txtFollowUp 5\n");
@@ -387,7 +394,7 @@ namespace WasteOnBoard.Tests.App
 					MainLoopRun.Run("the editor closed", () => host.DismissViewController(false, null));
 				}
 
-				var error = (UILabel)typeof(Tip.TipRecordEditorViewController2).GetProperty("lblError", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(editor);
+				var error = ErrorLabel(editor);
 				Assert.Equal("", error.Text);
 			}
 		}
